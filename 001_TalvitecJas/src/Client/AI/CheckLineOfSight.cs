@@ -1,0 +1,48 @@
+using System;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
+using UnityEngine;
+using Tooltip = BehaviorDesigner.Runtime.Tasks.TooltipAttribute;
+
+namespace Talvitec.Jas.Client.AI
+{
+  /// <summary>
+  /// Succeeds when this unit's visibility tracker reports the target as visible.
+  /// </summary>
+  [TaskCategory("JAS")]
+  public class CheckLineOfSight : Conditional
+  {
+    public SharedTransform target;
+    public SharedTransform tower;
+    private IViewController _viewController;
+
+    public override void OnStart()
+    {
+      // The controller is looked up once and cached. If the target is unset at start, the lookup
+      // is skipped.
+      if ((object) this == null || (UnityEngine.Object) this.gameObject == (UnityEngine.Object) null || (object) this.target == null || (UnityEngine.Object) this.target.Value == (UnityEngine.Object) null || this._viewController != null)
+        return;
+      this._viewController = this.gameObject.GetComponentInParent<IViewController>();
+    }
+
+    public override TaskStatus OnUpdate()
+    {
+      if ((UnityEngine.Object) this.target.Value == (UnityEngine.Object) null)
+        return TaskStatus.Failure;
+      // The target must sit under an IViewController to have an entity id.
+      IViewController componentInParent = this.target.Value.GetComponentInParent<IViewController>();
+      if (componentInParent == null)
+        return TaskStatus.Failure;
+      ClientEntity entity = this._viewController.Entity;
+      // An entity without a visibility tracker never sees anything.
+      if (!entity.hasVisibilityTracker)
+        return TaskStatus.Failure;
+      CcgEntityId ccgEntityId = componentInParent.Entity.entityIdentity.value;
+      return !entity.visibilityTracker.IsVisible(ccgEntityId) ? TaskStatus.Failure : TaskStatus.Success;
+    }
+  }
+}

@@ -1,0 +1,26 @@
+using Spine;
+using Trace = Talvitec.Jas.Shared.Debug.Trace;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
+using Spine.Unity;
+namespace Talvitec.Jas.Client.Core.Components
+{
+	/// <summary>
+	/// Forwards the model's OnEvent dispatches to the base HandleEvent, but only between init and
+	/// uninit.
+	/// </summary>
+	public sealed class GuiViewComponentSpineEventAnimator : BaseGuiViewComponentSpineEventAnimator<ModelComponentEvent<GameEventArgs>>
+	{
+		protected override void CustomInit()
+		{
+			base.CustomInit();
+			Model.OnEvent.AddSubscription(HandleEvent);
+		}
+
+		protected override void CustomUninit()
+		{
+			base.CustomUninit();
+			Model.OnEvent.RemoveSubscription(HandleEvent);
+		}
+	}
+}

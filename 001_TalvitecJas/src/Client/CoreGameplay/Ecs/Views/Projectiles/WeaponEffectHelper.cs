@@ -1,0 +1,12 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapons;
+
+namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.Projectiles
+{
+    public static class WeaponEffectHelper
+    {
+        /// <summary>
+        /// Fixed order. A WeaponEffect value that is not listed here is not included.
+        /// </summary>
+        public static readonly WeaponEffect[] All = {WeaponEffect.Projectile, WeaponEffect.Muzzle, WeaponEffect.Hit};
+    }
+}

@@ -1,0 +1,13 @@
+namespace Talvitec.Jas.Client.UI.Armory
+{
+    /// <summary>
+    /// Armory tabs: characters, then weapons split into light, medium and heavy.
+    /// </summary>
+    public enum ArmoryTab
+    {
+        Characters,
+        LightWeapon,
+        MediumWeapon,
+        HeavyWeapon
+    }
+}

@@ -1,0 +1,15 @@
+namespace Talvitec.Jas.Client.UI.LobbyMainScreen
+{
+    /// <summary>
+    /// Button states: going to battle solo, a squad member's readiness, or a squad leader waiting
+    /// or matchmaking.
+    /// </summary>
+    public enum BattleButtonState
+    {
+        SingleGoToBattle,
+        SquadMemberIAmNotReady,
+        SquadMemberIAmReady,
+        SquadLeaderWaitingOthers,
+        SquadLeaderStartMatchMaking
+    }
+}

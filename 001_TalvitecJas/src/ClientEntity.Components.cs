@@ -1,0 +1,576 @@
+using System;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
+using UnityEngine;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hp;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation.Client;
+using MetaModels;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItem;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Ids;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.PhysicsMove;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Shoot;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapons;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TimePenalty;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldown;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageZones;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageZones.Dots;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Activation;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Cooldown;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Passives;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Shield;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Spawns;
+using Talvitec.Jas.Shared.CoreGameplay.States;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Weapons;
+using Entitas;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Models;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Invisibility;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
+using Talvitec.Jas.Shared.Commons.JObjects;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Health.Regeneration;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Health.Regeneration.Passive;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.IncreaseMultipleCooldown;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.IncreaseSimpleCooldown;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Invisibility;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ItemSpawner;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.MultipleCooldown;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Passives;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Shield.ShieldToZeroHpFix;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ShotsCount;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraHeal.Puskar;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraHeal.Swarm;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.AbilityV2;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aim;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aim.Client;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation.V4;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attack;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bots;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Contest.Ships;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageAbsorber;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageZones.Giver;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItem.DropItemOnContestZone;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItem.MetaPartOf;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItem.Services;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItemAbility;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItemToTeam;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItemToTeam.Components.Client;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Movement.Client;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.MultipleTargets;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.MultipleTargets.Client;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Cooldown.Multiple;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Cooldown.Simple;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Cooldown.Simple.Client;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.State;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Hooks.Attach;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Hooks.Marker;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Hooks.Trail;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Hooks.Trail.Client;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Types.BotRotatingLaser.Client;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Types.BotVisualHit;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Types.BotVisualHit.Ecs.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Types.MoveTo;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.Types.VisualHit.Ecs.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapons.WeaponHit;
+
+public sealed partial class ClientEntity
+{
+    /// <summary>
+    /// Attaches the transferred-time component under index 268. Entitas throws if the entity
+    /// already holds this index, so callers that may hit an existing value should use
+    /// ReplaceTransferredTime instead.
+    /// </summary>
+    public void AddTransferredTime(System.Single newSeconds)
+    {
+        var index = 268;
+        // CreateComponent either reuses an instance from this index's pool or constructs a new
+        // one. A reused instance still carries whatever it held before, so every field must be
+        // assigned before the component is attached.
+        var component = (TransferredTimeComponent)CreateComponent(index, typeof(TransferredTimeComponent));
+        component.seconds = newSeconds;
+        AddComponent(index, component);
+    }
+
+    /// <summary>
+    /// Replace also works when the component is absent, in which case it simply adds it. When the
+    /// component is present, the old instance goes back to the pool and replace listeners fire.
+    /// </summary>
+    public void ReplaceTransferredTime(System.Single newSeconds)
+    {
+        // Index 268 must stay identical across the getter, has-check, Add, Replace and Remove for
+        // this component. A mismatch would read or overwrite another component's slot.
+        var index = 268;
+        var component = (TransferredTimeComponent)CreateComponent(index, typeof(TransferredTimeComponent));
+        component.seconds = newSeconds;
+        ReplaceComponent(index, component);
+    }
+
+    /// <summary>
+    /// Entitas throws if the entity does not hold this component, so guard the call with the
+    /// matching has-check when presence is uncertain.
+    /// </summary>
+    public void RemoveTransferredTime()
+    {
+        RemoveComponent(268);
+    }
+
+    /// <summary>
+    /// The getter throws when the component is absent, so read it only after
+    /// hasTransportModeAbility is true. The returned instance is pooled, so do not keep it after a
+    /// Remove or Replace on index 83, because it may be handed to another entity.
+    /// </summary>
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent transportModeAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)GetComponent(83); } }
+    public bool hasTransportModeAbility { get { return HasComponent(83); } }
+
+    /// <summary>
+    /// All three FloatField values are stored as given. Nothing here checks their range or
+    /// relation, so a duration of 0 or a negative radius reaches the component unchanged.
+    /// </summary>
+    public void AddTransportModeAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDamageReduction, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRadius)
+    {
+        var index = 83;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent));
+        component.duration = newDuration;
+        component.damageReduction = newDamageReduction;
+        component.radius = newRadius;
+        // Add runs only after every field is set, so add listeners never observe a half-filled
+        // component.
+        AddComponent(index, component);
+    }
+
+    public void ReplaceTransportModeAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDamageReduction, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRadius)
+    {
+        var index = 83;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent));
+        component.duration = newDuration;
+        component.damageReduction = newDamageReduction;
+        component.radius = newRadius;
+        // Replace is the call to use for updates that should notify replace listeners. Removing
+        // and then adding again would fire remove and add events instead.
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveTransportModeAbility()
+    {
+        RemoveComponent(83);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent transportModeAbilityStopped { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent)GetComponent(84); } }
+    public bool hasTransportModeAbilityStopped { get { return HasComponent(84); } }
+
+    /// <summary>
+    /// The activation number is a uint and is stored without any check. Comparing it against other
+    /// activation numbers is left to the reader of this component.
+    /// </summary>
+    public void AddTransportModeAbilityStopped(System.UInt32 newActivationNumber)
+    {
+        var index = 84;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent));
+        component.activationNumber = newActivationNumber;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceTransportModeAbilityStopped(System.UInt32 newActivationNumber)
+    {
+        var index = 84;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent));
+        component.activationNumber = newActivationNumber;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveTransportModeAbilityStopped()
+    {
+        RemoveComponent(84);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent travolatorZone { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent)GetComponent(269); } }
+    public bool hasTravolatorZone { get { return HasComponent(269); } }
+
+    /// <summary>
+    /// The zone view reference is stored as is. A null argument is accepted, and the component then
+    /// holds null.
+    /// </summary>
+    public void AddTravolatorZone(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZone newZoneView)
+    {
+        var index = 269;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent));
+        component.zoneView = newZoneView;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceTravolatorZone(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZone newZoneView)
+    {
+        var index = 269;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent));
+        component.zoneView = newZoneView;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveTravolatorZone()
+    {
+        RemoveComponent(269);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent turret { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)GetComponent(49); } }
+    public bool hasTurret { get { return HasComponent(49); } }
+
+    /// <summary>
+    /// The asset name is stored without any check, so null or an empty string is kept unchanged.
+    /// </summary>
+    public void AddTurret(System.String newAssetName)
+    {
+        var index = 49;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent));
+        component.assetName = newAssetName;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceTurret(System.String newAssetName)
+    {
+        var index = 49;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent));
+        component.assetName = newAssetName;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveTurret()
+    {
+        RemoveComponent(49);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent turretSpawner { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)GetComponent(50); } }
+    public bool hasTurretSpawner { get { return HasComponent(50); } }
+
+    /// <summary>
+    /// Both arrays are stored by reference, not copied. Later changes the caller makes to these
+    /// arrays show through the component, and neither array is checked for null or length.
+    /// </summary>
+    public void AddTurretSpawner(System.String[] newWeapons, System.UInt32[] newDamages)
+    {
+        var index = 50;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent));
+        component.weapons = newWeapons;
+        component.damages = newDamages;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceTurretSpawner(System.String[] newWeapons, System.UInt32[] newDamages)
+    {
+        var index = 50;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent));
+        component.weapons = newWeapons;
+        component.damages = newDamages;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveTurretSpawner()
+    {
+        RemoveComponent(50);
+    }
+
+    /// <summary>
+    /// The component is stored at index 250. That this matches the literal in the index lines below
+    /// is coincidence, not a rule.
+    /// </summary>
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField uintField { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField)GetComponent(250); } }
+    public bool hasUintField { get { return HasComponent(250); } }
+
+    public void AddUintField(System.UInt32 newValue)
+    {
+        var index = 250;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceUintField(System.UInt32 newValue)
+    {
+        var index = 250;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveUintField()
+    {
+        RemoveComponent(250);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent ultraShieldAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)GetComponent(85); } }
+    public bool hasUltraShieldAbility { get { return HasComponent(85); } }
+
+    public void AddUltraShieldAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown)
+    {
+        var index = 85;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent));
+        component.duration = newDuration;
+        component.cooldown = newCooldown;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceUltraShieldAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown)
+    {
+        var index = 85;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent));
+        component.duration = newDuration;
+        component.cooldown = newCooldown;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveUltraShieldAbility()
+    {
+        RemoveComponent(85);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent ultraShieldClientSpawnRequest { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent)GetComponent(86); } }
+    public bool hasUltraShieldClientSpawnRequest { get { return HasComponent(86); } }
+
+    /// <summary>
+    /// The entity id is stored as given. Nothing here confirms that an entity with this id exists.
+    /// </summary>
+    public void AddUltraShieldClientSpawnRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId)
+    {
+        var index = 86;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent));
+        component.abilityEntityId = newAbilityEntityId;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceUltraShieldClientSpawnRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId)
+    {
+        var index = 86;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent));
+        component.abilityEntityId = newAbilityEntityId;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveUltraShieldClientSpawnRequest()
+    {
+        RemoveComponent(86);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent unregisterSoundTimer { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent)GetComponent(263); } }
+    public bool hasUnregisterSoundTimer { get { return HasComponent(263); } }
+
+    /// <summary>
+    /// The GameObject reference is kept as given and the timer value is not checked. A zero or
+    /// negative timer and a null target are both stored unchanged.
+    /// </summary>
+    public void AddUnregisterSoundTimer(System.Single newTimer, UnityEngine.GameObject newTarget)
+    {
+        var index = 263;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent));
+        component.timer = newTimer;
+        component.target = newTarget;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceUnregisterSoundTimer(System.Single newTimer, UnityEngine.GameObject newTarget)
+    {
+        var index = 263;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent));
+        component.timer = newTimer;
+        component.target = newTarget;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveUnregisterSoundTimer()
+    {
+        RemoveComponent(263);
+    }
+
+    /// <summary>
+    /// This flag carries no data, so its presence alone encodes true. The getter returns false
+    /// rather than throwing when the component is absent.
+    /// </summary>
+    public bool isUseHealthRegenerationActivateBorder
+    {
+        get { return HasComponent(34); }
+        set
+        {
+            // This guard keeps the setter idempotent. Without it, setting true twice would make
+            // AddComponent throw on a duplicate, and setting false twice would make
+            // RemoveComponent throw on a missing component.
+            if (value != isUseHealthRegenerationActivateBorder)
+            {
+                var index = 34;
+
+                if (value)
+                {
+                    // The pool is tried first so that a previously removed instance is reused. The
+                    // shared component instance is used only when the pool is empty.
+                    var componentPool = GetComponentPool(index);
+                    // Any instance can stand for the flag because it holds no fields. Reusing one
+                    // this way avoids allocating each time the flag is switched on.
+                    var component = componentPool.Count > 0
+                        ? componentPool.Pop()
+                        : useHealthRegenerationActivateBorderComponent;
+
+                    AddComponent(index, component);
+                }
+                else
+                {
+                    // Removal returns the instance to this index's pool, and the next true
+                    // assignment picks it up again.
+                    RemoveComponent(index);
+                }
+            }
+        }
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field vector2Field { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field)GetComponent(251); } }
+    public bool hasVector2Field { get { return HasComponent(251); } }
+
+    /// <summary>
+    /// The Vector2 is a value type and is copied into the component, so later changes to the
+    /// caller's variable do not affect it.
+    /// </summary>
+    public void AddVector2Field(UnityEngine.Vector2 newValue)
+    {
+        var index = 251;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceVector2Field(UnityEngine.Vector2 newValue)
+    {
+        var index = 251;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveVector2Field()
+    {
+        RemoveComponent(251);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field vector3Field { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field)GetComponent(252); } }
+    public bool hasVector3Field { get { return HasComponent(252); } }
+
+    /// <summary>
+    /// The Vector3 is copied by value into the component, the same as in AddVector2Field.
+    /// </summary>
+    public void AddVector3Field(UnityEngine.Vector3 newValue)
+    {
+        var index = 252;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceVector3Field(UnityEngine.Vector3 newValue)
+    {
+        var index = 252;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveVector3Field()
+    {
+        RemoveComponent(252);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent vehicleTargetSpeed { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent)GetComponent(270); } }
+    public bool hasVehicleTargetSpeed { get { return HasComponent(270); } }
+
+    /// <summary>
+    /// The target speed is stored without clamping, so negative or non-finite values reach the
+    /// component unchanged.
+    /// </summary>
+    public void AddVehicleTargetSpeed(System.Single newValue)
+    {
+        var index = 270;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent));
+        component.Value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceVehicleTargetSpeed(System.Single newValue)
+    {
+        var index = 270;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent));
+        component.Value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveVehicleTargetSpeed()
+    {
+        RemoveComponent(270);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent vehicleWheelsSteerAngle { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent)GetComponent(271); } }
+    public bool hasVehicleWheelsSteerAngle { get { return HasComponent(271); } }
+
+    /// <summary>
+    /// The steer angle is stored as given. No unit conversion or limit is applied here.
+    /// </summary>
+    public void AddVehicleWheelsSteerAngle(System.Single newValue)
+    {
+        var index = 271;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent));
+        component.Value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceVehicleWheelsSteerAngle(System.Single newValue)
+    {
+        var index = 271;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent));
+        component.Value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveVehicleWheelsSteerAngle()
+    {
+        RemoveComponent(271);
+    }
+
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent velocity { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent)GetComponent(224); } }
+    public bool hasVelocity { get { return HasComponent(224); } }
+
+    /// <summary>
+    /// The velocity is copied by value. Reading it requires hasVelocity, because the getter throws
+    /// when index 224 is absent.
+    /// </summary>
+    public void AddVelocity(UnityEngine.Vector3 newValue)
+    {
+        var index = 224;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    /// <summary>
+    /// Reassigning on every frame is supported, because Replace adds the component when missing and
+    /// recycles the previous instance when present.
+    /// </summary>
+    public void ReplaceVelocity(UnityEngine.Vector3 newValue)
+    {
+        var index = 224;
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveVelocity()
+    {
+        RemoveComponent(224);
+    }
+
+    /// <summary>
+    /// This getter throws when index 283 is absent, so check hasVfx first.
+    /// </summary>
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.VfxComponent vfx { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.VfxComponent)GetComponent(283); } }
+    public bool hasVfx { get { return HasComponent(283); } }
+}

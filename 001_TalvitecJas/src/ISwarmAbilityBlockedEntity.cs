@@ -1,0 +1,7 @@
+public interface ISwarmAbilityBlockedEntity
+{
+    /// <summary>
+    /// Flag component: set it false to remove it and true to add it.
+    /// </summary>
+    bool isSwarmAbilityBlocked { get; set; }
+}

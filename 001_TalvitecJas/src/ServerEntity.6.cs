@@ -1,0 +1,406 @@
+using Entitas;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.EffectState;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.FreeForAll;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
+using Talvitec.Jas.Shared.Model;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Ranked;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.AuthoritativeOnly.CallerRequests;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.EntityFactory;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.MovementConfigs;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Components;
+using System.Runtime.CompilerServices;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
+using Talvitec.Jas.Shared.Model;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.EffectState;
+
+public sealed partial class ServerEntity : Entitas.Entity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.IAbilityEntity, IActivateByAbilityEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation.IActivatedInThisFrameEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation.IActivationEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation.IActivationRequestEntity, IActivationRequestsHistoryEntity, IActiveEntity, IActorEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.IAgroDescriptionEntity, IAiBrainEntity, IAiNetworkSyncEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming.IAimMultipleTargetsEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming.IAimPointEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming.IAimTargetEntity, IAnimatableObjectEntity, IAnimatorStateViewControllerEntity, IAutoReplicationAppliedEntity, IBeaconEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Boss.IBigTurretBossEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Boss.IBigTurretBossStateEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.BlockedArea.IBlockedMapAreaEntity, IBodyRotationEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Boss.IBossActiveEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Boss.IBossTargetingEnabledEntity, IBotEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.ICanBeAttackedByAllyEntity, ICharacterEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Components.ICharacterSlotNumberEntity, IClientOnlyAbilityEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.IClientRemoteTimeEntity, IContestZoneScoreEntity, IContestZoneStateEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldown.ICooldownDescriptionEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.IDamageAbsorberEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageZone.IDamageZoneDescriptionEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageZone.IDamageZoneGeneratorEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageZone.IDamageZoneGroupRefEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageZone.IDamageZoneGroupsMapEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation.IDeactivatedInThisFrameEntity, IDeadEntity, IDestroyEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Direction.IDirectionEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DisabledWeapon.IDisabledWeaponEntity, IDotEffectOnDamageTriggerEntity, IDotEffectSettingsEntity, IDropItemAbilityActivationParametersEntity, IDropItemEntity, IDropItemTurretAbilityActivationParametersEntity, IDropItemTurretAbilitySettingsEntity, IDropItemWallShieldAbilitySettingsEntity, IDropTeamEntity, IDropTeamMemberEntity, IDropTeamSlotEntity, IDynamicEnvironmentEntity, IDynamicEnvironmentLinkEntity, IDynamicEnvironmentObjectTimeEntity, IEffectStateEntity, IEntityIdentityEntity, IGameEntity, IGameStateEntity, IGrantBeaconPointsToTeamGlobalEventEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.IHankAbilityEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Components.IHealthEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.IHealthRegenerationActivateBorderEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.IHealthRegenerationEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.IHealthRegenerationPassiveAbilityEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.IHealthRegenerationStartBorderEntity, IHermitDotCharacterSettingsEntity, IHermitDotGlobalSettingsEntity, IHermitDotWeaponSettingsEntity, IHitsAccumulatorEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Input.IInputEntity, IInvisibilityAbilityEntity, IInvisibleEntity, IItemSpawnerEntity, ILastKnownServerStateEntity, ILastSpawnedCharacterEntity, ILeaperAbilityEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifetime.ILifeTimeEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Components.IMaxHealthEntity, IMetaPartOfEntity, IMetaSourceLinkEntity, IMultipleCooldownEntity, IMultipleCooldownDescriptionEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Name.INameEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.OwnerId.IOwnerIdEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Parent.IParentEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.IPassiveShieldActivationSettingsEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.IPassiveShieldEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.PhysicsMove.IPhysicsMoveBehaviourEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.PhysicsMove.IPhysicsMoveSpeedFactorEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.PhysicsMove.IPhysicsUnderExternalForcesEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.IPositionEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Process.IProcessAfterEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Process.IProcessAfterDelayEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Process.IProcessBeforeEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Process.IProcessBeforeDelayEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Process.IProcessEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Process.IProcessDelayEntity, IPuskarAbilityEntity, IRelatedToAbilityEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ReloadsCount.IReloadsCountEntity, IReplicationEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IReplicationIdEntity, IReplicationManagerEntity, IResetBeaconsGlobalEventEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.ISelfEnergyShieldEntity, ISelfEnergyShieldRefEntity, IShieldAbilitySettingsEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.IShieldEntity, IShootEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Shoot.IShootFrameEntity, IShotDelayEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ShotsCount.IShotsCountEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldown.ISimpleCooldownEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldown.ISimpleCooldownDescriptionEntity, ISpawnDelayRequiredEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ISpawnPointEntity, ISpawnedCharacterEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.ISubAbilityEntity, ISwarmAbilityBlockedEntity, ISwarmAbilityEntity, ISwarmShootDelayEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.ISystemTimeEntity, ITargetedByBossEntity, ITeamEntity, ITickTimeEntity, ITicksEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.ITimeEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldown.IToggleCooldownEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldown.IToggleCooldownDescriptionEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldown.IToggleCooldownStateEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Rotation.ITowerRotationEntity, ITransportModeAbilityEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Turret.ITurretEntity, ITurretSpawnerEntity, IUltraShieldAbilityEntity, IUseHealthRegenerationActivateBorderEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.IVelocityEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ViewMatrix.IViewDirectionEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ReloadAndClip.IWeaponBurstSizeEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ReloadAndClip.IWeaponClipEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ReloadAndClip.IWeaponClipReloadingEntity, IWeaponEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Config.IWeaponMetaDefinitionsEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.MultipleTargets.IWeaponMultipleTargetsEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Shoot.IWeaponShootingTimePointsEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.WeaponTimeout.IWeaponTimeoutEntity, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacon.IZoneBeholderEntity {
+
+    // The getter throws rather than returning null when the component is absent, so check
+    // hasEffectState first. Change the returned component only through ReplaceEffectState.
+    // Assigning its fields directly raises no event, and systems watching this component never see
+    // the update.
+    public EffectStateComponent effectState { get { return (EffectStateComponent)GetComponent(137); } }
+    public bool hasEffectState { get { return HasComponent(137); } }
+
+    public void AddEffectState(CcgEntityId newVictimId, DamageKind newDamageKind, float newDuration, float newTimeToDestroy, uint newDamageAmount, uint newStackAmount) {
+        // 137 must be this component type's slot in the context's component list. The getter, the
+        // has-check, Add, Replace and Remove all repeat it, and a mismatch in any one of them
+        // reads or writes another component's slot.
+        var index = 137;
+        // CreateComponent hands back an instance from this index's pool, which may still hold
+        // values from an earlier removal. That is why every field is assigned here before the
+        // component is attached. A field added to EffectStateComponent without a matching
+        // parameter would keep whatever its last user left in it.
+        var component = (EffectStateComponent)CreateComponent(index, typeof(EffectStateComponent));
+        component.victimId = newVictimId;
+        component.damageKind = newDamageKind;
+        component.duration = newDuration;
+        component.timeToDestroy = newTimeToDestroy;
+        // damageAmount and stackAmount are unsigned, so a negative amount cannot be stored. A
+        // subtraction that goes below zero before the call wraps to a very large value instead.
+        component.damageAmount = newDamageAmount;
+        component.stackAmount = newStackAmount;
+        // AddComponent throws when the entity already holds a component at this index, so a second
+        // AddEffectState on the same entity fails. Use ReplaceEffectState when the state may
+        // already exist.
+        AddComponent(index, component);
+    }
+
+    public void ReplaceEffectState(CcgEntityId newVictimId, DamageKind newDamageKind, float newDuration, float newTimeToDestroy, uint newDamageAmount, uint newStackAmount) {
+        var index = 137;
+        var component = (EffectStateComponent)CreateComponent(index, typeof(EffectStateComponent));
+        component.victimId = newVictimId;
+        component.damageKind = newDamageKind;
+        component.duration = newDuration;
+        component.timeToDestroy = newTimeToDestroy;
+        component.damageAmount = newDamageAmount;
+        component.stackAmount = newStackAmount;
+        // ReplaceComponent attaches the component when none is present. Otherwise it swaps the new
+        // one in and raises the replace event, so groups and reactive systems see the change.
+        // Unlike AddEffectState, it does not throw when the entity already has an effect state.
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveEffectState() {
+        // Throws when the entity has no effect state, so check hasEffectState when removal may
+        // already have happened. The removed instance goes back to the pool, so no reference to it
+        // should be kept.
+        RemoveComponent(137);
+    }
+
+    // Throws when the entity has no identity, so check hasEntityIdentity first.
+    public EntityIdentityComponent entityIdentity { get { return (EntityIdentityComponent)GetComponent(5); } }
+    public bool hasEntityIdentity { get { return HasComponent(5); } }
+
+    // Throws if an identity is already attached. Use ReplaceEntityIdentity to change it.
+    public void AddEntityIdentity(CcgEntityId newValue) {
+        var index = 5;
+        var component = (EntityIdentityComponent)CreateComponent(index, typeof(EntityIdentityComponent));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceEntityIdentity(CcgEntityId newValue) {
+        var index = 5;
+        var component = (EntityIdentityComponent)CreateComponent(index, typeof(EntityIdentityComponent));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveEntityIdentity() {
+        RemoveComponent(5);
+    }
+
+    public FfaGameFinishedComponent ffaGameFinished { get { return (FfaGameFinishedComponent)GetComponent(142); } }
+    public bool hasFfaGameFinished { get { return HasComponent(142); } }
+
+    // Throws if a result is already attached, so a second finish on the same entity must go
+    // through ReplaceFfaGameFinished.
+    public void AddFfaGameFinished(CcgActorId newWinner) {
+        var index = 142;
+        var component = (FfaGameFinishedComponent)CreateComponent(index, typeof(FfaGameFinishedComponent));
+        component.winner = newWinner;
+        AddComponent(index, component);
+    }
+
+    // The replace event fires even when the same winner is passed in again, so reactive systems
+    // keyed on this component run once more.
+    public void ReplaceFfaGameFinished(CcgActorId newWinner) {
+        var index = 142;
+        var component = (FfaGameFinishedComponent)CreateComponent(index, typeof(FfaGameFinishedComponent));
+        component.winner = newWinner;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveFfaGameFinished() {
+        RemoveComponent(142);
+    }
+
+    public GameComponent game { get { return (GameComponent)GetComponent(143); } }
+    public bool hasGame { get { return HasComponent(143); } }
+
+    // Neither gameMode nor map is checked, so null or empty strings are stored as given.
+    public void AddGame(GameId newId, string newGameMode, string newMap, bool newMetaDataReceived, bool newInitialDataReceived) {
+        var index = 143;
+        var component = (GameComponent)CreateComponent(index, typeof(GameComponent));
+        component.id = newId;
+        component.gameMode = newGameMode;
+        component.map = newMap;
+        component.metaDataReceived = newMetaDataReceived;
+        component.initialDataReceived = newInitialDataReceived;
+        AddComponent(index, component);
+    }
+
+    // Replace rebuilds the whole component, so fields that should not change must be passed again
+    // from the current game component. Passing false for metaDataReceived or initialDataReceived
+    // clears a flag that was already set.
+    public void ReplaceGame(GameId newId, string newGameMode, string newMap, bool newMetaDataReceived, bool newInitialDataReceived) {
+        var index = 143;
+        var component = (GameComponent)CreateComponent(index, typeof(GameComponent));
+        component.id = newId;
+        component.gameMode = newGameMode;
+        component.map = newMap;
+        component.metaDataReceived = newMetaDataReceived;
+        component.initialDataReceived = newInitialDataReceived;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveGame() {
+        RemoveComponent(143);
+    }
+
+    public GameStateComponent gameState { get { return (GameStateComponent)GetComponent(144); } }
+    public bool hasGameState { get { return HasComponent(144); } }
+
+    // Throws if a state is already attached. Transitions after the first must use
+    // ReplaceGameState.
+    public void AddGameState(GameStates newState) {
+        var index = 144;
+        var component = (GameStateComponent)CreateComponent(index, typeof(GameStateComponent));
+        component.state = newState;
+        AddComponent(index, component);
+    }
+
+    // Replacing with the state already held still raises the replace event, so reactive systems on
+    // game state run again.
+    public void ReplaceGameState(GameStates newState) {
+        var index = 144;
+        var component = (GameStateComponent)CreateComponent(index, typeof(GameStateComponent));
+        component.state = newState;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveGameState() {
+        RemoveComponent(144);
+    }
+
+    public GameTimeComponent gameTime { get { return (GameTimeComponent)GetComponent(204); } }
+    public bool hasGameTime { get { return HasComponent(204); } }
+
+    public void AddGameTime(FloatField newTimeFromStart, FloatField newGameDuration) {
+        var index = 204;
+        var component = (GameTimeComponent)CreateComponent(index, typeof(GameTimeComponent));
+        component.timeFromStart = newTimeFromStart;
+        component.gameDuration = newGameDuration;
+        AddComponent(index, component);
+    }
+
+    // Both times are written together. Updating only timeFromStart still requires passing the
+    // current gameDuration, read from gameTime first.
+    public void ReplaceGameTime(FloatField newTimeFromStart, FloatField newGameDuration) {
+        var index = 204;
+        var component = (GameTimeComponent)CreateComponent(index, typeof(GameTimeComponent));
+        component.timeFromStart = newTimeFromStart;
+        component.gameDuration = newGameDuration;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveGameTime() {
+        RemoveComponent(204);
+    }
+
+    public GrantBeaconPointsToTeamGlobalEventComponent grantBeaconPointsToTeamGlobalEvent { get { return (GrantBeaconPointsToTeamGlobalEventComponent)GetComponent(149); } }
+    public bool hasGrantBeaconPointsToTeamGlobalEvent { get { return HasComponent(149); } }
+
+    // Throws if the entity already carries this event. Use the Replace form to overwrite a pending
+    // amount.
+    public void AddGrantBeaconPointsToTeamGlobalEvent(IntField newPointsAmount) {
+        var index = 149;
+        var component = (GrantBeaconPointsToTeamGlobalEventComponent)CreateComponent(index, typeof(GrantBeaconPointsToTeamGlobalEventComponent));
+        component.pointsAmount = newPointsAmount;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceGrantBeaconPointsToTeamGlobalEvent(IntField newPointsAmount) {
+        var index = 149;
+        var component = (GrantBeaconPointsToTeamGlobalEventComponent)CreateComponent(index, typeof(GrantBeaconPointsToTeamGlobalEventComponent));
+        component.pointsAmount = newPointsAmount;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveGrantBeaconPointsToTeamGlobalEvent() {
+        RemoveComponent(149);
+    }
+
+    public HankAbilityComponent hankAbility { get { return (HankAbilityComponent)GetComponent(36); } }
+    public bool hasHankAbility { get { return HasComponent(36); } }
+
+    // absorberId is stored as given, and nothing here ties it to an existing entity.
+    public void AddHankAbility(FloatField newDuration, FloatField newCooldown, FloatField newStopTime, IntField newTemporaryHp, FloatField newSpeedFactor, CcgEntityId newAbsorberId) {
+        var index = 36;
+        var component = (HankAbilityComponent)CreateComponent(index, typeof(HankAbilityComponent));
+        component.duration = newDuration;
+        component.cooldown = newCooldown;
+        component.stopTime = newStopTime;
+        component.temporaryHp = newTemporaryHp;
+        component.speedFactor = newSpeedFactor;
+        component.absorberId = newAbsorberId;
+        AddComponent(index, component);
+    }
+
+    // Every field is overwritten. Changing only cooldown still means passing the other five
+    // values, including absorberId, read from the current hankAbility.
+    public void ReplaceHankAbility(FloatField newDuration, FloatField newCooldown, FloatField newStopTime, IntField newTemporaryHp, FloatField newSpeedFactor, CcgEntityId newAbsorberId) {
+        var index = 36;
+        var component = (HankAbilityComponent)CreateComponent(index, typeof(HankAbilityComponent));
+        component.duration = newDuration;
+        component.cooldown = newCooldown;
+        component.stopTime = newStopTime;
+        component.temporaryHp = newTemporaryHp;
+        component.speedFactor = newSpeedFactor;
+        component.absorberId = newAbsorberId;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveHankAbility() {
+        RemoveComponent(36);
+    }
+
+    public HealthComponent health { get { return (HealthComponent)GetComponent(6); } }
+    public bool hasHealth { get { return HasComponent(6); } }
+
+    // Throws if health is already attached, so later changes go through ReplaceHealth.
+    public void AddHealth(uint newValue) {
+        var index = 6;
+        var component = (HealthComponent)CreateComponent(index, typeof(HealthComponent));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    // Health is unsigned. A caller computing 10 - 15 in an unchecked context passes 4294967291
+    // rather than -5, so a subtraction must be clamped at zero before the result reaches here.
+    public void ReplaceHealth(uint newValue) {
+        var index = 6;
+        var component = (HealthComponent)CreateComponent(index, typeof(HealthComponent));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    // Throws when the entity has no health, so check hasHealth before removing.
+    public void RemoveHealth() {
+        RemoveComponent(6);
+    }
+
+    public HealthKindComponent healthKind { get { return (HealthKindComponent)GetComponent(7); } }
+    public bool hasHealthKind { get { return HasComponent(7); } }
+
+    public void AddHealthKind(HealthKind newValue) {
+        var index = 7;
+        var component = (HealthKindComponent)CreateComponent(index, typeof(HealthKindComponent));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceHealthKind(HealthKind newValue) {
+        var index = 7;
+        var component = (HealthKindComponent)CreateComponent(index, typeof(HealthKindComponent));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveHealthKind() {
+        RemoveComponent(7);
+    }
+
+    public HealthRegenStatisticComponent healthRegenStatistic { get { return (HealthRegenStatisticComponent)GetComponent(197); } }
+    public bool hasHealthRegenStatistic { get { return HasComponent(197); } }
+
+    public void AddHealthRegenStatistic(uint newValue) {
+        var index = 197;
+        var component = (HealthRegenStatisticComponent)CreateComponent(index, typeof(HealthRegenStatisticComponent));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceHealthRegenStatistic(uint newValue) {
+        var index = 197;
+        var component = (HealthRegenStatisticComponent)CreateComponent(index, typeof(HealthRegenStatisticComponent));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveHealthRegenStatistic() {
+        RemoveComponent(197);
+    }
+
+    public HealthRegenerationActivateBorderComponent healthRegenerationActivateBorder { get { return (HealthRegenerationActivateBorderComponent)GetComponent(151); } }
+    public bool hasHealthRegenerationActivateBorder { get { return HasComponent(151); } }
+
+    public void AddHealthRegenerationActivateBorder(uint newValue) {
+        var index = 151;
+        var component = (HealthRegenerationActivateBorderComponent)CreateComponent(index, typeof(HealthRegenerationActivateBorderComponent));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceHealthRegenerationActivateBorder(uint newValue) {
+        var index = 151;
+        var component = (HealthRegenerationActivateBorderComponent)CreateComponent(index, typeof(HealthRegenerationActivateBorderComponent));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveHealthRegenerationActivateBorder() {
+        RemoveComponent(151);
+    }
+
+    public HealthRegenerationActiveComponent healthRegenerationActive { get { return (HealthRegenerationActiveComponent)GetComponent(152); } }
+    public bool hasHealthRegenerationActive { get { return HasComponent(152); } }
+
+    public void AddHealthRegenerationActive(float newValue) {
+        var index = 152;
+        var component = (HealthRegenerationActiveComponent)CreateComponent(index, typeof(HealthRegenerationActiveComponent));
+        component.value = newValue;
+        AddComponent(index, component);
+    }
+
+    public void ReplaceHealthRegenerationActive(float newValue) {
+        var index = 152;
+        var component = (HealthRegenerationActiveComponent)CreateComponent(index, typeof(HealthRegenerationActiveComponent));
+        component.value = newValue;
+        ReplaceComponent(index, component);
+    }
+
+    public void RemoveHealthRegenerationActive() {
+        RemoveComponent(152);
+    }
+
+    public HealthRegenerationComponent healthRegeneration { get { return (HealthRegenerationComponent)GetComponent(153); } }
+    public bool hasHealthRegeneration { get { return HasComponent(153); } }
+
+    // Health and tickTime are set together. Like the other Add methods, this throws when the
+    // entity already has health regeneration.
+    public void AddHealthRegeneration(UintField newHealth, FloatField newTickTime) {
+        var index = 153;
+        var component = (HealthRegenerationComponent)CreateComponent(index, typeof(HealthRegenerationComponent));
+        component.health = newHealth;
+        component.tickTime = newTickTime;
+        AddComponent(index, component);
+    }
+}

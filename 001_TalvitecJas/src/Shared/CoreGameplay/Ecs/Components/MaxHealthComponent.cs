@@ -1,0 +1,11 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components {
+    /// <summary>
+    /// Maximum health, unsigned and replicated the same way as HealthComponent.
+    /// </summary>
+    [Client, Server]
+    public class MaxHealthComponent : UintRIComponentBase<MaxHealthComponent> {
+    }
+}

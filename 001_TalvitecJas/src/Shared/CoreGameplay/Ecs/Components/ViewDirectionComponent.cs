@@ -1,0 +1,11 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components {
+    /// <summary>
+    /// Direction vector shared by client and server.
+    /// </summary>
+    [Client, Server]
+    public class ViewDirectionComponent : Vector3RIComponentBase<ViewDirectionComponent> {
+    }
+}

@@ -1,0 +1,16 @@
+using talvitec.Jas.ServerSharedSource.CoreGameplay.Ecs.Marking;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Contracts;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
+{
+    /// <summary>
+    /// Asks to attach a mount point to the client swarm ability with this id. It is destroyed once
+    /// that client entity exists.
+    /// </summary>
+    [Client]
+    public class SwarmClientInitAbilityRequestComponent : IComponent
+    {
+        public CcgEntityId abilityEntityId;
+    }
+}

@@ -1,0 +1,18 @@
+using Entitas.CodeGeneration.Attributes;
+using talvitec.Jas.ServerSharedSource.CoreGameplay.Ecs.Marking;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Contracts;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
+{
+    [Client]
+    public class SwarmClientStateComponent : IComponent
+    {
+        /// <summary>
+        /// Primary index, so each swarm id has at most one client state entity. The client uses it
+        /// to detect an activation already under way.
+        /// </summary>
+        [PrimaryEntityIndex]
+        public CcgEntityId swarmId;
+    }
+}

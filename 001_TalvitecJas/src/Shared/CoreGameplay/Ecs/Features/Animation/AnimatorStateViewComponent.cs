@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation
+{
+    [Client]
+    public class AnimatorStateViewComponent : IComponent
+    {
+        public IAnimatorStateView view;
+        public uint lastAppliedCommandIdx;
+    }
+}

@@ -1,0 +1,10 @@
+using Entitas;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
+{
+    [Client]
+    public class DamageComponent : IComponent
+    {
+        public int amount;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game {
+    /// <summary>
+    /// Values 0 to 2 follow declaration order, so WarmUp is the default.
+    /// </summary>
+    public enum GameStates {
+        WarmUp,
+        Battle,
+        EndBattle
+    }
+}

@@ -1,0 +1,14 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Attributes;
+using Entitas;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits
+{
+    /// <summary>
+    /// Client-side holder for an IProjectileHitAction attached to a hit.
+    /// </summary>
+    [Client]
+    public class HitActionComponent : IComponent
+    {
+        public IProjectileHitAction hitAction;
+    }
+}

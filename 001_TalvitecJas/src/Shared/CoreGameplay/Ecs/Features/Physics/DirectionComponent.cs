@@ -1,0 +1,15 @@
+using Entitas;
+using Talvitec.Jas.Client.Extensions;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.RegistrationInfoComponents;
+using Talvitec.Meta.Engine.Core.RegistrationInfo;
+using MessagePack;
+using UnityEngine;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
+{
+    [Client, Server, Meta]
+    public class DirectionComponent : Vector3RIComponentBase<DirectionComponent>
+    { }
+}

@@ -1,0 +1,12 @@
+using Entitas;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
+{
+    /// <summary>
+    /// Marker component with no data; only its presence on an entity matters.
+    /// </summary>
+    [Client]
+    public class PhysicsComponent : IComponent
+    {
+    }
+}

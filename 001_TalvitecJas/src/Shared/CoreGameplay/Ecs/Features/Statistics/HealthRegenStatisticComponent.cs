@@ -1,0 +1,13 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Servers.ComponentGenerator;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics
+{
+    /// <summary>
+    /// Health regeneration amount held as a single uint-based value.
+    /// </summary>
+    [Server]
+    public class HealthRegenStatisticComponent: UintRIComponentBase<HealthRegenStatisticComponent>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Servers.ComponentGenerator;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics
+{
+    /// <summary>
+    /// Mech count, built on ByteRIComponentBase with no extra members.
+    /// </summary>
+    [Server]
+    public class MechCountComponent: ByteRIComponentBase<MechCountComponent>
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
+{
+    /// <summary>
+    /// Spawn settings of a zone: prefab asset, shape, and the lifeTime after which it is destroyed.
+    /// </summary>
+    [Client, Server, Meta]
+    public class DamageZoneGeneratorComponent : AutoReplicationBase
+    {
+        public StringField asset = String();
+        public FloatField zoneHeight = Float();
+        public FloatField zoneRadius = Float();
+        public BoolField zoneToGroundCenterPoint = Bool();
+        public FloatField lifeTime = Float();
+    }
+}

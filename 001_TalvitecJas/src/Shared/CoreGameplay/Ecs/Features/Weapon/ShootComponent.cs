@@ -1,0 +1,9 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
+    /// <summary>
+    /// Replicated boolean kept on both client and server entities.
+    /// </summary>
+    [Client, Server]
+    public class ShootComponent : BoolRIComponentBase<ShootComponent> { }
+}

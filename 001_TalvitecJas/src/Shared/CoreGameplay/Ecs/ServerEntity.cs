@@ -1,0 +1,617 @@
+using System;
+using System.Collections.Generic;
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+using Talvitec.Analytics.Client.Tools;
+using Talvitec.Jacta.Core.Interfaces;
+using Talvitec.Jas.Shared.Animations;
+using Talvitec.Jas.Shared.Config;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Abilities.BossBigTurretAbility;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai.HankDot;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai.HankWeapon;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai.Purskar;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai.Swarm;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Characters.CharacterStats;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Characters.Modifiers;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Characters.Modifiers.CharacterStats;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.Aim.MultipleTargets;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.AimingPoint;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.AimPoints;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.Beacon;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.ContestZone;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.ContestZone.Structs;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.Teams;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.AbilityActivationSystem;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.AbilityCooldown;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.ApplyDamage;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.DotDamage;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.TeamsHitsAccumulator;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Zones;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.PartOf;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ServerStateObservers;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ClipBasedWeapon;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Gameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Gameplay.BorderShield;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Model.EntityIdentityModel;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Characters.CharacterSlots;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Environment;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Environment.DynamicEnvironment;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.AbilitiesTracking;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Blocker;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Damage.DispatcherHisttory;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Effects;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Physics;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Replications;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Spawn.CharacterSpawn;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Спawning;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Input;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items.DropItem;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items.DropItemAbilityActivation;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items.DropTeam;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items.DropTeamSlot;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Time;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Time.Client;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Time.Ticks;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Time.Timer;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Utils.Guids;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Turrets;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Turrets.RotatingTower;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Weapons.Mods.DoT;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Weapons.Mods.Hermit;
+using Talvitec.Meta.Engine.Core.Commons;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+using Talvitec.Meta.Engine.Core.Engine.Model.EntityModel;
+using Talvitec.Meta.Engine.Core.MetaModel;
+using Talvitec.Meta.Engine.Core.MetaModel.AbilityModel;
+using Talvitec.Meta.Engine.Core.MetaModel.ActivationModel;
+using Sample.HeadAndNet.Engine.Features.Abilities.Core;
+using Sample.HeadAndNet.Model.AbilityModel;
+using Sample.HeadAndNet.Model.Characters;
+using Sample.HeadAndNet.Model.Gameplay.Beacon;
+using Sample.HeadAndNet.Model.Physics;
+using Sample.HeadAndNet.Model.Replication;
+using Sample.HeadAndNet.Model.SpawnPointModel;
+using Sample.HeadAndNet.Model.Time;
+using Sample.HeadAndNet.Shared.Ecs.Components.Damage;
+using Sample.HeadAndNet.Shared.Ecs.Weapons.Mods.Shield;
+using UnityEngine;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
+{
+
+// :: COMPONENTS ::
+
+    public sealed partial class ServerEntity
+    {
+        /// <summary>
+        /// Flag component: its presence on the entity is the whole state and it carries no data.
+        /// </summary>
+        public bool isUseHealthRegenerationActivateBorder
+        {
+            get => HasComponent(22);
+            set
+            {
+                // Entitas throws when adding a component that is already present or removing one
+                // that is absent. This guard makes setting the flag to its current value a no-op
+                // instead.
+                if (value != isUseHealthRegenerationActivateBorder)
+                {
+                    var index = 22;
+                    if (value)
+                    {
+                        // Pooled instances are reused before falling back to the shared instance.
+                        // Flag components hold no fields, so any instance works.
+                        var componentPool = GetComponentPool(index);
+                        var component = componentPool.Count > 0
+                                ? componentPool.Pop()
+                                : useHealthRegenerationActivateBorderComponent;
+    
+                        // Adding fires the entity's component-added event, so groups and reactive
+                        // systems watching this index see the change.
+                        AddComponent(index, component);
+                    }
+                    else
+                    {
+                        // The removed instance goes back into the component pool for this index.
+                        RemoveComponent(index);
+                    }
+                }
+            }
+        }
+    }
+    
+    public partial class ServerEntity 
+    {
+        /// <summary>
+        /// The index must match the one used by hasVelocity and the Add/Replace/Remove methods
+        /// below. GetComponent throws when the component is absent, so check hasVelocity first.
+        /// </summary>
+        public VelocityComponent velocity => (VelocityComponent) GetComponent(176);
+        public bool hasVelocity => HasComponent(176);
+
+        /// <summary>
+        /// Throws if the entity already has a velocity. Use ReplaceVelocity when the component may
+        /// already exist.
+        /// </summary>
+        public void AddVelocity(UnityEngine.Vector3 newValue)
+        {
+            var index = 176;
+            // CreateComponent may return a pooled instance that still holds the last value. Every
+            // field is therefore assigned before the component is attached.
+            var component = (VelocityComponent) CreateComponent(index, typeof(VelocityComponent));
+            component.value = newValue;
+            AddComponent(index, component);
+        }
+
+        /// <summary>
+        /// Works whether or not the component is present: it adds when absent and replaces when
+        /// present. Either way observers are notified, which assigning to velocity.value directly
+        /// would not do.
+        /// </summary>
+        public void ReplaceVelocity(UnityEngine.Vector3 newValue)
+        {
+            var index = 176;
+            var component = (VelocityComponent) CreateComponent(index, typeof(VelocityComponent));
+            component.value = newValue;
+            // The previous instance is returned to the pool. Keep no reference to it after this
+            // call, because a later Create may hand it out with new values.
+            ReplaceComponent(index, component);
+        }
+
+        /// <summary>
+        /// Throws if the entity has no velocity. Check hasVelocity when that is not certain.
+        /// </summary>
+        public void RemoveVelocity()
+        {
+            RemoveComponent(176);
+        }
+    }
+    
+    public partial class ServerEntity 
+    {
+        public ViewDirectionComponent viewDirection => (ViewDirectionComponent) GetComponent(23);
+        public bool hasViewDirection => HasComponent(23);
+
+        /// <summary>
+        /// The vector is stored exactly as given. No normalization or zero-length check happens
+        /// here.
+        /// </summary>
+        public void AddViewDirection(UnityEngine.Vector3 newValue)
+        {
+            var index = 23;
+            var component = (ViewDirectionComponent) CreateComponent(index, typeof(ViewDirectionComponent));
+            component.value = newValue;
+            AddComponent(index, component);
+        }
+
+        public void ReplaceViewDirection(UnityEngine.Vector3 newValue)
+        {
+            var index = 23;
+            var component = (ViewDirectionComponent) CreateComponent(index, typeof(ViewDirectionComponent));
+            component.value = newValue;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveViewDirection()
+        {
+            RemoveComponent(23);
+        }
+    }
+
+    public sealed partial class ServerEntity
+    {
+        /// <summary>
+        /// Flag component with the same add/remove rules as the other flag properties. The index
+        /// must stay the one read by the getter.
+        /// </summary>
+        public bool isVisibilityTrackAbility
+        {
+            get => HasComponent(209);
+            set
+            {
+                // Skips the add or remove when the value is unchanged, so Entitas does not throw
+                // on a duplicate add or a missing remove.
+                if (value != isVisibilityTrackAbility)
+                {
+                    var index = 209;
+                    if (value)
+                    {
+                        var componentPool = GetComponentPool(index);
+                        var component = componentPool.Count > 0
+                                ? componentPool.Pop()
+                                : visibilityTrackAbilityComponent;
+    
+                        AddComponent(index, component);
+                    }
+                    else
+                    {
+                        RemoveComponent(index);
+                    }
+                }
+            }
+        }
+    }
+    
+    public partial class ServerEntity 
+    {
+        public WeaponBurstSizeComponent weaponBurstSize => (WeaponBurstSizeComponent) GetComponent(222);
+        public bool hasWeaponBurstSize => HasComponent(222);
+
+        /// <summary>
+        /// Both fields are unsigned. Callers must check for zero before decrementing: in an
+        /// unchecked context 0u - 1 wraps to 4294967295.
+        /// </summary>
+        public void AddWeaponBurstSize(System.UInt32 newNeedShoot, System.UInt32 newFrame)
+        {
+            var index = 222;
+            var component = (WeaponBurstSizeComponent) CreateComponent(index, typeof(WeaponBurstSizeComponent));
+            // Both fields are set even on replace, because a pooled instance would otherwise keep
+            // values from its previous owner.
+            component.needShoot = newNeedShoot;
+            component.frame = newFrame;
+            AddComponent(index, component);
+        }
+
+        public void ReplaceWeaponBurstSize(System.UInt32 newNeedShoot, System.UInt32 newFrame)
+        {
+            var index = 222;
+            var component = (WeaponBurstSizeComponent) CreateComponent(index, typeof(WeaponBurstSizeComponent));
+            component.needShoot = newNeedShoot;
+            component.frame = newFrame;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveWeaponBurstSize()
+        {
+            RemoveComponent(222);
+        }
+    }
+
+    public partial class ServerEntity 
+    {
+        public WeaponClipComponent weaponClip => (WeaponClipComponent) GetComponent(210);
+        public bool hasWeaponClip => HasComponent(210);
+
+        /// <summary>
+        /// rounds is unsigned, so it can never go negative. Subtracting past zero wraps to a very
+        /// large count, not an error.
+        /// </summary>
+        public void AddWeaponClip(System.UInt32 newRounds)
+        {
+            var index = 210;
+            var component = (WeaponClipComponent) CreateComponent(index, typeof(WeaponClipComponent));
+            component.rounds = newRounds;
+            AddComponent(index, component);
+        }
+
+        public void ReplaceWeaponClip(System.UInt32 newRounds)
+        {
+            var index = 210;
+            var component = (WeaponClipComponent) CreateComponent(index, typeof(WeaponClipComponent));
+            component.rounds = newRounds;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveWeaponClip()
+        {
+            RemoveComponent(210);
+        }
+    }
+
+    public sealed partial class ServerEntity
+    {
+        /// <summary>
+        /// Presence of this component means reloading is in progress. Setting it to true twice adds
+        /// it only once.
+        /// </summary>
+        public bool isWeaponClipReloading
+        {
+            get => HasComponent(211);
+            set
+            {
+                if (value != isWeaponClipReloading)
+                {
+                    var index = 211;
+                    if (value)
+                    {
+                        var componentPool = GetComponentPool(index);
+                        var component = componentPool.Count > 0
+                                ? componentPool.Pop()
+                                : weaponClipReloadingComponent;
+    
+                        AddComponent(index, component);
+                    }
+                    else
+                    {
+                        RemoveComponent(index);
+                    }
+                }
+            }
+        }
+    }
+    
+    public partial class ServerEntity 
+    {
+        public WeaponComponent weapon => (WeaponComponent) GetComponent(223);
+        public bool hasWeapon => HasComponent(223);
+
+        /// <summary>
+        /// Throws if a weapon component is already present. perksLevels is stored by reference, not
+        /// copied.
+        /// </summary>
+        public void AddWeapon(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newId, Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId> newCharacterIdOpt, System.Int32 newLevel, System.Collections.Generic.IReadOnlyDictionary<int, int> newPerksLevels)
+        {
+            var index = 223;
+            var component = (WeaponComponent) CreateComponent(index, typeof(WeaponComponent));
+            component.id = newId;
+            component.characterIdOpt = newCharacterIdOpt;
+            component.level = newLevel;
+            // The dictionary is shared with the caller. Later changes through a mutable reference
+            // show up here without any replace event.
+            component.perksLevels = newPerksLevels;
+            AddComponent(index, component);
+        }
+
+        /// <summary>
+        /// A fresh component is built instead of mutating the existing one, so systems reacting to
+        /// replacement see the new id, level and perks.
+        /// </summary>
+        public void ReplaceWeapon(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newId, Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId> newCharacterIdOpt, System.Int32 newLevel, System.Collections.Generic.IReadOnlyDictionary<int, int> newPerksLevels)
+        {
+            var index = 223;
+            var component = (WeaponComponent) CreateComponent(index, typeof(WeaponComponent));
+            component.id = newId;
+            component.characterIdOpt = newCharacterIdOpt;
+            component.level = newLevel;
+            component.perksLevels = newPerksLevels;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveWeapon()
+        {
+            RemoveComponent(223);
+        }
+    }
+
+    public partial class ServerEntity 
+    {
+        public WeaponMetaDefinitionsComponent weaponMetaDefinitions => (WeaponMetaDefinitionsComponent) GetComponent(224);
+        public bool hasWeaponMetaDefinitions => HasComponent(224);
+
+        /// <summary>
+        /// multipleTargets is a Maybe, so the absent case is kept distinct from any integer value.
+        /// </summary>
+        public void AddWeaponMetaDefinitions(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newWeaponId, System.Int32 newDamage, Talvitec.Meta.Engine.Core.Commons.Maybe<int> newMultipleTargets)
+        {
+            var index = 224;
+            var component = (WeaponMetaDefinitionsComponent) CreateComponent(index, typeof(WeaponMetaDefinitionsComponent));
+            component.weaponId = newWeaponId;
+            component.damage = newDamage;
+            component.multipleTargets = newMultipleTargets;
+            AddComponent(index, component);
+        }
+
+        public void ReplaceWeaponMetaDefinitions(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newWeaponId, System.Int32 newDamage, Talvitec.Meta.Engine.Core.Commons.Maybe<int> newMultipleTargets)
+        {
+            var index = 224;
+            var component = (WeaponMetaDefinitionsComponent) CreateComponent(index, typeof(WeaponMetaDefinitionsComponent));
+            component.weaponId = newWeaponId;
+            component.damage = newDamage;
+            component.multipleTargets = newMultipleTargets;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveWeaponMetaDefinitions()
+        {
+            RemoveComponent(224);
+        }
+    }
+
+    public partial class ServerEntity 
+    {
+        public WeaponMultipleTargetsComponent weaponMultipleTargets => (WeaponMultipleTargetsComponent) GetComponent(225);
+        public bool hasWeaponMultipleTargets => HasComponent(225);
+
+        /// <summary>
+        /// targetsCount is a plain int with no range check here. Zero and negative values are
+        /// stored as given.
+        /// </summary>
+        public void AddWeaponMultipleTargets(System.Int32 newTargetsCount)
+        {
+            var index = 225;
+            var component = (WeaponMultipleTargetsComponent) CreateComponent(index, typeof(WeaponMultipleTargetsComponent));
+            component.targetsCount = newTargetsCount;
+            AddComponent(index, component);
+        }
+
+        public void ReplaceWeaponMultipleTargets(System.Int32 newTargetsCount)
+        {
+            var index = 225;
+            var component = (WeaponMultipleTargetsComponent) CreateComponent(index, typeof(WeaponMultipleTargetsComponent));
+            component.targetsCount = newTargetsCount;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveWeaponMultipleTargets()
+        {
+            RemoveComponent(225);
+        }
+    }
+
+    public partial class ServerEntity 
+    {
+        public WeaponShootingTimePointsComponent weaponShootingTimePoints => (WeaponShootingTimePointsComponent) GetComponent(226);
+        public bool hasWeaponShootingTimePoints => HasComponent(226);
+
+        /// <summary>
+        /// The float is stored unchanged. Any unit or range is up to the systems that read it.
+        /// </summary>
+        public void AddWeaponShootingTimePoints(System.Single newValue)
+        {
+            var index = 226;
+            var component = (WeaponShootingTimePointsComponent) CreateComponent(index, typeof(WeaponShootingTimePointsComponent));
+            component.value = newValue;
+            AddComponent(index, component);
+        }
+
+        public void ReplaceWeaponShootingTimePoints(System.Single newValue)
+        {
+            var index = 226;
+            var component = (WeaponShootingTimePointsComponent) CreateComponent(index, typeof(WeaponShootingTimePointsComponent));
+            component.value = newValue;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveWeaponShootingTimePoints()
+        {
+            RemoveComponent(226);
+        }
+    }
+
+    public partial class ServerEntity 
+    {
+        public WeaponTimeoutComponent weaponTimeout => (WeaponTimeoutComponent) GetComponent(227);
+        public bool hasWeaponTimeout => HasComponent(227);
+
+        /// <summary>
+        /// Stored as given. Replace on every change so timeout observers are notified.
+        /// </summary>
+        public void AddWeaponTimeout(System.Single newValue)
+        {
+            var index = 227;
+            var component = (WeaponTimeoutComponent) CreateComponent(index, typeof(WeaponTimeoutComponent));
+            component.value = newValue;
+            AddComponent(index, component);
+        }
+
+        public void ReplaceWeaponTimeout(System.Single newValue)
+        {
+            var index = 227;
+            var component = (WeaponTimeoutComponent) CreateComponent(index, typeof(WeaponTimeoutComponent));
+            component.value = newValue;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveWeaponTimeout()
+        {
+            RemoveComponent(227);
+        }
+    }
+
+    public partial class ServerEntity 
+    {
+        public ZoneBeholderComponent zoneBeholder => (ZoneBeholderComponent) GetComponent(228);
+        public bool hasZoneBeholder => HasComponent(228);
+
+        /// <summary>
+        /// Both collections are kept by reference. Adding or removing entries in place changes the
+        /// component silently. Call ReplaceZoneBeholder when observers must react.
+        /// </summary>
+        public void AddZoneBeholder(System.Collections.Generic.Dictionary<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneInstanceId, int> newZonePopulation, System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.DamageZoneBeholderUnit> newPopulatedZones)
+        {
+            var index = 228;
+            var component = (ZoneBeholderComponent) CreateComponent(index, typeof(ZoneBeholderComponent));
+            component.zonePopulation = newZonePopulation;
+            component.populatedZones = newPopulatedZones;
+            AddComponent(index, component);
+        }
+
+        /// <summary>
+        /// Passing the same collections again still fires a replace event. The component instance
+        /// is new even if its contents are not.
+        /// </summary>
+        public void ReplaceZoneBeholder(System.Collections.Generic.Dictionary<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneInstanceId, int> newZonePopulation, System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.DamageZoneBeholderUnit> newPopulatedZones)
+        {
+            var index = 228;
+            var component = (ZoneBeholderComponent) CreateComponent(index, typeof(ZoneBeholderComponent));
+            component.zonePopulation = newZonePopulation;
+            component.populatedZones = newPopulatedZones;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveZoneBeholder()
+        {
+            RemoveComponent(228);
+        }
+    }
+
+    public partial class ServerEntity 
+    {
+        public ZoneOwnersComponent zoneOwners => (ZoneOwnersComponent) GetComponent(229);
+        public bool hasZoneOwners => HasComponent(229);
+
+        /// <summary>
+        /// The set is stored by reference. Duplicate ids collapse by HashSet semantics, so the
+        /// owner count equals the number of distinct ids.
+        /// </summary>
+        public void AddZoneOwners(System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newIds)
+        {
+            var index = 229;
+            var component = (ZoneOwnersComponent) CreateComponent(index, typeof(ZoneOwnersComponent));
+            component.ids = newIds;
+            AddComponent(index, component);
+        }
+
+        /// <summary>
+        /// Mutating the current set in place triggers no event. Replacing with a new or the same
+        /// set is what notifies observers.
+        /// </summary>
+        public void ReplaceZoneOwners(System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newIds)
+        {
+            var index = 229;
+            var component = (ZoneOwnersComponent) CreateComponent(index, typeof(ZoneOwnersComponent));
+            component.ids = newIds;
+            ReplaceComponent(index, component);
+        }
+
+        public void RemoveZoneOwners()
+        {
+            RemoveComponent(229);
+        }
+    }
+
+    public partial class ServerEntity 
+    {
+        public ZonePopulatedComponent zonePopulated => (ZonePopulatedComponent) GetComponent(230);
+        public bool hasZonePopulated => HasComponent(230);
+
+        /// <summary>
+        /// The population set is shared with the caller. In-place edits are not observed until
+        /// ReplaceZonePopulated is called.
+        /// </summary>
+        public void AddZonePopulated(System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newPopulation)
+        {
+            var index = 230;
+            var component = (ZonePopulatedComponent) CreateComponent(index, typeof(ZonePopulatedComponent));
+            component.population = newPopulation;
+            AddComponent(index, component);
+        }
+
+        public void ReplaceZonePopulated(System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newPopulation)
+        {
+            var index = 230;
+            var component = (ZonePopulatedComponent) CreateComponent(index, typeof(ZonePopulatedComponent));
+            component.population = newPopulation;
+            ReplaceComponent(index, component);
+        }
+
+        /// <summary>
+        /// Throws if the component is absent. Removing it does not clear the set, which the caller
+        /// may still hold.
+        /// </summary>
+        public void RemoveZonePopulated()
+        {
+            RemoveComponent(230);
+        }
+    }
+}

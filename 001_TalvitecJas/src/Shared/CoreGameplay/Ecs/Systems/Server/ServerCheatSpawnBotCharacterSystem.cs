@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Config;
+using Talvitec.Jas.Meta.Model.Utils;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
+using Talvitec.Jas.Shared.Extensions;
+using Talvitec.Jas.Shared.Logging;
+using Talvitec.Jas.Shared.Model;
+using Talvitec.Jas.Shared.Network;
+using Talvitec.Jas.Shared.Network.Messages;
+using Talvitec.Jas.Shared.Utils;
+using Talvitec.Meta.Engine.Core.Commons;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+
+namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server
+{
+    /// <summary>
+    /// Handles the debug spawn request. It creates a bot actor in the requested team and gives it
+    /// one character.
+    /// </summary>
+    public class ServerCheatSpawnBotCharacterSystem : ServerSpawnSystemBase<CheatSpawnBotRequest>
+    {
+        private readonly IActorsManager _actorsManager;
+        private readonly IAiBrainResolver _aiBrainResolver;
+
+        public ServerCheatSpawnBotCharacterSystem(Contexts contexts, JasGameConfig gameConfig,
+            IActorsManager actorsManager, IAiBrainResolver aiBrainResolver,
+            IEntityIdentityFactory entityIdentity)
+            : base(contexts, gameConfig, entityIdentity, NullSpawnPointResolver.Instance)
+        {
+            _actorsManager = actorsManager;
+            _aiBrainResolver = aiBrainResolver;
+        }
+
+        protected override void Handle(PlayerId playerId, INetworkPeer peer,
+            CheatSpawnBotRequest request)
+        {
+            var botTeam = new Team(request.BotTeam);
+            var botActor = _actorsManager.CreateBotActor(botTeam, Maybe<string>.None);
+
+            if (!request.Name.IsNullOrEmpty())
+                botActor.Entity.AddPlayerName(request.Name);
+
+            // The resolver's brain is used when present. Otherwise the bot is its own brain, using
+            // its actor id. The actor and the character get the same brain.
+            CcgActorId aiBrain;
+
+            if (_aiBrainResolver.ResolverAiBrain().TryGet(out var resolved))
+                aiBrain = resolved;
+            else
+                aiBrain = botActor.GetActorId();
+
+            botActor.Entity.AddAiBrain(aiBrain);
+
+            // The spawn point argument is a fixed Left(0). A requested position replaces the
+            // character's position after creation.
+            var result = CreateCharacter(botActor, BlueprintId.ValueOf(request.Character.Id),
+                request.Character.Level, DictionaryUtils.Empty<int, int>(),
+                Maybe<ServerEntity>.None, Either<int, ResolvedSpawnPoint>.Left(0),
+                Maybe.Some(aiBrain));
+
+            // A failed spawn is only logged. No position or weapons are applied.
+            if (result.TryGetLeft(out var error))
+            {
+                Log.Error(error);
+                return;
+            }
+
+            var character = result.GetRight();
+
+            if (request.CharacterPosition.TryGet(out var position))
+                character.Entity.ReplacePosition(position.ToUnity());
+
+            // A null or empty weapon list requests no weapons.
+            if (request.CharacterWeapon == null || request.CharacterWeapon.Count <= 0)
+                return;
+
+            foreach (var characterWeapon in request.CharacterWeapon)
+            {
+                var weaponId = BlueprintId.ValueOf(characterWeapon.Id);
+                
+                // Each weapon is a separate spawn request for its slot, and each gets a new empty
+                // dictionary.
+                WeaponSpawnRequest.RequestWeaponSpawn(Contexts,
+                    character.GetId(), SlotNumber.ValueOf((int) characterWeapon.Slot),
+                    weaponId, characterWeapon.Level, new Dictionary<int, int>());
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
+
+namespace Talvitec.Melnetra.Client.Core.Components {
+    /// <summary>
+    /// Carries the tab model an event concerns; Model can be replaced after construction.
+    /// </summary>
+    public class TabEventArgs : GameEventArgs {
+        public TabEventArgs(GUIModelTab model) {
+            Model = model;
+        }
+
+        public GUIModelTab Model { get; set; }
+    }
+
+}

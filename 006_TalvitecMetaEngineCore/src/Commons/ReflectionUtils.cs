@@ -1,0 +1,24 @@
+using System.Linq.Expressions;
+using System.Reflection;
+
+namespace Talvitec.Meta.Engine.Core.Commons
+{
+    static class ReflectionUtils
+    {
+        /// <summary>
+        /// Returns the method called at the top of the lambda body: () =&gt; Foo.Bar() gives Bar. A
+        /// body that is not a method call throws InvalidCastException.
+        /// </summary>
+        public static MethodInfo GetMethodInfo(Expression<System.Action> expression)
+        {
+            var mi = ((MethodCallExpression) expression.Body).Method;
+            return mi;
+        }
+
+        public static MethodInfo GetMethodInfo<TClass>(Expression<System.Action<TClass>> expression)
+        {
+            var mi = ((MethodCallExpression) expression.Body).Method;
+            return mi;
+        }
+    }
+}
