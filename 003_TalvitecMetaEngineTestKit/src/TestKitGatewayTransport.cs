@@ -197,8 +197,8 @@ namespace Talvitec.Meta.Engine.TestKit
                     new DefaultPlayerPublicProfileBuilder(),
                     commandsExecutor: _commandsExecutor,
                     hooksExecutor: _hooksExecutor,
-                    workQueue: new TestKitWorkQueue(),
-                    playerSnapshotStep: _options.PlayerSnapshotStep,
+                    saveSnapshotsQueue: new TestKitWorkQueue(),
+                    savePlayerSnapshotStep: _options.PlayerSnapshotStep,
                     invalidateGameConfig: _options.InvalidatePlayerGameConfig);
             }
             return authResponse;
@@ -263,14 +263,14 @@ namespace Talvitec.Meta.Engine.TestKit
         private GetConfigRpc.Response HandleGetConfigRequest(GetConfigRpc.Request getConfigRequest)
         {
             var config = _gameConfigRepository.GetGameConfig(new Version(getConfigRequest.Version));
-            var configDto = ModelToDtoConverter.CreateGameConfigDto(config, useCompression: true);
+            var configDto = ModelToDtoConverter.CreateGameConfigDto(config, internStrings: true);
             return new GetConfigRpc.Response { ConfigDto = configDto };
         }
 
         private GetConfigChunkRpc.Response HandleGetConfigChunkRequest(GetConfigChunkRpc.Request request)
         {
             var config = _gameConfigRepository.GetGameConfig(new Version(request.Version));
-            var configDto = ModelToDtoConverter.CreateGameConfigDto(config, useCompression: true);
+            var configDto = ModelToDtoConverter.CreateGameConfigDto(config, internStrings: true);
             // The whole config is sent as a single chunk, with a new SplitId on every call.
             var chunk = MsgPackSerializer.Instance.SerializeToByteArrayWithCompression(configDto);
             return new GetConfigChunkRpc.Response
@@ -329,9 +329,9 @@ namespace Talvitec.Meta.Engine.TestKit
         private static Api.Protocol.Player.Transaction ToDto(CommandResult result)
         {
             return new Api.Protocol.Player.Transaction(
-                utcWhenExecuted: result.ExecutionDateTime,
+                timestamp: result.ExecutionDateTime,
                 gameConfigVersion: result.GameConfigVersion.Value,
-                playerProfileVersion: result.PlayerVersion.Value,
+                playerVersion: result.PlayerVersion.Value,
                 events: ModelToDtoConverter.CreateEventsDto(result.Events)
             );
         }

@@ -1,4 +1,4 @@
-using Talvitec.Meta.Engine.Api.Protocol.Auth.AuthorizeRpc;
+using static Talvitec.Meta.Engine.Api.Protocol.Auth.AuthorizeRpc;
 using Talvitec.Meta.Engine.Core.Auth;
 
 namespace Talvitec.Meta.Engine.Client

@@ -2,16 +2,12 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Talvitec.Meta.Engine.Commons;
-using Talvitec.Meta.Engine.Commons.Serialization.Json;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.EventSourcing;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Engine.Serialization;
 using Talvitec.Meta.Engine.Core.Lobby;
-using Talvitec.Meta.Engine.Core.Lobby.Serialization;
-using Talvitec.Meta.Engine.Transport.Common;
-using Talvitec.Meta.Engine.Transport.WebSocket;
 using Newtonsoft.Json;
 using Player = Talvitec.Meta.Engine.Core.Engine.Model.Player;
 using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
@@ -113,7 +109,7 @@ namespace Talvitec.Meta.Engine.Client
 
       // A new registry for each reset, so later command events are replayed into this Player and
       // not into a discarded one.
-      var eventRegistry = new EventsRegistry(isReadOnly: false);
+      var eventRegistry = new EventsRegistry(@readonly: false);
 
       var player = new Player(
         playerSnapshot.Value.Id,
@@ -180,11 +176,4 @@ namespace Talvitec.Meta.Engine.Client
     HttpContent Serialize<T>(T request);
     T Deserialize<T>(byte[] bytes);
   }
-
-  public delegate void LobbyDataChangedEvent(LobbyDataChangedNotification notification);
-  public delegate void LobbyInviteReceivedEvent(LobbyInvitePlayerNotification notification);
-  public delegate void LobbyMemberDataChangedEvent(LobbyMemberDataChangedNotification notification);
-  public delegate void LobbyMemberJoinedEvent(LobbyMemberJoinedNotification notification);
-  public delegate void LobbyMemberLeaveEvent(LobbyMemberLeaveNotification notification);
-  public delegate void LobbyOwnerChangedEvent(LobbyOwnerChangedNotification notification);
 }

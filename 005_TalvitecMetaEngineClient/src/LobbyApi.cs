@@ -269,7 +269,7 @@ namespace Talvitec.Meta.Engine.Client
 				var memberId = new PlayerId(member.Id);
 				var memberDataBundle = DtoToModelConverter.CreateBundleSnapshot(
 					member.Data,
-					dataKeysToSerialize: null);
+					internedStrings: null);
 
 				var memberSnapshot = new LobbySnapshot.Member(
 					memberId,
@@ -284,7 +284,7 @@ namespace Talvitec.Meta.Engine.Client
 				new PlayerId(lobbyDto.OwnerId),
 				DtoToModelConverter.CreateBundleSnapshot(
 					lobbyDto.Data,
-					dataKeysToSerialize: null),
+					internedStrings: null),
 				lobbyDto.MembersLimit,
 				members);
 

@@ -11,6 +11,7 @@ using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Engine.Serialization;
 using Talvitec.Meta.Engine.Transport;
+using Transaction = Talvitec.Meta.Engine.Api.Protocol.Player.Transaction;
 using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
 
 namespace Talvitec.Meta.Engine.Client

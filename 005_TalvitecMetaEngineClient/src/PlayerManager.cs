@@ -46,7 +46,7 @@ namespace Talvitec.Meta.Engine.Client {
 
                 if (toBind.Count > 0)
                     await _client.Player.Bind(new AuthFactors(toBind,
-                                                              canBind: true));
+                                                              copy: true));
 
                 return await SyncPlayer();
             }

@@ -98,7 +98,7 @@ namespace Talvitec.Meta.Engine.Core.Auth
 
             var buffer = ReusableBuffer;
             buffer[0] = (byte) (tokenEncryptedLength & 0xff); // Low
-            buffer[1] = (byte) ((tokenEncryptedLength >> 1) & 0xff); // High
+            buffer[1] = (byte) ((tokenEncryptedLength >> 8) & 0xff); // High
             Array.Copy(ReusableMemoryStreamBuffer, 0, buffer, 2, tokenEncryptedLength);
             Array.Copy(tokenHmac, 0, buffer, 2 + tokenEncryptedLength, tokenHmac.Length);
 
@@ -114,7 +114,7 @@ namespace Talvitec.Meta.Engine.Core.Auth
             try
             {
                 var encryptedBytes = Convert.FromBase64String(authTokenEncrypted.Value);
-                var tokenEncryptedLength = (encryptedBytes[1]) << 1 | encryptedBytes[0];
+                var tokenEncryptedLength = (encryptedBytes[1]) << 8 | encryptedBytes[0];
 
                 var ms = GetMemoryStreamWithReusableBuffer();
                 ms.Write(encryptedBytes, 2, tokenEncryptedLength);

@@ -33,6 +33,11 @@ namespace Talvitec.Meta.Engine.Core.Commons
             return new Validated<TModel, TError>(false, default, errors);
         }
 
+        public static Validated<TModel, TError> Fail(TError error)
+        {
+            return Fail(new[] {error});
+        }
+
         public bool IsFail => !IsSuccess;
 
         /// <summary>
@@ -103,6 +108,20 @@ namespace Talvitec.Meta.Engine.Core.Commons
             return Validated<TModel, TError>.Fail(errors);
         }
 
+        public Validated(TModel model) : this(true, model, Array.Empty<TError>())
+        {
+        }
+
+        public static implicit operator Validated<TModel, TError>(ValidatedSuccess<TModel> success)
+        {
+            return Success(success.Model);
+        }
+
+        public static implicit operator Validated<TModel, TError>(ValidatedFail<TError> fail)
+        {
+            return Fail(fail.Errors);
+        }
+
         private Validated(bool isSuccess, TModel model, IReadOnlyCollection<TError> errors)
         {
             IsSuccess = isSuccess;
@@ -113,7 +132,7 @@ namespace Talvitec.Meta.Engine.Core.Commons
 
     public static class Validation
     {
-        public static Validation<TError> Join<TModel, TError>(Validated<TModel, TError> validated, out TModel model)
+        public static Validation<TError> Join<TModel, TError>(this Validated<TModel, TError> validated, out TModel model)
         {
             var validation = new Validation<TError>();
             if (validated.IsSuccess)

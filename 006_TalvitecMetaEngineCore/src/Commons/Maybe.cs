@@ -69,6 +69,20 @@ namespace Talvitec.Meta.Engine.Core.Commons
                 : Maybe<R>.None;
         }
         
+        /// <summary>
+        /// The value; throws when there is none.
+        /// </summary>
+        public T Get()
+        {
+            if (!HasValue) throw new MetaEngineException($"Can't get value from empty Maybe<{typeof(T).Name}>.");
+            return _value;
+        }
+
+        public T GetOrElse()
+        {
+            return _value;
+        }
+
         public T GetOrElse(T defaultValue)
         {
             return HasValue
@@ -129,6 +143,11 @@ namespace Talvitec.Meta.Engine.Core.Commons
                 : "None()";
         }
 
+        public static implicit operator Maybe<T>(T value)
+        {
+            return Some(value);
+        }
+
         public static bool operator ==(Maybe<T> aOpt, Maybe<T> bOpt)
         {
             return aOpt.Equals(bOpt);
@@ -158,7 +177,7 @@ namespace Talvitec.Meta.Engine.Core.Commons
     
     public static class Maybe
     {
-        public static Maybe<T> Some<T>(T value)
+        public static Maybe<T> Some<T>(this T value)
         {
             return Maybe<T>.Some(value);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Talvitec.Meta.Engine.Core.Engine.Flow;
 
 namespace Talvitec.Meta.Engine.Core.Scripts
 {

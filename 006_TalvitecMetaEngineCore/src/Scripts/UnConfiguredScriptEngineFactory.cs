@@ -1,4 +1,5 @@
 using System;
+using Talvitec.Meta.Engine.Core.Engine.Flow;
 
 namespace Talvitec.Meta.Engine.Core.Scripts
 {

@@ -122,7 +122,7 @@ namespace Talvitec.Meta.Engine.Api.Protocol.MessagePack.Resolvers
                 // list, and each element goes through whatever formatter the resolver chain
                 // supplies for the element type.
                 case 0: return new global::MessagePack.Formatters.ArrayFormatter<global::Talvitec.Meta.Engine.Api.Protocol.Auth.AuthorizeRpc.AuthFactor>();
-                // Element type is the nested profile Player, which entry 58 covers.
+                // Element type is the nested profile Player, which the standard resolver covers.
                 case 1: return new global::MessagePack.Formatters.ArrayFormatter<global::Talvitec.Meta.Engine.Api.Protocol.Player.GetPlayerPublicProfileRpc.Response.Player>();
                 // EventEnvelopeDto itself has no entry, so this resolver returns null for it and
                 // the element formatter has to come from another resolver.
@@ -137,38 +137,11 @@ namespace Talvitec.Meta.Engine.Api.Protocol.MessagePack.Resolvers
                 // repeats the contract's namespace, and nested type names are joined with
                 // underscores: GetPlayerPublicProfileRpc.Response.Player becomes
                 // GetPlayerPublicProfileRpc_Response_PlayerFormatter.
-                case 5: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Auth.AuthorizeRpc_AmbiguousResponseFormatter();
-                case 6: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Auth.AuthorizeRpc_AuthFactorFormatter();
                 case 7: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Auth.AuthorizeRpc_AuthorizedResponseFormatter();
                 case 8: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Auth.AuthorizeRpc_RequestFormatter();
                 case 9: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Auth.AuthorizeRpc_ResponseFormatter();
                 case 10: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Auth.BindRpc_RequestFormatter();
                 case 11: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Auth.BindRpc_ResponseFormatter();
-                case 12: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Config.GetConfigChunkRpc_RequestFormatter();
-                case 13: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Config.GetConfigChunkRpc_ResponseFormatter();
-                case 14: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Config.GetConfigRpc_RequestFormatter();
-                case 15: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Config.GetConfigRpc_ResponseFormatter();
-                case 16: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.ErrorFormatter();
-                case 17: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyCreateRpc_RequestFormatter();
-                case 18: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyCreateRpc_ResponseFormatter();
-                case 19: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyDeleteDataRpc_RequestFormatter();
-                case 20: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyDeleteDataRpc_ResponseFormatter();
-                case 21: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyDeleteMemberDataRpc_RequestFormatter();
-                case 22: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyDeleteMemberDataRpc_ResponseFormatter();
-                case 23: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyInvitePlayerRpc_RequestFormatter();
-                case 24: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyInvitePlayerRpc_ResponseFormatter();
-                case 25: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyJoinRpc_RequestFormatter();
-                case 26: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyJoinRpc_ResponseFormatter();
-                case 27: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyKickRpc_RequestFormatter();
-                case 28: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyKickRpc_ResponseFormatter();
-                case 29: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyLeaveRpc_RequestFormatter();
-                case 30: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbyLeaveRpc_ResponseFormatter();
-                case 31: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbySetDataRpc_RequestFormatter();
-                case 32: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbySetDataRpc_ResponseFormatter();
-                case 33: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbySetMemberDataRpc_RequestFormatter();
-                case 34: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbySetMemberDataRpc_ResponseFormatter();
-                case 35: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbySnapshotRpc_RequestFormatter();
-                case 36: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Lobby.LobbySnapshotRpc_ResponseFormatter();
                 case 37: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.CancelMatchingRpc_RequestFormatter();
                 case 38: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.CancelMatchingRpc_ResponseFormatter();
                 case 39: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.GetGameServersRpc_GameServerFormatter();
@@ -178,34 +151,14 @@ namespace Talvitec.Meta.Engine.Api.Protocol.MessagePack.Resolvers
                 case 43: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.MatchMakingTicketFormatter();
                 case 44: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.MatchPlayerRpc_PlayerJoinedResultFormatter();
                 case 45: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.MatchPlayerRpc_PlayerMatchedResultFormatter();
-                case 46: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.MatchPlayerRpc_PlayerWaitsResultFormatter();
-                case 47: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.MatchPlayerRpc_RequestFormatter();
-                case 48: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.MatchPlayerRpc_ResponseFormatter();
-                case 49: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.MatchMaking.MatchPlayerServiceRpc_RequestFormatter();
-                case 50: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.ExecuteCommandRpc_RequestFormatter();
-                case 51: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.ExecuteCommandRpc_ResponseFormatter();
-                case 52: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.FindTransactionRpc_RequestFormatter();
-                case 53: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.FindTransactionRpc_ResponseFormatter();
-                case 54: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetPlayerOnlineStatusRpc_RequestFormatter();
-                case 55: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetPlayerOnlineStatusRpc_ResponseFormatter();
-                case 56: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetPlayerPublicProfileRpc_RequestFormatter();
-                case 57: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetPlayerPublicProfileRpc_ResponseFormatter();
-                // The nested Player needs this entry of its own as well as the array entry 1 used
-                // for FoundPlayers.
-                case 58: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetPlayerPublicProfileRpc_Response_PlayerFormatter();
-                case 59: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetPlayerRpc_RequestFormatter();
-                case 60: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetPlayerRpc_ResponseFormatter();
-                case 61: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetSystemDateTimeRpc_RequestFormatter();
-                case 62: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetSystemDateTimeRpc_ResponseFormatter();
-                case 63: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetTransactionRpc_RequestFormatter();
                 case 64: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.GetTransactionRpc_ResponseFormatter();
                 case 65: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.HandleReceiptRpc_RequestFormatter();
                 case 66: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.HandleReceiptRpc_ResponseFormatter();
                 case 67: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.NotificationRpc_RequestFormatter();
                 case 68: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.NotificationRpc_ResponseFormatter();
                 case 69: return new Talvitec.Meta.Engine.Api.Protocol.MessagePack.Formatters.Talvitec.Meta.Engine.Api.Protocol.Player.TransactionFormatter();
-                // Reached only if the dictionary holds a number with no case here. The type then
-                // looks unsupported, exactly as if it were not listed.
+                // Reached for the listed types that have no generated formatter here. Null lets
+                // the standard resolver that follows write them; it gives the same bytes.
                 default: return null;
             }
         }

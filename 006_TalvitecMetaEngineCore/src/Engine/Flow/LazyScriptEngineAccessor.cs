@@ -9,7 +9,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Flow
     public class LazyScriptEngineAccessor : IScriptEngine, IDisposable
     {
         private readonly IScriptEnginePool _pool;
-        private Scripts.IScriptEngine _engine;
+        private IScriptEngine _engine;
         private bool _disposed;
 
         public LazyScriptEngineAccessor(IScriptEnginePool pool)
@@ -37,7 +37,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Flow
             _engine = null;
         }
 
-        private Scripts.IScriptEngine GetEngine()
+        private IScriptEngine GetEngine()
         {
             if (_engine != null) return _engine;
             // After Dispose, any evaluation throws instead of taking a new engine from the pool.

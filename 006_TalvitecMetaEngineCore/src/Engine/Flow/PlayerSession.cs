@@ -86,7 +86,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Flow
             _saveSnapshotsQueue = saveSnapshotsQueue;
             // This one registry is handed to every Player the session builds, so it is reset
             // rather than replaced when the player is dropped.
-            _eventsRegistry = new EventsRegistry(applyEvents: false);
+            _eventsRegistry = new EventsRegistry(@readonly: false);
         }
 
         public static PlayerSession Start(
@@ -300,7 +300,9 @@ namespace Talvitec.Meta.Engine.Core.Engine.Flow
             if (isNewPlayer)
             {
                 // Thrown inside the unit of work, so Dispose discards the player that LoadPlayer
-                // just built.
+                // just built; its unsaved version-0 snapshot goes too, so the next GetPlayer
+                // still creates the player.
+                _lastSnapshot = Maybe<Versioned<PlayerSnapshot>>.None;
                 throw new MetaEngineException("An attempt to execute a command before the player was created");
             }
 
@@ -378,7 +380,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Flow
 
             if (playerName == _player.Name)
             {
-                _playersRepository.SaveTransaction(PlayerId, new SaveTransactionOperation(tx));
+                _playersRepository.SaveTransaction(PlayerId, new ITransactionOperation[] {new SaveTransactionOperation(tx)});
             }
             else
             {
@@ -572,14 +574,14 @@ namespace Talvitec.Meta.Engine.Core.Engine.Flow
             if (player.Snapshot.TryGet(out var snapshot))
             {
                 // A separate registry keeps the replayed events out of the session's own registry.
-                restoredPlayer = new Player(playerId, gameConfig, new EventsRegistry(applyEvents: false), snapshot.Value, events);
+                restoredPlayer = new Player(playerId, gameConfig, new EventsRegistry(@readonly: false), snapshot.Value, events);
             }
             else
             {
                 restoredPlayer = new Player(
                     playerId,
                     gameConfig,
-                    new EventsRegistry(applyEvents: false),
+                    new EventsRegistry(@readonly: false),
                     BundleSnapshot.Empty,
                     CharactersCollectionSnapshot.Empty,
                     ItemsCollectionSnapshot.Empty,

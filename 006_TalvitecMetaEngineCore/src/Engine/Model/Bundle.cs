@@ -48,6 +48,14 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
 		{
 		}
 
+		/// <summary>
+		/// Lets a collection initializer fill the bundle; the same as the indexer's set.
+		/// </summary>
+		public void Add(BundleKey key, BundleValue value)
+		{
+			Set(key, value);
+		}
+
 		public bool TryGet(BundleKey key, out BundleValue value)
 		{
 			Ensure.NotNull(key, "key");
@@ -229,7 +237,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
 					dictionary[key] = value;
 				}
 			}
-			return new BundleSnapshot(dictionary, isDeepCopy: false);
+			return new BundleSnapshot(dictionary, copyTable: false);
 		}
 
 		public static Bundle operator /(Bundle bundle, BundleKey key)

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
+using Talvitec.Meta.Engine.Core.Engine.Services;
 using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
 
 namespace Talvitec.Meta.Engine.Core.Engine.Persistence.InMemory {

@@ -1,0 +1,34 @@
+using Talvitec.Meta.Engine.Core.Engine.Serialization;
+using Talvitec.Meta.Engine.Core.Lobby;
+using MessagePack;
+
+namespace Talvitec.Meta.Engine.Api.Protocol.Lobby
+{
+    public static class LobbyCreateRpc
+    {
+        [MessagePackObject]
+        public sealed class Request : IRpcCodeProvider
+        {
+            public RpcCode RpcCode() => global::Talvitec.Meta.Engine.Api.Protocol.RpcCode.LobbyCreate;
+
+            [Key(0)]
+            public string LobbyId { get; set; }
+
+            [Key(1)]
+            public BundleDto LobbyData { get; set; }
+
+            [Key(2)]
+            public BundleDto OwnerData { get; set; }
+
+            [Key(3)]
+            public int MembersLimit { get; set; }
+        }
+
+        [MessagePackObject]
+        public sealed class Response
+        {
+            [Key(0)]
+            public LobbyDto Lobby { get; set; }
+        }
+    }
+}

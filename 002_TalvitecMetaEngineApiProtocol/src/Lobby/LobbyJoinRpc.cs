@@ -1,0 +1,28 @@
+using Talvitec.Meta.Engine.Core.Engine.Serialization;
+using Talvitec.Meta.Engine.Core.Lobby;
+using MessagePack;
+
+namespace Talvitec.Meta.Engine.Api.Protocol.Lobby
+{
+    public static class LobbyJoinRpc
+    {
+        [MessagePackObject]
+        public sealed class Request : IRpcCodeProvider
+        {
+            public RpcCode RpcCode() => global::Talvitec.Meta.Engine.Api.Protocol.RpcCode.LobbyJoin;
+
+            [Key(0)]
+            public string LobbyId { get; set; }
+
+            [Key(1)]
+            public BundleDto MemberData { get; set; }
+        }
+
+        [MessagePackObject]
+        public sealed class Response
+        {
+            [Key(0)]
+            public LobbyDto Lobby { get; set; }
+        }
+    }
+}

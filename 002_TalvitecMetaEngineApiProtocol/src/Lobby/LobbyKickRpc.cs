@@ -1,0 +1,27 @@
+using Talvitec.Meta.Engine.Core.Lobby;
+using MessagePack;
+
+namespace Talvitec.Meta.Engine.Api.Protocol.Lobby
+{
+    public static class LobbyKickRpc
+    {
+        [MessagePackObject]
+        public sealed class Request : IRpcCodeProvider
+        {
+            public RpcCode RpcCode() => global::Talvitec.Meta.Engine.Api.Protocol.RpcCode.LobbyKick;
+
+            [Key(0)]
+            public string LobbyId { get; set; }
+
+            [Key(1)]
+            public string MemberId { get; set; }
+        }
+
+        [MessagePackObject]
+        public sealed class Response
+        {
+            [Key(0)]
+            public LobbyDto Lobby { get; set; }
+        }
+    }
+}

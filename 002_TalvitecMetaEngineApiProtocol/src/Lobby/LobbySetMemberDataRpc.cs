@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Talvitec.Meta.Engine.Core.Engine.Serialization;
+using MessagePack;
+
+namespace Talvitec.Meta.Engine.Api.Protocol.Lobby
+{
+    public static class LobbySetMemberDataRpc
+    {
+        [MessagePackObject]
+        public sealed class Request : IRpcCodeProvider
+        {
+            public RpcCode RpcCode() => global::Talvitec.Meta.Engine.Api.Protocol.RpcCode.LobbySetMemberData;
+
+            [Key(0)]
+            public string LobbyId { get; set; }
+
+            [Key(1)]
+            public List<BundleEntryDto> DataEntries { get; set; }
+        }
+
+        [MessagePackObject]
+        public sealed class Response
+        {
+        }
+    }
+}

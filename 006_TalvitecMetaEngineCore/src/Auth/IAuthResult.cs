@@ -1,0 +1,9 @@
+namespace Talvitec.Meta.Engine.Core.Auth
+{
+    /// <summary>
+    /// Authorized, PlayerNotFound or AmbiguousPlayers.
+    /// </summary>
+    public interface IAuthResult
+    {
+    }
+}

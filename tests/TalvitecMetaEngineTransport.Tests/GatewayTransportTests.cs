@@ -1,0 +1,136 @@
+using System;
+using System.Threading.Tasks;
+using Talvitec.Meta.Engine.Api.Protocol;
+using Talvitec.Meta.Engine.Api.Protocol.Player;
+using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Commons.Serialization;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+using Talvitec.Meta.Engine.Core.Engine.Notifications;
+using Talvitec.Meta.Engine.Core.Engine.Serialization;
+using Talvitec.Meta.Engine.Core.Lobby;
+using Talvitec.Meta.Engine.Transport;
+using Xunit;
+using Error = Talvitec.Meta.Engine.Api.Protocol.Error;
+using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
+
+namespace TalvitecMetaEngineTransport.Tests
+{
+    /// <summary>
+    /// Job M3 over the wire: GatewayTransport as the client builds it, against a loopback gateway.
+    /// </summary>
+    public class GatewayTransportTests : IDisposable
+    {
+        private const byte Msgpack = (byte)SerializationFormat.Msgpack;
+
+        private readonly LoopbackGateway _gateway = new LoopbackGateway();
+        private readonly DefaultTypeRegistry _typeRegistry = new DefaultTypeRegistry();
+        private readonly GatewayTransport _transport;
+
+        public GatewayTransportTests()
+        {
+            _transport = new GatewayTransport("127.0.0.1", _gateway.Port, MsgPackSerializer.Instance, _typeRegistry,
+                new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024);
+        }
+
+        public void Dispose()
+        {
+            _transport.Dispose();
+            _gateway.Dispose();
+        }
+
+        private async Task Connect()
+        {
+            var accepted = _gateway.Accept();
+            await _transport.Connect();
+            Assert.Equal(new byte[] { (byte)'k', (byte)'e', (byte)'k', (byte)ChannelCompression.Lz4, 0, 0, 0, 0 }, await accepted);
+        }
+
+        private Task<GetSystemDateTimeRpc.Response> AskTime(TimeSpan? timeout = null) =>
+            _transport.Send<GetSystemDateTimeRpc.Request, GetSystemDateTimeRpc.Response>(new GetSystemDateTimeRpc.Request(), timeout);
+
+        private static byte[] Serialize<T>(T value) => MsgPackSerializer.Instance.SerializeToByteArray(value);
+
+        [Fact]
+        public async Task Replies_are_matched_to_their_requests_by_id()
+        {
+            await Connect();
+            var first = AskTime();
+            var second = AskTime();
+            var a = await _gateway.Receive();
+            var b = await _gateway.Receive();
+            Assert.Equal((short)RpcCode.SystemGetDateTime, a.RpcCode);
+            Assert.NotEqual(a.RequestId, b.RequestId);
+
+            // Answered in the opposite order.
+            await _gateway.Send(b.RequestId, Msgpack, b.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 222 }));
+            await _gateway.Send(a.RequestId, Msgpack, a.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 111 }));
+
+            Assert.Equal(111, (await first).Ticks);
+            Assert.Equal(222, (await second).Ticks);
+        }
+
+        [Fact]
+        public async Task An_error_reply_fails_the_request_with_its_code()
+        {
+            await Connect();
+            var reply = AskTime();
+            var request = await _gateway.Receive();
+            await _gateway.Send(request.RequestId, Msgpack, -1,
+                Serialize(new Error { Code = (int)ErrorCode.LobbyNotFound, Message = "Lobby not found." }));
+
+            var exception = await Assert.ThrowsAsync<MetaEngineException>(() => reply);
+            Assert.Equal(ErrorCode.LobbyNotFound, exception.ErrorCode);
+        }
+
+        [Fact]
+        public async Task A_request_without_reply_times_out()
+        {
+            await Connect();
+            var reply = AskTime(TimeSpan.FromMilliseconds(100));
+            await _gateway.Receive();
+
+            await Assert.ThrowsAsync<TimeoutException>(() => reply);
+        }
+
+        [Fact]
+        public async Task Pending_requests_fail_on_disconnect()
+        {
+            await Connect();
+            var reply = AskTime();
+            await _gateway.Receive();
+
+            _transport.Disconnect();
+
+            await Assert.ThrowsAsync<MetaEngineException>(() => reply);
+            Assert.False(_transport.Connected);
+            await Assert.ThrowsAsync<MetaEngineException>(() => AskTime());
+        }
+
+        [Fact]
+        public async Task A_server_notification_is_raised_as_its_model()
+        {
+            await Connect();
+            var received = new TaskCompletionSource<(object, DateTime)>();
+            _transport.OnNotification += (notification, sentAt) => received.TrySetResult((notification, sentAt));
+
+            var sentAt = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+            var leave = new LobbyMemberLeaveNotification(new LobbyId("lobby-1"), new Version(3), 1, false, new PlayerId("p2"));
+            var push = new NotificationRpc.Request
+            {
+                PlayerId = "p1",
+                Notification = new NotificationDto
+                {
+                    SendTime = sentAt.Ticks,
+                    Message = ModelToDtoConverter.CreateCustomObjectDto(MsgPackSerializer.Instance, _typeRegistry, leave)
+                }
+            };
+            await _gateway.Send(PlayerNotification.RequestId.Value, Msgpack, (short)RpcCode.PlayerNotification, Serialize(push));
+
+            var (model, at) = await received.Task.WaitAsync(TimeSpan.FromSeconds(5));
+            var notification = Assert.IsType<LobbyMemberLeaveNotification>(model);
+            Assert.Equal(new PlayerId("p2"), notification.MemberId);
+            Assert.Equal(new Version(3), notification.LobbyVersion);
+            Assert.Equal(sentAt, at);
+        }
+    }
+}
