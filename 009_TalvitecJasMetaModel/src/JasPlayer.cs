@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Talvitec.Jas.Meta.Model.Analytics;
 using Talvitec.Jas.Meta.Model.Characters;
+using CharactersCollection = Talvitec.Jas.Meta.Model.Characters.CharactersCollection;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Meta.Model.Leagues;

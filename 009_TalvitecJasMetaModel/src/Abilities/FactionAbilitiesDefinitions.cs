@@ -31,7 +31,7 @@ namespace Talvitec.Jas.Meta.Model.Abilities {
 		/// <summary>
 		/// Faction abilities have no base blueprint; all their data lives in Progression.
 		/// </summary>
-		public Maybe<Blueprint> Base => Maybe.None;
+		public Maybe<Blueprint> Base => Maybe<Blueprint>.None;
 		public UpgradableItemDescription Progression { get; }
 	}
 }

@@ -52,7 +52,7 @@ namespace Talvitec.Jas.Meta.Model.Abilities {
 			}
 			
 			if (!upgradableItemPerkProgressionParserValidated.Model.TryGet(out var valueToBind)) {
-				return Validated.Success(Maybe.None);
+				return Validated.Success(Maybe<Blueprint>.None);
 			}
 			
 			// The built blueprint holds only the perk progressions, under the key the upgrade

@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Talvitec.Jas.Meta.Model.Boss;
 using Talvitec.Jas.Meta.Model.Leagues;
 using Talvitec.Jas.Meta.Model.Shops.LootBox;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Meta.Engine.Core.Meta;
 using JetBrains.Annotations;
 using Newtonsoft.Json;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Shops;
-using Talvitec.Jas.Meta.Model.Store;
 using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Jas.Meta.Model.Analytics;
 using Talvitec.Jas.Meta.Model.Quests;
@@ -50,7 +47,7 @@ namespace Talvitec.Jas.Meta.Model.Analytics {
 			// Read-only callers get an instance with no backing item, so the player's items are
 			// never changed here.
 			if (@readonly) {
-				return new MetaAnalytics(Maybe.None, transactionId, activeSubscriptionId);
+				return new MetaAnalytics(Maybe<Item>.None, transactionId, activeSubscriptionId);
 			}
 
 			item = player.Items.New(AnalyticsItemId.AsString());
@@ -136,6 +133,26 @@ namespace Talvitec.Jas.Meta.Model.Analytics {
 		public void RegisterGrantedFactionExp(Faction faction, int amount) {
 			_receivedThings.Add(new RewardThingDto("factionExp", name: faction.Name, amount));
 		}
+
+		/// <summary>
+		/// Tracked as "reward_received" with the source, its parameters, the container id and the
+		/// things as one Json.NET string. A Void source (a paid loot box slot, whose rewards go out
+		/// with the shop purchase) is not tracked.
+		/// </summary>
+		public void TrackTo(IMetaAnalytics analytics) {
+			if (_source == RewardSource.Void) {
+				return;
+			}
+
+			var attrs = new Bundle {
+				["source"] = _source.Source,
+				["reward_id"] = _rewardContainerId,
+				["reward"] = JsonConvert.SerializeObject(_receivedThings)
+			};
+			_source.StringParam.Just(param => attrs["source_id"] = param);
+			_source.IntParam.Just(param => attrs["source_number"] = param);
+			analytics.Track("reward_received", attrs);
+		}
 	}
 
 	[UsedImplicitly]
@@ -143,7 +160,7 @@ namespace Talvitec.Jas.Meta.Model.Analytics {
 		/// <summary>
 		/// Empty source with no parameters, returned for loot box slots that have a price.
 		/// </summary>
-		public static readonly RewardSource Void = new RewardSource("", Maybe.None, Maybe.None);
+		public static readonly RewardSource Void = new RewardSource("", Maybe<string>.None, Maybe<int>.None);
 		public readonly string Source;
 		public readonly Maybe<string> StringParam;
 		public readonly Maybe<int> IntParam;

@@ -34,7 +34,7 @@ namespace Talvitec.Jas.Meta.Model.Characters
             // slots. Each list keeps the input order.
             foreach (var weaponSlot in weaponSlots)
             {
-                (weaponSlot.Weight == default(Weight) ? abilitySlots : equipmentSlots).Add(weaponSlot);
+                (weaponSlot.Weight == default(Weapons.WeaponWeight) ? abilitySlots : equipmentSlots).Add(weaponSlot);
             }
 
             _blueprint = blueprint;

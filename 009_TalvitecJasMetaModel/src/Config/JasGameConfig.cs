@@ -19,7 +19,7 @@ using Talvitec.Jas.Meta.Model.Shops;
 using Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl;
 using Talvitec.Jas.Meta.Model.Shops.LootBox;
 using Talvitec.Jas.Meta.Model.Shops.LootBox.Config;
-using Talvitec.Jas.Meta.Model.Shops.UpgradeTokensShopResetLimits;
+using Description = Talvitec.Jas.Meta.Model.Shops.UpgradeTokensShopResetLimits.Description;
 using Talvitec.Jas.Meta.Model.Subscriptions;
 using Talvitec.Jas.Meta.Model.Subscriptions.Config;
 using Talvitec.Jas.Meta.Model.Tutorial;

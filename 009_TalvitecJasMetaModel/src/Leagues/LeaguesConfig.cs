@@ -65,7 +65,7 @@ namespace Talvitec.Jas.Meta.Model.Leagues
                 int intervalFrom = marksCounter;
                 int intervalTo   = intervalFrom + divisionConfig.MarksCount - 1;
 
-                var marksRange = Interval.Create(intervalFrom, intervalTo);
+                var marksRange = Interval.Create<int>(intervalFrom, intervalTo);
 
                 // The position counts down within a league: a league with 3 divisions gets 3, 2, 1
                 // in config order.

@@ -108,14 +108,14 @@ namespace Talvitec.Jas.Meta.Model.Maps
                                                                Name = mapName,
                                                                MinFactionLevel = minFactionLevel.Map(value =>
                                                                        (int?) (value - 1))
-                                                                   .GetOrElse(null),
+                                                                   .GetOrElse((int?) null),
                                                                MaxFactionLevel = maxFactionLevel.Map(value =>
                                                                        (int?) (value - 1))
-                                                                   .GetOrElse(null),
+                                                                   .GetOrElse((int?) null),
                                                                MinBattlesCount = minBattlesCount.Map(value => (int?) value)
-                                                                   .GetOrElse(null),
+                                                                   .GetOrElse((int?) null),
                                                                MaxBattlesCount = maxBattlesCount.Map(value => (int?) value)
-                                                                   .GetOrElse(null),
+                                                                   .GetOrElse((int?) null),
                                                                GameModes = gameModes
                                                            };
 

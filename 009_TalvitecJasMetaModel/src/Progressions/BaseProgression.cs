@@ -20,7 +20,7 @@ namespace Talvitec.Jas.Meta.Model.Progressions
 
         public int LastViewedLevelUp
         {
-            get => BackedBundle.GetAsInt(Keys.AccountProgression.Player.LastViewedLevelUp);
+            get => BackedBundle.GetAsInt(Keys.AccountProgression.Player.LastViewedLevelUp, 0);
             set
             {
                 // Only values from 1 to the current Level are accepted, so Level must be raised

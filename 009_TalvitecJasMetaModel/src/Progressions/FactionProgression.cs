@@ -33,7 +33,7 @@ namespace Talvitec.Jas.Meta.Model.Progressions
 
         public override int Level
         {
-            get => BackedBundle.GetAsInt(Keys.AccountProgression.Player.Level);
+            get => BackedBundle.GetAsInt(Keys.AccountProgression.Player.Level, 0);
             protected set => BackedBundle[Keys.AccountProgression.Player.Level] = value;
         }
 
@@ -63,7 +63,7 @@ namespace Talvitec.Jas.Meta.Model.Progressions
 
         public int TotalExp
         {
-            get => BackedBundle.GetAsInt(Keys.AccountProgression.Player.Exp);
+            get => BackedBundle.GetAsInt(Keys.AccountProgression.Player.Exp, 0);
             private set => BackedBundle[Keys.AccountProgression.Player.Exp] = value;
         }
 

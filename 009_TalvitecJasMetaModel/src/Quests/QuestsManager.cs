@@ -192,7 +192,7 @@ namespace Talvitec.Jas.Meta.Model.Quests
 
             // The quest is granted already activated, under the matched bag's tag.
             quest.GrantToPlayer(suitableGroup.Description.Id, suitableGroup.QuestType, suitableBag.AssociatedQuestsTag,
-                activate: true, _analytics, QuestAnalyticsReason.Receive);
+                grantInActiveState: true, _analytics, QuestAnalyticsReason.Receive);
         }
 
         [PublicAPI]

@@ -29,16 +29,16 @@ namespace Talvitec.Jas.Meta.Model.Quests
         public void Inc(PlayerQuest quest)
         {
             var questState = quest.State;
-            // Quests in any state other than None or Timeout count as non-unique. None counts as
-            // unique. Timeout is not counted at all.
-            if (questState != QuestState.None && questState != QuestState.Timeout)
+            // Quests in any state other than Free or Collected count as non-unique. Free counts as
+            // unique. Collected is not counted at all.
+            if (questState != QuestState.Free && questState != QuestState.Collected)
             {
-                IncNonUniq(quest.Description.UniquenessGroup);
+                IncNonUniq(quest.Description.UniquenessGroup.GetOrElse(-1));
                 return;
             }
-            if (questState == QuestState.None)
+            if (questState == QuestState.Free)
             {
-                IncUniq(quest.Description.UniquenessGroup);
+                IncUniq(quest.Description.UniquenessGroup.GetOrElse(-1));
             }
         }
 
@@ -49,6 +49,43 @@ namespace Talvitec.Jas.Meta.Model.Quests
                 return;
             }
             var counts = GetCounts(uniquenessGroup);
+            counts.uniq++;
+        }
+
+        /// <summary>
+        /// A quest outside any uniqueness group is never locked; one inside is locked while any
+        /// quest of its group is held.
+        /// </summary>
+        public bool IsLocked(QuestDescription description)
+        {
+            return description.UniquenessGroup.TryGet(out var group) && GetCounts(group).nonUniq > 0;
+        }
+
+        /// <summary>
+        /// Called when a quest is granted: it moves from the unique to the non-unique count.
+        /// </summary>
+        public void EnterLock(QuestDescription description)
+        {
+            if (!description.UniquenessGroup.TryGet(out var group))
+            {
+                return;
+            }
+            var counts = GetCounts(group);
+            counts.uniq--;
+            counts.nonUniq++;
+        }
+
+        /// <summary>
+        /// Called when a quest returns to the pool: the reverse of EnterLock.
+        /// </summary>
+        public void ExitLock(QuestDescription description)
+        {
+            if (!description.UniquenessGroup.TryGet(out var group))
+            {
+                return;
+            }
+            var counts = GetCounts(group);
+            counts.nonUniq--;
             counts.uniq++;
         }
 

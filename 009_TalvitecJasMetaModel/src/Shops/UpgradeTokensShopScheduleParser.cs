@@ -146,8 +146,8 @@ namespace Talvitec.Jas.Meta.Model.Shops
 			var upgradeTokenValidated = ValidationHelpers.ValidateUpgradeToken(
 				entrySource,
 				blueprint,
-				unitKindPropName: Keys.UpgradeTokensShop.RawConfig.Schedule.UpgradeTokenUnitKind,
-				tokenKindPropName: Keys.UpgradeTokensShop.RawConfig.Schedule.UpgradeTokenKind);
+				unitKindKey: Keys.UpgradeTokensShop.RawConfig.Schedule.UpgradeTokenUnitKind,
+				tokenKindKey: Keys.UpgradeTokensShop.RawConfig.Schedule.UpgradeTokenKind);
 			var upgradeTokenLimitValidated = ValidationHelpers.ValidatedInt(entrySource, blueprint, Keys.UpgradeTokensShop.RawConfig.Schedule.UpgradeTokenLimit);
 			var upgradeTokenPriceValidated = ValidationHelpers.ValidatedPrice(entrySource, blueprint);
 

@@ -30,5 +30,25 @@ namespace Talvitec.Jas.Meta.Model.Tutorial {
       tutorialProgressItem = player.Items.New(TutorialProgressItemId.AsString());
       return new TutorialProgressManager(Maybe.Some(tutorialProgressItem));
     }
+
+    /// <summary>
+    /// Finished once the "metatutorialfinished" step is marked. The answer is cached.
+    /// </summary>
+    public bool IsFinished => _isFinished ??= IsTutorialStepCompleted(TutorialFinishedFlag);
+
+    /// <summary>
+    /// Each completed step is a true flag under its own name; a read-only manager has none.
+    /// </summary>
+    public bool IsTutorialStepCompleted(string tutorialStep) =>
+      _tutorialProgress.TryGet(out var item) && item.TryGet(tutorialStep, out var value) && value.AsBool();
+
+    public void MarkTutorialStepAsCompleted(string tutorialStep) {
+      if(!_tutorialProgress.TryGet(out var item))
+        throw new System.InvalidOperationException("Tutorial progress is read-only");
+
+      item[tutorialStep] = true;
+      if(tutorialStep == TutorialFinishedFlag)
+        _isFinished = true;
+    }
   }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Talvitec.Jas.Meta.Model.Upgrades.Cooking;
 using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Commons;

@@ -10,6 +10,7 @@ using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Jas.Meta.Model.Progressions;
 using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Jas.Meta.Model.Characters;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 namespace Talvitec.Jas.Meta.Model.Upgrades
 {

@@ -1,5 +1,6 @@
 using System.Linq;
 using Talvitec.Jas.Meta.Model.Characters;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 using Talvitec.Jas.Meta.Model.Quests;
 using Talvitec.Jas.Meta.Model.Shops.LootBox;
 using Talvitec.Jas.Meta.Model.Weapons;
@@ -117,6 +118,19 @@ namespace Talvitec.Jas.Meta.Model.Wallets
             _id = id;
             _category = category;
             _subCategory = subCategory;
+        }
+
+        /// <summary>
+        /// The sub-category is written only when there is one.
+        /// </summary>
+        public void FillAnalyticsEventAttrs(Bundle eventAttr)
+        {
+            eventAttr[CurrencyMoveReason.Keys.ItemId] = _id;
+            eventAttr[CurrencyMoveReason.Keys.Category] = _category;
+            if (_subCategory.TryGet(out var subCategory))
+            {
+                eventAttr[CurrencyMoveReason.Keys.SubCategory] = subCategory;
+            }
         }
     }
 }

@@ -37,5 +37,26 @@ namespace Talvitec.Jas.Meta.Model.Wallets
             _perkBranch = perkBranch;
             _perkLevel = perkLevel;
         }
+
+        /// <summary>
+        /// Like a purchase, but with category "upgrade" and the new level; the perk keys are
+        /// written only for a perk upgrade.
+        /// </summary>
+        public void FillAnalyticsEventAttrs(Bundle eventAttr)
+        {
+            eventAttr[CurrencyMoveReason.Keys.ItemId] = _itemId.Value;
+            eventAttr[CurrencyMoveReason.Keys.Category] = UpgradeCategory;
+            eventAttr[CurrencyMoveReason.Keys.SubCategory] = _itemType;
+            eventAttr[CurrencyMoveReason.Keys.Faction] = _faction;
+            eventAttr[UpgradeLevel] = _newLevel;
+            if (_perkBranch.TryGet(out var perkBranch))
+            {
+                eventAttr[UpgradePerkBranch] = perkBranch;
+            }
+            if (_perkLevel.TryGet(out var perkLevel))
+            {
+                eventAttr[UpgradePerkLevel] = perkLevel;
+            }
+        }
     }
 }

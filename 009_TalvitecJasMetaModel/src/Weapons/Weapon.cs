@@ -1,5 +1,6 @@
 using System;
 using Talvitec.Jas.Meta.Model.Characters;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 using Talvitec.Jas.Meta.Model.Rent;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Meta.Engine.Core.Commons;

@@ -262,12 +262,12 @@ namespace Talvitec.Jas.Meta.Model.WeeklyCalendar {
 			_backedBundle.Remove(UnclaimedRewardsCount);
 		}
 
-		static readonly BundleKey StartedAtKey = new BundleKey("started_at");
-		static readonly BundleKey StreakKey = new BundleKey("streak");
-		static readonly BundleKey ClaimedStreakKey = new BundleKey("claimed_streak");
-		static readonly BundleKey SeedKey = new BundleKey("seed");
-		static readonly BundleKey UnclaimedRewardsOffset = new BundleKey("u_offset");
-		static readonly BundleKey UnclaimedRewardsCount = new BundleKey("u_count");
+		static readonly BundleKey StartedAtKey = "started_at";
+		static readonly BundleKey StreakKey = "streak";
+		static readonly BundleKey ClaimedStreakKey = "claimed_streak";
+		static readonly BundleKey SeedKey = "seed";
+		static readonly BundleKey UnclaimedRewardsOffset = "u_offset";
+		static readonly BundleKey UnclaimedRewardsCount = "u_count";
 	}
 
 	public readonly struct UnclaimedReward {

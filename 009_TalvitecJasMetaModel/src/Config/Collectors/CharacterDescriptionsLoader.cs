@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Meta.Model.Characters;
-using Talvitec.Jas.Meta.Model.Characters.Abilities;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 using Talvitec.Jas.Meta.Model.Unlocks.Config;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Talvitec.Jas.Meta.Model.Abilities;
 using Talvitec.Jas.Meta.Model.Characters;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;

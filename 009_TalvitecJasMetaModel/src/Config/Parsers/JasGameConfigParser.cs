@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Talvitec.Jas.Meta.Model.Abilities;
 using Talvitec.Jas.Meta.Model.Characters;
-using Talvitec.Jas.Meta.Model.Characters.Abilities;
 using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Meta.Model.DropTeams.Parsing;
 using Talvitec.Jas.Meta.Model.GameModes;
@@ -279,8 +278,8 @@ namespace Talvitec.Jas.Meta.Model.Config.Parsers
             catch (Exception)
             {
                 return new Talvitec.Meta.Engine.Core.Engine.Model.Error(
-                    ValidationHelpers.Source(Keys.Config.SourceBlueprintId), 
-                    ValidationHelpers.Source(Keys.Config.SourceBlueprintId),
+                    ValidationHelpers.Source(UpgradeTokensShopResetLimits.Keys.Config.SourceBlueprintId), 
+                    ValidationHelpers.Source(UpgradeTokensShopResetLimits.Keys.Config.SourceBlueprintId),
                     "Upgrade shop reset limits configuration contains errors, check it please.");
             }
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Talvitec.Jas.Meta.Model.Characters;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.Unlocks;
 using Talvitec.Jas.Meta.Model.Unlocks.Config;
@@ -65,7 +66,7 @@ namespace Talvitec.Jas.Meta.Model.DropTeams.Parsing
             // Only weapon list indexes below the maximum slot count are read. Others are ignored.
             for (var i = 0; i < Character.MaxWeaponSlotNumber.Number; i ++)
             {
-                if (weaponsBundle.TryGetAsBlueprintId(i, ref weaponId))
+                if (weaponsBundle.TryGetAsBlueprintId(i, out weaponId))
                 {
                     weapons[i] = Maybe.Some(weaponId);
                 }

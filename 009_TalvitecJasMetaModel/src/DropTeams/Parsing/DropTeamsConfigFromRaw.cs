@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Talvitec.Jas.Meta.Model.Characters;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.Rewards;
 using Talvitec.Jas.Meta.Model.Unlocks;
@@ -60,11 +61,11 @@ namespace Talvitec.Jas.Meta.Model.DropTeams.Parsing
             // The empty and first-slot checks run only when every slot parsed without errors.
             if (dropTeamSlots.Count == 0)
             {
-                return new Error(blueprint.ValidationHelpers().Source(), "", "There are no dropteam slots");
+                return new Error(blueprint.Source(), "", "There are no dropteam slots");
             }
             if (!dropTeamSlots[0].PredefinedCharacter.HasValue)
             {
-                return new Error(blueprint.ValidationHelpers().Source(), Keys.Raw.PredefinedCharacterId.ValidationHelpers().Location(), "There is no predefined character in the first dropteam slot");
+                return new Error(blueprint.Source(), Keys.Raw.PredefinedCharacterId.Location(), "There is no predefined character in the first dropteam slot");
             }
 
             return dropTeamSlots;
@@ -85,7 +86,7 @@ namespace Talvitec.Jas.Meta.Model.DropTeams.Parsing
             // A slot either starts with a preset character or is unlocked later, never both.
             if (predefinedCharacter.HasValue && !requirements.IsEmpty)
             {
-                return new Error(sourceBlueprint.ValidationHelpers().Source(), Keys.Raw.PredefinedCharacterId.ValidationHelpers().Location(), "Predefined character specified in slot with unlock requirements");
+                return new Error(sourceBlueprint.Source(), Keys.Raw.PredefinedCharacterId.Location(), "Predefined character specified in slot with unlock requirements");
             }
 
             // Linking needs rewards and account progression, which exist only when deferred checks
@@ -158,7 +159,7 @@ namespace Talvitec.Jas.Meta.Model.DropTeams.Parsing
                     // Weapon ids can only be resolved after all weapon blueprints are loaded.
                     if (ctx.Weapons.All(w => w.Id != weaponId))
                     {
-                        return new[] { new Error(sourceBlueprint.ValidationHelpers().Source(), key.ValidationHelpers().Location(), "Unknown weapon: " + weaponId.Value ) };
+                        return new[] { new Error(sourceBlueprint.Source(), key.Location(), "Unknown weapon: " + weaponId.Value ) };
                     }
 
                     return Enumerable.Empty<Error>();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.Unlocks.Config;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 

@@ -136,7 +136,7 @@ namespace Talvitec.Jas.Meta.Model.Progressions.Config
                         "Rewards container not found: " + rewardsContainerId);
 
 
-                IEnumerable<RewardsGroup> reward = new List<RewardsGroup>();
+                IReadOnlyList<RewardsGroup> reward = new List<RewardsGroup>();
 
                 var container = new RewardsContainer(rewardsContainerId, reward);
                 return container;

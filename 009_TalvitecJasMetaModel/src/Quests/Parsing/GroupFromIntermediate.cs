@@ -3,6 +3,7 @@ using JetBrains.Annotations;
 using Talvitec.Jas.Meta.Model.Quests.Schedule;
 using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
 namespace Talvitec.Jas.Meta.Model.Quests.Parsing

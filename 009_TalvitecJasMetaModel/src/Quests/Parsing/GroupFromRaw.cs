@@ -118,8 +118,8 @@ namespace Talvitec.Jas.Meta.Model.Quests.Parsing
             for (var i = 0; i < blueprint.DataList.Count; i++)
             {
                 var bundle = blueprint.DataList[i];
-                var rawCapacity = bundle.ValidatedInt(blueprint, Keys.Raw.Group.BagCapacity,
-                    defaultValue: 0).StripErrors(ref errors);
+                var rawCapacity = bundle.ValidatedIntOpt(blueprint, Keys.Raw.Group.BagCapacity)
+                    .StripErrors(ref errors).GetOrElse(0);
                 var rawQuestsRef = bundle.ValidatedNotEmptyString(blueprint, Keys.Raw.Group.BagQuestsTag)
                     .StripErrors(ref errors);
 

@@ -11,6 +11,29 @@ namespace Talvitec.Jas.Meta.Model.Quests.Parsing
     internal static class GroupToIntermediate
     {
         /// <summary>
+        /// The inverse of GroupFromIntermediate: one blueprint tagged as a quest group, with the
+        /// schedule and re-roll count written only when the group has them.
+        /// </summary>
+        internal static Blueprint Transform(QuestGroupDescription group)
+        {
+            var bundle = new Bundle
+            {
+                [Keys.Intermediate.Group.Bags] = BagsListToBundle(group.Bags)
+            };
+            if (group.Schedule.TryGet(out var schedule))
+            {
+                bundle[Keys.Intermediate.Group.Schedule] = ScheduleToBundle(schedule);
+            }
+            if (group.MaxReRolls.TryGet(out var maxReRolls))
+            {
+                bundle[Keys.Intermediate.Group.ReRolls] = maxReRolls;
+            }
+
+            return new Blueprint(BlueprintId.ValueOf(group.Id), bundle.CreateSnapshot(),
+                new HashSet<Tag> { Keys.GroupDescriptionTag });
+        }
+
+        /// <summary>
         /// The type of the Period value depends on the schedule kind. Any other ISchedule type
         /// throws, so a new schedule kind needs its own case here.
         /// </summary>

@@ -31,11 +31,11 @@ internal static class QuestFromIntermediate
                 .FindAsEnum<Quests.Counter.CounterAccumulateType>(Keys.Intermediate.Quest.CounterAccumulateType),
             counterSource: new ScriptDescriptor(intermediateBlueprint[Keys.Intermediate.Quest.CounterSource].AsString()),
             counterTarget: intermediateBlueprint[Keys.Intermediate.Quest.CounterTarget].AsInt(),
-            rewardConfig: rewardsCollection.GetById(intermediateBlueprint[Keys.Intermediate.Quest.RewardsContainerId].AsString()),
+            rewards: rewardsCollection.GetById(intermediateBlueprint[Keys.Intermediate.Quest.RewardsContainerId].AsString()),
             icon: intermediateBlueprint[Keys.Intermediate.Quest.Icon].AsString(),
             faction: intermediateBlueprint.FindAsFaction(Keys.Intermediate.Quest.Faction),
             uniquenessGroup: intermediateBlueprint.FindAsInt(Keys.Intermediate.Quest.UniquenessGroup),
-            subscriptionOnly: intermediateBlueprint.FindAsBool(Keys.Intermediate.Quest.Subscription).GetOrElse(false),
+            subscriptionRequired: intermediateBlueprint.FindAsBool(Keys.Intermediate.Quest.Subscription).GetOrElse(false),
             text: GetText(intermediateBlueprint)
         );
     }

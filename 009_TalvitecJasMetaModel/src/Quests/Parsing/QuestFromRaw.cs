@@ -84,7 +84,7 @@ internal static class QuestFromRaw
         if (errors != null)
             return errors;
 
-        // rewardConfig holds just the container id with an empty list. The rewards themselves are
+        // rewards holds just the container id with an empty list. The rewards themselves are
         // not resolved on this path.
         return new QuestDescription(
             id: rawBlueprint.Id!.Value,
@@ -98,11 +98,11 @@ internal static class QuestFromRaw
             counterAccumulateType: counterAccumulateType,
             counterSource: new(counterSource!),
             counterTarget: counterTarget,
-            rewardConfig: new(rewardsContainerId!, []),
+            rewards: new(rewardsContainerId!, []),
             icon: icon!,
             faction: faction,
             uniquenessGroup: uniquenessGroup,
-            subscriptionOnly: subscription.GetOrElse(false),
+            subscriptionRequired: subscription.GetOrElse(false),
             text: text
         );
     }

@@ -42,5 +42,10 @@ namespace Talvitec.Jas.Meta.Model.Quests.Schedule
 
             return Maybe.Some(nextGeneration);
         }
+
+        /// <summary>
+        /// A period of up to one day reports QuestType.Daily; any longer period reports Weekly.
+        /// </summary>
+        public QuestType QuestType => Period <= TimeSpan.FromDays(1) ? QuestType.Daily : QuestType.Weekly;
     }
 }

@@ -1,4 +1,5 @@
 using Talvitec.Jas.Meta.Model.Characters;
+using CharactersCollection = Talvitec.Jas.Meta.Model.Characters.CharactersCollection;
 using Talvitec.Jas.Meta.Model.Progressions;
 using Talvitec.Jas.Meta.Model.Unlocks;
 using Talvitec.Jas.Meta.Model.Weapons;
@@ -67,10 +68,10 @@ namespace Talvitec.Jas.Meta.Model.Quests.Script
             {
                 switch (quest.State)
                 {
-                    case QuestState.None:
+                    case QuestState.Free:
                         continue;
                     case QuestState.Active:
-                    case QuestState.Succeed:
+                    case QuestState.CanCollect:
                         return false;
                     default:
                         completed = true;
@@ -100,9 +101,9 @@ namespace Talvitec.Jas.Meta.Model.Quests.Script
             {
                 return false;
             }
-            // Restorable content counts as unlocked here, because considerRestorable is passed as
-            // true.
-            return !requirements.IsLocked(_unlocker, considerRestorable: true);
+            // Restorable (priced) content counts as unlocked here, because onlyStaticRequirements is
+            // passed as true.
+            return !requirements.IsLocked(_unlocker, onlyStaticRequirements: true);
         }
         
         /// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Talvitec.Jas.Meta.Model.Purchases;
 using Talvitec.Jas.Meta.Model.Rewards;
 

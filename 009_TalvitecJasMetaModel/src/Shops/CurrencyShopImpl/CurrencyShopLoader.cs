@@ -1,9 +1,9 @@
+using System.Collections.Generic;
 using Talvitec.Jas.Meta.Model.Purchases;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.Rewards;
 using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Commons.Json;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
 namespace Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl;

@@ -32,8 +32,8 @@ namespace Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl
 
             if (!source.Blueprints.TryGetById(Keys.CurrencyShop.RawConfig.HardBlueprintId, out var hardBp))
             {
-                errors = new List<Error>
-                    {new Error("Game config", "Game config", $"Hard packs configuration not found (table_id={Keys.CurrencyShop.RawConfig.HardBlueprintId.Value})")};
+                (errors ??= new List<Error>())
+                    .Add(new Error("Game config", "Game config", $"Hard packs configuration not found (table_id={Keys.CurrencyShop.RawConfig.HardBlueprintId.Value})"));
             }
 
             // Both tables must exist before any row is parsed, so a missing table stops parsing

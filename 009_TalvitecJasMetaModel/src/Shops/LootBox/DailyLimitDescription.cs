@@ -1,3 +1,5 @@
+using System;
+
 namespace Talvitec.Jas.Meta.Model.Shops.LootBox;
 
 public class DailyLimitDescription

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Talvitec.Jas.Meta.Model.Analytics;
 using Talvitec.Jas.Meta.Model.Rewards;
 using Talvitec.Jas.Meta.Model.Utils;

@@ -180,6 +180,22 @@ namespace Talvitec.Jas.Meta.Model.WeeklyCalendar.Config {
 			var entries = DeserializeEntries(blueprint[ConfigKeys.Internal.EntriesList].AsBundleSnapshot(), rewards);
 			return new WeeklyCalendarDescription(id, timeFrame, entries, notify1, notify2, subscriptionTier);
 		}
+
+		/// <summary>
+		/// The inverse of Deserialize: one blueprint tagged as a calendar, with the optional spans
+		/// and tier written only when set.
+		/// </summary>
+		public static Blueprint Serialize(this WeeklyCalendarDescription calendar) {
+			var bundle = new Bundle {
+				[ConfigKeys.Internal.TimeFrame] = calendar.TimeFrame,
+				[ConfigKeys.Internal.EntriesList] = Serialize(calendar.Entries),
+			};
+			calendar.Notify1.Just(notify1 => bundle[ConfigKeys.Internal.Notify1] = notify1);
+			calendar.Notify2.Just(notify2 => bundle[ConfigKeys.Internal.Notify2] = notify2);
+			calendar.SubscriptionTier.Just(tier => bundle[ConfigKeys.Internal.SubscriptionTier] = tier.ToString());
+
+			return new Blueprint(BlueprintId.ValueOf(calendar.Id), bundle.CreateSnapshot(), new HashSet<Tag> { ConfigKeys.Tag });
+		}
 			
 		static BundleSnapshot Serialize(IReadOnlyList<WeeklyCalendarDescription.Entry> entries) {
 			var bundle = new Bundle();

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Shops.LootBox;
 using Talvitec.Jas.Meta.Model.Shops.LootBox.Config;
@@ -6,7 +8,6 @@ using Talvitec.Jas.Meta.Model.Rewards;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Commons.Json;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using static Talvitec.Meta.Engine.Core.Commons.Maybe;
 using static Talvitec.Jas.Meta.Model.Config.ValidationHelpers;
@@ -40,10 +41,10 @@ public static class LootBoxShopConfig
 
             var hasPriceBundle = bundle.TryGetAsBundleSnapshot(LootBoxKeys.Internal.PriceBundle, out var priceBundle);
             // A slot without a price bundle has no price. The limit below follows the same rule.
-            Maybe<Price> price = hasPriceBundle ? Some(AsPrice(priceBundle)) : Maybe<Price>.None;
+            Maybe<Price> price = hasPriceBundle ? Maybe.Some(AsPrice(priceBundle)) : Maybe<Price>.None;
 
             var hasLimitBundle = bundle.TryGetAsBundleSnapshot(LootBoxKeys.Internal.LimitBundle, out var limitBundle);
-            Maybe<DailyLimitDescription> limit = hasLimitBundle ? Some(AsDailyLimit(limitBundle)) : Maybe<DailyLimitDescription>.None;
+            Maybe<DailyLimitDescription> limit = hasLimitBundle ? Maybe.Some(AsDailyLimit(limitBundle)) : Maybe<DailyLimitDescription>.None;
 
             LootBoxShopSlotDescription slot = new LootBoxShopSlotDescription(slotId, rarity, reward, price, limit);
             // Dictionary.Add throws on a repeated slot id, so internal data depends on RawToModel
@@ -52,6 +53,34 @@ public static class LootBoxShopConfig
         }
 
         return new LootBoxShopDescription(data);
+    }
+
+    /// <summary>
+    /// The inverse of InternalToModel: one "loot_box_shop" blueprint with a row per slot, or none
+    /// for a shop with no slots (which InternalToModel reads back as empty).
+    /// </summary>
+    public static IEnumerable<Blueprint> ModelToInternal(LootBoxShopDescription description)
+    {
+        if (!description.IsEnabled)
+            return Array.Empty<Blueprint>();
+
+        var rows = new List<BundleSnapshot>(description.Slots.Count);
+        foreach (var slot in description.Slots.Values)
+        {
+            var bundle = new Bundle
+            {
+                [LootBoxKeys.Internal.SlotId] = slot.Id,
+                [LootBoxKeys.Internal.Rarity] = slot.Rarity.ToString(),
+                [LootBoxKeys.Internal.Reward] = slot.Reward.Id,
+            };
+            if (slot.Price.TryGet(out var price))
+                bundle[LootBoxKeys.Internal.PriceBundle] = AsBundle(price);
+            if (slot.DailyLimit.TryGet(out var limit))
+                bundle[LootBoxKeys.Internal.LimitBundle] = AsBundle(limit);
+            rows.Add(bundle.CreateSnapshot());
+        }
+
+        return new[] { new Blueprint(Keys.DescriptionBlueprintId, rows, new HashSet<Tag>()) };
     }
 
     private static Price AsPrice(BundleSnapshot bundle)
@@ -129,7 +158,7 @@ public static class LootBoxShopConfig
             // collected. Slots after the duplicate go unchecked.
             if (data.TryAdd(slotId, slot))
                 continue;
-            return new Error(source: Source(blueprint), location: Location(LootBoxKeys.Raw.SlotId),
+            return new Error(source: ValidationHelpers.Source(blueprint), location: ValidationHelpers.Location(LootBoxKeys.Raw.SlotId),
                 "Duplicate value: " + slotId);
         }
 
@@ -148,7 +177,7 @@ public static class LootBoxShopConfig
         List<Error>? errors = null;
 
         var currencyNameMaybe = source.ValidatedCurrencyOpt(location, LootBoxKeys.Raw.PriceCurrency).StripErrors(ref errors);
-        var amountMaybe = source.ValidatedIntOpt(location, LootBoxKeys.Raw.PriceAmount, minInclusive: 1).StripErrors(ref errors);
+        var amountMaybe = source.ValidatedIntOpt(location, LootBoxKeys.Raw.PriceAmount, min: 1).StripErrors(ref errors);
 
         // Field errors are returned first so that a malformed value is not also reported as
         // missing.
@@ -164,20 +193,20 @@ public static class LootBoxShopConfig
 
         // Both exist -> Some(...)
         if (hasCurrency && hasAmount)
-            return Some(new Price(currency!, amount));
+            return Maybe.Some(new Price(currency!, amount));
 
         // Only one exists -> Error
         if (!hasCurrency)
         {
             return new Error(
-                source: Source(location),
-                location: Location(LootBoxKeys.Raw.PriceCurrency),
+                source: ValidationHelpers.Source(location),
+                location: ValidationHelpers.Location(LootBoxKeys.Raw.PriceCurrency),
                 "Value required");
         }
 
         return new Error(
-            source: Source(location),
-            location: Location(LootBoxKeys.Raw.PriceAmount),
+            source: ValidationHelpers.Source(location),
+            location: ValidationHelpers.Location(LootBoxKeys.Raw.PriceAmount),
             "Value required");
     }
     
@@ -191,7 +220,7 @@ public static class LootBoxShopConfig
         List<Error>? errors = null;
 
         var intMaybe = source
-            .ValidatedIntOpt(location, LootBoxKeys.Raw.LimitCount, minInclusive:1)
+            .ValidatedIntOpt(location, LootBoxKeys.Raw.LimitCount, min: 1)
             .StripErrors(ref errors);
         var timeSpanMaybe = source.ValidatedTimeSpanOpt(location, LootBoxKeys.Raw.LimitTimeFrame)
             .StripErrors(ref errors);
@@ -204,6 +233,6 @@ public static class LootBoxShopConfig
         if (!intMaybe.TryGet(out var count))
             return None<DailyLimitDescription>();
 
-        return Some(new DailyLimitDescription(count, timeSpanMaybe.GetOrElse(DailyLimitDescription.DefaultTimeFrame)));
+        return Maybe.Some(new DailyLimitDescription(count, timeSpanMaybe.GetOrElse(DailyLimitDescription.DefaultTimeFrame)));
     }
 }

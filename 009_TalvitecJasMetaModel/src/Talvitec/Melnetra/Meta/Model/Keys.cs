@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model
+namespace Talvitec.Jas.Meta.Model
 {
     /// <summary>
     /// Raw config keys are flat slash-separated paths such as "group/id", while intermediate keys

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Talvitec.Melnetra.Meta.Model
+namespace Talvitec.Jas.Meta.Model
 {
     /// <summary>
     /// An immutable pair of a translation key and its ordered format arguments.

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Talvitec.Melnetra.Meta.Model.Commons;
-using Talvitec.Melnetra.Meta.Model.Rewards;
-using Talvitec.Melnetra.Meta.Model.Utils;
+using Talvitec.Jas.Meta.Model.Rewards;
+using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model.Config{
+namespace Talvitec.Jas.Meta.Model.Config{
     public static class ValidationHelpers
     {
         /// <summary>

@@ -1,15 +1,15 @@
 using System;
-using Talvitec.Melnetra.Meta.Model.Analytics;
-using Talvitec.Melnetra.Meta.Model.Quests.Counter;
-using Talvitec.Melnetra.Meta.Model.Quests.Script;
-using Talvitec.Melnetra.Meta.Model.Rewards;
-using Talvitec.Melnetra.Meta.Model.Utils;
+using Talvitec.Jas.Meta.Model.Analytics;
+using Talvitec.Jas.Meta.Model.Quests.Counter;
+using Talvitec.Jas.Meta.Model.Quests.Script;
+using Talvitec.Jas.Meta.Model.Rewards;
+using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests {
+namespace Talvitec.Jas.Meta.Model.Quests {
     public partial class PlayerQuest {
         /// <summary>
         /// Player-side state of one quest. Everything mutable lives in the backing bundle, and the
@@ -107,7 +107,7 @@ namespace Talvitec.Melnetra.Meta.Model.Quests {
         public void ReturnToPool() {
             QuestState currentState = State;
             // Free and CanCollect quests cannot be pooled, so a finished quest must be claimed
-            // first. Active, Disabled and Completed quests can be pooled.
+            // first. Active, Disabled and Collected quests can be pooled.
             if (currentState == QuestState.Free || currentState == QuestState.CanCollect) {
                 ThrowInvalidTransition(currentState, QuestState.Free);
             }
@@ -164,9 +164,9 @@ namespace Talvitec.Melnetra.Meta.Model.Quests {
         public void ClaimRewards(IRewardsGranter rewardsGranter, bool returnToPool, QuestType questType, IMetaAnalytics analytics) {
             QuestState currentState = State;
             // Free if the group pools claimed quests; otherwise Active when IsUnlimited compares
-            // equal to true, so the quest repeats; otherwise Completed.
+            // equal to true, so the quest repeats; otherwise Collected.
             QuestState newState = returnToPool ? QuestState.Free :
-                Description.IsUnlimited == true ? QuestState.Active : QuestState.Completed;
+                Description.IsUnlimited == true ? QuestState.Active : QuestState.Collected;
 
             if (currentState != QuestState.CanCollect) {
                 ThrowInvalidTransition(currentState, newState);

@@ -1,7 +1,7 @@
-using Talvitec.Melnetra.Meta.Model.Analytics;
+using Talvitec.Jas.Meta.Model.Analytics;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests {
+namespace Talvitec.Jas.Meta.Model.Quests {
     public static class PlayerQuestAnalytics {
         static readonly BundleKey AnalyticsSubTypeKey = "sub_type";
         static readonly BundleKey AnalyticsQuestIdKey = "quest_id";

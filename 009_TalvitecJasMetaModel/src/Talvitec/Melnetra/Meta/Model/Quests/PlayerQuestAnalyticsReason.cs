@@ -1,6 +1,6 @@
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests {
+namespace Talvitec.Jas.Meta.Model.Quests {
     /// <summary>
     /// Reasons attached to quest analytics events. Each one writes its own attributes into the
     /// event bundle.

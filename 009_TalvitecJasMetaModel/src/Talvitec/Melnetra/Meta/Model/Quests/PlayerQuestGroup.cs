@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Talvitec.Melnetra.Meta.Model.Analytics;
-using Talvitec.Melnetra.Meta.Model.Quests.Behavior;
-using Talvitec.Melnetra.Meta.Model.Quests.Script;
-using Talvitec.Melnetra.Meta.Model.Rewards;
+using Talvitec.Jas.Meta.Model.Analytics;
+using Talvitec.Jas.Meta.Model.Quests.Behavior;
+using Talvitec.Jas.Meta.Model.Quests.Script;
+using Talvitec.Jas.Meta.Model.Rewards;
+using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests {
+namespace Talvitec.Jas.Meta.Model.Quests {
     /// <summary>
     /// View of one quest group. Its quests are those whose stored group id matches, and the
     /// behavior decides generation, re-rolls and pooling.
@@ -18,6 +19,15 @@ namespace Talvitec.Melnetra.Meta.Model.Quests {
 
         readonly QuestsCollection _questsCollection;
         readonly IGroupBehavior _behavior;
+
+        public PlayerQuestGroup(QuestGroupDescription description, QuestsCollection questsCollection, LazyBundle backedBundle) {
+            Description = description;
+            _questsCollection = questsCollection;
+            // A group with a schedule generates on its clock; one without grants on triggers.
+            _behavior = description.Schedule.TryGet(out var schedule)
+                ? new ScheduledBehavior(description, questsCollection, schedule, backedBundle)
+                : new TriggeredBehavior(description, questsCollection, backedBundle);
+        }
 
         public IReadOnlyList<PlayerQuest> Quests {
             // Builds a new list on every read, a snapshot taken at call time.

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using Talvitec.Melnetra.Meta.Model.Quests.Counter;
-using Talvitec.Melnetra.Meta.Model.Rewards;
+using Talvitec.Jas.Meta.Model.Quests.Counter;
+using Talvitec.Jas.Meta.Model.Rewards;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests {
+namespace Talvitec.Jas.Meta.Model.Quests {
     /// <summary>
     /// Static config of one quest. Player-specific state lives in the PlayerQuest bundle.
     /// </summary>

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using Talvitec.Melnetra.Meta.Model.Quests.Schedule;
+using Talvitec.Jas.Meta.Model.Quests.Schedule;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests {
+namespace Talvitec.Jas.Meta.Model.Quests {
     /// <summary>
     /// Config of a quest group: an optional schedule, an optional re-roll limit and the list of
     /// bags.

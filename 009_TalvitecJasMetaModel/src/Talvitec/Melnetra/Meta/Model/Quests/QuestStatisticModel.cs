@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests
+namespace Talvitec.Jas.Meta.Model.Quests
 {
     /// <summary>
     /// Per-player match statistics as public fields for serialization. The field names are the

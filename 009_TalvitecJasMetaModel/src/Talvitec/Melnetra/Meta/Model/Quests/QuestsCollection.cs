@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests {
+namespace Talvitec.Jas.Meta.Model.Quests {
     /// <summary>
     /// Every player quest in a fixed order. All lookups are linear scans over the list.
     /// </summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Talvitec.Melnetra.Meta.Model.Quests {
+namespace Talvitec.Jas.Meta.Model.Quests {
     /// <summary>
     /// Holds the loaded group and quest descriptions as given. It does no validation or copying.
     /// </summary>

@@ -1,7 +1,7 @@
-using Talvitec.Melnetra.Meta.Model.Utils;
+using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model.Rent {
+namespace Talvitec.Jas.Meta.Model.Rent {
     public static class RentableItemMixin {
         static readonly BundleKey RentedAttr = "rented";
 

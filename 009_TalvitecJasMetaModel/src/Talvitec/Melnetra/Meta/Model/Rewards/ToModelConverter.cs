@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Talvitec.Melnetra.Meta.Model.Utils;
+using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model.Rewards {
+namespace Talvitec.Jas.Meta.Model.Rewards {
     /// <summary>
     /// Builds a RewardsContainer from the blueprint's intermediate reward config. A container holds
     /// groups, each group holds weighted entries, and each entry carries one reward thing.

@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Talvitec.Melnetra.Meta.Model.Config;
+using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using static Talvitec.Melnetra.Meta.Model.Config.ValidationHelpers;
-using static Talvitec.Meta.Engine.Core.Commons.Validated;
+using static Talvitec.Jas.Meta.Model.Config.ValidationHelpers;
 
-namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
+namespace Talvitec.Jas.Meta.Model.Subscriptions.Config
 {
     /// <summary>
     /// Turns every raw blueprint tagged with BlueprintTag into one subscription description. It
@@ -27,13 +26,13 @@ namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
             foreach (var blueprint in rawBlueprints)
             {
                 var id = blueprint.Id.Value;
-                var tier = ValidatedEnum<SubscriptionTier>(blueprint, SubscriptionsCollectionKeys.Raw.Tier)
+                var tier = ValidationHelpers.ValidatedEnum<SubscriptionTier>(blueprint, SubscriptionsCollectionKeys.Raw.Tier)
                     .StripErrors(ref errors);
                 var bonuses = ParseBonuses(blueprint)
                     .StripErrors(ref errors);
-                var additionalGold = ValidatedInt(blueprint, SubscriptionsCollectionKeys.Raw.AdditionalGold)
+                var additionalGold = ValidationHelpers.ValidatedInt(blueprint, SubscriptionsCollectionKeys.Raw.AdditionalGold)
                     .StripErrors(ref errors);
-                var additionalSilver = ValidatedInt(blueprint, SubscriptionsCollectionKeys.Raw.AdditionalSilver)
+                var additionalSilver = ValidationHelpers.ValidatedInt(blueprint, SubscriptionsCollectionKeys.Raw.AdditionalSilver)
                     .StripErrors(ref errors);
 
                 // Entries are added even when some fields failed. That does no harm, because the
@@ -71,7 +70,7 @@ namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
         {
             List<Error>? errors = null;
             
-            var bonusTypeOpt = ValidatedEnumOpt<SubscriptionBonusType>(bundle, source, SubscriptionsCollectionKeys.Raw.BonusType)
+            var bonusTypeOpt = ValidationHelpers.ValidatedEnumOpt<SubscriptionBonusType>(bundle, source, SubscriptionsCollectionKeys.Raw.BonusType)
                 .StripErrors(ref errors);
             // Return before the switch so a bonus type that failed validation is never dispatched.
             if (errors is not null) return errors;
@@ -105,7 +104,7 @@ namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
                 // This is reached by a bonus type value that parsed but has no case here. It is
                 // reported as an error rather than silently dropped.
                 default:
-                    return new Error(Source(source), Location(SubscriptionsCollectionKeys.Raw.BonusType),
+                    return new Error(ValidationHelpers.Source(source), ValidationHelpers.Location(SubscriptionsCollectionKeys.Raw.BonusType),
                         "Unsupported subscription bonus: " + bonusType);
             }
         }
@@ -116,7 +115,7 @@ namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
             var calendarIdValidated = bundle.ValidatedNotEmptyString(source, SubscriptionsCollectionKeys.Raw.BonusValue);
 
             return calendarIdValidated.Map<ISubscriptionBonus>(
-                calendarId => new AdditionalWeeklyCalendarBonus(calendarId.ToLower())
+                calendarId => (ISubscriptionBonus) new AdditionalWeeklyCalendarBonus(calendarId.ToLower())
             );
         }
     }

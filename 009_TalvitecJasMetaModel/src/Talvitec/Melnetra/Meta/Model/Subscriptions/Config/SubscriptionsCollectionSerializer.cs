@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Talvitec.Melnetra.Meta.Model.Utils;
+using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using static Talvitec.Melnetra.Meta.Model.Config.ValidationHelpers;
+using static Talvitec.Jas.Meta.Model.Config.ValidationHelpers;
 
-namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
+namespace Talvitec.Jas.Meta.Model.Subscriptions.Config
 {
     /// <summary>
     /// Writes the collection into one internal blueprint and reads it back. Deserialize expects

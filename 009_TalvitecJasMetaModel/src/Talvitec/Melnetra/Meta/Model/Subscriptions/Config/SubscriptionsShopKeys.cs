@@ -1,6 +1,6 @@
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
-namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
+namespace Talvitec.Jas.Meta.Model.Subscriptions.Config
 {
     /// <summary>
     /// Keys for the single shop blueprint, which is looked up by id rather than by tag.

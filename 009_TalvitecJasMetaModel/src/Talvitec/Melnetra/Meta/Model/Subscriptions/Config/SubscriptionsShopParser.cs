@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Talvitec.Melnetra.Meta.Model.Config;
+using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using static Talvitec.Melnetra.Meta.Model.Config.ValidationHelpers;
-using static Talvitec.Meta.Engine.Core.Commons.Validated;
+using static Talvitec.Jas.Meta.Model.Config.ValidationHelpers;
 
-namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
+namespace Talvitec.Jas.Meta.Model.Subscriptions.Config
 {
     /// <summary>
     /// The subscriptions collection must be parsed first, because every shop entry refers to one of
@@ -48,15 +47,15 @@ namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
         {
             List<Error>? errors = null;
 
-            var subscriptionId = ValidatedNotEmptyString(entryBundle, source, SubscriptionsShopKeys.Raw.SubscriptionId)
+            var subscriptionId = ValidationHelpers.ValidatedNotEmptyString(entryBundle, source, SubscriptionsShopKeys.Raw.SubscriptionId)
                 .StripErrors(ref errors);
-            var duration = ValidatedTimeSpan(entryBundle, source, SubscriptionsShopKeys.Raw.Duration)
+            var duration = ValidationHelpers.ValidatedTimeSpan(entryBundle, source, SubscriptionsShopKeys.Raw.Duration)
                 .StripErrors(ref errors);
-            var sku = ValidatedNotEmptyString(entryBundle, source, SubscriptionsShopKeys.Raw.Sku)
+            var sku = ValidationHelpers.ValidatedNotEmptyString(entryBundle, source, SubscriptionsShopKeys.Raw.Sku)
                 .StripErrors(ref errors);
-            var isOffer = ValidatedBoolOpt(entryBundle, source, SubscriptionsShopKeys.Raw.IsOffer)
+            var isOffer = ValidationHelpers.ValidatedBoolOpt(entryBundle, source, SubscriptionsShopKeys.Raw.IsOffer)
                 .StripErrors(ref errors).GetOrElse(false);
-            var valueOpt = ValidatedStringOpt(entryBundle, source, SubscriptionsShopKeys.Raw.Value)
+            var valueOpt = ValidationHelpers.ValidatedStringOpt(entryBundle, source, SubscriptionsShopKeys.Raw.Value)
                 .StripErrors(ref errors);
 
             // The id match ignores case, matching the lower-casing done elsewhere. SingleOrDefault
@@ -67,7 +66,7 @@ namespace Talvitec.Melnetra.Meta.Model.Subscriptions.Config
             if (sd is null)
             {
                 errors ??= new List<Error>();
-                errors.Add(new Error(Source(source), Location(SubscriptionsShopKeys.Raw.SubscriptionId),
+                errors.Add(new Error(ValidationHelpers.Source(source), ValidationHelpers.Location(SubscriptionsShopKeys.Raw.SubscriptionId),
                     "Subscription description not found: " + subscriptionId));
             }
 

@@ -1,0 +1,75 @@
+using System.Linq;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Config;
+using Talvitec.Jas.Meta.Model.Unlocks;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+using Talvitec.Meta.Engine.TestKit;
+using Xunit;
+
+namespace TalvitecJasMetaModel.Tests
+{
+    /// <summary>
+    /// Job M6: the raw config is validated and built by JasGameConfigParser on the server, and
+    /// read back by the client through JasGameConfig.CreateFrom.
+    /// </summary>
+    public class GameConfigTests
+    {
+        [Fact]
+        public void RawConfigIsBuiltAndReadByTheClient()
+        {
+            var built = TestConfig.Parse(TestConfig.Raw());
+
+            Assert.True(built.IsSuccess);
+            var config = JasGameConfig.CreateFrom(built.Model.Config);
+            var price = Assert.IsType<PriceRequirement>(config.Characters[BlueprintId.ValueOf("c_heavy")].Requirements.Entries.Single());
+            Assert.Equal(500, price.Value.Amount);
+            Assert.Equal(10, config.LootBoxShop.Slots["paid"].Price.Get().Amount);
+            Assert.Equal(1, config.LootBoxShop.Slots["free"].DailyLimit.Get().Count);
+            Assert.Equal(2, config.WeeklyCalendars.Single().Entries.Count);
+            Assert.Equal(new[] { "q_headshots", "q_kills", "q_next", "q_play", "q_win" }, config.Quests.Quests.Select(q => q.Id).OrderBy(id => id));
+            Assert.Equal(1, config.Quests.Groups.Single(g => g.Id == "daily").MaxReRolls.GetOrElse(0));
+            Assert.Equal("premium_week", config.SubscriptionsShop.Entries.Single().Sku);
+            Assert.Equal(3, config.AccountProgression.Entries.Count - 1);
+        }
+
+        [Fact]
+        public void BadEntryIsReportedWithItsBlueprint()
+        {
+            var badSlot = new BlueprintBuilder().WithId("loot_box_shop")
+                .AddAttribute("slotId", "broken").AddAttribute("rarity", "Tier1").AddAttribute("reward", "no_such_reward")
+                .Build();
+            var raw = new GameConfig(new BlueprintsCollection(
+                TestConfig.Raw().Blueprints.Where(b => b.Id.Value != "loot_box_shop"))).AddBlueprint(badSlot);
+
+            var built = TestConfig.Parse(raw);
+
+            Assert.True(built.IsFail);
+            var error = Assert.Single(built.Errors);
+            Assert.Equal("Blueprint(id=loot_box_shop)", error.Source);
+        }
+
+        [Fact]
+        public void EveryMissingTableIsReported()
+        {
+            var raw = new GameConfig(new BlueprintsCollection(
+                TestConfig.Raw().Blueprints.Where(b => !b.Id.Value.EndsWith("packscurrencyshop"))));
+
+            var built = TestConfig.Parse(raw);
+
+            Assert.Equal(2, built.Errors.Count(e => e.Message.Contains("packs configuration not found")));
+        }
+
+        [Fact]
+        public void CalendarBonusMustNameACalendar()
+        {
+            var subscription = new BlueprintBuilder().WithId("gold").WithTags("subscription")
+                .AddAttribute("tier", "Tier2").AddAttribute("additionalGold", 0).AddAttribute("additionalSilver", 0)
+                .AddAttribute("bonusType", "WeeklyCalendar").AddAttribute("bonusValue", "no_such_calendar").Build();
+
+            var built = TestConfig.Parse(TestConfig.Raw().AddBlueprint(subscription));
+
+            Assert.True(built.IsFail);
+            Assert.Contains(built.Errors, e => e.Message == "Weekly calendar not found: no_such_calendar");
+        }
+    }
+}
