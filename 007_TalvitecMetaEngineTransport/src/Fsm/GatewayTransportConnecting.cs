@@ -27,6 +27,11 @@ namespace Talvitec.Meta.Engine.Transport.Fsm
             _options = options;
             _callback = callback;
             _bufferPool = bufferPool;
+        }
+
+        // Started once the fsm holds this state, so that a quick connection is not overwritten by it.
+        public void Start()
+        {
             new Thread(ConnectionLoop) {Name = "gw-client-connecting", IsBackground = true}.Start(this);
         }
         

@@ -28,6 +28,7 @@ namespace Talvitec.Meta.Engine.Transport.Fsm
         {
             var state = new GatewayTransportConnecting(_fsm, _connectionOptions, _callback, _bufferPool);
             _fsm.SetState(state);
+            state.Start();
             return state.Connect();
         }
 

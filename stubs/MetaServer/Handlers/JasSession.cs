@@ -1,0 +1,21 @@
+// Stands in for the meta server's access to the game model in a command: the 009 JasPlayer over
+// the session's player and its config, built once per config.
+using System.Runtime.CompilerServices;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Config;
+using Talvitec.Meta.Engine.Core.Engine.Flow;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+
+namespace MetaServer.Handlers
+{
+    public static class JasSession
+    {
+        private static readonly ConditionalWeakTable<GameConfig, JasGameConfig> Configs = new();
+
+        public static JasPlayer Of(Context context)
+        {
+            var config = Configs.GetValue(context.Config.Value, c => JasGameConfig.CreateFrom(c));
+            return new JasPlayer(context.Player, new Versioned<JasGameConfig>(config, context.Config.Version), context);
+        }
+    }
+}

@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using MetaServer;
+using System.Linq;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Commands;
+using Talvitec.Jas.Meta.Model.Config;
+using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
+using Talvitec.Meta.Engine.Api.Protocol;
+using Talvitec.Meta.Engine.Client;
+using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Commons.Serialization;
+using Talvitec.Meta.Engine.Core.Auth;
+using Talvitec.Meta.Engine.Core.Commons;
+using Talvitec.Meta.Engine.Core.Engine.EventSourcing;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+using Talvitec.Meta.Engine.Core.Lobby;
+using Talvitec.Meta.Engine.Core.Engine.Flow;
+using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
+using Talvitec.Meta.Engine.Transport;
+using Xunit;
+
+namespace TalvitecMetaEngineClient.Tests
+{
+    /// <summary>
+    /// Jobs M3 and C4 against the meta server stand-in on loopback: the client joined as the game
+    /// joins it (GatewayTransport with LZ4, GatewayClient with the JSON command serializer,
+    /// PlayerManager), and the server serving the config data that ships with 009.
+    /// </summary>
+    public sealed class MetaServerTests : IDisposable
+    {
+        private readonly GatewayServer _server;
+
+        public MetaServerTests()
+        {
+            var scripts = new NeoLuaScriptEngineFactory();
+            var config = GameConfigFile.Load(Path.Combine(AppContext.BaseDirectory, GameConfigFile.DefaultPath), scripts);
+            _server = new GatewayServer(0, config.Model, scripts);
+            _server.Start();
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        private GatewayClient Connect()
+        {
+            var transport = new GatewayTransport("127.0.0.1", _server.Port, MsgPackSerializer.Instance, new DefaultTypeRegistry(),
+                new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024);
+            return new GatewayClient(transport, JsonSerializer.Instance, NullGatewayClientConfigCache.Instance);
+        }
+
+        [Fact]
+        public async Task A_new_player_is_authorized_gets_the_config_and_is_found_again_by_its_token()
+        {
+            var device = new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() });
+            string playerId;
+            using (var client = Connect())
+            {
+                var manager = new PlayerManager(client, NullGatewayClientConfigCache.Instance);
+                var player = await manager.Auth(device);
+                playerId = player.Id.Value;
+
+                var config = JasGameConfig.CreateFrom(manager.GetConfig().Value);
+                Assert.Equal(2, config.DropTeams.FactionSlots[Faction.Bastion].Count);
+                var renamed = await manager.ExecuteCommand(new ChangePlayerNameCommand { NewPlayerName = "Neo" });
+                Assert.Equal("Neo", renamed.Name);
+                Assert.True(await client.OtherPlayers.GetOnlinePlayerStatus(player.Id));
+            }
+
+            using (var client = Connect())
+            {
+                var again = await new PlayerManager(client, NullGatewayClientConfigCache.Instance).Auth(device);
+
+                Assert.Equal(playerId, again.Id.Value);
+                Assert.Equal("Neo", again.Name);
+            }
+        }
+
+        /// <summary>
+        /// Job M7 through the server's handlers: the model's changes come back in the player.
+        /// </summary>
+        [Fact]
+        public async Task A_character_is_bought_and_upgraded_and_a_refused_command_comes_back_as_an_error()
+        {
+            using var client = Connect();
+            var manager = new PlayerManager(client, NullGatewayClientConfigCache.Instance);
+            await manager.Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
+
+            var refused = await Assert.ThrowsAsync<MetaEngineException>(() =>
+                manager.ExecuteCommand(BuyCharacterCommand.Create(BlueprintId.ValueOf("bastion_tank"))));
+            Assert.Equal("Not enough funds", refused.Message);
+
+            await manager.ExecuteCommand(new GrantCurrencyCheatCommand(Currencies.Soft, 1100));
+            await manager.ExecuteCommand(new GrantCurrencyCheatCommand(Currency.ValueOf("TankStatUp"), 1));
+            var bought = JasPlayerOf(manager, await manager.ExecuteCommand(BuyCharacterCommand.Create(BlueprintId.ValueOf("bastion_tank"))));
+            var tank = bought.Characters.Single(c => c.Description.Id == BlueprintId.ValueOf("bastion_tank"));
+            Assert.Equal(100, bought.Wallet.Get(Currencies.Soft));
+
+            var upgraded = JasPlayerOf(manager, await manager.ExecuteCommand(UpgradeItemCommandV1.Create(tank, Maybe<int>.None)));
+
+            Assert.Equal(2, upgraded.Characters.GetCharacter(tank.Id).Level);
+            Assert.Equal(0, upgraded.Wallet.Get(Currencies.Soft));
+        }
+
+        /// <summary>
+        /// The client's read-only view of a returned player, as 001's JasPlayerManager builds it.
+        /// </summary>
+        private static JasPlayer JasPlayerOf(PlayerManager manager, PlayerSnapshot snapshot)
+        {
+            var config = manager.GetConfig();
+            var player = new Player(snapshot.Id, config, new EventsRegistry(true), snapshot, Array.Empty<EventEnvelope>());
+            return new JasPlayer(player, new Versioned<JasGameConfig>(JasGameConfig.CreateFrom(config.Value), config.Version), null);
+        }
+
+        /// <summary>
+        /// Job M4: a lobby notification is pushed to the member's connection.
+        /// </summary>
+        [Fact]
+        public async Task A_member_joining_the_lobby_is_pushed_to_its_owner()
+        {
+            using var client = Connect();
+            var me = await new PlayerManager(client, NullGatewayClientConfigCache.Instance)
+                .Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
+            var joined = new TaskCompletionSource<LobbyMemberJoinedNotification>();
+            client.Lobby.OnMemberJoined += n => joined.TrySetResult(n);
+            await client.Lobby.Create(new Bundle(), new Bundle(), 2);
+
+            _server.LobbyOf(me.Id).Join(new PlayerId("friend"), new Bundle());
+
+            var pushed = await joined.Task.WaitAsync(TimeSpan.FromSeconds(5));
+            Assert.Equal(new PlayerId("friend"), pushed.MemberId);
+        }
+
+        [Fact]
+        public async Task A_receipt_is_refused_until_a_test_marks_it_paid_then_its_goods_are_granted_once()
+        {
+            using var client = Connect();
+            var manager = new PlayerManager(client, NullGatewayClientConfigCache.Instance);
+            await manager.Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
+
+            var refused = await Assert.ThrowsAsync<MetaEngineException>(() => manager.HandleReceipt("receipt", "USD", 0.99));
+            Assert.Equal("Receipt is not paid.", refused.Message);
+
+            _server.SetReceiptPaid("receipt", "hard_pack_small");
+            await manager.HandleReceipt("receipt", "USD", 0.99);
+            var player = JasPlayerOf(manager, await manager.HandleReceipt("receipt", "USD", 0.99));
+            Assert.Equal(50, player.Wallet.Get(Currencies.Hard));
+        }
+    }
+}
