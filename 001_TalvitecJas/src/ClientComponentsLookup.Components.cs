@@ -959,7 +959,7 @@ public static class ClientComponentsLookup {
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Explosions.ExplosionComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent),
-        typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent),
+        typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameSettingsComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Guidelines.LeaperGuidelineTargetComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent),
@@ -1114,6 +1114,6 @@ public static class ClientComponentsLookup {
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.LeaveGameRequestComponent),
-        typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.ViewControllerLoadingRequestComponent)
+        typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ViewControllerLoadingRequestComponent)
     };
 }

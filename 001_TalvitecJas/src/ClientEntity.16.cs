@@ -140,7 +140,7 @@ public sealed partial class ClientEntity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent systemTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent)GetComponent(177); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent systemTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)GetComponent(177); } }
 
     public bool hasSystemTime { get { return HasComponent(177); } }
 
@@ -150,7 +150,7 @@ public sealed partial class ClientEntity {
     /// </summary>
     public void AddSystemTime(uint newFrame, float newTotal, float newDelta) {
         var index = 177;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent));
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent));
         component.Frame = newFrame;
         component.Total = newTotal;
         component.Delta = newDelta;
@@ -163,7 +163,7 @@ public sealed partial class ClientEntity {
     /// </summary>
     public void ReplaceSystemTime(uint newFrame, float newTotal, float newDelta) {
         var index = 177;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent));
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent));
         component.Frame = newFrame;
         component.Total = newTotal;
         component.Delta = newDelta;

@@ -468,7 +468,7 @@ public class Contexts : global::Entitas.IContexts {
 
     {
         // Only one loading request may exist per entityId on the client.
-        client.AddEntityIndex(new PrimaryEntityIndex<ClientEntity, Talvitec.Jas.Shared.CoreGameplay.CcgEntityId>("ViewControllerLoadingRequest", client.GetGroup(ClientMatcher.ViewControllerLoadingRequest), (e, c) => ((Talvitec.Jas.Shared.CoreGameplay.Ecs.ViewControllerLoadingRequestComponent)c).entityId));
+        client.AddEntityIndex(new PrimaryEntityIndex<ClientEntity, Talvitec.Jas.Shared.CoreGameplay.CcgEntityId>("ViewControllerLoadingRequest", client.GetGroup(ClientMatcher.ViewControllerLoadingRequest), (e, c) => ((Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ViewControllerLoadingRequestComponent)c).entityId));
     }
 
     {

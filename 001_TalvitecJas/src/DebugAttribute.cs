@@ -1,6 +1,5 @@
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
-using UnityEngine.Scripting;
 #pragma warning disable
 
 public sealed class DebugAttribute : ContextAttribute {

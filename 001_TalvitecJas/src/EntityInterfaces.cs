@@ -506,10 +506,10 @@ public interface IGameEntity
     /// The two received flags live inside this component. Marking either one as received takes a
     /// ReplaceGame call that repeats the id, mode and map as well.
     /// </summary>
-    void AddGame(GameId newId, string newGameMode, string newMap, bool newMetaDataReceived,
+    void AddGame(Talvitec.Jas.Shared.Model.GameId newId, string newGameMode, string newMap, bool newMetaDataReceived,
         bool newInitialDataReceived);
 
-    void ReplaceGame(GameId newId, string newGameMode, string newMap, bool newMetaDataReceived,
+    void ReplaceGame(Talvitec.Jas.Shared.Model.GameId newId, string newGameMode, string newMap, bool newMetaDataReceived,
         bool newInitialDataReceived);
 
     void RemoveGame();

@@ -1,4 +1,4 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main;
 
 public interface ISystemTimeEntity
 {

@@ -1,4 +1,3 @@
-using Unity.Mathematics;
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
 using System.Runtime.CompilerServices;

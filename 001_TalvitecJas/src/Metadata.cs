@@ -1,5 +1,4 @@
 using System;
-using Unity.Mathematics;
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
 using System.Runtime.CompilerServices;

@@ -959,7 +959,7 @@ public static class ServerComponentsLookup {
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.FreeForAll.FfaGameFinishedComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent),
-        typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent),
+        typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent),
         typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent),

@@ -1,6 +1,6 @@
 public sealed partial class ServerContext {
     public ServerEntity systemTimeEntity { get { return GetGroup(ServerMatcher.SystemTime).GetSingleEntity(); } }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent systemTime { get { return systemTimeEntity.systemTime; } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent systemTime { get { return systemTimeEntity.systemTime; } }
     public bool hasSystemTime { get { return systemTimeEntity != null; } }
 
     /// <summary>
@@ -8,7 +8,7 @@ public sealed partial class ServerContext {
     /// </summary>
     public ServerEntity SetSystemTime(uint newFrame, float newTotal, float newDelta) {
         if (hasSystemTime) {
-            throw new Entitas.EntitasException("Could not set SystemTime!\n" + this + " already has an entity with Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent!",
+            throw new Entitas.EntitasException("Could not set SystemTime!\n" + this + " already has an entity with Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent!",
                 "You should check if the context already has a systemTimeEntity before setting it or use context.ReplaceSystemTime().");
         }
         var entity = CreateEntity();

@@ -346,7 +346,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
         RemoveComponent(68);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent systemTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent)GetComponent(145); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent systemTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)GetComponent(145); } }
 
     public bool hasSystemTime {
         get {
@@ -360,7 +360,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// </summary>
     public void AddSystemTime(uint newFrame, float newTotal, float newDelta) {
         var index = 145;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent));
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent));
         component.Frame = newFrame;
         component.Total = newTotal;
         component.Delta = newDelta;
@@ -369,7 +369,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
 
     public void ReplaceSystemTime(uint newFrame, float newTotal, float newDelta) {
         var index = 145;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.SystemTimeComponent));
+        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent));
         component.Frame = newFrame;
         component.Total = newTotal;
         component.Delta = newDelta;

@@ -38,11 +38,11 @@ using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.Model.MetaGame;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Meta.Engine.Core.Session.Services;
 using UnityEngine;
 using ILog = Talvitec.Jas.Shared.Logging.ILog;
 using PlayerDivision = Talvitec.Jas.Meta.Model.Leagues.LeaguesPlayerTrait.PlayerDivision;
 using Task = System.Threading.Tasks.Task;
+using Talvitec.Jas.Meta.Model.Commands;
 
 namespace Talvitec.Jas.Client
 {
@@ -404,7 +404,7 @@ namespace Talvitec.Jas.Client
             // passed end.
             var next = Mathf.Clamp01((factionProgression.TotalExp - start) * 1f / (end - start));
 
-            widget.InitFaction(faction, exp: exp, levelStart: end, progressStart: _progressBeforeBattle.Progress, progressEnd: next, rewardLevel: prevLevel);
+            widget.InitFaction(faction, currentProgress: exp, totalProgress: end, progress: _progressBeforeBattle.Progress, newProgress: next, level: prevLevel);
             widget.SetExpAmount(expAmount);
             widget.SetNextLevelRewards(nextLevelReward);
         }
@@ -551,22 +551,12 @@ namespace Talvitec.Jas.Client
         {
             var questsManager = _playerManager.PlayerState.QuestsManager;
             
-            // The ids are collected before the transaction is built, so it completes the quests
-            // that are completed at this moment.
-            var quests = questsManager.Quests.All().Where(quest => quest.State == QuestState.Completed)
+            // The ids are collected before the command is built, so it claims the quests that are
+            // completed at this moment.
+            var quests = questsManager.Quests.All().Where(quest => quest.State == QuestState.CanCollect)
                 .Select(quest => quest.Description.Id).ToArray();
 
-            var completeQuestsByTransaction = new Transaction<CompleteQuestsTransaction>((tx, playerState) =>
-            {
-                foreach (var quest in quests)
-                {
-                    playerState.Interact(tx).CompleteQuest(quest);
-                }
-
-                return Task.CompletedTask;
-            });
-
-            var applyTask = _playerManager.Apply(completeQuestsByTransaction);
+            var applyTask = _playerManager.ExecuteCommand(new ClaimQuestRewardCommand(quests));
 
             while (!applyTask.IsCompleted)
             {
@@ -578,7 +568,7 @@ namespace Talvitec.Jas.Client
         {
             var questsManager = _playerManager.PlayerState.QuestsManager;
             _completedQuests = questsManager.Quests.All()
-                .Where(quest => quest.State == QuestState.Completed)
+                .Where(quest => quest.State == QuestState.CanCollect)
                 .ToArray();
         }
 

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.Extensions.Unity;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client

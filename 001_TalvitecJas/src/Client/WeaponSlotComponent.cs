@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
-using Talvitec.Jas.Shared.Extensions.Unity;
 using Talvitec.Jas.Shared.Hierarchy;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using BehaviorDesigner.Runtime.Tasks;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using UnityEngine;

@@ -1,3 +1,4 @@
+using Talvitec.Jas.Shared.CoreGameplay;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
@@ -8,6 +9,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using UnityEngine;
 using Tooltip = BehaviorDesigner.Runtime.Tasks.TooltipAttribute;
+using AimUtils = Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.AimUtils;
 
 namespace Talvitec.Jas.Client.AI
 {

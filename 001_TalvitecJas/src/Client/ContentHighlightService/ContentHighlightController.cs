@@ -1,4 +1,3 @@
-using Common;
 using Talvitec.Jas.Client.Core.ExtendedTypes;
 using Talvitec.Jas.Client.UI.Armory;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
@@ -24,7 +23,7 @@ namespace Talvitec.Jas.Client.ContentHighlightService
         /// The pair of faction and slot index identifies an empty slot, which has no id to key by,
         /// unlike DropTeamSlot.
         /// </summary>
-        public NotifierProperty<Maybe<(Faction faction, int slot)>> DropTeamEmptySlot { get; } = new(TypeDispatchEventMode.ValueChange);
+        public NotifierProperty<Maybe<(Faction faction, int position)>> DropTeamEmptySlot { get; } = new(TypeDispatchEventMode.ValueChange);
 
         public NotifierProperty<Maybe<string>> WeaponId { get; } = new(TypeDispatchEventMode.ValueChange);
         public NotifierProperty<Maybe<string>> CharacterId { get; } = new(TypeDispatchEventMode.ValueChange);

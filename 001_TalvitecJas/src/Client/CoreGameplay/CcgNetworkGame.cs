@@ -10,7 +10,6 @@ using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.CoreGameplay.Ecs;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services.Input;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Services.VisualEffects;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Systems;
 using Talvitec.Jas.Client.Features.Camera;
 using Talvitec.Jas.Client.Features.ConnectionQuality;
@@ -48,24 +47,22 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Rpc;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Rpc.Commands;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Events;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.SystemEvents;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes;
 using Talvitec.Jas.Shared.Exceptions;
-using Talvitec.Jas.Shared.Extentions;
 using Talvitec.Jas.Shared.Hierarchy;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Performance;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Meta.Engine.Core.Commons;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Client.CoreGameplay
 {

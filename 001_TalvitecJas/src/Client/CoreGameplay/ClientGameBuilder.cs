@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Features.Meta;
-using Talvitec.Jas.Client.CoreGameplay.Utils;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Entitas;
 using Talvitec.Meta.Engine.Core;

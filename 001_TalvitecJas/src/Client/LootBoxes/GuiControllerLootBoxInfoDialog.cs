@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
-using Talvitec.Jas.Client.Core.ClientExtensions;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
@@ -94,7 +93,7 @@ public sealed class GuiControllerLootBoxInfoDialog : GuiControllerShooterBase<Mo
 
     private Color GetCurrencyColor(Currency currency)
     {
-        RewardThingCurrency rewardThingCurrency = new RewardThingCurrency(currency);
+        RewardThingCurrency rewardThingCurrency = new RewardThingCurrency(currency, 1);
         // A one-entry reward container is built only to ask the progression view config for this
         // currency's rarity, which then picks the colour.
         RewardsContainer rewards = new RewardsContainer(string.Empty, new []{new RewardsGroup(1, new []{new RewardsGroup.Entry(1,1, rewardThingCurrency)})});

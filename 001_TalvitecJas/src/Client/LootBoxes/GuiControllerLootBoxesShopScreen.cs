@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
-using Talvitec.Jas.Client.Core.ClientExtensions;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;

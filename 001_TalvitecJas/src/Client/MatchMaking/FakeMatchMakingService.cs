@@ -9,6 +9,8 @@ using Talvitec.Jas.Shared.Model;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
+using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 
 namespace Talvitec.Jas.Client.MatchMaking
 {

@@ -16,6 +16,8 @@ using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Engine.Serialization;
 using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
+using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 
 namespace Talvitec.Jas.Client.MatchMaking
 {
@@ -299,7 +301,7 @@ namespace Talvitec.Jas.Client.MatchMaking
                     CreatedAt = DateTime.UtcNow.Ticks,
                     RequestNumber = _requestsCount
                 },
-                Data = clientBundle.CreateSnapshot().CreateBundleSnapshotDto()
+                Data = ModelToDtoConverter.CreateBundleSnapshotDto(clientBundle.CreateSnapshot())
             };
         }
     }

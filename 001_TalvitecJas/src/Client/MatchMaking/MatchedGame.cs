@@ -2,6 +2,7 @@ using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared.MatchMaking;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Meta.Engine.Core.Commons;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Client.MatchMaking
 {

@@ -7,6 +7,7 @@ using Talvitec.Jas.Shared.MatchMaking;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
+using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 
 namespace Talvitec.Jas.Client.MatchMaking
 {

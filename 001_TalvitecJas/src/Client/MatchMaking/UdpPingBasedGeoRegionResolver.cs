@@ -5,8 +5,8 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using Talvitec.Jas.Shared.Logging;
-using Talvitec.Meta.Engine.Api.Ping.Client;
 using Talvitec.Meta.Engine.Core.Commons;
+using Talvitec.Meta.Engine.Api.Ping.Client;
 
 namespace Talvitec.Jas.Client.MatchMaking;
 

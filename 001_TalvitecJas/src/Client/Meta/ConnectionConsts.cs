@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Talvitec.Jas.Client.Meta.Services;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.MatchMaking;

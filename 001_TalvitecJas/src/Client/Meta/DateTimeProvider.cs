@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Talvitec.Jas.Client.Meta.Services;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Client;

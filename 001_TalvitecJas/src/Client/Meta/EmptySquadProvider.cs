@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Talvitec.Jas.Shared.MatchMaking.Members;
-using Talvitec.Jas.Client.Meta.Services;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared.Extensions;

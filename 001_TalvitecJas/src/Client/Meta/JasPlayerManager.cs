@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Talvitec.Jas.Client.Meta.Services;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Shared.Logging;
@@ -7,7 +6,6 @@ using Talvitec.Meta.Engine.Core.Auth;
 using Talvitec.Meta.Engine.Core.Engine.EventSourcing;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Meta.Engine.Core.Protocol.Api;
 using UnityEngine.Purchasing;
 
 namespace Talvitec.Jas.Client.Meta

@@ -32,7 +32,7 @@ namespace Talvitec.Jas.Client.Meta
         public static bool CanClaimQuestBySubscription(this IPlayerManagerHighLevel manager, PlayerQuest quest)
         {
             // Only completed quests can be claimed.
-            if (quest.State != QuestState.Completed) return false;
+            if (quest.State != QuestState.CanCollect) return false;
             
             return !quest.Description.SubscriptionRequired || manager.HasActiveSubscription();
         }

@@ -26,6 +26,8 @@ using Talvitec.Meta.Engine.Core.Auth;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using UnityEngine.Purchasing;
+using ILog = Talvitec.Jas.Shared.Logging.ILog;
+using LogManager = Talvitec.Jas.Shared.Logging.LogManager;
 
 namespace Talvitec.Jas.Client.Meta {
     /// <summary>

@@ -5,7 +5,6 @@ using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Meta.Model.Rent;
 using Talvitec.Jas.Meta.Model.Subscriptions;
-using Talvitec.Meta.Engine.Commons.Structures;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
 namespace Talvitec.Jas.Client.Meta {

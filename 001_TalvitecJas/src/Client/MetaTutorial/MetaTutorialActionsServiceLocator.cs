@@ -7,6 +7,7 @@ using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.SceneManagement;
 using Talvitec.Jas.Client.SocialNetwork;
 using Zenject;
+using Talvitec.Jas.Client.UI.Lobby.UIComponent;
 
 namespace Talvitec.Jas.Client.MetaTutorial
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using BehaviorDesigner.Runtime;
 using Talvitec.Jas.Client.BehaviourTreeUtils;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Shared.Extensions;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.ResourceSystem;

@@ -6,7 +6,6 @@ using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.CoroutineSystem;
 using Talvitec.Jas.Client.LockedContentService;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Meta.Vm;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Meta.Model.Commands;

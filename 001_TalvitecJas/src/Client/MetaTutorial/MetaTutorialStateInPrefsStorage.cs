@@ -161,7 +161,7 @@ namespace Talvitec.Jas.Client.MetaTutorial
             return currentPlayer;
         }
 
-        private Meta.Engine.Core.Engine.Model.PlayerId GetCurrentPlayerId()
+        private Talvitec.Meta.Engine.Core.Engine.Model.PlayerId GetCurrentPlayerId()
         {
             return _playerManager.PlayerState.Id;
         }

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Network;
-using Talvitec.Jas.Shared.CoreGameplay.Network.Messages;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network;
 using Talvitec.Jas.Shared.Network.Messages;
 using Talvitec.Jas.Shared.Network.Serialization;
 using Talvitec.Meta.Engine.Core.Commons;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Client.Network
 {

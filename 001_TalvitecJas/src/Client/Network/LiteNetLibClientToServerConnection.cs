@@ -1,3 +1,4 @@
+using Talvitec.Jas.Shared.Network.Messages;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -5,7 +6,6 @@ using System.Threading;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Network;
-using Talvitec.Jas.Shared.CoreGameplay.Network.Messages;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.Network;
 using Talvitec.Meta.Engine.Core.Commons;

@@ -14,6 +14,7 @@ using Talvitec.Jas.Shared.Network.Serialization;
 using Talvitec.Meta.Engine.Core.Commons;
 using LiteNetLib;
 using LiteNetLib.Utils;
+using ConnectionState = Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network.ConnectionState;
 
 namespace Talvitec.Jas.Client.Network
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.WeeklyCalendar;
 using Zenject;
 

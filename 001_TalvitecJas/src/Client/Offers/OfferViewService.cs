@@ -6,7 +6,6 @@ using System.Linq;
 using Core.Aggregators;
 using Core.EventsSystem;
 using Core.EventsSystem.Args;
-using Core.Extensions;
 using Core.GUI.System;
 using Talvitec.Meta.Engine.Core.Commons;
 using Meta;

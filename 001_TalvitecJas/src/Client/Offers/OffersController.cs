@@ -9,7 +9,6 @@ using Core.Components;
 using Core.CoroutineSystem;
 using Core.EventsSystem;
 using Core.EventsSystem.Args;
-using Core.Extensions;
 using Talvitec.Meta.Engine.Core.Commons;
 using Meta;
 using Models;

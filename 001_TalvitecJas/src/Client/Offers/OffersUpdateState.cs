@@ -1,7 +1,7 @@
 namespace Talvitec.Jas.Client.Offers;
 
-using Analytics.Client;
 using Shared.Logging;
+using Talvitec.Analytics.Client;
 using Persistence;
 using SceneManagement;
 using UnityEngine;

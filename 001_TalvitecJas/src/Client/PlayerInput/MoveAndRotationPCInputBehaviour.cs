@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Client.Core.PlayerInput;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using UnityEngine;
 

@@ -38,7 +38,7 @@ public sealed class ChangedQuestsTracker
         {
             // A quest already completed at snapshot time is always reported, with old and new
             // progress both equal to the snapshot value.
-            if (before.State == QuestState.Completed)
+            if (before.State == QuestState.CanCollect)
             {
                 changedQuests.Add(new ChangedQuestInfo(before.Progress, before.Progress, before));
                 continue;

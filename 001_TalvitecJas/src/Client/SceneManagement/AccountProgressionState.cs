@@ -47,8 +47,8 @@ namespace Talvitec.Jas.Client.SceneManagement
 
     private void CreateScreen()
     {
-      _progressionScreen = _guiManager.CreateDialog<GuiControllerProgressionScreen>(
-        GuiMap.AccountProgressionScreenMobile, ShowDialogOptions.DefaultScreenOption);
+      _progressionScreen = _guiManager.CreateScreen<GuiControllerProgressionScreen>(
+        GuiMap.AccountProgressionScreenMobile);
       // This listener goes into the same aggregator as the ones in CustomEnter, so one Unsubscribe
       // on exit releases them all.
       _subscribeAggregator.ListenEvent<GameEventArgs>(_progressionScreen.NavigationWidget.OnClickBack, HandleClickBack);

@@ -14,6 +14,8 @@ using Talvitec.Jas.Shared.Serialization.Json;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;
 using Zenject;
+using LogLevel = Talvitec.Jas.Shared.Logging.LogLevel;
+using LogManager = Talvitec.Meta.Engine.Commons.LogManager;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

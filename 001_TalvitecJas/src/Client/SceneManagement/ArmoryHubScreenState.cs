@@ -45,8 +45,7 @@ namespace Talvitec.Jas.Client.SceneManagement
     {
       base.CustomEnter();
 
-      _hubScreen = _guiManager.CreateDialog<GuiControllerArmoryHub>(GuiMap.ArmoryHub,
-        ShowDialogOptions.DefaultScreenOption);
+      _hubScreen = _guiManager.CreateScreen<GuiControllerArmoryHub>(GuiMap.ArmoryHub);
       _subscribeAggregator.ListenEvent<GameEventArgs>(_hubScreen.OnCharactersClicked, HandleCharactersClick);
       _subscribeAggregator.ListenEvent<GameEventSimpleArg<WeaponWeight>>(_hubScreen.OnWeaponClicked, HandleWeaponClick);
 

@@ -13,18 +13,15 @@ using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.LockedContentService;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.MetaTutorial;
-using Talvitec.Jas.Client.Services.PushNotificationSystem.NotificationDescriptions;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.Shop;
 using Talvitec.Jas.Client.Subscriptions;
 using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.Armory;
-using Talvitec.Jas.Client.UI.Extensions;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Client.View.Hangar;
-using Talvitec.Jas.Client.View.LootBoxScene.Helpers;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Progressions;
 using Talvitec.Jas.Meta.Model.Unlocks;
@@ -35,10 +32,7 @@ using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.SceneManagement.States;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Commons.Errors;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Meta.Engine.Core.Utils;
-using Talvitec.Meta.Engine.Models.Commons.Types;
 using Zenject;
 using IPlayerManagerHighLevel = Talvitec.Jas.Client.Meta.IPlayerManagerHighLevel;
 using Services.ResourcesStorageService;
@@ -365,7 +359,7 @@ namespace Talvitec.Jas.Client.SceneManagement
         /// requirements and price requirements are skipped, an empty sequence gives (false, empty),
         /// and any other requirement type throws.
         /// </summary>
-        protected (bool, string) GetLockedStatus(IEnumerable<IRequirement> requirements)
+        protected (bool isLocked, string lockedMessage) GetLockedStatus(IEnumerable<IRequirement> requirements)
         {
             var player = PlayerManager.PlayerState;
             var accountProgression = player.AccountProgression;

@@ -33,6 +33,10 @@ using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using UnityEngine;
 using Zenject;
+using ILog = Talvitec.Jas.Shared.Logging.ILog;
+using LogManager = Talvitec.Jas.Shared.Logging.LogManager;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
+using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
-using Talvitec.Jas.Client.Applications.Services;
 using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.Shop;

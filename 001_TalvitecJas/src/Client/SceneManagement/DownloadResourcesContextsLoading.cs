@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Core.Aggregators;
-using Talvitec.Jas.Client.SceneManagement.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Shared.ResourceSystem;
 
 namespace Talvitec.Jas.Client.SceneManagement
@@ -69,7 +69,7 @@ namespace Talvitec.Jas.Client.SceneManagement
                     // Stops at the first context still in progress, so a failure in a later
                     // context is noticed only once every earlier one has finished. With an empty
                     // list, the loop yields one frame and then completes.
-                    if (loadingOperation.Value.Status == LoadingStatus.InProgress)
+                    if (loadingOperation.Value.Status == LoadingStatus.Loading)
                     {
                         loadingProcess = true;
                         break;

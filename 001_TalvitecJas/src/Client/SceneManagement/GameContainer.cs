@@ -33,6 +33,7 @@ using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Zenject;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {
@@ -191,7 +192,7 @@ namespace Talvitec.Jas.Client.SceneManagement
             var cheatsManager = new ManagerClientBots(contexts.client);
 
             UnityBattleHudService unityBattleHudService = CreateBattleHud();
-            var inputConfig = new InputConfig(GameRoomInfo.PcControls ? InputType.Pc : InputType.Mobile);
+            var inputConfig = new InputConfig(GameRoomInfo.PcControls ? InputType.Computer : InputType.Mobile);
             var battleHudService = unityBattleHudService.GetComponent<IBattleHudService>();
             battleHudService.InitWith();
             var matchResultsSettingsProvider = new MatchResultsSettingsProvider();

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Talvitec.Analytics.Client;
-using Talvitec.Jas.Client.Analytics.Events.UI;
-using Talvitec.Jas.Client.Analytics.ParamValues.Origin;
 using Talvitec.Jas.Client.ContentHighlightService;
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.CoroutineSystem;
@@ -33,6 +31,7 @@ using Talvitec.Jas.Shared.Extensions;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Core.Commons;
 using Zenject;
+using Talvitec.Jas.Client.Core.Components;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

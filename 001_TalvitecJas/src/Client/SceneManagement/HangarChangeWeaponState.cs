@@ -35,6 +35,7 @@ using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using UnityEngine;
 using Zenject;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

@@ -33,6 +33,7 @@ using Talvitec.Jas.Shared.Model;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using UnityEngine;
 using Zenject;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

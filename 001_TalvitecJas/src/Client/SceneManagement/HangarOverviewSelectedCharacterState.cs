@@ -20,7 +20,6 @@ using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Client.UI.Hangar;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Client.View.Hangar;
-using Talvitec.Jas.Client.View.Hangar.HangarStates;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Weapons;
@@ -30,6 +29,7 @@ using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Zenject;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {
@@ -320,7 +320,7 @@ namespace Talvitec.Jas.Client.SceneManagement
         {
             var menuTabValue = _contentHighlight.MenuTab.Value;
             var isValidHangarState = !menuTabValue.HasValue ||
-                                     menuTabValue.Is(LobbyMainScreen.LobbyMenuTab.Hangar);
+                                     menuTabValue.Is(UI.LobbyMainScreen.LobbyMenuTab.Hangar);
             var isValidCharacterSlot = IsValidCharacterSlot(out var currentCharacterId);
             _screen.NavigationWidget.SetBackButtonHighlight(!isValidCharacterSlot || !isValidHangarState);
         }

@@ -7,11 +7,9 @@ using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Features.Camera;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.SceneManagement.States;
-using Talvitec.Jas.Client.Shared.EventPropertyDescriptions.Hangar;
 using Talvitec.Jas.Client.Subscriptions;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Client.View.Hangar;
-using Talvitec.Jas.Meta.Content.Analytics;
 using Talvitec.Jas.Meta.Model;
 using Zenject;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using Talvitec.Jas.Client.Core.Aggregators;
-using Talvitec.Jas.Client.Services;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

@@ -1,4 +1,4 @@
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using Talvitec.Jas.Client.Core.Aggregators;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Shared.ResourceSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;

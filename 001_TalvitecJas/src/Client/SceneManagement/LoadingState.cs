@@ -5,7 +5,7 @@ using Talvitec.Analytics.Client;
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.SceneManagement.Flow;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared.Exceptions;
 using Talvitec.Jas.Shared.ResourceSystem;

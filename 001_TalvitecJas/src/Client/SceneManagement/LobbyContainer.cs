@@ -19,6 +19,7 @@ using Talvitec.Jas.Client.View.Hangar;
 using Talvitec.Jas.Client.WeeklyCalendar;
 using Zenject;
 using DisposableManager = Zenject.DisposableManager;
+using Talvitec.Jas.Client.UI.Lobby.UIComponent;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

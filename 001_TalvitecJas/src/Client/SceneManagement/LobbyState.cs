@@ -10,7 +10,7 @@ using Talvitec.Jas.Client.Offers;
 using Talvitec.Jas.Client.Persistence;
 using Talvitec.Jas.Client.RateUs;
 using Talvitec.Jas.Client.SceneManagement.States;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.Subscriptions;
 using Talvitec.Jas.Client.UI;
@@ -20,6 +20,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using UnityEngine.SceneManagement;
 using Zenject;
+using Talvitec.Jas.Client.Core.Components;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

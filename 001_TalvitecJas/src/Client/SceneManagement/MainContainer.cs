@@ -9,7 +9,7 @@ using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.MatchMaking;
 using Talvitec.Jas.Client.SceneManagement.Flow;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.Tools;
 using Talvitec.Jas.Meta.Model;
@@ -22,6 +22,7 @@ using Talvitec.Jas.Shared.Model;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Zenject;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {
@@ -101,7 +102,7 @@ namespace Talvitec.Jas.Client.SceneManagement
                         new GameServer("localhost", 9050),
                         gameMode,
                         GameData.Readonly(BundleSnapshot.Empty),
-                        roomName: map);
+                        map: map);
 
                 MatchMakingService = FakeMatchMakingService.Instance;
             }

@@ -25,9 +25,7 @@ using Talvitec.Jas.Client.UI.Notifications;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Client.View.Hangar;
 using Talvitec.Jas.Client.WeeklyCalendar;
-using Talvitec.Jas.Core.Joining;
 using Talvitec.Jas.Meta.Model;
-using Talvitec.Jas.Meta.Model.Currencies;
 using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Meta.Model.Offers;
 using Talvitec.Jas.Meta.Model.WeeklyCalendar;
@@ -38,6 +36,7 @@ using Talvitec.Jas.Shared.MatchMaking.Squads;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;
 using Zenject;
+using Talvitec.Jas.Client.UI.Lobby.UIComponent;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

@@ -24,7 +24,7 @@ namespace Talvitec.Jas.Client.SceneManagement
             var characters = player.Characters.GetCharactersOf(faction).ToArray();
             // Returns false before looking at slots when no character of this faction can be
             // equipped, even if a free unlocked slot exists.
-            if (!playerManager.HasAvailableForEquipCharacters(characters))
+            if (!HasAvailableForEquipCharacters(playerManager, characters))
             {
                 return false;
             }

@@ -10,7 +10,6 @@ using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
-using Talvitec.Jas.Client.Core.Providers;
 using Talvitec.Jas.Client.Extensions;
 using Talvitec.Jas.Client.LockedContentService;
 using Talvitec.Jas.Client.Meta;
@@ -21,7 +20,6 @@ using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Client.UI.Quests;
-using Talvitec.Jas.Client.UI.Registry;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Client.View.Hangar;
 using Talvitec.Jas.Meta.Model;
@@ -32,7 +30,6 @@ using Talvitec.Jas.Meta.Model.Subscriptions;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Instance;
 using UnityEngine;
 using Zenject;
 
@@ -132,11 +129,11 @@ namespace Talvitec.Jas.Client.SceneManagement
         {
             Maybe<Faction> faction = tab.GetFaction();
 
-            int dailyRerolls = QuestsManager.GetRerolls(QuestType.DailyQuest, faction);
+            int dailyRerolls = QuestsManager.GetRerolls(QuestType.Daily, faction);
             GuiControllerQuestContentPart dailyPart = _screen.Parts[QuestContentParts.Daily];
             dailyPart.SetRerolls(dailyRerolls);
 
-            int weeklyRerolls = QuestsManager.GetRerolls(QuestType.WeeklyQuest, faction);
+            int weeklyRerolls = QuestsManager.GetRerolls(QuestType.Weekly, faction);
             GuiControllerQuestContentPart weeklyPart = _screen.Parts[QuestContentParts.Weekly];
             weeklyPart.SetRerolls(weeklyRerolls);
 
@@ -152,23 +149,23 @@ namespace Talvitec.Jas.Client.SceneManagement
             // The completed part is hidden when it has no quests.
             _screen.Parts[QuestContentParts.Completed].SetActive(completedQuestsAvailable);
 
-            var mainQuests = QuestsManager.GetQuests(QuestType.Main, faction, ActiveQuestsPredicate).OrderBy(elem => elem, sortComparer);
+            var mainQuests = QuestsManager.GetQuests(QuestType.Unique, faction, ActiveQuestsPredicate).OrderBy(elem => elem, sortComparer);
             _screen.Parts[QuestContentParts.Main].FillQuests(mainQuests);
 
-            var dailyQuests = QuestsManager.GetQuests(QuestType.DailyQuest, faction, ActiveQuestsPredicate).OrderBy(elem => elem, sortComparer);
+            var dailyQuests = QuestsManager.GetQuests(QuestType.Daily, faction, ActiveQuestsPredicate).OrderBy(elem => elem, sortComparer);
             // Reroll buttons are enabled only while at least one reroll remains.
             dailyPart.FillQuests(dailyQuests, dailyRerolls > 0);
 
-            var weeklyQuests = QuestsManager.GetQuests(QuestType.WeeklyQuest, faction, ActiveQuestsPredicate).OrderBy(elem => elem, sortComparer);
+            var weeklyQuests = QuestsManager.GetQuests(QuestType.Weekly, faction, ActiveQuestsPredicate).OrderBy(elem => elem, sortComparer);
             weeklyPart.FillQuests(weeklyQuests, weeklyRerolls > 0);
 
             // One "now" is used for both timers so that they stay consistent with each other.
             var now = _dateTimeProvider.Now;
 
-            var dailyResetDate = QuestsManager.GetResetDate(QuestType.DailyQuest, faction, now);
+            var dailyResetDate = QuestsManager.GetResetDate(QuestType.Daily, faction, now);
             dailyPart.SetRerollTimer(dailyResetDate - now);
 
-            var weeklyResetDate = QuestsManager.GetResetDate(QuestType.WeeklyQuest, faction, now);
+            var weeklyResetDate = QuestsManager.GetResetDate(QuestType.Weekly, faction, now);
             weeklyPart.SetRerollTimer(weeklyResetDate - now);
         }
 
@@ -250,7 +247,7 @@ namespace Talvitec.Jas.Client.SceneManagement
             // The key is built from the lower-cased type name. DailyQuest gives
             // "rerolls_left_description_dailyquest". A quest without a group uses "main".
             string rerollsLeftDescriptionKey = "rerolls_left_description_" + questGroup.Map(group => group.QuestType)
-                                                                                       .GetOrElse(QuestType.Main)
+                                                                                       .GetOrElse(QuestType.Unique)
                                                                                        .ToString()
                                                                                        .ToLower();
             _rerollConfirmationPopUp.SetRerollsLeftDescriptionKey(rerollsLeftDescriptionKey);
@@ -320,7 +317,7 @@ namespace Talvitec.Jas.Client.SceneManagement
         }
 
         private static bool ActiveQuestsPredicate(QuestState state) => state == QuestState.Active;
-        private static bool CompletedQuestsPredicate(QuestState state) => state == QuestState.Completed;
+        private static bool CompletedQuestsPredicate(QuestState state) => state == QuestState.CanCollect;
     }
 
     /// <summary>
@@ -356,18 +353,18 @@ namespace Talvitec.Jas.Client.SceneManagement
             bool isXSubscriptionRequired = x.Description.SubscriptionRequired;
             bool isYSubscriptionRequired = y.Description.SubscriptionRequired;
             // Among active quests, true sorts before false and progress is descending.
-            if (x.State != QuestState.Completed && y.State != QuestState.Completed)
+            if (x.State != QuestState.CanCollect && y.State != QuestState.CanCollect)
             {
                 int subscriptionComparisonResult = isYSubscriptionRequired.CompareTo(isXSubscriptionRequired);
                 return subscriptionComparisonResult != 0 ? subscriptionComparisonResult : y.Progress.CompareTo(x.Progress);
             }
 
-            if (x.State == QuestState.Completed && y.State != QuestState.Completed)
+            if (x.State == QuestState.CanCollect && y.State != QuestState.CanCollect)
             {
                 return -1;
             }
 
-            if (x.State != QuestState.Completed && y.State == QuestState.Completed)
+            if (x.State != QuestState.CanCollect && y.State == QuestState.CanCollect)
             {
                 return 1;
             }

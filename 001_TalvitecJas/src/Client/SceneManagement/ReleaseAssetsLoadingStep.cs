@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Core.Aggregators;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

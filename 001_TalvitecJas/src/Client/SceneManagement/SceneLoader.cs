@@ -137,7 +137,7 @@ namespace Talvitec.Jas.Client.SceneManagement
                 ApplicationCallbacks.RaiseLoadProcessStepStarted(stepName);
 
                 ILoadingOperation stepLoadingOperation = step.Loading();
-                while (stepLoadingOperation.Status == LoadingStatus.Processing)
+                while (stepLoadingOperation.Status == LoadingStatus.Loading)
                 {
                     var totalProgress = _progressLoadingCalculator.GetTotalProgress(stepIndex, stepLoadingOperation.Progress.Value);
                     _loadingScreen.SetProgress(totalProgress);

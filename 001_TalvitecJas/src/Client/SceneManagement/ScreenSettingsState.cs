@@ -19,6 +19,8 @@ using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using UnityEngine;
 using Zenject;
+using SettingsConfig = Talvitec.Jas.Meta.Model.SettingsConfig;
+using Talvitec.Jas.Client.Meta;
 
 namespace Talvitec.Jas.Client.SceneManagement
 {

@@ -179,9 +179,8 @@ namespace Talvitec.Jas.Client.SceneManagement
       _addSquadPlayerDialog.OnSearch.Clear();
       _addSquadPlayerDialog.OnInvitePlayer.Clear();
 
-      _subscribeAggregator.
-        ListenEvent(_addSquadPlayerDialog.OnSearch, HandlePlayerSearch).
-        ListenEvent(_addSquadPlayerDialog.OnInvitePlayer, HandleInvitePlayerInSquad);
+      _subscribeAggregator.ListenEvent(_addSquadPlayerDialog.OnSearch, HandlePlayerSearch);
+      _subscribeAggregator.ListenEvent(_addSquadPlayerDialog.OnInvitePlayer, HandleInvitePlayerInSquad);
     }
 
     private async void HandlePlayerSearch(object sender, GameEventSimpleArg<string> args)

@@ -9,7 +9,6 @@ using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Meta.Model.Tutorial;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
-using Talvitec.Meta.Engine.Client.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.Components;
-using Talvitec.Meta.Engine.Core.Connections;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using JetBrains.Annotations;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;

@@ -11,7 +11,6 @@ using Talvitec.Jas.Client.SceneManagement;
 using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Shared.MatchMaking.Squads;
-using Talvitec.Meta.Engine.Core.Connections;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Zenject;
 using JetBrains.Annotations;

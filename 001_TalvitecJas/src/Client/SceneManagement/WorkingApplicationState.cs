@@ -1,15 +1,12 @@
 using System;
 using Talvitec.Analytics.Client;
-using Talvitec.Jas.Analytics;
 using Talvitec.Jas.Client.Applications.Managers.DeveloperTools;
 using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
 using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.MetaTutorial;
-using Talvitec.Jas.Client.ResourceManagement;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.UI;
-using Talvitec.Jas.Client.UI.GuiSystem.Exceptions;
 using Talvitec.Jas.Shared.MatchMaking.Squads;
 using UnityEngine.SceneManagement;
 using Zenject;

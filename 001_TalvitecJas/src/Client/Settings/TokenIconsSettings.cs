@@ -43,16 +43,16 @@ namespace Talvitec.Jas.Client.Settings
         }
 
         /// <summary>
-        /// Only Stat, Perk and Ultimate have colours. Any other kind throws
+        /// Only StatUp, Perk and Ultimate have colours. Any other kind throws
         /// ArgumentOutOfRangeException.
         /// </summary>
-        public Color GetColor(Meta.Model.Upgrades.UpgradeKind upgradeKind)
+        public Color GetColor(Jas.Meta.Model.Upgrades.UpgradeKind upgradeKind)
         {
             return upgradeKind switch
             {
-                Meta.Model.Upgrades.UpgradeKind.Stat => _statupColor,
-                Meta.Model.Upgrades.UpgradeKind.Perk => _perkColor,
-                Meta.Model.Upgrades.UpgradeKind.Ultimate => _ultimateColor,
+                Jas.Meta.Model.Upgrades.UpgradeKind.StatUp => _statupColor,
+                Jas.Meta.Model.Upgrades.UpgradeKind.Perk => _perkColor,
+                Jas.Meta.Model.Upgrades.UpgradeKind.Ultimate => _ultimateColor,
                 _ => throw new ArgumentOutOfRangeException(nameof(upgradeKind), upgradeKind, null)
             };
         }

@@ -12,7 +12,7 @@ using Talvitec.Jas.Shared.Extensions;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Services.ResourcesStorageService;
 using UnityEngine;
-using ViewModel.PublicContainersModels;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 
 namespace Talvitec.Jas.Client.Subscriptions

@@ -5,9 +5,10 @@ using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.Offers.Models;
-using Talvitec.Jas.Meta.Model.Subscriptions.SubscriptionsShop;
+using static Talvitec.Jas.Meta.Model.Subscriptions.SubscriptionsShop;
 using UnityEngine.Purchasing;
 using Zenject;
+using Talvitec.Jas.Client.Core.Localizations;
 
 
 namespace Talvitec.Jas.Client.Subscriptions

@@ -357,12 +357,12 @@ namespace Talvitec.Jas.Client.UI
                 /// can arrive. The field is readonly but the dictionary itself can still be changed
                 /// at runtime.
                 /// </summary>
-                public static readonly System.Collections.Generic.Dictionary<Meta.Model.Faction, ViewDescription>
-                    FactionShortWidgets = new System.Collections.Generic.Dictionary<Meta.Model.Faction, ViewDescription>()
+                public static readonly System.Collections.Generic.Dictionary<Jas.Meta.Model.Faction, ViewDescription>
+                    FactionShortWidgets = new System.Collections.Generic.Dictionary<Jas.Meta.Model.Faction, ViewDescription>()
                     {
-                        {Meta.Model.Faction.Bastion, ViewDescription.Create("UI/Progression/AccountProgressionWidgetBastion")},
-                        {Meta.Model.Faction.Hermit, ViewDescription.Create("UI/Progression/AccountProgressionWidgetHermit")},
-                        {Meta.Model.Faction.Empyreal, ViewDescription.Create("UI/Progression/AccountProgressionWidgetEmpyreal")}
+                        {Jas.Meta.Model.Faction.Bastion, ViewDescription.Create("UI/Progression/AccountProgressionWidgetBastion")},
+                        {Jas.Meta.Model.Faction.Hermit, ViewDescription.Create("UI/Progression/AccountProgressionWidgetHermit")},
+                        {Jas.Meta.Model.Faction.Empyreal, ViewDescription.Create("UI/Progression/AccountProgressionWidgetEmpyreal")}
                     };
             }
         }

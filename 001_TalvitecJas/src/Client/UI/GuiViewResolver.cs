@@ -1,5 +1,5 @@
 using Talvitec.Jas.Client.Core.GUI.System;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.Utils;
 using UnityEngine;
 

@@ -118,7 +118,7 @@ namespace Talvitec.Jas.Client.Utils
         /// Entities without EdgeFall are untouched. Velocity starts at zero if missing; e.g.
         /// acceleration (0,-20,0) over 0.05 s adds (0,-1,0).
         /// </summary>
-        public static void UpdateEdgeFall(ClientEntity entity, float deltaTime)
+        public static void UpdateEdgeFall(this ClientEntity entity, float deltaTime)
         {
             if (!entity.hasEdgeFall)
                 return;

@@ -18,6 +18,6 @@ namespace Talvitec.Jas.Client.Utils
         /// <summary>
         /// UnityEngine.Device reports the simulated platform inside the Device Simulator.
         /// </summary>
-        public static RuntimePlatform CurrentPlatform => Device.Application.platform;
+        public static RuntimePlatform CurrentPlatform => UnityEngine.Device.Application.platform;
     }
 }

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.Services;
 using Talvitec.Jas.Client.Settings;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Talvitec.Jas.CharacterView;
-using Talvitec.Jas.Client.LoadingCurtain.HmsSelector;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Shared.Exceptions;
 using Zenject;

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.Core.ViewModels.Extensions;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views.SubViews;
 using Talvitec.Jas.Shared.Hierarchy;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Talvitec.Jas.Client.Core.Components;
-using Talvitec.Jas.Client.Core.Components.Mapper;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 

@@ -38,6 +38,11 @@ namespace Talvitec.Jas.Client.WeeklyCalendar
         {
             return calendar.HasAvailableRewards && playerManager.IsCalendarUnlocked(calendar);
         }
+
+        public static bool HasAnyCalendarReward(this IPlayerManagerHighLevel playerManager)
+        {
+            return playerManager.AllCalendars().Any(calendar => playerManager.CanClaimCalendarReward(calendar));
+        }
         
         public static bool IsCalendarUnlocked(this IPlayerManagerHighLevel playerManager, PlayerWeeklyCalendar calendar)
         {

@@ -12,9 +12,7 @@ using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.ExtendedTypes;
 using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
-using Talvitec.Jas.Client.Core.GUI.System.Extensions;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.Core.Utils;
 using Talvitec.Jas.Client.LockedContentService;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.Notifications;
@@ -22,7 +20,7 @@ using Talvitec.Jas.Client.Offers;
 using Talvitec.Jas.Client.SceneManagement;
 using Talvitec.Jas.Client.SceneManagement.LevelUpRewards;
 using Talvitec.Jas.Client.SceneManagement.States;
-using Talvitec.Jas.Client.UI.GuiMap;
+using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Client.Utils;
@@ -37,6 +35,7 @@ using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Core.Commons;
 using MathNet.Numerics.Random;
 using Zenject;
+using RewardsCollection = Talvitec.Jas.Client.SceneManagement.LevelUpRewards.RewardsCollection;
 
 namespace Talvitec.Jas.Client.WeeklyCalendar
 {
@@ -339,7 +338,7 @@ namespace Talvitec.Jas.Client.WeeklyCalendar
                 if (_playerManager.CanClaimCalendarReward(calendar))
                 {
                     var options = RewardScreenViewOptions.Default;
-                    options.rewardOriginHeaderLocalizationKey = Maybe.Some(calendar.GetCalendarNameKey());
+                    options.rewardOriginHeaderLocalizationKey = Maybe.Some(LocalizationExtensions.GetCalendarNameKey(calendar));
 
                     var rewards = new RewardsCollection(GetRewards(calendar));
                     _rewardScreensQueue.ShowRewards(rewards, options);
@@ -461,7 +460,7 @@ namespace Talvitec.Jas.Client.WeeklyCalendar
 
                 var rewards = new RewardsCollection(unclaimedRewards.Select(reward => GetRewardForDay(calendar, reward.DayNumber)));
                 var screenOptions = RewardScreenViewOptions.Default;
-                screenOptions.rewardOriginHeaderLocalizationKey = Maybe.Some(calendar.GetCalendarNameKey());
+                screenOptions.rewardOriginHeaderLocalizationKey = Maybe.Some(LocalizationExtensions.GetCalendarNameKey(calendar));
                 screenOptions.headerLocalizationKey = Maybe.Some("rewards_screen_previous_rewards_title");
                 _rewardScreensQueue.ShowRewards(rewards, screenOptions);
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.ResourceManagement;
-using UnityEngine.ResourceManagement.ResourceProviders;
 using Object = System.Object;
 
 namespace Services.ResourcesStorageService {

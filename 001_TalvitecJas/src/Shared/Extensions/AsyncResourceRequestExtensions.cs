@@ -1,5 +1,6 @@
 using System.Collections;
-using Talvitec.Jas.Shared.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
+using Talvitec.Jas.Shared.ResourceSystem;
 
 namespace Talvitec.Jas.Shared.Extensions
 {
@@ -11,7 +12,7 @@ namespace Talvitec.Jas.Shared.Extensions
 		/// </summary>
 		public static IEnumerator Wait<T>(this IAsyncResourceRequestHandle<T> handle)
 		{
-			while (handle.Status == AsyncResourceRequestStatus.Pending)
+			while (handle.Status == LoadingStatus.Loading)
 			{
 				yield return null;
 			}
@@ -22,7 +23,7 @@ namespace Talvitec.Jas.Shared.Extensions
 		/// </summary>
 		public static IEnumerable WaitAsEnumerable<T>(this IAsyncResourceRequestHandle<T> handle)
 		{
-			while (handle.Status == AsyncResourceRequestStatus.Pending)
+			while (handle.Status == LoadingStatus.Loading)
 			{
 				yield return null;
 			}

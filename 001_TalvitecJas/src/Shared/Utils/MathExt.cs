@@ -23,7 +23,7 @@ namespace Talvitec.Jas.Shared.Utils
         }
 
         /// <summary> clamps angle in -180..+180 </summary>
-        public static float ClampAngle180(float angle)
+        public static float ClampAngle180(this float angle)
         {
             // The result lies in (-180, 180]: 270 → -90, -180 → 180. Input must be finite, since
             // an infinite angle never leaves the loop.
@@ -68,7 +68,7 @@ namespace Talvitec.Jas.Shared.Utils
         }
 
         /// <summary> rotationLimitAngles: min, max -180..+180 in degrees </summary>
-        public static Quaternion ClampRotation(Quaternion q, Vector3 rotationLimitAngles, bool clampX, bool clampY, bool clampZ)
+        public static Quaternion ClampRotation(this Quaternion q, Vector3 rotationLimitAngles, bool clampX, bool clampY, bool clampZ)
         {
             // Axes whose flag is false keep their raw 0..360 eulerAngles value.
             var euler = q.eulerAngles;

@@ -10,7 +10,7 @@ namespace Talvitec.Jas.Shared.Utils
         /// <summary>
         /// Distance with height ignored.
         /// </summary>
-        public static float LateralDistance(Vector3 a, Vector3 b) => Vector3.Distance(a.ToLateral(), b.ToLateral());
+        public static float LateralDistance(this Vector3 a, Vector3 b) => Vector3.Distance(a.ToLateral(), b.ToLateral());
 
         /// <summary>
         /// Возвращает нормализованный горизонтальный вектор (y = 0)

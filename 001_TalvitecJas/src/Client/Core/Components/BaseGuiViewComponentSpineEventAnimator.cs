@@ -2,7 +2,6 @@ using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Extensions;
 using Talvitec.Jas.Client.UI.GuiSystem;
-using Talvitec.Jas.Client.UI.GuiSystem.Interfaces;
 using Spine;
 using Spine.Unity;
 using UnityEngine;

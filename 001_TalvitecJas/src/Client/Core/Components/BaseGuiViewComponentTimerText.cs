@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.UI.GuiSystem;
-using Talvitec.Jas.Client.UI.GuiSystem.Interfaces;
 using TMPro;
 using UnityEngine;
 

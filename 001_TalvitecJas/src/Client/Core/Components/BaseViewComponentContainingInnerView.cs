@@ -3,7 +3,6 @@ using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.GUI.Interfaces;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.UI.GuiSystem;
-using Talvitec.Jas.Client.UI.GuiSystem.Interfaces;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.Core.Components

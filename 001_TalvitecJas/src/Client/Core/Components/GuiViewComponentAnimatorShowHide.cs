@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Scripting;
 using UnityEngine.Serialization;
 
 namespace Talvitec.Jas.Client.Core.Components

@@ -12,7 +12,7 @@ namespace Talvitec.Jas.Client.Core.Components
         [SerializeField]
         private float lifeTime = 5f;
 
-        private readonly CoroutineSystemWaitForSeconds _timer = new CoroutineSystemWaitForSeconds();
+        private readonly CoroutineSystemWaitForSeconds _timer = new CoroutineSystemWaitForSeconds(0);
 
         protected override void CustomInit()
         {

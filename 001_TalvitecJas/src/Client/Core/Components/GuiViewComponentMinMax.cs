@@ -1,5 +1,4 @@
 using Talvitec.Jas.Client.Core.EventsSystem;
-using Talvitec.Jas.Client.UI.Core.Views;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.Core.Components

@@ -5,7 +5,7 @@ using DG.Tweening;
 using Talvitec.Jas.Client.Core.ObjectsPoolingSystem;
 using Talvitec.Jas.Client.Core.ObjectsPoolingSystem.DefaultImplementation.GenericPool;
 using Talvitec.Jas.Client.UI.GuiSystem;
-using Talvitec.Jas.Client.UI.GuiMap;
+using static Talvitec.Jas.Client.UI.GuiMap;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.Core.Components

@@ -1,6 +1,5 @@
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Spine;
-using Trace = Talvitec.Jas.Shared.Debug.Trace;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Spine.Unity;
 

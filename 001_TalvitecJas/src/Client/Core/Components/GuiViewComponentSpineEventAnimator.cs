@@ -1,5 +1,4 @@
 using Spine;
-using Trace = Talvitec.Jas.Shared.Debug.Trace;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Spine.Unity;

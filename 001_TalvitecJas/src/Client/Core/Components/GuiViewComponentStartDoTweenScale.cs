@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.Applications.Utilities;
 using DG.Tweening;
 using Talvitec.Jas.Client.Core.Aggregators;
 using UnityEngine;

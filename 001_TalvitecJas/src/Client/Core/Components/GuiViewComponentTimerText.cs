@@ -1,5 +1,4 @@
 using Talvitec.Jas.Shared.Extensions;
-using Talvitec.Jas.Shared.Debug;
 using System;
 using UnityEngine;
 

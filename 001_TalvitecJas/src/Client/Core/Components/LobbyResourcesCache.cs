@@ -4,7 +4,6 @@ using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Meta;
 using Services.ResourcesStorageService;
 using Zenject;
 

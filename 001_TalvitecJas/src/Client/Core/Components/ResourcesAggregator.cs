@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Talvitec.Jas.Client.Core.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Zenject;
 
 namespace Talvitec.Jas.Client.Core.Components

@@ -41,9 +41,9 @@ namespace Talvitec.Jas.Client.Core.ExtendedTypes
             get => _value;
             set
             {
-                // DoFire dispatches on every set, even when the value is equal. Otherwise a set
+                // Always dispatches on every set, even when the value is equal. Otherwise a set
                 // only takes effect when the comparer says the value differs.
-                if (_dispatchEventMode == TypeDispatchEventMode.DoFire || !_comparer.Equals(value, _value))
+                if (_dispatchEventMode == TypeDispatchEventMode.Always || !_comparer.Equals(value, _value))
                 {
                     _value = value;
                     // The shared args object is refilled, so handlers should read Value during the

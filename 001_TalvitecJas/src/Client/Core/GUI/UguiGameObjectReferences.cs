@@ -9,7 +9,7 @@ namespace Talvitec.Jas.Client.Core.GUI
     /// OrderSettings exposes the inherited _orderSettings list. The private setters are filled only
     /// through Unity serialization.
     /// </summary>
-    public class UguiGameObjectReferences : GUIGameObjectsReferences.BaseGUIGameObjectReference
+    public class UguiGameObjectReferences : System.GUIGameObjectsReferences.BaseGUIGameObjectReference
     {
         [field:SerializeField] public CanvasScaler CanvasScaler { get; private set; }
         [field:Header("Resolution settings")]
@@ -19,7 +19,7 @@ namespace Talvitec.Jas.Client.Core.GUI
         public Image _inputBloker;
         public Image _fadeBackgorund;
 
-        public List<GUIVisualiser.DrowOrderSettings> OrderSettings
+        public List<System.GUIVisualiser.DrowOrderSettings> OrderSettings
         {
             get { return _orderSettings; }
         }

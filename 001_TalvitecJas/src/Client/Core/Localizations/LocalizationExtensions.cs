@@ -152,14 +152,14 @@ namespace Talvitec.Jas.Client.Core.Localizations
             $"calendar_name_{calendar.Id}";
 
         /// <summary>
-        /// Only Main, Daily and Weekly have tab keys. Any other quest type throws
+        /// Only Unique (the main tab), Daily and Weekly have tab keys. Any other quest type throws
         /// ArgumentOutOfRangeException.
         /// </summary>
         public static string GetQuestGroupName(this ILocalizationManager manager, PlayerQuestGroup questGroup)
         {
             var key = questGroup.QuestType switch
             {
-                QuestType.Main => "quests_window_main_tab",
+                QuestType.Unique => "quests_window_main_tab",
                 QuestType.Daily => "quests_window_daily_tab",
                 QuestType.Weekly => "quests_window_weekly_tab",
                 _ => throw new ArgumentOutOfRangeException()

@@ -1,12 +1,8 @@
 using Entitas;
-using Talvitec.Jas.Client.CoreGameplay.Utils;
-using Talvitec.Jas.Client.Loading;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Queries;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
-using Talvitec.Jas.Shared.interf;
 using Talvitec.Jas.Shared.Interfaces;
 using UnityEngine;
 using Talvitec.Jas.Shared;

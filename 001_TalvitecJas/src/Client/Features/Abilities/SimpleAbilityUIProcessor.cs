@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.Core.Components.EventListeners;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 

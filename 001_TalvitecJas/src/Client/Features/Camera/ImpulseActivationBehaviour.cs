@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.Features.Effects.Generated.Events;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.Features.Camera

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Talvitec.Ccg.Entitas.Generated;
 using Talvitec.Jas.Shared;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.Performance;

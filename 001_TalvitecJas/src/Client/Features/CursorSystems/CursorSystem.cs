@@ -1,3 +1,4 @@
+using Talvitec.Jas.Shared.Interfaces;
 using Entitas;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Shared;

@@ -1,5 +1,4 @@
 using System;
-using Talvitec.Jas.Client.UI.Components;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;

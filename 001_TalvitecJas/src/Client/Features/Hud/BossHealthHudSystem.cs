@@ -2,7 +2,7 @@ using Entitas;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
-using Talvitec.Jas.Client.UI.GuiMap;
+using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Client.UI.Hud;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss;

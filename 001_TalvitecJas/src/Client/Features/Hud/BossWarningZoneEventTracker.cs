@@ -1,6 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Client.Features.Hud.GameMessage;
-using Talvitec.Jas.Client.UI.GuiMap;
+using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.Hud;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;

@@ -1,5 +1,4 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Health;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration;
 
 namespace Talvitec.Jas.Client.Features.Hud

@@ -1,5 +1,4 @@
 using Talvitec.Jas.Shared.CoreGameplay;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character.StatusEffects.SplitShield;
 
 namespace Talvitec.Jas.Client.Features.Hud
 {

@@ -1,3 +1,4 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Entitas;
 using System.Collections.Generic;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services.Input;

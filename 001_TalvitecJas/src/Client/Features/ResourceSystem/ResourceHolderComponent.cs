@@ -1,5 +1,5 @@
 using Entitas;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 
 namespace Talvitec.Jas.Client.Features.ResourceSystem
 {

@@ -28,9 +28,9 @@ namespace Talvitec.Jas.Client.MetaTutorial.Actions
             }
 
             var state = quest.State;
-            var result = state == QuestState.InProgress ||
-                         state == QuestState.Completed ||
-                         state == QuestState.Rewarded;
+            var result = state == QuestState.Active ||
+                         state == QuestState.CanCollect ||
+                         state == QuestState.Collected;
 
             return result ? TaskStatus.Success : TaskStatus.Failure;
         }

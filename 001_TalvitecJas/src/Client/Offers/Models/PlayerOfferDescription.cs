@@ -1,5 +1,4 @@
 using System;
-using Talvitec.Jas.Shared.Validation;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.Offers.Models

@@ -33,6 +33,6 @@ public static class PushwooshNotificationPayloadParser
             notificationId = JObject.Parse(customJson!)["notification_id"]?.ToString();
         }
 
-        return notificationId.IsNullOrEmpty() ? Maybe<string>.None : Some(notificationId);
+        return notificationId.IsNullOrEmpty() ? Maybe<string>.None : notificationId.Some();
     }
 }

@@ -4,7 +4,6 @@ using Talvitec.Jas.Shared;
 using Talvitec.Jas.Shared.Logging;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using Object = UnityEngine.Object;
 
 namespace Talvitec.Jas.Client.Plugins.Singular;
@@ -44,14 +43,14 @@ public sealed class SingularController : ISingularController
     public void SetUserId(string id)
     {
         EnsureInitialized();
-        Ensure.NotBlank(id);
+        Ensure.NotBlank(id, nameof(id));
         SingularSDK.SetCustomUserId(id);
     }
 
     public void SendPurchase(Product product)
     {
         EnsureInitialized();
-        Ensure.NotNull(product);
+        Ensure.NotNull(product, nameof(product));
         SingularSDK.InAppPurchase(product);
     }
 

@@ -1,5 +1,4 @@
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Progression.UI;
 using Talvitec.Jas.Client.Subscriptions;
 using Talvitec.Jas.Client.View.Hangar;
 using UnityEngine;

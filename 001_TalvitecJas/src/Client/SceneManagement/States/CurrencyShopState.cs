@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Talvitec.Analytics.Client;
-using Talvitec.Analytics.Client.Events;
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
@@ -15,7 +14,7 @@ using Talvitec.Jas.Client.UI.CurrencyShop;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl;
-using Talvitec.Jas.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared;
 using Talvitec.Meta.Engine.Core.Engine.Model;

@@ -29,6 +29,7 @@ using Talvitec.Jas.Shared.Extensions;
 using UnityEngine;
 using Zenject;
 using PlayerLootBoxShop = Talvitec.Jas.Meta.Model.Shops.LootBox.PlayerLootBoxShop;
+using static Talvitec.Jas.Client.SceneManagement.ApplicationContext;
 
 namespace Talvitec.Jas.Client.SceneManagement.States
 {

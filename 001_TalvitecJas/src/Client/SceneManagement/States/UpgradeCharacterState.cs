@@ -3,12 +3,10 @@ using Talvitec.Analytics.Client;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.UI.Hangar;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
-using Talvitec.Jas.Client.UI.Tutorial;
 using Talvitec.Jas.Client.Utils;
-using Talvitec.Jas.Client.Utils.Extensions;
 using Talvitec.Jas.Client.View.Hangar;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
@@ -17,6 +15,7 @@ using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;
 using Zenject;
+using static Talvitec.Jas.Client.SceneManagement.ApplicationContext;
 
 namespace Talvitec.Jas.Client.SceneManagement.States
 {
@@ -95,10 +94,10 @@ namespace Talvitec.Jas.Client.SceneManagement.States
         {
             Character character = PlayerManager.PlayerState.Characters.GetCharacter(data.ItemId);
             IUpgradableItem item = character;
-            // The entry for the next level decides the command. A plain Upgrade ignores the
-            // branch, and any other kind sends the selected branch. Example: at level 3 the
-            // level-4 entry is checked.
-            UpgradeItemCommandV1 command = item.UpgradableTrait.Description.GetLevelEntry(item.Level() + 1).Kind == UpgradeKind.Upgrade
+            // The entry for the next level decides the command. Only a Perk level sends the
+            // selected branch; any other kind ignores it. Example: at level 3 the level-4 entry
+            // is checked.
+            UpgradeItemCommandV1 command = item.UpgradableTrait.Description.GetLevelEntry(item.Level() + 1).Kind != UpgradeKind.Perk
                     ? UpgradeItemCommandV1.Create(character, Maybe<int>.None)
                     : UpgradeItemCommandV1.Create(character, selectedBranch);
             var playerTask = PlayerManager.ExecuteCommand(command);

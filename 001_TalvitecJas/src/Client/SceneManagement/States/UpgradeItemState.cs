@@ -10,14 +10,11 @@ using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.MetaTutorial;
-using Talvitec.Jas.Client.MetaTutorial.Services;
 using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Client.UI.Upgrade;
 using Talvitec.Jas.Client.View.Hangar;
-using Talvitec.Jas.Meta.Logic.Services.Telemetry;
-using Talvitec.Jas.Meta.Logic.Wallets.Exceptions;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Jas.Shared.Extensions;
 using Zenject;
@@ -144,8 +141,8 @@ public abstract class UpgradeItemState : BaseStateWithAnalytics, IStateDataRecei
     {
         screen = _guiManager.CreateDialog<GuiControllerUpgradeItemScreen, GuiComponentedView, ModelsComponentContainer>(
             GuiMap.UpgradeScreen, 
-            showOption: ShowDialogOptions.DefaultScreenOption,
-            contextName: "commonUiResourceContext");
+            options: ShowDialogOptions.DefaultScreenOption,
+            resourcesContext: "commonUiResourceContext");
         _upgradableItem = upgradableItem;
         _perkDescriptions = perkDescriptions;
         _specializationDescription = specializationDescriptions;
@@ -196,10 +193,10 @@ public abstract class UpgradeItemState : BaseStateWithAnalytics, IStateDataRecei
         _selectedBranch = Maybe<int>.None;
         UpdatePerksHighlight();
 
-        // Branch entries only record the level and clear the branch. The ribbon selection, item
+        // Perk (branch) entries only record the level and clear the branch. The ribbon selection, item
         // sync and TakeNotice stay on the last non-branch level. Entries is indexed by level
         // directly, so the level must be a valid entry index.
-        if (item.UpgradableTrait.Description.Entries[level].Kind == UpgradeKind.Branch)
+        if (item.UpgradableTrait.Description.Entries[level].Kind == UpgradeKind.Perk)
         {
             return;
         }

@@ -14,7 +14,7 @@ using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.ContentHighlightService;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.Armory;

@@ -7,16 +7,10 @@ using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Progression;
-using Talvitec.Jas.Client.Progression.Commands.Rewards;
-using Talvitec.Jas.Client.Progression.View;
-using Talvitec.Jas.Client.Rewards;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
-using Talvitec.Jas.Client.UI.Services;
 using Talvitec.Jas.Client.Utils;
-using Talvitec.Jas.Client.View.Inventory.Weapon;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Commands;
@@ -88,7 +82,7 @@ namespace Talvitec.Jas.Client.SceneManagement.States
             RestoreWeaponSlot();
         }
 
-        protected override (IUpgradableItem upgradableTrait, UpgradableItemDescriptionTrait description) GetUpgradableItem()
+        protected override (IUpgradableItem item, UpgradableItemDescriptionTrait trait) GetUpgradableItem()
         {
             var weapon = PlayerManager.PlayerState.Weapons.GetWeapon(data.ItemId);
             
@@ -99,11 +93,11 @@ namespace Talvitec.Jas.Client.SceneManagement.States
         {
             var weapon = PlayerManager.PlayerState.Weapons.GetWeapon(data.ItemId);
             var upgradableItem = (IUpgradableItem) weapon;
-            // If the next level entry is of kind New, the command is built without a branch,
+            // Unless the next level entry is of kind Perk, the command is built without a branch,
             // whatever branch was selected.
             UpgradeItemCommandV1 command =
                 upgradableItem.UpgradableTrait.Description
-                    .GetLevelEntry(upgradableItem.Level() + 1).Kind == UpgradeKind.New
+                    .GetLevelEntry(upgradableItem.Level() + 1).Kind != UpgradeKind.Perk
                     ? UpgradeItemCommandV1.Create(weapon, Maybe<int>.None)
                     : UpgradeItemCommandV1.Create(weapon, selectedBranch);
             var upgradeTask = PlayerManager.ExecuteCommand(command);

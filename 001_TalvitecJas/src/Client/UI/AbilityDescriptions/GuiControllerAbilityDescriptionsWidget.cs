@@ -1,7 +1,7 @@
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Meta.Model;

@@ -1,6 +1,3 @@
-using Talvitec.Jas.Client.Assets;
-using Talvitec.Jas.Client.UI.BattleHud.Weapons;
-using Talvitec.Jas.Client.UI.BattleStateIndicator;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using UnityEngine;
 using Zenject;

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.UI.BattleHud;
 using UnityEngine;
 using UnityEngine.UI;
 

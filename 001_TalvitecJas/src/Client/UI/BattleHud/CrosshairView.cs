@@ -1,7 +1,6 @@
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
-using Talvitec.Jas.Shared.CoreGameplay.Meta.Config;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -98,7 +97,9 @@ namespace Talvitec.Jas.Client.UI.BattleHud
 
             if (newValue)
             {
-                hitVisualizer.Init(_hitModel);
+                // The crosshair sits outside any GUI view, so it has no process aggregator to
+                // give; the hit visualizer runs no processes.
+                hitVisualizer.Init(_hitModel, null);
             }
             else
             {

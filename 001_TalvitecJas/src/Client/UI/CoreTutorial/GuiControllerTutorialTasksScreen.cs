@@ -53,7 +53,7 @@ namespace Talvitec.Jas.Client.UI.CoreTutorial
         public void CompleteTask(string key)
         {
             // Runs as a coroutine, so this returns before the animation plays.
-            CoroutineRunner.RegisterIEnumerateProcessor(CompleteTaskAnimationProcess(key));
+            aib.RegisterIEnumerateProcessor(CompleteTaskAnimationProcess(key));
         }
 
         private IEnumerator CompleteTaskAnimationProcess(string key)

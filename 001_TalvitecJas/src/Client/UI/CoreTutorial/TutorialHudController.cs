@@ -6,7 +6,6 @@ using Talvitec.Jas.Client.UI.MobileInputScreen;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Input;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.UI;
 using Talvitec.Jas.Shared.CoreGameplay.UI;
 
 namespace Talvitec.Jas.Client.UI.CoreTutorial

@@ -3,7 +3,6 @@ using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.Components.Models;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
-using Talvitec.Jas.Client.UI.CommonControllers;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl;
 using Talvitec.Jas.Meta.Model.Wallets;

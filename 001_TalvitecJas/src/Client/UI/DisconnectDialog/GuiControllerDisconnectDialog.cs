@@ -56,7 +56,7 @@ namespace Talvitec.Jas.Client.UI.DisconnectDialog
             // together.
             StopTransitionProcess();
             _canClickComponent.Value.Value = false;
-            _processor = Coroutine.RegisterIEnumerateProcessor(ToCanClickProcess(secondsTimer));
+            _processor = aib.RegisterIEnumerateProcessor(ToCanClickProcess(secondsTimer));
         }
 
         IEnumerator ToCanClickProcess(int seconds)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 using Talvitec.Jas.Client.Core.Components;
-using Talvitec.Jas.Client.Core.ModelOrientedMvc;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Client.UI.Progression;
 using Talvitec.Jas.Meta.Model;

@@ -3,7 +3,6 @@ using Talvitec.Jas.Client.Core.CoroutineSystem;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
-using Talvitec.Jas.Client.Core.ModelOrientedMvc;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams;
 

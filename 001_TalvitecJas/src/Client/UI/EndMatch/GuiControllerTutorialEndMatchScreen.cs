@@ -55,7 +55,7 @@ namespace Talvitec.Jas.Client.UI.EndMatch
         { 
             // The field holds only the most recent process, and that is the one CustomUninit
             // stops.
-            _animationProcess = Coroutine.RegisterIEnumerateProcessor(AnimationProcess());
+            _animationProcess = aib.RegisterIEnumerateProcessor(AnimationProcess());
         }
 
         private IEnumerator AnimationProcess()

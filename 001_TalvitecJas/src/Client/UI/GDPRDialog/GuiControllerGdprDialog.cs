@@ -2,6 +2,7 @@ using JetBrains.Annotations;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.UI.GuiSystem;
+using Talvitec.Jas.Client.Core.Components;
 
 namespace Talvitec.Jas.Client.UI.GDPRDialog
 {

@@ -7,7 +7,6 @@ using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.ErrorsHandling;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
-using Talvitec.Jas.Client.Core.GUI.Infrastructure;
 using Talvitec.Jas.Client.Core.GUI.System.BaseController;
 using Talvitec.Jas.Client.Core.GUI.System.BaseModel;
 using Talvitec.Jas.Client.Core.Localizations;

@@ -5,12 +5,13 @@ using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Jas.Meta.Model.Weapons;
 using UnityEngine;
 using Zenject;
+using Talvitec.Jas.Meta.Model.Rent;
 
 namespace Talvitec.Jas.Client.UI.Hangar
 {

@@ -6,8 +6,7 @@ using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
-using Talvitec.Jas.Client.Setup.Gui;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.UI.Upgrade;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
@@ -17,6 +16,7 @@ using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using UnityEngine;
 using Zenject;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 
 
@@ -172,7 +172,7 @@ namespace Talvitec.Jas.Client.UI.Hangar
             // The handle's Value is read at once. The prefab must carry both
             // IViewCharacterDescription and IViewAbilityDescription, because GetComponent returns
             // null when either is missing.
-            var descriptionRequestHandle = ResourcesAggregator.GetAsset<GameObject>(descriptionPath);
+            var descriptionRequestHandle = ResourcesAggregator.GetAsset<GameObject>(descriptionPath, "lobbyResourcesContext");
 
             var description1 = descriptionRequestHandle.Value.GetComponent<IViewCharacterDescription>();
             _characterGameplayType.Text.Value = Localization.GetCharacterGamePlayTypeTranslate(description1.GameplayType);
@@ -180,10 +180,10 @@ namespace Talvitec.Jas.Client.UI.Hangar
             _description.Text.Value = Localization.GetTranslate(description1.DescriptionLocalizationKey);
 
             var gamePlayTypePath = ResourcesPathUtils.MakeGameplayTypePath(description1.GameplayType);
-            var gameplayTypeRequestHandle = ResourcesAggregator.GetAsset<GameplayTypeDescription>(gamePlayTypePath);
+            var gameplayTypeRequestHandle = ResourcesAggregator.GetAsset<GameplayTypeDescription>(gamePlayTypePath, "lobbyResourcesContext");
 
             var factionPath = ResourcesPathUtils.MakeFactionPath(description.Faction.Get().Name);
-            var factionRequestHandle = ResourcesAggregator.GetAsset<FaсtionDescription>(factionPath);
+            var factionRequestHandle = ResourcesAggregator.GetAsset<FaсtionDescription>(factionPath, "lobbyResourcesContext");
             _characterGameplayTypeIcon.Img.Value = gameplayTypeRequestHandle.Value.GameplayTypeIcon;
             _firstSpecializationIcon.Img.Value = factionRequestHandle.Value.FirstSpecializationIcon;
             _secondSpecializationIcon.Img.Value = factionRequestHandle.Value.SecondSpecializationIcon;
@@ -220,7 +220,7 @@ namespace Talvitec.Jas.Client.UI.Hangar
 
             var factionPath = ResourcesPathUtils.MakeFactionPath(faction.Name);
             // The same faction asset path as in the shared Sync, read here as IPerkDescriptions.
-            var perkDescriptions = ResourcesAggregator.GetAsset<IPerkDescriptions>(factionPath);
+            var perkDescriptions = ResourcesAggregator.GetAsset<IPerkDescriptions>(factionPath, "lobbyResourcesContext");
             var item = (IUpgradableItem)character;
             _perksController.Sync(item, perkDescriptions.Value);
             _perkListComponent.Sync(character);

@@ -3,11 +3,11 @@ using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Setup.Gui;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Zenject;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 namespace Talvitec.Jas.Client.UI.Hangar
 {

@@ -1,12 +1,8 @@
-using Talvitec.Jas.Client.Core.Commons.Extensions;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.UI.Components;
-using Talvitec.Jas.Client.UI.Controllers;
 using Talvitec.Jas.Client.UI.GuiSystem;
-using Talvitec.Jas.Client.UI.Widgets;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared.Extensions;
 using Talvitec.Meta.Engine.Core.Commons;

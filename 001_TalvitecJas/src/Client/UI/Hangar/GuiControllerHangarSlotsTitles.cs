@@ -1,4 +1,3 @@
-using GuiMap.Widgets.Hangar;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.Localizations;
@@ -9,10 +8,10 @@ using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Rent;
 using Talvitec.Jas.Meta.Model.Unlocks;
 using Talvitec.Jas.Meta.Model.Wallets;
-using Talvitec.Jas.Resources;
 using Services.ResourcesStorageService;
 using UnityEngine;
 using Zenject;
+using static Talvitec.Jas.Client.UI.GuiMap.Widgets.Hangar;
 
 namespace Talvitec.Jas.Client.UI.Hangar
 {

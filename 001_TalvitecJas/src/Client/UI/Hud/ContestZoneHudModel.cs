@@ -42,9 +42,9 @@ namespace Talvitec.Jas.Client.UI.Hud
         /// </summary>
         public readonly NotifierProperty<float> SliderPos = new NotifierProperty<float>(InitialSliderPos);
 
-        public readonly NotifierProperty<float> SliderSign = new NotifierProperty<float>(0);
+        public readonly NotifierProperty<float> SliderSign = new NotifierProperty<float>(0f);
 
-        public readonly NotifierProperty<float> SliderMoveDir = new NotifierProperty<float>(0);
+        public readonly NotifierProperty<float> SliderMoveDir = new NotifierProperty<float>(0f);
 
         public readonly NotifierProperty<ContestState> State = new NotifierProperty<ContestState> (ContestState.Initial);
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Features.Hud;
 using Talvitec.Jas.Client.UI.GuiSystem;
-using Talvitec.Jas.Client.UI.GuiSystem.Interfaces;
 
 namespace Talvitec.Jas.Client.UI.Hud
 {

@@ -7,8 +7,6 @@ using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.Features.Hud;
-using Talvitec.Jas.Client.Features.ResourcesStorageSystem.Hud;
-using Talvitec.Jas.Client.Systems.Gui;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Services.ResourcesStorageService;
@@ -62,7 +60,7 @@ namespace Talvitec.Jas.Client.UI.Hud
 
             RectScreenHitVisualizer =
                 container.RegistryComponent("rectHitDirection",
-                    new GuiControllerRectScreenHitVisualizer(ViewModel, CoroutineProcessor));
+                    new GuiControllerRectScreenHitVisualizer(ViewModel, aib));
 
             // The init params must be GuiControllerCommonHudScreenInitParams. They supply the
             // camera and resource context manager used below.
@@ -118,7 +116,7 @@ namespace Talvitec.Jas.Client.UI.Hud
             {
                 // A running coroutine still writes _killsCount after its delay, even if a later
                 // call without animation already set the text.
-                _setKillsProcess = CoroutineProcessor.RegisterIEnumerateProcessor(SetKillsProcess());
+                _setKillsProcess = aib.RegisterIEnumerateProcessor(SetKillsProcess());
             }
         }
 
@@ -152,7 +150,7 @@ namespace Talvitec.Jas.Client.UI.Hud
             
             if (_setDeadProcess == null)
             {
-                _setDeadProcess = CoroutineProcessor.RegisterIEnumerateProcessor(SetDeadProcess());
+                _setDeadProcess = aib.RegisterIEnumerateProcessor(SetDeadProcess());
             }
         }
 

@@ -5,7 +5,6 @@ using Talvitec.Jas.Client.Features.Hud;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
-using Talvitec.Jas.Shared.CoreGameplay.Model;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.UI.Hud

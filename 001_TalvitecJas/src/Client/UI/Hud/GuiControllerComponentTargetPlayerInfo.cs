@@ -6,7 +6,6 @@ using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.Features.Hud;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
-using Talvitec.Jas.Shared.CoreGameplay.Model;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.UI.Hud

@@ -25,7 +25,7 @@ namespace Talvitec.Jas.Client.UI.Hud
 
             // The loop never exits by itself. It runs GameMessages.Execute once per frame for as
             // long as the aggregator keeps it.
-            ProcessAggregator.RegisterIEnumerateProcessor(Process());
+            aib.RegisterIEnumerateProcessor(Process());
         }
 
         private IEnumerator Process()

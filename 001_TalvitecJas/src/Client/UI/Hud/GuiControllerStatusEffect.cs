@@ -3,7 +3,7 @@ using System.Linq;
 using Entitas;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 using Talvitec.Jas.Client.Core.Components;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.EffectState;

@@ -72,21 +72,21 @@ namespace Talvitec.Jas.Client.UI.Leagues
 
         private string GetChangeKindTitle(LeaguesDivisionChangeKind changeKind)
         {
-            return changeKind == LeaguesDivisionChangeKind.Promote
+            return changeKind == LeaguesDivisionChangeKind.Promotion
                 ? _localization.GetTranslate("leagues_and_divisions_new_division_title")
                 : _localization.GetTranslate("leagues_and_divisions_division_change_title");
         }
 
         private string GetChangeKindHint(LeaguesDivisionChangeKind changeKind)
         {
-            return changeKind == LeaguesDivisionChangeKind.Promote
+            return changeKind == LeaguesDivisionChangeKind.Promotion
                 ? _localization.GetTranslate("leagues_and_divisions_new_division_description")
                 : _localization.GetTranslate("leagues_and_divisions_division_change_description");
         }
 
         private Color GetChangeKindColor(LeaguesDivisionChangeKind changeKind)
         {
-            return changeKind == LeaguesDivisionChangeKind.Promote
+            return changeKind == LeaguesDivisionChangeKind.Promotion
                 ? _settings.WinColor
                 : _settings.DefeatColor;
         }

@@ -1,10 +1,11 @@
 namespace Talvitec.Jas.Client.UI.Leagues
 {
     /// <summary>
-    /// Direction of a league division change: up or down.
+    /// Kind of a league division change: a promotion to a higher division, or any other result
+    /// (same or lower division).
     /// </summary>
     public enum LeaguesDivisionChangeKind
     {
-        Up, Down
+        Promotion, MaintainLeague
     }
 }

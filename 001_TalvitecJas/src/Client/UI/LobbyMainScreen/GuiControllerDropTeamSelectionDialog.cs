@@ -14,6 +14,7 @@ using Talvitec.Meta.Engine.Core.Engine.Model;
 using Services.ResourcesStorageService;
 using UnityEngine;
 using Zenject;
+using CharactersCollection = Talvitec.Jas.Meta.Model.Characters.CharactersCollection;
 
 namespace Talvitec.Jas.Client.UI.LobbyMainScreen
 {

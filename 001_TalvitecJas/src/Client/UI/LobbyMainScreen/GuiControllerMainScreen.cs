@@ -96,7 +96,7 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
         {
             // The battle event is not raised here but after the goToBattleDelay wait. The field
             // keeps the latest process so CustomUninit can stop it.
-            _goToBattleProcess = processing.RegisterIEnumerateProcessor(GoToBattleDelayed());
+            _goToBattleProcess = aib.RegisterIEnumerateProcessor(GoToBattleDelayed());
         }
 
         private IEnumerator GoToBattleDelayed()
@@ -111,15 +111,5 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
         {
             _isActive.Value.Value = isActive;
         }
-    }
-
-    /// <summary>
-    /// Member names are part of the ready-button localization keys; see UpdateBattleButtonState.
-    /// </summary>
-    public enum BattleButtonState
-    {
-        FindMatch,
-        WaitingMemberPlayers,
-        SquadLeaderWaitingOthers,
     }
 }

@@ -2,8 +2,6 @@ using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.UI.GuiSystem;
-using Talvitec.Jas.Client.Widget.Test;
-using Talvitec.Jas.Meta.Model.Users;
 using Talvitec.Jas.Shared.Extensions;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Zenject;

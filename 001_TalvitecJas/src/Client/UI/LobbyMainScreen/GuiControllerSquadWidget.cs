@@ -1,7 +1,6 @@
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
-using Talvitec.Jas.Meta.Model.Users;
 using Talvitec.Jas.Shared.MatchMaking.Squads;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using System.Collections.Generic;

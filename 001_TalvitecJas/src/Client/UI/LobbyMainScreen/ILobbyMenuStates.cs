@@ -2,7 +2,6 @@ using System;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.SceneManagement.Flow;
-using Talvitec.Jas.Client.UI.NewCurrency;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
 namespace Talvitec.Jas.Client.UI.LobbyMainScreen

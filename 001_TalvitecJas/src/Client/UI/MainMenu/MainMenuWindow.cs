@@ -16,6 +16,7 @@ using Talvitec.Meta.Engine.Core.Commons;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Client.UI.MainMenu
 {
@@ -96,8 +97,9 @@ namespace Talvitec.Jas.Client.UI.MainMenu
             
             GameRoomInfo.RoomId = roomIdField.text;
             GameRoomInfo.PlayerName = GetPlayerName();
-            // SimulationKind.UDP when the toggle is on, otherwise the enum's zero value.
-            GameRoomInfo.LocalNetworkSimulation = _localNetworkSimulation ? Shared.CoreGameplay.Ecs.Features.Simulation.SimulationKind.UDP : 0;
+            // The local network simulation runs the room in-process with generated bots; off is the
+            // enum's zero value, a real server.
+            GameRoomInfo.LocalNetworkSimulation = _localNetworkSimulation ? Shared.CoreGameplay.Ecs.Features.Simulation.SimulationKind.WithGeneratedBots : 0;
             GameRoomInfo.PcControls = _pcControls;
             GameRoomInfo.TrackPerformance = _trackPerformance;
             GameRoomInfo.SceneName = sceneName;

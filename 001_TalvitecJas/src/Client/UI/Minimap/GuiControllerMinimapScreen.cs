@@ -173,7 +173,7 @@ namespace Talvitec.Jas.Client.UI.Minimap
             SubscribeAggregator.ListenEvent(_beaconsPointerController.OnCreateBeacon, HandleCreateBeaconPointer);
 
             // Starts the per-frame pointer loop for the life of the controller.
-            AIBehaviours.RegisterIEnumerateProcessor(Process());
+            aib.RegisterIEnumerateProcessor(Process());
         }
 
         private void HandleCreateBeaconPointer(object sender, GameEventPairtArgs<uint, ModelsComponentContainer> args)
@@ -188,7 +188,7 @@ namespace Talvitec.Jas.Client.UI.Minimap
             // throws.
             var beacon = BeaconsController.Beacons[args.Key];
             var root = ((ModelComponentReferences) beacon.ComponentsModels[References]).References[Root];
-            var point = Utils.GetNearPositionOnRect(rect, root.position);
+            var point = GuiSystem.Utils.GetNearPositionOnRect(rect, root.position);
             positionModel.Value.Value = point;
         }
 
@@ -214,7 +214,7 @@ namespace Talvitec.Jas.Client.UI.Minimap
                 foreach (var beacon in BeaconsController.Beacons)
                 {
                     var position = ((ModelComponentReferences)beacon.Value.ComponentsModels[References]).References[Root].position;
-                    var point = Utils.GetNearPositionOnRect(rect, position);
+                    var point = GuiSystem.Utils.GetNearPositionOnRect(rect, position);
                     // Both dashboards are always given the same ids together, so every beacon has
                     // a pointer model under the same key.
                     var model = _beaconsPointerController.Beacons[beacon.Key];
@@ -286,7 +286,7 @@ namespace Talvitec.Jas.Client.UI.Minimap
             // called.
             if (_animationProcess == null)
             {
-                _animationProcess = AIBehaviours.RegisterIEnumerateProcessor(HideAnimation());
+                _animationProcess = aib.RegisterIEnumerateProcessor(HideAnimation());
             }
         }
 

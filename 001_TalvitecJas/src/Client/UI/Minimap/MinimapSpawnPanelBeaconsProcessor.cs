@@ -6,7 +6,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
-using Talvitec.Jas.Shared.CoreGameplay.VisibleInvisible.Bases;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.UI.Minimap

@@ -5,7 +5,6 @@ using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility.Characters;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.UI.Minimap

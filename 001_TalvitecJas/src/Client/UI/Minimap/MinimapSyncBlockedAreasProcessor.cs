@@ -3,7 +3,6 @@ using Entitas;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.GameComponents;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.UI.Minimap

@@ -1,6 +1,5 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Spawning;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.UI.Minimap

@@ -5,7 +5,6 @@ namespace Talvitec.Jas.Client.UI.Progression
 	using Talvitec.Jas.Client.Core.Components;
 	using Talvitec.Jas.Client.Core.EventsSystem;
 	using Talvitec.Jas.Client.Core.EventsSystem.Args;
-	using Talvitec.Jas.Client.Services.ProfileService;
 	using Talvitec.Jas.Client.UI.GuiSystem;
 	using Talvitec.Jas.Client.UI.Hangar;
 	using Talvitec.Jas.Meta.Model;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Core.Components;
-using Talvitec.Jas.Client.Core.Extensions;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.Core.ResourceContext;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Meta.Model.Rewards;
 using Talvitec.Jas.Shared.Model;

@@ -151,7 +151,7 @@ namespace Talvitec.Jas.Client.UI.Quests
             _timer.Value.Value = timeToUpdate;
         }
 
-        public void FillQuests(IEnumerable<PlayerQuest> quests, bool hasRerolls)
+        public void FillQuests(IEnumerable<PlayerQuest> quests, bool hasRerolls = false)
         {
             // The count is reset before the views are rebuilt, so the per-quest init below starts
             // from zero.
@@ -174,7 +174,7 @@ namespace Talvitec.Jas.Client.UI.Quests
                 // Each QuestId must already have a view from the last FillQuests call.
                 var model = _container.Model[questInfo.QuestId];
                 // Claimed quests never show the new-progress marker.
-                model.Bool("hasNewProgress").Value.Value = questInfo.Quest.State != QuestState.Claimed;
+                model.Bool("hasNewProgress").Value.Value = questInfo.Quest.State != QuestState.Collected;
                 var hasNewProgress = model.Registry<ModelComponentMinMax>("newProgress");
                 // The min/max pair holds the range to animate. For example, old 2 and new 5 give
                 // min 2 and max 5.

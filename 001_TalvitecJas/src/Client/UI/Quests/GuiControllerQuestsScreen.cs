@@ -99,6 +99,20 @@ namespace Talvitec.Jas.Client.UI.Quests
 			UpdateQuestsHighlights();
 		}
 
+		/// <summary>
+		/// Adds one tab per quest tab, keyed by its id, and refreshes the highlights so the new
+		/// tabs get theirs at once.
+		/// </summary>
+		public void AddTabs(IEnumerable<QuestTab> tabs)
+		{
+			foreach (var tab in tabs)
+			{
+				_tabs.AddDefaultTab(tab.Id);
+			}
+
+			UpdateTabsHighlight();
+		}
+
 		public void SelectTab(QuestTab tab)
 		{
 			// Stored before the tab controller is told, so CurrentTab already holds the new tab by

@@ -1,7 +1,5 @@
 using Talvitec.Jas.Client.Applications.Managers.BusReferences;
-using Talvitec.Jas.Client.Audio;
 using Talvitec.Jas.Client.Core.Components;
-using Talvitec.Jas.Client.Core.Content;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using Talvitec.Jas.Meta.Model.Rewards;
 using Talvitec.Jas.Meta.Model.Subscriptions;
-using Talvitec.Jas.Meta.Model.Subscriptions.SubscriptionsShop;
+using static Talvitec.Jas.Meta.Model.Subscriptions.SubscriptionsShop;
 
 namespace Talvitec.Jas.Client.UI.RewardPopUps
 {

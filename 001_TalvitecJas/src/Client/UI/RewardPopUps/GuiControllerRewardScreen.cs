@@ -17,6 +17,7 @@ using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Core.Commons;
 using Services.ResourcesStorageService;
 using UnityEngine;
+using RewardsCollection = Talvitec.Jas.Client.SceneManagement.LevelUpRewards.RewardsCollection;
 
 namespace Talvitec.Jas.Client.UI.RewardPopUps {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Talvitec.Jas.Client.Applications.Managers.Popups;
 using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.SceneManagement.LevelUpRewards;
@@ -7,6 +6,7 @@ using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Meta.Model.Extensions;
 using Talvitec.Jas.Meta.Model.Rewards;
 using RewardsCollection = Talvitec.Jas.Client.SceneManagement.LevelUpRewards.RewardsCollection;
+using Talvitec.Jas.Client.Core.Components;
 
 namespace Talvitec.Jas.Client.UI.RewardPopUps {
     /// <summary>

@@ -15,6 +15,7 @@ using Talvitec.Jas.Client.UI.Progression;
 using Talvitec.Jas.Meta.Model.Rewards;
 using UnityEngine;
 using Zenject;
+using Talvitec.Jas.Client.UI.GuiSystem;
 
 namespace Talvitec.Jas.Client.UI.ScreenSettings
 {

@@ -1,16 +1,14 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.UI.GuiSystem;
-using Talvitec.Jas.Client.Applications.Managers.GlobalManger;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 using Talvitec.Jas.Client.Core;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.UI.Minimap;
-using Talvitec.Jas.Client.UI.ViewAssetDatabase;
 using Talvitec.Jas.Meta.Model.Rent;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;

@@ -5,7 +5,7 @@ using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.Core.GUI.ExampleImplementation;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Client.UI.Minimap;
 using Talvitec.Jas.Client.Analytics;

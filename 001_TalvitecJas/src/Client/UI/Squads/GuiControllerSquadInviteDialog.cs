@@ -1,5 +1,4 @@
 using System.Collections;
-using Console.Model;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
@@ -60,6 +59,14 @@ namespace Talvitec.Jas.Client.UI.Squads
             UpdateRemainingTimeProgress(GetRemainingProgress(inviteIncome));
             // TimerProcess has no exit condition and never ends on its own.
             aib.RegisterIEnumerateProcessor(TimerProcess(inviteIncome));
+        }
+
+        /// <summary>
+        /// The share of the invite's lifetime still left: 1 when it arrives, 0 once it expires.
+        /// </summary>
+        private float GetRemainingProgress(SquadInviteIncome inviteIncome)
+        {
+            return (float)(inviteIncome.TimeTillExpire.TotalSeconds / inviteIncome.ExpirationTimeout.TotalSeconds);
         }
 
         private int GetRemainingSeconds(SquadInviteIncome inviteIncome)

@@ -1,5 +1,4 @@
 using Talvitec.Jas.Client.Core.Components;
-using Talvitec.Jas.Client.Core.DataServices;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.ExtendedTypes;

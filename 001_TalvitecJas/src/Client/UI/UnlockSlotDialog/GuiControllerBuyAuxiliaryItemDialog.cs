@@ -1,10 +1,8 @@
-using Talvitec.Jas.Client.Applications.LocalizationSystem;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.ExtendedTypes;
 using Talvitec.Jas.Client.Settings;
-using Talvitec.Jas.Client.UI.GameplayScreen.SpecialControlPanel;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Client.Utils;

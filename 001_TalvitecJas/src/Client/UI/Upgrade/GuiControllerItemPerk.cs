@@ -4,7 +4,7 @@ using Talvitec.Jas.Client.Core.Components.Models;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using UnityEngine;
 using Zenject;

@@ -103,19 +103,19 @@ namespace Talvitec.Jas.Client.UI.Upgrade
 
             _currentLevel.Value.Value = item.Level() == entry.Level;
             _nextLevel.Value.Value = item.Level() + 1 == entry.Level;
-            _ultimateLevel.Value.Value = entry.Kind == UpgradeKind.UltimatePerk;
+            _ultimateLevel.Value.Value = entry.Kind == UpgradeKind.Ultimate;
 
             _leftTransitionType.Value.Value = (int)GetLeftTransitionType(item);
             _rightTransitionType.Value.Value = (int) GetRightTransitionType(item);
 
             // A second cell is only shown for perk entries on items with more than one perk
             // progression.
-            bool secondCellAvailable = entry.Kind != UpgradeKind.Stat && description.PerksProgressions.Count != 1;
+            bool secondCellAvailable = entry.Kind != UpgradeKind.StatUp && description.PerksProgressions.Count != 1;
             _secondUpgradeCellAvailable.Value.Value = secondCellAvailable;
 
             // Stat entries and single-progression items use the first cell only: it is available
             // and unlocked once the item reaches the entry's level.
-            if (entry.Kind == UpgradeKind.Stat || !secondCellAvailable)
+            if (entry.Kind == UpgradeKind.StatUp || !secondCellAvailable)
             {
                 bool firstCellStatAvailable = item.Level() >= entry.Level;
                 _firstUpgradeCell.SetAvailable(firstCellStatAvailable);
@@ -159,7 +159,7 @@ namespace Talvitec.Jas.Client.UI.Upgrade
         private void SetIcons(IUpgradableItem item, StatDescriptions statDescriptions, IPerkDescriptions perkDescriptions, ISpecializationDescriptions specializationDescriptions)
         {
             var entry = item.UpgradableTrait.Description.Entries[_index];
-            if (entry.Kind == UpgradeKind.Stat)
+            if (entry.Kind == UpgradeKind.StatUp)
             {
                 // Every stat with a known icon overwrites the previous one, so the last match in
                 // Modifications is what the cell shows.
@@ -172,17 +172,17 @@ namespace Talvitec.Jas.Client.UI.Upgrade
                 return;
             }
 
-            if (entry.Kind == UpgradeKind.UltimatePerk)
+            if (entry.Kind == UpgradeKind.Ultimate)
             {
                 // Kind is UltimatePerk here, so this reduces to there being more than one perk
                 // progression. Specializations 0 and 1 must then both exist.
-                bool secondCellAvailable = entry.Kind != UpgradeKind.Stat && item.UpgradableTrait.Description.PerksProgressions.Count != 1;
+                bool secondCellAvailable = entry.Kind != UpgradeKind.StatUp && item.UpgradableTrait.Description.PerksProgressions.Count != 1;
                 _firstUpgradeCell.SetIcon(specializationDescriptions.SpecializationDescriptions[0].Icon);
                 if (secondCellAvailable) _secondUpgradeCell.SetIcon(specializationDescriptions.SpecializationDescriptions[1].Icon);
                 return;
             }
             
-            bool secondCellAvailable1 = entry.Kind != UpgradeKind.Stat && item.UpgradableTrait.Description.PerksProgressions.Count != 1;
+            bool secondCellAvailable1 = entry.Kind != UpgradeKind.StatUp && item.UpgradableTrait.Description.PerksProgressions.Count != 1;
             // The first two perk descriptions supply the icons. Index 1 is read only when a second
             // cell is shown.
             _firstUpgradeCell.SetIcon(perkDescriptions.PerkDescriptions[0].UnlockedIcon);
@@ -208,7 +208,7 @@ namespace Talvitec.Jas.Client.UI.Upgrade
         {
             // Both sides are decided by this entry's own state: Single for one-track entries, Both
             // while the level is unreached and either branch is still open.
-            if (entry.Kind == UpgradeKind.Stat || item.UpgradableTrait.Description.PerksProgressions.Count == 1) return TransitionType.Single;
+            if (entry.Kind == UpgradeKind.StatUp || item.UpgradableTrait.Description.PerksProgressions.Count == 1) return TransitionType.Single;
             if (item.Level() < entry.Level) return TransitionType.Both;
             
             var maybeBranch = item.GetUpgradeBranch(entry.Level);

@@ -215,7 +215,7 @@ namespace Talvitec.Jas.Client.UI.Upgrade
                         perkDescriptions.GetBranch(2));
                 }
             }
-            else if (entry.Kind is UpgradeKind.Stat)
+            else if (entry.Kind is UpgradeKind.StatUp)
             {
                 _infoWidgetsState.Value.Value = (int) InfoWidgetState.Stat;
 

@@ -2,7 +2,6 @@ using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.Meta.Application;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.UI.CurrencyShop;
 using Talvitec.Jas.Client.Utils;
@@ -85,10 +84,10 @@ namespace Talvitec.Jas.Client.UI.UpgradeTokensShop
             var kind = token.UpgradeTokenKind;
             _backgroundColor.Value.Value = tokenIconsSettings.GetColor(kind);
             // All three conditions are required. For example, an unlocked entry with limit 3 but
-            // Unknown kind is not available.
-            _available.Value.Value = unlocked && token.UpgradeTokenLimit > 0 && kind != UpgradeKind.Unknown;
-            // An Unknown kind shows as coming soon and is never available.
-            _comingSoon.Value.Value = kind == UpgradeKind.Unknown;
+            // an unknown (unset) kind is not available.
+            _available.Value.Value = unlocked && token.UpgradeTokenLimit > 0 && kind != default(UpgradeKind);
+            // An unknown (unset) kind shows as coming soon and is never available.
+            _comingSoon.Value.Value = kind == default(UpgradeKind);
                 
             // A single price is wrapped in an array for the widget.
             _pricesWidget.Sync(new []{token.Price}, wallet);

@@ -17,6 +17,7 @@ using Services.ResourcesStorageService;
 using UnityEngine;
 using Zenject;
 using Object = UnityEngine.Object;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 namespace Talvitec.Jas.Client.View.Hangar
 {

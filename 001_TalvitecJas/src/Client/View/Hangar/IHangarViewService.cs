@@ -5,6 +5,7 @@ using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Meta.Engine.Core.Engine.Model;
+using Character = Talvitec.Jas.Meta.Model.Characters.Character;
 
 namespace Talvitec.Jas.Client.View.Hangar
 {

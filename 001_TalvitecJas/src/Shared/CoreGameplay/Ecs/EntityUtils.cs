@@ -71,6 +71,15 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
             return componentId;
         }
 
+        /// <summary>
+        /// The component at the index, or null when the entity has none there (GetComponent throws
+        /// instead).
+        /// </summary>
+        public static Entitas.IComponent GetComponentOrNull(this Entitas.IEntity entity, int index)
+        {
+            return entity.HasComponent(index) ? entity.GetComponent(index) : null;
+        }
+
         public static void SafeRemoveComponent<TComponent>(this Entitas.IEntity entity)
             where TComponent : Entitas.IComponent
         {

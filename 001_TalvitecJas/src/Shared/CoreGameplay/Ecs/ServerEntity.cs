@@ -2,92 +2,19 @@ using System;
 using System.Collections.Generic;
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
-using Talvitec.Analytics.Client.Tools;
-using Talvitec.Jacta.Core.Interfaces;
-using Talvitec.Jas.Shared.Animations;
-using Talvitec.Jas.Shared.Config;
 using Talvitec.Jas.Shared.CoreGameplay;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Abilities.BossBigTurretAbility;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai.HankDot;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai.HankWeapon;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai.Purskar;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Ai.Swarm;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Characters.CharacterStats;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Characters.Modifiers;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Characters.Modifiers.CharacterStats;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.Aim.MultipleTargets;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.AimingPoint;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.AimPoints;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.Beacon;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.ContestZone;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.ContestZone.Structs;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.AbilityActivationSystem;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.AbilityCooldown;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.ApplyDamage;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.DotDamage;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.TeamsHitsAccumulator;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Zones;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.PartOf;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ServerStateObservers;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ClipBasedWeapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Gameplay;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Gameplay.BorderShield;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Model.EntityIdentityModel;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Characters.CharacterSlots;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Environment;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Environment.DynamicEnvironment;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.AbilitiesTracking;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Blocker;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Damage.DispatcherHisttory;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Effects;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Physics;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Replications;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Spawn.CharacterSpawn;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Gameplay.Спawning;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Input;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items.DropItem;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items.DropItemAbilityActivation;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items.DropTeam;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Items.DropTeamSlot;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Time;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Time.Client;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Time.Ticks;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Time.Timer;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Shared.Utils.Guids;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Turrets;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Turrets.RotatingTower;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Weapons.Mods.DoT;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Weapons.Mods.Hermit;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Meta.Engine.Core.Engine.Model.EntityModel;
-using Talvitec.Meta.Engine.Core.MetaModel;
-using Talvitec.Meta.Engine.Core.MetaModel.AbilityModel;
-using Talvitec.Meta.Engine.Core.MetaModel.ActivationModel;
-using Sample.HeadAndNet.Engine.Features.Abilities.Core;
-using Sample.HeadAndNet.Model.AbilityModel;
-using Sample.HeadAndNet.Model.Characters;
-using Sample.HeadAndNet.Model.Gameplay.Beacon;
-using Sample.HeadAndNet.Model.Physics;
-using Sample.HeadAndNet.Model.Replication;
-using Sample.HeadAndNet.Model.SpawnPointModel;
-using Sample.HeadAndNet.Model.Time;
-using Sample.HeadAndNet.Shared.Ecs.Components.Damage;
-using Sample.HeadAndNet.Shared.Ecs.Weapons.Mods.Shield;
 using UnityEngine;
 
-namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
-{
 
 // :: COMPONENTS ::
 
@@ -614,4 +541,3 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
             RemoveComponent(230);
         }
     }
-}

@@ -1,59 +1,24 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Meta.Engine.Api.Client;
 using Talvitec.Meta.Engine.Commons;
 using BehaviorDesigner.Runtime;
 using System.Collections.Generic;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.EntityBlueprints;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
-using Talvitec.Jas.Shared.CommonFeatures.Features.Activations;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.BigTurretBoss;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldown;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DotEffectOnDamageTrigger;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItemAbility;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItemTurretAbility;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DynamicEnvironment;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.EsTest;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitShot;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Input;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Inventory;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ItemSpawner;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.LeaperAbility;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.PassiveShield;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ReplicationManager;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ReplicationManager.ReplicationCaching;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Shield;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Shooting;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoint;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SwarmAbility;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TransportMode;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Turret;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TurretSpawner;
-using Talvitec.Meta.Engine.Commons.Serialization.Json;
-using Talvitec.Jas.Shared.Core;
-using Talvitec.Jas.Shared.Core.Abilities;
-using Talvitec.Jas.Shared.Core.Activation;
-using Talvitec.Jas.Shared.Core.Geometry;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.Interactions;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TrapsMatchState.States.TrapsPvewave;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TrapsMatchState.States.TrapsPvewave.Settings.AreaGeneration.BlockedMapAreas;
-using Talvitec.Jas.Shared.JsonConverters;
-using Talvitec.Jas.Shared.Utils.File;
-using Talvitec.Meta.Engine.Commons.MetaSourceId;
 using Newtonsoft.Json;
 
-namespace Talvitec.Jas.Shared.CoreGameplay.Ecs {
     public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActivateByAbilityEntity, IActivatedInThisFrameEntity, IActivationEntity, IActivationRequestEntity, IActivationRequestsHistoryEntity, IActiveEntity, IActorEntity, IAgroDescriptionEntity, IAiBrainEntity, IAiNetworkSyncEntity, IAimMultipleTargetsEntity, IAimPointEntity, IAimTargetEntity, IAnimatableObjectEntity, IAnimatorStateViewControllerEntity, IAutoReplicationAppliedEntity, IBeaconEntity, IBigTurretBossEntity, IBigTurretBossStateEntity, IBlockedMapAreaEntity, IBodyRotationEntity, IBossActiveEntity, IBossTargetingEnabledEntity, IBotEntity, ICanBeAttackedByAllyEntity, ICharacterEntity, ICharacterSlotNumberEntity, IClientOnlyAbilityEntity, IClientRemoteTimeEntity, IContestZoneScoreEntity, IContestZoneStateEntity, ICooldownDescriptionEntity, IDamageAbsorberEntity, IDamageZoneDescriptionEntity, IDamageZoneGeneratorEntity, IDamageZoneGroupRefEntity, IDamageZoneGroupsMapEntity, IDeactivatedInThisFrameEntity, IDeadEntity, IDestroyEntity, IDirectionEntity, IDisabledWeaponEntity, IDotEffectOnDamageTriggerEntity, IDotEffectSettingsEntity, IDropItemAbilityActivationParametersEntity, IDropItemEntity, IDropItemTurretAbilityActivationParametersEntity, IDropItemTurretAbilitySettingsEntity, IDropItemWallShieldAbilitySettingsEntity, IDropTeamEntity, IDropTeamMemberEntity, IDropTeamSlotEntity, IDynamicEnvironmentEntity, IDynamicEnvironmentLinkEntity, IDynamicEnvironmentObjectTimeEntity, IEffectStateEntity, IEntityIdentityEntity, IGameEntity, IGameStateEntity, IGrantBeaconPointsToTeamGlobalEventEntity, IHankAbilityEntity, IHealthEntity, IHealthRegenerationActivateBorderEntity, IHealthRegenerationEntity, IHealthRegenerationPassiveAbilityEntity, IHealthRegenerationStartBorderEntity, IHermitDotCharacterSettingsEntity, IHermitDotGlobalSettingsEntity, IHermitDotWeaponSettingsEntity, IHitsAccumulatorEntity, IInputEntity, IInvisibilityAbilityEntity, IInvisibleEntity, IItemSpawnerEntity, ILastKnownServerStateEntity, ILastSpawnedCharacterEntity, ILeaperAbilityEntity, ILifeTimeEntity, IMaxHealthEntity, IMetaPartOfEntity, IMetaSourceLinkEntity, IMultipleCooldownEntity, IMultipleCooldownDescriptionEntity, INameEntity, IOwnerIdEntity, IParentEntity, IPassiveShieldActivationSettingsEntity, IPassiveShieldEntity, IPhysicsMoveBehaviourEntity, IPhysicsMoveSpeedFactorEntity, IPhysicsUnderExternalForcesEntity, IPositionEntity, IProcessAfterEntity, IProcessAfterDelayEntity, IProcessBeforeEntity, IProcessBeforeDelayEntity, IProcessEntity, IProcessDelayEntity, IPuskarAbilityEntity, IRelatedToAbilityEntity, IReloadsCountEntity, IReplicationEntity, IReplicationIdEntity, IReplicationManagerEntity, IResetBeaconsGlobalEventEntity, ISelfEnergyShieldEntity, ISelfEnergyShieldRefEntity, IShieldAbilitySettingsEntity, IShieldEntity, IShootEntity, IShootFrameEntity, IShotDelayEntity, IShotsCountEntity, ISimpleCooldownEntity, ISimpleCooldownDescriptionEntity, ISpawnDelayRequiredEntity, ISpawnPointEntity, ISpawnedCharacterEntity, ISubAbilityEntity, ISwarmAbilityBlockedEntity, ISwarmAbilityEntity, ISwarmShootDelayEntity, ISystemTimeEntity, ITargetedByBossEntity, ITeamEntity, ITickTimeEntity, ITicksEntity, ITimeEntity, IToggleCooldownEntity, IToggleCooldownDescriptionEntity, IToggleCooldownStateEntity, ITowerRotationEntity, ITransportModeAbilityEntity, ITurretEntity, ITurretSpawnerEntity, IUltraShieldAbilityEntity, IUseHealthRegenerationActivateBorderEntity, IVelocityEntity, IViewDirectionEntity, IWeaponBurstSizeEntity, IWeaponClipEntity, IWeaponClipReloadingEntity, IWeaponEntity, IWeaponMetaDefinitionsEntity, IWeaponMultipleTargetsEntity, IWeaponShootingTimePointsEntity, IWeaponTimeoutEntity, IZoneBeholderEntity {
         // Replaces the health regeneration data in slot 153. The literal index appears twice in
         // this method, so both literals and the one in RemoveHealthRegeneration must stay equal.
@@ -379,4 +344,3 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs {
             AddComponent(index, component);
         }
     } //class
-} //namespace

@@ -6,7 +6,6 @@ using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Events;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms;
 using Talvitec.Jas.Shared.Logging;
-using Talvitec.Jas.Shared.TimeProviders;
 using Prometheus;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs

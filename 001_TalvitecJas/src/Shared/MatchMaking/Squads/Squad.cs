@@ -5,6 +5,9 @@ using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Lobby;
 using Talvitec.Jas.Shared.Logging;
+using ILog = Talvitec.Jas.Shared.Logging.ILog;
+using LogManager = Talvitec.Jas.Shared.Logging.LogManager;
+using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
 
 namespace Talvitec.Jas.Shared.MatchMaking.Squads
 {

@@ -43,6 +43,8 @@ namespace Talvitec.Jas.Shared.Network.Serialization
         
         public uint ReadUInt() => BitBuffer.ReadUInt();
 
+        public ushort ReadUShort() => BitBuffer.ReadUShort();
+
         public string ReadString()
         {
             // A string is a length prefix followed by that many UTF-8 bytes.
@@ -84,6 +86,14 @@ namespace Talvitec.Jas.Shared.Network.Serialization
         public Vector2 ReadVector2() => new Vector2(ReadFloat(), ReadFloat());
         
         public Vector3 ReadVector3() => new Vector3(ReadFloat(), ReadFloat(), ReadFloat());
+
+        public void ReadBytes(byte[] bytes, ushort bytesCount)
+        {
+            for (var i = 0; i < bytesCount; i++)
+            {
+                bytes[i] = ReadByte();
+            }
+        }
 
         public void WriteFloat(float value)
         {
@@ -129,6 +139,16 @@ namespace Talvitec.Jas.Shared.Network.Serialization
         }
 
         public void WriteUInt(uint value) => BitBuffer.AddUInt(value);
+
+        public void WriteUShort(ushort value) => BitBuffer.AddUShort(value);
+
+        public void WriteBytes(byte[] bytes, ushort bytesCount)
+        {
+            for (var i = 0; i < bytesCount; i++)
+            {
+                WriteByte(bytes[i]);
+            }
+        }
 
         public void WriteByte(byte value) => BitBuffer.AddByte(value);
         

@@ -354,10 +354,10 @@ namespace Talvitec.Jas.Client.Applications.Managers.DeveloperTools
 			_playerManagerHighLevel.ExecuteCommand(command, false);
 		}
 
-		void BuySubscription(SubscriptionTier subscription = SubscriptionTier.Diamond)
+		void BuySubscription(SubscriptionTier subscription = SubscriptionTier.Tier2)
 		{
 			// First throws InvalidOperationException when the shop has no entry of that tier. The
-			// default tier is Diamond.
+			// default tier is the highest, Tier2.
 			var shopEntry = _playerManagerHighLevel.PlayerState.Config.Value.SubscriptionsShop.Entries.First(entry => entry.Subscription.Tier == subscription);
 			BuyProduct(shopEntry.Sku);
 		}

@@ -2,7 +2,7 @@ using System;
 using Talvitec.Jas.Client.Applications.Managers.DeveloperTools.Connection;
 using Talvitec.Jas.Client.Core.CoroutineSystem;
 using Talvitec.Jas.Client.Core.GUI.System;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Events;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;

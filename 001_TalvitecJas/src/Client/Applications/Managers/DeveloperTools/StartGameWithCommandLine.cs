@@ -2,7 +2,6 @@ using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Meta.Model.Drops;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.Performance;
 using Talvitec.Jas.Shared.Utils;

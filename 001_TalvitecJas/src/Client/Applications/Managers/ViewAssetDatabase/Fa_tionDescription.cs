@@ -1,4 +1,3 @@
-using Common.Json;
 using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 using UnityEngine;
 

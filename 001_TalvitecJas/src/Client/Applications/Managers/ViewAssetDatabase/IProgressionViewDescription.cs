@@ -3,7 +3,6 @@ using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Jas.Meta.Model.Rewards;
-using Talvitec.Meta.Engine.Core.Engine.Localization;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase
@@ -24,6 +23,6 @@ namespace Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase
             bool withoutFallback = false)
             where T : ViewDescriptionComponent;
 
-        T GetViewDescriptionParamForContainer<T>(string componentName, RewardsContainer rewardsContainer, IRewardThing rewardItem) where T : ViewDescriptionComponent;
+        T GetViewDescriptionParamForContainer<T>(string componentName, RewardsContainer rewardsContainer, IRewardThing rewardItem = null) where T : ViewDescriptionComponent;
     }
 }

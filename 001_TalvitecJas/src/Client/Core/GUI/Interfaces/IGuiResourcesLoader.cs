@@ -1,4 +1,4 @@
-using Talvitec.Jas.Client.Core.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.Core.GUI.Interfaces

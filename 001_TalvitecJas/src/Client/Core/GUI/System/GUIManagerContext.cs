@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.Core.GUI.Factories;
 using Talvitec.Jas.Client.Core.GUI.Interfaces;
 using Talvitec.Jas.Client.Core.GUI.System.GUIGameObjectsReferences;
 using Talvitec.Jas.Client.Core.GUI.System.GUIVisualiser;

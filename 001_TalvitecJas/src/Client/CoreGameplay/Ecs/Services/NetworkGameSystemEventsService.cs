@@ -3,7 +3,6 @@ using Talvitec.Jas.Client.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.SystemEvents;
-using Talvitec.Jas.Shared.Math;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Services
 {

@@ -1,6 +1,6 @@
 namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Services
 {
-    using Client.Features.Visibility;
+    using CoreGameplay.Features.Visibility;
     using Shared;
     using Shared.CoreGameplay.Ecs.Features.Aiming;
     using Shared.CoreGameplay.Ecs.Services;

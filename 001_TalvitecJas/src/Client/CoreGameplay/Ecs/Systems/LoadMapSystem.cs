@@ -6,7 +6,6 @@ using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush;
-using Talvitec.Jas.Shared.CoreGameplay.Models;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes;
 using Talvitec.Jas.Shared.Hierarchy;
 using UnityEngine;

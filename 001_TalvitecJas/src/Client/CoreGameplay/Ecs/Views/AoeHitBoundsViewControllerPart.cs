@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Area;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using UnityEngine;
 

@@ -15,7 +15,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
     /// Pooled projectile view. InitializeView turns the visuals back on and rebuilds the spawn
     /// points on each use. BeginDestroyDelay and PrepareReturnToPool hide them again.
     /// </summary>
-    public class BulletViewController : ViewControllerBase, IProjectileViewController, IViewDestroyWithDelay
+    public class BulletViewController : ViewControllerBase, IProjectileViewController, IViewDestroyWithDelay, IPoolView, IVisibilityTrackerView
     {
         private static readonly ILog Log = LogManager.CreateLog<BulletViewController>();
  

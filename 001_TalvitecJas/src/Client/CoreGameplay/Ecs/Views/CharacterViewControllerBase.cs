@@ -2,9 +2,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.Hierarchy;
-using Talvitec.Jas.Shared.Render;
-using Talvitec.Jas.Shared.UnitMovement.Ecs.Features;
-using Talvitec.Jas.Shared.UnitMovement.Ecs.Features.Movements.Applier;
 using UnityEngine;
 using global::Services.ResourcesStorageService;
 

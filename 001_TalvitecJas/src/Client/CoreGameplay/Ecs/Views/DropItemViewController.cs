@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItems;
 using Talvitec.Jas.Shared.Hierarchy;
 using UnityEngine;
 

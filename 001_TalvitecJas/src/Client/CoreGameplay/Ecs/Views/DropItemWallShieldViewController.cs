@@ -1,5 +1,4 @@
 using Talvitec.Jas.Client.VFX.EnergyShield;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropItems.Implementations;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Hierarchy;
 using UnityEngine;
@@ -50,12 +49,12 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                 shieldCollision.enabled = false;
             }
 
-            // Zero health selects the slow disable curve, and any other value selects the fast
+            // Zero health selects the destruction curve, and any other value selects the disable
             // one.
             var isDead = Entity.health.value == 0;
             shieldViewController.ChangeCurveMode(isDead
-                ? EnergyShieldController.CurveToUse.SlowDisable
-                : EnergyShieldController.CurveToUse.FastDisable
+                ? EnergyShieldController.CurveToUse.Destruct
+                : EnergyShieldController.CurveToUse.Disable
             ); 
             // The curve mode is set before this call so the finishing animation uses it.
             shieldViewController.FinishAnimationAndDestroy();

@@ -1,8 +1,6 @@
 using System;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views.Projectiles;
-using Talvitec.Jas.Client.CoreGameplay.Features.Projectiles;
 using Talvitec.Jas.Client.CoreGameplay.Features.Weapons;
-using Talvitec.Jas.Client.CoreGameplay.Features.Weapons.Extensions;
 using Talvitec.Jas.Client.VFX;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Shared.CoreGameplay;

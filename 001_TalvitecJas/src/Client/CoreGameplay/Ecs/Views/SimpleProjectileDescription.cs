@@ -1,5 +1,4 @@
 using Talvitec.Jas.Meta.Model;
-using Talvitec.Jas.Meta.Model.Attribute.Types;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories;

@@ -1,8 +1,6 @@
-using Talvitec.Jas.Client.CoreGameplay.Features.Players;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Entities.Extensions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Utils;

@@ -2,7 +2,6 @@ using BehaviorDesigner.Runtime;
 using Entitas;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Jas.Client.Entitas;
 using Talvitec.Jas.Shared;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
@@ -12,7 +11,6 @@ using Talvitec.Jas.Shared.Hierarchy;
 using Talvitec.Jas.Shared.Logging;
 using Services.ResourcesStorageService;
 using UnityEngine;
-using Protocol;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
 {

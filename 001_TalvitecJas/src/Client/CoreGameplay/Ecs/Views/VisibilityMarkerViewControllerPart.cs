@@ -1,6 +1,5 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
-using Protocol;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views

@@ -3,7 +3,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
-using Protocol;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views

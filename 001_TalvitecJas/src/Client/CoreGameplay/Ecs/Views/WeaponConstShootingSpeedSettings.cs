@@ -23,7 +23,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
             _timeBetweenShots = new AttributeValueDefinition<float>(MetaPredefinedAttributes.Weapon.TimeBetweenShots, timeBetweenShots, value => (float)value.AsDouble());
         }
 
-        public WeaponShootingSpeedSettings CreateShootingSpeedSettings(WeaponDescription weaponDescription, int level, System.Collections.Generic.IReadOnlyDictionary<int, int> perksLevels)
+        public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingSpeedSettings CreateShootingSpeedSettings(WeaponDescription weaponDescription, int level, System.Collections.Generic.IReadOnlyDictionary<int, int> perksLevels)
         {
             Prepare();
             
@@ -31,7 +31,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
 
             // The resolved time is passed twice and the first argument always returns 1, so the
             // speed does not vary.
-            return new WeaponShootingSpeedSettings(_ => 1, 0, 0, 0, currentTimeBetweenShots, currentTimeBetweenShots, false);
+            return new Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingSpeedSettings(_ => 1, 0, 0, 0, currentTimeBetweenShots, currentTimeBetweenShots, false);
         }
         
         /// <summary>

@@ -3,7 +3,6 @@ using Talvitec.Jas.Shared;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
-using Protocol;
 using UnityEngine;
 using Entitas;
 

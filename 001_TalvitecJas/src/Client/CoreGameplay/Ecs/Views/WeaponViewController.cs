@@ -17,7 +17,6 @@ using Services.ResourcesStorageService;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.Serialization;
-using Assert = Talvitec.Meta.Engine.Core.Engine.Model.Assert;
 using Random = System.Random;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
@@ -33,7 +32,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
         
         private MuzzleMountPoint[] _muzzleSpawnPoint;
         private IProjectileFactory[] _projectileFactory;
-        private WeaponShootingSpeedSettings _shootingSpeed;
+        private Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingSpeedSettings _shootingSpeed;
         private Maybe<WeaponBurstModeDescription>? _burstMode;
         private bool _useWeaponMountSettings;
 
@@ -257,7 +256,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
         /// Created once from the first call's arguments. Later calls with another level or other
         /// perk levels return that same instance.
         /// </summary>
-        WeaponShootingSpeedSettings IWeaponBalanceDescription.CreateShootingSpeed(WeaponDescription weaponDescription,
+        Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingSpeedSettings IWeaponBalanceDescription.CreateShootingSpeed(WeaponDescription weaponDescription,
             int level,
             IReadOnlyDictionary<int, int> perksLevels)
         {

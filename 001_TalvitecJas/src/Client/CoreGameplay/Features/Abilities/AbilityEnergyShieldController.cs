@@ -3,6 +3,7 @@ using Talvitec.Jas.Client.VFX.EnergyShield;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Hierarchy;
+using Debug = UnityEngine.Debug;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.Abilities
 {
@@ -82,7 +83,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Abilities
                 // disable curve otherwise. This reads health with no hasHealth check, so the
                 // entity must carry health.
                 var isShieldBreak = Entity.health.value == 0U || Entity.hasDestroy || Entity.hasDead;
-                var mode = isShieldBreak ? EnergyShieldController.CurveToUse.Destroy : EnergyShieldController.CurveToUse.Disable;
+                var mode = isShieldBreak ? EnergyShieldController.CurveToUse.Destruct : EnergyShieldController.CurveToUse.Disable;
                 shieldViewController.ChangeCurveMode(mode);
             }
             

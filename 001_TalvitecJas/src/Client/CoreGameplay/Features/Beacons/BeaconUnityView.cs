@@ -1,10 +1,10 @@
+using Entitas;
 using System;
 using System.Collections.Generic;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Player;
 using Talvitec.Jas.Shared.Hierarchy;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.DamageZones
 {
-    using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DamageZone;
 
     public interface IDamageZoneElement
     {

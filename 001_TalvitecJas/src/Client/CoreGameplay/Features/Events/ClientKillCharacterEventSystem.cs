@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Common;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.Events
 {

@@ -3,7 +3,6 @@ using Talvitec.Jas.Client.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits.Actions;
 using ILog = Talvitec.Jas.Shared.Logging.ILog;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.HitActions

@@ -1,7 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.ManageMemory
 {

@@ -33,7 +33,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons
       projectile.Gravity = _settings.Gravity;
       projectile.SetTrajectory(DirectTrajectory.Instance);
 
-      return new TrajectoryResult(hasPrediction: false, fixHeight: false);
+      return new TrajectoryResult(verticalDeviationApplied: false, horizontalDeviationApplied: false);
     }
   }
 }

@@ -4,6 +4,7 @@ using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using MathUtils = Talvitec.Jas.Shared.Utils.MathUtils;
+using AimUtils = Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming.AimUtils;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons
 {

@@ -6,7 +6,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using UnityEngine;
 
-using Axis = Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Axis;
+using Axis = Talvitec.Jas.Client.CoreGameplay.Axis;
 using Transform = UnityEngine.Transform;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons

@@ -4,7 +4,6 @@ using Talvitec.Jas.Client.CoreGameplay.LegsIK;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Logging;
 using UnityEngine;
@@ -63,7 +62,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons
                 rotationParam.Init();
 
             // One scan service is shared by every corrector of this device.
-            _hitScansService = new HitScansService(scansCount: 10, maxHitsPerScan: 10, maxPenetratedColliders: 10);
+            _hitScansService = new HitScansService(maxLineCastsBatchSize: 10, maxSphereCastsBatchSize: 10, minCommandsPerJob: 10);
             foreach (var correct in correctors)
                 correct.Init(contexts, _hitScansService);
         }

@@ -1,11 +1,9 @@
 using JetBrains.Annotations;
 using Talvitec.Jas.Client.CoreGameplay.LegsIK;
-using Talvitec.Jas.Shared.CoreGameplay.CharacterOptions.LegsDynamic.Data;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;
 using UnityEngine.Serialization;
-using LegsDynamicData = Legs.Client.LegsDynamic.Data.LegsDynamicData;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons
 {

@@ -1,10 +1,8 @@
 using JetBrains.Annotations;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.UI.GuiMap.GameMessages;
+using static Talvitec.Jas.Client.UI.GuiMap.GameMessages;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.UI.NameGeneration;
 using Talvitec.Jas.Shared.Extensions;
-using ServerEntity = Talvitec.Ccg.Entitas.Generated.ServerEntity;
 
 namespace Talvitec.Jas.Client.Features.Hud.GameMessage
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Ccg.Entitas.Generated;
-using Talvitec.Jas.Client.UI.GuiMap.GameMessages;
+using static Talvitec.Jas.Client.UI.GuiMap.GameMessages;
 using Talvitec.Jas.Client.UI.Hud;
 using Talvitec.Jas.Shared;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;

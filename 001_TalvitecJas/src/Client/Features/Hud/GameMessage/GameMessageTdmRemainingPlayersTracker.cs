@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Ccg.Entitas.Generated;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.UI.GuiMap.GameMessages;
+using static Talvitec.Jas.Client.UI.GuiMap.GameMessages;
 using Talvitec.Jas.Client.UI.Hud;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared;

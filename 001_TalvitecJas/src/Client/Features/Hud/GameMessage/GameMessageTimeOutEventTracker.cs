@@ -1,5 +1,5 @@
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.UI.GuiMap.GameMessages;
+using static Talvitec.Jas.Client.UI.GuiMap.GameMessages;
 using Talvitec.Jas.Client.UI.Hud;
 
 namespace Talvitec.Jas.Client.Features.Hud.GameMessage

@@ -1,7 +1,5 @@
 using System;
 using System.Text.RegularExpressions;
-using Talvitec.Jas.Client.Applications.Controllers;
-using Talvitec.Jas.Client.Applications.Flow.StateMachine;
 using Talvitec.Jas.Client.Core;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using Talvitec.Jas.Client.Applications.Controllers;
-using Talvitec.Jas.Client.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Shared.ResourceSystem;
-using Talvitec.Jas.Client.Applications.Flow.StateMachine;
 
 namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
 {
@@ -27,7 +25,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
         {
             var downloadProcess = resourcesContextManager.DownloadContext("commonUiResourceContext");
             // Polls once per frame until the download leaves Processing.
-            while (downloadProcess.Status == LoadingStatus.Processing)
+            while (downloadProcess.Status == LoadingStatus.Loading)
             {
                 yield return null;
             }

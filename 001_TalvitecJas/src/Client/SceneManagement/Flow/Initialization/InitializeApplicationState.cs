@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using Talvitec.Jas.Client.Applications.Controllers;
-using Talvitec.Jas.Client.Applications.Flow.StateMachine;
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.CoroutineSystem;
 using Talvitec.Jas.Client.UI;
@@ -12,12 +10,6 @@ using ILog = Talvitec.Jas.Shared.Logging.ILog;
 
 namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
 {
-    public enum InitializationResolution
-    {
-        Wait,
-        GoToNextState
-    }
-
     /// <summary>
     /// One step of the startup pipeline. Enter runs Handle once. A step that returns Wait must call
     /// GoToNextState itself later, or the pipeline stays on it.

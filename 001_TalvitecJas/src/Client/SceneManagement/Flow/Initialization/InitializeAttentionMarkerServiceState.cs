@@ -1,5 +1,3 @@
-using Talvitec.Jas.Client.Applications.Controllers;
-using Talvitec.Jas.Client.Applications.Flow.StateMachine;
 using Talvitec.Jas.Client.NewActions;
 using Zenject;
 

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
-using Talvitec.Jas.Client.Applications.Controllers;
-using Talvitec.Jas.Client.Applications.Flow.StateMachine;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.UI;

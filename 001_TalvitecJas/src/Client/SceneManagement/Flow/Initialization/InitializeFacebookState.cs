@@ -1,7 +1,5 @@
 using System.Collections;
 using Facebook.Unity;
-using Talvitec.Jas.Client.Applications.Controllers;
-using Talvitec.Jas.Client.Applications.Flow.StateMachine;
 using Talvitec.Jas.Shared.Logging;
 
 namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization

@@ -1,6 +1,4 @@
 using System.Collections;
-using Talvitec.Jas.Client.Applications.Controllers;
-using Talvitec.Jas.Client.Applications.Flow.StateMachine;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.Purchases;
 using Talvitec.Jas.Client.Utils;

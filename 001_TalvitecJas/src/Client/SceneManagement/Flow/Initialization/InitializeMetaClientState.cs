@@ -6,8 +6,6 @@ using System.IO;
 using System.Threading.Tasks;
 using Talvitec.Analytics.Client;
 using Talvitec.Jas.Client.Analytics;
-using Talvitec.Jas.Client.Applications.Controllers;
-using Talvitec.Jas.Client.Applications.Flow.StateMachine;
 using Talvitec.Jas.Client.Applications.Managers.Auth;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.Meta;
@@ -29,12 +27,13 @@ using Talvitec.Jas.Shared.Utils;
 using Zenject;
 using Application = UnityEngine.Application;
 using GatewayClient = Talvitec.Meta.Engine.Client.GatewayClient;
-using GatewayClientConfigCache = Talvitec.Meta.Engine.Client.GatewayClientConfigCache;
+using GatewayClientConfigCache = Talvitec.Jas.Client.Meta.GameConfigCache;
 using IGatewayClientConfigCache = Talvitec.Meta.Engine.Client.IGatewayClientConfigCache;
 using PlayerManager = Talvitec.Meta.Engine.Client.PlayerManager;
 using TimeSpan = System.TimeSpan;
 using Resources = UnityEngine.Resources;
 using GameSettings = Talvitec.Jas.Client.Settings.GameSettings;
+using LogCompanion = Talvitec.Jas.Shared.Logging.LogCompanion;
 
 namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
 {
@@ -73,7 +72,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
             LogCompanion.Info(Log, $"Meta initialized (host={host},port={port})");
 
             // The configs cache lives under persistentDataPath, which survives app restarts.
-            var gameConfigCache = new GameConfigCache(GetGameConfigsPath(), GameSettings.Instance.environment);
+            var gameConfigCache = new GameConfigCache(GetGameConfigsPath(), GameSettings.Instance.GetCurrentEnvironment().environment);
             var jsonSerializer = JsonSerializer.Instance;
 
             // Host and port are read from the same settings logged above. The 5-second timespan
@@ -135,7 +134,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
 
             // The getter returns null until playerManagerClojure[0] is assigned below.
             var analyticsEventsForwarder = new PlayerMetaAnalyticsEventsForwarder(
-                GameSettings.Instance.environment,
+                GameSettings.Instance.GetCurrentEnvironment().environment,
                 () => playerManagerClojure[0],
                 Di.Resolve<IAnalyticsClient>()
             );

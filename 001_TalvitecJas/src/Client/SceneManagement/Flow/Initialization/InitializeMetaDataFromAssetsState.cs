@@ -49,7 +49,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
             // This Contexts exists only for loading. The loaded data stays reachable through
             // DefaultCommonMetaData.
             var contexts = new Contexts();
-            var initializeDataPipeline = new ClientExecutionPipeline(new GameId("load_meta"), contexts);
+            var initializeDataPipeline = new ClientExecutionPipeline(new GameId("load_meta"), contexts, null);
             initializeDataPipeline.Add(new LoadDotEffectsSystem(contexts, _resourceContextManager));
             initializeDataPipeline.Add(new Talvitec.Jas.Client.CoreGameplay.Ecs.Features.LoadAbilitiesSettingsSystem(contexts, _resourceContextManager));
             initializeDataPipeline.Add(new LoadPassiveShieldsSystem(contexts, _resourceContextManager));
@@ -115,7 +115,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
 
                 foreach (KeyValuePair<string, Services.ResourcesStorageService.ILoadingOperation> loadingOperation  in loadingOperations)
                 {
-                    if (loadingOperation.Value.Status == LoadingStatus.InProgress)
+                    if (loadingOperation.Value.Status == LoadingStatus.Loading)
                     {
                         loadingProcess = true;
                         break;

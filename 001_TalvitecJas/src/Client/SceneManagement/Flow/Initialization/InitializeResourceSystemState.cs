@@ -28,7 +28,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
         {
             ILoadingOperation initProcess = resourceSystem.Initialize();
 
-            while (initProcess.Status == LoadingStatus.InProgress)
+            while (initProcess.Status == LoadingStatus.Loading)
             {
                 yield return null;
             }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.ExtendedTypes;
-using Talvitec.Jas.Client.Core.Utils;
 namespace Talvitec.Jas.Client.UI.Hud.GameMessages
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Client.Core.Components;
-using Talvitec.Jas.Client.Core.Utils;
 namespace Talvitec.Jas.Client.UI.Hud.GameMessages
 {
     /// <summary>

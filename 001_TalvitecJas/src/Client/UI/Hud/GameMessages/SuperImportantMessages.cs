@@ -1,6 +1,5 @@
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.Localizations;
-using Talvitec.Jas.Client.Core.Utils;
 using UnityEngine;
 using Zenject;
 namespace Talvitec.Jas.Client.UI.Hud.GameMessages

@@ -8,7 +8,6 @@ using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;
-using Talvitec.Jas.Client.Core.Extensions;
 using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.Core.Localizations;
@@ -22,6 +21,7 @@ using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using UnityEngine;
 using Zenject;
+using Talvitec.Jas.Client.Utils;
 
 namespace Talvitec.Jas.Client.UI.Lobby.UIComponent
 {

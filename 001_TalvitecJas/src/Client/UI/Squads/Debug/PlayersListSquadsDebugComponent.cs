@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Console.Model;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.EventsSystem.Args;

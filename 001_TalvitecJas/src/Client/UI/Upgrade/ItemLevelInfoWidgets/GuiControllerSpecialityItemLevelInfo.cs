@@ -5,6 +5,7 @@ using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Zenject;
+using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
 
 namespace Talvitec.Jas.Client.UI.Upgrade.ItemLevelInfoWidgets
 {

@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Spawner;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components {
     /// <summary>

@@ -1,5 +1,4 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
 using Talvitec.Jas.Shared.Network.Serialization;
 using Talvitec.Meta.Engine.Core.Commons;
 

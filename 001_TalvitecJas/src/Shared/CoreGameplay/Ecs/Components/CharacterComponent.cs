@@ -3,7 +3,6 @@ using Entitas;
 using Entitas.CodeGeneration.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
 using Talvitec.Jas.Shared.Network.Serialization;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
@@ -25,13 +24,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components {
             // Level travels as a single byte, so only 0 to 255 survive a round trip; for example,
             // 300 arrives as 44.
             level = reader.ReadByte();
-            perksLevels = reader.ReadPerksLevels();
+            perksLevels = PerksLevelsUtils.ReadPerksLevels(reader);
         }
 
         public override void WriteTo(IDataWriter writer) {
             writer.WriteString(id.Value);
             writer.WriteByte((byte)level);
-            writer.WritePerksLevels(perksLevels);
+            PerksLevelsUtils.WritePerksLevels(writer, perksLevels);
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components {
     /// <summary>

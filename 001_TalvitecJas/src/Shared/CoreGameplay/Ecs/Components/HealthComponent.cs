@@ -1,5 +1,4 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components {
     /// <summary>

@@ -1,7 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
 using Talvitec.Jas.Shared.Network.Serialization;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
 using Talvitec.Jas.Shared.Network.Serialization;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components {

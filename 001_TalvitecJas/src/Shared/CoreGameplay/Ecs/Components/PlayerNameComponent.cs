@@ -1,6 +1,5 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Attributes;
 using Talvitec.Jas.Shared.Network.Serialization;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components {

@@ -13,7 +13,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Commons.Scope;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities {

@@ -68,7 +68,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes
     public sealed partial class GameModeBuilder
     {
         private readonly Room _room;
-        private readonly Meta.Model.Config.JasGameConfig _gameConfig;
+        private readonly Jas.Meta.Model.Config.JasGameConfig _gameConfig;
         private readonly MatchedPlayer[] _matchedPlayers;
         private readonly IEntityIdentityFactory _entityIdentityFactory;
         private readonly Contexts _contexts;
@@ -99,7 +99,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes
         /// must be called between this constructor and Build. Systems they add straight to the
         /// feature land after these and before everything Build appends.
         /// </summary>
-        public GameModeBuilder(Room room, Meta.Model.Config.JasGameConfig gameConfig, MatchedPlayer[] matchedPlayers, Contexts contexts,
+        public GameModeBuilder(Room room, Jas.Meta.Model.Config.JasGameConfig gameConfig, MatchedPlayer[] matchedPlayers, Contexts contexts,
             ITimeService timeService, ISrvNetworkService networkService,
             ITeamManager teamManager, IGameServerClient gameServerClient,
             GameServerSettings settings)

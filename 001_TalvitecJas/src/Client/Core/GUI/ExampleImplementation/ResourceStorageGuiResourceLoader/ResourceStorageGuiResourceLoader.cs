@@ -1,5 +1,5 @@
 using Talvitec.Jas.Client.Core.GUI.Interfaces;
-using Talvitec.Jas.Client.Core.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using UnityEngine;
 
 namespace Talvitec.Jas.Client.Core.GUI.ExampleImplementation.ResourceStorageGuiResourceLoader

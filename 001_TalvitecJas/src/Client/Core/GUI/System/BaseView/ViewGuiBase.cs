@@ -172,7 +172,7 @@ namespace Talvitec.Jas.Client.Core.GUI.System.BaseView
 		
 		protected TView CreateInnerView<TView, TModel>( ViewDescription viewDescription, TModel model )
 			where TView : ViewGuiBase<TModel>, new()
-			where TModel : ViewModelGuiBase { return CreateInnerView<TView, TModel>( viewDescription, model, null ); }
+			where TModel : ViewModelGuiBase { return CreateInnerView<TView, TModel>( viewDescription, model, (GUIViewInitialParams) null ); }
 		
 		protected IGuiView CreateInnerView( ViewDescription viewDescription, ViewModelGuiBase model )
 		{
@@ -206,7 +206,7 @@ namespace Talvitec.Jas.Client.Core.GUI.System.BaseView
 			// Fails early with this view's name instead of inside the factory.
 			if ( viewPrefab == null ) { throw new Exception( $"View: {gameObject.name}, try create innver view with NULL prefab" ); }
 			
-			var view = CreateInnerView<TView, TModel>( viewPrefab, model, null );
+			var view = CreateInnerView<TView, TModel>( viewPrefab, model, (GUIViewInitialParams) null );
 			AddChild( view.gameObject, pivot );
 			return view;
 		}

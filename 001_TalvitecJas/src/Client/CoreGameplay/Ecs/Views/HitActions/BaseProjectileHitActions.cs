@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Mounts;
 using Talvitec.Jas.Client.Features.Camera;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits;

@@ -1,8 +1,5 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits.Scan;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Particle;
 using UnityEngine;
-using VectorHit = Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits.Scan.VectorHit;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.Projectiles
 {

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapons;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.Projectiles
 {

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.Core.Settings;
 using Talvitec.Jas.Client.CoreGameplay.LegsIK;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;

@@ -1,3 +1,4 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Client.CoreGameplay.LegsIK;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;

@@ -1,6 +1,4 @@
 using System.Runtime.CompilerServices;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Systems.Data;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Systems.Utils;
 using Talvitec.Jas.Client.CoreGameplay.LegsIK;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;

@@ -28,7 +28,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.WeaponAnimations
         private readonly float _maxSpeedMultiplier;
 
         private readonly bool _reloadAllowsShoot;
-        private readonly WeaponShootingSpeedSettings _shootingSpeed;
+        private readonly Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingSpeedSettings _shootingSpeed;
         private readonly float _maxShotRandomOffset;
         private float _currentOffset;
         private readonly bool _playBeginOnPreWarm;

@@ -13,7 +13,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.WeaponAnimations
 
         private readonly float _minSpeedMultiplier;
         private readonly float _maxSpeedMultiplier;
-        private readonly WeaponShootingSpeedSettings _shootingSpeed;
+        private readonly Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingSpeedSettings _shootingSpeed;
         private readonly bool _isSyncAnimationSpeed;
         private readonly float _maxShotRandomOffset;
         private readonly bool _canBreakAnimation;

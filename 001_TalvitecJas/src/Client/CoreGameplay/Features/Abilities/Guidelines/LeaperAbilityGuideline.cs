@@ -1,7 +1,6 @@
-using Talvitec.Jas.Client.CoreGameplay.Features.Abilities.Leaper;
 using Talvitec.Jas.Client.CoreGameplay.Features.Abilities.ViewGuidelines;
 using Talvitec.Jas.Client.CoreGameplay.Features.Weapons;
-using Talvitec.Jas.Client.CoreGameplay.Services.ResourcesStorageService;
+using Services.ResourcesStorageService;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Guidelines;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera;

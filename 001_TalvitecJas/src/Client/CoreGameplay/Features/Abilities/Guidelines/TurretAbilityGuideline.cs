@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.CoreGameplay.Features.Abilities.DropItem.Turret;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Guidelines;

@@ -1,5 +1,5 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Guidelines;
 using System.Collections;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GuidelineRevealingSchemes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using Talvitec.Jas.Shared.Core;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities
 {

@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Shared.Core;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.Network.Serialization;
 using Talvitec.Meta.Engine.Core.Engine.Model;

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.Core.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using UnityEngine;
 using UnityEngine.Serialization;

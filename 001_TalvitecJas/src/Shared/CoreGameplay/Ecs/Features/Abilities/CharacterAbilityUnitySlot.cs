@@ -49,7 +49,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities
 
             if (ability == null && cooldown == null)
             {
-                Debug.LogError($"{gameObject.name} CharacterAbilityUnitySlot is empty");
+                UnityEngine.Debug.LogError($"{gameObject.name} CharacterAbilityUnitySlot is empty");
                 return;
             }
 

@@ -1,7 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Player;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;

@@ -1,5 +1,4 @@
 using System;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Ux;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;
 

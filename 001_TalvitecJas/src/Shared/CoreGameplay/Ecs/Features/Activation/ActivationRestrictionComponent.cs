@@ -1,3 +1,5 @@
+using Entitas;
+
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation
 {
 	/// <summary>

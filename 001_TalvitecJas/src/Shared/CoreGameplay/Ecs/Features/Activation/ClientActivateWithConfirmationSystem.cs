@@ -156,7 +156,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation
         /// </summary>
         private static void RemoveActivationRequest(ClientEntity clientEntity)
         {
-            var request = (ActivationRequestComponent) clientEntity.GetComponentOrNull((int) CCG.ActivationRequest);
+            var request = (ActivationRequestComponent) clientEntity.GetComponentOrNull(ClientComponentsLookup.ActivationRequest);
 
             if (request == null)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Entitas;
 using JetBrains.Annotations;
-using Talvitec.Jas.Shared.Core;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;

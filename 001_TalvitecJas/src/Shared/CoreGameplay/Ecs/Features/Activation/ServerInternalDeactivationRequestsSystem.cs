@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Entitas;
 using JetBrains.Annotations;
-using Talvitec.Jas.Shared.Core;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.Utils;

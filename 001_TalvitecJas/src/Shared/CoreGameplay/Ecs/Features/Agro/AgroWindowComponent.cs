@@ -1,3 +1,5 @@
+using Entitas;
+
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro
 {
     using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Client.CoreGameplay;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views;
-using Talvitec.Jas.Client.CoreGameplay.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.Utils;

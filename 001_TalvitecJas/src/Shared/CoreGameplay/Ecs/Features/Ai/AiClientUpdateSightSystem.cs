@@ -6,7 +6,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
-using Talvitec.Jas.Shared.Quaternions;
 using Talvitec.Jas.Shared.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;

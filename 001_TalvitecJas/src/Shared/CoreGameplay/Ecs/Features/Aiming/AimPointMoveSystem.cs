@@ -151,7 +151,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
                 // Any setting other than Min behaves as Max.
                 aimDistance = aimDistanceAlgo switch
                 {
-                    AimDistanceAlgo.Min => Mathf.Min(aimDistance, childAimDistance),
+                    AimDistanceAlgo.MinWeaponDistance => Mathf.Min(aimDistance, childAimDistance),
                     _ => Mathf.Max(aimDistance, childAimDistance)
                 };
             }

@@ -63,6 +63,41 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
         }
 
         /// <summary>
+        /// A switch request steps to the neighbouring target. Otherwise the hold logic may keep the
+        /// current target; failing that, the target is resolved from the visible ones.
+        /// </summary>
+        public void Execute()
+        {
+            if (!ReadyToResolveTargets(out ServerEntity actor, out Team playerTeam, out ICamera camera,
+                    out ClientEntity playerCharacter))
+            {
+                return;
+            }
+
+            EnumerateVisibleTargets(playerTeam, playerCharacter, actor, camera);
+
+            if (playerCharacter.hasNextTargetRequest)
+            {
+                if (playerCharacter.hasAimTarget)
+                {
+                    SelectNextTarget(playerCharacter, playerCharacter.nextTargetRequest.isForward);
+                }
+
+                playerCharacter.RemoveNextTargetRequest();
+                return;
+            }
+
+            if (_holdTargetLogic.TryGet(out AimHoldTargetLogic holdTargetLogic)
+                && holdTargetLogic.HoldPlayerTarget(playerCharacter, _contexts.client, _visibleTargets,
+                    _timeService.TimeSinceLastFrameSeconds))
+            {
+                return;
+            }
+
+            ResolvePlayerTarget(playerCharacter);
+        }
+
+        /// <summary>
         /// Moves from the current target to its neighbour in the sorted list, wrapping at both
         /// ends. Nothing changes when the current target is not in the list.
         /// </summary>

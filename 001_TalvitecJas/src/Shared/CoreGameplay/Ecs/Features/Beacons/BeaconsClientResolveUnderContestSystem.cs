@@ -92,7 +92,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons
 
         private bool HasEnemiesAround(Team playerTeam, BeaconUnityDefinition beaconDefinition)
         {
-            var hit = Physics.OverlapSphereNonAlloc(beaconDefinition.transform.position, beaconDefinition.radius, _colliders, 384);
+            var hit = UnityEngine.Physics.OverlapSphereNonAlloc(beaconDefinition.transform.position, beaconDefinition.radius, _colliders, 384);
             if (hit == 0)
             {
                 return false;

@@ -4,7 +4,6 @@ using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.LevelLayout;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;

@@ -1,7 +1,5 @@
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Frags;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.Conquest;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
-using Talvitec.Meta.Engine.Core.Engine.Model.Hierarchy;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses
 {

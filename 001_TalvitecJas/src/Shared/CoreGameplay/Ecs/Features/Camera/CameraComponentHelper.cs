@@ -8,7 +8,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera
         /// Returns false, with camera set to null, when there is no camera component or its ICamera
         /// is null.
         /// </summary>
-        public static bool GetCamera(this ClientContext clientContext, out Camera camera)
+        public static bool GetCamera(this ClientContext clientContext, out UnityEngine.Camera camera)
         {
             camera = null;
             if (!clientContext.hasCamera || clientContext.camera.Camera == null)

@@ -17,7 +17,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera
         public Transform horizontalDistance;
 
         public Transform finalCameraRoot;
-        public Camera camera;
+        public UnityEngine.Camera camera;
 
         /// <summary>
         /// A Maybe, so having no watched entity is stated explicitly rather than left as a null

@@ -14,13 +14,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone
     using Entitas;
     using Jas.Shared;
     using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-    using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animations;
-    using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacon;
     using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
     using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
     using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
     using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-    using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Spawn;
     using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints;
     using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
     using Talvitec.Jas.Shared.Logging;

@@ -1,3 +1,4 @@
+using Entitas;
 using System;
 using System.Collections.Generic;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Talvitec.Jas.Shared.Assertions;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
 {

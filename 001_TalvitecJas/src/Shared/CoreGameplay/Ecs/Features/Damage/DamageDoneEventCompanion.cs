@@ -1,5 +1,4 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics;
-using Talvitec.Jas.Shared.Ecs.Viewing;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
 {

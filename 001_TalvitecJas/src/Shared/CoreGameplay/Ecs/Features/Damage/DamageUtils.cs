@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Talvitec.Jas.Shared.Assertions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics;
 using Talvitec.Meta.Engine.Core.Commons;

@@ -4,7 +4,6 @@ using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 using Talvitec.Jas.Shared.Logging;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage

@@ -1,6 +1,5 @@
 using Entitas.CodeGeneration.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 using Talvitec.Jas.Shared.Network.Serialization;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;

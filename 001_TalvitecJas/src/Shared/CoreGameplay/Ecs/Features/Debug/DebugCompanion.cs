@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Debug

@@ -1,6 +1,5 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 using Talvitec.Jas.Shared.Network.Serialization;
 using UnityEngine;
 

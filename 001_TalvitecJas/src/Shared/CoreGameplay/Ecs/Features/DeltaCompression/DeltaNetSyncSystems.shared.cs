@@ -464,7 +464,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
 
         private static uint GetOrAddReplicationId(ServerEntity entity, ReplicationManagerComponent replicationManager)
         {
-            var originalEntity = (ReplicationIdComponent) entity.GetComponentOrNull(ComponentIds.ReplicationId);
+            var originalEntity = (ReplicationIdComponent) entity.GetComponentOrNull(ServerComponentsLookup.ReplicationId);
             if (originalEntity != null)
             {
                 return originalEntity.Value;
@@ -485,7 +485,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
         {
             // An entity without a Replication component is logged and contributes nothing to
             // write.
-            var replication = (ReplicationComponent) entity.GetComponentOrNull(ComponentIds.Replication);
+            var replication = (ReplicationComponent) entity.GetComponentOrNull(ServerComponentsLookup.Replication);
             if (replication == null)
             {
                 Log.Error($"Server entity without replication (entity={entity})");

@@ -65,7 +65,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
                     if (!entity.hasReplicationId)
                     {
                         Log.Error($"Unexpected server entity without replication ID: {entity}" +
-                                  Environment.NewLine +
+                                  System.Environment.NewLine +
                                   LogUtils.DumpSignificantEntity(context, entity));
                         continue;
                     }

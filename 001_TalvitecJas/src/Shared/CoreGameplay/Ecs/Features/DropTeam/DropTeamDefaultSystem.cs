@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Respawn;
 using Talvitec.Jas.Shared.Logging;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam

@@ -37,7 +37,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment
 
         public override void DestroyView()
         {
-            Debug.LogError("!!! UNEXPECTED DESTROY OF DYNAMIC OBJECT !!!");
+            UnityEngine.Debug.LogError("!!! UNEXPECTED DESTROY OF DYNAMIC OBJECT !!!");
             Destroy(this);
         }
 

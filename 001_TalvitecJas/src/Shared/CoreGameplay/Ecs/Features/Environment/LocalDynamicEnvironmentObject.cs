@@ -1,3 +1,4 @@
+using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Jas.Shared.Hierarchy;
 using Talvitec.Jas.Shared.Logging;

@@ -5,6 +5,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game {
     public enum GameStates {
         WarmUp,
         Battle,
-        EndBattle
+        EndBattle,
+
+        /// <summary>
+        /// States the HUD and tutorial systems also check for; no game mode enters them.
+        /// </summary>
+        None,
+        RespawnScreenImmortal
     }
 }

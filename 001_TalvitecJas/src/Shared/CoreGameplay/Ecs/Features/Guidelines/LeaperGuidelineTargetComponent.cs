@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using UnityEngine;
 

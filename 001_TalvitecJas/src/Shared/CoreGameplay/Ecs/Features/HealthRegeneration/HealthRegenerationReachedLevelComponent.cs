@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using System;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Perks.RepairPerk;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Entitas;

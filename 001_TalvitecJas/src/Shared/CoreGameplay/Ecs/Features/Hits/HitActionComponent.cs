@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Attributes;
 using Entitas;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits

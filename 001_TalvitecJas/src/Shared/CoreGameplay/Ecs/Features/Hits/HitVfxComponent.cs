@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Attributes;
 using Newtonsoft.Json;
 using Entitas;
 

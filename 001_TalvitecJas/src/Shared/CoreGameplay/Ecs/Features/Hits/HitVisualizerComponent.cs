@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Entitas;
 

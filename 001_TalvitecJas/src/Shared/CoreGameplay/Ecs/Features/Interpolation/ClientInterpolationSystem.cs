@@ -659,8 +659,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation
         }
 
         /// <summary>
-        /// With no end, the component is removed. With no start, end is copied. Otherwise the
-        /// component blends start to end by progress.
+        /// With no end, the component is removed. With no start, or for the End kind, end is copied.
+        /// Otherwise the component blends start to end by progress.
         /// </summary>
         private static void InterpolateComponent(ClientEntity entity, int index, Type componentType, ClientInterpolationKind kind, IInterpolationComponent start, IInterpolationComponent end, float progress)
         {
@@ -679,7 +679,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation
                 component = (IInterpolationComponent) entity.CreateComponent(index, componentType);
             }
 
-            if (start == null || kind == ClientInterpolationKind.Lerp)
+            if (start == null || kind == ClientInterpolationKind.End)
             {
                 end.CopyTo(component);
             }

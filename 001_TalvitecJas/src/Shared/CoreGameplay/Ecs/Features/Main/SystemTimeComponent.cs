@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Timer;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
 using Talvitec.Jas.Shared.Network.Serialization;
 

@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Meta.Model.Item;
-using Talvitec.Jas.Meta.Model.Sound;
-using Talvitec.Jas.Meta.Model.Training;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Characters;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Survival.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Logging;
@@ -20,14 +15,9 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.Movements;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Entitas.CodeGeneration.Attributes;
 using Talvitec.Jas.Meta.Model.Characters;
-using Talvitec.Jas.Meta.Model.Powerity;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.End;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Powerity;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Behaviours.Shoot;
 using UnityEngine;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Item.Skins;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta
 {

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Features.Replication;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta
 {

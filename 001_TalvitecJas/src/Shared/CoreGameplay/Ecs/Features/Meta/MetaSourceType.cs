@@ -1,4 +1,3 @@
-using Talvitec.Jas.Meta.Model.Resources;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta {
     /// <summary>

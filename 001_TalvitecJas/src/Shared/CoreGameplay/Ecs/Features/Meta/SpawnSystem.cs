@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TeamSwitches;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta
 {

@@ -3,9 +3,7 @@ using Entitas;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Brain;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Feature;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Core.Commons;
 

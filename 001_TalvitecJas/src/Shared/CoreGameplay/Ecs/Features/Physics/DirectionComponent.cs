@@ -2,8 +2,6 @@ using Entitas;
 using Talvitec.Jas.Client.Extensions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.RegistrationInfoComponents;
-using Talvitec.Meta.Engine.Core.RegistrationInfo;
 using MessagePack;
 using UnityEngine;
 

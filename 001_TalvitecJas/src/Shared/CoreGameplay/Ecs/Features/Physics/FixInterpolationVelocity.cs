@@ -1,7 +1,6 @@
 using Entitas;
 using JetBrains.Annotations;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Player;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Client.Extensions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
-using UnityEngine.Assertions;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
 {

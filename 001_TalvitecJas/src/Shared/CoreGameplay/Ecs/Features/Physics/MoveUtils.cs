@@ -1,9 +1,6 @@
 using Entitas;
-using Talvitec.Jas.Shared.Commons.UnityExtensions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.PhysicsModification;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Skills;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics

@@ -1,10 +1,8 @@
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Input;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.Network.Serialization;
 using UnityEngine;
@@ -21,6 +20,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         /// <summary>
         /// When set, caps only the horizontal part of the summed velocity; vertical speed is kept.
         /// </summary>
-        public Meta.Engine.Core.Commons.Maybe<float> maxLateralSpeed;
+        public Talvitec.Meta.Engine.Core.Commons.Maybe<float> maxLateralSpeed;
     }
 }

@@ -7,7 +7,6 @@ using Talvitec.Jas.Shared.Exceptions;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
 {

@@ -1,7 +1,5 @@
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
-using Talvitec.Jas.Shared.Commons.UnityExtensions;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.Network.Serialization;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.Exceptions;
 using Talvitec.Jas.Shared.Utils;

@@ -1,13 +1,10 @@
 using Entitas;
 using Talvitec.Jas.Client.Features.ConnectionQuality;
-using Talvitec.Jas.Shared.Commons;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Render;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Visual;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;

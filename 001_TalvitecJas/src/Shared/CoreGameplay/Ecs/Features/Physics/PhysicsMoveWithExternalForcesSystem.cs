@@ -1,17 +1,12 @@
 using Cinemachine.Utility;
 using Entitas;
 using Talvitec.Jas.Shared.Collections;
-using Talvitec.Jas.Shared.Commons;
-using Talvitec.Jas.Shared.Commons.UnityExtensions;
-using Talvitec.Jas.Shared.Commons.Utils;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Visual;
 using Talvitec.Jas.Shared.Exceptions;
 using Talvitec.Jas.Shared.Logging;
-using Talvitec.Jas.Shared.Physics;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;
 

@@ -110,13 +110,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
       
       CcgEntityId id = entity.entityIdentity.value;
       if (!_interpolationManager.TryGet(
-            id, Component.DynamicEnvironmentLink, out var dynamicLinkState))
+            id, ClientComponentsLookup.DynamicEnvironmentLink, out var dynamicLinkState))
       {
         view.UpdateViewWithDataFromEntity();
         return true;
       }
       if (!_interpolationManager.TryGet(
-            id, Component.Position, out var positionState))
+            id, ClientComponentsLookup.Position, out var positionState))
       {
         view.UpdateViewWithDataFromEntity();
         return true;

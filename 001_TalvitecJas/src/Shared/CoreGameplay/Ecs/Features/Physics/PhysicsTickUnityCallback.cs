@@ -50,7 +50,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         CurrentFrame = _gameTime.CurrentFrame;
         TimeSinceStart = _gameTime.TimeSinceStart;
         // E.g. 0.02 s at 50 Hz. Frame and start time still come from game time.
-        TimeSinceLastFrameSeconds = Time.fixedDeltaTime;
+        TimeSinceLastFrameSeconds = UnityEngine.Time.fixedDeltaTime;
       }
 
       public void Update(uint currentFrame, float timeSinceLastFrameMillis, float timeSinceStart)

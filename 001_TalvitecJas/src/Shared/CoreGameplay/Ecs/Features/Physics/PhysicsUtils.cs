@@ -1,8 +1,6 @@
 using System;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.Behaviours;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.Behaviours.Ground;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.Behaviours;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics

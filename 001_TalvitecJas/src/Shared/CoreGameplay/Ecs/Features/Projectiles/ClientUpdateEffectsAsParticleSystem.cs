@@ -55,7 +55,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles
                 // Example: a record made at 10.0 s with a hold time of 2.0 s goes at 12.0 s. If
                 // that id still has particles, the next frame records it again and its delay
                 // restarts.
-                if (Time.time >= time + _commonData.MaxParticleHoldTime)
+                if (UnityEngine.Time.time >= time + _commonData.MaxParticleHoldTime)
                 {
                     _obsoleteDeathLogs.Add(record);
                 }
@@ -112,8 +112,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles
                 {
                     // TryAdd keeps the first time seen, so the delay counts from the first
                     // absence.
-                    _deathLog.TryAdd(id, Time.time);
-                    if (Time.time >= _deathLog[id] + effect.destroyDelay)
+                    _deathLog.TryAdd(id, UnityEngine.Time.time);
+                    if (UnityEngine.Time.time >= _deathLog[id] + effect.destroyDelay)
                     {
                         // A negative remaining lifetime makes Unity remove the particle once
                         // SetParticles applies it.

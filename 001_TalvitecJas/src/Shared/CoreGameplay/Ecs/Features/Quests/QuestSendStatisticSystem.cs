@@ -14,7 +14,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Rooms;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Meta.Engine.Core.Engine.Protocol;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Quests
 {

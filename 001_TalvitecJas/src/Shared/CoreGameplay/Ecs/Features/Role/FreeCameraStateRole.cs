@@ -42,7 +42,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Role
                 return;
             }
             
-            if (!Input.GetKeyDown(KeyCode.F))
+            if (!UnityEngine.Input.GetKeyDown(KeyCode.F))
             {
                 return;
             }

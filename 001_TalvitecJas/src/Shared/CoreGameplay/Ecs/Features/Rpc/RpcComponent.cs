@@ -1,6 +1,5 @@
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
-using Talvitec.Meta.Engine.Commons.ProtocolLayer;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Rpc
 {

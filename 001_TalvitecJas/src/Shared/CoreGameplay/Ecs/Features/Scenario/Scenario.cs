@@ -1,6 +1,5 @@
 using System;
 using Cinemachine;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Gameplay.Mechanics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scene;
 using Talvitec.Jas.Shared.Extensions;
 using Talvitec.Jas.Shared.Model;

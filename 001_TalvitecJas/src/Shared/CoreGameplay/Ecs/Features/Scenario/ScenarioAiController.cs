@@ -1,6 +1,4 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BehaviorTree.Factory;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Gameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scene;
 using Talvitec.Jas.Shared.Utils;
 using Talvitec.Meta.Engine.Core.Commons;

@@ -1,9 +1,6 @@
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scene;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scene.Base;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scene.Initializers;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Track;
 using Talvitec.Jas.Shared.Utils;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Other;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.Utils;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Other;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
 {
@@ -13,14 +12,14 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
     /// </summary>
     public class ScenarioExecutor : IScenarioExecutor
     {
-        private readonly global::Scenario _scenario;
+        private readonly Scenario _scenario;
         private readonly CcgActorId _actorId;
 
         private readonly Tuple<ScenarioStepBehaviour, ScenarioProcess[]>[] _steps;
         private int _currentStepIndex;
         private bool _initRequired;
 
-        public ScenarioExecutor(global::Scenario scenario, CcgActorId actorId)
+        public ScenarioExecutor(Scenario scenario, CcgActorId actorId)
         {
             _scenario = scenario;
             _actorId = actorId;
@@ -77,7 +76,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             return true;
         }
 
-        private static Tuple<ScenarioStepBehaviour, ScenarioProcess[]>[] OrderSteps(global::Scenario scenario)
+        private static Tuple<ScenarioStepBehaviour, ScenarioProcess[]>[] OrderSteps(Scenario scenario)
         {
             var builder = new List<Tuple<ScenarioStepBehaviour, ScenarioProcess[]>>();
             foreach (var step in scenario.steps)

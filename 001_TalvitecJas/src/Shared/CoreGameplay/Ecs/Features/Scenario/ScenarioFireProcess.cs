@@ -5,7 +5,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
 {
     public class ScenarioFireProcess : ScenarioProcess
     {
-        public override void Init(global::Scenario scenario, Contexts contexts, CcgActorId actorId)
+        public override void Init(Scenario scenario, Contexts contexts, CcgActorId actorId)
         {
         }
 
@@ -13,7 +13,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         /// Never returns Finished, so firing lasts as long as its step does. As a master it would
         /// hold the step forever.
         /// </summary>
-        public override ScenarioProcessResolution Execute(global::Scenario scenario, Contexts contexts, CcgActorId actorId, float deltaTime)
+        public override ScenarioProcessResolution Execute(Scenario scenario, Contexts contexts, CcgActorId actorId, float deltaTime)
         {
             var actor = contexts.server.GetEntityWithActor(actorId);
             var character = contexts.client.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId);

@@ -41,7 +41,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
 
             // Searched every frame until all bots join. With no scenarios, _botsJoined is set on
             // the first pass.
-            var scenarios = Object.FindObjectsOfType<global::Scenario>();
+            var scenarios = Object.FindObjectsOfType<Scenario>();
             var actors = _contexts.server.GetGroup(ServerMatcher.Actor).AsEnumerable().ToList();
             foreach (var scenario in scenarios)
             {
@@ -82,7 +82,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             }
             
             var game = _contexts.client.game;
-            var scenarios = Object.FindObjectsOfType<global::Scenario>();
+            var scenarios = Object.FindObjectsOfType<Scenario>();
             foreach (var scenario in scenarios)
             {
                 if (scenario.mainPlayer)
@@ -97,7 +97,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             _joinRequestsSent = true;
         }
 
-        private void SendNonMainPlayerJoinRequest(GameComponent game, global::Scenario scenario)
+        private void SendNonMainPlayerJoinRequest(GameComponent game, Scenario scenario)
         {
             var joinRequest = JoinRequest.Get();
             joinRequest.Bot = true;
@@ -110,9 +110,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             joinRequest.GameMode = game.gameMode;
             joinRequest.GameMap = game.map;
             // Undefined sends no team id. A maps to Team.A and any other value to Team.B.
-            joinRequest.TeamId = scenario.team == global::Scenario.Team.Undefined
+            joinRequest.TeamId = scenario.team == Scenario.Team.Undefined
                 ? Maybe<int>.None
-                : Maybe<int>.Some(scenario.team == global::Scenario.Team.A ? Team.A.Id : Team.B.Id);
+                : Maybe<int>.Some(scenario.team == Scenario.Team.A ? Team.A.Id : Team.B.Id);
 
             Ecs.Features.Rpc.Rpc.ScheduleRpcCall(_contexts, joinRequest);
         }

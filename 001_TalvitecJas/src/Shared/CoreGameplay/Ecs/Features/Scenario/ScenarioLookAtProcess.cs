@@ -31,11 +31,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         public Fov fov = new Fov(50f, 79.32f);
         public ScenarioLookAtProcess.Kind kind;
 
-        public override void Init(global::Scenario scenario, Contexts contexts, CcgActorId actorId)
+        public override void Init(Scenario scenario, Contexts contexts, CcgActorId actorId)
         {
         }
 
-        public override ScenarioProcessResolution Execute(global::Scenario scenario, Contexts contexts, CcgActorId actorId, float deltaTime)
+        public override ScenarioProcessResolution Execute(Scenario scenario, Contexts contexts, CcgActorId actorId, float deltaTime)
         {
             var actor = contexts.server.GetEntityWithActor(actorId);
             if (!actor.hasSpawnedCharacter)
@@ -80,7 +80,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         }
 
         private void SetAimPoint(
-            global::Scenario scenario,
+            Scenario scenario,
             Contexts contexts,
             ClientEntity targetCharacter,
             ClientEntity character,
@@ -158,7 +158,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             }
 
             // if it's scenario script we want to look at its position
-            var scenario = target.GetComponent<global::Scenario>();
+            var scenario = target.GetComponent<Scenario>();
             if (scenario != null)
             {
                 return GetLookAtPosition(contexts, scenario);
@@ -168,7 +168,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             return Maybe.Some((target.position, (ClientEntity) null));
         }
 
-        private static Maybe<(Vector3 lookAt, ClientEntity character)> GetLookAtPosition(Contexts contexts, global::Scenario scenario)
+        private static Maybe<(Vector3 lookAt, ClientEntity character)> GetLookAtPosition(Contexts contexts, Scenario scenario)
         {
             // The target scenario has no spawned character yet; None makes the caller wait.
             if (!scenario.spawnedCharacterId.TryGet(out var characterId))

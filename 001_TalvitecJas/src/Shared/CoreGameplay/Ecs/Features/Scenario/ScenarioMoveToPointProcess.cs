@@ -22,7 +22,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         /// </summary>
         Transform IMoveScenario.Destination => (bool) destination ? destination : transform;
 
-        public override void Init(global::Scenario scenario, Contexts contexts, CcgActorId actorId)
+        public override void Init(Scenario scenario, Contexts contexts, CcgActorId actorId)
         {
             _moveDirection = Maybe<Vector3>.None;
             // Squared so it compares with sqrMagnitude; 0.1 gives 0.01.
@@ -32,7 +32,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         }
 
         public override ScenarioProcessResolution Execute(
-            global::Scenario scenario,
+            Scenario scenario,
             Contexts contexts,
             CcgActorId actorId,
             float deltaTime)

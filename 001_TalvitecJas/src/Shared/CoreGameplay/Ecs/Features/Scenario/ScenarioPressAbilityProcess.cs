@@ -13,12 +13,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         public Transform target;
         private bool _pressed;
 
-        public override void Init(global::Scenario scenario, Contexts contexts, CcgActorId actorId)
+        public override void Init(Scenario scenario, Contexts contexts, CcgActorId actorId)
         {
             _pressed = false;
         }
 
-        public override ScenarioProcessResolution Execute(global::Scenario scenario, Contexts contexts, CcgActorId actorId, float deltaTime)
+        public override ScenarioProcessResolution Execute(Scenario scenario, Contexts contexts, CcgActorId actorId, float deltaTime)
         {
             // As a slave it keeps being called while the step lasts; this stops a second press.
             if (_pressed)

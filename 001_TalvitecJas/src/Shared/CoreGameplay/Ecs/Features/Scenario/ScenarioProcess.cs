@@ -8,10 +8,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
     /// </summary>
     public abstract class ScenarioProcess : MonoBehaviour
     {
-        public abstract void Init(global::Scenario scenario, Contexts contexts, CcgActorId actorId);
+        public abstract void Init(Scenario scenario, Contexts contexts, CcgActorId actorId);
 
         public abstract ScenarioProcessResolution Execute(
-            global::Scenario scenario,
+            Scenario scenario,
             Contexts contexts,
             CcgActorId actorId,
             float deltaTime);

@@ -2,12 +2,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
 {
     public class ScenarioRestartSubProcess : ScenarioProcess
     {
-        public override void Init(global::Scenario scenario, Contexts contexts, CcgActorId actorId)
+        public override void Init(Scenario scenario, Contexts contexts, CcgActorId actorId)
         {
         }
 
         public override ScenarioProcessResolution Execute(
-            global::Scenario scenario,
+            Scenario scenario,
             Contexts contexts,
             CcgActorId actorId,
             float deltaTime)

@@ -13,7 +13,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         private const float GenericPivotHeight = 5F;
 
         public static Transform LookInDirection(
-            global::Scenario scenario,
+            Scenario scenario,
             Contexts contexts,
             ClientEntity character,
             Transform characterTransform,
@@ -33,7 +33,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         }
         
         public static Transform LookInDirection(
-            global::Scenario scenario,
+            Scenario scenario,
             Contexts contexts,
             ClientEntity character,
             Transform characterTransform,

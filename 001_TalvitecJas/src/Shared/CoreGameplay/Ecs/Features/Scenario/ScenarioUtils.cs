@@ -1,6 +1,4 @@
 using Talvitec.Jas.Client.Settings;
-using Talvitec.Meta.Engine.Core.Services.Localization;
-using Talvitec.Meta.Engine.Core.Services.Log;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario

@@ -1,6 +1,5 @@
 using System.Numerics;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Movement;
 using UnityEngine;
 using Quaternion = UnityEngine.Quaternion;
 

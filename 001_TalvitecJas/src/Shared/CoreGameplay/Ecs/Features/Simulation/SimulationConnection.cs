@@ -13,7 +13,6 @@ using Talvitec.Jas.Meta.Model.GameModes;
 using Talvitec.Jas.Meta.Model.Maps;
 using Talvitec.Jas.Meta.Model.Progressions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Gameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Network;
@@ -21,12 +20,12 @@ using Talvitec.Jas.Shared.CoreGameplay.Rooms;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes;
 using Talvitec.Jas.Shared.Extensions;
 using Talvitec.Jas.Shared.MatchMaking;
-using Talvitec.Jas.Shared.MatchMaking.Random;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using UnityEngine;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 using Random = System.Random;
 
@@ -98,8 +97,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation
 				gameMode: gameMode,
 				gameMap: gameMap,
 				timeService: timeService,
-				deathDelay: TimeSpan.FromHours(24),
-				gameModeFactory: (aRoom, contexts) =>
+				ttl: TimeSpan.FromHours(24),
+				systems: (aRoom, contexts) =>
 				{
 					// Only TeamDeathMatch reads its duration from config, falling back to 10
 					// minutes. Every other mode always lasts 10 minutes.
@@ -143,9 +142,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation
 						gameServerClient: gameServerClient,
 						gameServerSettings: gameServerSettings);
 				},
-				enableBots: true,
-				maxPlayersCount: GameRoomInfo.MaxPlayersCount.GetOrElse(10),
-				endGameWaitTime: 30
+				prolongOnClientActivity: true,
+				maxPlayersInRoom: GameRoomInfo.MaxPlayersCount.GetOrElse(10),
+				openToJoinTimeSeconds: 30
 			);
 
 			return new InProcConnection(gameId, new PlayerId(playerId.Value), room, messageMap);

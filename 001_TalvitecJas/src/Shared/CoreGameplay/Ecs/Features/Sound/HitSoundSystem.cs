@@ -1,7 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapons;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using UnityEngine;
 

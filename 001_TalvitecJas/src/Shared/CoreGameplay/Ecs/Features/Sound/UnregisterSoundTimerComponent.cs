@@ -1,6 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Features.Systems;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TickSystems;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using UnityEngine;
 

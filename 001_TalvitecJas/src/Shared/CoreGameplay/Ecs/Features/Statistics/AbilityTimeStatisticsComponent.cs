@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Servers.ComponentGenerator;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics
 {

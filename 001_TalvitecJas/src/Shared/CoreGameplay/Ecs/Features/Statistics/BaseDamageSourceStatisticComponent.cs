@@ -4,7 +4,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.Extensions;
 using Talvitec.Jas.Shared.Network.Serialization;
-using Servers.ComponentGenerator;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics
 {

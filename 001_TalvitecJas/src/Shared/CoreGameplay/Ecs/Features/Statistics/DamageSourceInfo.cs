@@ -92,6 +92,22 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics
             return new DamageSourceInfo(character, isWeapon ? Either<BlueprintId, AbilityId>.Left(BlueprintId.ValueOf(id)) : Either<BlueprintId, AbilityId>.Right(new AbilityId(id)));
         }
 
+        /// <summary>
+        /// Writes the layout ReadFrom reads.
+        /// </summary>
+        public void WriteTo(IDataWriter writer)
+        {
+            writer.WriteBool(Character.TryGet(out var character));
+            if (Character.HasValue)
+            {
+                writer.WriteString(character.Value);
+            }
+
+            bool isWeapon = Dealer.TryGetLeft(out var weaponId);
+            writer.WriteBool(isWeapon);
+            writer.WriteString(isWeapon ? weaponId.Value : Dealer.GetRight().Value);
+        }
+
         public override string ToString()
         {
             string typeDescription;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
-using Servers.ComponentGenerator;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics
 {

@@ -1,4 +1,3 @@
-using Servers.ComponentGenerator;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics
 {

@@ -1,5 +1,4 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Servers.ComponentGenerator;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics
 {

@@ -2,7 +2,6 @@ using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.Network.Serialization;
-using Servers.ComponentGenerator;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams
 {

@@ -1,5 +1,4 @@
 using Entitas;
-using Servers.ComponentGenerator;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time
 {

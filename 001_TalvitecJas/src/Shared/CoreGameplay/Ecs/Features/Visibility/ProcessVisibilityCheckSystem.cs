@@ -181,11 +181,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility
         {
             if (hit.collider == null)
             {
-                Debug.DrawRay(data.startCastPoint, data.direction.normalized * data.castDistance, Color.green, 0.3f);
+                UnityEngine.Debug.DrawRay(data.startCastPoint, data.direction.normalized * data.castDistance, Color.green, 0.3f);
                 return;
             }
 
-            Debug.DrawLine(data.startCastPoint, hit.point, Color.yellow, 0.3f);
+            UnityEngine.Debug.DrawLine(data.startCastPoint, hit.point, Color.yellow, 0.3f);
         }
     }
 }

@@ -327,7 +327,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             // With no interpolated shot count yet, the resync is deferred until the data arrives.
             if (!_interpolationManager.TryGet(
                 weaponId,
-                ServerMapping.Component.ShotsCount,
+                ClientComponentsLookup.ShotsCount,
                 out var remoteShotsCountComponent))
             {
                 clientWeaponEntity.isImmediatelyUpdateRequested = true;
@@ -346,7 +346,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             var shotsCount = ((ShotsCountComponent)remoteShotsCountComponent.End).value;
             uint remoteReloadsCount = _interpolationManager.TryGet(
                     weaponId,
-                    ServerMapping.Component.ReloadsCount,
+                    ClientComponentsLookup.ReloadsCount,
                     out var remoteReloadsCountComponent)
                 ? ((ReloadsCountComponent)remoteReloadsCountComponent.End).value
                 : 0;
@@ -416,7 +416,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
         {
             if (!_interpolationManager.TryGet(
                 weaponId, 
-                ServerMapping.Component.ShotsCount,
+                ClientComponentsLookup.ShotsCount,
                 out var state))
             {
                 weaponEntity.isImmediatelyUpdateRequested = true;
@@ -426,7 +426,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             var shotsCount = ((ShotsCountComponent)state.End).value;
             uint reloadsCount = _interpolationManager.TryGet(
                 weaponId, 
-                ServerMapping.Component.ReloadsCount, 
+                ClientComponentsLookup.ReloadsCount, 
                 out var reloadsCountState
             ) ? ((ReloadsCountComponent)reloadsCountState.End).value : 0;
             
@@ -435,7 +435,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
 
             if (_interpolationManager.TryGet(
                 weaponId,
-                ServerMapping.Component.WeaponTimeout,
+                ClientComponentsLookup.WeaponTimeout,
                 out var weaponTimeout) 
                 && weaponTimeout.End != null)
             {
@@ -448,7 +448,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
 
             if (_interpolationManager.TryGet(
                 weaponId,
-                ServerMapping.Component.WeaponClip,
+                ClientComponentsLookup.WeaponClip,
                 out var weaponClip))
             {
                 weaponEntity.ReplaceWeaponClip(((WeaponClipComponent)weaponClip.End).rounds);
@@ -456,7 +456,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
 
             if (_interpolationManager.TryGet(
                 weaponId,
-                ServerMapping.Component.WeaponBurstSize,
+                ClientComponentsLookup.WeaponBurstSize,
                 out var weaponBurstSize)
                 && weaponBurstSize.End != null
             )
@@ -471,7 +471,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             
             if (_interpolationManager.TryGet(
                 weaponId,
-                ServerMapping.Component.WeaponShootingTimePoints,
+                ClientComponentsLookup.WeaponShootingTimePoints,
                 out var weaponShootingTimePoints)
                 && weaponShootingTimePoints.End != null
             )
@@ -488,7 +488,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             weaponEntity.isWeaponClipReloading =
                 _interpolationManager.TryGet(
                     weaponId,
-                    ServerMapping.Component.IsWeaponClipReloading,
+                    ClientComponentsLookup.WeaponClipReloading,
                     out var weaponClipReloading
                 ) && weaponClipReloading.End != null;
                 

@@ -11,8 +11,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Logging;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils.Collections;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Hierarchy;
 using Talvitec.Jas.Shared.Logging;

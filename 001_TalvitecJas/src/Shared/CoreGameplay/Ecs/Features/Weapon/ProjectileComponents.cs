@@ -1,7 +1,7 @@
 using Entitas;
 using JetBrains.Annotations;
+using PureAttribute = System.Diagnostics.Contracts.PureAttribute;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Timer;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;

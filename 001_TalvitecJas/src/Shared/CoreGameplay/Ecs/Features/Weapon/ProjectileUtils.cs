@@ -62,7 +62,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
             projectile.position.value = position + new Vector3(x, y, z);
         }
 
-        public static bool IsInstantDestroyableAoeProjectile(ClientEntity projectile, float dt,
+        public static bool IsInstantDestroyableAoeProjectile(this ClientEntity projectile, float dt,
                                                              out ScheduleAoeHitResolver outAoeHitResolver) {
             // A destroy delay no greater than dt means the projectile dies within this step. The
             // resolver must be a ScheduleAoeHitResolver.

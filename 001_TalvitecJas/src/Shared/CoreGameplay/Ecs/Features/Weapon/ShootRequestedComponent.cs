@@ -1,6 +1,5 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Network.Translation;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
     /// <summary>

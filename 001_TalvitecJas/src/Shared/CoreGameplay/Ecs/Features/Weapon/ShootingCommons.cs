@@ -1,11 +1,8 @@
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Exceptions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Audio;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Logging;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Model;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories;
@@ -341,7 +338,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
         /// For projectiles that shoot, this returns the weapon behind the first projectile rather
         /// than the shooter itself.
         /// </summary>
-        public static CcgEntityId GetOriginalWeaponId(ClientEntity shootingEntity)
+        public static CcgEntityId GetOriginalWeaponId(this ClientEntity shootingEntity)
         {
             return shootingEntity.hasProjectileShooting
                 ? shootingEntity.projectileShooting.parentWeaponId

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Client.CoreGameplay.Features.Weapons;
 using Talvitec.Jas.Meta.Model;
@@ -10,15 +9,9 @@ using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Jas.Meta.Model.Weapons;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Shooting;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Stats;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.From;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Settings;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Utils;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Views;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using UnityEngine;
@@ -253,7 +246,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
 
             // Any non-zero launch selection is treated as homing.
             if (projectileSettings.launchSettings.selected != 0) {
-                var homingSettings = projectileSettings.launchSettings.homing;
+                IHomingSettings homingSettings = projectileSettings.launchSettings.homing;
                 balance.homingSettings = new HomingLaunchSettings(weapon.GetFloat(weaponConfig, projectileKeys.HomingOriginalTrajectoryTime, homingSettings.OriginalTrajectoryTime),
                                                                   weapon.GetFloat(weaponConfig, projectileKeys.HomingMaxDistancePredict, homingSettings.MaxDistancePredict),
                                                                   weapon.GetFloat(weaponConfig, projectileKeys.HomingMinDistancePredict, homingSettings.MinDistancePredict),

@@ -207,5 +207,37 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             var spawnPoint = spawnPoints[spawnPointIndex];
             return spawnPoint;
         }
+
+        /// <summary>
+        /// Round-robin over the unrestricted points and the restricted points whose restrictions
+        /// let a projectile fly to the aim position. False when no point qualifies.
+        /// </summary>
+        private bool TryGetSpawnPointForAimPosition(Vector3 aimPosition, ProjectileSpawnPoints spawnPoints,
+            uint projectileNumber, out ProjectileSpawnPoint spawnPoint)
+        {
+            _reusableSpawnPoints.Clear();
+            foreach (var notRestricted in spawnPoints.NotRestricted)
+            {
+                _reusableSpawnPoints.AddEntry(notRestricted);
+            }
+
+            foreach (var restricted in spawnPoints.Restricted)
+            {
+                if (!restricted.Restrictions.TryGet(out var restrictions)
+                    || restrictions.IsCanSpawnProjectileToPoint(aimPosition))
+                {
+                    _reusableSpawnPoints.AddEntry(restricted);
+                }
+            }
+
+            if (_reusableSpawnPoints.count == 0)
+            {
+                spawnPoint = default;
+                return false;
+            }
+
+            spawnPoint = _reusableSpawnPoints.Get((int)(projectileNumber % (uint)_reusableSpawnPoints.count));
+            return true;
+        }
     }
 }

@@ -31,5 +31,48 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
 
             return true;
         }
+
+        private static float GetStrayFactorVertical(ClientEntity entity, float strayFactor)
+        {
+            if (!entity.hasWeaponDynamicStray)
+            {
+                return strayFactor;
+            }
+
+            var stray = entity.weaponDynamicStray;
+            if (!stray.settings.Vertical.TryGet(out var settings))
+            {
+                return strayFactor;
+            }
+
+            stray.tookVerticalInThisFrame = true;
+            return GetDynamicFactor(settings, stray.verticalProgress, strayFactor);
+        }
+
+        private static float GetStrayFactorHorizontal(ClientEntity entity, float strayFactor)
+        {
+            if (!entity.hasWeaponDynamicStray)
+            {
+                return strayFactor;
+            }
+
+            var stray = entity.weaponDynamicStray;
+            if (!stray.settings.Horizontal.TryGet(out var settings))
+            {
+                return strayFactor;
+            }
+
+            stray.tookHorizontalInThisFrame = true;
+            return GetDynamicFactor(settings, stray.horizontalProgress, strayFactor);
+        }
+
+        /// <summary>
+        /// The stray curve at the current progress moves the factor from the start factor towards
+        /// the weapon's own factor.
+        /// </summary>
+        private static float GetDynamicFactor(WeaponDynamicStrayDimensionSettings settings, float progress, float strayFactor)
+        {
+            return Mathf.LerpUnclamped(settings.StartFactor, strayFactor, settings.Stray(progress));
+        }
     }
 }

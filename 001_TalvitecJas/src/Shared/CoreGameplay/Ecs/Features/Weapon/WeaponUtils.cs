@@ -55,7 +55,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             }
         }
 
-        public static bool IsShooting(ClientEntity weapon)
+        public static bool IsShooting(this ClientEntity weapon)
             => weapon.isShoot || weapon.hasWeaponBurstSize;
 
         /// <summary>

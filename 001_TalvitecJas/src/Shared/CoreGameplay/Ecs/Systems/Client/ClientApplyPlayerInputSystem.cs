@@ -4,7 +4,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.Logging;
-using Talvitec.Jas.Shared.Services;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Client

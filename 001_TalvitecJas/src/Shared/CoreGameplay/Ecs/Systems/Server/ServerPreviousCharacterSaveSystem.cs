@@ -1,7 +1,6 @@
 using Entitas;
 using JetBrains.Annotations;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Characters;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Logging;
 using Talvitec.Jas.Shared.Logging;
 

@@ -2,7 +2,6 @@ using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;

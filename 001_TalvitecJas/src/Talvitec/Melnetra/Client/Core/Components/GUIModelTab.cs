@@ -1,8 +1,7 @@
-using Talvitec.Melnetra.Client.Core.ExtendedTypes;
-using Talvitec.Melnetra.Client.Core.ExtendedTypes.Abstract;
-using Talvitec.Melnetra.Client.UI.GuiSystem;
+using Talvitec.Jas.Client.Core.ExtendedTypes;
+using Talvitec.Jas.Client.UI.GuiSystem;
 
-namespace Talvitec.Melnetra.Client.Core.Components {
+namespace Talvitec.Jas.Client.Core.Components {
     /// <summary>
     /// Tab model whose flags notify listeners; extra data for the tab view goes into
     /// ComponentContainer.

@@ -1,9 +1,9 @@
-using Talvitec.Melnetra.Client.Core.GUI.System;
-using Talvitec.Melnetra.Client.UI.GuiSystem;
+using Talvitec.Jas.Client.Core.GUI.System;
+using Talvitec.Jas.Client.UI.GuiSystem;
 using UnityEngine;
 using UnityEngine.Serialization;
 
-namespace Talvitec.Melnetra.Client.Core.Components {
+namespace Talvitec.Jas.Client.Core.Components {
     public class GUIViewTab : GuiViewShooterBase<GUIModelTab> {
         [FormerlySerializedAs("_componentContainer")] 
         [SerializeField] private GuiViewComponentContainer componentContainer;

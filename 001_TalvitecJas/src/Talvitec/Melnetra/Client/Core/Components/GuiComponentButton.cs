@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using Talvitec.Melnetra.Client.Core.ExtendedTypes;
-using Talvitec.Melnetra.Client.Core.EventsSystem;
-using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.Core.ExtendedTypes;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
 
-namespace Talvitec.Melnetra.Client.Core.Components
+namespace Talvitec.Jas.Client.Core.Components
 {
     /// <summary>
     /// Derives one visible state from the disable, select, pressed and hover flags and mirrors it

@@ -1,10 +1,10 @@
-using Talvitec.Melnetra.Client.Core.EventsSystem;
-using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
-using Talvitec.Melnetra.Client.Core.ExtendedTypes;
-using Talvitec.Melnetra.Client.UI.GuiSystem;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.Core.ExtendedTypes;
+using Talvitec.Jas.Client.UI.GuiSystem;
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.Core.Components {
+namespace Talvitec.Jas.Client.Core.Components {
     public class GuiComponentDynamicSubView : GuiViewComponentBase<GuiModelComponentSubComponentContainer> {
         [SerializeField] private ViewDescriptionFactory viewDescriptionFactory;
 

@@ -1,9 +1,9 @@
 using System.Collections;
-using Talvitec.Melnetra.Client.Core.EventsSystem;
-using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.Core.Components {
+namespace Talvitec.Jas.Client.Core.Components {
     /// <summary>
     /// Plays a hit marker and a kill marker by sampling alpha and scale curves at a progress that
     /// runs from 0 to 1.

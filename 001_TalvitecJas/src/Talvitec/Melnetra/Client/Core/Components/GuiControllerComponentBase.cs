@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Talvitec.Melnetra.Client.Core.EventsSystem;
-using Talvitec.Melnetra.Client.Core.Localizations;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.Localizations;
 using UnityEngine;
 using Zenject;
 
-namespace Talvitec.Melnetra.Client.Core.Components
+namespace Talvitec.Jas.Client.Core.Components
 {
     /// <summary>
     /// Model exists from construction. Init only stores the injector and runs CustomInit, so

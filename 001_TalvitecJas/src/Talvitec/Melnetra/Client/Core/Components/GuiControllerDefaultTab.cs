@@ -1,8 +1,8 @@
-using Talvitec.Melnetra.Client.Core.EventsSystem;
-using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
-using Talvitec.Melnetra.Client.UI.GuiSystem;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.UI.GuiSystem;
 
-namespace Talvitec.Melnetra.Client.Core.Components
+namespace Talvitec.Jas.Client.Core.Components
 {
     /// <summary>
     /// Tab controller over the plain GUIModelTab, for tabs that need no extra model data.

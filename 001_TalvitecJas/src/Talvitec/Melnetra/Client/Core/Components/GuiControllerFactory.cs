@@ -1,12 +1,12 @@
-using Talvitec.Melnetra.Client.Core.Aggregators;
-using Talvitec.Melnetra.Client.Core.GUI.Interfaces;
-using Talvitec.Melnetra.Client.Core.GUI.System;
-using Talvitec.Melnetra.Client.Core.GUI.System.BaseController;
-using Talvitec.Melnetra.Client.Core.GUI.System.BaseModel;
-using Talvitec.Melnetra.Client.UI.GuiSystem;
+using Talvitec.Jas.Client.Core.Aggregators;
+using Talvitec.Jas.Client.Core.GUI.Interfaces;
+using Talvitec.Jas.Client.Core.GUI.System;
+using Talvitec.Jas.Client.Core.GUI.System.BaseController;
+using Talvitec.Jas.Client.Core.GUI.System.BaseModel;
+using Talvitec.Jas.Client.UI.GuiSystem;
 using System;
 
-namespace Talvitec.Melnetra.Client.Core.Components
+namespace Talvitec.Jas.Client.Core.Components
 {
     /// <summary>
     /// Public wrappers over the inherited inner-controller methods, so other code can create and
@@ -14,7 +14,7 @@ namespace Talvitec.Melnetra.Client.Core.Components
     /// </summary>
     public class GuiControllerFactory : GuiControllerShooterBase<ViewModelGuiBase>
     {
-        public IProcessAggregator ProcessAggregator => processAggregator; 
+        public IProcessAggregator ProcessAggregator => aib; 
 
         /// <summary>
         /// Creates a fresh model, unlike the overload that takes only init params.

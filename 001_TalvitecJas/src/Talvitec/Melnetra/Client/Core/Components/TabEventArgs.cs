@@ -1,6 +1,6 @@
-using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
 
-namespace Talvitec.Melnetra.Client.Core.Components {
+namespace Talvitec.Jas.Client.Core.Components {
     /// <summary>
     /// Carries the tab model an event concerns; Model can be replaced after construction.
     /// </summary>

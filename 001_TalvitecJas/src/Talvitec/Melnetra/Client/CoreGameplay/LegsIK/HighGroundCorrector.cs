@@ -1,13 +1,12 @@
 using System;
-using Talvitec.Melnetra.Client.CoreGameplay.Ecs.Views;
-using Talvitec.Melnetra.Client.CoreGameplay.Ecs.Views.SubViews;
-using Talvitec.Melnetra.Shared.CoreGameplay.Ecs;
-using Talvitec.Melnetra.Shared.CoreGameplay.Ecs.Features.Physics;
-using Talvitec.Melnetra.Shared.CoreGameplay.Ecs.Features.Player;
-using Talvitec.Melnetra.Shared.Utils;
+using Talvitec.Jas.Client.CoreGameplay.Ecs.Views;
+using Talvitec.Jas.Client.CoreGameplay.Ecs.Views.SubViews;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
+using Talvitec.Jas.Shared.Utils;
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.CoreGameplay.LegsIK
+namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
 {
     /// <summary>
     /// Holds this transform at its previous world height when the parent moves vertically, then

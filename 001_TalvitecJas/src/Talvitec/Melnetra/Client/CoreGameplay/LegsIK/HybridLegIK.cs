@@ -1,11 +1,11 @@
 using System;
-using Talvitec.Melnetra.Client.Utils;
-using Talvitec.Melnetra.Shared.CoreGameplay.Ecs.Features.Physics;
-using Talvitec.Melnetra.Shared.Utils;
+using Talvitec.Jas.Client.Utils;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
+using Talvitec.Jas.Shared.Utils;
 using RootMotion.FinalIK;
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.CoreGameplay.LegsIK
+namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
 {
     /// <summary>
     /// Blends a CCD IK leg toward ground found under a check point, driven by an animator float

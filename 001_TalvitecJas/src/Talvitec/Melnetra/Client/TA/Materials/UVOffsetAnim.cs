@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.TA.Materials
+namespace Talvitec.Jas.Client.TA.Materials
 {
     [ExecuteInEditMode]
     [DisallowMultipleComponent]

@@ -1,8 +1,8 @@
 using JetBrains.Annotations;
-using Talvitec.Melnetra.Client.TA.SceneGlobals.Materials;
+using Talvitec.Jas.Client.TA.SceneGlobals.Materials;
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.TA.SceneGlobals
+namespace Talvitec.Jas.Client.TA.SceneGlobals
 {
     /// <summary>
     /// Pushes the global values for the additional detail maps, dither noise and the colour-ID

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.TA.SceneGlobals
+namespace Talvitec.Jas.Client.TA.SceneGlobals
 {
     /// <summary>
     /// Applies on both OnEnable and Start, so the first enable applies twice. Overrides must give

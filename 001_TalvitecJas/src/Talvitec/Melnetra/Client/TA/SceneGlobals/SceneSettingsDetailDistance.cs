@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.TA.SceneGlobals
+namespace Talvitec.Jas.Client.TA.SceneGlobals
 {
     [DisallowMultipleComponent]
     public class SceneSettingsDetailDistance : SceneSettingsBase

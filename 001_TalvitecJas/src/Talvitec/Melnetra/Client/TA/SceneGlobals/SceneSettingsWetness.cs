@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.TA.SceneGlobals
+namespace Talvitec.Jas.Client.TA.SceneGlobals
 {
     /// <summary>
     /// Adds the flow map, water-plane influence and caustics on top of the base wetness keywords

@@ -1,11 +1,11 @@
-using Talvitec.Melnetra.Client.Core.Components;
-using Talvitec.Melnetra.Client.Core.EventsSystem;
-using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
-using Talvitec.Melnetra.Meta.Model;
+using Talvitec.Jas.Client.Core.Components;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Meta.Model;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.UI.LobbyMainScreen
+namespace Talvitec.Jas.Client.UI.LobbyMainScreen
 {
     /// <summary>
     /// View model wrapper for one drop team card: name, description, robot icons, empty slots, a

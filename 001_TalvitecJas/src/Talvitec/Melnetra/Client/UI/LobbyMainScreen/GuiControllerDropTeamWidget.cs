@@ -1,14 +1,12 @@
-using Talvitec.Melnetra.Client.Applications.Managers.Currency;
-using Talvitec.Melnetra.Client.Applications.Managers.ViewAssetDatabase;
-using Talvitec.Melnetra.Client.Core.Components;
-using Talvitec.Melnetra.Client.Core.EventsSystem;
-using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
-using Talvitec.Melnetra.Client.Core.Localizations;
-using Talvitec.Melnetra.Client.Core.Shared.Tools;
-using Talvitec.Melnetra.Meta.Model;
-using Talvitec.Melnetra.Meta.Model.Characters;
-using Talvitec.Melnetra.Meta.Model.DropTeams;
-using Talvitec.Melnetra.Meta.Model.Rent;
+using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
+using Talvitec.Jas.Client.Core.Components;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.Core.Localizations;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Characters;
+using Talvitec.Jas.Meta.Model.DropTeams;
+using Talvitec.Jas.Meta.Model.Rent;
 using Services.ResourcesStorageService;
 using Zenject;
 using FactionProgress = System.UInt32;
@@ -17,7 +15,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.UI.LobbyMainScreen
+namespace Talvitec.Jas.Client.UI.LobbyMainScreen
 {
     /// <summary>
     /// Lobby widget that shows the player's current drop team and raises OnChangeRequest when the

@@ -1,14 +1,13 @@
-using Talvitec.Melnetra.Client.Applications.Managers.GameConfig;
-using Talvitec.Melnetra.Client.Applications.Managers.ViewAssetDatabase;
-using Talvitec.Melnetra.Client.Core.Components;
-using Talvitec.Melnetra.Client.Core.Localizations;
-using Talvitec.Melnetra.Meta.Model.Rewards;
+using Talvitec.Jas.Client.Applications.Managers.ViewAssetDatabase;
+using Talvitec.Jas.Client.Core.Components;
+using Talvitec.Jas.Client.Core.Localizations;
+using Talvitec.Jas.Meta.Model.Rewards;
 using Services.ResourcesStorageService;
 using System.Linq;
 using UnityEngine;
 using Zenject;
 
-namespace Talvitec.Melnetra.Client.UI.LobbyMainScreen
+namespace Talvitec.Jas.Client.UI.LobbyMainScreen
 {
     /// <summary>
     /// Shows account progression for the faction panel: counters, a progress fill, the level, a

@@ -1,15 +1,15 @@
 using System.Collections.Generic;
-using Talvitec.Melnetra.Client.ContentHighlightService;
-using Talvitec.Melnetra.Client.Core.Components;
-using Talvitec.Melnetra.Client.Core.EventsSystem;
-using Talvitec.Melnetra.Client.Core.EventsSystem.Args;
-using Talvitec.Melnetra.Client.Core.Localizations;
-using Talvitec.Melnetra.Client.UI.GuiSystem;
+using Talvitec.Jas.Client.ContentHighlightService;
+using Talvitec.Jas.Client.Core.Components;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.Core.Localizations;
+using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Meta.Engine.Core.Commons;              // Maybe<T>
 using Zenject;
-using GenericEventArg = Talvitec.Melnetra.Client.Core.EventsSystem.GenericEventArg<Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Melnetra.Client.UI.LobbyMainScreen.LobbyMenuTab>>;
+using GenericEventArg = Talvitec.Jas.Client.Core.EventsSystem.GenericEventArg<Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Jas.Client.UI.LobbyMainScreen.LobbyMenuTab>>;
 
-namespace Talvitec.Melnetra.Client.UI.LobbyMainScreen
+namespace Talvitec.Jas.Client.UI.LobbyMainScreen
 {
     /// <summary>
     /// Lobby top menu. The back button is a tab in the same tab container as the state tabs, and

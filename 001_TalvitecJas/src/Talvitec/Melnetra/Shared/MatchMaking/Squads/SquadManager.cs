@@ -3,16 +3,18 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
-using Talvitec.Melnetra.Shared.Interfaces;
-using Talvitec.Melnetra.Shared.Logging;
+using Talvitec.Jas.Shared.Interfaces;
+using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Client;
 using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Lobby;
 using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
+using ILog = Talvitec.Jas.Shared.Logging.ILog;
+using LogManager = Talvitec.Jas.Shared.Logging.LogManager;
 
-namespace Talvitec.Melnetra.Shared.MatchMaking.Squads
+namespace Talvitec.Jas.Shared.MatchMaking.Squads
 {
     /// <summary>
     /// Keeps the local view of the player's single current squad in line with lobby notifications
@@ -167,7 +169,7 @@ namespace Talvitec.Melnetra.Shared.MatchMaking.Squads
                 {
                     snapshot = await _client.Lobby.Join(invite.SquadId, new Bundle());
                 }
-                catch (Exception e) when (e.IsErrorOf<MetaEngineException>(Talvitec.Meta.Engine.Commons.ErrorCode.LobbyUnknown, out _))
+                catch (Exception e) when (e.IsErrorOf<MetaEngineException>(Talvitec.Meta.Engine.Commons.ErrorCode.LobbyUnknown, out var _))
                 {
                     throw;
                 }
@@ -194,7 +196,7 @@ namespace Talvitec.Melnetra.Shared.MatchMaking.Squads
 
         public Task<ISquad> InvitePlayer(PlayerId playerId)
         {
-            return Do(async _ =>
+            return Do<ISquad>(async _ =>
             {
                 if (GetCurrentSquad().TryGet(out var squad) == false)
                 {
@@ -211,7 +213,7 @@ namespace Talvitec.Melnetra.Shared.MatchMaking.Squads
 
         public Task<ISquad> KickPlayer(PlayerId playerId)
         {
-            return Do(async _ =>
+            return Do<ISquad>(async _ =>
             {
                 if (GetCurrentSquad().TryGet(out var squad) == false)
                 {
@@ -229,7 +231,7 @@ namespace Talvitec.Melnetra.Shared.MatchMaking.Squads
 
         public Task<ISquad> SetIsReadyToBattle(Boolean newStatus)
         {
-            return Do(async playerId =>
+            return Do<ISquad>(async playerId =>
             {
                 if (GetCurrentSquad().TryGet(out var squad) == false)
                 {

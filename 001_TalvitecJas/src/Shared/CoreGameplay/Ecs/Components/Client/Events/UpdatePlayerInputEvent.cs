@@ -1,6 +1,5 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Common.Movement;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Client.Events {
 	/// <summary>

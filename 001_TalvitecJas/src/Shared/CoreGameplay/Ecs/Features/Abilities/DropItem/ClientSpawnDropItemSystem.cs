@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Scripts;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem
 {

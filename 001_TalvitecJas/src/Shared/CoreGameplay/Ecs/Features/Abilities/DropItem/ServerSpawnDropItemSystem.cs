@@ -1,7 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Scripts;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;

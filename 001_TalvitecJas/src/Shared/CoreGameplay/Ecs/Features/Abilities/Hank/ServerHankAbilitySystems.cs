@@ -1,12 +1,10 @@
 using Entitas;
 using Entitas.CodeGeneration.Attributes;
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Meta.Model.Data.Ability;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Scripts;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;

@@ -3,7 +3,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Jas.Shared.Logging;
-using Talvitec.Jas.Shared.Time;
 using Talvitec.Jas.Shared.Utils;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot
@@ -68,7 +67,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot
                     true,
                     1,
                     dotDamage,
-                    Statistics.DamageSourceInfo.Ability(sourceActorEntity.lastSpawnedCharacter.characterMetaId, global::Abilities.Passive.HermitDot));
+                    Statistics.DamageSourceInfo.Ability(sourceActorEntity.lastSpawnedCharacter.characterMetaId, Abilities.Passive.HermitDot));
             }
 
             // The process stays alive until all of its damage has been dealt.

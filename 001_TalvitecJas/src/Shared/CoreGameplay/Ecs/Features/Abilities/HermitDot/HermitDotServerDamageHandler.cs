@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Jas.Meta.Model.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AnnihilationPerk;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Events;

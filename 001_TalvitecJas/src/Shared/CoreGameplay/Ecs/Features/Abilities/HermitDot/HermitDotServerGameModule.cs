@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Common;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes;

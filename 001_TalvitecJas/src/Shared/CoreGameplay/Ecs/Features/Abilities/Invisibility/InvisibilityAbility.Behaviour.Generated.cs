@@ -2,9 +2,7 @@ using System;
 using Entitas;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Effects;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.AbilityMeta;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Invisibility 
 {

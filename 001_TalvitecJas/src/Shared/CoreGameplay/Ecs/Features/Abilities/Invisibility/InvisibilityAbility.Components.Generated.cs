@@ -1,9 +1,7 @@
 using Entitas;
-using Talvitec.Jas.Meta.UnsignedBufferedStream;
 using Talvitec.Meta.Engine.Core.Commons;
 using MessagePack;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.Utils.Polymorph;
 using Entitas.CodeGeneration.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation;
 

@@ -50,7 +50,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Jump
             
             // Базовый MoveBehaviour всегда исполняется первым
             if (entity.physicsMoveBehaviourCollection.behaviours.TryGetValue(
-                PhysicsMoveBehaviourKind.Base,
+                PhysicsMoveBehaviourKind.Walk,
                 out var moveBehaviour))
             {
                 moveBehaviour.Execute(contexts, entity, input, deltaTime);

@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Shared.Entitas.CodeGeneration.Attributes;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Jump
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Jas.Client.Ecs;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
@@ -8,7 +7,6 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Input;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Team;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;

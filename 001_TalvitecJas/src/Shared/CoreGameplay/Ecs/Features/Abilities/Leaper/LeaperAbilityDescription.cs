@@ -2,7 +2,6 @@ using Talvitec.Jas.Client.VFX;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Trajectories;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Serializers;
 using Talvitec.Meta.Engine.Core.Commons;
 using Newtonsoft.Json;
 using UnityEngine;

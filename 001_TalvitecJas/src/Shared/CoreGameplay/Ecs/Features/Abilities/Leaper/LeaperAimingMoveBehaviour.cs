@@ -1,6 +1,5 @@
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Downtime.DamageProcessing;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Logging;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
@@ -186,7 +185,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper
             characterPosition = character.sight.transform.position;
             Vector3 directionToAimPoint = character.aimPoint.value - characterPosition;
             
-            int hitsCount = Physics.RaycastNonAlloc(characterPosition, directionToAimPoint, _hits, directionToAimPoint.magnitude, AimTargetLayerMask);
+            int hitsCount = UnityEngine.Physics.RaycastNonAlloc(characterPosition, directionToAimPoint, _hits, directionToAimPoint.magnitude, AimTargetLayerMask);
             
             Vector3 approximateTargetPoint = character.aimPoint.value;
             var minDistance = float.MaxValue;

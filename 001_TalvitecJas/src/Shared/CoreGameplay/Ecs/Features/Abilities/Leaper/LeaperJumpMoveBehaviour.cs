@@ -1,6 +1,5 @@
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Downtime.DamageProcessing;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.Utils;

@@ -1,5 +1,4 @@
 using Entitas;
-using Talvitec.Jas.Shared.Entitas.CodeGeneration.Attributes;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper

@@ -1,6 +1,5 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
-using Talvitec.Jas.Shared.Entitas.CodeGeneration.Attributes;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper
 {

@@ -1,6 +1,5 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Mine;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper

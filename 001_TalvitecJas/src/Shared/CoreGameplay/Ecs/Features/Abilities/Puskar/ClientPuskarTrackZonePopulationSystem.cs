@@ -1,4 +1,3 @@
-using Jas.Meta.Model.Ecs.ClientComponents;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones;

@@ -1,5 +1,4 @@
 using System;
-using Jas.Meta.Model.Ecs.ClientComponents;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Meta.Engine.Core.Commons;
 

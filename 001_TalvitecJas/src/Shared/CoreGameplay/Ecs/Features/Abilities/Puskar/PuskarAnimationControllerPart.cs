@@ -1,5 +1,3 @@
-using Jas.Meta.Model.Ecs.ClientComponents;
-using Jas.Meta.Model.Ecs.ServerComponents;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound;

@@ -1,5 +1,4 @@
 using Entitas;
-using Jas.Meta.Model.Ecs.ServerComponents;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;

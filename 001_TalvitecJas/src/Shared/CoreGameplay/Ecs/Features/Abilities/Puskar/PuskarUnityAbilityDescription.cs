@@ -1,6 +1,5 @@
 using System;
 using Entitas;
-using Jas.Meta.Model.AssetAddressing;
 using Talvitec.Jas.Client;
 using Talvitec.Jas.Client.VFX;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;

@@ -1,4 +1,3 @@
-using Jas.Meta.Model.Ecs.ServerComponents;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;

@@ -1,5 +1,3 @@
-using Jas.Meta.Model.Ecs.ServerComponents;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation.Autodeactivate;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;

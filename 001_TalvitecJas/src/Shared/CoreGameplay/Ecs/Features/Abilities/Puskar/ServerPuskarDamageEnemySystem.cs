@@ -100,7 +100,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
                         kind: DamageKind.Kinetic, isHardCounter: false, calculationScale: 1,
                         damageAmount: (uint) Mathf.RoundToInt(damage),
                         sourceInfo: DamageSourceInfo.Ability(
-                            ownerEntity.lastSpawnedCharacter.characterMetaId, Models.Abilities.Puskar));
+                            ownerEntity.lastSpawnedCharacter.characterMetaId, Abilities.Puskar));
 
                     AddHitFx(characterEntity, vfx);
                     ++hitCounter;

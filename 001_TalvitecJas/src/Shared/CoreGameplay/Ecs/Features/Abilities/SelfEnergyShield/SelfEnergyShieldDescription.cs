@@ -1,6 +1,5 @@
 using System;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Utilites;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield

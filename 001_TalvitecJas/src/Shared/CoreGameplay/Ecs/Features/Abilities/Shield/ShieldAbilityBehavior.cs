@@ -2,7 +2,6 @@ using System;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Utilites;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Shield
 {

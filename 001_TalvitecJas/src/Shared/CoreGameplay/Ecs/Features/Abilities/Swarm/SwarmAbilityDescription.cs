@@ -1,10 +1,6 @@
 using System;
 using Entitas;
 using Talvitec.Jas.Meta.Model;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Contracts;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Health.Components.Aids;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.Components;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;
 using UnityEngine.Serialization;

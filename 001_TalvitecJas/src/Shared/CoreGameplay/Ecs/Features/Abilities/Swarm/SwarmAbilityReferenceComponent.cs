@@ -1,6 +1,4 @@
-using talvitec.Jas.ServerSharedSource.CoreGameplay.Ecs.Marking;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Contracts;
+using Entitas;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
 {

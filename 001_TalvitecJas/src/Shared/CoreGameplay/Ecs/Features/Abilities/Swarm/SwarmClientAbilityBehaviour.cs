@@ -1,7 +1,5 @@
 using System;
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Contracts;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Error;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Logging;
 using Talvitec.Jas.Shared.Logging;
 using UnityEngine;

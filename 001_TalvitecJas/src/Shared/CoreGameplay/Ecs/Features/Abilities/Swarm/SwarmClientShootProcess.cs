@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Logging;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;

@@ -1,7 +1,5 @@
+using Entitas;
 using Entitas.CodeGeneration.Attributes;
-using talvitec.Jas.ServerSharedSource.CoreGameplay.Ecs.Marking;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Contracts;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Contracts;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Events;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;

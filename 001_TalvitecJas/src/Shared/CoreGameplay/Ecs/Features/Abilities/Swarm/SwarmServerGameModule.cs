@@ -1,5 +1,4 @@
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.PreUnlock;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes;
 

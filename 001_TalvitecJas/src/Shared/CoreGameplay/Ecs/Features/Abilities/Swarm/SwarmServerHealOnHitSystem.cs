@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Events;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Health.Contracts;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Meta.Engine.Core.Commons;
 

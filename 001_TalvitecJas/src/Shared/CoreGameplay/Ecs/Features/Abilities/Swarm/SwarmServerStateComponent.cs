@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities.Contracts;
 using Entitas;
-using talvitec.Jas.ServerSharedSource.CoreGameplay.Ecs.Marking;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
 {

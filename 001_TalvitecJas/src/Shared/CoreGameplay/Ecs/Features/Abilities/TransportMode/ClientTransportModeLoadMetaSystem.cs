@@ -29,7 +29,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode
             var slotNumberUnity = ability.GetComponent<AbilityUnitySlotNumber>();
 
             var slotNumber = slotNumberUnity == null
-                ? AbilityIdentity.DefaultSlotNumber
+                ? AbilityUnitySlotNumber.DefaultSlotNumber
                 : slotNumberUnity.slotNumber;
 
             var metaId = metaIdProvider.Next();

@@ -1,6 +1,5 @@
 using System;
 using Talvitec.Jas.Meta.Model.Config;
-using Talvitec.Jas.Meta.Model.Config.Abilities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Meta.Engine.Core.Commons;
 

@@ -60,7 +60,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode
             UpdateVelocityAndAcceleration(entity, lateralForward);
             UpdateBodyOrientation(targetMoveDirection, deltaTime);
 
-            entity.UpdateEdgeFall(deltaTime);
+            GroundCheckUtils.UpdateEdgeFall(entity, deltaTime);
             entity.ReplacePosition(_body.position);
             entity.ReplaceBodyRotation(_body.rotation);
         }

@@ -1,6 +1,5 @@
 using System;
 using Entitas;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Ux;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;

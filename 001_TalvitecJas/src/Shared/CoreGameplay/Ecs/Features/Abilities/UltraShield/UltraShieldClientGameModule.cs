@@ -1,5 +1,4 @@
 using Talvitec.Jas.Client.CoreGameplay;
-using Talvitec.Jas.Client.CoreGameplay.Rooms.GameModes;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield
 {

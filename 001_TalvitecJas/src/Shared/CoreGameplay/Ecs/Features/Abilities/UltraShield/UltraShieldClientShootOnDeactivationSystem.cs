@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Effects;
 using Talvitec.Jas.Shared.Utils;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield

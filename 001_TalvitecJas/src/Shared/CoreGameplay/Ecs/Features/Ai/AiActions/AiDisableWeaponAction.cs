@@ -1,5 +1,4 @@
 using BehaviorDesigner.Runtime.Tasks;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Inventory;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using JetBrains.Annotations;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Inventory;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using JetBrains.Annotations;
 

@@ -5,17 +5,11 @@ using BehaviorDesigner.Runtime.Tasks;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Targeting;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Utils;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DragonBones;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Input;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Movement;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Soldiers;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.V2;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Mechs;
 using JetBrains.Annotations;
 using UnityEngine;
 
@@ -64,7 +58,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions
         {
             // Example: with keepTargetTimeout 10 and 0.5 s frames, the next 19 ticks only recheck
             // the held target, and the twentieth resolves again.
-            _targetTimeout -= Time.deltaTime;
+            _targetTimeout -= UnityEngine.Time.deltaTime;
             if (_targetTimeout > 0)
             {
                 var currentId = CcgEntityId.ValueOf(targetId.Value);
@@ -162,7 +156,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions
         {
             switch (resolver)
             {
-                case AiTargetResolver.Visible:
+                case AiTargetResolver.NearestVisible:
                     return AiVisibleTargetsResolver.Instance;
                 case AiTargetResolver.HighestAgro:
                     return AgroTargetResolver.Instance;

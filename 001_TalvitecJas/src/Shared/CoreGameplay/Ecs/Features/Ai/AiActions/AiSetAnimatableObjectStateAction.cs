@@ -22,7 +22,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions
       // The state is sent as the Animator hash of the state name, not the name itself.
       cmd.State = Animator.StringToHash(animationState);
 
-      Rpc.ScheduleRpcCall(contexts, cmd);
+      Rpc.Rpc.ScheduleRpcCall(contexts, cmd);
 
       return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
     }

@@ -20,7 +20,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions
       cmd.IsActive = isEnabled;
       cmd.ZoneId = deathZoneName;
 
-      Rpc.ScheduleRpcCall(contexts, cmd);
+      Rpc.Rpc.ScheduleRpcCall(contexts, cmd);
     
       return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
     }

@@ -19,7 +19,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions
       cmd.EntityId = entity.entityIdentity.value.Value;
       cmd.IsInvisible = isInvisible;
 
-      Rpc.ScheduleRpcCall(contexts, cmd);
+      Rpc.Rpc.ScheduleRpcCall(contexts, cmd);
 
       return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
     }

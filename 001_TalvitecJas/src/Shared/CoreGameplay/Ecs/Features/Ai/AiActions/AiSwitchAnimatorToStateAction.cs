@@ -56,7 +56,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions
       cmd.EntityId = Maybe<uint>.Some(entity.entityIdentity.value.Value);
       cmd.State = _animationHash;
 
-      Rpc.ScheduleRpcCall(contexts, cmd);
+      Rpc.Rpc.ScheduleRpcCall(contexts, cmd);
 
       return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
     }

@@ -4,7 +4,6 @@ using BehaviorDesigner.Runtime;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiConditions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Input;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Soldiers;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
 using JetBrains.Annotations;
@@ -47,7 +46,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiConditions {
             
             // Example: with keepVisibilityTime 2 and 0.5 s frames, the three ticks after sight
             // drops still succeed (1.5, 1.0, 0.5) and the fourth fails.
-            _lastTrueVisibilityTimeout -= Time.deltaTime;
+            _lastTrueVisibilityTimeout -= UnityEngine.Time.deltaTime;
             if (_lastTrueVisibilityTimeout > 0f)
             {
                 if (IsTargetAlive(contexts, aimTargetId))

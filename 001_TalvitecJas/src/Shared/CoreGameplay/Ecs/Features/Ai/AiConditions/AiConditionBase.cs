@@ -1,9 +1,7 @@
 using BehaviorDesigner.Runtime.Tasks;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiConditions;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Soldiers;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
-using Talvitec.Meta.Engine.Core.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiConditions

@@ -2,7 +2,6 @@ using BehaviorDesigner.Runtime.Tasks;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiConditions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
-using Talvitec.Meta.Engine.Core.Engine.Game.Ecs;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using JetBrains.Annotations;
 

@@ -1,5 +1,4 @@
 using System;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 using UnityEngine;
 
 ////////////////////////////////////////////////////////////

@@ -1,6 +1,5 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Soldiers;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using JetBrains.Annotations;
 using BehaviorDesigner.Runtime.Tasks;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
 using JetBrains.Annotations;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Characters.CharacteristicComponents;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;

@@ -1,6 +1,5 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Entities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes;

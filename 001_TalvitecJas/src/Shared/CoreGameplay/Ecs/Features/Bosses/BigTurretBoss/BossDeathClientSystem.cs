@@ -119,8 +119,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss
             // Created only on first sight, so the initial state is decided once and later frames
             // reuse it.
             BossDeathClientStateComponent clientComponent = (BossDeathClientStateComponent)clientEntity.CreateComponent(
-                ClientComponentIds.BossDeathClientState, typeof(BossDeathClientStateComponent));
-            clientEntity.AddComponent(ClientComponentIds.BossDeathClientState, clientComponent);
+                ClientComponentsLookup.BossDeathClientState, typeof(BossDeathClientStateComponent));
+            clientEntity.AddComponent(ClientComponentsLookup.BossDeathClientState, clientComponent);
             // Measured on the server clock, so a client that arrives late gets the real elapsed
             // time.
             float timeSinceDeath = currentServerTime - serverComponent.timeOfDeath.value;

@@ -86,7 +86,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams
             {
                 matchResult = winnerTeam == localPlayerOnServer.team.value 
                     ? MatchResult.Win 
-                    : MatchResult.Lose;
+                    : MatchResult.Defeat;
             }
 
             var results = new EndGameResult(matchResult, FinishMatchReason.GameEnd, playerGameResultsList);

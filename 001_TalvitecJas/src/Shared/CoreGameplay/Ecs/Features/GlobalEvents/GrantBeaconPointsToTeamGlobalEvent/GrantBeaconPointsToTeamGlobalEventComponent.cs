@@ -1,4 +1,3 @@
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network.Attributes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 

@@ -6,6 +6,7 @@ using Talvitec.Jas.Shared.Logging;
 using Talvitec.Meta.Engine.Core.Commons;
 using Entitas;
 using Talvitec.Jas.Shared.Model;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.ResetBeaconsGlobalEvent
 {

@@ -1,5 +1,4 @@
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.Features.Clicker.Conditions;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Client.Utils;
 using Talvitec.Jas.Meta.Model;
@@ -8,7 +7,6 @@ using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Movement;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Item;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Logging;
@@ -16,7 +14,6 @@ using Talvitec.Meta.Engine.Core.Commons;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
-using Talvitec.Jas.Shared.MetaData;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.Movements

@@ -1,6 +1,5 @@
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views.SubViews;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Health;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.ComponentProxies;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views.SubViews;
 using Talvitec.Jas.Client.CoreGameplay.LegsIK;

@@ -1,6 +1,5 @@
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.Core.ExtendedTypes;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.ComponentProxies;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views.SubViews;
 using Talvitec.Jas.Shared.Utils;

@@ -1,4 +1,3 @@
-using Talvitec.Jas.Client.CoreGameplay.Ecs.ComponentProxies;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views.SubViews;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;

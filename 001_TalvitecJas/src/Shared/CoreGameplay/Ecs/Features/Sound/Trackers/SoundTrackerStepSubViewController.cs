@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Talvitec.Jas.Client.CoreGameplay.Ecs.ComponentProxies;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Views.SubViews;

@@ -11,7 +11,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial.Actions
         [SerializeField] 
         private bool _waitAnimationEnd = true;
         [SerializeField] 
-        private Animation _animation;
+        private UnityEngine.Animation _animation;
         
         public override void OnStart()
         {

@@ -1,7 +1,6 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Weapons;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Meta.Engine.Core.Commons;

@@ -1,6 +1,5 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Serialization;
 using Talvitec.Jas.Shared.Network.Serialization;
 using Entitas;
 

@@ -116,7 +116,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
             _startPosition = transform.position;
             FindCrossZones();
             if (_snapToGroundCenterPoint &&
-                Physics.Linecast(_startPosition, _startPosition + _maxHeight * GroundFindMul * Vector3.down,
+                UnityEngine.Physics.Linecast(_startPosition, _startPosition + _maxHeight * GroundFindMul * Vector3.down,
                     out RaycastHit info, 1))
             {
                 _startPosition = info.point;

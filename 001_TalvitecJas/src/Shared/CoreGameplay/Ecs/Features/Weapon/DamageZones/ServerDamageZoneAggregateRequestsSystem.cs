@@ -1,7 +1,6 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Utils;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network;
 using Talvitec.Jas.Shared.Network.Messages;

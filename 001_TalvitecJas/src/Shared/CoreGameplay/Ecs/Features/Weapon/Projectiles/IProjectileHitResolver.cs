@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Experimental.Playables;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Meta.Engine.Core.Commons;
 

@@ -144,7 +144,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
       ClientEntity parentProjectile
     )
     {
-      if ( projectileShootingComponent.shootingLimit.selected == ProjectileShootingLimitSettings.NoLimitKey ||
+      if ( projectileShootingComponent.shootingLimit.selected == ProjectileShootingLimitSettings.NoneKey ||
            !projectileShootingProcess.hasProjectilesCount )
       {
         return;
@@ -172,8 +172,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
         return;
       }
 
-      if ( projectileShootingSettings.aimSettings.selected != ProjectileAimSettings.NearestVisibleTargetKey &&
-           projectileShootingSettings.aimSettings.selected != ProjectileAimSettings.MultipleVisibleTargetsKey )
+      if ( projectileShootingSettings.aimSettings.selected != ProjectileAimSettings.NearestVisible &&
+           projectileShootingSettings.aimSettings.selected != ProjectileAimSettings.MultipleVisible )
       {
         return;
       }
@@ -205,12 +205,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
 
       // The earlier check guarantees one of the two visible modes is selected, so the else branch
       // is multipleVisible.
-      float radius = projectileShootingSettings.aimSettings.selected == ProjectileAimSettings.NearestVisibleTargetKey
+      float radius = projectileShootingSettings.aimSettings.selected == ProjectileAimSettings.NearestVisible
         ? projectileShootingSettings.aimSettings.nearestVisible.radius
         : projectileShootingSettings.aimSettings.multipleVisible.radius;
 
       bool enableTeamVisibleTracking =
-        projectileShootingSettings.aimSettings.selected == ProjectileAimSettings.NearestVisibleTargetKey
+        projectileShootingSettings.aimSettings.selected == ProjectileAimSettings.NearestVisible
           ? projectileShootingSettings.aimSettings.nearestVisible.enableTeamVisibleTracking
           : projectileShootingSettings.aimSettings.multipleVisible.enableTeamVisibleTracking;
 
@@ -350,20 +350,20 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
     {
       switch ( projectileShootingComponent.aimSettings.selected )
       {
-        case ProjectileAimSettings.NoAimKey:
+        case ProjectileAimSettings.None:
           break;
 
-        case ProjectileAimSettings.NearestVisibleTargetKey:
+        case ProjectileAimSettings.NearestVisible:
           ResetAim(projectileShootingProcess);
           ResolveNearestVisibleTarget(contexts.server, projectileShootingProcess);
           break;
 
-        case ProjectileAimSettings.MultipleVisibleTargetsKey:
+        case ProjectileAimSettings.MultipleVisible:
           ResetAim(projectileShootingProcess);
           ResolveMultipleVisibleTargets(contexts.server, projectileShootingProcess);
           break;
 
-        case ProjectileAimSettings.CharacterAimKey:
+        case ProjectileAimSettings.CharacterTarget:
           ResetAim(projectileShootingProcess);
           ResolveCharacterAim(contexts.client, projectileShootingProcess, projectileShootingComponent);
           break;

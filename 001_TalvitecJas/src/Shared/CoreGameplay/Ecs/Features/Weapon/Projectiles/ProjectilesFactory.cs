@@ -131,7 +131,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
         /// </summary>
         private Vector3 GetProjectileDirection(Contexts contexts, ProjectileSpawnInfo spawnInfo, out bool lockHorizontalAngle)
         {
-            bool ignoreSpawnPointDirection = _settings.launchSettings.selected == LaunchSettingsKind.Simple
+            bool ignoreSpawnPointDirection = _settings.launchSettings.selected == ProjectileLaunchSettings.SimpleLaunchKey
                 ? _settings.launchSettings.simple.ignoreSpawnPointDirection
                 : _settings.launchSettings.homing.ignoreSpawnPointDirection;
             
@@ -155,7 +155,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
             }
 
             var from = spawnInfo.spawnPoint.Position;
-            var to = AimUtils.GetTargetAimPoint(contexts.client, targetEntity, aimTarget);
+            var to = Aiming.AimUtils.GetTargetAimPoint(contexts.client, targetEntity, aimTarget);
             // If the aim point equals the spawn position, Unity's normalized gives the zero
             // vector, so the velocity set from it is zero too.
             var direction = (to - from).normalized;
@@ -281,7 +281,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
         {
             DynamicSpeed dynamicSpeedSettings;
 
-            if (_settings.speedSettings.selected == DynamicSpeedSettingKind.Constant)
+            if (_settings.speedSettings.selected == ProjectileSpeedSettings.ConstantSpeedKey)
             {
                 float speed = balance.constantSpeed.Speed;
                 projectile.Velocity = direction.normalized * speed;
@@ -311,7 +311,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
         /// </summary>
         private void SetMaxPredictionTime(ProjectileModel projectile)
         {
-            if (_settings.launchSettings.selected == LaunchSettingsKind.Simple)
+            if (_settings.launchSettings.selected == ProjectileLaunchSettings.SimpleLaunchKey)
             {
                 projectile.MaxPredictionTime = _settings.launchSettings.simple.maxPredictionTime;
             }
@@ -324,7 +324,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
         private TrajectoryResult SetTrajectory(ProjectileModel projectile, WeaponBalanceComponent balance,
             Contexts contexts, Vector3 aimPoint, Maybe<AimTargetComponent> target, Vector3 direction)
         {
-            if (_settings.launchSettings.selected == LaunchSettingsKind.Simple)
+            if (_settings.launchSettings.selected == ProjectileLaunchSettings.SimpleLaunchKey)
             {
                 return projectile.SetTrajectory(contexts, _projectileBaseTrajectoryFactory, aimPoint, target);
             }
@@ -378,7 +378,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
         /// </summary>
         private static ITrajectoryFactory CreateBaseTrajectoryFactory(ProjectileSettings settings)
         {
-            var trajectoryContainer = (settings.launchSettings.selected == LaunchSettingsKind.Simple
+            var trajectoryContainer = (settings.launchSettings.selected == ProjectileLaunchSettings.SimpleLaunchKey
                 ? settings.launchSettings.simple.trajectory
                 : settings.launchSettings.homing.startTrajectory);
             
@@ -393,23 +393,23 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
         {
             switch (trajectorySettings.selected)
             {
-                case ProjectileTrajectorySettingsKind.Direct:
+                case ProjectileTrajectorySettingsContainer.DirectKey:
                 {
                     return DirectTrajectoryFactory.Instance;
                 }
-                case ProjectileTrajectorySettingsKind.Ballistic:
+                case ProjectileTrajectorySettingsContainer.BallisticKey:
                 {
                     return new BallisticTrajectoryFactory(trajectorySettings.ballistic);
                 }
-                case ProjectileTrajectorySettingsKind.Gravity:
+                case ProjectileTrajectorySettingsContainer.GravityKey:
                 {
                     return new GravityTrajectoryFactory(trajectorySettings.gravity);
                 }
-                case ProjectileTrajectorySettingsKind.DynamicHeight:
+                case ProjectileTrajectorySettingsContainer.DynamicHeightKey:
                 {
                     return new DynamicHeightTrajectoryFactory(trajectorySettings.dynamicHeight);
                 }
-                case ProjectileTrajectorySettingsKind.Parabolic:
+                case ProjectileTrajectorySettingsContainer.ParabolicKey:
                 {
                     return new ParabolicTrajectoryFactory(trajectorySettings.parabolic);
                 }
@@ -471,12 +471,23 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
         }
 
         /// <summary>
+        /// Point volume settings give no volume component.
+        /// </summary>
+        private void SetProjectileVolume(ClientEntity projectile)
+        {
+            if (_projectileVolume.TryGet(out var projectileVolumeSettings))
+            {
+                projectile.AddProjectileVolume(projectileVolumeSettings);
+            }
+        }
+
+        /// <summary>
         /// Homing always disables hit prediction. Simple launches use their own flag.
         /// </summary>
         private static bool IsHitPredictionDeprecated(ProjectileSettings settings)
         {
-            return settings.launchSettings.selected == LaunchSettingsKind.Homing
-                   || (settings.launchSettings.selected == LaunchSettingsKind.Simple ? settings.launchSettings.simple.deprecateHitPrediction : false);
+            return settings.launchSettings.selected == ProjectileLaunchSettings.HomingLaunchKey
+                   || (settings.launchSettings.selected == ProjectileLaunchSettings.SimpleLaunchKey ? settings.launchSettings.simple.deprecateHitPrediction : false);
         }
     }
 }

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Talvitec.Jas.Meta.Model;
-using Talvitec.Jas.Meta.Model.FeatureSettings;
-using Talvitec.Jas.Meta.Model.MetaPredefinedAttributes;
+using static Talvitec.Jas.Meta.Model.MetaPredefinedAttributes;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Jas.Shared.EditorExtensions;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Talvitec.Jas.Meta.Model.MetaPredefinedAttributes;
+using static Talvitec.Jas.Meta.Model.MetaPredefinedAttributes;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Jas.Meta.Model.Weapons;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Talvitec.Melnetra.Client.TA.SceneGlobals.Materials
+namespace Talvitec.Jas.Client.TA.SceneGlobals.Materials
 {
     /// <summary>
     /// One extra detail-map slot. The owner sets the slot type and index before textures are

@@ -91,13 +91,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropI
                 var weapon = weapons[i];
                 if (weapon == null)
                 {
-                    Debug.LogError($"{gameObject.name} does not have weapon at index #{i}");
+                    UnityEngine.Debug.LogError($"{gameObject.name} does not have weapon at index #{i}");
                     continue;
                 }
 
                 if (weapon.GetComponent<IWeaponDescription>() == null)
                 {
-                    Debug.LogError($"{gameObject.name} object at index #{i} is not a weapon");
+                    UnityEngine.Debug.LogError($"{gameObject.name} object at index #{i} is not a weapon");
                     continue;
                 }
 
@@ -106,13 +106,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropI
 
             if (model == null)
             {
-                Debug.LogError($"{gameObject.name} does not have a valid model");
+                UnityEngine.Debug.LogError($"{gameObject.name} does not have a valid model");
                 return;
             }
 
             if (model.GetComponents<WeaponSlotComponent>().Length < weaponsCount)
             {
-                Debug.LogError(gameObject.name + "/" + model.name + " does not have enough slots for configured weapons");
+                UnityEngine.Debug.LogError(gameObject.name + "/" + model.name + " does not have enough slots for configured weapons");
             }
         }
     }

@@ -1,0 +1,4 @@
+public interface IActiveEntity
+{
+    bool isActive { get; set; }
+}

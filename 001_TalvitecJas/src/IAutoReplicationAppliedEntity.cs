@@ -1,0 +1,4 @@
+public interface IAutoReplicationAppliedEntity
+{
+    bool isAutoReplicationApplied { get; set; }
+}

@@ -1,0 +1,4 @@
+public interface IInvisibleEntity
+{
+    bool isInvisible { get; set; }
+}

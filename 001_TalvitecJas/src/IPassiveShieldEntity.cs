@@ -1,0 +1,4 @@
+public interface IPassiveShieldEntity
+{
+    bool isPassiveShield { get; set; }
+}

@@ -1,0 +1,4 @@
+public interface IPhysicsUnderExternalForcesEntity
+{
+    bool isPhysicsUnderExternalForces { get; set; }
+}

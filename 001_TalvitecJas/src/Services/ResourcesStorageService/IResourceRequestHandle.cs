@@ -1,0 +1,7 @@
+namespace Services.ResourcesStorageService
+{
+    public interface IResourceRequestHandle<out T> : ICommonResourceRequestHandle
+    {
+        T Value { get; }
+    }
+}

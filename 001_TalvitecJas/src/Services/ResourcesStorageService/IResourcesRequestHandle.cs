@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Services.ResourcesStorageService
+{
+    public interface IResourcesRequestHandle<T> : IResourceHolder
+    {
+        IList<T> Value { get; }
+    }
+}

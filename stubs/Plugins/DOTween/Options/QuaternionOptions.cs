@@ -1,0 +1,7 @@
+// Stand-in for DG.Tweening.Plugins.Options.QuaternionOptions: the options of one kind of tweened value (none are used here).
+namespace DG.Tweening.Plugins.Options
+{
+    public struct QuaternionOptions
+    {
+    }
+}

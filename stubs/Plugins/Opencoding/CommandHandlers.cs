@@ -1,0 +1,104 @@
+// Stand-in for Opencoding.CommandHandlerSystem.CommandHandlers: the developer console's command registry.
+// A typed line is split into a command name and arguments, which are converted to the handler's
+// parameter types before the handler runs.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+
+namespace Opencoding.CommandHandlerSystem
+{
+    public static class CommandHandlers
+    {
+        private static readonly Dictionary<string, (Delegate Handler, string Description)> Handlers =
+            new(StringComparer.OrdinalIgnoreCase);
+
+        public static IEnumerable<string> CommandNames => Handlers.Keys;
+
+        public static void RegisterCommandHandler(Delegate handler, string commandName, string description)
+        {
+            Handlers[commandName] = (handler, description);
+        }
+
+        public static void UnregisterCommandHandler(string commandName)
+        {
+            Handlers.Remove(commandName);
+        }
+
+        public static string GetDescription(string commandName)
+        {
+            return Handlers.TryGetValue(commandName, out var entry) ? entry.Description : null;
+        }
+
+        /// <summary>
+        /// Runs one typed line such as <c>Game.TimeScale 0.5</c>. Arguments are separated by
+        /// spaces; double quotes keep spaces inside one argument. Throws for an unknown command or
+        /// a wrong number of arguments.
+        /// </summary>
+        public static void RunCommand(string line)
+        {
+            var tokens = Tokenize(line);
+            if (tokens.Count == 0)
+                throw new ArgumentException("Empty command line", nameof(line));
+
+            if (!Handlers.TryGetValue(tokens[0], out var entry))
+                throw new KeyNotFoundException($"Unknown command '{tokens[0]}'");
+
+            var parameters = entry.Handler.Method.GetParameters();
+            var args = tokens.Skip(1).ToArray();
+            if (args.Length != parameters.Length)
+                throw new ArgumentException(
+                    $"Command '{tokens[0]}' takes {parameters.Length} argument(s), {args.Length} given");
+
+            var values = new object[args.Length];
+            for (var i = 0; i < args.Length; i++)
+            {
+                values[i] = Convert(args[i], parameters[i].ParameterType);
+            }
+
+            entry.Handler.DynamicInvoke(values);
+        }
+
+        private static object Convert(string value, Type type)
+        {
+            if (type == typeof(string))
+                return value;
+            if (type.IsEnum)
+                return Enum.Parse(type, value, true);
+            return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        private static List<string> Tokenize(string line)
+        {
+            var tokens = new List<string>();
+            var current = new StringBuilder();
+            var quoted = false;
+            var hasToken = false;
+            foreach (var c in line ?? string.Empty)
+            {
+                if (c == '"')
+                {
+                    quoted = !quoted;
+                    hasToken = true;
+                }
+                else if (char.IsWhiteSpace(c) && !quoted)
+                {
+                    if (hasToken)
+                        tokens.Add(current.ToString());
+                    current.Clear();
+                    hasToken = false;
+                }
+                else
+                {
+                    current.Append(c);
+                    hasToken = true;
+                }
+            }
+
+            if (hasToken)
+                tokens.Add(current.ToString());
+            return tokens;
+        }
+    }
+}

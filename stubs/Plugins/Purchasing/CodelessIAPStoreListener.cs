@@ -1,0 +1,81 @@
+// Stand-in for UnityEngine.Purchasing.CodelessIAPStoreListener: the store and its catalog. Billing answers
+// unpaid: every purchase the game starts is declined. Only a test's own call to CompletePurchase makes one
+// succeed.
+using System.Collections.Generic;
+
+namespace UnityEngine.Purchasing
+{
+    public class CodelessIAPStoreListener : IStoreController
+    {
+        private static CodelessIAPStoreListener _instance;
+
+        private readonly Dictionary<string, Product> _catalog = new();
+        private readonly List<IAPListener> _listeners = new();
+        private readonly HashSet<Product> _pendingPurchases = new();
+
+        public static CodelessIAPStoreListener Instance => _instance ??= new CodelessIAPStoreListener();
+
+        public IStoreController StoreController => this;
+
+        public IReadOnlyCollection<Product> PendingPurchases => _pendingPurchases;
+
+        public void AddProduct(Product product)
+        {
+            _catalog[product.definition.id] = product;
+        }
+
+        /// <summary>
+        /// Null for an id the catalog does not hold.
+        /// </summary>
+        public Product GetProduct(string productId)
+        {
+            return _catalog.TryGetValue(productId, out var product) ? product : null;
+        }
+
+        public void InitiatePurchase(string productId)
+        {
+            var product = GetProduct(productId);
+            var reason = product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined;
+            product ??= new Product(new ProductDefinition(productId), null);
+            foreach (var listener in _listeners.ToArray())
+            {
+                listener.onPurchaseFailed.Invoke(product, reason);
+            }
+        }
+
+        /// <summary>
+        /// For tests only: the store reports the product as paid with the given receipt. The
+        /// purchase stays pending until the game confirms it.
+        /// </summary>
+        public Product CompletePurchase(string productId, string receipt)
+        {
+            var product = GetProduct(productId);
+            product.receipt = receipt;
+            _pendingPurchases.Add(product);
+            foreach (var listener in _listeners.ToArray())
+            {
+                listener.onPurchaseComplete.Invoke(product);
+            }
+
+            return product;
+        }
+
+        public void ConfirmPendingPurchase(Product product)
+        {
+            _pendingPurchases.Remove(product);
+        }
+
+        internal void AddListener(IAPListener listener)
+        {
+            if (!_listeners.Contains(listener))
+            {
+                _listeners.Add(listener);
+            }
+        }
+
+        internal void RemoveListener(IAPListener listener)
+        {
+            _listeners.Remove(listener);
+        }
+    }
+}

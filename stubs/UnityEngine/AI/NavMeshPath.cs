@@ -1,0 +1,19 @@
+// Stand-in for UnityEngine.AI.NavMeshPath: a path's corner points and status.
+namespace UnityEngine.AI
+{
+    public sealed class NavMeshPath
+    {
+        public Vector3[] corners { get; internal set; } = new Vector3[0];
+
+        public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
+
+        public void ClearCorners() => corners = new Vector3[0];
+
+        public int GetCornersNonAlloc(Vector3[] results)
+        {
+            var count = Mathf.Min(results.Length, corners.Length);
+            System.Array.Copy(corners, results, count);
+            return count;
+        }
+    }
+}

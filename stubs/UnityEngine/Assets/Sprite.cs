@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Sprite: an image asset. Art is not rebuilt: a sprite is a blank, named asset.
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+    }
+}

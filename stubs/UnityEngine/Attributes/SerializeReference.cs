@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.SerializeReference: marks a field serialized by reference (Instantiate copies it).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field, Inherited = true)]
+    public sealed class SerializeReference : Attribute
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.SendMessageOptions: whether SendMessage insists on a receiver.
+namespace UnityEngine
+{
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1,
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.FullScreenMode: the window mode of the player.
+namespace UnityEngine
+{
+    public enum FullScreenMode
+    {
+        ExclusiveFullScreen = 0,
+        FullScreenWindow = 1,
+        MaximizedWindow = 2,
+        Windowed = 3,
+    }
+}

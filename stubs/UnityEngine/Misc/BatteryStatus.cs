@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.BatteryStatus: the device battery's charging state.
+namespace UnityEngine
+{
+    public enum BatteryStatus
+    {
+        Unknown = 0,
+        Charging = 1,
+        Discharging = 2,
+        NotCharging = 3,
+        Full = 4,
+    }
+}

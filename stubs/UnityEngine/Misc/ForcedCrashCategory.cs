@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.Diagnostics.ForcedCrashCategory: the kind of crash Utils.ForceCrash causes.
+namespace UnityEngine.Diagnostics
+{
+    public enum ForcedCrashCategory
+    {
+        AccessViolation = 0,
+        FatalError = 1,
+        Abort = 2,
+        PureVirtualFunction = 3,
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for UnityEngine.Gizmos: the editor's debug drawing. The player has no scene view, so nothing is drawn; the
+// colour and matrix are kept as state.
+namespace UnityEngine
+{
+    public sealed class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+
+        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+
+        public static void DrawRay(Vector3 from, Vector3 direction) { }
+
+        public static void DrawRay(Ray r) { }
+
+        public static void DrawSphere(Vector3 center, float radius) { }
+
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+
+        public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation) { }
+
+        public static void DrawWireMesh(Mesh mesh, Vector3 position, Quaternion rotation) { }
+
+        public static void DrawIcon(Vector3 center, string name) { }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Rendering.Universal.AntialiasingMode: the camera's post-process anti-aliasing.
+namespace UnityEngine.Rendering.Universal
+{
+    public enum AntialiasingMode
+    {
+        None = 0,
+        FastApproximateAntialiasing = 1,
+        SubpixelMorphologicalAntiAliasing = 2,
+    }
+}

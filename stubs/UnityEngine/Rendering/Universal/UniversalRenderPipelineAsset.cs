@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Rendering.Universal.UniversalRenderPipelineAsset: the Universal pipeline's settings and renderer.
+namespace UnityEngine.Rendering.Universal
+{
+    public class UniversalRenderPipelineAsset : RenderPipelineAsset
+    {
+        private ScriptableRenderer m_Renderer;
+
+        public ScriptableRenderer scriptableRenderer => m_Renderer ??= new UniversalRenderer();
+
+        public float renderScale { get; set; } = 1f;
+
+        public int msaaSampleCount { get; set; } = 1;
+
+        public float shadowDistance { get; set; } = 50f;
+    }
+}
