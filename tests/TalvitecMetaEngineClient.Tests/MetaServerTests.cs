@@ -62,6 +62,9 @@ namespace TalvitecMetaEngineClient.Tests
 
                 var config = JasGameConfig.CreateFrom(manager.GetConfig().Value);
                 Assert.Equal(2, config.DropTeams.FactionSlots[Faction.Bastion].Count);
+                // The client reads a new player read-only: the init command made the items it needs.
+                var readOnly = new Player(player.Id, manager.GetConfig(), new EventsRegistry(true), player, Array.Empty<EventEnvelope>());
+                Assert.NotNull(new JasPlayer(readOnly, new Versioned<JasGameConfig>(config, manager.GetConfig().Version), null).UpgradeTokensShop);
                 var renamed = await manager.ExecuteCommand(new ChangePlayerNameCommand { NewPlayerName = "Neo" });
                 Assert.Equal("Neo", renamed.Name);
                 Assert.True(await client.OtherPlayers.GetOnlinePlayerStatus(player.Id));
