@@ -19,6 +19,8 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ClipBasedWeapon;
 
+// The shared instances of ServerEntity's flag components; the isX properties that add them are in
+// the generated ServerEntity partials.
 
 	public sealed partial class ServerEntity : IActiveEntity
 	{

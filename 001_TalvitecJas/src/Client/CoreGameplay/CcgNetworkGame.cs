@@ -62,6 +62,44 @@ using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Performance;
 using Services.ResourcesStorageService;
 using Talvitec.Meta.Engine.Core.Commons;
+using Talvitec.Jas.Client.Analytics;
+using Talvitec.Jas.Client.CoreGameplay.Ecs.Features;
+using Talvitec.Jas.Client.CoreGameplay.Ecs.Views;
+using Talvitec.Jas.Client.CoreGameplay.Features.Abilities;
+using Talvitec.Jas.Client.CoreGameplay.Features.Abilities.Guidelines;
+using Talvitec.Jas.Client.CoreGameplay.Features.CameraInfluences;
+using Talvitec.Jas.Client.CoreGameplay.Features.Events;
+using Talvitec.Jas.Client.CoreGameplay.Features.HitActions;
+using Talvitec.Jas.Client.CoreGameplay.Features.ManageMemory;
+using Talvitec.Jas.Client.CoreGameplay.Features.Weapons;
+using Talvitec.Jas.Client.Features.CursorSystems;
+using Talvitec.Jas.Client.Features.Hud.GameMessage;
+using Talvitec.Jas.Shared;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.EffectState;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Role;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scene;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ClipBasedWeapon;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Client;
+using Talvitec.Jas.Client.CoreGameplay.Features.Debug;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Debug;
 using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Client.CoreGameplay
@@ -121,6 +159,29 @@ namespace Talvitec.Jas.Client.CoreGameplay
         private HierarchyLocator _sceneHierarchyLocator;
 
         private static readonly ILog Log = LogManager.CreateLog<CcgNetworkGame>();
+        /// <summary>
+        /// Batch sizes of the shared hit scans service: commands per batch for line casts and
+        /// sphere casts, and the fewest commands one job takes.
+        /// </summary>
+        private const int MaxLineCastsBatchSize = 64;
+        private const int MaxSphereCastsBatchSize = 64;
+        private const int MinHitScanCommandsPerJob = 8;
+        /// <summary>
+        /// Frames a client shot may lag behind the frame it is stamped with.
+        /// </summary>
+        private const int MaxShootFrameDiff = 10;
+        /// <summary>
+        /// Seconds an ability activation waits for the server's confirmation.
+        /// </summary>
+        private const float AbilityActivationRequestTimeout = 1f;
+        /// <summary>
+        /// Seconds a client hit is kept before it counts as obsolete.
+        /// </summary>
+        private const float ObsoleteHitTime = 1f;
+        /// <summary>
+        /// Seconds a remote entity is extrapolated past its last known state.
+        /// </summary>
+        private const float MaxExtrapolationTime = 0.5f;
         private HitScansService _hitScansService;
 
         public CcgNetworkGame(
@@ -404,6 +465,196 @@ namespace Talvitec.Jas.Client.CoreGameplay
 
 
             return game;
+        }
+
+        /// <summary>
+        /// Builds the pipeline of one game. The phases run in this order every frame: server state
+        /// and system events in, meta loading, player input, spawns and views, abilities, weapons
+        /// and hits, physics and interpolation, camera, HUD and aim, sending to the server, and the
+        /// end-of-frame cleanup. The hit scans service, the scene locator and the connection
+        /// quality service are created here, before the modules that read them.
+        /// </summary>
+        private ClientExecutionPipeline CreateGameSystems(
+            GameId gameId,
+            Contexts contexts,
+            CcgActorId playerActorId,
+            IGameSettings settings,
+            ISystemEventsService eventsService)
+        {
+            var modules = new List<IExecutionPipelineModule>();
+            if (_trackPerformance.TryGet(out var performanceSettings))
+            {
+                modules.Add(new PerformanceModule(_performanceService, performanceSettings.deepProfile,
+                    performanceSettings.reportPeriod));
+            }
+
+            var executionPipeline = new ClientExecutionPipeline(gameId, contexts, modules);
+            var gameBuilder = new ClientGameBuilder();
+
+            _hitScansService = new HitScansService(MaxLineCastsBatchSize, MaxSphereCastsBatchSize, MinHitScanCommandsPerJob);
+            _disposableObjects.Add(_hitScansService);
+            _sceneHierarchyLocator = HierarchyLocator.CreateFromCurrentScene();
+            var connectionQuality = new GameConnectionQualityWatchSystem(contexts, _connection, _performanceService);
+            _gameConnectionQualityService = connectionQuality;
+
+            var interpolationManager = new ClientInterpolationManager();
+            var effectIdFactory = new EffectIdFactory();
+            var projectileIdFactory = new ProjectileIdFactory();
+            var randomService = new DefaultRandomService();
+            var effectsCommonData = new EapSystemsCommonData();
+            _disposableObjects.Add(effectsCommonData);
+            var effectControllersFactory = new EffectControllersFactory(_resourceContextManager,
+                _processAggregatorsFactory, effectsCommonData);
+            var guidelineParent = new AbilityGuidelineParent();
+
+            // Modules register their systems into the builder; the builder places them below.
+            LoadGameModulesExplicitly(contexts, gameBuilder);
+            LoadGameModulesImplicitly(gameBuilder, contexts);
+
+            // Server state and system events in.
+            executionPipeline.Add(connectionQuality);
+            executionPipeline.Add(new ClientHandleDeltaNetSyncSystem(contexts));
+            executionPipeline.Add(new ProcessSystemEventsSystem(contexts, eventsService, _timeService));
+            executionPipeline.Add(new ClientRegisterActorSystem(contexts, playerActorId));
+            executionPipeline.Add(new ClientMatchStateTracker(contexts));
+            executionPipeline.Add(new ClientHandleBossDefeatedEventSystem(contexts));
+            executionPipeline.Add(new ClientHandleBossDamageRewardEventSystem(contexts));
+
+            // Meta data of the map, the characters, weapons and abilities.
+            LoadMetaDataFromClientResources(contexts, new MetaId(0), executionPipeline, gameBuilder, _resourceSystem);
+            executionPipeline.Add(new LoadAbilitiesSettingsSystem(contexts, _resourceContextManager));
+            executionPipeline.Add(new ClientEffectsAsParticlesPreloaderSystem(contexts, effectControllersFactory));
+            executionPipeline.Add(new ScenarioInitSystem(contexts));
+            executionPipeline.Add(new SceneSubViewInitSystem(contexts));
+            gameBuilder.EmbedPrepareFrameSystems(executionPipeline);
+
+            // Player input.
+            executionPipeline.Add(new InputUpdateSystem(_inputManager, connectionQuality));
+            executionPipeline.Add(new ClientPollInputEventsSystem(contexts, _externalInputEventsProvider));
+            executionPipeline.Add(new ClientCheatInputSystem(contexts, _connection));
+            executionPipeline.Add(new ClientInputSystem(contexts, playerActorId, _timeService, interpolationManager,
+                MaxShootFrameDiff));
+            executionPipeline.Add(new ClientApplyPlayerInputSystem(contexts, playerActorId));
+            executionPipeline.Add(new WeaponSwitchingSystem(contexts));
+
+            // Spawns and views.
+            executionPipeline.Add(new ClientCharacterSpawnSystem(contexts, _gameConfig, _viewService, playerActorId));
+            executionPipeline.Add(new ClientWeaponSpawnSystem(contexts, _gameConfig, playerActorId, _viewService));
+            executionPipeline.Add(new ClientSpawnDropItemSystem(contexts));
+            executionPipeline.Add(new ClientSpawnDropItemTurretSystem(contexts));
+            gameBuilder.EmbedSpawnSystems(executionPipeline);
+            executionPipeline.Add(new CreateViewSystem(contexts, _viewService));
+            executionPipeline.Add(new ClientHierarchyMountSystem(contexts));
+            executionPipeline.Add(new WeaponMountDeviceInitSystem(contexts, _aimSettings));
+            executionPipeline.Add(new AiClientAddSightSystem(contexts));
+            executionPipeline.Add(new ClientFinishWarmUpSystem(contexts, _warmUpService));
+            gameBuilder.EmbedOnFinishWarmUpSystems(executionPipeline);
+
+            // Abilities.
+            gameBuilder.EmbedInitAbilities(executionPipeline);
+            executionPipeline.Add(new ClientAbilityInputSystem(contexts, AbilityActivationRequestTimeout));
+            executionPipeline.Add(new ClientActivateWithConfirmationSystem(contexts, _timeService));
+            executionPipeline.Add(new ClientDeactivateViaStateSwitchSystem(contexts));
+            executionPipeline.Add(new ClientCallbacksAbilityActivationSystem(contexts));
+            gameBuilder.EmbedExecAbilities(executionPipeline);
+            executionPipeline.Add(new ActiveAbilityViewSystem(contexts));
+            executionPipeline.Add(guidelineParent);
+            executionPipeline.Add(new AbilityGuidelineSystem(contexts, _timeService, guidelineParent));
+
+            // AI of the bots this client drives.
+            executionPipeline.Add(new AiClientUpdateSightSystem(contexts, _timeService));
+            executionPipeline.Add(new AiClientUpdateSystem(contexts, _timeService, connectionQuality));
+
+            // Weapons, projectiles and hits.
+            executionPipeline.Add(new WeaponAimSystem(contexts, _timeService, _aimSettings));
+            executionPipeline.Add(new WeaponDynamicStraySystem(contexts, _timeService));
+            executionPipeline.Add(new WeaponShootingSpeedSystem(contexts, _timeService));
+            executionPipeline.Add(new WeaponTriggerDelayedWeaponSystem(contexts, _timeService, playerActorId));
+            executionPipeline.Add(new ProjectileShootingSystem(contexts, _gameConfig, projectileIdFactory,
+                effectIdFactory, randomService));
+            executionPipeline.Add(new WeaponClipBasedShootingSystem(contexts, _gameConfig, projectileIdFactory,
+                effectIdFactory, randomService));
+            executionPipeline.Add(new WeaponClientUpdateShootFrameHistorySystem(contexts));
+            executionPipeline.Add(new ProjectileClientScheduleHitScansSystem(contexts, _hitScansService));
+            executionPipeline.Add(new HitScansExecuteSystem(_hitScansService));
+            executionPipeline.Add(new ProjectileClientCheckHitScansSystem(contexts, _hitScansService));
+            executionPipeline.Add(new ClientCheckAoeScansSystem(contexts));
+            executionPipeline.Add(new ProjectileClientUpdateRotationSystem(contexts, _timeService));
+            executionPipeline.Add(new HitProcessAndDestroyClientSystem(contexts));
+            executionPipeline.Add(new HitClientVisualizeSystem(contexts, effectIdFactory));
+            executionPipeline.Add(new HitActionSystem(contexts));
+            executionPipeline.Add(new HitSoundSystem(contexts, _timeService));
+            executionPipeline.Add(new ClientRemoveObsoleteHitsSystem(contexts, _timeService, ObsoleteHitTime));
+            executionPipeline.Add(new ClientEffectStateSystem(contexts));
+            RegisterDamageZonesFeatures(contexts, playerActorId, executionPipeline);
+
+            // Deaths and kills.
+            executionPipeline.Add(new ClientReflectDeadToClientContextSystem(contexts));
+            executionPipeline.Add(new ClientKillSystem(contexts, _viewService, _aiBehaviourFactory));
+            executionPipeline.Add(new ClientKillCharacterEventSystem(contexts));
+            executionPipeline.Add(new ClientCleanupDeadCharactersSystem(contexts));
+
+            // Physics, interpolation and the time-driven effects.
+            executionPipeline.Add(new ClientInterpolationSystem(contexts, _timeService,
+                settings.MaxInterpolationDeltaTolerance, ClientComponentsLookup.componentTypes,
+                ServerComponentsLookup.componentTypes, interpolationManager));
+            executionPipeline.Add(new ClientRemoveObsoleteExtrapolationSystem(contexts, _timeService, MaxExtrapolationTime));
+            PhysicsSystemsModule.Init(executionPipeline, gameBuilder, contexts, _timeService, connectionQuality,
+                interpolationManager, MaxExtrapolationTime);
+            executionPipeline.Add(new ObjectFollowingSystem(contexts));
+            executionPipeline.Add(new ClientAnimatorViewSystem(contexts, _timeService));
+            executionPipeline.Add(new ClientMaterialFloatSystem(contexts, _timeService));
+            executionPipeline.Add(new ClientSpawnEffectsAsParticleSystem(contexts, effectControllersFactory, effectsCommonData));
+            executionPipeline.Add(new ClientUpdateEffectsAsParticleSystem(contexts, effectControllersFactory, effectsCommonData));
+            executionPipeline.Add(new VfxClientSystem(contexts, _viewService));
+            executionPipeline.Add(new LifeTimeSystem<ClientEntity>(contexts, _timeService));
+            executionPipeline.Add(new ScenarioExecuteSystem(contexts, _timeService));
+            executionPipeline.Add(new UnregisterSoundTimerSystem(contexts, _soundService, _timeService));
+
+            // Camera, HUD and aim.
+            executionPipeline.Add(new AttachCameraSystem(contexts));
+            executionPipeline.Add(new CameraSystem(_cameraManager, _timeService, _playerSettings, _inputManager));
+            executionPipeline.Add(new FreeCameraStatesRoleSystem(contexts));
+            executionPipeline.Add(new ClientFollowAfterKillCameraSystem(contexts));
+            executionPipeline.Add(new ClientCameraDollyActivationSystem(playerActorId, contexts, _timeService,
+                settings.SpawnPanelAfterDeathDelay));
+            executionPipeline.Add(new WatchImpulseCameraSystem(contexts));
+            executionPipeline.Add(new ShootHandleWeaponSystem(contexts));
+            RegisterAimSystems(executionPipeline, contexts, playerActorId);
+            executionPipeline.Add(new AimToSceneNodeClientSystem(contexts, _sceneHierarchyLocator));
+            executionPipeline.Add(new KillVisualizerSystem(contexts, _battleHudService.GetCrosshair()));
+            executionPipeline.Add(new ClientUpdateBattleHudSystem(contexts, _battleHudService));
+            executionPipeline.Add(new CommonHudSystem(contexts, playerActorId, _guiManager, _resourceContextManager,
+                _localization, _timeService, _aimSettings));
+            executionPipeline.Add(new BattleControlPanelHudSystem(contexts, playerActorId, _guiManager,
+                _finishGameService, _timeService));
+            executionPipeline.Add(new GameMessagesHudSystem(contexts, _guiManager, _localization, settings, _gameMode));
+            RegisterHudSystems(executionPipeline, contexts, playerActorId, _gameMode);
+            executionPipeline.Add(new OutlineTargetSystem(contexts, _resourceContextManager));
+            executionPipeline.Add(new CursorSystem(contexts));
+            executionPipeline.Add(new TutorialTasksSystem(_guiManager, contexts));
+            executionPipeline.Add(new TutorialFinishSystem(contexts, _tutorialController, _analyticsClient));
+
+            // End of the match.
+            executionPipeline.Add(new TeamsFinishGameOnClientSystem(contexts, _gameConfig, _finishGameService,
+                new AnalyticsHelper(_analyticsClient)));
+            executionPipeline.Add(new ClientStartGameAnalyticSystem(contexts, _analyticsClient));
+            executionPipeline.Add(new ClientPlayTimeAnalyticsSystem(contexts, _analyticsClient));
+            RegisterMatchCompleteSystem(executionPipeline);
+
+            // Sending to the server, then the end-of-frame cleanup.
+            AddClientToServerCommunicationPhase(contexts, playerActorId, settings, executionPipeline);
+            executionPipeline.Add(new ClientResetServerStateReceivedFlagSystem(contexts));
+            executionPipeline.Add(new ClientHitScanReleaseLeakedHandlersSystem(contexts));
+            executionPipeline.Add(new ClientCleanLostZonesSystem(contexts));
+            executionPipeline.Add(new AiDestroyControllerSystem(contexts, _aiBehaviourFactory));
+            executionPipeline.Add(new ClientDestroySystem(contexts, _viewService, _aiBehaviourFactory));
+            executionPipeline.Add(new UnloadRobotsFromMemorySystem(contexts));
+            executionPipeline.Add(new DebugSystem(contexts));
+            executionPipeline.Add(new DebugDestroySystem(contexts, _timeService));
+            ConfigureCleanupPhase(contexts, executionPipeline, gameBuilder);
+
+            return executionPipeline;
         }
 
         private void RegisterMatchCompleteSystem(ClientExecutionPipeline executionPipeline)

@@ -87,7 +87,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
 
         public void Dispose()
         {
-            _soundService.StopAll();
+            _soundService.StopAll(null);
             _soundService.UnregisterAll();
             // Unsubscribing before Game.Destroy keeps HandleUpdate from servicing a destroyed
             // game.
@@ -109,7 +109,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             // MatchComplete runs only once even though Finished stays set.
             if (_finishGameService.Finished)
             {
-                _soundService.StopAll();
+                _soundService.StopAll(null);
                 Game.MatchComplete(_finishGameService.GameResult);
                 _timeProvider.UnSubscribe(HandleUpdate);
             }

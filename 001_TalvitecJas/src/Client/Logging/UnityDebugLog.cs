@@ -23,8 +23,7 @@ namespace Talvitec.Jas.Client.Logging
         {
             _name = name;
             _enabledLevel = enabledLevel;
-            // Converted once here. An unmapped level throws at construction, so the factory fails
-            // on the first CreateLog rather than on the first write.
+            // Converted once here, so the meta writes compare against the same threshold.
             _enabledLevelMeta = ToMetaLogLevel(enabledLevel);
         }
         
@@ -156,10 +155,13 @@ namespace Talvitec.Jas.Client.Logging
         private static Talvitec.Meta.Engine.Commons.LogLevel ToMetaLogLevel(LogLevel ll)
         {
             switch (ll) {
+                case LogLevel.All:     return Talvitec.Meta.Engine.Commons.LogLevel.Debug;
                 case LogLevel.Debug:   return Talvitec.Meta.Engine.Commons.LogLevel.Debug;
                 case LogLevel.Info:    return Talvitec.Meta.Engine.Commons.LogLevel.Info;
                 case LogLevel.Warning: return Talvitec.Meta.Engine.Commons.LogLevel.Warn;
                 case LogLevel.Error:   return Talvitec.Meta.Engine.Commons.LogLevel.Error;
+                // Above every meta level, so IsEnabled passes none.
+                case LogLevel.None:    return Talvitec.Meta.Engine.Commons.LogLevel.Error + 1;
                 default:               throw new ArgumentOutOfRangeException(nameof(ll), ll, null);
             }
         }

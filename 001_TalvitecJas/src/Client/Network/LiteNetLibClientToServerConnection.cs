@@ -217,7 +217,7 @@ namespace Talvitec.Jas.Client.Network
                     {
                         if (connection._serverState.UpdateWith(composed).TryGet(out var delta))
                         {
-                            connection._receivedMessages.Enqueue(delta.Clone());
+                            connection._receivedMessages.Enqueue((INetworkMessage) delta.Clone());
                             delta.Recycle();
                             composed.Recycle();
                         }

@@ -1,3 +1,4 @@
+using ResourcesStorageService = Services.ResourcesStorageService;
 using Talvitec.Jas.Client.Settings;
 using UnityEngine;
 

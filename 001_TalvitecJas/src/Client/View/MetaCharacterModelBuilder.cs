@@ -83,7 +83,7 @@ namespace Talvitec.Jas.Client.View
                 .GetEquippedWeapons()
                 .Select(weaponRef =>
                 {
-                    WeaponState weaponRefWeaponWeapon = playerState.Weapons.GetWeapon(weaponRef.WeaponId);
+                    Talvitec.Jas.Meta.Model.Weapons.Weapon weaponRefWeaponWeapon = playerState.Weapons.GetWeapon(weaponRef.WeaponId);
                     return (weaponRef.Slot, weaponRefWeaponWeapon.Description.Id);
                 })
                 .ToArray();

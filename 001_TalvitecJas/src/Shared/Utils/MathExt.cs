@@ -137,7 +137,7 @@ namespace Talvitec.Jas.Shared.Utils
             return transform.TransformVector(vector).normalized * len;
         }
         
-        public static float GetThresholdResult(float value, float threshold)
+        public static float GetThresholdResult(this float value, float threshold)
         {
             // Dead zone: magnitudes below threshold become 0, and exactly threshold passes.
             // Example with threshold 0.1: 0.05 → 0, -0.2 stays.

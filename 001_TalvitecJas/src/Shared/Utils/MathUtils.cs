@@ -83,7 +83,7 @@ namespace Talvitec.Jas.Shared.Utils
             return !interceptPoint.IsNaN();
         }
 
-        private static bool IsNaN(this Vector3 v)
+        public static bool IsNaN(this Vector3 v)
         {
             return float.IsNaN(v.x) || float.IsNaN(v.y) || float.IsNaN(v.z);
         }

@@ -157,7 +157,7 @@ namespace Talvitec.Jas.Client.Features.Hud
             }
 
             // In tutorial mode the panel is still built and updated, but it is hidden.
-            _beaconsMatchInfoTopPanel.SetVisible(_contexts.server.game.gameMode != Meta.Model.GameMode.Tutorial);
+            _beaconsMatchInfoTopPanel.SetVisible(_contexts.server.game.gameMode != Talvitec.Jas.Meta.Model.GameMode.Tutorial);
 
             UpdateBeacons(unionTeam);
             UpdateMechPlayersStats(unionTeam);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Talvitec.Jas.Client.TA.Editor;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

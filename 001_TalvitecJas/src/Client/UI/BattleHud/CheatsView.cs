@@ -1,3 +1,4 @@
+using Talvitec.Jas.Shared.CoreGameplay.UI.BattleHud;
 using UnityEngine;
 using UnityEngine.UI;
 

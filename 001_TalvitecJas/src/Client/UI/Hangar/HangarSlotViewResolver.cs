@@ -75,7 +75,7 @@ namespace Talvitec.Jas.Client.UI.Hangar
         {
             var componentContainer = new ModelsComponentContainer();
             componentContainer.RegistryComponent<ModelComponentText>("currencyCount", new ModelComponentText()).Text.Value =
-                requirement.Value.Amount.ToString().ToSpaceStep(3, " ");
+                TextUtils.ToSpaceStep(requirement.Value.Amount.ToString(), 3, " ");
 
             componentContainer.RegistryComponent<ModelComponentImage>("currencyIcon", new ModelComponentImage()).Img.Value =
                 _currencyIconsSettingsHolder.Value.GetDescription(requirement.Value.Currency).icon;

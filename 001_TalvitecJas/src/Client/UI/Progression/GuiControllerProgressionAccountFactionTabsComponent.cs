@@ -113,8 +113,8 @@ namespace Talvitec.Jas.Client.UI.Progression
             var progressionCountMaxTextModel = (ModelComponentText) tabModelComponentsContainer.ComponentsModels[ProgressionCountMaxKey];
             var progressBarModel = (ModelComponentFloat) tabModelComponentsContainer.ComponentsModels[ProgressKey];
 
-            progressionCountCurrentTextModel.Text.Value = currentExp.ToString().ToSpaceStep();
-            progressionCountMaxTextModel.Text.Value = maxExp.ToString().ToSpaceStep();
+            progressionCountCurrentTextModel.Text.Value = TextUtils.ToSpaceStep(currentExp.ToString(), 3);
+            progressionCountMaxTextModel.Text.Value = TextUtils.ToSpaceStep(maxExp.ToString(), 3);
             progressBarModel.Value.Value = toNextLevelProgress;
 
             SyncTabLevel(id, level);

@@ -35,7 +35,7 @@ namespace Talvitec.Jas.Client.UI.Progression
 
         private static string FormatInt(int value)
         {
-            return value.ToString().ToSpaceStep();
+            return TextUtils.ToSpaceStep(value.ToString(), 3);
         }
     }
 }

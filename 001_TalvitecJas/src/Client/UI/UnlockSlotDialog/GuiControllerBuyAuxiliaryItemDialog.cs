@@ -85,7 +85,7 @@ namespace Talvitec.Jas.Client.UI.UnlockSlotDialog
                 _currencyIconsSettingsHolder.Value.GetDescription(price.Currency);
             _currencyColor.Value.Value =
                 canBuy ? priceCurrencyDescription.color : _currencyIconsSettingsHolder.Value.NotEnoughColor;
-            _currencyValue.Text.Value = price.Amount.ToString().ToSpaceStep();
+            _currencyValue.Text.Value = TextUtils.ToSpaceStep(price.Amount.ToString(), 3);
             _currencyImage.Img.Value = priceCurrencyDescription.icon;
             // Title and message are passed as localization keys and translated on every Sync.
             _title.Text.Value = localization.GetTranslate(titleKey);

@@ -117,7 +117,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
             else
             {
                 projectileEntity.AddEffectId(effectIdFactory.GetNextId());
-                projectileEntity.AddEffectAsParticleSpawnRequest(eapSystemAssetReference);
+                projectileEntity.AddEffectAsParticleSpawnRequest(eapSystemAssetReference, false);
                 forwardComponent = projectileEntity.GetOrAdd<ForwardComponent>();
                 forwardComponent.forward = projectileDirection;
             }
@@ -226,7 +226,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
             {
                 var effectId = effectIdFactory.GetNextId();
                 muzzleEntity.AddEffectId(effectId);
-                muzzleEntity.AddEffectAsParticleSpawnRequest(muzzleEapSystemAssetReference, isAutoDestroy: true);
+                muzzleEntity.AddEffectAsParticleSpawnRequest(muzzleEapSystemAssetReference, newRotateSystem: true);
                 muzzleEntity.AddFollowing(mountPoint.gameObject);
                 muzzleEntity.AddForward(mountPoint.forward);
                 muzzleEntity.DestroyAfter(weaponViewController.muzzleLifeTime);

@@ -3,7 +3,6 @@ using Talvitec.Jas.Client.VFX.EnergyShield;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.Hierarchy;
-using Debug = UnityEngine.Debug;
 
 namespace Talvitec.Jas.Client.CoreGameplay.Features.Abilities
 {
@@ -110,17 +109,17 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Abilities
         {
             if (shieldViewController == null)
             {
-                Debug.LogError("shieldViewController is null");
+                UnityEngine.Debug.LogError("shieldViewController is null");
             }
 
             if (hitParticle == null)
             {
-                Debug.LogError("hitParticle is null");
+                UnityEngine.Debug.LogError("hitParticle is null");
             }
 
             if (shieldCollision == null)
             {
-                Debug.LogError("shieldCollision is null");
+                UnityEngine.Debug.LogError("shieldCollision is null");
             }
         }
 

@@ -77,13 +77,13 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Beacons
             metaEntity.AddPosition(transform.position);
             // The radius is passed squared: 20 becomes 400.
             metaEntity.AddBeaconDescription(
-                radius: radius * radius,
-                height: height,
-                teamPoints: teamPoints,
-                capacity: pointsCapacity,
-                pointsPerInvader: pointsPerInvader,
-                pointsReverse: pointsReverse,
-                owner: InitialTeam);
+                newSqrRadius: radius * radius,
+                newHeight: height,
+                newTeamPoints: teamPoints,
+                newPointsCapacity: pointsCapacity,
+                newPointsPerInvader: pointsPerInvader,
+                newPointsReverse: pointsReverse,
+                newInitialTeam: InitialTeam);
 
             // Spawn points of both teams are linked to this beacon through beaconId.
             SpawnPointsClientLoader.LoadSpawnPoints(spawnPointsTeamA, Team.A, beaconId, metaContext, metaIdProvider);

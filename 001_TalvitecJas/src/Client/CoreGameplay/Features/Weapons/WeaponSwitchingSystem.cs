@@ -35,7 +35,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons
                     continue;
                 
                 // Slot numbers are 1-based. Slot 1 maps to bit value 1 and slot 3 to bit value 4.
-                var weaponNumber = (SwitchedWeaponsInputsEvent)(1 << (e.characterSlotNumber.value - 1));
+                var weaponNumber = (SwitchedWeaponsInputsEvent)(1 << (int)(e.characterSlotNumber.value - 1));
                 // This is a toggle, so the same bit in two inputs restores the weapon.
                 if (inputs.SwitchedWeapons.HasFlag(weaponNumber))
                     e.isDisabledWeapon = !e.isDisabledWeapon;

@@ -113,7 +113,7 @@ namespace Talvitec.Jas.Client.Features.Hud.GameMessage
         {
             _uiController = _guiManager
                 .CreateDialog<GuiControllerGameMessagesScreen, GuiComponentedView, ModelsComponentContainer>(
-                    GuiMap.GuiMap.GameMessagesScreen, ShowDialogOptions.DefaultScreenOption,
+                    GuiMap.GameMessagesScreen, ShowDialogOptions.DefaultScreenOption,
                     "commonUiResourceContext");
         }
 

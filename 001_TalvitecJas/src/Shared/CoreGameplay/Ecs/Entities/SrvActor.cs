@@ -12,6 +12,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network;
 using Talvitec.Meta.Engine.Core.Engine.Model;
+using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities
 {

@@ -1,4 +1,5 @@
 using Talvitec.Jas.Shared.Hierarchy;
+using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Views
 {
@@ -15,6 +16,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Views
         HierarchyLocator HierarchyLocator { get; }
 
         bool IsActive { get; }
+
+        Transform Transform { get; }
+
+        GameObject gameObject { get; }
 
         void InitializeView(HierarchyLocator hierarchyLocator, Contexts contexts, ClientEntity entity);
 

@@ -399,10 +399,23 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Rooms.GameModes
                     _actorsManager,
                     _teamManager,
                     _aiBrainResolver,
-                    allowBots: true,
+                    allowToJoinUnknownPlayers: true,
                     allowCheats: _allowCheats
                 )
             );
+        }
+
+        private void AddWarmUpSystems()
+        {
+            // The room waits in WarmUp until enough players join, then starts the battle.
+            _feature.Add(new WarmUpStateServerSystem(
+                _contexts,
+                _timeService,
+                (float)_settings.GameDuration.TotalSeconds,
+                _settings.MinPlayersInRoom,
+                _settings.MaxPlayersInRoom,
+                (float)_settings.WaitPlayersTime.TotalSeconds,
+                _settings.StartGameAutomatically));
         }
 
         private void AddDotActivationSystems()

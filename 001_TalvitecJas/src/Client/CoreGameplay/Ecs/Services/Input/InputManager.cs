@@ -67,12 +67,12 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Services.Input {
         }
 
         /// <summary>
-        /// Only Mobile and Keyboard are accepted. Any other type makes the constructor throw.
+        /// Only Mobile and Computer are accepted. Any other type makes the constructor throw.
         /// </summary>
         private void Validate(InputConfig config) {
             switch (config.InputType) {
                 case InputType.Mobile:
-                case InputType.Keyboard:
+                case InputType.Computer:
                     break;
                 default:
                     throw new JasException($"Unexpected input type (input_type={config.InputType})");

@@ -84,7 +84,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities
             }
         }
 
-        public static Maybe<ICooldownDescription> GetCooldown(Transform abilityDescription)
+        public static Maybe<ICooldownDescription> GetCooldown(this Transform abilityDescription)
         {
             // Unity's overloaded == also treats a destroyed component as null.
             var cooldownDescription = abilityDescription.GetComponent<UnityCooldownBase>();

@@ -35,7 +35,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai
 
             var sightRoot = GetSightRoot();
 
-            foreach (var bot in _bots.IterateOver(_botsIter, safe: true))
+            foreach (var bot in _bots.IterateOver(_botsIter, clearBefore: true))
             {
                 var botTransform = ((MonoBehaviour) bot.view.Controller).transform;
                 // The sight starts 5 units above the bot, facing the bot's forward.

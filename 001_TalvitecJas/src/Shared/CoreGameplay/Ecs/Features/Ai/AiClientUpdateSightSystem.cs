@@ -148,9 +148,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai
             var rotationDelta = Quaternion.FromToRotation(oldSightForward, lookDirection).eulerAngles;
             var rotationThreshold = TurnSpeed * deltaTime;
             var clampedForward = Quaternion.Euler(
-                rotationDelta.x.ClampAngle(rotationThreshold),
-                rotationDelta.y.ClampAngle(rotationThreshold),
-                rotationDelta.z.ClampAngle(rotationThreshold)) * oldSightForward;
+                FloatUtils.ClampAngle(rotationDelta.x, rotationThreshold),
+                FloatUtils.ClampAngle(rotationDelta.y, rotationThreshold),
+                FloatUtils.ClampAngle(rotationDelta.z, rotationThreshold)) * oldSightForward;
             // Look point 100 units ahead, which also becomes the aim point when overriding.
             var look = position + clampedForward * 100f;
             sightTransform.LookAt(look);

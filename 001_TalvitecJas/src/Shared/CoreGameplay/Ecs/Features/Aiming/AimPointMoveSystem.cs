@@ -164,7 +164,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
 
         private void SetCharacterAimPoint(ClientEntity character, Vector3 newAimPoint)
         {
-            AimUtils.SetAimPoint(character, _contexts.client, newAimPoint);
+            Weapon.AimUtils.SetAimPoint(character, _contexts.client, newAimPoint);
         }
 
         private void SetCharacterCrosshairPosition(ClientEntity character, Vector2 newCrosshairPosition)

@@ -1,5 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Logging;
 using Talvitec.Jas.Shared.Logging;
 using Talvitec.Jas.Shared.Utils;
 using UnityEngine;

@@ -7,7 +7,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons
 {
     public static class BeaconsUtils
     {
-        public static void AddBeaconRushWinPoints(Contexts                  contexts, 
+        public static void AddBeaconRushWinPoints(this Contexts             contexts, 
                                                   Team                      team, 
                                                   float                     pointsAmount, 
                                                   BeaconRushGameSettingsComponent settings = null)

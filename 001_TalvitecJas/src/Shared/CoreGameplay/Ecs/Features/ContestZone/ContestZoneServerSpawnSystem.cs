@@ -33,9 +33,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone
             zoneEntity.AddEntityIdentity(_identityFactory.Next());
             zoneEntity.GetOrAdd<ContestZoneStateComponent>();
             zoneEntity.GetOrAdd<ContestZoneScoreComponent>().ResetScore();
-            zoneEntity.AddReplication<EntityIdentityComponent>(net => net.OnlyForSelf = true);
-            zoneEntity.AddReplication<ContestZoneStateComponent>(net => net.OnlyForSelf = true);
-            zoneEntity.AddReplication<ContestZoneScoreComponent>(net => net.OnlyForSelf = true);
+            zoneEntity.AddReplication<EntityIdentityComponent>();
+            zoneEntity.AddReplication<ContestZoneStateComponent>();
+            zoneEntity.AddReplication<ContestZoneScoreComponent>();
         }
         
     }

@@ -114,7 +114,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone
                 return;
             }
 
-            var entityView = other.transform.FindViewEntityInParent(entity => entity.hasCharacter);
+            var entityView = ClientEntityUtil.FindViewEntityInParent(other.transform, entity => entity.hasCharacter);
             if (entityView == null)
             {
                 return;

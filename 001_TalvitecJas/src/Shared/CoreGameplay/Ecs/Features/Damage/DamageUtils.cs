@@ -13,7 +13,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
         private static List<ServerEntity> _reusableDamageAbsorbers;
 
         public static int DoDamage(
-            Contexts contexts,
+            this Contexts contexts,
             CcgActorId sourceActorId, CcgEntityId sourceId, CcgEntityId targetId,
             DamageKind damageKind, bool isEffect, uint hitsCount, uint damageAmount,
             DamageSourceInfo sourceInfo = null)

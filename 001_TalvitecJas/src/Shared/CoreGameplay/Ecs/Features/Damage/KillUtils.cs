@@ -10,7 +10,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
             target.ReplaceDead(Maybe.Some(killerId), 0.0f);
         }
 
-        public static void KillViaSystem(ServerEntity target)
+        public static void KillViaSystem(this ServerEntity target)
         {
             if (target.hasDead) return;
             target.ReplaceDead(Maybe<CcgActorId>.None, 0.0f);

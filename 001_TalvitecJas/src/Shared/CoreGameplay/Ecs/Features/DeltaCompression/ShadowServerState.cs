@@ -57,7 +57,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
             if (message.deltaFrame == 0)
             {
                 if (!ReplaceWholeContext(message, version).TryGet(out var delta))
-                    return Maybe.None;
+                    return Maybe<ServerStateDelta>.None;
 
                 AddContextToHistory(version);
 
@@ -68,11 +68,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
             if (baseContext == null)
             {
                 Log.Error($"Base state not found (base_frame={message.deltaFrame})");
-                return Maybe.None;
+                return Maybe<ServerStateDelta>.None;
             }
 
             if (!ApplyDelta(message, baseContext, version).TryGet(out var delta_))
-                return Maybe.None;
+                return Maybe<ServerStateDelta>.None;
 
             AddContextToHistory(version);
 
@@ -85,7 +85,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
             if (entitiesCount <= 0)
             {
                 Log.Warn($"Unexpected entities count was received: {entitiesCount}");
-                return Maybe.None;
+                return Maybe<ServerStateDelta>.None;
             }
             
             var delta = ServerStateDelta.Get();
@@ -95,7 +95,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
             if (!_context.ReadWholeState(reader, entitiesCount, version))
             {
                 delta.Recycle();
-                return Maybe.None;
+                return Maybe<ServerStateDelta>.None;
             }
             delta.context = _context;
             
@@ -108,7 +108,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
             if (entitiesCount <= 0)
             {
                 Log.Warn($"Unexpected entities count was received: {entitiesCount}");
-                return Maybe.None;
+                return Maybe<ServerStateDelta>.None;
             }
             
             var delta = ServerStateDelta.Get();
@@ -119,7 +119,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
             if (!_context.ReadDelta(baseContext, reader, entitiesCount, version))
             {
                 delta.Recycle();
-                return Maybe.None;
+                return Maybe<ServerStateDelta>.None;
             }
             
             return Maybe.Some(delta);

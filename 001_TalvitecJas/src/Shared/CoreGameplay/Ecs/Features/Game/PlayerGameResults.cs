@@ -88,5 +88,28 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game
         {
             return new StatsValue(component.total, component.statistics);
         }
+
+        /// <summary>
+        /// Damage-source statistics are summed per character of their source. Sources without a
+        /// character count only in the total.
+        /// </summary>
+        public static StatsValue FromStatisticComponent<TComponent>(
+            BaseDamageSourceStatisticComponent<TComponent> component)
+            where TComponent : BaseDamageSourceStatisticComponent<TComponent>
+        {
+            var characterStats = new Dictionary<BlueprintId, uint>();
+            foreach (var (sourceInfo, value) in component.statistics)
+            {
+                if (!sourceInfo.Character.TryGet(out var character))
+                {
+                    continue;
+                }
+
+                characterStats.TryGetValue(character, out var characterTotal);
+                characterStats[character] = characterTotal + value;
+            }
+
+            return new StatsValue(component.total, characterStats);
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Input
                     input.NextTargetPressed,
                     input.PreviousTargetPressed,
                     input.Ability1Pressed,
-                    ai: true
+                    newAi: true
                 );
             }
         }

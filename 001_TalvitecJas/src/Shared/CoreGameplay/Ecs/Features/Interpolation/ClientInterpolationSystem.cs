@@ -308,9 +308,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation
             // high lag.
             if (currentLag >= _maxLag && !IsActorHasInterpolationFrames(actorId))
             {
-                if (IsDebugEnabled(Log))
+                if (Log.IsDebugEnabled())
                 {
-                    Debug(Log, $"To big lag interpolation not possible, state will apply immediately " +
+                    Log.Debug($"To big lag interpolation not possible, state will apply immediately " +
                                  $" (actor_id={actorId.Value}," +
                                  $"lag={currentLag:F4}" +
                                  $")");
@@ -633,7 +633,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation
             float remoteTimeDiff = remoteTime - actorState.remoteTime;
             if (remoteTimeDiff < 0)
             {
-                Error(Log, $"New remote time less then last known time (game_id={_contexts.client.gameEntity.game.id.Value}," +
+                Log.Error($"New remote time less then last known time (game_id={_contexts.client.gameEntity.game.id.Value}," +
                             $"actor_id={actorId.Value}," +
                             $"known_time={actorState.remoteTime}," +
                             $"received_time={remoteTime})");

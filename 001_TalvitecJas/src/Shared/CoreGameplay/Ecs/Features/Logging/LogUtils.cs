@@ -33,7 +33,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Logging
         /// "(character=5,id=12,parent=(weapon=3,id=9),dead,hit)". Extra data is appended after the
         /// built-in fields.
         /// </summary>
-        public static string DumpSignificantEntity<TEntity>(IUniversalContext<TEntity> context, TEntity entity, params string[] extraData)
+        public static string DumpSignificantEntity<TEntity>(this IUniversalContext<TEntity> context, TEntity entity, params string[] extraData)
             where TEntity : class, IEntity, IEntityIdentityEntity, IParentEntity, IOwnerIdEntity, ITeamEntity, IWeaponEntity, ICharacterEntity, IDeadEntity, IAbilityEntity
         {
             StringBuilder stringBuilder = _stringBuilder ??= new StringBuilder();

@@ -11,7 +11,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta
         
         public void LoadRoots(Contexts contexts, IMetaIdProvider metaIdProvider)
         {
-            IReadOnlyCollection<GameObject> sceneRoots = SceneUtils.GetAllLoadedSceneRoots();
+            IEnumerable<GameObject> sceneRoots = SceneUtils.GetAllLoadedSceneRoots();
 
             // includeInactive is true, so disabled providers in loaded scenes still create roots.
             // Providers run in scene-root order, then in hierarchy order.

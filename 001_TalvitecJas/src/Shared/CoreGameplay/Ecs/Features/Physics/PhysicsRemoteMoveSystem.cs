@@ -104,7 +104,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
       
       if (!entity.hasEntityIdentity)
       {
-        view.UpdateViewWithDataFromEntity();
+        view.UpdateViewWithDataFromEntity(false);
         return true;
       }
       
@@ -112,13 +112,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
       if (!_interpolationManager.TryGet(
             id, ClientComponentsLookup.DynamicEnvironmentLink, out var dynamicLinkState))
       {
-        view.UpdateViewWithDataFromEntity();
+        view.UpdateViewWithDataFromEntity(false);
         return true;
       }
       if (!_interpolationManager.TryGet(
             id, ClientComponentsLookup.Position, out var positionState))
       {
-        view.UpdateViewWithDataFromEntity();
+        view.UpdateViewWithDataFromEntity(false);
         return true;
       }
 
@@ -133,7 +133,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         ClientEntity dynamicEntity = client.GetEntityWithEntityIdentity(dynamicId);
         if (dynamicEntity == null)
         {
-          view.UpdateViewWithDataFromEntity();
+          view.UpdateViewWithDataFromEntity(false);
           return true;
         }
         
@@ -143,7 +143,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         
         entity.ReplacePosition(newPosition);
         PhysicsUtils.RestoreRootInternalStates(entity);
-        view.UpdateViewWithDataFromEntity();
+        view.UpdateViewWithDataFromEntity(false);
         return true;
       }
 
@@ -158,7 +158,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         ClientEntity dynamicEntity = client.GetEntityWithEntityIdentity(dynamicId);
         if (dynamicEntity == null)
         {
-          view.UpdateViewWithDataFromEntity();
+          view.UpdateViewWithDataFromEntity(false);
           return true;
         }
         
@@ -168,7 +168,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
 
         entity.ReplacePosition(newPosition);
         PhysicsUtils.RestoreRootInternalStates(entity);
-        view.UpdateViewWithDataFromEntity();
+        view.UpdateViewWithDataFromEntity(false);
         return true;
       }
 
@@ -184,7 +184,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         ClientEntity dynamicEntity = client.GetEntityWithEntityIdentity(dynamicId);
         if (dynamicEntity == null)
         {
-          view.UpdateViewWithDataFromEntity();
+          view.UpdateViewWithDataFromEntity(false);
           return true;
         }
 
@@ -194,11 +194,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         
         entity.ReplacePosition(newPosition);
         PhysicsUtils.RestoreRootInternalStates(entity);
-        view.UpdateViewWithDataFromEntity();
+        view.UpdateViewWithDataFromEntity(false);
         return true;
       }
 
-      view.UpdateViewWithDataFromEntity();
+      view.UpdateViewWithDataFromEntity(false);
       return true;
     }
     

@@ -132,7 +132,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
     /// Vertical check uses half the height around the centre. The radius must be passed already
     /// squared.
     /// </summary>
-    public static bool IsPositionInCylinderZone(Vector3 position, 
+    public static bool IsPositionInCylinderZone(this Vector3 position, 
         Vector3 zoneCenter, float zoneHeight, float zoneSqrRadius)
     {
       float deltaHeight = zoneHeight / 2f;

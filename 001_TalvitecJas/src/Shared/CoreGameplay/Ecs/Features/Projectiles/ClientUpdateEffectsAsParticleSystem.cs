@@ -128,7 +128,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles
                 _commonData.particles[i] = particle;
                 if (controller.DrawPositionsForDebug)
                 {
-                    position.DrawPoint(Color.yellow, 3);
+                    DrawUtils.DrawPoint(position, Color.yellow, 3);
                 }
             }
             // Without this write-back, every change made above is lost.

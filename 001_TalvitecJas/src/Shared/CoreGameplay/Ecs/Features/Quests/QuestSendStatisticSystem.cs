@@ -8,6 +8,7 @@ using Talvitec.Jas.Meta.Model.Quests;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Rooms;
@@ -237,6 +238,29 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Quests
                 isWinner = isWinner,
                 isDraw = isDraw,
             };
+        }
+
+        /// <summary>
+        /// One entry per damage source. A source without a character is credited to the player's
+        /// last spawned character.
+        /// </summary>
+        private static List<DamageSource> Convert(
+            ServerEntity entity,
+            Dictionary<DamageSourceInfo, uint> statistics)
+        {
+            var fallbackCharacter = entity.hasLastSpawnedCharacter
+                ? entity.lastSpawnedCharacter.characterMetaId.Value
+                : null;
+
+            return statistics
+                .Select(kvp => new DamageSource
+                {
+                    character = kvp.Key.Character.TryGet(out var sourceCharacter) ? sourceCharacter.Value : fallbackCharacter,
+                    weaponId = kvp.Key.Dealer.TryGetLeft(out var sourceWeapon) ? sourceWeapon.Value : null,
+                    abilityId = kvp.Key.Dealer.TryGetRight(out var sourceAbility) ? sourceAbility.Value : null,
+                    value = kvp.Value,
+                })
+                .ToList();
         }
 
         /// <summary>

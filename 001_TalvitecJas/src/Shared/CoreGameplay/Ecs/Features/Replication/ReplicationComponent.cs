@@ -17,7 +17,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
 
         public ReplicationSet Interpolation;
 
-        public void Add<TComponent>(ReplicationKind kind) where TComponent : IComponent, IReplicationComponent
+        public void Add<TComponent>(ReplicationKind kind = ReplicationKind.Public) where TComponent : IComponent, IReplicationComponent
         {
             Add(ComponentTypeShortcut.Create<TComponent>(), kind);
         }

@@ -176,7 +176,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
                 
                 SyncEntityComponents(entity, reader, channel);
 
-                if (channel == ReplicationKind.Init && _entityDump.IsDebugEnabled())
+                if (channel == ReplicationKind.Init && Log.IsDebugEnabled())
                 {
                     DumpEntity(entity, _entityDump);
                 }

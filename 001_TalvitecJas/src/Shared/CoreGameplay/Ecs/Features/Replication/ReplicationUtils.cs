@@ -6,7 +6,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
     public static class ReplicationUtils
     {
         public static ReplicationComponent AddReplication<TComponent>(this IReplicationEntity entity,
-            ReplicationKind kind)
+            ReplicationKind kind = ReplicationKind.Public)
             where TComponent : IComponent, IReplicationComponent
         {
             var replication = AddReplication(entity);

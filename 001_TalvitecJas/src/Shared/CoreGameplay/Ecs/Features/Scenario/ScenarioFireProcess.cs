@@ -25,7 +25,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             // Input is removed each frame by ScenarioExecuteSystem, so fire is set again every
             // frame.
             character.SetInputAi();
-            character.SetInputFire();
+            character.SetInputFire(true);
             return ScenarioProcessResolution.Continue;
         }
     }

@@ -67,7 +67,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
                     a.playerName.name.Equals(scenario.playerName));
 
                 var client = _contexts.client.CreateEntity();
-                client.AddScenario(actor.actor.ActorId, new ScenarioExecutor(scenario, actor.actor.ActorId));
+                client.AddScenario(actor.actor.ActorId, new ScenarioExecutor(scenario, actor.actor.ActorId), false);
                 scenario.entity = client;
             }
 
@@ -109,8 +109,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             joinRequest.DropTeam = ScenarioDropTeamHelper.GetDropTeamForFaction(scenario.faction);
             joinRequest.GameMode = game.gameMode;
             joinRequest.GameMap = game.map;
-            // Undefined sends no team id. A maps to Team.A and any other value to Team.B.
-            joinRequest.TeamId = scenario.team == Scenario.Team.Undefined
+            // None sends no team id. A maps to Team.A and any other value to Team.B.
+            joinRequest.TeamId = scenario.team == Scenario.Team.None
                 ? Maybe<int>.None
                 : Maybe<int>.Some(scenario.team == Scenario.Team.A ? Team.A.Id : Team.B.Id);
 

@@ -35,7 +35,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             }
 
             character.SetInputAi();
-            character.SetInputAbility();
+            character.SetInputAbility(true);
 
             if (target != null)
             {

@@ -67,7 +67,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
             
             if (!character.hasSight)
             {
-                character.AddSight(scenario.sight.transform, true);
+                character.AddSight(scenario.sight.transform, true, false);
             }
             
             var oldDir = sight.forward;

@@ -112,12 +112,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation
 					// Defaults apply when GameRoomInfo leaves a value unset: 6 to 10 players and a
 					// 30-second wait.
 					var gameServerSettings = new GameServerSettings(
-						isVulnerabilityScreenEnabled: true,
-						minPlayersCount: GameRoomInfo.MinPlayersCount.GetOrElse(6),
-						maxPlayersCount: GameRoomInfo.MaxPlayersCount.GetOrElse(10),
+						allowCheats: true,
+						minPlayersInRoom: GameRoomInfo.MinPlayersCount.GetOrElse(6),
+						maxPlayersInRoom: GameRoomInfo.MaxPlayersCount.GetOrElse(10),
 						waitPlayersTime: GameRoomInfo.WaitPlayersTime.GetOrElse(TimeSpan.FromSeconds(30)),
 						gameDuration: gameTimeDuration,
-						isHpRenewedDuringGame: true);
+						startGameAutomatically: true);
 
 					IGameServerClient gameServerClient;
 					if (sendGameResultToServer)
@@ -140,7 +140,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation
 						timeService: timeService,
 						networkService: networkService,
 						gameServerClient: gameServerClient,
-						gameServerSettings: gameServerSettings);
+						settings: gameServerSettings);
 				},
 				prolongOnClientActivity: true,
 				maxPlayersInRoom: GameRoomInfo.MaxPlayersCount.GetOrElse(10),
@@ -443,7 +443,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation
 					member.Character.Id,
 					member.Character.ItemId,
 					level: Interval.Rnd(characterLevels, random, 0, int.MaxValue),
-					perksLevels: randomPerks);
+					perksProgression: randomPerks);
 
 				var dict = new Dictionary<SlotNumber, MatchedPlayerDropTeamWeapon>();
 				foreach (var (slotNumberInBag, weapon) in member.Weapons)

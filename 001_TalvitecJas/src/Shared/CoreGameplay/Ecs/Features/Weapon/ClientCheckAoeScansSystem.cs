@@ -166,13 +166,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             // Direction points from the hit point toward the AoE center.
             var direction = (info.Center - hit.point).normalized;
             WeaponUtils.RegisterHit(
-                clientContext: contexts,
-                weapon: Maybe<ClientEntity>.None,
-                target: Maybe<CcgEntityId>.Some(acceptorId),
-                damageInfo: info,
-                direction: direction,
+                context: contexts,
+                trigger: Maybe<ClientEntity>.None,
+                victimId: Maybe<CcgEntityId>.Some(acceptorId),
+                info: info,
+                hitNormal: direction,
                 visual: Maybe<HitVisual>.None,
-                additionalTemplates: null
+                outRegisteredHits: null
             );
             return true;
         }

@@ -11,7 +11,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
         public IntField slot;
         public IntField level;
 
-        public WeaponPredefinedMetaComponent() : base(sendToOwner: true)
+        public WeaponPredefinedMetaComponent() : base(isImmutable: true)
         {
             slot = Int();
             level = Int();

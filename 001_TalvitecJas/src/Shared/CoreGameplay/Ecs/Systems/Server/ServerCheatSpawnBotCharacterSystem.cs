@@ -16,6 +16,7 @@ using Talvitec.Jas.Shared.Network.Messages;
 using Talvitec.Jas.Shared.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
+using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server
 {

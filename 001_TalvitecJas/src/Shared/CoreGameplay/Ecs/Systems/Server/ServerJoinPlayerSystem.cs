@@ -19,6 +19,7 @@ using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network;
 using Talvitec.Jas.Shared.Network.Messages;
 using Talvitec.Meta.Engine.Core.Commons;
+using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server {
     public class ServerJoinPlayerSystem : ServerNetworkMessageHandlerBase<ServerContext, ServerEntity, JoinRequest> {

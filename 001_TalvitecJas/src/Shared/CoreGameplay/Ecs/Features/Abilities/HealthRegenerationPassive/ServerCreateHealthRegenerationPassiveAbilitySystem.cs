@@ -5,6 +5,7 @@ using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
+using Talvitec.Meta.Engine.Core.Commons;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive {
 	/// <summary>
@@ -33,16 +34,16 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenera
 			// value, so every lookup yields a number.
 			var tickHitPoints = factionAbilityDescription.FlatMap(factionAbility => factionAbility.GetActualValue(level, perksLevels, attrs.HitPointsPerTick))
 				.GetOrElse(() => characterDescription.GetActualValue(level, perksLevels, attrs.HitPointsPerTick).GetOrElse(obsoleteDescription.regenerateHitPointsPerTick.value)).AsInt();
-			var tickTime = factionAbilityDescription.FlatMap(factionAbility => factionAbility.GetActualValue(level, perksLevels, attrs.TickTime))
-				.GetOrElse(() => characterDescription.GetActualValue(level, perksLevels, attrs.TickTime).GetOrElse(obsoleteDescription.regenerateTickTime.value)).AsFloat();
+			var tickTime = (float)factionAbilityDescription.FlatMap(factionAbility => factionAbility.GetActualValue(level, perksLevels, attrs.TickTime))
+				.GetOrElse(() => characterDescription.GetActualValue(level, perksLevels, attrs.TickTime).GetOrElse(obsoleteDescription.regenerateTickTime.value)).AsDouble();
 			var segments = factionAbilityDescription.FlatMap(fa => fa.GetActualValue(level, perksLevels, attrs.RegenerationSegments))
 				.GetOrElse(() => characterDescription.GetActualValue(level, perksLevels, attrs.RegenerationSegments).GetOrElse(obsoleteDescription.regenerationSegments.value)).AsInt();
 			// GetOrAdd makes a repeated init overwrite the existing values instead of adding a
 			// second component.
-			var regenerationComponent = character.GetOrAdd<HealthRegenerationComponent>(ability);
+			var regenerationComponent = character.GetOrAdd<HealthRegenerationComponent>();
 			regenerationComponent.health.value = (uint)tickHitPoints;
 			regenerationComponent.tickTime.value = tickTime;
-			var regenerationSegmentsComponent = character.GetOrAdd<HealthRegenerationSegmentsComponent>(ability);
+			var regenerationSegmentsComponent = character.GetOrAdd<HealthRegenerationSegmentsComponent>();
 			regenerationSegmentsComponent.max.value = segments;
 			// Segments start full, with current equal to max.
 			regenerationSegmentsComponent.current.value = segments;

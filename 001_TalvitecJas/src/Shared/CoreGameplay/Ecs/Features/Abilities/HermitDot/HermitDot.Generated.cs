@@ -86,7 +86,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot
         {
             // nameof yields only the last identifier, so this loads the Resources path
             // "Abilities/HermitDot".
-            var globalSettingsDescription = Resources.Load<HermitDotGlobalSettingsDescription>($"Abilities/{nameof(Constants.Abilities.HermitDot)}");
+            var globalSettingsDescription = Resources.Load<HermitDotGlobalSettingsDescription>($"Abilities/{nameof(Abilities.Passive.HermitDot)}");
             // An existing global settings entity is reused instead of creating a second one.
             var metaEntity = _contexts.meta.hermitDotGlobalSettingsEntity ?? _contexts.meta.CreateEntity();
 

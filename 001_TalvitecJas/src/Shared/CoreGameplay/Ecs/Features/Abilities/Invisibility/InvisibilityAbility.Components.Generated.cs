@@ -56,7 +56,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Invisibility
         [UnityEngine.SerializeField]
         private float secondDuration;
 
-        public override AbilityId AbilityId => Constants.Abilities.Invisibility;
+        public override AbilityId AbilityId => Abilities.Invisibility;
 
         public override IAbilityBehaviour Behaviour => InvisibilityAbilityBehaviour.Instance;
 

@@ -65,8 +65,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
             float zoneHeight, float zoneRadius, float zoneRadiusSpeed, float zoneDamage, float zoneSpeedFactor, 
             float minHealthPercent, float vampiringFactor, string vfx)
         {
-            var component = entity.CreateComponent<PuskarAbilityComponent>(ClientComponents.PuskarAbility);
-            entity.AddComponent(ClientComponents.PuskarAbility, component);
+            var component = entity.CreateComponent<PuskarAbilityComponent>(ClientComponentsLookup.PuskarAbility);
+            entity.AddComponent(ClientComponentsLookup.PuskarAbility, component);
             component.duration.value = duration;
             component.cooldown.value = cooldown;
             component.selfDamageTickTime.value = selfDamageTickTime;

@@ -90,13 +90,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
                 var amount = ability.puskarAbility.selfDamageAmountPerTick.value * ability.ticks.count;
                 
                 DamageUtils.DoDamage(_contexts, 
-                    author: ability.ownerId.Value,
-                    parent: ability.parent.Value,
-                    target: owner.entityIdentity.value, 
+                    sourceActorId: ability.ownerId.Value,
+                    sourceId: ability.parent.Value,
+                    targetId: owner.entityIdentity.value, 
                     DamageKind.Kinetic, 
-                    penetration: false, 
-                    multiplier: 1, 
-                    amount: (uint)amount);
+                    isEffect: false, 
+                    hitsCount: 1, 
+                    damageAmount: (uint)amount);
             }
         }
     }

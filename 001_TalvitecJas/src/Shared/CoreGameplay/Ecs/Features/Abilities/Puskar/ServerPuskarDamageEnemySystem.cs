@@ -97,7 +97,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
                     }
 
                     _contexts.DoDamage(ownerId, zoneEntityId, zoneChild,
-                        kind: DamageKind.Kinetic, isHardCounter: false, calculationScale: 1,
+                        damageKind: DamageKind.Kinetic, isEffect: false, hitsCount: 1,
                         damageAmount: (uint) Mathf.RoundToInt(damage),
                         sourceInfo: DamageSourceInfo.Ability(
                             ownerEntity.lastSpawnedCharacter.characterMetaId, Abilities.Puskar));

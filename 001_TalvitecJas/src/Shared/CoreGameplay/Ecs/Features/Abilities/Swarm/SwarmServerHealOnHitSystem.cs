@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Entitas;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Events;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
@@ -81,8 +82,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
                 return false;
             }
 
-            // Victims without HealthKind count as flesh. Any other kind gives no heal.
-            return !victim.hasHealthKind || victim.healthKind.value == HealthKind.Flesh;
+            // Victims without HealthKind count as material. Any other kind gives no heal.
+            return !victim.hasHealthKind || victim.healthKind.value == HealthKind.Material;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode
             meta.AddMetaParentId(rootId);
             meta.AddAbility(ability.AbilityId, rootEntity.character.id);
             meta.AddCharacterSlotNumber(slotNumber);
-            meta.AddMetaRoot(ability.gameObject);
+            meta.AddMetaRoot(ability.gameObject, null);
 
             meta.AddCooldown(ability);
 

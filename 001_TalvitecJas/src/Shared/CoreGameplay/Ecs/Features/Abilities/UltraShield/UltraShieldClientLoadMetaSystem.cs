@@ -39,7 +39,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield
             abilityEntity.AddMetaParentId(rootId);
             abilityEntity.AddAbility(ability.AbilityId, rootEntity.character.id);
             abilityEntity.AddCharacterSlotNumber(slotNumber);
-            abilityEntity.AddMetaRoot(ability.gameObject);
+            abilityEntity.AddMetaRoot(ability.gameObject, null);
             abilityEntity.AddCooldown(ability);
 
             var component = abilityEntity.GetOrAdd<UltraShieldAbilityComponent>();

@@ -118,7 +118,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions
 
                 // The component and its list are reused, and the list is cleared and refilled on
                 // each successful resolve.
-                var component = entity.GetOrAdd(() => new AimMultipleTargetsComponent());
+                var component = entity.GetOrAdd<AimMultipleTargetsComponent>();
                 if (component.entries == null)
                 {
                     component.entries = new List<AimMultipleTargetEntry>();

@@ -25,13 +25,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions
       // HACK: Temporary solution: instead of providing arbitrary transform references via ai shared variables
       // just use enemy positions as ai look at targets
       var targetPosition = targetEntity.hasAimPointProvider
-        ? targetEntity.aimPointProvider.provider.GetAimPoint(weaponIndex: 0).position
+        ? targetEntity.aimPointProvider.provider.GetAimPoint(0).position
         : targetEntity.position.value;
 
       // The look target and the aim of weapon index 0 get the same point.
       entity.ReplaceAiLookTarget(targetPosition);
       // Only weapon index 0 is aimed, using the predictive aim zone.
-      AimUtils.SetAimTargetAndPoint(entity, contexts.client, targetEntity.entityIdentity.value, 0, targetPosition,
+      Weapon.AimUtils.SetAimTargetAndPoint(entity, contexts.client, targetEntity.entityIdentity.value, 0, targetPosition,
         AimZoneKind.Predictive);
 
       return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;

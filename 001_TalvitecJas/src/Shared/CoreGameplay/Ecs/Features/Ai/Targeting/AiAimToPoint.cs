@@ -19,7 +19,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Targeting
         protected override TaskStatus OnEcsActionUpdate()
         {
             // The current aim target is cleared before the scene-node command is written.
-            AimUtils.ClearAimTarget(entity, contexts.client);
+            Weapon.AimUtils.ClearAimTarget(entity, contexts.client);
 
             var component = entity.GetOrAdd<AimToSceneNodeCommandComponent>();
             component.id = HierarchyId.ValueOf(pointId);

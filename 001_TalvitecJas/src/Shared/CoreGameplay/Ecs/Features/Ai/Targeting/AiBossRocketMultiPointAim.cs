@@ -36,7 +36,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Targeting
                 return TaskStatus.Failure;
             }
 
-            AimUtils.ClearAimTarget(entity, contexts.client);
+            Weapon.AimUtils.ClearAimTarget(entity, contexts.client);
 
             for (var i = 0; i < _weapons.Count; i++)
             {

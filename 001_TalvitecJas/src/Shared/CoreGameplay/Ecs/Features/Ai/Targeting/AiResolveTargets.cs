@@ -2,6 +2,7 @@ using BehaviorDesigner.Runtime.Tasks;
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiActions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
 using UnityEngine;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Targeting

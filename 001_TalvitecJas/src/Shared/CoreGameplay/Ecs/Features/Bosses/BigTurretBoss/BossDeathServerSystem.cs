@@ -48,7 +48,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss
 
             // The copy is needed because adding BossDeathStateServer removes the entity from the
             // group mid-loop.
-            foreach (ServerEntity entity in _entities.IterateOver(_entitiesToIterate, copyBeforeIterating: true))
+            foreach (ServerEntity entity in _entities.IterateOver(_entitiesToIterate, clearBefore: true))
             {
                 ProcessEntity(entity, currentTime);
             }

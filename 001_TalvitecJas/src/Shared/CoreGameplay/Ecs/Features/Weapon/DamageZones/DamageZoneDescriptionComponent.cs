@@ -14,8 +14,15 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
     [SuppressMessage("ReSharper", "InconsistentNaming")]
     public class DamageZoneDescriptionComponent : AutoReplicationBase, IComponent, IAutoReplicationMarker
     {
-        public UintField damage = Uint();
-        public IntField damageGroupType = Int();
-        public BoolField damageShields = Bool();
+        public UintField damage;
+        public IntField damageGroupType;
+        public BoolField damageShields;
+
+        public DamageZoneDescriptionComponent()
+        {
+            damage = Uint();
+            damageGroupType = Int();
+            damageShields = Bool();
+        }
     }
 }

@@ -9,10 +9,19 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
     [Client, Server, Meta]
     public class DamageZoneGeneratorComponent : AutoReplicationBase
     {
-        public StringField asset = String();
-        public FloatField zoneHeight = Float();
-        public FloatField zoneRadius = Float();
-        public BoolField zoneToGroundCenterPoint = Bool();
-        public FloatField lifeTime = Float();
+        public StringField asset;
+        public FloatField zoneHeight;
+        public FloatField zoneRadius;
+        public BoolField zoneToGroundCenterPoint;
+        public FloatField lifeTime;
+
+        public DamageZoneGeneratorComponent()
+        {
+            asset = String();
+            zoneHeight = Float();
+            zoneRadius = Float();
+            zoneToGroundCenterPoint = Bool();
+            lifeTime = Float();
+        }
     }
 }

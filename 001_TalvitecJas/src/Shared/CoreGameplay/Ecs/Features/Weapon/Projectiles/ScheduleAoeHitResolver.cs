@@ -53,8 +53,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
             if (projectile.hasHitVfx)
             {
                 Maybe<HitVisual> hitVisual = new HitVisual(
-                    assetName: projectile.hitVfx.name,
-                    hitObjGo: hit.collider.gameObject
+                    hitVfx: projectile.hitVfx.name,
+                    hitObject: hit.collider.gameObject
                 );
 
                 // A visual-only hit with no entity id; damage is registered separately below.

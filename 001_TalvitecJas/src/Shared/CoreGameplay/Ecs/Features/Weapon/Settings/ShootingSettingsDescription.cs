@@ -89,7 +89,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Settings {
             var burstSizeActual = weaponConfig.GetActualValue(
                 weaponLevel,
                 perksLevels: weaponPerksLevels,
-                keys: weaponKeys.BurstSize
+                attribute: weaponKeys.BurstSize
             ).Map(a => (uint)a.AsInt()).GetOrElse(burstSize);
 
             // A burst of 0 or 1 shots is single fire, so None is returned. For example, 3 yields a
@@ -103,7 +103,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Settings {
             var burstShotDelayActual = weaponConfig.GetActualValue(
                 weaponLevel,
                 perksLevels: weaponPerksLevels,
-                keys: weaponKeys.BurstShotDelay
+                attribute: weaponKeys.BurstShotDelay
             ).Map(a => (float)a.AsDouble()).GetOrElse(burstShotDelay);
 
             return Maybe.Some(new WeaponBurstModeDescription(

@@ -142,6 +142,20 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories
         }
 
         /// <summary>
+        /// The descent drops from where it starts to the destination's height, or back to the
+        /// launch height when there is no destination.
+        /// </summary>
+        private void ChangeStageToDescent(Vector3 position)
+        {
+            _descentStartPosition = position;
+            var targetHeight = _destinationPosition.TryGet(out var destination)
+                ? destination.y
+                : _climbStartPosition.y;
+            _descentHeight = position.y - targetHeight;
+            ChangeStage(TrajectoryStage.Descent);
+        }
+
+        /// <summary>
         /// Stage time and distance restart per stage, while total distance keeps running.
         /// </summary>
         private void ChangeStage(TrajectoryStage newStage)

@@ -62,7 +62,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.Bos
         private void ClearPreviousFrameTargets()
         {
             // The copy is needed because clearing the flag removes the entity from the group.
-            foreach (ServerEntity targetedByBossEntity in _targetedByBoss.IterateOver(_preallocatedList, copyBeforeIterating: true))
+            foreach (ServerEntity targetedByBossEntity in _targetedByBoss.IterateOver(_preallocatedList, clearBefore: true))
             {
                 targetedByBossEntity.isTargetedByBoss = false;
             }

@@ -1,0 +1,120 @@
+// Stands in for the screen and the touch/keyboard input of the Unity player: prints the active UI as lines of object
+// paths with their views, texts, buttons and input fields, and clicks a button or types into a field found by path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Talvitec.Jas.Client.Core.GUI.System.BaseView;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.LowLevel;
+using UnityEngine.UI;
+
+namespace UnityPlayer
+{
+    public static class PlayerScreen
+    {
+        public static void Print(TextWriter output)
+        {
+            output.WriteLine($"--- screen, frame {Time.frameCount} ---");
+            foreach (var (path, go) in ActiveObjects())
+            {
+                var marks = Describe(go);
+                if (marks.Count > 0) output.WriteLine(path + "  " + string.Join("  ", marks));
+            }
+
+            output.WriteLine("---");
+        }
+
+        /// <summary>Clicks the object at path (a full path, or the end of exactly one path), as a tap on it would.</summary>
+        public static void Click(string path)
+        {
+            var go = Find(path);
+            if (!ExecuteEvents.Execute<IPointerClickHandler>(go, new PointerEventData(EventSystem.current), (h, d) => h.OnPointerClick((PointerEventData)d)))
+                throw new InvalidOperationException($"'{path}' takes no click");
+        }
+
+        /// <summary>Types text into the input field at path and ends the edit.</summary>
+        public static void Type(string path, string text)
+        {
+            var go = Find(path);
+            if (go.GetComponent<InputField>() is InputField field && field)
+            {
+                field.text = text;
+                field.onEndEdit.Invoke(field.text);
+            }
+            else if (go.GetComponent<TMP_InputField>() is TMP_InputField tmpField && tmpField)
+            {
+                tmpField.text = text;
+            }
+            else
+            {
+                throw new InvalidOperationException($"'{path}' is no input field");
+            }
+        }
+
+        private static List<string> Describe(GameObject go)
+        {
+            var marks = new List<string>();
+            foreach (var component in go.GetComponents<Component>())
+            {
+                switch (component)
+                {
+                    case GUIWidget view:
+                        marks.Add($"[{view.GetType().Name}]");
+                        break;
+                    case Text text:
+                        marks.Add($"\"{text.text}\"");
+                        break;
+                    case TMP_Text text:
+                        marks.Add($"\"{text.text}\"");
+                        break;
+                    case Button button:
+                        marks.Add(button.IsInteractable() ? "[button]" : "[button, disabled]");
+                        break;
+                    case Toggle toggle:
+                        marks.Add(toggle.isOn ? "[toggle on]" : "[toggle off]");
+                        break;
+                    case InputField field:
+                        marks.Add($"[input \"{field.text}\"]");
+                        break;
+                    case TMP_InputField field:
+                        marks.Add($"[input \"{field.text}\"]");
+                        break;
+                }
+            }
+
+            return marks;
+        }
+
+        private static GameObject Find(string path)
+        {
+            var objects = ActiveObjects().ToList();
+            var exact = objects.Where(o => o.Path == path).ToList();
+            var matches = exact.Count > 0 ? exact : objects.Where(o => o.Path.EndsWith("/" + path, StringComparison.Ordinal)).ToList();
+            if (matches.Count != 1)
+                throw new InvalidOperationException(matches.Count == 0 ? $"No active object at '{path}'" : $"'{path}' names {matches.Count} objects");
+            return matches[0].Go;
+        }
+
+        private static IEnumerable<(string Path, GameObject Go)> ActiveObjects()
+        {
+            foreach (var root in EngineLoop.RootGameObjects())
+            foreach (var item in Walk(root, root.name))
+                yield return item;
+        }
+
+        private static IEnumerable<(string Path, GameObject Go)> Walk(GameObject go, string path)
+        {
+            if (!go.activeInHierarchy) yield break;
+            yield return (path, go);
+            for (var i = 0; i < go.transform.childCount; i++)
+            {
+                var child = go.transform.GetChild(i).gameObject;
+                foreach (var item in Walk(child, path + "/" + child.name))
+                    yield return item;
+            }
+        }
+    }
+}
