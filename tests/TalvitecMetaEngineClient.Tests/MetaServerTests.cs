@@ -6,6 +6,7 @@ using System.Linq;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Config;
+using Talvitec.Jas.Meta.Model.Rent;
 using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
 using Talvitec.Meta.Engine.Api.Protocol;
 using Talvitec.Meta.Engine.Client;
@@ -148,6 +149,28 @@ namespace TalvitecMetaEngineClient.Tests
             await manager.HandleReceipt("receipt", "USD", 0.99);
             var player = JasPlayerOf(manager, await manager.HandleReceipt("receipt", "USD", 0.99));
             Assert.Equal(50, player.Wallet.Get(Currencies.Hard));
+        }
+
+        [Fact]
+        public async Task A_subscriber_rents_a_weapon_up_to_the_rent_limit_then_buys_it_for_its_price()
+        {
+            using var client = Connect();
+            var manager = new PlayerManager(client, NullGatewayClientConfigCache.Instance);
+            await manager.Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
+            _server.SetReceiptPaid("premium_receipt", "premium_week");
+            await manager.HandleReceipt("premium_receipt", "USD", 4.99);
+
+            var rented = JasPlayerOf(manager, await manager.ExecuteCommand(RentWeaponCommand.Create(BlueprintId.ValueOf("gun_shotgun"))));
+            var shotgun = rented.Weapons.Single(w => w.Description.Id == BlueprintId.ValueOf("gun_shotgun"));
+            Assert.True(shotgun.IsRented());
+            await Assert.ThrowsAsync<MetaEngineException>(() =>
+                manager.ExecuteCommand(RentWeaponCommand.Create(BlueprintId.ValueOf("gun_shotgun"))));
+
+            await manager.ExecuteCommand(new GrantCurrencyCheatCommand(Currencies.Soft, 300));
+            var bought = JasPlayerOf(manager, await manager.ExecuteCommand(BuyRentedItemCommand.Create(shotgun)));
+
+            Assert.False(bought.Weapons.GetWeapon(shotgun.Id).IsRented());
+            Assert.Equal(0, bought.Wallet.Get(Currencies.Soft));
         }
     }
 }
