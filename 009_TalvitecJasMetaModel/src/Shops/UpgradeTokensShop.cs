@@ -176,6 +176,30 @@ namespace Talvitec.Jas.Meta.Model.Shops
             ResetDailyLimitsInternal();
         }
 
+        public void UnlockNextDay(DateTime date, UpgradeTokenCategory category, JasWallet wallet)
+        {
+            if (IsNextDayUnlockedOnDate(date, category, out BundleKey unlockKey))
+            {
+                throw new MetaEngineException("Next day of upgrade tokens shop is already unlocked.");
+            }
+
+            Maybe<Price> price = category == UpgradeTokenCategory.Character
+                ? Schedule.CharacterUnlockNextDayPrice
+                : Schedule.WeaponUnlockNextDayPrice;
+            if (!price.TryGet(out Price unlockPrice))
+            {
+                throw new MetaEngineException("Next day of upgrade tokens shop can't be unlocked.");
+            }
+
+            // Drops the usages and flags of an earlier day before the flag of this day is stored.
+            GetUsedTokensCount(date);
+            wallet.Withdraw(unlockPrice, UnlockNextDayReason);
+            _item[unlockKey] = true;
+            Schedule.GetDaysAndWeekSinceStart(date, out int currentDaySinceStart, out int currentWeekSinceStart);
+            LastUsageDay = currentDaySinceStart;
+            LastUsageWeek = currentWeekSinceStart;
+        }
+
         Item UpgradeTokensShopResetLimits.Data.Item => _item;
         UpgradeTokensShopResetLimits.Description UpgradeTokensShopResetLimits.Data.Description => _resetLimitsDescription;
 

@@ -249,7 +249,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
 
                 // Nested Systems groups deactivate their own children. A group that is also
                 // IReactiveSystem gets both calls.
-                if (system is Systems group)
+                if (system is Entitas.Systems group)
                 {
                     try
                     {

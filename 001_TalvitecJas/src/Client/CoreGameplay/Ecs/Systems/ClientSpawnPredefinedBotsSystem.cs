@@ -47,7 +47,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Systems
 
                 if (!hasCharacter)
                 {
-                    LogCompanion.Error(aha, "Predefined bot without character was found: " + c.name);
+                    LogCompanion.Error(Log, "Predefined bot without character was found: " + c.name);
                     continue;
                 }
                 

@@ -1,5 +1,6 @@
 using Entitas;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.Logging;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Components
 {

@@ -1,4 +1,5 @@
 using JetBrains.Annotations;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Components;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;

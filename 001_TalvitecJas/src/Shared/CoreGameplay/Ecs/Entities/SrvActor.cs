@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Entitas;
 using JetBrains.Annotations;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Config;

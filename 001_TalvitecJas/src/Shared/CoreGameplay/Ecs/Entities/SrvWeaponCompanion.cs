@@ -101,8 +101,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities {
                 characterDescription.FindAnySlot(characterWeaponSlot).TryGet(out var slot) &&
                 slot.AbilityTrigger.TryGet(out var trigger)) {
                 var weaponTrigger = trigger switch {
-                    AbilityTriggerKind.PlayerActivation => AbilityWeaponPlayerActivation,
-                    AbilityTriggerKind.GameLogicActivation => AbilityWeaponGameLogicActivation,
+                    AbilityTriggerKind.AbilityActivation => AbilityWeaponPlayerActivation,
+                    AbilityTriggerKind.WeaponLike => AbilityWeaponGameLogicActivation,
                     _ => AbilityWeaponGameLogicActivation,
                 };
                 weapon.AddActivateByAbility(weaponTrigger, new AbilityId(characterDescription.AbilityId.Value),

@@ -17,7 +17,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems
         where TEntity : class, IEntity
         where TMessage : INetworkMessage
     {
-        protected readonly ILog aha;
+        protected readonly ILog Log;
 
         protected readonly Contexts Contexts;
         protected readonly TContext Context;
@@ -30,7 +30,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems
 
         protected NetworkMessageHandlerBase(Contexts contexts) : base(contexts.network)
         {
-            aha = LogManager.CreateLog(GetType());
+            Log = LogManager.CreateLog(GetType());
             Contexts = contexts;
             Context = ResolveContext(contexts);
         }

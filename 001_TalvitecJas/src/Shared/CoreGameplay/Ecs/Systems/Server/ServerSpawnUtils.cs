@@ -184,7 +184,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server
             foreach (var slot in characterDescription.WeaponSlotsForAbilities) {
                 var weaponId = slot.DefaultWeaponId;
 
-                if (!weaponSlotCreated && slot.AbilityTrigger.TryGet(out var trigger) && trigger == AbilityTriggerKind.OnSpawn) {
+                if (!weaponSlotCreated && slot.AbilityTrigger.TryGet(out var trigger) && trigger == AbilityTriggerKind.WeaponLike) {
                     CreateWeaponLikeAbility(
                         contexts,
                         gameConfig,
