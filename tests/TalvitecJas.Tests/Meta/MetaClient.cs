@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using MetaServer;
+using Talvitec.Analytics.Client;
+using Talvitec.Jas.Client.Analytics;
+using Talvitec.Jas.Client.Applications.Managers.Auth;
+using Talvitec.Jas.Client.Core.Aggregators;
+using Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.CoroutineManagers;
+using Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.TimeProviders;
+using Talvitec.Jas.Client.Core.ErrorsHandling;
+using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Client.Plugins.Singular;
+using Talvitec.Jas.Client.Settings;
+using Talvitec.Jas.Shared;
+using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
+using Talvitec.Meta.Engine.Client;
+using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Core.Engine.Flow;
+using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
+using Talvitec.Meta.Engine.TestKit;
+
+namespace TalvitecJas.Tests.Meta
+{
+    /// <summary>
+    /// The meta client as InitializeMetaClientState joins it (JasPlayerManager under the
+    /// PlayerManagerHighLevel the screens use), over the in-memory gateway with the meta server's
+    /// handlers and game config, signed in with AuthFactorManager's factors and the server time
+    /// taken.
+    /// </summary>
+    internal sealed class MetaClient
+    {
+        public JasPlayerManager JasPlayerManager { get; private set; }
+        public PlayerManagerHighLevel PlayerManager { get; private set; }
+
+        public static async Task<MetaClient> SignIn()
+        {
+            var scripts = new NeoLuaScriptEngineFactory();
+            var commands = new CommandsExecutor();
+            commands.AddHandlersFrom(typeof(GatewayServer));
+            commands.AddDefaultHandlers();
+            var options = new TestKitGatewayTransportOptions
+            {
+                ConnectionTime = TimeSpan.Zero,
+                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
+                GameConfig = GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model,
+            };
+            var transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options);
+            var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
+            var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
+            var client = new MetaClient();
+            client.JasPlayerManager = new JasPlayerManager(
+                new AutoReconnectMetaApi(transport, gatewayClient, new PlayerManager(gatewayClient, cache)));
+
+            var analytics = new AnalyticsClient(new CompositeAnalyticsEventStorage(new List<IAnalyticsEventsStorage>()), new AnalyticsSystemTimeFactory());
+            var forwarder = new PlayerMetaAnalyticsEventsForwarder(GameEnvironmentKind.Local, () => client.PlayerManager, analytics);
+            var time = new TimeProviderManual();
+            var coroutines = new CoroutineManager { TimeProvider = time };
+            client.PlayerManager = new PlayerManagerHighLevel(client.JasPlayerManager, null,
+                new ProcessAggregatorsFactory(new ErrorHandler(), coroutines), forwarder, new SingularController(), new DateTimeProvider(gatewayClient));
+
+            // As AuthorizePlayerState: sign in, then take the server time.
+            await client.PlayerManager.Auth(new AuthFactorManager().GetPlayerAuthFactors());
+            var serverTime = coroutines.StartCoroutine(client.PlayerManager.DateTimeProvider.Initialize());
+            while (!serverTime.IsCompleted)
+            {
+                await Task.Delay(1);
+                time.Update(0.01f);
+            }
+
+            return client;
+        }
+    }
+}
