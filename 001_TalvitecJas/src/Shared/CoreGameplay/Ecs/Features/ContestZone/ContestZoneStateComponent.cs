@@ -6,7 +6,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone
     [Unique]
     [Server]
     [Client]
-    public class ContestZoneStateComponent : AutoReplicationBase
+    public class ContestZoneStateComponent : AutoReplicationBase, IAutoReplicationMarker
     {
         public enum ZoneState
         {

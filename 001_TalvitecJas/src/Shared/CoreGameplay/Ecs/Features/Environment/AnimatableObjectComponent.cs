@@ -10,7 +10,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment
     [Meta]
     [Server]
     [Client]
-    public class AnimatableObjectComponent : ReplicationComponentBase<AnimatableObjectComponent>
+    public class AnimatableObjectComponent : ReplicationComponentBase<AnimatableObjectComponent>, IAutoReplicationMarker
     {
         [EntityIndex]
         public string id;

@@ -11,7 +11,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment
     [Meta]
     [Server]
     [Client]
-    public class DynamicEnvironmentComponent : ReplicationComponentBase<DynamicEnvironmentComponent>
+    public class DynamicEnvironmentComponent : ReplicationComponentBase<DynamicEnvironmentComponent>, IAutoReplicationMarker
     {
         [PrimaryEntityIndex]
         public string id;

@@ -1,0 +1,225 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using MetaServer;
+using MetaServer.Handlers;
+using Talvitec.Jas.Client;
+using Talvitec.Jas.Client.Applications.Managers.Auth;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Client.Settings;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Commands;
+using Talvitec.Jas.Meta.Model.Wallets;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
+using Talvitec.Jas.Shared.Model;
+using Talvitec.Jas.Shared.Network;
+using UnityEngine;
+using Talvitec.Jas.Shared.Network.Messages;
+using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
+using Talvitec.Meta.Engine.Client;
+using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Core.Auth;
+using Talvitec.Meta.Engine.Core.Engine.Flow;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
+using Talvitec.Meta.Engine.TestKit;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace TalvitecJas.Tests.Battle
+{
+    [Collection("Unity engine state")]
+    public class RoomTests
+    {
+        /// <summary>Hands each command on to the meta server's own handler, keeping the last one.</summary>
+        private sealed class RecordingSaveGameResultHandler : IHandler<SaveGameResultCommand>
+        {
+            public static SaveGameResultCommand Last;
+
+            public void Handle(Context context, SaveGameResultCommand command)
+            {
+                Last = command;
+                new SaveGameResultCommandHandler().Handle(context, command);
+            }
+        }
+
+        /// <summary>Only the signed-in state that SimulationConnection reads.</summary>
+        private sealed class SignedInPlayer : IPlayerManagerHighLevel
+        {
+            public SignedInPlayer(JasPlayer player) => PlayerState = player;
+            public JasPlayer PlayerState { get; }
+            public JasWallet Wallet => throw new NotSupportedException();
+            public DateTimeProvider DateTimeProvider => throw new NotSupportedException();
+            public GameEvent<GameEventArgs> OnPlayerNameChanged => throw new NotSupportedException();
+            public GameEvent<GameEventArgs> OnPlayerStateChanged => throw new NotSupportedException();
+            public DateTime Now => throw new NotSupportedException();
+            public Task<JasPlayer> Auth(AuthFactors authFactors, bool dontShowErrorMessage = false) => throw new NotSupportedException();
+            public Task<JasPlayer> Get(bool forceSync = false) => throw new NotSupportedException();
+            public Task<JasPlayer> ExecuteCommand<T>(T command, bool withoutThrobber = false, bool dontShowErrorMessage = false) where T : ICommand => throw new NotSupportedException();
+            public Task<bool> Bind(AuthFactors authFactors) => throw new NotSupportedException();
+            public Task<JasPlayer> Apply(TransactionId transactionId, bool withoutThrobber = false) => throw new NotSupportedException();
+            public Task<JasPlayer> Purchase(Product product) => throw new NotSupportedException();
+        }
+
+        /// <summary>The meta server's game config plus one drop team tagged for bots.</summary>
+        private static string WithBotDropTeam()
+        {
+            var blueprints = JsonNode.Parse(File.ReadAllText(GameConfigFile.DefaultPath))!.AsArray();
+            blueprints.Add(JsonNode.Parse(
+                "{\"id\": \"bastion_bots\", \"tags\": [\"bot\", \"bastion\"], " +
+                "\"rows\": [{\"MM\": true, \"Slot\": 1, \"Character\": \"bastion_assault\", \"Weapon1\": \"gun_rifle\"}]}"));
+            blueprints.Add(JsonNode.Parse("{\"id\": \"Settings\", \"rows\": [{\"name\": \"TDM.Duration\", \"value\": \"10s\"}]}"));
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(path, blueprints.ToJsonString());
+            return path;
+        }
+
+        /// <summary>Signs in over the in-memory gateway as LoginTests does.</summary>
+        private static async Task<(JasPlayerManager, JasPlayer)> SignIn()
+        {
+            var scripts = new NeoLuaScriptEngineFactory();
+            var commands = new CommandsExecutor();
+            commands.RegisterCommand<SaveGameResultCommand, RecordingSaveGameResultHandler>();
+            commands.AddHandlersFrom(typeof(GatewayServer).Assembly.GetTypes().Where(t => t != typeof(SaveGameResultCommandHandler)));
+            commands.AddDefaultHandlers();
+            var options = new TestKitGatewayTransportOptions
+            {
+                ConnectionTime = TimeSpan.Zero,
+                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
+                GameConfig = GameConfigFile.Load(WithBotDropTeam(), scripts).Model,
+            };
+            var transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options);
+            var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
+            var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
+            var manager = new JasPlayerManager(new AutoReconnectMetaApi(transport, gatewayClient, new PlayerManager(gatewayClient, cache)));
+            var player = await manager.Auth(new AuthFactorManager().GetPlayerAuthFactors());
+            return (manager, player);
+        }
+
+        /// <summary>
+        /// A first battle as GameContainer starts it: the player against generated bots in the
+        /// in-process room, whose contexts are the pooled ones it takes. The player has asked to join.
+        /// </summary>
+        private static async Task<(Contexts, IClientToServerConnection, JasPlayer)> StartFirstBattle(string checkSum = null)
+        {
+            var (manager, player) = await SignIn();
+            var config = manager.GetConfig().Value;
+            GameRoomInfo.DropTeam = StartDropTeam.Create(config, "bastion_bots");
+            GameRoomInfo.GameMode = GameMode.TeamDeathMatch;
+            var contexts = new Contexts();
+            ContextsPool.Return(contexts);
+
+            IClientToServerConnection connection = SimulationConnection.Create(new GameId("first-battle"), new SignedInPlayer(player), manager,
+                "map", generateBots: true, sendGameResultToServer: true);
+            connection.EstablishConnection();
+            // The client's upload of its scene and meta data, which the room waits for before it runs on.
+            var game = contexts.server.game;
+            contexts.server.ReplaceGame(game.id, game.gameMode, game.map, true, true);
+            var join = JoinRequest.Get();
+            join.PlayerId = player.Id.Value;
+            join.CheckSum = checkSum ?? contexts.GetContextsCheckSum();
+            connection.SendReliable(join);
+            return (contexts, connection, player);
+        }
+
+        /// <summary>
+        /// C27: the generated bots join the first battle; time runs fast until the game ends by
+        /// time and the player's statistic goes to the meta server.
+        /// </summary>
+        [Fact]
+        public async Task FirstBattleWithBotsEndsByTimeAndSavesThePlayersResult()
+        {
+            RecordingSaveGameResultHandler.Last = null;
+            var (contexts, connection, player) = await StartFirstBattle();
+            TimeScale.Value = 5f;
+            try
+            {
+                var clock = Stopwatch.StartNew();
+                while (RecordingSaveGameResultHandler.Last == null && clock.Elapsed < TimeSpan.FromSeconds(20))
+                {
+                    connection.Service();
+                    await Task.Delay(1);
+                }
+            }
+            finally
+            {
+                TimeScale.Value = 1f;
+            }
+
+            Assert.Equal(GameStates.EndBattle, contexts.server.gameEntity.gameState.state);
+            Assert.Equal(9, contexts.server.GetEntities().Count(e => e.hasActor && e.hasBot));
+            var statistic = Assert.Single(RecordingSaveGameResultHandler.Last.GameStatistics);
+            Assert.Equal(player.Id.Value, statistic.playerId);
+            Assert.Equal("bastion_assault", statistic.characterIdFromPlayerDropTeam);
+        }
+
+        /// <summary>
+        /// C23: the player spawns its drop-team character at its team's point and dies; the dead
+        /// character's slot refuses a respawn and the drop team is on cooldown until it runs out.
+        /// </summary>
+        [Fact]
+        public async Task DeathBlocksTheSlotAndPutsTheDropTeamOnCooldown()
+        {
+            var (contexts, connection, player) = await StartFirstBattle();
+            // The scene's spawn points, as the client uploads them with its meta data.
+            foreach (var team in Team.PlayerTeamList)
+            {
+                var point = contexts.meta.CreateEntity();
+                point.AddPosition(Vector3.zero);
+                point.AddDirection(Vector3.forward);
+                point.AddSpawnPoint(0);
+                point.AddMetaId(new MetaId((uint)team.Id + 1));
+                point.AddTeam(team);
+            }
+            connection.Service();
+            var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
+            var dropTeam = contexts.server.GetEntities().Single(e => e.isDropTeam && e.ownerId.Value == actor.actor.ActorId);
+            void Send(INetworkMessage message) { connection.SendReliable(message); connection.Service(); connection.Service(); }
+            SpawnRequest Spawn() { var request = SpawnRequest.Get(); request.SlotNumber = 1; return request; }
+
+            Send(Spawn());
+            Assert.True(actor.hasSpawnedCharacter);
+            Send(CheatKillSelf.Get());
+            Send(Spawn());
+            Assert.False(actor.hasSpawnedCharacter);
+            Assert.True(dropTeam.hasSimpleCooldown);
+
+            // About 7 seconds in one tick: past the 5-second cooldown, short of the 10-second game.
+            TimeScale.Value = 70f;
+            try
+            {
+                await Task.Delay(100);
+                connection.Service();
+            }
+            finally
+            {
+                TimeScale.Value = 1f;
+            }
+            Assert.False(dropTeam.hasSimpleCooldown);
+        }
+
+        /// <summary>A client built against other contexts is refused with the reason, and nobody joins.</summary>
+        [Fact]
+        public async Task JoinWithAnotherContextsCheckSumIsRefused()
+        {
+            var (contexts, connection, _) = await StartFirstBattle("other");
+
+            var reply = Assert.IsType<JoinResponse>(Assert.Single(connection.Service()));
+
+            Assert.True(reply.Error.TryGet(out var error));
+            Assert.Equal("WRONG_CHECK_SUM", error.Message);
+            Assert.DoesNotContain(contexts.server.GetEntities(), e => e.hasSrvPlayerIdentity);
+        }
+    }
+}
