@@ -246,7 +246,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
                 var shortcut = _componentTypes[componentIndex];
                 var componentType = shortcut.Type;
 
-                if (_handlingPlayerState && !_clientReplicatedTypes.Contains(componentType))
+                // Meta data comes only from clients, so its components are not held to the client state rules.
+                if (_handlingPlayerState && replicationKind != ReplicationKind.Meta && !_clientReplicatedTypes.Contains(componentType))
                 {
                     throw new JasException($"Component is not replicated from client (component_name={componentType.Name})");
                 }
