@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AddressableAssets.Addressables: assets by address. Nothing is downloaded; an address is
 // served like a Resources path (see Resources: data from its file, art as a blank placeholder), a label like a
-// Resources folder. Operations are done at once; an empty address fails. Handles must be released once.
+// Resources folder. Operations are done at once (initialization on the next frame); an empty address fails. Handles must be released once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,7 +21,9 @@ namespace UnityEngine.AddressableAssets
 
         public static AsyncOperationHandle<object> InitializeAsync(bool autoReleaseHandle)
         {
-            return new AsyncOperationHandle<object>(new AddressablesOperation(null, AsyncOperationStatus.Succeeded));
+            var operation = new AddressablesOperation(null, AsyncOperationStatus.None);
+            LowLevel.EngineLoop.NextFrame(() => operation.Finish(null, AsyncOperationStatus.Succeeded));
+            return new AsyncOperationHandle<object>(operation);
         }
 
         public static AsyncOperationHandle<TObject> LoadAssetAsync<TObject>(object key)

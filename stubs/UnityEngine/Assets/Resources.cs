@@ -2,9 +2,10 @@
 // 001_TalvitecJas/Resources above the working or program directory). A ScriptableObject loads from a JSON file
 // (field name -> value; a string stands for an asset path where the field holds an engine object), a TextAsset
 // from a text file. Prefabs and art are not shipped: a prefab is a blank placeholder GameObject with the requested
-// component (and the components a PATH.prefab.json description names), each serialized Component/GameObject field
-// filled with a blank child named after the field; sprites and textures are blank assets. A loaded asset is kept,
-// so the same path gives the same object.
+// component (and the components and children a PATH.prefab.json description names; a field value "./child" names
+// one of its children, "." the object itself), each serialized Component/GameObject field filled with a blank child
+// named after the field; sprites and textures are blank assets. A loaded asset is kept, so the same path gives the
+// same object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +25,9 @@ namespace UnityEngine
 
         private static readonly Dictionary<(string, Type), Object> s_Loaded = new Dictionary<(string, Type), Object>();
         private static string s_RootFolder;
+
+        /// <summary>The prefab object whose component is being filled from its description.</summary>
+        private static GameObject s_Describing;
 
         /// <summary>The folder that Resources paths are relative to. The player sets it.</summary>
         public static string RootFolder
@@ -100,7 +104,15 @@ namespace UnityEngine
             return operation;
         }
 
-        /// <summary>
+        /// <summary>The objects a scene description (Scenes/NAME.prefab.json) gives a loaded scene; null for a blank scene.</summary>
+        internal static GameObject SceneDescription(string sceneName)
+        {
+            var path = "Scenes/" + sceneName;
+            var file = FindFile(path);
+            return file != null && file.EndsWith(".prefab.json", StringComparison.Ordinal) ? (GameObject)Load(path, typeof(GameObject)) : null;
+        }
+
+                /// <summary>
         /// An Addressables asset: as Load, but data that has no file is a blank instance instead of null.
         /// </summary>
         internal static Object LoadAddressable(string address, Type type)
@@ -203,16 +215,12 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>
+        /// Children are described first, so a field value "./child/path" names that object of the prefab, "." the
+        /// described object itself (or its component of the field's type).
+        /// </summary>
         private static void Describe(GameObject go, JsonElement description, string prefabFile)
         {
-            if (description.TryGetProperty("components", out var components))
-                foreach (var entry in components.EnumerateArray())
-                {
-                    var typeName = entry.ValueKind == JsonValueKind.String ? entry.GetString() : entry.GetProperty("type").GetString();
-                    var type = FindType(typeName) ?? throw new InvalidOperationException("Unknown component type " + typeName + " in " + prefabFile);
-                    Fill(go.AddComponent(type), entry);
-                }
-
             if (description.TryGetProperty("children", out var children))
                 foreach (var entry in children.EnumerateArray())
                 {
@@ -220,6 +228,22 @@ namespace UnityEngine
                     child.transform.m_Parent = go.transform;
                     go.transform.m_Children.Add(child.transform);
                     Describe(child, entry, prefabFile);
+                }
+
+            if (description.TryGetProperty("components", out var components))
+                foreach (var entry in components.EnumerateArray())
+                {
+                    var typeName = entry.ValueKind == JsonValueKind.String ? entry.GetString() : entry.GetProperty("type").GetString();
+                    var type = FindType(typeName) ?? throw new InvalidOperationException("Unknown component type " + typeName + " in " + prefabFile);
+                    s_Describing = go;
+                    try
+                    {
+                        Fill(go.AddComponent(type), entry);
+                    }
+                    finally
+                    {
+                        s_Describing = null;
+                    }
                 }
         }
 
@@ -249,6 +273,7 @@ namespace UnityEngine
             foreach (var field in SerializedFields(target.GetType()))
                 if (json.TryGetProperty(field.Name, out var value))
                     field.SetValue(target, Convert(value, field.FieldType));
+            (target as ISerializationCallbackReceiver)?.OnAfterDeserialize();
         }
 
         private static object Convert(JsonElement json, Type type)
@@ -263,6 +288,12 @@ namespace UnityEngine
             if (type.IsPrimitive || type == typeof(decimal))
                 return System.Convert.ChangeType(json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText(), type,
                     System.Globalization.CultureInfo.InvariantCulture);
+            if (typeof(Object).IsAssignableFrom(type) && s_Describing != null && json.ValueKind == JsonValueKind.String
+                && (json.GetString() == "." || json.GetString().StartsWith("./", StringComparison.Ordinal)))
+            {
+                var child = json.GetString() == "." ? s_Describing.transform : s_Describing.transform.Find(json.GetString().Substring(2));
+                return child == null ? null : type == typeof(GameObject) ? child.gameObject : (object)child.GetComponent(type);
+            }
             if (typeof(Object).IsAssignableFrom(type)) return json.ValueKind == JsonValueKind.String ? Load(json.GetString(), type) : null;
             if (type.IsArray)
             {
@@ -283,6 +314,7 @@ namespace UnityEngine
             foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (!field.IsStatic && json.TryGetProperty(field.Name, out var value))
                     field.SetValue(instance, Convert(value, field.FieldType));
+            (instance as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return instance;
         }
 

@@ -63,7 +63,8 @@ namespace UnityEngine
 
         public static string GetString(string key) => GetString(key, string.Empty);
 
-        public static string GetString(string key, string defaultValue) => Data.Strings.TryGetValue(key, out var v) ? v : defaultValue;
+        /// <summary>The engine keeps no null strings: a null default reads back as an empty string.</summary>
+        public static string GetString(string key, string defaultValue) => Data.Strings.TryGetValue(key, out var v) ? v : defaultValue ?? string.Empty;
 
         public static bool HasKey(string key) => Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
 

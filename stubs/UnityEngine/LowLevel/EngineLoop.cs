@@ -18,6 +18,7 @@ namespace UnityEngine.LowLevel
         private static readonly List<ScriptableObject> s_ScriptableObjects = new List<ScriptableObject>();
         private static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         private static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Action> s_NextFrame = new List<Action>();
         private static float s_FixedAccumulator;
 
         private enum Phase { Fixed, Update, EndOfFrame }
@@ -123,6 +124,10 @@ namespace UnityEngine.LowLevel
             Time.unscaledTime += deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
             Time.frameCount++;
+
+            var operations = s_NextFrame.ToArray();
+            s_NextFrame.Clear();
+            foreach (var operation in operations) operation();
 
             foreach (var mb in s_Behaviours.ToArray())
             {
@@ -286,6 +291,9 @@ namespace UnityEngine.LowLevel
                 return;
             }
         }
+
+        /// <summary>Runs <paramref name="operation"/> at the start of the next frame (an engine operation finishing).</summary>
+        internal static void NextFrame(Action operation) => s_NextFrame.Add(operation);
 
         internal static void ScheduleDestroy(Object obj, float delay)
             => s_PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.SceneManagement.Scene: a handle to a loaded scene. Scenes are blank: the first
-// scene holds the objects the program creates; scenes added later hold none.
+// Stand-in for UnityEngine.SceneManagement.Scene: a handle to a loaded scene. Objects are not kept per scene: the
+// first scene holds every object (the program's and those scene descriptions add); scenes added later hold none.
 namespace UnityEngine.SceneManagement
 {
     public struct Scene

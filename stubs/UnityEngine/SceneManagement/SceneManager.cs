@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.SceneManagement.SceneManager: scene loading with blank scenes. Loading a scene Single
-// destroys the objects not kept with DontDestroyOnLoad; the operation completes at once and sceneLoaded fires.
+// Stand-in for UnityEngine.SceneManagement.SceneManager: scene loading. A scene is blank unless a description of its
+// objects ships (Resources/Scenes/NAME.prefab.json, as a prefab's), which is then instantiated into it. Loading a
+// scene Single destroys the objects not kept with DontDestroyOnLoad; the load, sceneLoaded and the operation's end
+// come on the next frame.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -30,17 +32,21 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
-            if (mode == LoadSceneMode.Single)
-            {
-                LowLevel.EngineLoop.UnloadScene();
-                s_Loaded.Clear();
-            }
-
-            var handle = s_NextHandle++;
-            s_Loaded.Add(new KeyValuePair<int, string>(handle, sceneName));
             var operation = new AsyncOperation();
-            operation.Complete();
-            sceneLoaded?.Invoke(new Scene(handle), mode);
+            LowLevel.EngineLoop.NextFrame(() =>
+            {
+                if (mode == LoadSceneMode.Single)
+                {
+                    LowLevel.EngineLoop.UnloadScene();
+                    s_Loaded.Clear();
+                }
+
+                var handle = s_NextHandle++;
+                s_Loaded.Add(new KeyValuePair<int, string>(handle, sceneName));
+                if (Resources.SceneDescription(sceneName) is GameObject objects) Object.Instantiate(objects).name = objects.name;
+                sceneLoaded?.Invoke(new Scene(handle), mode);
+                operation.Complete();
+            });
             return operation;
         }
 

@@ -50,6 +50,18 @@ namespace TalvitecJas.Tests.Core
         }
 
         [Fact]
+        public void CoroutineStoppingItselfInItsLastStepEndsWithoutError()
+        {
+            Exception caught = null;
+            ICoroutineProcessor processor = null;
+            processor = _manager.StartCoroutine(StopsItself(() => processor.Stop()), (_, e) => caught = e);
+            _time.Update(0.1f);
+
+            Assert.Null(caught);
+            Assert.False(processor.IsCompleted);
+        }
+
+        [Fact]
         public void FailureEndsCoroutineAndReachesHandler()
         {
             Exception caught = null;
@@ -66,6 +78,12 @@ namespace TalvitecJas.Tests.Core
             _log.Add("outer 2");
             yield return new CoroutineSystemWaitForSeconds(0.5);
             _log.Add("outer 3");
+        }
+
+        private static IEnumerator StopsItself(Action stop)
+        {
+            yield return null;
+            stop();
         }
 
         private IEnumerator Inner()

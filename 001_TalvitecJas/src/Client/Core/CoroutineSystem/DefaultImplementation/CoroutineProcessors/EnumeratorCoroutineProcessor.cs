@@ -106,7 +106,14 @@ namespace Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.Corouti
                 while (_state == CoroutineState.InProgress && _stack.Count > 0)
                 {
                     var current = _stack.Peek();
-                    if (!current.MoveNext())
+                    var moved = current.MoveNext();
+                    // The step may stop its own coroutine (a state that exits stops its processes).
+                    if (IsFinished)
+                    {
+                        return;
+                    }
+
+                    if (!moved)
                     {
                         _stack.Pop();
                         continue;
