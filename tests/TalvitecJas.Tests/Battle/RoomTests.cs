@@ -111,7 +111,7 @@ namespace TalvitecJas.Tests.Battle
         /// A first battle as GameContainer starts it: the player against generated bots in the
         /// in-process room, whose contexts are the pooled ones it takes. The player has asked to join.
         /// </summary>
-        private static async Task<(Contexts, IClientToServerConnection, JasPlayer)> StartFirstBattle(string checkSum = null)
+        internal static async Task<(Contexts, IClientToServerConnection, JasPlayer)> StartFirstBattle(string checkSum = null)
         {
             var (manager, player) = await SignIn();
             var config = manager.GetConfig().Value;
@@ -131,6 +131,20 @@ namespace TalvitecJas.Tests.Battle
             join.CheckSum = checkSum ?? contexts.GetContextsCheckSum();
             connection.SendReliable(join);
             return (contexts, connection, player);
+        }
+
+        /// <summary>The scene's spawn points, as the client uploads them with its meta data.</summary>
+        internal static void AddSpawnPoints(Contexts contexts)
+        {
+            foreach (var team in Team.PlayerTeamList)
+            {
+                var point = contexts.meta.CreateEntity();
+                point.AddPosition(Vector3.zero);
+                point.AddDirection(Vector3.forward);
+                point.AddSpawnPoint(0);
+                point.AddMetaId(new MetaId((uint)team.Id + 1));
+                point.AddTeam(team);
+            }
         }
 
         /// <summary>
@@ -172,16 +186,7 @@ namespace TalvitecJas.Tests.Battle
         public async Task DeathBlocksTheSlotAndPutsTheDropTeamOnCooldown()
         {
             var (contexts, connection, player) = await StartFirstBattle();
-            // The scene's spawn points, as the client uploads them with its meta data.
-            foreach (var team in Team.PlayerTeamList)
-            {
-                var point = contexts.meta.CreateEntity();
-                point.AddPosition(Vector3.zero);
-                point.AddDirection(Vector3.forward);
-                point.AddSpawnPoint(0);
-                point.AddMetaId(new MetaId((uint)team.Id + 1));
-                point.AddTeam(team);
-            }
+            AddSpawnPoints(contexts);
             connection.Service();
             var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
             var dropTeam = contexts.server.GetEntities().Single(e => e.isDropTeam && e.ownerId.Value == actor.actor.ActorId);

@@ -1,0 +1,93 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
+using Talvitec.Jas.Shared.Network.Messages;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+using Xunit;
+
+namespace TalvitecJas.Tests.Battle
+{
+    [Collection("Unity engine state")]
+    public class DamageTests
+    {
+        /// <summary>
+        /// The player's character spawned in the first battle, and a bot's poison ability on it
+        /// dealing more than half the character's health each tick.
+        /// </summary>
+        private static async Task<(IClientToServerConnection, ServerEntity, ServerEntity, CcgActorId)> SpawnUnderBotsDot()
+        {
+            var (contexts, connection, player) = await RoomTests.StartFirstBattle();
+            RoomTests.AddSpawnPoints(contexts);
+            // The global settings of the damage handlers, from the same meta upload.
+            contexts.meta.CreateEntity().AddComponent(MetaComponentsLookup.HermitDotGlobalSettings, new HermitDotGlobalSettings());
+            connection.Service();
+            var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
+            var spawn = SpawnRequest.Get();
+            spawn.SlotNumber = 1;
+            connection.SendReliable(spawn);
+            connection.Service();
+            connection.Service();
+            Assert.Equal(GameStates.Battle, contexts.server.gameEntity.gameState.state);
+
+            var character = contexts.server.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId);
+            var bot = contexts.server.GetEntities().First(e => e.hasActor && e.hasBot).actor.ActorId;
+            var ability = contexts.server.CreateEntity();
+            ability.AddEntityIdentity(CcgEntityId.ValueOf(100000u));
+            ability.AddAbility(new AbilityId("poison"), BlueprintId.ValueOf("bastion_assault"));
+            var dot = contexts.server.CreateEntity();
+            dot.AddOwnerId(bot);
+            dot.AddDotEffect(ability.entityIdentity.value, character.entityIdentity.value,
+                new DotEffectSettings(DamageKind.Poison, character.health.value / 2 + 1, 1f, 10f));
+            return (connection, character, dot, bot);
+        }
+
+        /// <summary>
+        /// C23: each tick of the effect lowers the character's health through the room's damage
+        /// system, and the tick that takes the rest kills it, credited to the bot.
+        /// </summary>
+        [Fact]
+        public async Task DamageLowersHealthAndTheLastHitKills()
+        {
+            var (connection, character, dot, bot) = await SpawnUnderBotsDot();
+            var fullHealth = character.health.value;
+
+            dot.AddTicks(1);
+            connection.Service();
+
+            Assert.Equal(fullHealth - (fullHealth / 2 + 1), character.health.value);
+            Assert.False(character.hasDead);
+
+            dot.AddTicks(1);
+            connection.Service();
+
+            Assert.Equal(0u, character.health.value);
+            Assert.True(character.hasDead);
+            Assert.Equal(bot, character.dead.killerId.Get());
+        }
+
+        /// <summary>An invulnerable character, set so by the player's command, takes no damage.</summary>
+        [Fact]
+        public async Task InvulnerableCharacterTakesNoDamage()
+        {
+            var (connection, character, dot, _) = await SpawnUnderBotsDot();
+            var fullHealth = character.health.value;
+            var command = SetInvulnerableCommand.Get();
+            command.EntityId = character.entityIdentity.value.Value;
+            command.IsInvulnerable = true;
+            connection.SendReliable(command);
+            connection.Service();
+
+            dot.AddTicks(1);
+            connection.Service();
+
+            Assert.True(character.isInvulnerable);
+            Assert.Equal(fullHealth, character.health.value);
+        }
+    }
+}
