@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Rent;
-using Talvitec.Jas.Meta.Model.Subscriptions;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 
@@ -17,10 +16,7 @@ namespace MetaServer.Handlers
         {
             var player = JasSession.Of(context);
             var id = BlueprintId.ValueOf(command.DescriptionId);
-            var limit = 0;
-            var hasRent = player.Subscriptions.GetActiveSubscription(context.Now)
-                .Map(subscription => subscription.Bonuses.HasRentContent(out limit)).GetOrElse(false);
-            if (!hasRent || player.Characters.Count(c => c.IsRented() && c.Description.Id == id) >= limit)
+            if (player.Characters.Count(c => c.IsRented() && c.Description.Id == id) >= JasSession.RentLimit(player, context))
                 throw new InvalidOperationException("Rent is not available for character " + command.DescriptionId);
             player.Characters.CreateNewCharacter(id).SetRented(true);
         }
