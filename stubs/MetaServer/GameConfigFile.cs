@@ -6,7 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Newtonsoft.Json.Linq;
+using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Config.Parsers;
+using Talvitec.Jas.Shared.Serialization.Json;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts;
@@ -23,6 +25,8 @@ namespace MetaServer
         /// </summary>
         public static Validated<Versioned<GameConfig>, Error> Load(string path, IScriptEngineFactory scriptEngineFactory)
         {
+            // The parser and the model keep some config parts (the leagues) as serialized DTOs.
+            MetaSetup.Serializer ??= BundleDtoSerializer.Instance;
             var data = File.ReadAllBytes(path);
             var blueprints = JArray.Parse(Encoding.UTF8.GetString(data)).Select(ReadBlueprint);
             var part = new GameConfigPart(Path.GetFileNameWithoutExtension(path), new BlueprintsCollection(blueprints));

@@ -46,6 +46,7 @@ namespace MetaServer
             // The 009 commands' handlers live in this program; the engine's own come after them.
             _commandsExecutor.AddHandlersFrom(typeof(GatewayServer));
             _commandsExecutor.AddDefaultHandlers();
+            _hooksExecutor.AddHooksFrom(typeof(GatewayServer));
             _listener = new TcpListener(IPAddress.Loopback, port);
         }
 

@@ -8,6 +8,7 @@ using Talvitec.Jas.Shared;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.MatchMaking;
+using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Performance;
 using Talvitec.Meta.Engine.Core.Commons;
 using UnityEngine;
@@ -98,11 +99,12 @@ namespace Talvitec.Jas.Client
             new StartDropTeam(Either<string, MatchedPlayerDropTeam>.Right(dropTeam), faction);
         
         /// <summary>
-        /// Resolves the name immediately, so the result always has IsDropTeam true.
+        /// Resolves the name immediately, so the result always has IsDropTeam true. A
+        /// "DropTeams/" path names the predefined drop team after the prefix.
         /// </summary>
         public static StartDropTeam Create(JasGameConfig gameConfig, string dropTeamName)
         {
-            var predefined = gameConfig.PredefinedDropTeams[dropTeamName];
+            var predefined = gameConfig.PredefinedDropTeams[DropTeamName.NormalizeDropTeamName(dropTeamName)];
             return Create(predefined.DropTeam, predefined.Faction);
         }
 

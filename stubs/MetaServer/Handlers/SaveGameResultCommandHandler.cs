@@ -1,5 +1,6 @@
 // Stands in for the meta server's handler of 009's SaveGameResultCommand: each battle's statistics
-// move the quests on (their conditions run as Lua).
+// move the quests on (their conditions run as Lua), and the player's own result moves its league.
+using System.Linq;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 
@@ -16,6 +17,15 @@ namespace MetaServer.Handlers
                 player.QuestsManager.UpdateStates(context.Now, context.ScriptEngine, player.QuestLifecycleContext,
                     player.QuestCounterContext, context.Session);
             }
+
+            // A player whose factions reach the unlock level is placed first; the battle then
+            // brings its division's marks for a win, a draw or a loss.
+            var own = command.GameStatistics.FirstOrDefault(statistic => statistic.playerId == player.Id.Value);
+            if (own == null || !player.Leagues.IsEnabled) return;
+            player.Leagues.Unlock();
+            if (player.Leagues.Division.TryGet(out var placed))
+                player.Leagues.ApplyMarks(own.isDraw ? placed.Division.MarksPerDraw
+                    : own.isWinner ? placed.Division.MarksPerWin : placed.Division.MarksPerLose);
         }
     }
 }

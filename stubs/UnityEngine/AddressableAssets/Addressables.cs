@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.AddressableAssets.Addressables: assets by address. Nothing is downloaded; an address is
-// served like a Resources path (see Resources: data from its file, art as a blank placeholder), a label like a
-// Resources folder. Operations are done at once (initialization on the next frame); an empty address fails. Handles must be released once.
+// served like a Resources path (see Resources: data from its file, as the class the file names where a base class or
+// an interface is asked for; art as a blank placeholder), a label like a Resources folder. Operations are done at
+// once (initialization on the next frame); an empty address fails. Handles must be released once.
 using System;
 using System.Collections;
 using System.Collections.Generic;

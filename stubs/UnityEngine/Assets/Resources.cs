@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources: assets by path under the Resources folder (RootFolder; by default the nearest
 // 001_TalvitecJas/Resources above the working or program directory). A ScriptableObject loads from a JSON file
-// (field name -> value; a string stands for an asset path where the field holds an engine object), a TextAsset
-// from a text file. Prefabs and art are not shipped: a prefab is a blank placeholder GameObject with the requested
+// (field name -> value; a string stands for an asset path where the field holds an engine object; "m_Script" names
+// the asset's own class, which loads where a base class or an interface of it is asked for), a TextAsset from a
+// text file. Prefabs and art are not shipped: a prefab is a blank placeholder GameObject with the requested
 // component (and the components and children a PATH.prefab.json description names; a field value "./child" names
 // one of its children, "." the object itself), each serialized Component/GameObject field filled with a blank child
 // named after the field; sprites and textures are blank assets. A loaded asset is kept, so the same path gives the
@@ -113,11 +114,12 @@ namespace UnityEngine
         }
 
                 /// <summary>
-        /// An Addressables asset: as Load, but data that has no file is a blank instance instead of null.
+        /// An Addressables asset: as Load (also asked for by an interface of its class), but data that has no file is a
+        /// blank instance instead of null.
         /// </summary>
         internal static Object LoadAddressable(string address, Type type)
         {
-            if (!typeof(Object).IsAssignableFrom(type)) return null;
+            if (!typeof(Object).IsAssignableFrom(type) && !type.IsInterface) return null;
             var asset = Load(address, type);
             if (asset != null || type.IsAbstract) return asset;
             var name = address.Substring(address.LastIndexOf('/') + 1);
@@ -147,6 +149,8 @@ namespace UnityEngine
         {
             var file = FindFile(path);
             var name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type.IsAbstract && ScriptOf(file) is Type script && type.IsAssignableFrom(script) && !script.IsAbstract)
+                return Load(path, script);
             if (typeof(ScriptableObject).IsAssignableFrom(type))
                 return file == null || type.IsAbstract ? null : LoadScriptableObject(file, type, name);
             if (type == typeof(TextAsset) || (type == typeof(Object) && file != null && !file.EndsWith(".prefab.json", StringComparison.Ordinal)))
@@ -171,6 +175,17 @@ namespace UnityEngine
             var name = Path.GetFileName(full);
             return Directory.GetFiles(folder, name + ".*").OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault()
                    ?? (File.Exists(full) ? full : null);
+        }
+
+        /// <summary>The class a data file names as its own ("m_Script": "Full.Type.Name"); null where it names none.</summary>
+        private static Type ScriptOf(string file)
+        {
+            if (file == null || !file.EndsWith(".json", StringComparison.Ordinal) || file.EndsWith(".prefab.json", StringComparison.Ordinal))
+                return null;
+            using (var document = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+                return document.RootElement.ValueKind == JsonValueKind.Object && document.RootElement.TryGetProperty("m_Script", out var script)
+                    ? FindType(script.GetString()) ?? throw new InvalidOperationException("Unknown class " + script.GetString() + " in " + file)
+                    : null;
         }
 
         private static string FindDefaultRoot()

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement.Scene: a handle to a loaded scene. Objects are not kept per scene: the
-// first scene holds every object (the program's and those scene descriptions add); scenes added later hold none.
+// first scene holds every object (the program's and those scene descriptions add); a scene added later holds only
+// what its own description added.
 namespace UnityEngine.SceneManagement
 {
     public struct Scene
@@ -22,7 +23,7 @@ namespace UnityEngine.SceneManagement
             if (!isLoaded) return new GameObject[0];
             return SceneManager.GetSceneAt(0).m_Handle == m_Handle
                 ? LowLevel.EngineLoop.RootGameObjects()
-                : new GameObject[0];
+                : SceneManager.DescribedRoots(m_Handle);
         }
     }
 }

@@ -14,6 +14,8 @@ namespace UnityEngine.SceneManagement
             new KeyValuePair<int, string>(1, "Boot"),
         };
 
+        private static readonly Dictionary<int, GameObject> s_Described = new Dictionary<int, GameObject>();
+
         private static int s_NextHandle = 2;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
@@ -39,11 +41,17 @@ namespace UnityEngine.SceneManagement
                 {
                     LowLevel.EngineLoop.UnloadScene();
                     s_Loaded.Clear();
+                    s_Described.Clear();
                 }
 
                 var handle = s_NextHandle++;
                 s_Loaded.Add(new KeyValuePair<int, string>(handle, sceneName));
-                if (Resources.SceneDescription(sceneName) is GameObject objects) Object.Instantiate(objects).name = objects.name;
+                if (Resources.SceneDescription(sceneName) is GameObject objects)
+                {
+                    var instance = Object.Instantiate(objects);
+                    instance.name = objects.name;
+                    s_Described[handle] = instance;
+                }
                 sceneLoaded?.Invoke(new Scene(handle), mode);
                 operation.Complete();
             });
@@ -56,6 +64,14 @@ namespace UnityEngine.SceneManagement
                 if (pair.Key == handle)
                     return pair.Value;
             return string.Empty;
+        }
+
+        /// <summary>The live top-level object that the scene's description added, if any.</summary>
+        internal static GameObject[] DescribedRoots(int handle)
+        {
+            return s_Described.TryGetValue(handle, out var root) && root && root.transform.parent == null
+                ? new[] { root }
+                : new GameObject[0];
         }
 
         internal static bool IsLoaded(int handle)

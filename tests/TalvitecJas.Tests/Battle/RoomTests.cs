@@ -43,7 +43,7 @@ namespace TalvitecJas.Tests.Battle
     public class RoomTests
     {
         /// <summary>Hands each command on to the meta server's own handler, keeping the last one.</summary>
-        private sealed class RecordingSaveGameResultHandler : IHandler<SaveGameResultCommand>
+        internal sealed class RecordingSaveGameResultHandler : IHandler<SaveGameResultCommand>
         {
             public static SaveGameResultCommand Last;
 
@@ -55,7 +55,7 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>Only the signed-in state that SimulationConnection reads.</summary>
-        private sealed class SignedInPlayer : IPlayerManagerHighLevel
+        internal sealed class SignedInPlayer : IPlayerManagerHighLevel
         {
             public SignedInPlayer(JasPlayer player) => PlayerState = player;
             public JasPlayer PlayerState { get; }
@@ -85,8 +85,8 @@ namespace TalvitecJas.Tests.Battle
             return path;
         }
 
-        /// <summary>Signs in over the in-memory gateway as LoginTests does.</summary>
-        private static async Task<(JasPlayerManager, JasPlayer)> SignIn()
+        /// <summary>Signs in over the in-memory gateway as LoginTests does, with the given game config.</summary>
+        internal static async Task<(JasPlayerManager, JasPlayer)> SignIn(string gameConfigPath = null)
         {
             var scripts = new NeoLuaScriptEngineFactory();
             var commands = new CommandsExecutor();
@@ -97,7 +97,7 @@ namespace TalvitecJas.Tests.Battle
             {
                 ConnectionTime = TimeSpan.Zero,
                 LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
-                GameConfig = GameConfigFile.Load(WithBotDropTeam(), scripts).Model,
+                GameConfig = GameConfigFile.Load(gameConfigPath ?? WithBotDropTeam(), scripts).Model,
             };
             var transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options);
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);

@@ -37,6 +37,7 @@ using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
+using TalvitecJas.Tests.Battle;
 using Xunit;
 using GameId = Talvitec.Jas.Shared.Model.GameId;
 using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
@@ -46,36 +47,6 @@ namespace TalvitecJas.Tests.Client
     [Collection("Unity engine state")]
     public class InProcBattleTests
     {
-        /// <summary>Hands each command on to the meta server's own handler, keeping the last one.</summary>
-        private sealed class RecordingSaveGameResultHandler : IHandler<SaveGameResultCommand>
-        {
-            public static SaveGameResultCommand Last;
-
-            public void Handle(Context context, SaveGameResultCommand command)
-            {
-                Last = command;
-                new SaveGameResultCommandHandler().Handle(context, command);
-            }
-        }
-
-        /// <summary>The signed-in player as SimulationConnection reads it (only PlayerState is asked for).</summary>
-        private sealed class SignedInPlayer : IPlayerManagerHighLevel
-        {
-            public SignedInPlayer(JasPlayer state) => PlayerState = state;
-            public JasPlayer PlayerState { get; }
-            public Talvitec.Jas.Meta.Model.Wallets.JasWallet Wallet => throw new NotSupportedException();
-            public DateTimeProvider DateTimeProvider => throw new NotSupportedException();
-            public Talvitec.Jas.Client.Core.EventsSystem.GameEvent<Talvitec.Jas.Client.Core.EventsSystem.Args.GameEventArgs> OnPlayerNameChanged => throw new NotSupportedException();
-            public Talvitec.Jas.Client.Core.EventsSystem.GameEvent<Talvitec.Jas.Client.Core.EventsSystem.Args.GameEventArgs> OnPlayerStateChanged => throw new NotSupportedException();
-            public DateTime Now => throw new NotSupportedException();
-            public Task<JasPlayer> Auth(Talvitec.Meta.Engine.Core.Auth.AuthFactors authFactors, bool dontShowErrorMessage = false) => throw new NotSupportedException();
-            public Task<JasPlayer> Get(bool forceSync = false) => throw new NotSupportedException();
-            public Task<JasPlayer> ExecuteCommand<T>(T command, bool withoutThrobber = false, bool dontShowErrorMessage = false) where T : ICommand => throw new NotSupportedException();
-            public Task<bool> Bind(Talvitec.Meta.Engine.Core.Auth.AuthFactors authFactors) => throw new NotSupportedException();
-            public Task<JasPlayer> Apply(Talvitec.Meta.Engine.Core.Engine.Model.TransactionId transactionId, bool withoutThrobber = false) => throw new NotSupportedException();
-            public Task<JasPlayer> Purchase(UnityEngine.Purchasing.Product product) => throw new NotSupportedException();
-        }
-
         /// <summary>A client joined to the room as CcgNetworkGame.ServiceJoin joins it.</summary>
         private sealed class JoinedClient
         {
@@ -104,22 +75,7 @@ namespace TalvitecJas.Tests.Client
         /// </summary>
         private static async Task<JoinedClient> Join()
         {
-            var scripts = new NeoLuaScriptEngineFactory();
-            var commands = new CommandsExecutor();
-            commands.RegisterCommand<SaveGameResultCommand, RecordingSaveGameResultHandler>();
-            commands.AddHandlersFrom(typeof(GatewayServer).Assembly.GetTypes().Where(t => t != typeof(SaveGameResultCommandHandler)));
-            commands.AddDefaultHandlers();
-            var options = new TestKitGatewayTransportOptions
-            {
-                ConnectionTime = TimeSpan.Zero,
-                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
-                GameConfig = GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model,
-            };
-            var transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options);
-            var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
-            var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
-            var manager = new JasPlayerManager(new AutoReconnectMetaApi(transport, gatewayClient, new PlayerManager(gatewayClient, cache)));
-            var player = await manager.Auth(new AuthFactorManager().GetPlayerAuthFactors());
+            var (manager, player) = await RoomTests.SignIn(GameConfigFile.DefaultPath);
 
             const string map = "forest";
             // A new player owns no character yet: its drop team is built here from the config's first one.
@@ -135,7 +91,7 @@ namespace TalvitecJas.Tests.Client
             var room = new Contexts();
             ContextsPool.Return(room);
             var gameId = new GameId(Guid.NewGuid().ToString("N"));
-            var connection = SimulationConnection.Create(gameId, new SignedInPlayer(player), manager, map, false, true);
+            var connection = SimulationConnection.Create(gameId, new RoomTests.SignedInPlayer(player), manager, map, false, true);
             // The room has read its settings; the shared static state goes back for other tests.
             GameRoomInfo.MinPlayersCount = default;
             GameRoomInfo.WaitPlayersTime = default;
@@ -220,11 +176,11 @@ namespace TalvitecJas.Tests.Client
         public async Task BattleEndedByTimeReachesTheClientAndItsResultTheMetaServer()
         {
             var joined = await Join();
-            RecordingSaveGameResultHandler.Last = null;
+            RoomTests.RecordingSaveGameResultHandler.Last = null;
             TimeScale.Value = 100f;
             try
             {
-                await joined.Frames(20000, () => RecordingSaveGameResultHandler.Last != null
+                await joined.Frames(20000, () => RoomTests.RecordingSaveGameResultHandler.Last != null
                     && joined.Client.server.gameEntity is { hasGameState: true } game && game.gameState.state == GameStates.EndBattle);
             }
             finally
@@ -233,7 +189,7 @@ namespace TalvitecJas.Tests.Client
             }
 
             Assert.Equal(GameStates.EndBattle, joined.Client.server.gameEntity.gameState.state);
-            Assert.NotNull(RecordingSaveGameResultHandler.Last);
+            Assert.NotNull(RoomTests.RecordingSaveGameResultHandler.Last);
         }
     }
 }

@@ -98,6 +98,8 @@ namespace Talvitec.Jas.Client.SceneManagement.LevelUpRewards
             
             // Only one scan runs at a time. Later calls return until it finishes.
             _showRewardsScreenProcess = _processAggregators.RegisterIEnumerateProcessor(TryShowRewardsScreens());
+            // A scan with nothing to wait for ends inside the call above, before it is stored.
+            if (_showRewardsScreenProcess.IsCompleted) _showRewardsScreenProcess = null;
         }
 
         private IEnumerator TryShowRewardsScreens()

@@ -123,6 +123,8 @@ namespace Talvitec.Jas.Client.SceneManagement.States
             if (_lootBoxPurchaseCommand != null) return;
             if (_notEnoughCurrencyDialog != null) return;
             _lootBoxPurchaseCommand = _processAggregator.RegisterIEnumerateProcessor(PurchaseLootBoxProcess(args.Value));
+            // A purchase refused for short currency ends inside the call above, before it is stored.
+            if (_lootBoxPurchaseCommand.IsCompleted) _lootBoxPurchaseCommand = null;
         }
         
         private IEnumerator PurchaseLootBoxProcess(PlayerLootBoxShopSlot slot)

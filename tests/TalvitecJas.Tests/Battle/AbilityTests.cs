@@ -1,0 +1,75 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.Network.Messages;
+using Talvitec.Meta.Engine.Core.Engine.Model;
+using Xunit;
+
+namespace TalvitecJas.Tests.Battle
+{
+    [Collection("Unity engine state")]
+    public class AbilityTests
+    {
+        /// <summary>
+        /// C23: the player's character spawns with an on/off ability from the blueprint the client
+        /// loads for it (a client-only ability with a toggle cooldown of 1 s each way). The first
+        /// request turns it on and starts the cooldown; a request during the cooldown is refused;
+        /// once the cooldown has run out the next request turns it off, which starts the cooldown again.
+        /// </summary>
+        [Fact]
+        public async Task AbilityActivatesAndEndsAndItsCooldownRefusesUseUntilItRunsOut()
+        {
+            var (contexts, connection, player) = await RoomTests.StartFirstBattle();
+            RoomTests.AddSpawnPoints(contexts);
+            // The ability blueprint as LoadAbilitiesSettingsSystem builds it from the character's prefab.
+            var blueprint = contexts.client.CreateEntity();
+            blueprint.AddAbility(Abilities.Dummy, BlueprintId.ValueOf("bastion_assault"));
+            blueprint.AddMetaPartOf("bastion_assault");
+            blueprint.AddToggleCooldownDescription(new FloatField { value = 1f }, new FloatField { value = 1f });
+            blueprint.isClientOnlyAbility = true;
+            connection.Service();
+            var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
+            var spawn = SpawnRequest.Get();
+            spawn.SlotNumber = 1;
+            connection.SendReliable(spawn);
+            connection.Service();
+            connection.Service();
+            var ability = contexts.server.GetEntities()
+                .Single(e => e.hasAbility && e.hasParent && e.parent.Value == actor.spawnedCharacter.CharacterId);
+            // The client's request, as the room's replication of the client state leaves it on the ability.
+            void Request(uint number) { ability.ReplaceActivationRequest(number, 0u); connection.Service(); }
+
+            Request(1);
+            Assert.True(ability.isActive);
+            Assert.Equal(1u, ability.activation.activationNumber.value);
+            Assert.True(ability.hasSimpleCooldown);
+
+            Request(2);
+            Assert.True(ability.isActive);
+            Assert.Equal(1u, ability.activation.activationNumber.value);
+            Assert.Equal(0u, ability.activation.deactivationNumber.value);
+
+            // About 2 seconds in one tick: past the 1-second cooldown, short of the 10-second game.
+            TimeScale.Value = 20f;
+            try
+            {
+                await Task.Delay(100);
+                connection.Service();
+            }
+            finally
+            {
+                TimeScale.Value = 1f;
+            }
+            Assert.False(ability.hasSimpleCooldown);
+
+            Request(3);
+            Assert.False(ability.isActive);
+            Assert.Equal(1u, ability.activation.deactivationNumber.value);
+            Assert.Equal(DeactivationReason.Manual, ability.lastDeactivationReason.value);
+            Assert.True(ability.hasSimpleCooldown);
+        }
+    }
+}

@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using MetaServer;
+using Talvitec.Analytics.Client;
+using Talvitec.Jas.Client;
+using Talvitec.Jas.Client.Analytics;
+using Talvitec.Jas.Client.Applications;
+using Talvitec.Jas.Client.Applications.Managers.Auth;
+using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
+using Talvitec.Jas.Client.Core.GUI;
+using Talvitec.Jas.Client.Core.GUI.System;
+using Talvitec.Jas.Client.Core.GUI.System.GUIVisualiser;
+using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Client.Persistence;
+using Talvitec.Jas.Client.Plugins.Singular;
+using Talvitec.Jas.Client.Purchases;
+using Talvitec.Jas.Client.SceneManagement;
+using Talvitec.Jas.Client.SceneManagement.Flow;
+using Talvitec.Jas.Client.SceneManagement.Flow.Initialization;
+using Talvitec.Jas.Client.Settings;
+using Talvitec.Jas.Client.UI;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Shared;
+using Talvitec.Jas.Shared.Interfaces;
+using Talvitec.Jas.Shared.MatchMaking.Squads;
+using Talvitec.Jas.Shared.Serialization.Json;
+using Talvitec.Jas.Shared.Utils;
+using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
+using Talvitec.Meta.Engine.Client;
+using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Core.Engine.Flow;
+using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
+using Talvitec.Meta.Engine.TestKit;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.LowLevel;
+using UnityEngine.UI;
+using Xunit;
+using Zenject;
+
+namespace TalvitecJas.Tests.Lobby
+{
+    /// <summary>
+    /// The client started as ApplicationInitializer.StartApplication starts it, on a new device,
+    /// with the boot scene's objects (as UnityPlayer's BootScene makes them) and the steps of
+    /// InitializeApplicationPipeline.Setup in its order, but for InitializeMetaClientState: its
+    /// bindings are made over the in-memory gateway with the meta server's handlers and game config,
+    /// whose lobby plays the other players. The GDPR dialog is accepted, then the app runs on to the
+    /// lobby. Dispose destroys every object, so later tests' frames do not run this app.
+    /// </summary>
+    internal sealed class LobbyApp : IInitializeApplicationPipeline, IDisposable
+    {
+        private readonly List<Type> _steps = new()
+        {
+            typeof(InitializeResourceSystemState), typeof(DownloadUiResources), typeof(InitialGdprState),
+            typeof(IosAppTrackingTransparencyRequestState), typeof(InitializeFacebookState), typeof(InitializeEnvironmentSettingsState),
+            typeof(InitializeSingularStep), typeof(InitializePushwooshStep), typeof(InitializeMetaDataFromAssetsState),
+            typeof(CheckClientVersionState), typeof(InitializeMetaClientState), typeof(InitializerFeaturesManagerState),
+            typeof(InitializeContentLocker), typeof(InitializeTutorials), typeof(AuthorizePlayerState), typeof(InitializeNotificationsState),
+            typeof(ResolvePreferredGeoRegionsState), typeof(SoundInitializationState), typeof(InitializeIapPurchasesState),
+            typeof(InitializeAttentionMarkerServiceState),
+        };
+        private readonly Fsm _fsm = new Fsm();
+        private int _step = -1;
+
+        public ApplicationContainer Application { get; private set; }
+        public DiContainer Di { get; } = new DiContainer();
+        public TestKitGatewayTransport Transport { get; private set; }
+        public IPlayerManagerHighLevel PlayerManager => Di.Resolve<IPlayerManagerHighLevel>();
+
+        /// <summary>
+        /// Starts the app and runs it to the lobby main screen.
+        /// </summary>
+        public static async Task<LobbyApp> StartToLobby([CallerFilePath] string path = "")
+        {
+            // As ApplicationInitializer begins.
+            MetaSetup.Serializer = BundleDtoSerializer.Instance;
+            IsGameRunChecker.GameIsRun = true;
+            Resources.RootFolder = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            UnityEngine.Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+            new GameObject("EventSystem", typeof(EventSystem), typeof(DontDestroyOnLoad));
+            CreateCanvas();
+            new GameObject("WindowManager", typeof(WindowManager));
+            new GameObject("JasIapListener", typeof(JasIapListener), typeof(DontDestroyOnLoad));
+
+            var app = new LobbyApp();
+            var settings = new ManagerPlayerSettings();
+            settings.Init();
+            app.Di.BindInstance<IManagerPlayerSettings>(settings);
+            var analytics = new AnalyticsClient(new CompositeAnalyticsEventStorage(new List<IAnalyticsEventsStorage>()), new AnalyticsSystemTimeFactory());
+            app.Di.BindInstance<IAnalyticsClient>(analytics);
+            app.Application = new ApplicationContainer(app.Di, analytics);
+            app.Application.Initialize();
+            app.Di.BindInstance(new ApplicationBlackboard(app.Application));
+            app.Di.BindInstance(app.Application);
+            app.Di.BindInstance<IInitializeApplicationPipeline>(app);
+            app._fsm.RegistryState<StartApplicationState>(app.Di.Instantiate<StartApplicationState>);
+            app._fsm.RegistryState<WorkingApplicationState>(app.Di.Instantiate<WorkingApplicationState>);
+            app.GoToNextState();
+
+            await app.Frames(() => GameObject.Find("GuiGdprDialog(Clone)") != null);
+            app.Click("GuiGdprDialog(Clone)", "button");
+            await app.Frames(() => GameObject.Find("GuiMainScreen_Mobile(Clone)") != null);
+            return app;
+        }
+
+        /// <summary>The boot scene's canvas: a root per UI layer, input blocker and fade images.</summary>
+        private static void CreateCanvas()
+        {
+            var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(DontDestroyOnLoad));
+            var layers = new List<DrowOrderSettings>();
+            foreach (UILayers layer in Enum.GetValues(typeof(UILayers)))
+            {
+                var root = new GameObject(layer.ToString(), typeof(RectTransform));
+                root.transform.SetParent(canvas.transform, false);
+                layers.Add(new DrowOrderSettings { layer = layer, order = (int)layer, root = root.transform });
+            }
+
+            var references = canvas.AddComponent<UguiGameObjectReferences>();
+            references._inputBloker = Image("InputBlocker", canvas.transform);
+            references._fadeBackgorund = Image("FadeBackground", canvas.transform);
+            var fields = BindingFlags.Instance | BindingFlags.NonPublic;
+            typeof(UguiGameObjectReferences).GetField("_orderSettings", fields)!.SetValue(references, layers);
+            typeof(UguiGameObjectReferences).GetField("_uiCamera", fields)!.SetValue(references, new GameObject("UICamera", typeof(Camera)).GetComponent<Camera>());
+            typeof(UguiGameObjectReferences).GetField("<CanvasScaler>k__BackingField", fields)!.SetValue(references, canvas.GetComponent<CanvasScaler>());
+        }
+
+        private static Image Image(string name, Transform parent)
+        {
+            var image = new GameObject(name, typeof(RectTransform), typeof(Image));
+            image.transform.SetParent(parent, false);
+            image.SetActive(false);
+            return image.GetComponent<Image>();
+        }
+
+        public void Start()
+        {
+        }
+
+        public void GoToNextState()
+        {
+            _step++;
+            if (_step == _steps.Count)
+            {
+                _fsm.ToState(typeof(StartApplicationState));
+                return;
+            }
+
+            if (_steps[_step] == typeof(InitializeMetaClientState))
+            {
+                BindMetaClient();
+                GoToNextState();
+                return;
+            }
+
+            // Built when reached, as the pipeline's lazy registrations are.
+            _fsm.RegistryState(_steps[_step] == typeof(InitializeFacebookState)
+                ? new InitializeFacebookState(Application, this)
+                : (IState)Di.Instantiate(_steps[_step]));
+            _fsm.ToState(_steps[_step]);
+        }
+
+        /// <summary>InitializeMetaClientState.CreatePlayerManager and BindSquadManager over the in-memory gateway.</summary>
+        private void BindMetaClient()
+        {
+            var scripts = new NeoLuaScriptEngineFactory();
+            var commands = new CommandsExecutor();
+            commands.AddHandlersFrom(typeof(GatewayServer));
+            commands.AddDefaultHandlers();
+            Transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, new TestKitGatewayTransportOptions
+            {
+                ConnectionTime = TimeSpan.Zero,
+                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
+                GameConfig = GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model,
+            });
+            var cache = new GameConfigCache(Path.Combine(UnityEngine.Application.persistentDataPath, "configs_cache"), GameEnvironmentKind.Local);
+            var gatewayClient = new GatewayClient(Transport, JsonSerializer.Instance, cache);
+            var playerManager = new PlayerManager(gatewayClient, cache);
+            var metaApi = new AutoReconnectMetaApi(Transport, gatewayClient, playerManager);
+            Di.BindInstance(gatewayClient);
+            Di.Resolve<IAuthFactorManager>().SetGatewayClient(gatewayClient);
+            Di.Bind<IMetaApi>().FromInstance(metaApi).AsSingle();
+            var dateTime = new DateTimeProvider(gatewayClient);
+            Di.BindInterfacesAndSelfTo<DateTimeProvider>().FromInstance(dateTime).AsSingle();
+            var jasPlayerManager = new JasPlayerManager(metaApi);
+            Di.Bind<JasPlayerManager>().FromInstance(jasPlayerManager).AsSingle();
+            IPlayerManagerHighLevel highLevel = null;
+            var forwarder = new PlayerMetaAnalyticsEventsForwarder(GameEnvironmentKind.Local, () => highLevel, Di.Resolve<IAnalyticsClient>());
+            highLevel = new PlayerManagerHighLevel(jasPlayerManager, Application.GuiManager, Application.ProcessAggregatorsFactory, forwarder,
+                Di.Resolve<ISingularController>(), dateTime);
+            Di.Bind<IPlayerManagerHighLevel>().FromInstance(highLevel).AsSingle();
+            Di.Bind<UserPrefs>().FromInstance(new UserPrefs(highLevel));
+
+            var squadSettings = Resources.Load<SquadsSettings>("Settings/SquadsSettings");
+            Di.Bind<SquadsSettings>().FromInstance(squadSettings).AsSingle();
+            Di.BindInterfacesAndSelfTo<EmptySquadProvider>().FromNew().AsSingle();
+            var time = Di.Resolve<ITimeProvider>();
+            Di.Bind<ISquadManager>().FromInstance(new SquadManager(gatewayClient, playerManager, time, new MainThreadActionsQueue(time),
+                DefaultWaitTimeResolverFactory.Instance, squadSettings.IncomeInviteTimeout, squadSettings.OutcomeInviteTimeout,
+                squadSettings.CheckSquadPeriod, squadSettings.GoToMatchMakingQueueTimeout)).AsSingle();
+            Di.Bind<IRecentTeammatesProvider>().FromInstance(Di.Instantiate<RecentTeammatesProvider>()).AsSingle();
+            Di.Bind<IPlayersProvider>().FromInstance(new PlayersProvider(metaApi)).AsSingle();
+            gatewayClient.Connect().Wait();
+        }
+
+        /// <summary>Frames at 60 a second until the condition holds, at most 20 seconds.</summary>
+        public async Task Frames(Func<bool> until)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!until() && clock.Elapsed < TimeSpan.FromSeconds(20))
+            {
+                EngineLoop.Frame(1f / 60);
+                await Task.Delay(1);
+            }
+            Assert.True(until());
+        }
+
+        /// <summary>A tap on a view's child, as the player's screen gives it.</summary>
+        public void Click(string view, string child)
+        {
+            var target = GameObject.Find(view).transform.Find(child).gameObject;
+            Assert.True(ExecuteEvents.Execute<IPointerClickHandler>(target, new PointerEventData(EventSystem.current),
+                (handler, data) => handler.OnPointerClick((PointerEventData)data)), child + " takes no click");
+        }
+
+        public void Dispose()
+        {
+            foreach (var gameObject in EngineLoop.AllGameObjects())
+                EngineLoop.DestroyNow(gameObject);
+        }
+    }
+}

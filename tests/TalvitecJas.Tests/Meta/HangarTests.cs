@@ -1,0 +1,74 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Commands;
+using Talvitec.Jas.Meta.Model.Unlocks;
+using Xunit;
+
+namespace TalvitecJas.Tests.Meta
+{
+    [Collection("Unity engine state")]
+    public class HangarTests
+    {
+        /// <summary>
+        /// C7: a new player's team is empty, so the slot's configured character and its weapon are
+        /// bought in the armory, then equipped as HangarChangeCharacterState and
+        /// HangarChangeWeaponState do; the locked second slot is bought at the price
+        /// HangarDropTeamOverviewState's SlotPurchase shows and takes the character, which then
+        /// leaves the team with its weapon taken off (PlayerManagerExtensions.RemoveAllRentedItems).
+        /// </summary>
+        [Fact]
+        public async Task BoughtSlotTakesTheCharacterAndItsWeapon()
+        {
+            var client = await MetaClient.SignIn();
+            var faction = Faction.Bastion;
+            var member = client.PlayerManager.PlayerState.DropTeams.GetSlot(faction, 0).Description.PredefinedCharacter.Get();
+            var player = await client.PlayerManager.ExecuteCommand(BuyCharacterCommand.Create(member.CharacterId));
+            var characterId = player.Characters.Single(character => character.Description.Id == member.CharacterId).Id;
+            player = await client.PlayerManager.ExecuteCommand(BuyWeaponCommand.Create(member.FindWeaponAtSlot(SlotNumber.First).Get()));
+            var weaponId = player.Weapons.Single().Id;
+
+            await client.PlayerManager.ExecuteCommand(EquipCharacterCommand.Create(characterId, SlotNumber.First));
+            player = await client.PlayerManager.ExecuteCommand(EquipWeaponCommand.Create(characterId, weaponId, SlotNumber.First));
+            Assert.True(player.Characters.GetCharacter(characterId).TryGetWeaponBySlot(SlotNumber.First, out var equipped));
+            Assert.Equal(weaponId, equipped);
+
+            var slot = player.DropTeams.GetSlot(faction, 1);
+            Assert.True(slot.IsLocked(new JasUnlocker(player)));
+            var price = slot.Description.Requirements.Entries.OfType<PriceRequirement>().Single().Value;
+            await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount));
+            var balance = client.PlayerManager.Wallet.Get(price.Currency);
+            player = await client.PlayerManager.ExecuteCommand(new UnlockDropTeamSlotCommand(faction, slot.Index), false, false);
+            Assert.False(player.DropTeams.GetSlot(faction, 1).IsLocked(new JasUnlocker(player)));
+            Assert.Equal(balance - price.Amount, player.Wallet.Get(price.Currency));
+
+            player = await client.PlayerManager.ExecuteCommand(EquipCharacterCommand.Create(characterId, SlotNumber.FromIndex(1)));
+            Assert.True(player.DropTeams.GetSlot(faction, 1).TryGetEquipment(out var moved));
+            Assert.Equal(characterId, moved);
+            Assert.False(player.DropTeams.GetSlot(faction, 0).TryGetEquipment(out _));
+
+            await client.PlayerManager.ExecuteCommand(UnEquipWeaponCommand.Create(characterId, SlotNumber.First));
+            player = await client.PlayerManager.ExecuteCommand(new UnEquipCharacterCommand(characterId));
+            Assert.False(player.Characters.GetCharacter(characterId).TryGetWeaponBySlot(SlotNumber.First, out _));
+            Assert.False(player.DropTeams.GetSlot(faction, 1).TryGetEquipment(out _));
+        }
+
+        /// <summary>
+        /// C7: the purchase dialog lets a short wallet press buy; the meta server refuses the
+        /// unlock and the slot stays locked.
+        /// </summary>
+        [Fact]
+        public async Task SlotIsRefusedWithoutEnoughCurrency()
+        {
+            var client = await MetaClient.SignIn();
+            var slot = client.PlayerManager.PlayerState.DropTeams.GetSlot(Faction.Bastion, 1);
+            Assert.False(client.PlayerManager.Wallet.CanWithdraw(slot.Description.Requirements.Entries.OfType<PriceRequirement>().Single().Value));
+
+            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(new UnlockDropTeamSlotCommand(Faction.Bastion, 1)));
+
+            var player = await client.JasPlayerManager.Get(forceSync: true);
+            Assert.True(player.DropTeams.GetSlot(Faction.Bastion, 1).IsLocked(new JasUnlocker(player)));
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Talvitec.Jas.Client.Core.Aggregators;
+using Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.CoroutineManagers;
+using Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.TimeProviders;
+using Talvitec.Jas.Client.Core.ErrorsHandling;
+using Talvitec.Jas.Client.Core.EventsSystem;
+using Talvitec.Jas.Client.Core.EventsSystem.Args;
+using Talvitec.Jas.Client.SceneManagement.LevelUpRewards;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Commands;
+using Talvitec.Jas.Meta.Model.Extensions;
+using Talvitec.Jas.Meta.Model.Progressions;
+using Talvitec.Jas.Meta.Model.Rewards;
+using Xunit;
+
+namespace TalvitecJas.Tests.Meta
+{
+    [Collection("Unity engine state")]
+    public class ProgressionTests
+    {
+        /// <summary>
+        /// C14: the exp a faction needs for its next level (AccountProgressionState's figure)
+        /// raises the faction and the account a level and grants both levels' rewards; the
+        /// LevelUpController queues both level-up screens, marks them viewed and is ready for the
+        /// next change.
+        /// </summary>
+        [Fact]
+        public async Task FactionLevelUpGrantsRewardsAndIsShownOnce()
+        {
+            var client = await MetaClient.SignIn();
+            var time = new TimeProviderManual();
+            var screens = new ScreensRecorder();
+            using var controller = new LevelUpController(screens, client.PlayerManager,
+                new ProcessAggregatorsFactory(new ErrorHandler(), new CoroutineManager { TimeProvider = time }));
+            var faction = Faction.Bastion;
+            var progression = client.PlayerManager.PlayerState.AccountProgression;
+            var level = progression[faction].Level + 1;
+            var soft = client.PlayerManager.Wallet.Get(Currencies.Soft);
+
+            await client.PlayerManager.ExecuteCommand(GrantFactionExpCheatCommand.Create(faction, progression[faction].ExpToLevel(level), false));
+            for (var n = 0; controller.IsLevelUpRewardsInProgress && n < 300; n++)
+            {
+                await Task.Delay(1);
+                time.Update(0.01f);
+            }
+
+            Assert.False(controller.IsLevelUpRewardsInProgress);
+            var player = client.PlayerManager.PlayerState.AccountProgression;
+            Assert.Equal(level, player[faction].Level);
+            Assert.Equal(progression.Level + 1, player.Level);
+            var rewards = player[faction].Description.Entries[level].Rewards.GetAllThings()
+                .Concat(player.Description.Entries[player.Level].Rewards.GetAllThings());
+            Assert.Equal(soft + rewards.OfType<RewardThingCurrency>().Where(thing => thing.Currency == Currencies.Soft).Sum(thing => thing.Amount),
+                client.PlayerManager.Wallet.Get(Currencies.Soft));
+            Assert.Equal(new[] { $"{faction.Name} {level}", $"account {player.Level}" }, screens.Shown);
+            Assert.Equal(level, player[faction].LastViewedLevelUp);
+            Assert.Equal(player.Level, player.LastViewedLevelUp);
+        }
+
+        /// <summary>
+        /// Records the level-up screens asked for; the dialogs themselves need the GUI.
+        /// </summary>
+        private sealed class ScreensRecorder : IRewardScreensQueue
+        {
+            public readonly List<string> Shown = new();
+            public void ShowAccountLevelUp(AccountProgression progression, int level) => Shown.Add($"account {level}");
+            public void ShowFactionLevelUp(AccountProgression progression, Faction faction, int level) => Shown.Add($"{faction.Name} {level}");
+            public void ShowRewards(RewardsContainer container) { }
+            public GameEvent<GameEventArgs> OnAllScreensShowed { get; } = new();
+            public bool HasScreensInQueue => false;
+            public void ShowRewards(RewardsContainer container, IEnumerable<IRewardThing> things) { }
+            public void ShowRewards(Talvitec.Jas.Client.SceneManagement.LevelUpRewards.RewardsCollection rewardsCollection, RewardScreenViewOptions viewOptions) { }
+            public IEnumerator WaitForScreensFinish() { yield break; }
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Characters;
+using Talvitec.Jas.Meta.Model.Commands;
+using Talvitec.Jas.Meta.Model.Commands.Cheats;
+using Talvitec.Jas.Meta.Model.Rent;
+using Talvitec.Meta.Engine.Core.Engine.Purchases;
+using Xunit;
+
+namespace TalvitecJas.Tests.Meta
+{
+    [Collection("Unity engine state")]
+    public class RentTests
+    {
+        /// <summary>
+        /// C12: with a subscription (granted as the meta server grants a paid SKU) the armory
+        /// offers rent and rents a character, which the hangar equips; when the subscription
+        /// ends (the developer console's cheat), HangarRebuildState's RemoveAllRentedItems takes
+        /// it off the team (the expired pop-up offers that while rented items are in teams).
+        /// </summary>
+        [Fact]
+        public async Task RentedCharacterLeavesTheTeamWhenTheSubscriptionEnds()
+        {
+            var client = await MetaClient.SignIn();
+            var sku = client.PlayerManager.Config().SubscriptionsShop.Entries.First().Sku;
+            await client.PlayerManager.ExecuteCommand(new InAppPurchaseCommand { SkuId = sku }, false);
+            Assert.True(client.PlayerManager.HasActiveSubscription());
+            var item = NotOwnedCharacter(client);
+            Assert.True(client.PlayerManager.IsRentAvailable(player => player.Characters, character => character.Description.Id == item.Id, out var rented, out var limit));
+            Assert.True(rented < limit);
+
+            var state = await client.PlayerManager.ExecuteCommand(RentCharacterCommand.Create(item.Id));
+            var characterId = state.Characters.Single(character => character.Description.Id == item.Id && character.IsRented()).Id;
+            await client.PlayerManager.ExecuteCommand(EquipCharacterCommand.Create(characterId, SlotNumber.First));
+            await client.PlayerManager.ExecuteCommand(new FinishSubscriptionCheatCommand(), false);
+            // The client's clock runs behind the server's by a request's latency.
+            for (var n = 0; client.PlayerManager.HasActiveSubscription() && n < 100; n++)
+                await Task.Delay(10);
+            Assert.False(client.PlayerManager.HasActiveSubscription());
+            Assert.True(client.PlayerManager.HasRentedItemsInDropTeams(null));
+
+            await client.PlayerManager.RemoveAllRentedItems();
+
+            Assert.False(client.PlayerManager.PlayerState.Characters.GetCharacter(characterId).IsEquipped());
+            Assert.False(client.PlayerManager.HasRentedItemsInDropTeams(null));
+        }
+
+        /// <summary>
+        /// C12: without a subscription the armory shows no rent, and a rent sent anyway is refused.
+        /// </summary>
+        [Fact]
+        public async Task RentIsRefusedWithoutSubscription()
+        {
+            var client = await MetaClient.SignIn();
+            var item = NotOwnedCharacter(client);
+            Assert.False(client.PlayerManager.IsRentAvailable(player => player.Characters, character => character.Description.Id == item.Id, out _, out _));
+
+            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(RentCharacterCommand.Create(item.Id)));
+
+            var state = await client.JasPlayerManager.Get(forceSync: true);
+            Assert.DoesNotContain(state.Characters, character => character.Description.Id == item.Id);
+        }
+
+        private static CharacterDescription NotOwnedCharacter(MetaClient client)
+        {
+            return client.PlayerManager.Config().Characters.Values.First(item => !item.Hidden && item.Prices.Count > 0 && item.Faction.HasValue);
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Characters;
+using Talvitec.Jas.Meta.Model.Commands;
+using Talvitec.Jas.Meta.Model.Upgrades;
+using Talvitec.Meta.Engine.Core.Commons;
+using Xunit;
+
+namespace TalvitecJas.Tests.Meta
+{
+    [Collection("Unity engine state")]
+    public class UpgradeTests
+    {
+        /// <summary>
+        /// C8: each level up to the last sent as UpgradeCharacterState sends it (the perk the
+        /// player picked only on a perk level): the character reaches its last level with the
+        /// picked perk, and every level's token and currency prices are taken.
+        /// </summary>
+        [Fact]
+        public async Task CharacterIsUpgradedToItsPerkAndPaysForEachLevel()
+        {
+            var client = await MetaClient.SignIn();
+            IUpgradableItem character = await BoughtUpgradableCharacter(client);
+            var description = character.UpgradableTrait.Description;
+            var picked = Maybe<int>.Some(description.PerksProgressions.Last().Branch);
+            var wallet = client.PlayerManager.PlayerState.Wallet;
+            while (!character.IsMaxLevelReached())
+            {
+                var entry = description.GetLevelEntry(character.Level() + 1);
+                foreach (var price in entry.Price)
+                    await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount));
+                var player = await client.PlayerManager.ExecuteCommand(UpgradeItemCommandV1.Create((Character)character,
+                    entry.Kind != UpgradeKind.Perk ? Maybe<int>.None : picked));
+                character = player.Characters.GetCharacter(((Character)character).Id);
+            }
+
+            var perkLevel = description.Entries.Last(entry => entry.Kind == UpgradeKind.Perk).Level;
+            Assert.Equal(picked, character.GetUpgradeBranch(perkLevel));
+            Assert.Equal(1, character.PerksLevels()[picked.Get()]);
+            Assert.All(description.Entries.SelectMany(entry => entry.Price), price =>
+                Assert.Equal(wallet.Get(price.Currency), client.PlayerManager.Wallet.Get(price.Currency)));
+        }
+
+        /// <summary>
+        /// C8: without the level's upgrade tokens the meta server refuses the upgrade and the
+        /// level stays.
+        /// </summary>
+        [Fact]
+        public async Task UpgradeIsRefusedWithoutTokens()
+        {
+            var client = await MetaClient.SignIn();
+            var character = await BoughtUpgradableCharacter(client);
+
+            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(UpgradeItemCommandV1.Create(character, Maybe<int>.None)));
+
+            var player = await client.JasPlayerManager.Get(forceSync: true);
+            Assert.Equal(character.Level(), player.Characters.GetCharacter(character.Id).Level());
+        }
+
+        /// <summary>
+        /// A character whose description has upgrade levels, bought in the armory.
+        /// </summary>
+        private static async Task<Character> BoughtUpgradableCharacter(MetaClient client)
+        {
+            var description = client.PlayerManager.Config().Characters.Values.First(item => item.Progression.Entries.Count > 0);
+            foreach (var price in description.Prices.Values)
+                await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount));
+            var player = await client.PlayerManager.ExecuteCommand(BuyCharacterCommand.Create(description.Id));
+            return player.Characters.Single(character => character.Description.Id == description.Id);
+        }
+    }
+}
