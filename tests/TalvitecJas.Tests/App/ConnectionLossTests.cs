@@ -29,6 +29,7 @@ using Talvitec.Meta.Engine.TestKit;
 using UnityEngine.EventSystems;
 using UnityEngine.LowLevel;
 using UnityEngine.UI;
+using TalvitecJas.Tests.Meta;
 using Xunit;
 
 namespace TalvitecJas.Tests.App
@@ -47,17 +48,7 @@ namespace TalvitecJas.Tests.App
         public async Task LostMetaConnectionShowsTheReconnectDialogAndRetriesOnItsButton()
         {
             var app = new AppContainer().Application;
-            var scripts = new NeoLuaScriptEngineFactory();
-            var commands = new CommandsExecutor();
-            commands.AddHandlersFrom(typeof(GatewayServer));
-            commands.AddDefaultHandlers();
-            var options = new TestKitGatewayTransportOptions
-            {
-                ConnectionTime = TimeSpan.Zero,
-                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
-                GameConfig = GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model,
-            };
-            var transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options);
+            var (transport, options) = MetaClient.Gateway();
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
             var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
             var jasPlayerManager = new JasPlayerManager(new AutoReconnectMetaApi(transport, gatewayClient, new PlayerManager(gatewayClient, cache)));

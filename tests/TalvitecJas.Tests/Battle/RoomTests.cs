@@ -35,6 +35,7 @@ using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
 using UnityEngine.Purchasing;
+using TalvitecJas.Tests.Meta;
 using Xunit;
 
 namespace TalvitecJas.Tests.Battle
@@ -88,18 +89,11 @@ namespace TalvitecJas.Tests.Battle
         /// <summary>Signs in over the in-memory gateway as LoginTests does, with the given game config.</summary>
         internal static async Task<(JasPlayerManager, JasPlayer)> SignIn(string gameConfigPath = null)
         {
-            var scripts = new NeoLuaScriptEngineFactory();
             var commands = new CommandsExecutor();
             commands.RegisterCommand<SaveGameResultCommand, RecordingSaveGameResultHandler>();
             commands.AddHandlersFrom(typeof(GatewayServer).Assembly.GetTypes().Where(t => t != typeof(SaveGameResultCommandHandler)));
             commands.AddDefaultHandlers();
-            var options = new TestKitGatewayTransportOptions
-            {
-                ConnectionTime = TimeSpan.Zero,
-                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
-                GameConfig = GameConfigFile.Load(gameConfigPath ?? WithBotDropTeam(), scripts).Model,
-            };
-            var transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options);
+            var (transport, _) = MetaClient.Gateway(gameConfigPath ?? WithBotDropTeam(), commands);
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
             var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
             var manager = new JasPlayerManager(new AutoReconnectMetaApi(transport, gatewayClient, new PlayerManager(gatewayClient, cache)));

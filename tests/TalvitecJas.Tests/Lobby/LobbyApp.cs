@@ -41,6 +41,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.LowLevel;
 using UnityEngine.UI;
+using TalvitecJas.Tests.Meta;
 using Xunit;
 using Zenject;
 
@@ -169,16 +170,7 @@ namespace TalvitecJas.Tests.Lobby
         /// <summary>InitializeMetaClientState.CreatePlayerManager and BindSquadManager over the in-memory gateway.</summary>
         private void BindMetaClient()
         {
-            var scripts = new NeoLuaScriptEngineFactory();
-            var commands = new CommandsExecutor();
-            commands.AddHandlersFrom(typeof(GatewayServer));
-            commands.AddDefaultHandlers();
-            Transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, new TestKitGatewayTransportOptions
-            {
-                ConnectionTime = TimeSpan.Zero,
-                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
-                GameConfig = GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model,
-            });
+            (Transport, _) = MetaClient.Gateway();
             var cache = new GameConfigCache(Path.Combine(UnityEngine.Application.persistentDataPath, "configs_cache"), GameEnvironmentKind.Local);
             var gatewayClient = new GatewayClient(Transport, JsonSerializer.Instance, cache);
             var playerManager = new PlayerManager(gatewayClient, cache);

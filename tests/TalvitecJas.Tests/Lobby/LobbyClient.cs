@@ -41,6 +41,7 @@ using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
 using UnityEngine;
+using TalvitecJas.Tests.Meta;
 using Xunit;
 using Zenject;
 
@@ -70,18 +71,8 @@ namespace TalvitecJas.Tests.Lobby
             Resources.RootFolder = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "..", "001_TalvitecJas", "Resources"));
             // A new device: its own prefs.
             Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-            var scripts = new NeoLuaScriptEngineFactory();
-            var commands = new CommandsExecutor();
-            commands.AddHandlersFrom(typeof(GatewayServer));
-            commands.AddDefaultHandlers();
-            var options = new TestKitGatewayTransportOptions
-            {
-                ConnectionTime = TimeSpan.Zero,
-                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
-                GameConfig = GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model,
-            };
             var client = new LobbyClient();
-            client.Transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options);
+            (client.Transport, _) = MetaClient.Gateway();
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
             client.GatewayClient = new GatewayClient(client.Transport, JsonSerializer.Instance, cache);
             client.LowLevelPlayerManager = new PlayerManager(client.GatewayClient, cache);

@@ -34,19 +34,32 @@ namespace TalvitecJas.Tests.Meta
         public JasPlayerManager JasPlayerManager { get; private set; }
         public PlayerManagerHighLevel PlayerManager { get; private set; }
 
-        public static async Task<MetaClient> SignIn()
+        /// <summary>
+        /// The in-memory gateway with the meta server's handlers (or the given commands) and the game
+        /// config that ships (or the one at the path), answering at once; its options stay open to change.
+        /// </summary>
+        public static (TestKitGatewayTransport, TestKitGatewayTransportOptions) Gateway(string gameConfigPath = null, CommandsExecutor commands = null)
         {
             var scripts = new NeoLuaScriptEngineFactory();
-            var commands = new CommandsExecutor();
-            commands.AddHandlersFrom(typeof(GatewayServer));
-            commands.AddDefaultHandlers();
+            if (commands == null)
+            {
+                commands = new CommandsExecutor();
+                commands.AddHandlersFrom(typeof(GatewayServer));
+                commands.AddDefaultHandlers();
+            }
+
             var options = new TestKitGatewayTransportOptions
             {
                 ConnectionTime = TimeSpan.Zero,
                 LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
-                GameConfig = GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model,
+                GameConfig = GameConfigFile.Load(gameConfigPath ?? GameConfigFile.DefaultPath, scripts).Model,
             };
-            var transport = new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options);
+            return (new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options), options);
+        }
+
+        public static async Task<MetaClient> SignIn()
+        {
+            var (transport, _) = Gateway();
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
             var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
             var client = new MetaClient();
