@@ -39,8 +39,13 @@ namespace TalvitecJas.Tests.Battle
             connection.Service();
             var ability = contexts.server.GetEntities()
                 .Single(e => e.hasAbility && e.hasParent && e.parent.Value == actor.spawnedCharacter.CharacterId);
-            // The client's request, as the room's replication of the client state leaves it on the ability.
-            void Request(uint number) { ability.ReplaceActivationRequest(number, 0u); connection.Service(); }
+            // The client's request, in the ability's state that the client sends; the room takes it on the next tick.
+            void Request(uint number)
+            {
+                WeaponTests.SendClientState(connection, ability.replicationId.Value, number,
+                    (ClientComponentsLookup.ActivationRequest, new ActivationRequestComponent { requestNumber = number }));
+                connection.Service();
+            }
 
             Request(1);
             Assert.True(ability.isActive);

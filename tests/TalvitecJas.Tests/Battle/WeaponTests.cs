@@ -18,17 +18,18 @@ namespace TalvitecJas.Tests.Battle
     [Collection("Unity engine state")]
     public class WeaponTests
     {
-        /// <summary>The client's actor state as ReplicateClientStateToServerSystem writes it: its frame and its shots' hits.</summary>
-        private static void SendClientState(IClientToServerConnection connection, ServerEntity actor, uint frame,
-                                            params (CcgEntityId source, CcgEntityId target, int damage)[] hits)
+        /// <summary>A client entity's state as ReplicateClientStateToServerSystem writes it: its components by index, in one part.</summary>
+        internal static void SendClientState(IClientToServerConnection connection, uint replicationId, uint frame,
+                                             params (int index, IReplicationComponent component)[] components)
         {
             var writer = new BitBufferSerializer(new NetStack.Serialization.BitBuffer(1024));
-            writer.WriteUInt(actor.replicationId.Value);
-            writer.WriteInt(ClientComponentsLookup.Time);
-            new TimeComponent { value = frame }.WriteTo(writer);
-            writer.WriteInt(ClientComponentsLookup.HitsAccumulator);
-            new HitsAccumulatorComponent { hits = hits.ToDictionary(hit => new ClientHitKey(frame, frame, hit.source, hit.target),
-                hit => new HitsAccumulatorComponent.HitsHolder { count = 1, damage = hit.damage }) }.WriteTo(writer);
+            writer.WriteUInt(replicationId);
+            foreach (var (index, component) in components)
+            {
+                writer.WriteInt(index);
+                component.WriteTo(writer);
+            }
+
             writer.WriteInt(-1);
             var message = NetSyncState.Get();
             message.channel = (byte)ReplicationKind.Public;
@@ -39,6 +40,16 @@ namespace TalvitecJas.Tests.Battle
             message.partsCount = message.partNumber = 1;
             connection.SendUnreliable(message);
             connection.Service();
+        }
+
+        /// <summary>The client's actor state: its frame and its shots' hits.</summary>
+        private static void SendClientState(IClientToServerConnection connection, ServerEntity actor, uint frame,
+                                            params (CcgEntityId source, CcgEntityId target, int damage)[] hits)
+        {
+            SendClientState(connection, actor.replicationId.Value, frame, (ClientComponentsLookup.Time, new TimeComponent { value = frame }),
+                (ClientComponentsLookup.HitsAccumulator, new HitsAccumulatorComponent { hits = hits.ToDictionary(
+                    hit => new ClientHitKey(frame, frame, hit.source, hit.target),
+                    hit => new HitsAccumulatorComponent.HitsHolder { count = 1, damage = hit.damage }) }));
         }
 
         /// <summary>The player's character spawned with the rifle the room builds from the uploaded meta, and the bots'.</summary>
