@@ -5,7 +5,8 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 /// The client context: the entities of the local battle view. TotalComponents must equal the number
 /// of names and types in ClientComponentsLookup, or Entitas rejects the ContextInfo. Like the server
 /// context it finds actors and entities by id. The unique components below (one entity each at most)
-/// get context-level accessors: the entity, its component, has/Set/Replace/Remove, or an is-flag.
+/// get context-level accessors: the entity, its component, has/Set and the Replace/Remove that
+/// callers use, or an is-flag.
 /// </summary>
 public sealed partial class ClientContext : Entitas.Context<ClientEntity>, Talvitec.Jas.Shared.CoreGameplay.Ecs.IUniversalContext<ClientEntity> {
 
@@ -41,24 +42,11 @@ public sealed partial class ClientContext : Entitas.Context<ClientEntity>, Talvi
     public ClientEntity SetAnalyticsClient(Talvitec.Analytics.Client.IAnalyticsClient newAnalyticsClient) {
         if (hasAnalyticsClient) {
             throw new Entitas.EntitasException("Could not set AnalyticsClient!\n" + this + " already has an entity with Talvitec.Jas.Shared.AnalyticsClientComponent!",
-                "You should check if the context already has a analyticsClientEntity before setting it or use context.ReplaceAnalyticsClient().");
+                "You should check if the context already has a analyticsClientEntity before setting it.");
         }
         var entity = CreateEntity();
         entity.AddAnalyticsClient(newAnalyticsClient);
         return entity;
-    }
-
-    public void ReplaceAnalyticsClient(Talvitec.Analytics.Client.IAnalyticsClient newAnalyticsClient) {
-        var entity = analyticsClientEntity;
-        if (entity == null) {
-            entity = SetAnalyticsClient(newAnalyticsClient);
-        } else {
-            entity.ReplaceAnalyticsClient(newAnalyticsClient);
-        }
-    }
-
-    public void RemoveAnalyticsClient() {
-        analyticsClientEntity.Destroy();
     }
 
     public ClientEntity bossHudVisibleEntity { get { return GetGroup(ClientMatcher.BossHudVisible).GetSingleEntity(); } }
@@ -83,51 +71,15 @@ public sealed partial class ClientContext : Entitas.Context<ClientEntity>, Talvi
     public ClientEntity SetCamera(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera.ICamera newCamera) {
         if (hasCamera) {
             throw new Entitas.EntitasException("Could not set Camera!\n" + this + " already has an entity with Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera.CameraComponent!",
-                "You should check if the context already has a cameraEntity before setting it or use context.ReplaceCamera().");
+                "You should check if the context already has a cameraEntity before setting it.");
         }
         var entity = CreateEntity();
         entity.AddCamera(newCamera);
         return entity;
     }
 
-    public void ReplaceCamera(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera.ICamera newCamera) {
-        var entity = cameraEntity;
-        if (entity == null) {
-            entity = SetCamera(newCamera);
-        } else {
-            entity.ReplaceCamera(newCamera);
-        }
-    }
-
     public void RemoveCamera() {
         cameraEntity.Destroy();
-    }
-
-    public ClientEntity contestZoneStateEntity { get { return GetGroup(ClientMatcher.ContestZoneState).GetSingleEntity(); } }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneStateComponent contestZoneState { get { return contestZoneStateEntity.contestZoneState; } }
-    public bool hasContestZoneState { get { return contestZoneStateEntity != null; } }
-
-    public ClientEntity SetContestZoneState(global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newEventCount, global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newStateSwitchTime, global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newTeamABlockedAreaCount, global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newTeamBBlockedAreaCount, global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneStateComponent.ZoneState newState) {
-        if (hasContestZoneState) {
-            throw new Entitas.EntitasException("Could not set ContestZoneState!\n" + this + " already has an entity with Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneStateComponent!",
-                "You should check if the context already has a contestZoneStateEntity before setting it or use context.ReplaceContestZoneState().");
-        }
-        var entity = CreateEntity();
-        entity.AddContestZoneState(newEventCount, newStateSwitchTime, newTeamABlockedAreaCount, newTeamBBlockedAreaCount, newState);
-        return entity;
-    }
-
-    public void ReplaceContestZoneState(global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newEventCount, global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newStateSwitchTime, global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newTeamABlockedAreaCount, global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newTeamBBlockedAreaCount, global::Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneStateComponent.ZoneState newState) {
-        var entity = contestZoneStateEntity;
-        if (entity == null) {
-            entity = SetContestZoneState(newEventCount, newStateSwitchTime, newTeamABlockedAreaCount, newTeamBBlockedAreaCount, newState);
-        } else {
-            entity.ReplaceContestZoneState(newEventCount, newStateSwitchTime, newTeamABlockedAreaCount, newTeamBBlockedAreaCount, newState);
-        }
-    }
-
-    public void RemoveContestZoneState() {
-        contestZoneStateEntity.Destroy();
     }
 
     public ClientEntity gameEntity { get { return GetGroup(ClientMatcher.Game).GetSingleEntity(); } }
@@ -153,10 +105,6 @@ public sealed partial class ClientContext : Entitas.Context<ClientEntity>, Talvi
         }
     }
 
-    public void RemoveGame() {
-        gameEntity.Destroy();
-    }
-
     public ClientEntity localPlayerEntity { get { return GetGroup(ClientMatcher.LocalPlayer).GetSingleEntity(); } }
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent localPlayer { get { return localPlayerEntity.localPlayer; } }
     public bool hasLocalPlayer { get { return localPlayerEntity != null; } }
@@ -180,10 +128,6 @@ public sealed partial class ClientContext : Entitas.Context<ClientEntity>, Talvi
         }
     }
 
-    public void RemoveLocalPlayer() {
-        localPlayerEntity.Destroy();
-    }
-
     public ClientEntity replicationManagerEntity { get { return GetGroup(ClientMatcher.ReplicationManager).GetSingleEntity(); } }
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent replicationManager { get { return replicationManagerEntity.replicationManager; } }
     public bool hasReplicationManager { get { return replicationManagerEntity != null; } }
@@ -191,24 +135,11 @@ public sealed partial class ClientContext : Entitas.Context<ClientEntity>, Talvi
     public ClientEntity SetReplicationManager(uint newLastSyncId) {
         if (hasReplicationManager) {
             throw new Entitas.EntitasException("Could not set ReplicationManager!\n" + this + " already has an entity with Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent!",
-                "You should check if the context already has a replicationManagerEntity before setting it or use context.ReplaceReplicationManager().");
+                "You should check if the context already has a replicationManagerEntity before setting it.");
         }
         var entity = CreateEntity();
         entity.AddReplicationManager(newLastSyncId);
         return entity;
-    }
-
-    public void ReplaceReplicationManager(uint newLastSyncId) {
-        var entity = replicationManagerEntity;
-        if (entity == null) {
-            entity = SetReplicationManager(newLastSyncId);
-        } else {
-            entity.ReplaceReplicationManager(newLastSyncId);
-        }
-    }
-
-    public void RemoveReplicationManager() {
-        replicationManagerEntity.Destroy();
     }
 
     public ClientEntity serverStateReceivedEntity { get { return GetGroup(ClientMatcher.ServerStateReceived).GetSingleEntity(); } }
@@ -233,24 +164,11 @@ public sealed partial class ClientContext : Entitas.Context<ClientEntity>, Talvi
     public ClientEntity SetSoundService(ISoundService newValue) {
         if (hasSoundService) {
             throw new Entitas.EntitasException("Could not set SoundService!\n" + this + " already has an entity with Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.SoundServiceComponent!",
-                "You should check if the context already has a soundServiceEntity before setting it or use context.ReplaceSoundService().");
+                "You should check if the context already has a soundServiceEntity before setting it.");
         }
         var entity = CreateEntity();
         entity.AddSoundService(newValue);
         return entity;
-    }
-
-    public void ReplaceSoundService(ISoundService newValue) {
-        var entity = soundServiceEntity;
-        if (entity == null) {
-            entity = SetSoundService(newValue);
-        } else {
-            entity.ReplaceSoundService(newValue);
-        }
-    }
-
-    public void RemoveSoundService() {
-        soundServiceEntity.Destroy();
     }
 
     public ClientEntity systemTimeEntity { get { return GetGroup(ClientMatcher.SystemTime).GetSingleEntity(); } }
@@ -274,9 +192,5 @@ public sealed partial class ClientContext : Entitas.Context<ClientEntity>, Talvi
         } else {
             entity.ReplaceSystemTime(newFrame, newTotal, newDelta);
         }
-    }
-
-    public void RemoveSystemTime() {
-        systemTimeEntity.Destroy();
     }
 }

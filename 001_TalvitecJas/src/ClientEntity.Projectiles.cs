@@ -5,15 +5,6 @@
 public sealed partial class ClientEntity {
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ProjectileNextPositionComponent projectileNextPosition { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ProjectileNextPositionComponent)GetComponent(ClientComponentsLookup.ProjectileNextPosition); } }
-    public bool hasProjectileNextPosition { get { return HasComponent(ClientComponentsLookup.ProjectileNextPosition); } }
-
-    public void AddProjectileNextPosition(UnityEngine.Vector3 newPosition, bool newOrientationChanged) {
-        var index = ClientComponentsLookup.ProjectileNextPosition;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ProjectileNextPositionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ProjectileNextPositionComponent));
-        component.position = newPosition;
-        component.orientationChanged = newOrientationChanged;
-        AddComponent(index, component);
-    }
 
     public void ReplaceProjectileNextPosition(UnityEngine.Vector3 newPosition, bool newOrientationChanged) {
         var index = ClientComponentsLookup.ProjectileNextPosition;
@@ -23,20 +14,8 @@ public sealed partial class ClientEntity {
         ReplaceComponent(index, component);
     }
 
-    public void RemoveProjectileNextPosition() {
-        RemoveComponent(ClientComponentsLookup.ProjectileNextPosition);
-    }
-
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ProjectileRotationComponent projectileRotation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ProjectileRotationComponent)GetComponent(ClientComponentsLookup.ProjectileRotation); } }
     public bool hasProjectileRotation { get { return HasComponent(ClientComponentsLookup.ProjectileRotation); } }
-
-    public void AddProjectileRotation(UnityEngine.Transform newTransform, float newSpeed) {
-        var index = ClientComponentsLookup.ProjectileRotation;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ProjectileRotationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ProjectileRotationComponent));
-        component.transform = newTransform;
-        component.speed = newSpeed;
-        AddComponent(index, component);
-    }
 
     public void ReplaceProjectileRotation(UnityEngine.Transform newTransform, float newSpeed) {
         var index = ClientComponentsLookup.ProjectileRotation;
@@ -63,20 +42,6 @@ public sealed partial class ClientEntity {
         AddComponent(index, component);
     }
 
-    public void ReplaceProjectile(uint newId, uint newNumber, Talvitec.Jas.Shared.CoreGameplay.CcgActorId newOwnerId, Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newCharacterId) {
-        var index = ClientComponentsLookup.Projectile;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileComponent));
-        component.id = newId;
-        component.number = newNumber;
-        component.ownerId = newOwnerId;
-        component.characterId = newCharacterId;
-        ReplaceComponent(index, component);
-    }
-
-    public void RemoveProjectile() {
-        RemoveComponent(ClientComponentsLookup.Projectile);
-    }
-
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileDynamicSpeedComponent projectileDynamicSpeed { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileDynamicSpeedComponent)GetComponent(ClientComponentsLookup.ProjectileDynamicSpeed); } }
     public bool hasProjectileDynamicSpeed { get { return HasComponent(ClientComponentsLookup.ProjectileDynamicSpeed); } }
 
@@ -90,39 +55,17 @@ public sealed partial class ClientEntity {
         AddComponent(index, component);
     }
 
-    public void ReplaceProjectileDynamicSpeed(System.Func<float, float> newSpeedFunc, float newStartSpeed, float newEndSpeed, float newSpeedChangeTime) {
-        var index = ClientComponentsLookup.ProjectileDynamicSpeed;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileDynamicSpeedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileDynamicSpeedComponent));
-        component.speedFunc = newSpeedFunc;
-        component.startSpeed = newStartSpeed;
-        component.endSpeed = newEndSpeed;
-        component.speedChangeTime = newSpeedChangeTime;
-        ReplaceComponent(index, component);
-    }
-
     public void RemoveProjectileDynamicSpeed() {
         RemoveComponent(ClientComponentsLookup.ProjectileDynamicSpeed);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileLifecycleComponent projectileLifecycle { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileLifecycleComponent)GetComponent(ClientComponentsLookup.ProjectileLifecycle); } }
-    public bool hasProjectileLifecycle { get { return HasComponent(ClientComponentsLookup.ProjectileLifecycle); } }
 
     public void AddProjectileLifecycle(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.IProjectileLifeCycle newLifeCycle) {
         var index = ClientComponentsLookup.ProjectileLifecycle;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileLifecycleComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileLifecycleComponent));
         component.lifeCycle = newLifeCycle;
         AddComponent(index, component);
-    }
-
-    public void ReplaceProjectileLifecycle(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.IProjectileLifeCycle newLifeCycle) {
-        var index = ClientComponentsLookup.ProjectileLifecycle;
-        var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileLifecycleComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileLifecycleComponent));
-        component.lifeCycle = newLifeCycle;
-        ReplaceComponent(index, component);
-    }
-
-    public void RemoveProjectileLifecycle() {
-        RemoveComponent(ClientComponentsLookup.ProjectileLifecycle);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileShootingComponent projectileShooting { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileShootingComponent)GetComponent(ClientComponentsLookup.ProjectileShooting); } }

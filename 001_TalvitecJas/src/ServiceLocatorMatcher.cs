@@ -133,27 +133,4 @@ public sealed class ServiceLocatorMatcher
             return _matcherHierarchyLocator;
         }
     }
-
-    /// <summary>
-    /// Indices passed here must be ServiceLocatorComponentsLookup constants.
-    /// </summary>
-    public static IAllOfMatcher<ServiceLocatorEntity> AllOf(params int[] indices)
-    {
-        return Matcher<ServiceLocatorEntity>.AllOf(indices);
-    }
-
-    public static IAllOfMatcher<ServiceLocatorEntity> AllOf(params IMatcher<ServiceLocatorEntity>[] matchers)
-    {
-        return Matcher<ServiceLocatorEntity>.AllOf(matchers);
-    }
-
-    public static IAnyOfMatcher<ServiceLocatorEntity> AnyOf(params int[] indices)
-    {
-        return Matcher<ServiceLocatorEntity>.AnyOf(indices);
-    }
-
-    public static IAnyOfMatcher<ServiceLocatorEntity> AnyOf(params IMatcher<ServiceLocatorEntity>[] matchers)
-    {
-        return Matcher<ServiceLocatorEntity>.AnyOf(matchers);
-    }
 }

@@ -19,8 +19,6 @@ namespace NetStack.Serialization
         /// <summary>The number of bytes the packed bits take (what ToArray writes).</summary>
         public int Length => (nextPosition + 7) >> 3;
 
-        public bool IsFinished => readPosition >= nextPosition;
-
         public void Clear()
         {
             nextPosition = 0;
@@ -48,13 +46,6 @@ namespace NetStack.Serialization
 
         public uint Read(int numBits)
         {
-            var result = Peek(numBits);
-            readPosition += numBits;
-            return result;
-        }
-
-        public uint Peek(int numBits)
-        {
             if (numBits < 1 || numBits > 32) throw new ArgumentOutOfRangeException(nameof(numBits));
             if (readPosition + numBits > nextPosition)
                 throw new InvalidOperationException("Read past the end of the bit buffer");
@@ -63,6 +54,7 @@ namespace NetStack.Serialization
             var scratch = (ulong)chunks[index];
             if (index + 1 < chunks.Length) scratch |= (ulong)chunks[index + 1] << 32;
             var mask = numBits == 32 ? uint.MaxValue : (1u << numBits) - 1u;
+            readPosition += numBits;
             return (uint)(scratch >> used) & mask;
         }
 

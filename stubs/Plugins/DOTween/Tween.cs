@@ -72,12 +72,6 @@ namespace DG.Tweening
             TweenManager.Remove(this);
         }
 
-        internal void Rewind()
-        {
-            m_IsComplete = false;
-            Goto(0f);
-        }
-
         /// <param name="easedProgress">The eased progress of the current loop, 0..1.</param>
         /// <param name="increments">How many whole changes to add (incremental loops).</param>
         internal abstract void Apply(float easedProgress, int increments);

@@ -45,14 +45,6 @@ namespace Firebase.Analytics
             }
         }
 
-        public static string GetUserProperty(string name)
-        {
-            lock (SyncRoot)
-            {
-                return UserProperties.TryGetValue(name, out var value) ? value : null;
-            }
-        }
-
         public static void LogEvent(string name)
         {
             LogEvent(name, new Parameter[0]);

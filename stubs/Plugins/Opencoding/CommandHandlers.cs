@@ -11,24 +11,17 @@ namespace Opencoding.CommandHandlerSystem
 {
     public static class CommandHandlers
     {
-        private static readonly Dictionary<string, (Delegate Handler, string Description)> Handlers =
+        private static readonly Dictionary<string, Delegate> Handlers =
             new(StringComparer.OrdinalIgnoreCase);
-
-        public static IEnumerable<string> CommandNames => Handlers.Keys;
 
         public static void RegisterCommandHandler(Delegate handler, string commandName, string description)
         {
-            Handlers[commandName] = (handler, description);
+            Handlers[commandName] = handler;
         }
 
         public static void UnregisterCommandHandler(string commandName)
         {
             Handlers.Remove(commandName);
-        }
-
-        public static string GetDescription(string commandName)
-        {
-            return Handlers.TryGetValue(commandName, out var entry) ? entry.Description : null;
         }
 
         /// <summary>
@@ -42,10 +35,10 @@ namespace Opencoding.CommandHandlerSystem
             if (tokens.Count == 0)
                 throw new ArgumentException("Empty command line", nameof(line));
 
-            if (!Handlers.TryGetValue(tokens[0], out var entry))
+            if (!Handlers.TryGetValue(tokens[0], out var handler))
                 throw new KeyNotFoundException($"Unknown command '{tokens[0]}'");
 
-            var parameters = entry.Handler.Method.GetParameters();
+            var parameters = handler.Method.GetParameters();
             var args = tokens.Skip(1).ToArray();
             if (args.Length != parameters.Length)
                 throw new ArgumentException(
@@ -57,7 +50,7 @@ namespace Opencoding.CommandHandlerSystem
                 values[i] = Convert(args[i], parameters[i].ParameterType);
             }
 
-            entry.Handler.DynamicInvoke(values);
+            handler.DynamicInvoke(values);
         }
 
         private static object Convert(string value, Type type)

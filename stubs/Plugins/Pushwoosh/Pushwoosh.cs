@@ -47,14 +47,6 @@ public class Pushwoosh
         OnRegisteredForPushNotifications?.Invoke(PushToken);
     }
 
-    /// <summary>
-    /// Hands a push payload to the subscribers, as the device does when a push arrives.
-    /// </summary>
-    public void ReceivePushNotification(string payload)
-    {
-        OnPushNotificationsReceived?.Invoke(payload);
-    }
-
     public void SetUserId(string userId)
     {
         UserId = userId;

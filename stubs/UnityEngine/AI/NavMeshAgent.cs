@@ -19,10 +19,6 @@ namespace UnityEngine.AI
 
         public float height { get; set; } = 2f;
 
-        public float baseOffset { get; set; }
-
-        public bool autoBraking { get; set; } = true;
-
         public bool autoTraverseOffMeshLink { get; set; } = true;
 
         public bool updatePosition { get; set; } = true;
@@ -31,23 +27,15 @@ namespace UnityEngine.AI
 
         public bool updateUpAxis { get; set; } = true;
 
-        public bool isStopped { get; set; }
-
         public int areaMask { get; set; } = NavMesh.AllAreas;
 
-        public int avoidancePriority { get; set; } = 50;
-
         public Vector3 velocity { get; set; }
-
-        public Vector3 desiredVelocity => Vector3.zero;
 
         public Vector3 destination { get; set; }
 
         public bool isOnNavMesh => false;
 
         public bool hasPath => m_Path.corners.Length > 0;
-
-        public bool pathPending => false;
 
         public Vector3 pathEndPosition => hasPath ? m_Path.corners[m_Path.corners.Length - 1] : transform.position;
 
@@ -77,21 +65,7 @@ namespace UnityEngine.AI
             return NavMesh.CalculatePath(transform.position, target, areaMask, m_Path);
         }
 
-        public bool SetPath(NavMeshPath path)
-        {
-            m_Path = path;
-            return path.status != NavMeshPathStatus.PathInvalid;
-        }
-
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path) => NavMesh.CalculatePath(transform.position, targetPosition, areaMask, path);
-
-        public void ResetPath() => m_Path.ClearCorners();
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            return false;
-        }
 
         public void Move(Vector3 offset) => transform.position += offset;
     }

@@ -8,12 +8,5 @@ namespace UnityEngine.AI
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
 
         public void ClearCorners() => corners = new Vector3[0];
-
-        public int GetCornersNonAlloc(Vector3[] results)
-        {
-            var count = Mathf.Min(results.Length, corners.Length);
-            System.Array.Copy(corners, results, count);
-            return count;
-        }
     }
 }

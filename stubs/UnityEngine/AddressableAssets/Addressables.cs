@@ -17,7 +17,6 @@ namespace UnityEngine.AddressableAssets
             None = 0,
             UseFirst = 0,
             Union = 1,
-            Intersection = 2,
         }
 
         public static AsyncOperationHandle<object> InitializeAsync(bool autoReleaseHandle)

@@ -13,15 +13,11 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
 
-        public bool playAutomatically { get; set; } = true;
-
         public WrapMode wrapMode { get; set; }
 
         public bool isPlaying => m_States.Any(s => s.enabled);
 
         public AnimationState this[string name] => m_States.FirstOrDefault(s => s.name == name);
-
-        public int GetClipCount() => m_States.Count;
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -30,8 +26,6 @@ namespace UnityEngine
         }
 
         public void RemoveClip(string clipName) => m_States.RemoveAll(s => s.name == clipName);
-
-        public AnimationClip GetClip(string name) => this[name]?.clip;
 
         public bool Play() => clip != null && Play(clip.name);
 

@@ -5,13 +5,9 @@ namespace UnityEngine
     {
         public float length { get; set; }
 
-        public float frameRate { get; set; } = 60f;
-
         public WrapMode wrapMode { get; set; }
 
         public bool legacy { get; set; }
-
-        public bool isLooping => wrapMode == WrapMode.Loop;
 
         public bool empty => length <= 0f;
     }

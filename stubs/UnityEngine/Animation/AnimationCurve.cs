@@ -80,17 +80,6 @@ namespace UnityEngine
             return m_Keys.Count - 1;
         }
 
-        public int MoveKey(int index, Keyframe key)
-        {
-            m_Keys.RemoveAt(index);
-            var result = AddKey(key);
-            return result;
-        }
-
-        public void RemoveKey(int index) => m_Keys.RemoveAt(index);
-
-        public void ClearKeys() => m_Keys.Clear();
-
         public float Evaluate(float time)
         {
             var count = m_Keys.Count;

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Animator: the parameters (floats, ints, bools, triggers by name hash), layer weights and the
 // current state per layer, advanced by the frame loop. The state machine's graph is art and is not rebuilt: states change
 // only by Play/CrossFade, and StateMachineBehaviours added with AddBehaviour are told of each change.
-using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine.LowLevel;
@@ -19,31 +18,11 @@ namespace UnityEngine
         private readonly Dictionary<int, AnimatorStateInfo> m_States = new Dictionary<int, AnimatorStateInfo>();
         private readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-
         public float speed { get; set; } = 1f;
-
-        public bool applyRootMotion { get; set; }
-
-        public bool keepAnimatorStateOnDisable { get; set; }
-
-        public bool fireEvents { get; set; } = true;
-
-        public AnimatorCullingMode cullingMode { get; set; }
-
-        public AnimatorUpdateMode updateMode { get; set; }
 
         public Avatar avatar { get; set; }
 
-        public bool isInitialized => true;
-
-        public bool hasBoundPlayables => runtimeAnimatorController != null;
-
-        public int layerCount => m_Layers.Count;
-
         public Vector3 deltaPosition => Vector3.zero;
-
-        public Quaternion deltaRotation => Quaternion.identity;
 
         public static int StringToHash(string name)
         {
@@ -98,19 +77,7 @@ namespace UnityEngine
 
         public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
 
-        public void Rebind()
-        {
-            m_Floats.Clear();
-            m_Ints.Clear();
-            m_Bools.Clear();
-            m_States.Clear();
-        }
-
         public int GetLayerIndex(string layerName) => m_Layers.IndexOf(layerName);
-
-        public string GetLayerName(int layerIndex) => m_Layers[layerIndex];
-
-        public float GetLayerWeight(int layerIndex) => m_LayerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1f : 0f;
 
         public void SetLayerWeight(int layerIndex, float weight) => m_LayerWeights[layerIndex] = weight;
 
@@ -118,19 +85,9 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => m_States.TryGetValue(layerIndex, out var s) ? s : default;
 
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
-
-        public bool IsInTransition(int layerIndex) => false;
-
         public void GetCurrentAnimatorClipInfo(int layerIndex, List<AnimatorClipInfo> clips) => clips.Clear();
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[0];
-
-        public int GetCurrentAnimatorClipInfoCount(int layerIndex) => 0;
-
-        public T GetBehaviour<T>() where T : StateMachineBehaviour => m_Behaviours.Find(b => b is T) as T;
-
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour => m_Behaviours.FindAll(b => b is T).ConvertAll(b => (T)b).ToArray();
 
         /// <summary>Attaches a state machine script (the controller asset holds them in Unity).</summary>
         public void AddBehaviour(StateMachineBehaviour behaviour) => m_Behaviours.Add(behaviour);
@@ -147,9 +104,6 @@ namespace UnityEngine
             m_States[index] = state;
             foreach (var b in m_Behaviours.ToArray()) b.OnStateEnter(this, state, index);
         }
-
-        public void PlayInFixedTime(int stateNameHash, int layer = -1, float fixedTime = float.NegativeInfinity)
-            => Play(stateNameHash, layer, float.IsNegativeInfinity(fixedTime) ? 0f : fixedTime);
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
             => Play(StringToHash(stateName), layer, normalizedTimeOffset);

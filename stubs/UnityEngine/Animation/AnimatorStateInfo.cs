@@ -10,20 +10,12 @@ namespace UnityEngine
 
         public int shortNameHash => m_Name;
 
-        public int fullPathHash => m_Name;
-
-        public int nameHash => m_Name;
-
         public float normalizedTime => m_Length > 0f ? m_Time / m_Length : m_Time;
 
         public float length => m_Length;
 
         public float speed => m_Speed;
 
-        public float speedMultiplier => 1f;
-
         public bool loop => false;
-
-        public bool IsName(string name) => Animator.StringToHash(name) == m_Name;
     }
 }

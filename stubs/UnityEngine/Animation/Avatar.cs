@@ -4,7 +4,5 @@ namespace UnityEngine
     public class Avatar : Object
     {
         public bool isValid => true;
-
-        public bool isHuman { get; set; }
     }
 }

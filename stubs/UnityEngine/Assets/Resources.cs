@@ -113,7 +113,7 @@ namespace UnityEngine
             return file != null && file.EndsWith(".prefab.json", StringComparison.Ordinal) ? (GameObject)Load(path, typeof(GameObject)) : null;
         }
 
-                /// <summary>
+        /// <summary>
         /// An Addressables asset: as Load (also asked for by an interface of its class), but data that has no file is a
         /// blank instance instead of null.
         /// </summary>

@@ -22,15 +22,7 @@ namespace UnityEngine
 
         public static event Func<bool> wantsToQuit;
 
-        public static event Action<bool> focusChanged;
-
-        public static event LowMemoryCallback lowMemory;
-
-        public delegate void LowMemoryCallback();
-
         public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
-
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 
         public static string persistentDataPath
         {
@@ -44,25 +36,15 @@ namespace UnityEngine
             set => s_PersistentDataPath = value;
         }
 
-        public static string temporaryCachePath => Path.Combine(persistentDataPath, "Cache");
-
         public static string productName { get; set; } = "Game";
-
-        public static string companyName { get; set; } = "Company";
 
         public static string identifier { get; set; } = "com.company.game";
 
         public static string version { get; set; } = "1.0.0";
 
-        public static string unityVersion => "2021.3.0f1";
-
         public static bool isEditor => false;
 
         public static bool isPlaying => true;
-
-        public static bool isFocused { get; internal set; } = true;
-
-        public static bool isBatchMode => true;
 
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
@@ -73,10 +55,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
         public static int targetFrameRate { get; set; } = -1;
-
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-
-        public static string absoluteURL => string.Empty;
 
         /// <summary>The URLs that OpenURL was asked to open (there is no browser here).</summary>
         public static List<string> openedUrls { get; } = new List<string>();
@@ -113,13 +91,5 @@ namespace UnityEngine
             logMessageReceived?.Invoke(condition, stackTrace, type);
             logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
         }
-
-        internal static void RaiseFocus(bool focused)
-        {
-            isFocused = focused;
-            focusChanged?.Invoke(focused);
-        }
-
-        internal static void RaiseLowMemory() => lowMemory?.Invoke();
     }
 }

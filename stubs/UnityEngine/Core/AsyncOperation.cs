@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public float progress { get; internal set; }
 
-        public bool allowSceneActivation { get; set; } = true;
-
         public int priority { get; set; }
 
         public event Action<AsyncOperation> completed

@@ -235,13 +235,5 @@ namespace UnityEngine
             }
             return EngineLoop.AllGameObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-            => EngineLoop.AllGameObjects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-            => EngineLoop.AllGameObjects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
     }
 }

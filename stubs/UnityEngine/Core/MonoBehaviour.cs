@@ -12,9 +12,6 @@ namespace UnityEngine
         internal bool m_Started;
         internal bool m_OnEnableSent;
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
-        private readonly List<KeyValuePair<string, Coroutine>> m_Invokes = new List<KeyValuePair<string, Coroutine>>();
-
-        public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -46,18 +43,12 @@ namespace UnityEngine
                 if (co.Runs(routine)) EngineLoop.StopCoroutine(co);
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (var co in m_Coroutines.ToArray()) EngineLoop.StopCoroutine(co);
-        }
-
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             if (m_GameObject == null || !m_GameObject.activeInHierarchy) return;
-            var co = EngineLoop.StartCoroutine(this, InvokeRoutine(methodName, time, repeatRate));
-            if (co != null && !co.m_Done) m_Invokes.Add(new KeyValuePair<string, Coroutine>(methodName, co));
+            EngineLoop.StartCoroutine(this, InvokeRoutine(methodName, time, repeatRate));
         }
 
         private IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
@@ -72,26 +63,6 @@ namespace UnityEngine
                 else yield return null;
             }
         }
-
-        public void CancelInvoke()
-        {
-            foreach (var p in m_Invokes) EngineLoop.StopCoroutine(p.Value);
-            m_Invokes.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            foreach (var p in m_Invokes.ToArray())
-            {
-                if (p.Key != methodName) continue;
-                EngineLoop.StopCoroutine(p.Value);
-                m_Invokes.Remove(p);
-            }
-        }
-
-        public bool IsInvoking() => m_Invokes.Exists(p => !p.Value.m_Done);
-
-        public bool IsInvoking(string methodName) => m_Invokes.Exists(p => p.Key == methodName && !p.Value.m_Done);
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -100,10 +100,6 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 
-        public static T FindAnyObjectByType<T>() where T : Object => FindObjectOfType<T>();
-
-        public static T FindFirstObjectByType<T>() where T : Object => FindObjectOfType<T>();
-
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
 
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object

@@ -11,6 +11,5 @@ namespace UnityEngine
         Android = 11,
         LinuxPlayer = 13,
         LinuxEditor = 16,
-        WebGLPlayer = 17,
     }
 }

@@ -31,20 +31,12 @@ namespace UnityEngine
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         public static float timeScale { get; set; } = 1f;
 
         public static int frameCount { get; internal set; }
 
-        public static int captureFramerate { get; set; }
-
         public static float realtimeSinceStartup => (float)s_Clock.Elapsed.TotalSeconds;
-
-        public static double realtimeSinceStartupAsDouble => s_Clock.Elapsed.TotalSeconds;
-
-        public static double timeAsDouble => time;
     }
 }

@@ -26,10 +26,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() => Listeners.Clear();
 
-        public int GetPersistentEventCount() => 0;
-
-        internal int ListenerCount => Listeners.Count;
-
         internal void InvokeAll(Action<Delegate> call)
         {
             foreach (var listener in Listeners.ToArray())

@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         None = 0,
         Locked = 1,
-        Confined = 2,
     }
 }

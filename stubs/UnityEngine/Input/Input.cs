@@ -15,23 +15,9 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
-        public static Vector2 mouseScrollDelta { get; set; }
-
-        public static bool multiTouchEnabled { get; set; } = true;
-
-        public static bool touchSupported { get; set; } = true;
-
-        public static bool anyKey => s_Held.Count > 0;
-
-        public static bool anyKeyDown => s_DownFrame.Values.Any(f => f == Time.frameCount);
-
-        public static string inputString { get; set; } = string.Empty;
-
         public static int touchCount => s_Touches.Length;
 
         public static Touch[] touches => (Touch[])s_Touches.Clone();
-
-        public static Touch GetTouch(int index) => s_Touches[index];
 
         public static bool GetKey(KeyCode key) => s_Held.Contains(key);
 
@@ -51,11 +37,7 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 
-        public static bool GetButton(string buttonName) => GetAxisRaw(buttonName) != 0f;
-
         public static float GetAxis(string axisName) => s_Axes.TryGetValue(axisName, out var v) ? v : 0f;
-
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
         private static KeyCode KeyFromName(string name)
         {
@@ -72,8 +54,6 @@ namespace UnityEngine
         }
 
         public static void SetMouseButton(int button, bool held) => SetKey(KeyCode.Mouse0 + button, held);
-
-        public static void SetAxis(string axisName, float value) => s_Axes[axisName] = value;
 
         public static void SetTouches(params Touch[] touches) => s_Touches = touches ?? new Touch[0];
     }

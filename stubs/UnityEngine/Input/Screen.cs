@@ -7,21 +7,11 @@ namespace UnityEngine
 
         public static int height { get; set; } = 1080;
 
-        public static float dpi { get; set; } = 326f;
-
         public static bool fullScreen { get; set; } = true;
 
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
 
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-
-        public static bool autorotateToPortrait { get; set; }
-
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-
-        public static bool autorotateToLandscapeRight { get; set; } = true;
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 

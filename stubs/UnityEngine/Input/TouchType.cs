@@ -4,7 +4,5 @@ namespace UnityEngine
     public enum TouchType
     {
         Direct = 0,
-        Indirect = 1,
-        Stylus = 2,
     }
 }

@@ -6,9 +6,5 @@ namespace Unity.Jobs
         public bool IsCompleted => true;
 
         public void Complete() { }
-
-        public static void ScheduleBatchedJobs() { }
-
-        public static JobHandle CombineDependencies(JobHandle job0, JobHandle job1) => default;
     }
 }

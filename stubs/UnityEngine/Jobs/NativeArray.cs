@@ -21,8 +21,6 @@ namespace Unity.Collections
             m_Buffer = (T[])array.Clone();
         }
 
-        public bool IsCreated => m_Buffer != null;
-
         public int Length => Buffer.Length;
 
         private T[] Buffer => m_Buffer ?? throw new ObjectDisposedException("The NativeArray has been deallocated");

@@ -39,8 +39,6 @@ namespace UnityEngine
             Encapsulate(bounds.center + bounds.extents);
         }
 
-        public void Expand(float amount) => m_Extents += new Vector3(amount, amount, amount) * 0.5f;
-
         public bool Contains(Vector3 point)
         {
             var mn = min;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Random: a seedable pseudo-random source with Unity's ranges (float max inclusive, int max exclusive).
+// Stand-in for UnityEngine.Random: a pseudo-random source with Unity's ranges (float max inclusive, int max exclusive).
 using System;
 
 namespace UnityEngine
@@ -6,8 +6,6 @@ namespace UnityEngine
     public class Random
     {
         private static System.Random s_Random = new System.Random();
-
-        public static void InitState(int seed) => s_Random = new System.Random(seed);
 
         public static float value => (float)s_Random.NextDouble();
 
@@ -41,7 +39,5 @@ namespace UnityEngine
         public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0);
 
         public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
-
-        public static Color ColorHSV() => Color.HSVToRGB(value, value, value);
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         Unknown = 0,
         Charging = 1,
-        Discharging = 2,
-        NotCharging = 3,
         Full = 4,
     }
 }

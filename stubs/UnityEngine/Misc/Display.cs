@@ -13,10 +13,6 @@ namespace UnityEngine
 
         public int systemHeight => Screen.height;
 
-        public int renderingWidth => Screen.width;
-
-        public int renderingHeight => Screen.height;
-
         public bool active => true;
 
         public void Activate() { }

@@ -19,12 +19,6 @@ namespace UnityEngine
 
         public bool control { get; set; }
 
-        public bool alt { get; set; }
-
-        public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
-
-        public bool isMouse => type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag;
-
         public void Use() => type = EventType.Used;
     }
 }

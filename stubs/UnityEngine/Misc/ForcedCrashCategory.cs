@@ -4,8 +4,6 @@ namespace UnityEngine.Diagnostics
     public enum ForcedCrashCategory
     {
         AccessViolation = 0,
-        FatalError = 1,
         Abort = 2,
-        PureVirtualFunction = 3,
     }
 }

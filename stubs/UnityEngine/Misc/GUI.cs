@@ -25,8 +25,6 @@ namespace UnityEngine
 
         public static Color backgroundColor { get; set; } = Color.white;
 
-        public static Color contentColor { get; set; } = Color.white;
-
         public static bool enabled { get; set; } = true;
 
         public static int depth { get; set; }
@@ -74,8 +72,6 @@ namespace UnityEngine
         public static void DragWindow() { }
 
         public static void SetNextControlName(string name) => s_NextControlName = name;
-
-        public static string GetNameOfFocusedControl() => focusedControl ?? string.Empty;
 
         public static void FocusControl(string name) => focusedControl = name;
 

@@ -19,8 +19,6 @@ namespace UnityEngine
 
         public static void Space(float pixels) { }
 
-        public static void FlexibleSpace() { }
-
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
 
         public static void EndHorizontal() { }
@@ -28,14 +26,6 @@ namespace UnityEngine
         public static void BeginVertical(params GUILayoutOption[] options) { }
 
         public static void EndVertical() { }
-
-        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) => scrollPosition;
-
-        public static void EndScrollView() { }
-
-        public static void BeginArea(Rect screenRect) { }
-
-        public static void EndArea() { }
 
         public static GUILayoutOption Width(float width) => new GUILayoutOption("Width", width);
 

@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public GUIStyle label { get; set; } = new GUIStyle();
 
-        public GUIStyle textField { get; set; } = new GUIStyle();
-
         public GUIStyle window { get; set; } = new GUIStyle();
     }
 }

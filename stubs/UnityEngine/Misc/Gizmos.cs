@@ -21,11 +21,5 @@ namespace UnityEngine
         public static void DrawCube(Vector3 center, Vector3 size) { }
 
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
-
-        public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation) { }
-
-        public static void DrawWireMesh(Mesh mesh, Vector3 position, Quaternion rotation) { }
-
-        public static void DrawIcon(Vector3 center, string name) { }
     }
 }

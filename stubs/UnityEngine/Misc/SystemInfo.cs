@@ -7,26 +7,15 @@ namespace UnityEngine
 {
     public sealed class SystemInfo
     {
-        public const string unsupportedIdentifier = "n/a";
-
         public static string deviceModel => Environment.MachineName;
-
-        public static string deviceName => Environment.MachineName;
-
-        public static string deviceUniqueIdentifier => Environment.MachineName;
 
         public static DeviceType deviceType => DeviceType.Desktop;
 
         public static string operatingSystem => Environment.OSVersion.ToString();
 
-        public static OperatingSystemFamily operatingSystemFamily
-            => OperatingSystem.IsWindows() ? OperatingSystemFamily.Windows : OperatingSystem.IsMacOS() ? OperatingSystemFamily.MacOSX : OperatingSystemFamily.Linux;
-
         public static int processorCount => Environment.ProcessorCount;
 
         public static string processorType => System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString();
-
-        public static int processorFrequency => 0;
 
         public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
 
@@ -36,10 +25,6 @@ namespace UnityEngine
 
         public static string graphicsDeviceName => "Null Device";
 
-        public static string graphicsDeviceVendor => string.Empty;
-
-        public static string graphicsDeviceVersion => string.Empty;
-
         public static GraphicsDeviceType graphicsDeviceType => GraphicsDeviceType.Null;
 
         public static int graphicsMemorySize => 0;
@@ -47,9 +32,5 @@ namespace UnityEngine
         public static int graphicsShaderLevel => 0;
 
         public static int maxTextureSize => 0;
-
-        public static bool supportsInstancing => false;
-
-        public static bool supportsComputeShaders => false;
     }
 }

@@ -12,14 +12,6 @@ namespace UnityEngine
 
         public GradientMode mode { get; set; }
 
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = (GradientColorKey[])colorKeys.Clone();
-            this.alphaKeys = (GradientAlphaKey[])alphaKeys.Clone();
-            Array.Sort(this.colorKeys, (a, b) => a.time.CompareTo(b.time));
-            Array.Sort(this.alphaKeys, (a, b) => a.time.CompareTo(b.time));
-        }
-
         public Color Evaluate(float time)
         {
             var c = Blend(colorKeys.Length, i => colorKeys[i].time, i => (Vector4)colorKeys[i].color, time);

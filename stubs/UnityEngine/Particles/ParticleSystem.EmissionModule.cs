@@ -14,8 +14,6 @@ namespace UnityEngine
 
             public bool enabled { get => m_System.m_EmissionEnabled; set => m_System.m_EmissionEnabled = value; }
 
-            public MinMaxCurve rateOverTime { get => m_System.m_RateOverTime; set => m_System.m_RateOverTime = value; }
-
             public int burstCount
             {
                 get => m_System.m_Bursts.Count;
@@ -32,19 +30,6 @@ namespace UnityEngine
             {
                 if (index >= m_System.m_Bursts.Count) burstCount = index + 1;
                 m_System.m_Bursts[index] = burst;
-            }
-
-            public void SetBursts(Burst[] bursts)
-            {
-                m_System.m_Bursts.Clear();
-                m_System.m_Bursts.AddRange(bursts);
-            }
-
-            public int GetBursts(Burst[] bursts)
-            {
-                var count = Mathf.Min(bursts.Length, m_System.m_Bursts.Count);
-                m_System.m_Bursts.CopyTo(0, bursts, 0, count);
-                return count;
             }
         }
     }

@@ -47,8 +47,6 @@ namespace UnityEngine
             }
 
             public Vector3 rotation3D { get; set; }
-
-            public bool applyShapeToPosition { get; set; }
         }
     }
 }

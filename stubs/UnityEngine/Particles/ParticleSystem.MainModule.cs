@@ -18,17 +18,11 @@ namespace UnityEngine
 
             public int maxParticles { get => m_System.m_MaxParticles; set => m_System.m_MaxParticles = value; }
 
-            public bool playOnAwake { get => m_System.m_PlayOnAwake; set => m_System.m_PlayOnAwake = value; }
-
-            public float simulationSpeed { get => m_System.m_SimulationSpeed; set => m_System.m_SimulationSpeed = value; }
-
             public MinMaxCurve startLifetime { get => m_System.m_StartLifetime; set => m_System.m_StartLifetime = value; }
 
             public MinMaxCurve startSpeed { get => m_System.m_StartSpeed; set => m_System.m_StartSpeed = value; }
 
             public MinMaxCurve startSize { get => m_System.m_StartSize; set => m_System.m_StartSize = value; }
-
-            public bool startSize3D { get => m_System.m_StartSize3D; set => m_System.m_StartSize3D = value; }
 
             public MinMaxCurve startSizeX { get => m_System.m_StartSizeX; set => m_System.m_StartSizeX = value; }
 

@@ -34,8 +34,6 @@ namespace UnityEngine
                 set => gradientMax = value;
             }
 
-            public Gradient gradientMin { get; set; }
-
             public Gradient gradientMax { get; set; }
 
             public Color Evaluate(float time) => gradientMax != null ? gradientMax.Evaluate(time) : colorMax;

@@ -19,24 +19,13 @@ namespace UnityEngine
 
             public float startSize { get; set; }
 
-            public Vector3 startSize3D { get; set; }
-
             public Color32 startColor { get; set; }
-
-            public uint randomSeed { get; set; }
 
             public float GetCurrentSize(ParticleSystem system)
             {
                 if (!system.m_SizeOverLifetimeEnabled || startLifetime <= 0f) return startSize;
                 var age = 1f - remainingLifetime / startLifetime;
                 return startSize * system.m_SizeOverLifetime.Evaluate(age);
-            }
-
-            public Color32 GetCurrentColor(ParticleSystem system)
-            {
-                if (!system.m_ColorOverLifetimeEnabled || startLifetime <= 0f) return startColor;
-                var age = 1f - remainingLifetime / startLifetime;
-                return (Color)startColor * system.m_ColorOverLifetime.Evaluate(age);
             }
         }
     }

@@ -17,8 +17,6 @@ namespace UnityEngine
             public int subEmittersCount => m_System.m_SubEmitters.Count;
 
             public ParticleSystem GetSubEmitterSystem(int index) => m_System.m_SubEmitters[index];
-
-            public void AddSubEmitter(ParticleSystem subEmitter, int type, int properties) => m_System.m_SubEmitters.Add(subEmitter);
         }
     }
 }

@@ -20,11 +20,9 @@ namespace UnityEngine
         internal MinMaxCurve m_StartSizeX = new MinMaxCurve(1f);
         internal MinMaxCurve m_StartSizeY = new MinMaxCurve(1f);
         internal MinMaxCurve m_StartSizeZ = new MinMaxCurve(1f);
-        internal bool m_StartSize3D;
         internal bool m_StartRotation3D;
         internal MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
         internal float m_SimulationSpeed = 1f;
-        internal bool m_PlayOnAwake = true;
         internal bool m_EmissionEnabled = true;
         internal MinMaxCurve m_RateOverTime = new MinMaxCurve(10f);
         internal readonly List<Burst> m_Bursts = new List<Burst>();
@@ -38,19 +36,7 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
 
-        public bool isEmitting => isPlaying && m_EmissionEnabled;
-
-        public bool isStopped => !isPlaying && !m_Paused && m_Particles.Count == 0;
-
-        public bool isPaused => m_Paused;
-
         public float time { get; set; }
-
-        public int particleCount => m_Particles.Count;
-
-        public bool useAutoRandomSeed { get; set; } = true;
-
-        public uint randomSeed { get; set; }
 
         public MainModule main => new MainModule(this);
 

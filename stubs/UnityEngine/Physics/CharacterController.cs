@@ -12,15 +12,7 @@ namespace UnityEngine
 
         public float slopeLimit { get; set; } = 45f;
 
-        public float stepOffset { get; set; } = 0.3f;
-
-        public float skinWidth { get; set; } = 0.08f;
-
         public float minMoveDistance { get; set; } = 0.001f;
-
-        public bool detectCollisions { get; set; } = true;
-
-        public bool enableOverlapRecovery { get; set; } = true;
 
         public bool isGrounded { get; private set; }
 
@@ -38,12 +30,6 @@ namespace UnityEngine
             collisionFlags = CollisionFlags.None;
             isGrounded = false;
             return collisionFlags;
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            Move(new Vector3(speed.x, 0f, speed.z) * Time.deltaTime);
-            return isGrounded;
         }
     }
 }

@@ -6,10 +6,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
-        public bool isTrigger { get; set; }
-
-        public float contactOffset { get; set; } = 0.01f;
-
         public PhysicMaterial sharedMaterial { get; set; }
 
         public PhysicMaterial material
@@ -17,8 +13,6 @@ namespace UnityEngine
             get => sharedMaterial;
             set => sharedMaterial = value;
         }
-
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         internal virtual Bounds LocalBounds => new Bounds(Vector3.zero, Vector3.zero);
 
@@ -43,8 +37,6 @@ namespace UnityEngine
         }
 
         public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
-
-        public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
 
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.LayerMask: a bit mask of layers, and the layer names (Unity's built-in ones, plus any the
-// player program names).
+// Stand-in for UnityEngine.LayerMask: a bit mask of layers, and the layer names (Unity's built-in ones).
 using System;
 
 namespace UnityEngine
@@ -7,15 +6,9 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        private static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-        private static readonly string[] s_Layers = new string[32];
+        private static readonly string[] s_Layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
 
         private int m_Mask;
-
-        static LayerMask()
-        {
-            Array.Copy(s_Names, s_Layers, s_Names.Length);
-        }
 
         public int value
         {
@@ -27,10 +20,7 @@ namespace UnityEngine
 
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 
-        /// <summary>Names a layer (the project's layers are set in the editor; the player program names them here).</summary>
-        public static void SetLayerName(int layer, string name) => s_Layers[layer] = name;
-
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? s_Layers[layer] ?? string.Empty : string.Empty;
+        public static string LayerToName(int layer) => layer >= 0 && layer < s_Layers.Length ? s_Layers[layer] ?? string.Empty : string.Empty;
 
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Layers, layerName);
 

@@ -8,25 +8,15 @@ namespace UnityEngine
 
         public float drag { get; set; }
 
-        public float angularDrag { get; set; } = 0.05f;
-
-        public bool useGravity { get; set; } = true;
-
         public bool isKinematic { get; set; }
-
-        public bool detectCollisions { get; set; } = true;
 
         public Vector3 velocity { get; set; }
 
         public Vector3 angularVelocity { get; set; }
 
-        public Vector3 centerOfMass { get; set; }
-
         public RigidbodyConstraints constraints { get; set; }
 
         public RigidbodyInterpolation interpolation { get; set; }
-
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
 
         public Vector3 position
         {
@@ -66,10 +56,6 @@ namespace UnityEngine
             }
         }
 
-        public void AddTorque(Vector3 torque) { }
-
         public void Sleep() => velocity = angularVelocity = Vector3.zero;
-
-        public void WakeUp() { }
     }
 }

@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         None = 0,
         Interpolate = 1,
-        Extrapolate = 2,
     }
 }

@@ -9,18 +9,8 @@ namespace UnityEngine.Profiling
 
         public static long GetMonoUsedSizeLong() => GC.GetTotalMemory(false);
 
-        public static long GetMonoHeapSizeLong() => GC.GetGCMemoryInfo().HeapSizeBytes;
-
         public static long GetTotalAllocatedMemoryLong() => Environment.WorkingSet;
 
         public static long GetTotalReservedMemoryLong() => System.Diagnostics.Process.GetCurrentProcess().VirtualMemorySize64;
-
-        public static long GetTotalUnusedReservedMemoryLong() => Math.Max(0, GetTotalReservedMemoryLong() - GetTotalAllocatedMemoryLong());
-
-        public static void BeginSample(string name) { }
-
-        public static void BeginSample(string name, Object targetObject) { }
-
-        public static void EndSample() { }
     }
 }

@@ -27,8 +27,6 @@ namespace Unity.Profiling
 
         public long CurrentValue => 0;
 
-        public long LastValue => 0;
-
         public void Start() => m_Running = true;
 
         public void Stop() => m_Running = false;

@@ -8,11 +8,7 @@ namespace Unity.Profiling
     {
         None = 0,
         StartImmediately = 1,
-        KeepAliveDuringDomainReload = 2,
-        CollectOnlyOnCurrentThread = 4,
-        WrapAroundWhenCapacityReached = 8,
         SumAllSamplesInFrame = 16,
-        GpuRecorder = 64,
         Default = StartImmediately | SumAllSamplesInFrame,
     }
 }

@@ -22,10 +22,6 @@ namespace UnityEngine.Profiling
 
         public long elapsedNanoseconds => 0;
 
-        public int sampleBlockCount => 0;
-
         public void CollectFromAllThreads() { }
-
-        public void FilterToCurrentThread() { }
     }
 }

@@ -17,10 +17,6 @@ namespace UnityEngine
         public static Camera main
             => s_Cameras.FirstOrDefault(c => c && c.enabled && c.gameObject.activeInHierarchy && c.gameObject.CompareTag("MainCamera"));
 
-        public static Camera[] allCameras => s_Cameras.Where(c => c && c.isActiveAndEnabled).ToArray();
-
-        public static int allCamerasCount => allCameras.Length;
-
         public float fieldOfView { get; set; } = 60f;
 
         public float nearClipPlane { get; set; } = 0.3f;
@@ -33,19 +29,9 @@ namespace UnityEngine
 
         public float depth { get; set; }
 
-        public int cullingMask { get; set; } = -1;
-
         public Color backgroundColor { get; set; } = Color.black;
 
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-
         public RenderTexture targetTexture { get; set; }
-
-        public bool allowHDR { get; set; }
-
-        public bool allowMSAA { get; set; }
-
-        public bool useOcclusionCulling { get; set; } = true;
 
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
@@ -128,9 +114,6 @@ namespace UnityEngine
 
         public Vector3 ScreenToViewportPoint(Vector3 position)
             => new Vector3(position.x / Mathf.Max(1, pixelWidth), position.y / Mathf.Max(1, pixelHeight), position.z);
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-            => new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
 
         public Ray ViewportPointToRay(Vector3 position)
         {

@@ -6,7 +6,5 @@ namespace UnityEngine.Rendering
         public static DebugManager instance { get; } = new DebugManager();
 
         public bool enableRuntimeUI { get; set; } = true;
-
-        public bool displayRuntimeUI { get; set; }
     }
 }

@@ -19,18 +19,8 @@ namespace UnityEngine
 
         public Color startColor { get; set; } = Color.white;
 
-        public Color endColor { get; set; } = Color.white;
-
-        public bool useWorldSpace { get; set; } = true;
-
         public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
 
         public Vector3 GetPosition(int index) => m_Positions[index];
-
-        public void SetPositions(Vector3[] positions)
-        {
-            Array.Resize(ref m_Positions, positions.Length);
-            Array.Copy(positions, m_Positions, positions.Length);
-        }
     }
 }

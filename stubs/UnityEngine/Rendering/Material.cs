@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Material: a shader and its property values and keywords, kept as plain state (nothing renders).
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -34,32 +33,10 @@ namespace UnityEngine
             set => SetColor("_Color", value);
         }
 
-        public Texture mainTexture
-        {
-            get => GetTexture("_MainTex");
-            set => SetTexture("_MainTex", value);
-        }
-
         public Vector2 mainTextureOffset
         {
             get => Get("_MainTex_ST_Offset", Vector2.zero);
             set => m_Values[Shader.PropertyToID("_MainTex_ST_Offset")] = value;
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get => Get("_MainTex_ST_Scale", Vector2.one);
-            set => m_Values[Shader.PropertyToID("_MainTex_ST_Scale")] = value;
-        }
-
-        public string[] shaderKeywords
-        {
-            get => m_Keywords.ToArray();
-            set
-            {
-                m_Keywords.Clear();
-                m_Keywords.UnionWith(value);
-            }
         }
 
         private T Get<T>(string name, T fallback) => Get(Shader.PropertyToID(name), fallback);
@@ -73,8 +50,6 @@ namespace UnityEngine
         public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
 
         public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
-
-        public bool IsKeywordEnabled(string keyword) => m_Keywords.Contains(keyword);
 
         public void SetFloat(int nameID, float value) => m_Values[nameID] = value;
 
@@ -116,8 +91,6 @@ namespace UnityEngine
 
         public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
 
-        public void SetMatrix(int nameID, Matrix4x4 value) => m_Values[nameID] = value;
-
         public void SetFloatArray(int nameID, float[] values) => m_Values[nameID] = values;
 
         public void SetFloatArray(string name, float[] values) => SetFloatArray(Shader.PropertyToID(name), values);
@@ -125,10 +98,5 @@ namespace UnityEngine
         public void SetVectorArray(int nameID, Vector4[] values) => m_Values[nameID] = values;
 
         public void SetVectorArray(string name, Vector4[] values) => SetVectorArray(Shader.PropertyToID(name), values);
-
-        public void CopyPropertiesFromMaterial(Material mat)
-        {
-            foreach (var pair in mat.m_Values) m_Values[pair.Key] = pair.Value;
-        }
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<int, object> m_Values = new Dictionary<int, object>();
 
-        public bool isEmpty => m_Values.Count == 0;
-
         public void Clear() => m_Values.Clear();
 
         public void SetVector(int nameID, Vector4 value) => m_Values[nameID] = value;

@@ -10,17 +10,5 @@ namespace UnityEngine
         public int vertexCount => vertices.Length;
 
         public Bounds bounds { get; set; }
-
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0)
-            {
-                bounds = new Bounds();
-                return;
-            }
-            var b = new Bounds(vertices[0], Vector3.zero);
-            foreach (var v in vertices) b.Encapsulate(v);
-            bounds = b;
-        }
     }
 }

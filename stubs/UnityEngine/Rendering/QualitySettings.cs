@@ -15,26 +15,6 @@ namespace UnityEngine
 
         public static int vSyncCount { get; set; } = 1;
 
-        public static int antiAliasing { get; set; }
-
-        public static float lodBias { get; set; } = 1f;
-
-        public static int maximumLODLevel { get; set; }
-
-        public static float shadowDistance { get; set; } = 40f;
-
-        public static int pixelLightCount { get; set; } = 1;
-
-        public static int masterTextureLimit { get; set; }
-
-        public static int globalTextureMipmapLimit { get; set; }
-
-        public static float resolutionScalingFixedDPIFactor { get; set; } = 1f;
-
         public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
-
-        public static AnisotropicFiltering anisotropicFiltering { get; set; } = AnisotropicFiltering.Enable;
-
-        public static bool softParticles { get; set; }
     }
 }

@@ -16,19 +16,7 @@ namespace UnityEngine
 
         public bool allowOcclusionWhenDynamic { get; set; } = true;
 
-        public bool receiveShadows { get; set; } = true;
-
-        public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
-
-        public int sortingOrder { get; set; }
-
-        public int sortingLayerID { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
-
         public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.zero);
-
-        public Bounds localBounds { get; set; }
 
         public Material sharedMaterial
         {
@@ -36,16 +24,6 @@ namespace UnityEngine
             set
             {
                 m_SharedMaterials = new[] { value };
-                m_OwnMaterials = false;
-            }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get => (Material[])m_SharedMaterials.Clone();
-            set
-            {
-                m_SharedMaterials = (Material[])value.Clone();
                 m_OwnMaterials = false;
             }
         }
@@ -78,10 +56,6 @@ namespace UnityEngine
             }
         }
 
-        public bool HasPropertyBlock() => !m_Block.isEmpty;
-
         public void SetPropertyBlock(MaterialPropertyBlock properties) => properties.CopyTo(m_Block);
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest) => m_Block.CopyTo(dest);
     }
 }

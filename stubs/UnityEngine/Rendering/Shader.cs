@@ -31,23 +31,13 @@ namespace UnityEngine
 
         public static void DisableKeyword(string keyword) => s_GlobalKeywords.Remove(keyword);
 
-        public static bool IsKeywordEnabled(string keyword) => s_GlobalKeywords.Contains(keyword);
-
         public static void SetGlobalFloat(string name, float value) => s_Globals[PropertyToID(name)] = value;
 
         public static void SetGlobalFloat(int nameID, float value) => s_Globals[nameID] = value;
 
-        public static void SetGlobalInt(string name, int value) => s_Globals[PropertyToID(name)] = value;
-
-        public static void SetGlobalColor(string name, Color value) => s_Globals[PropertyToID(name)] = value;
-
-        public static void SetGlobalColor(int nameID, Color value) => s_Globals[nameID] = value;
-
         public static void SetGlobalVector(string name, Vector4 value) => s_Globals[PropertyToID(name)] = value;
 
         public static void SetGlobalVector(int nameID, Vector4 value) => s_Globals[nameID] = value;
-
-        public static void SetGlobalInt(int nameID, int value) => s_Globals[nameID] = value;
 
         public static void SetGlobalMatrix(string name, Matrix4x4 value) => s_Globals[PropertyToID(name)] = value;
 
@@ -64,13 +54,5 @@ namespace UnityEngine
         public static void SetGlobalVectorArray(int nameID, Vector4[] values) => s_Globals[nameID] = values;
 
         public static void SetGlobalVectorArray(int nameID, List<Vector4> values) => s_Globals[nameID] = values.ToArray();
-
-        public static void SetGlobalFloatArray(string name, float[] values) => s_Globals[PropertyToID(name)] = values;
-
-        public static void SetGlobalFloatArray(int nameID, float[] values) => s_Globals[nameID] = values;
-
-        public static float GetGlobalFloat(string name) => s_Globals.TryGetValue(PropertyToID(name), out var v) && v is float f ? f : 0f;
-
-        public static Vector4 GetGlobalVector(string name) => s_Globals.TryGetValue(PropertyToID(name), out var v) && v is Vector4 f ? f : Vector4.zero;
     }
 }

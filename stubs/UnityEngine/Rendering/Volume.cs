@@ -5,8 +5,6 @@ namespace UnityEngine.Rendering
     {
         private VolumeProfile m_Profile;
 
-        public bool isGlobal = true;
-
         public float weight = 1f;
 
         public float priority;

@@ -1,21 +1,18 @@
-// Stand-in for Zenject's BindInfo: what one Bind statement says (contracts, concrete type,
-// instance, scope), and the provider that makes the object for it.
+// Stand-in for Zenject's BindInfo: what one Bind statement says (concrete type, instance,
+// scope), and the provider that makes the object for it.
 using System;
-using System.Collections.Generic;
 
 namespace Zenject
 {
     public class BindInfo
     {
-        public BindInfo(DiContainer container, List<Type> contractTypes, Type concreteType)
+        public BindInfo(DiContainer container, Type concreteType)
         {
             Container = container;
-            ContractTypes = contractTypes;
             ConcreteType = concreteType;
         }
 
         public DiContainer Container { get; }
-        public List<Type> ContractTypes { get; }
         public Type ConcreteType { get; set; }
         public ScopeTypes Scope { get; set; } = ScopeTypes.Transient;
         public bool HasInstance { get; private set; }

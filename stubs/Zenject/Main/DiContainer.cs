@@ -167,7 +167,7 @@ namespace Zenject
 
         private BindInfo AddBinding(List<Type> contractTypes, Type concreteType)
         {
-            var bindInfo = new BindInfo(this, contractTypes, concreteType);
+            var bindInfo = new BindInfo(this, concreteType);
             foreach (var contract in contractTypes)
             {
                 if (!_bindings.TryGetValue(contract, out var list))

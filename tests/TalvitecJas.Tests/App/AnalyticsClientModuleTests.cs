@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using Talvitec.Jas.Client.Analytics;
 using UnityEngine;
@@ -12,7 +11,7 @@ namespace TalvitecJas.Tests.App
         [Fact]
         public void AppStartEventIsWrittenToTheEventsFolderOnFlush()
         {
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(ThisFolder(), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
             var folder = Path.Combine(Application.persistentDataPath, "analytics_events");
             var client = AnalyticsClientModule.CreateClient(false);
@@ -24,7 +23,5 @@ namespace TalvitecJas.Tests.App
                 Thread.Sleep(100);
             Assert.Single(Directory.GetFiles(folder, "*.events"));
         }
-
-        private static string ThisFolder([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using Services.ResourcesStorageService;
 using Talvitec.Analytics.Client;
 using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
@@ -25,7 +24,7 @@ namespace TalvitecJas.Tests.App
 
         public AppContainer()
         {
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(ThisFolder(), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             UnityEngine.Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
             PlayerPrefs.DeleteAll();
             Object.Instantiate(Resources.Load<UguiGameObjectReferences>("UI/UguiGameObjectReferences"));
@@ -49,7 +48,5 @@ namespace TalvitecJas.Tests.App
         }
 
         public void GoToNextState() => StepsDone++;
-
-        private static string ThisFolder([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
     }
 }

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Runtime.CompilerServices;
 using Talvitec.Jas.Client.Core.Localizations;
 using UnityEngine;
 using Xunit;
@@ -12,7 +10,7 @@ namespace TalvitecJas.Tests.App
         public void KeyFromTheResourcesGivesItsEnglishText()
         {
             PlayerPrefs.DeleteAll();
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(ThisFolder(), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             var localization = new ManagerLocalization();
 
             localization.Initialize();
@@ -20,7 +18,5 @@ namespace TalvitecJas.Tests.App
             Assert.Equal(SystemLanguage.English, localization.CurrentLang.Value);
             Assert.Equal("Something went wrong. Please try again later.", localization.GetTranslate("error_dialog_description"));
         }
-
-        private static string ThisFolder([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.LockedContentService;
@@ -37,7 +35,7 @@ namespace TalvitecJas.Tests.App
         [Fact]
         public async Task UnlockedCalendarGetsItsRemindersScheduled()
         {
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(ThisFolder(), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             PlayerPrefs.DeleteAll();
             var player = (await MetaClient.SignIn()).PlayerManager;
             await player.ExecuteCommand(new TutorialStepMarkAsCompletedCommand { steps = new[] { nameof(LockableContent.WeeklyCalendar) } });
@@ -61,7 +59,5 @@ namespace TalvitecJas.Tests.App
             expected.Add((NotificationsConsts.WeeklyCalendarLastCallNotificationId, start + calendar.Description.TimeFrame - TimeSpan.FromHours(3)));
             Assert.Equal(expected, device.Calls);
         }
-
-        private static string ThisFolder([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
     }
 }

@@ -74,13 +74,19 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>The meta server's game config plus one drop team tagged for bots.</summary>
-        private static string WithBotDropTeam()
+        private static string WithBotDropTeam() => ConfigWith(
+            "{\"id\": \"bastion_bots\", \"tags\": [\"bot\", \"bastion\"], " +
+            "\"rows\": [{\"MM\": true, \"Slot\": 1, \"Character\": \"bastion_assault\", \"Weapon1\": \"gun_rifle\"}]}",
+            "{\"id\": \"Settings\", \"rows\": [{\"name\": \"TDM.Duration\", \"value\": \"10s\"}]}");
+
+        /// <summary>The meta server's game config plus the given blueprints, written to a file of its own.</summary>
+        internal static string ConfigWith(params string[] extraBlueprints)
         {
             var blueprints = JsonNode.Parse(File.ReadAllText(GameConfigFile.DefaultPath))!.AsArray();
-            blueprints.Add(JsonNode.Parse(
-                "{\"id\": \"bastion_bots\", \"tags\": [\"bot\", \"bastion\"], " +
-                "\"rows\": [{\"MM\": true, \"Slot\": 1, \"Character\": \"bastion_assault\", \"Weapon1\": \"gun_rifle\"}]}"));
-            blueprints.Add(JsonNode.Parse("{\"id\": \"Settings\", \"rows\": [{\"name\": \"TDM.Duration\", \"value\": \"10s\"}]}"));
+            foreach (var blueprint in extraBlueprints)
+            {
+                blueprints.Add(JsonNode.Parse(blueprint));
+            }
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");
             File.WriteAllText(path, blueprints.ToJsonString());
             return path;

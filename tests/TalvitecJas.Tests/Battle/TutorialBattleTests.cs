@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using BehaviorDesigner.Runtime;
 using MetaServer;
@@ -53,21 +50,13 @@ namespace TalvitecJas.Tests.Battle
         /// </summary>
         internal static async Task<(JasPlayerManager, IPlayerManagerHighLevel)> SignIn(string botDropTeam = null)
         {
-            var config = GameConfigFile.DefaultPath;
-            if (botDropTeam != null)
-            {
-                var blueprints = JsonNode.Parse(File.ReadAllText(GameConfigFile.DefaultPath))!.AsArray();
-                blueprints.Add(JsonNode.Parse("{\"id\": \"" + botDropTeam + "\", \"tags\": [\"bot\", \"bastion\"], " +
-                    "\"rows\": [{\"Slot\": 1, \"Character\": \"bastion_assault\", \"Weapon1\": \"gun_rifle\"}]}"));
-                config = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");
-                File.WriteAllText(config, blueprints.ToJsonString());
-            }
+            var config = botDropTeam == null ? GameConfigFile.DefaultPath : RoomTests.ConfigWith(
+                "{\"id\": \"" + botDropTeam + "\", \"tags\": [\"bot\", \"bastion\"], " +
+                "\"rows\": [{\"Slot\": 1, \"Character\": \"bastion_assault\", \"Weapon1\": \"gun_rifle\"}]}");
 
             var (manager, player) = await RoomTests.SignIn(config);
             return (manager, new RoomTests.SignedInPlayer(player));
         }
-
-        private static string ThisFolder([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
 
         /// <summary>What Unity's deserializer does for a scene object's serialized private field.</summary>
         private static void Serialized(object target, string field, object value) =>
@@ -83,7 +72,7 @@ namespace TalvitecJas.Tests.Battle
         public async Task FirstRunTutorialRoomStartsAndItsFirstStepSpawnsThePlayer()
         {
             var (manager, player) = await SignIn();
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(ThisFolder(), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             PlayerPrefs.DeleteAll();
             var settings = new ManagerPlayerSettings();
             var environment = ((GameSettings)GameSettings.Instance).GetCurrentEnvironment();
@@ -159,7 +148,7 @@ namespace TalvitecJas.Tests.Battle
         [Fact]
         public async Task SkippedTutorialGoesToTheLobbyAndStaysCompletedOnTheMetaServer()
         {
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(ThisFolder(), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             var meta = await MetaClient.SignIn();
             PlayerPrefs.DeleteAll();
             var settings = new ManagerPlayerSettings();

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Runtime.CompilerServices;
 using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.Components;
@@ -31,7 +29,7 @@ namespace TalvitecJas.Tests.Core
 
         public GuiManagerTests()
         {
-            Resources.RootFolder = Path.Combine(RepositoryRoot(), "001_TalvitecJas", "Resources");
+            Resources.RootFolder = GameResources.Folder;
             var di = new DiContainer();
             var coroutines = new CoroutineManager { TimeProvider = new TimeProviderManual() };
             var errorHandler = new ErrorHandler();
@@ -71,11 +69,6 @@ namespace TalvitecJas.Tests.Core
             _guiManager.CloseCurrentDialog();
 
             Assert.Throws<ArgumentException>(() => _guiManager.GetCurrentView(new List<string>()));
-        }
-
-        private static string RepositoryRoot([CallerFilePath] string path = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", ".."));
         }
     }
 }

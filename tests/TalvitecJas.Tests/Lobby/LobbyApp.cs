@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using MetaServer;
@@ -78,12 +77,12 @@ namespace TalvitecJas.Tests.Lobby
         /// <summary>
         /// Starts the app and runs it to the lobby main screen.
         /// </summary>
-        public static async Task<LobbyApp> StartToLobby([CallerFilePath] string path = "")
+        public static async Task<LobbyApp> StartToLobby()
         {
             // As ApplicationInitializer begins.
             MetaSetup.Serializer = BundleDtoSerializer.Instance;
             IsGameRunChecker.GameIsRun = true;
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             UnityEngine.Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
             new GameObject("EventSystem", typeof(EventSystem), typeof(DontDestroyOnLoad));
             CreateCanvas();

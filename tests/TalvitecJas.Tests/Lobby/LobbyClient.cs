@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MetaServer;
 using Services.ResourcesStorageService;
@@ -66,9 +65,9 @@ namespace TalvitecJas.Tests.Lobby
         public CoroutineManager Coroutines { get; private set; }
         public DiContainer Di { get; } = new DiContainer();
 
-        public static async Task<LobbyClient> SignIn([CallerFilePath] string path = "")
+        public static async Task<LobbyClient> SignIn()
         {
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             // A new device: its own prefs.
             Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
             var client = new LobbyClient();

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 using HorizonBasedAmbientOcclusion.Universal;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Client.TA.PostProcess.AutoExposure;
@@ -16,7 +15,7 @@ namespace TalvitecJas.Tests.Settings
         public void LowLobbyPresetSwitchesTheSceneVolumeEffectsOff()
         {
             Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-            Resources.RootFolder = Path.GetFullPath(Path.Combine(ThisFolder(), "..", "..", "..", "001_TalvitecJas", "Resources"));
+            Resources.RootFolder = GameResources.Folder;
             var volume = new GameObject("Volume").AddComponent<Volume>();
             volume.profile = ScriptableObject.CreateInstance<VolumeProfile>();
             var bloom = volume.profile.Add<Bloom>();
@@ -30,7 +29,5 @@ namespace TalvitecJas.Tests.Settings
             Assert.False(autoExposure.active);
             Assert.False(hbao.active);
         }
-
-        private static string ThisFolder([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
     }
 }

@@ -16,11 +16,6 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
             return result;
         }
 
-        public static int GetAsInt(this IBundleValueProvider bundle, BundleKey key)
-        {
-            return bundle.Get(key).AsInt();
-        }
-
         public static int GetAsInt(this IBundleValueProvider bundle, BundleKey key, int @default)
         {
             // The default is used only when the key is missing; a present value always goes

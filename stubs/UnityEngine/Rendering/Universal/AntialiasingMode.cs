@@ -4,7 +4,6 @@ namespace UnityEngine.Rendering.Universal
     public enum AntialiasingMode
     {
         None = 0,
-        FastApproximateAntialiasing = 1,
         SubpixelMorphologicalAntiAliasing = 2,
     }
 }

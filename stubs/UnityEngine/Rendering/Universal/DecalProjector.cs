@@ -8,9 +8,5 @@ namespace UnityEngine.Rendering.Universal
         public Vector3 size { get; set; } = Vector3.one;
 
         public Vector3 pivot { get; set; }
-
-        public float fadeFactor { get; set; } = 1f;
-
-        public float drawDistance { get; set; } = 1000f;
     }
 }

@@ -6,7 +6,5 @@ namespace UnityEngine.Rendering.Universal
     public abstract class ScriptableRenderer
     {
         private List<ScriptableRendererFeature> m_RendererFeatures = new List<ScriptableRendererFeature>();
-
-        protected List<ScriptableRendererFeature> rendererFeatures => m_RendererFeatures;
     }
 }

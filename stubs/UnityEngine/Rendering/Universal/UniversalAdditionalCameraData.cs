@@ -7,9 +7,5 @@ namespace UnityEngine.Rendering.Universal
         public AntialiasingMode antialiasing { get; set; }
 
         public AntialiasingQuality antialiasingQuality { get; set; } = AntialiasingQuality.High;
-
-        public bool renderPostProcessing { get; set; }
-
-        public bool renderShadows { get; set; } = true;
     }
 }

@@ -6,11 +6,5 @@ namespace UnityEngine.Rendering.Universal
         private ScriptableRenderer m_Renderer;
 
         public ScriptableRenderer scriptableRenderer => m_Renderer ??= new UniversalRenderer();
-
-        public float renderScale { get; set; } = 1f;
-
-        public int msaaSampleCount { get; set; } = 1;
-
-        public float shadowDistance { get; set; } = 50f;
     }
 }

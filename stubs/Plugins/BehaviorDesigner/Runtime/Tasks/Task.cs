@@ -32,7 +32,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         {
         }
 
-        internal virtual void Bind(Behavior owner)
+        internal void Bind(Behavior owner)
         {
             Owner = owner;
         }
@@ -51,7 +51,7 @@ namespace BehaviorDesigner.Runtime.Tasks
                 OnStart();
             }
 
-            TaskStatus status = Execute();
+            TaskStatus status = OnUpdate();
             if (status != TaskStatus.Running)
             {
                 _started = false;
@@ -61,15 +61,10 @@ namespace BehaviorDesigner.Runtime.Tasks
             return status;
         }
 
-        internal virtual TaskStatus Execute()
-        {
-            return OnUpdate();
-        }
-
         /// <summary>
         /// Ends a task that is still running, as when its tree restarts.
         /// </summary>
-        internal virtual void Interrupt()
+        internal void Interrupt()
         {
             if (!_started)
             {

@@ -1,12 +1,11 @@
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
-using Talvitec.Jas.Shared.CoreGameplay.Ecs.Views;
 using Talvitec.Jas.Shared.CoreGameplay.UI.BattleHud;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Services
 {
     /// <summary>
-    /// The battle HUD as the game systems see it: the cheats panel, the crosshair, the aim zones
-    /// of the screen and the visibility markers.
+    /// The battle HUD as the game systems see it: the cheats panel, the crosshair and the aim
+    /// zones of the screen.
     /// </summary>
     public interface IBattleHudService
     {
@@ -17,9 +16,5 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Services
         ICrosshairUI GetCrosshair();
 
         IAimZoneResolver GetAimZoneResolver();
-
-        IVisibilityMarkerUI CreateVisibilityMarker();
-
-        void RemoveVisibilityMarker(IVisibilityMarkerUI marker);
     }
 }

@@ -9,8 +9,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Services
     {
         Vector2 Center { get; }
 
-        float Width { get; }
-
         float Height { get; }
     }
 }

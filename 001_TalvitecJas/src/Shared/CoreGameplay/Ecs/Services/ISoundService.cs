@@ -8,8 +8,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Services
     /// </summary>
     public interface ISoundService
     {
-        bool Enabled { get; set; }
-
         void SetVolume(float volume);
 
         void SendSoundEvent(ISoundInputParams soundInputParams);

@@ -1,30 +1,12 @@
-using System;
-
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Services
 {
     /// <summary>
-    /// Counters of a game session: the frame, time spent idle and active, connects and disconnects.
+    /// Counters of a game session: the time a game spends idle and active.
     /// </summary>
     public interface IStatisticsService
     {
-        uint Frame { get; }
-
-        double Idle { get; }
-
-        double Active { get; }
-
-        int ConnectCount { get; }
-
-        int DisconnectCount { get; }
-
         void AddIdle(float seconds);
 
         void AddActive(float seconds);
-
-        void AddConnected(TimeSpan connectionTime);
-
-        void AddDisconnected();
-
-        void SetGameFrame(uint frame);
     }
 }

@@ -82,21 +82,5 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound {
         
         StartHankAbility,
         FinishHankAbility,
-
-        // Other names callers use for the events above; they take no numbers of their own.
-        ReloadStart = StartReloading,
-        ReloadFinish = FinishReloading,
-        InvisibleOn = StartInvisible,
-        InvisibleOff = FinishInvisible,
-        BeaconCapturedTeamI = BeaconCapturedByOurTeam,
-        BeaconCapturedTeamII = BeaconCapturedByEnemyTeam,
-        MetallicMovingStart = MoveStart,
-        MetallicMovingFinish = MoveFinish,
-        AtHoverBoardOn = StartTransportModeAbility,
-        AtHoverBoardOff = FinishTransportModeAbility,
-        AbilityActivated = StartPuskarAbility,
-        AbilityDeactivated = FinishPuskarAbility,
-        HankActiveEnter = StartHankAbility,
-        HankActiveExit = FinishHankAbility,
     }
 }

@@ -87,7 +87,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank {
 		}
 
 		void UpdateSoundState(bool isActive) {
-			SoundMapComponentHelper.TrySendSoundEvent(_contexts.client, _clientEntity, isActive ? SoundEvents.HankActiveEnter : SoundEvents.HankActiveExit, null, false);
+			SoundMapComponentHelper.TrySendSoundEvent(_contexts.client, _clientEntity, isActive ? SoundEvents.StartHankAbility : SoundEvents.FinishHankAbility, null, false);
 		}
 
 		void UpdateAnimatorState(bool isActive) {

@@ -223,7 +223,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
             if(isActive == _lastActive)
                 return;
             
-            SoundMapComponentHelper.TrySendSoundEvent(_contexts.client, _clientEntity, isActive ? SoundEvents.AbilityActivated : SoundEvents.AbilityDeactivated, null, false);
+            SoundMapComponentHelper.TrySendSoundEvent(_contexts.client, _clientEntity, isActive ? SoundEvents.StartPuskarAbility : SoundEvents.FinishPuskarAbility, null, false);
         }
     }
 }

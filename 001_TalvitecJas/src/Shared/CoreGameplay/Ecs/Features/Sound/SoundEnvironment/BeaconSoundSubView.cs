@@ -116,7 +116,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.SoundEnvironment
             _lastTeam = team;
 
             SoundMapComponentHelper.TrySendSoundEvent(_contexts.client, _entity,
-                playerTeam == team ? SoundEvents.BeaconCapturedTeamI : SoundEvents.BeaconCapturedTeamII
+                playerTeam == team ? SoundEvents.BeaconCapturedByOurTeam : SoundEvents.BeaconCapturedByEnemyTeam
             );
         }
     }

@@ -49,7 +49,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.SoundEnvironment
             SoundMapComponentHelper.TrySendSoundEvent(
                 Contexts.client,
                 Entity,
-                isMoving ? SoundEvents.MetallicMovingStart : SoundEvents.MetallicMovingFinish,
+                isMoving ? SoundEvents.MoveStart : SoundEvents.MoveFinish,
                 target
             );
 

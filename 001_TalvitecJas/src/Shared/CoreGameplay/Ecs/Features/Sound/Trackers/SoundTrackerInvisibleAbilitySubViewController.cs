@@ -31,7 +31,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers {
             }
             
             _isLastInvisible = isInvisible;
-            SoundMapComponentHelper.TrySendSoundEvent(_contexts.client, _entity, isInvisible ? SoundEvents.InvisibleOn : SoundEvents.InvisibleOff, null, false);
+            SoundMapComponentHelper.TrySendSoundEvent(_contexts.client, _entity, isInvisible ? SoundEvents.StartInvisible : SoundEvents.FinishInvisible, null, false);
         }
     }
 }

@@ -105,7 +105,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
                 // state updates either way, so a blocked start is dropped, not retried.
                 if (!flag || UseAttemptPlayOneShotUniqSoundInThisFrame(SoundGroupIds.WeaponReload))
                 {
-                    SoundMapComponentHelper.TrySendSoundEvent(contexts.client, weapon, flag ? SoundEvents.ReloadStart : SoundEvents.ReloadFinish, parentGameObject);
+                    SoundMapComponentHelper.TrySendSoundEvent(contexts.client, weapon, flag ? SoundEvents.StartReloading : SoundEvents.FinishReloading, parentGameObject);
                 }
             }
         }

@@ -34,7 +34,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
             SoundMapComponentHelper.TrySendSoundEvent(
                 _contexts.client,
                 _clientEntity,
-                isActive ? SoundEvents.AtHoverBoardOn : SoundEvents.AtHoverBoardOff
+                isActive ? SoundEvents.StartTransportModeAbility : SoundEvents.FinishTransportModeAbility
             );
         }
 
