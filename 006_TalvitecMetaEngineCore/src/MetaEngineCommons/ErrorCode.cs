@@ -15,14 +15,10 @@ namespace Talvitec.Meta.Engine.Commons
 
         // Player
         PLAYER_WITH_SAME_NAME_ALREADY_EXIST = 200,
-        /// <summary>The client's name for PLAYER_WITH_SAME_NAME_ALREADY_EXIST.</summary>
-        PlayerNameNotUnique = PLAYER_WITH_SAME_NAME_ALREADY_EXIST,
         WAL_MustWait = 201,
 
         // Lobby
         LobbyNotFound = 300,
-        /// <summary>The client's name for LobbyNotFound.</summary>
-        LobbyUnknown = LobbyNotFound,
         LOBBY_CLOSED = 301,
         LOBBY_MAX_MEMBERS_REACHED = 302,
         MEMBER_IS_NOT_AN_OWNER = 303,

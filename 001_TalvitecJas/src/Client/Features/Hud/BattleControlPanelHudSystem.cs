@@ -241,7 +241,7 @@ namespace Talvitec.Jas.Client.Features.Hud
             // The flag plus client replication carry the request to the server. A client entity
             // for the local actor must exist.
             actorClientEntity.isLeaveGameRequest = true;
-            actorClientEntity.AddReplication<LeaveGameRequestComponent>(ReplicationKind.Client);
+            actorClientEntity.AddReplication<LeaveGameRequestComponent>(ReplicationKind.Public);
         }
         
         private void TrackLeave(bool isEscape)

@@ -150,7 +150,7 @@ namespace Talvitec.Jas.Client.UI.Lobby.UIComponent
             {
                 // A duplicate-name error gets its own popup. Any other error shows the generic
                 // popup and is logged.
-                if (exception.IsErrorOf(ErrorCode.PlayerNameNotUnique, out MetaEngineException _))
+                if (exception.IsErrorOf(ErrorCode.PLAYER_WITH_SAME_NAME_ALREADY_EXIST, out MetaEngineException _))
                 {
                     ShowPlayerNotUniqueDialog();
                 }

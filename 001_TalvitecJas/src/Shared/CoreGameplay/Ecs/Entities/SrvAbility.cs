@@ -39,13 +39,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities
             // Every component listed here is replicated with value and history. A component added
             // to the ability but not listed is not replicated.
             var abilityReplication = ability.AddReplication();
-            abilityReplication.Add<OwnerIdComponent>(ReplicationKind.ValueAndHistory);
-            abilityReplication.Add<ParentComponent>(ReplicationKind.ValueAndHistory);
-            abilityReplication.Add<EntityIdentityComponent>(ReplicationKind.ValueAndHistory);
-            abilityReplication.Add<AbilityComponent>(ReplicationKind.ValueAndHistory);
-            abilityReplication.Add<CharacterSlotNumberComponent>(ReplicationKind.ValueAndHistory);
+            abilityReplication.Add<OwnerIdComponent>(ReplicationKind.Public);
+            abilityReplication.Add<ParentComponent>(ReplicationKind.Public);
+            abilityReplication.Add<EntityIdentityComponent>(ReplicationKind.Public);
+            abilityReplication.Add<AbilityComponent>(ReplicationKind.Public);
+            abilityReplication.Add<CharacterSlotNumberComponent>(ReplicationKind.Public);
 
-            abilityReplication.Add<CooldownDescriptionComponent>(ReplicationKind.ValueAndHistory);
+            abilityReplication.Add<CooldownDescriptionComponent>(ReplicationKind.Public);
 
             return new SrvAbility(ability);
         }

@@ -93,9 +93,9 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Features.DotEffects
             baseEntity.AddDotEffectOnDamageTriggerDescription(dotTrigger.damageTrigger);
             
             // All three components are replicated with Discovery.
-            baseEntity.AddReplication<MetaPartOfComponent>(ReplicationKind.Discovery);
-            baseEntity.AddReplication<DotEffectSettingsComponent>(ReplicationKind.Discovery);
-            baseEntity.AddReplication<DotEffectOnDamageTriggerDescriptionComponent>(ReplicationKind.Discovery);
+            baseEntity.AddReplication<MetaPartOfComponent>(ReplicationKind.Init);
+            baseEntity.AddReplication<DotEffectSettingsComponent>(ReplicationKind.Init);
+            baseEntity.AddReplication<DotEffectOnDamageTriggerDescriptionComponent>(ReplicationKind.Init);
         }
     }
 }

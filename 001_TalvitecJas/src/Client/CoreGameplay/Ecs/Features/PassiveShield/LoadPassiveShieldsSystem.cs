@@ -80,8 +80,8 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Features.PassiveShield
                 speedThreshold);
             
             // Only these two components are replicated, and both use Discovery.
-            baseEntity.AddReplication<MetaPartOfComponent>(ReplicationKind.Discovery);
-            baseEntity.AddReplication<PassiveShieldActivationSettingsComponent>(ReplicationKind.Discovery);
+            baseEntity.AddReplication<MetaPartOfComponent>(ReplicationKind.Init);
+            baseEntity.AddReplication<PassiveShieldActivationSettingsComponent>(ReplicationKind.Init);
         }
     }
 }

@@ -87,7 +87,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities
             // match it with the replicated parameters component.
             var serverComponentIndex = (uint) ClientComponentsIndex.GetIndexOf(activationParameters);
             ability.AddActivationRequest(requestNumber, serverComponentIndex);
-            ability.AddReplication(activationParameters, ReplicationKind.FromClient);
+            ability.AddReplication(activationParameters, ReplicationKind.Public);
 
             if (Log.IsDebugEnabled())
               {

@@ -24,7 +24,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro
             {
                 agroEntity = contexts.server.CreateEntity();
                 agroEntity.AddAgro(agroId, agroId.ownerId, 0);
-                agroEntity.AddReplication<AgroComponent>(ReplicationKind.Authorized);
+                agroEntity.AddReplication<AgroComponent>(ReplicationKind.Private);
             }
             
             // The victim's self total is the sum over all sources, because every add and every

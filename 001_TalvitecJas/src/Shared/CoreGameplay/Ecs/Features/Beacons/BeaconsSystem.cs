@@ -379,10 +379,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons
                 
                 beaconEntity.AddBeaconState(beaconStatePoints, beaconTeam, Maybe<Team>.None);
 
-                beaconEntity.AddReplication<EntityIdentityComponent>(ReplicationKind.Disabled);
-                beaconEntity.AddReplication<BeaconComponent>(ReplicationKind.Disabled);
-                beaconEntity.AddReplication<BeaconStateComponent>(ReplicationKind.Disabled);
-                beaconEntity.AddReplication<NameComponent>(ReplicationKind.Disabled);
+                beaconEntity.AddReplication<EntityIdentityComponent>(ReplicationKind.Public);
+                beaconEntity.AddReplication<BeaconComponent>(ReplicationKind.Public);
+                beaconEntity.AddReplication<BeaconStateComponent>(ReplicationKind.Public);
+                beaconEntity.AddReplication<NameComponent>(ReplicationKind.Public);
 
                 processedBeacons++;
             }

@@ -182,9 +182,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone
             var blockedMapAreaDisplayComponent = blockedAreaEntity.GetOrAdd<BlockedMapAreaComponent>();
             blockedMapAreaDisplayComponent.id.value = blockedAreaMap.areaId;
             blockedAreaEntity.AddPosition(blockedAreaMap.position);
-            blockedAreaEntity.AddReplication<EntityIdentityComponent>(ReplicationKind.VIEW_CONTROLLER);
-            blockedAreaEntity.AddReplication<BlockedMapAreaComponent>(ReplicationKind.VIEW_CONTROLLER);
-            blockedAreaEntity.AddReplication<PositionComponent>(ReplicationKind.VIEW_CONTROLLER);
+            blockedAreaEntity.AddReplication<EntityIdentityComponent>(ReplicationKind.Public);
+            blockedAreaEntity.AddReplication<BlockedMapAreaComponent>(ReplicationKind.Public);
+            blockedAreaEntity.AddReplication<PositionComponent>(ReplicationKind.Public);
         }
 
         private void BlockMapArea(

@@ -59,7 +59,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
             // component.
             var description = entity.GetOrAdd<SimpleCooldownDescriptionComponent>();
             description.cooldownTime.value = cooldown.CooldownTime;
-            entity.AddReplication<SimpleCooldownDescriptionComponent>(ReplicationKind.AutoSynchronized);
+            entity.AddReplication<SimpleCooldownDescriptionComponent>(ReplicationKind.Public);
             return Unit.Instance;
         }
 
@@ -70,7 +70,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
             description.stackSize.value = cooldown.StackSize;
             description.delay.value = cooldown.Delay;
             description.isSequential.value = cooldown.IsSequential;
-            entity.AddReplication<MultipleCooldownDescriptionComponent>(ReplicationKind.AutoSynchronized);
+            entity.AddReplication<MultipleCooldownDescriptionComponent>(ReplicationKind.Public);
             return Unit.Instance;
         }
 
@@ -81,7 +81,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
             // both are plain field writes.
             description.cooldownTimeOnDisable.value = cooldown.CooldownTimeOnDisable;
             description.cooldownTimeOnEnable.value = cooldown.CooldownTimeOnEnable;
-            entity.AddReplication<ToggleCooldownDescriptionComponent>(ReplicationKind.AutoSynchronized);
+            entity.AddReplication<ToggleCooldownDescriptionComponent>(ReplicationKind.Public);
             return Unit.Instance;
         }
     }

@@ -26,8 +26,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.EffectState
             createEntity.AddOwnerId(CcgActorId.System);
             createEntity.AddEffectState(id, damageKind, duration, timeToDestroy, 0, 0);
             createEntity.AddDestroy(duration);
-            createEntity.AddReplication<OwnerIdComponent>(ReplicationKind.Default);
-            createEntity.AddReplication<EffectStateComponent>(ReplicationKind.Default);
+            createEntity.AddReplication<OwnerIdComponent>(ReplicationKind.Public);
+            createEntity.AddReplication<EffectStateComponent>(ReplicationKind.Public);
             return createEntity;
         }
     }

@@ -25,7 +25,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment
             serverEntity.AddEntityIdentity(IdentityFactory.Next());
             serverEntity.AddAnimatableObject(metaEntity.animatableObject.id);
             serverEntity.GetOrAdd<AnimatorStateViewControllerComponent>();
-            serverEntity.AddReplication<AnimatableObjectComponent>(ReplicationKind.Default);
+            serverEntity.AddReplication<AnimatableObjectComponent>(ReplicationKind.Public);
             serverEntity.AddReplication<AnimatorStateViewControllerComponent>();
         }
     }

@@ -55,7 +55,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment
                 serverEntity.AddDynamicEnvironment(dynamicComponent.id, dynamicComponent.timeScale, dynamicComponent.activeOnStart);
                 serverEntity.isActive = dynamicComponent.activeOnStart;
                 serverEntity.AddDynamicEnvironmentObjectTime(0);
-                serverEntity.AddReplication<DynamicEnvironmentComponent>(ReplicationKind.Default);
+                serverEntity.AddReplication<DynamicEnvironmentComponent>(ReplicationKind.Public);
             }
         }
 

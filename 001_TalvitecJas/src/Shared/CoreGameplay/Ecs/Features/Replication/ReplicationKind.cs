@@ -35,37 +35,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication {
         /// Тег CleanServerReplicationSystem будет проходить и корректно очищать компоненты с этим типом,
         /// но при этом сами компоненты не будут отправляться по сети.
         /// </summary>
-        Meta,
-
-        /// <summary>
-        /// Other names callers use for the kinds above. Sent to everyone: the default, and
-        /// components replicated as values, with history, included later, from the server or the
-        /// client.
-        /// </summary>
-        Default = Public,
-        All = Public,
-        Value = Public,
-        ValueAndHistory = Public,
-        Include = Public,
-        EnrichInclude = Public,
-        AutoSynchronized = Public,
-        VIEW_CONTROLLER = Public,
-        Client = Public,
-        FromClient = Public,
-        Server = Public,
-        Disabled = Public,
-
-        /// <summary>
-        /// Sent to the owner and the observers only.
-        /// </summary>
-        Owner = Private,
-        Authorized = Private,
-
-        /// <summary>
-        /// Sent once, when the entity first reaches a client.
-        /// </summary>
-        Initial = Init,
-        OnWorldEnter = Init,
-        Discovery = Init
+        Meta
     }
 }

@@ -169,7 +169,7 @@ namespace Talvitec.Jas.Shared.MatchMaking.Squads
                 {
                     snapshot = await _client.Lobby.Join(invite.SquadId, new Bundle());
                 }
-                catch (Exception e) when (e.IsErrorOf<MetaEngineException>(Talvitec.Meta.Engine.Commons.ErrorCode.LobbyUnknown, out var _))
+                catch (Exception e) when (e.IsErrorOf<MetaEngineException>(Talvitec.Meta.Engine.Commons.ErrorCode.LobbyNotFound, out var _))
                 {
                     throw;
                 }
@@ -854,7 +854,7 @@ namespace Talvitec.Jas.Shared.MatchMaking.Squads
                 // than that version.
                 squadSnapshotMaybe = await _client.Lobby.GetLobby(squad.Id, Maybe<Version>.Some(squad.Version));
             }
-            catch (Exception e) when (e.IsErrorOf<MetaEngineException>(Talvitec.Meta.Engine.Commons.ErrorCode.LobbyUnknown, out _))
+            catch (Exception e) when (e.IsErrorOf<MetaEngineException>(Talvitec.Meta.Engine.Commons.ErrorCode.LobbyNotFound, out _))
             {
                 _currentSquad = null;
                 _mainThreadActionsQueue.Enqueue(() =>

@@ -106,11 +106,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank {
 			absorber.AddDestroy(destroyDelay);
 			absorber.isActive = true;
 			// These components are replicated so clients see the shield and its health.
-			ReplicationUtils.AddReplication<ParentComponent>(absorber, ReplicationKind.Server);
-			ReplicationUtils.AddReplication<DamageAbsorberComponent>(absorber, ReplicationKind.Server);
-			ReplicationUtils.AddReplication<MaxHealthComponent>(absorber, ReplicationKind.Server);
-			ReplicationUtils.AddReplication<HealthComponent>(absorber, ReplicationKind.Server);
-			ReplicationUtils.AddReplication<ActiveComponent>(absorber, ReplicationKind.Server);
+			ReplicationUtils.AddReplication<ParentComponent>(absorber, ReplicationKind.Public);
+			ReplicationUtils.AddReplication<DamageAbsorberComponent>(absorber, ReplicationKind.Public);
+			ReplicationUtils.AddReplication<MaxHealthComponent>(absorber, ReplicationKind.Public);
+			ReplicationUtils.AddReplication<HealthComponent>(absorber, ReplicationKind.Public);
+			ReplicationUtils.AddReplication<ActiveComponent>(absorber, ReplicationKind.Public);
 			return absorber.entityIdentity.value;
 		}
 	}

@@ -48,7 +48,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenera
 			// Segments start full, with current equal to max.
 			regenerationSegmentsComponent.current.value = segments;
 			// Replication is registered only for the segments component here.
-			ReplicationUtils.AddReplication<HealthRegenerationSegmentsComponent>(character, ReplicationKind.Server);
+			ReplicationUtils.AddReplication<HealthRegenerationSegmentsComponent>(character, ReplicationKind.Public);
 		}
 	}
 }

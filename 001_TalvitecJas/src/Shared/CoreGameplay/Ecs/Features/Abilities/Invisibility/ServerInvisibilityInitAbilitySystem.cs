@@ -22,7 +22,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Invisibility
             // Copies the blueprint timing onto the server ability and replicates it to all. The
             // client init system reads this server copy.
             blueprint.invisibilityAbility.CopyTo(ability);
-            ability.AddReplication<InvisibilityAbilityComponent>(ReplicationKind.All);
+            ability.AddReplication<InvisibilityAbilityComponent>(ReplicationKind.Public);
         }
     }
 }

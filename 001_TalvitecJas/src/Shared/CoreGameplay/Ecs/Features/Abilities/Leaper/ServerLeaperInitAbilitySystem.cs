@@ -24,7 +24,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper
         {
             var leaperAbility = blueprint.leaperAbility;
             leaperAbility.CopyTo(ability);
-            ReplicationUtils.AddReplication<LeaperAbilityComponent>(ability, ReplicationKind.OnWorldEnter);
+            ReplicationUtils.AddReplication<LeaperAbilityComponent>(ability, ReplicationKind.Init);
             ability.leaperAbility.collisionDamageSourceId.value = CreateSubAbility(contexts.server, ability, _idFactory.Next(), 1, leaperAbility.collisionDamage.value).Value;
             ability.leaperAbility.aoeDamageSourceId.value = CreateSubAbility(contexts.server, ability, _idFactory.Next(), 2, leaperAbility.aoeDamage.value).Value;
         }
@@ -40,10 +40,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper
 
             subAbility.AddSrvOverwriteDamage(damage);
             var replication = subAbility.AddReplication();
-            replication.Add<OwnerIdComponent>(ReplicationKind.OnWorldEnter);
-            replication.Add<ParentComponent>(ReplicationKind.OnWorldEnter);
-            replication.Add<EntityIdentityComponent>(ReplicationKind.OnWorldEnter);
-            replication.Add<SubAbilityComponent>(ReplicationKind.OnWorldEnter);
+            replication.Add<OwnerIdComponent>(ReplicationKind.Init);
+            replication.Add<ParentComponent>(ReplicationKind.Init);
+            replication.Add<EntityIdentityComponent>(ReplicationKind.Init);
+            replication.Add<SubAbilityComponent>(ReplicationKind.Init);
             return subAbilityId;
         }
     }

@@ -55,10 +55,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
                 ability.isSwarmShootDelay = true;
                 // Both flags are replicated so the client shoot process and IsAbilityCanBeUsed see
                 // them.
-                ability.AddReplication<SwarmShootDelayComponent>(ReplicationKind.EnrichInclude);
+                ability.AddReplication<SwarmShootDelayComponent>(ReplicationKind.Public);
 
                 ability.isSwarmAbilityBlocked = true;
-                ability.AddReplication<SwarmAbilityBlockedComponent>(ReplicationKind.EnrichInclude);
+                ability.AddReplication<SwarmAbilityBlockedComponent>(ReplicationKind.Public);
 
                 CollectSwarmWeapon(ability.parent.Value, abilityId, ability.characterSlotNumber.value, waitWeaponShooting);
             }

@@ -18,11 +18,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
         protected override void InitAbility(Contexts contexts, ServerEntity character, ServerEntity ability, ClientEntity blueprint)
         {
             blueprint.swarmAbility.CopyTo(ability);
-            ability.AddReplication<SwarmAbilityComponent>(ReplicationKind.Include);
+            ability.AddReplication<SwarmAbilityComponent>(ReplicationKind.Public);
             // The flags are registered for replication at creation, although they are first set on
             // activation.
-            ability.AddReplication<SwarmAbilityBlockedComponent>(ReplicationKind.Include);
-            ability.AddReplication<SwarmShootDelayComponent>(ReplicationKind.Include);
+            ability.AddReplication<SwarmAbilityBlockedComponent>(ReplicationKind.Public);
+            ability.AddReplication<SwarmShootDelayComponent>(ReplicationKind.Public);
         }
     }
 }

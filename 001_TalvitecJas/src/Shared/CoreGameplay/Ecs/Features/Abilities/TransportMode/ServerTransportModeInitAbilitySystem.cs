@@ -49,8 +49,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode
             abilityBlueprint.transportModeAbility.CopyTo(ability);
             ability.isDisableResetCooldownOnDeactivation = true;
             ability.AddActivationRestriction(TransportModeServerActivationRestriction.Instance);
-            ability.AddReplication<TransportModeAbilityComponent>(ReplicationKind.Owner);
-            ability.AddReplication<CooldownDescriptionComponent>(ReplicationKind.Owner);
+            ability.AddReplication<TransportModeAbilityComponent>(ReplicationKind.Private);
+            ability.AddReplication<CooldownDescriptionComponent>(ReplicationKind.Private);
         }
     }
 }

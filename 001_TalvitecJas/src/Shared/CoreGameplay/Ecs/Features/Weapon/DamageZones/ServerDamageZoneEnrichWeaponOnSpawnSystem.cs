@@ -69,7 +69,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
                     c.zones.Clear();
                 })
                 .zones.AddRange(_reusableDamageGroupAssigment);
-            weapon.AddReplication<DamageZoneGroupsMapComponent>(ReplicationKind.Initial);
+            weapon.AddReplication<DamageZoneGroupsMapComponent>(ReplicationKind.Init);
         }
 
         private DamageZoneGroupId GetDamageZoneGroupId(ServerEntity weapon, string damageZoneSourceLink, DamageZoneGroupTypes damageZoneGroupType, out bool isNewGroup)
