@@ -76,7 +76,7 @@ namespace MetaServer
 
         public void Close() => _client.Dispose();
 
-        private void ReadHandshake()
+        internal void ReadHandshake()
         {
             var handshake = new byte[8];
             _stream.ReadExactly(handshake);
@@ -85,7 +85,7 @@ namespace MetaServer
             _compression = (ChannelCompression)handshake[3];
         }
 
-        private bool TryReadFrame(out byte[] message)
+        internal bool TryReadFrame(out byte[] message)
         {
             var lengthBytes = new byte[4];
             message = null;
@@ -231,7 +231,7 @@ namespace MetaServer
                 RpcCode.PlayerNotification, MsgPackSerializer.Instance.SerializeToByteArray(request));
         }
 
-        private void Send(int requestId, SerializationFormat format, RpcCode rpcCode, byte[] body)
+        internal void Send(int requestId, SerializationFormat format, RpcCode rpcCode, byte[] body)
         {
             var message = new byte[HeaderLength + body.Length];
             BinaryPrimitives.WriteInt32LittleEndian(message, requestId);

@@ -1,5 +1,9 @@
 using System;
+using System.Buffers.Binary;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
+using MetaServer;
 using Talvitec.Meta.Engine.Api.Protocol;
 using Talvitec.Meta.Engine.Api.Protocol.Player;
 using Talvitec.Meta.Engine.Commons;
@@ -16,33 +20,45 @@ using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
 namespace TalvitecMetaEngineTransport.Tests
 {
     /// <summary>
-    /// Job M3 over the wire: GatewayTransport as the client builds it, against a loopback gateway.
+    /// Job M3 over the wire: GatewayTransport as the client builds it, against the meta server's end of a connection
+    /// on loopback, whose handshake and frames the test reads and writes itself.
     /// </summary>
     public class GatewayTransportTests : IDisposable
     {
-        private const byte Msgpack = (byte)SerializationFormat.Msgpack;
+        private const SerializationFormat Msgpack = SerializationFormat.Msgpack;
 
-        private readonly LoopbackGateway _gateway = new LoopbackGateway();
+        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
         private readonly DefaultTypeRegistry _typeRegistry = new DefaultTypeRegistry();
         private readonly GatewayTransport _transport;
+        private GatewayConnection _gateway;
 
         public GatewayTransportTests()
         {
-            _transport = new GatewayTransport("127.0.0.1", _gateway.Port, MsgPackSerializer.Instance, _typeRegistry,
-                new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024);
+            _listener.Start();
+            _transport = new GatewayTransport("127.0.0.1", ((IPEndPoint)_listener.LocalEndpoint).Port, MsgPackSerializer.Instance,
+                _typeRegistry, new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024);
         }
 
         public void Dispose()
         {
             _transport.Dispose();
-            _gateway.Dispose();
+            _gateway?.Close();
+            _listener.Stop();
         }
 
+        /// <summary>The server end accepts the client and reads its handshake (which names LZ4, as the frames show).</summary>
         private async Task Connect()
         {
-            var accepted = _gateway.Accept();
+            var accepted = _listener.AcceptTcpClientAsync();
             await _transport.Connect();
-            Assert.Equal(new byte[] { (byte)'k', (byte)'e', (byte)'k', (byte)ChannelCompression.Lz4, 0, 0, 0, 0 }, await accepted);
+            _gateway = new GatewayConnection(null, await accepted);
+            await Task.Run(_gateway.ReadHandshake).WaitAsync(TimeSpan.FromSeconds(5));
+        }
+
+        private async Task<(int RequestId, RpcCode RpcCode)> Receive()
+        {
+            var message = await Task.Run(() => _gateway.TryReadFrame(out var frame) ? frame : null).WaitAsync(TimeSpan.FromSeconds(5));
+            return (BinaryPrimitives.ReadInt32LittleEndian(message), (RpcCode)BinaryPrimitives.ReadInt16LittleEndian(message.AsSpan(5)));
         }
 
         private Task<GetSystemDateTimeRpc.Response> AskTime(TimeSpan? timeout = null) =>
@@ -56,14 +72,14 @@ namespace TalvitecMetaEngineTransport.Tests
             await Connect();
             var first = AskTime();
             var second = AskTime();
-            var a = await _gateway.Receive();
-            var b = await _gateway.Receive();
-            Assert.Equal((short)RpcCode.SystemGetDateTime, a.RpcCode);
+            var a = await Receive();
+            var b = await Receive();
+            Assert.Equal(RpcCode.SystemGetDateTime, a.RpcCode);
             Assert.NotEqual(a.RequestId, b.RequestId);
 
             // Answered in the opposite order.
-            await _gateway.Send(b.RequestId, Msgpack, b.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 222 }));
-            await _gateway.Send(a.RequestId, Msgpack, a.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 111 }));
+            _gateway.Send(b.RequestId, Msgpack, b.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 222 }));
+            _gateway.Send(a.RequestId, Msgpack, a.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 111 }));
 
             Assert.Equal(111, (await first).Ticks);
             Assert.Equal(222, (await second).Ticks);
@@ -74,8 +90,8 @@ namespace TalvitecMetaEngineTransport.Tests
         {
             await Connect();
             var reply = AskTime();
-            var request = await _gateway.Receive();
-            await _gateway.Send(request.RequestId, Msgpack, -1,
+            var request = await Receive();
+            _gateway.Send(request.RequestId, Msgpack, (RpcCode)(-1),
                 Serialize(new Error { Code = (int)ErrorCode.LobbyNotFound, Message = "Lobby not found." }));
 
             var exception = await Assert.ThrowsAsync<MetaEngineException>(() => reply);
@@ -87,7 +103,7 @@ namespace TalvitecMetaEngineTransport.Tests
         {
             await Connect();
             var reply = AskTime(TimeSpan.FromMilliseconds(100));
-            await _gateway.Receive();
+            await Receive();
 
             await Assert.ThrowsAsync<TimeoutException>(() => reply);
         }
@@ -97,7 +113,7 @@ namespace TalvitecMetaEngineTransport.Tests
         {
             await Connect();
             var reply = AskTime();
-            await _gateway.Receive();
+            await Receive();
 
             _transport.Disconnect();
 
@@ -124,7 +140,7 @@ namespace TalvitecMetaEngineTransport.Tests
                     Message = ModelToDtoConverter.CreateCustomObjectDto(MsgPackSerializer.Instance, _typeRegistry, leave)
                 }
             };
-            await _gateway.Send(PlayerNotification.RequestId.Value, Msgpack, (short)RpcCode.PlayerNotification, Serialize(push));
+            _gateway.Send(PlayerNotification.RequestId.Value, Msgpack, RpcCode.PlayerNotification, Serialize(push));
 
             var (model, at) = await received.Task.WaitAsync(TimeSpan.FromSeconds(5));
             var notification = Assert.IsType<LobbyMemberLeaveNotification>(model);
