@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using MetaServer;
@@ -12,13 +11,10 @@ using Talvitec.Jas.Client.Analytics;
 using Talvitec.Jas.Client.Applications;
 using Talvitec.Jas.Client.Applications.Managers.Auth;
 using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
-using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System;
-using Talvitec.Jas.Client.Core.GUI.System.GUIVisualiser;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.Persistence;
 using Talvitec.Jas.Client.Plugins.Singular;
-using Talvitec.Jas.Client.Purchases;
 using Talvitec.Jas.Client.SceneManagement;
 using Talvitec.Jas.Client.SceneManagement.Flow;
 using Talvitec.Jas.Client.SceneManagement.Flow.Initialization;
@@ -36,10 +32,10 @@ using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
+using UnityPlayer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.LowLevel;
-using UnityEngine.UI;
 using TalvitecJas.Tests.Meta;
 using Xunit;
 using Zenject;
@@ -48,11 +44,10 @@ namespace TalvitecJas.Tests.Lobby
 {
     /// <summary>
     /// The client started as ApplicationInitializer.StartApplication starts it, on a new device,
-    /// with the boot scene's objects (as UnityPlayer's BootScene makes them) and the steps of
+    /// with the boot scene's objects that UnityPlayer's BootScene makes and the steps of
     /// InitializeApplicationPipeline.Setup in its order, but for InitializeMetaClientState: its
-    /// bindings are made over the in-memory gateway with the meta server's handlers and game config,
-    /// whose lobby plays the other players. The GDPR dialog is accepted, then the app runs on to the
-    /// lobby. Dispose destroys every object, so later tests' frames do not run this app.
+    /// bindings are made over the meta server's in-memory gateway, whose lobby plays the other
+    /// players. The GDPR dialog is accepted, then the app runs on to the lobby. Dispose destroys every object, so later tests' frames do not run this app.
     /// </summary>
     internal sealed class LobbyApp : IInitializeApplicationPipeline, IDisposable
     {
@@ -84,11 +79,7 @@ namespace TalvitecJas.Tests.Lobby
             IsGameRunChecker.GameIsRun = true;
             Resources.RootFolder = GameResources.Folder;
             UnityEngine.Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-            new GameObject("EventSystem", typeof(EventSystem), typeof(DontDestroyOnLoad));
-            CreateCanvas();
-            new GameObject("WindowManager", typeof(WindowManager));
-            new GameObject("JasIapListener", typeof(JasIapListener), typeof(DontDestroyOnLoad));
-
+            BootScene.LoadSceneObjects();
             var app = new LobbyApp();
             var settings = new ManagerPlayerSettings();
             settings.Init();
@@ -108,35 +99,6 @@ namespace TalvitecJas.Tests.Lobby
             app.Click("GuiGdprDialog(Clone)", "button");
             await app.Frames(() => GameObject.Find("GuiMainScreen_Mobile(Clone)") != null);
             return app;
-        }
-
-        /// <summary>The boot scene's canvas: a root per UI layer, input blocker and fade images.</summary>
-        private static void CreateCanvas()
-        {
-            var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(DontDestroyOnLoad));
-            var layers = new List<DrowOrderSettings>();
-            foreach (UILayers layer in Enum.GetValues(typeof(UILayers)))
-            {
-                var root = new GameObject(layer.ToString(), typeof(RectTransform));
-                root.transform.SetParent(canvas.transform, false);
-                layers.Add(new DrowOrderSettings { layer = layer, order = (int)layer, root = root.transform });
-            }
-
-            var references = canvas.AddComponent<UguiGameObjectReferences>();
-            references._inputBloker = Image("InputBlocker", canvas.transform);
-            references._fadeBackgorund = Image("FadeBackground", canvas.transform);
-            var fields = BindingFlags.Instance | BindingFlags.NonPublic;
-            typeof(UguiGameObjectReferences).GetField("_orderSettings", fields)!.SetValue(references, layers);
-            typeof(UguiGameObjectReferences).GetField("_uiCamera", fields)!.SetValue(references, new GameObject("UICamera", typeof(Camera)).GetComponent<Camera>());
-            typeof(UguiGameObjectReferences).GetField("<CanvasScaler>k__BackingField", fields)!.SetValue(references, canvas.GetComponent<CanvasScaler>());
-        }
-
-        private static Image Image(string name, Transform parent)
-        {
-            var image = new GameObject(name, typeof(RectTransform), typeof(Image));
-            image.transform.SetParent(parent, false);
-            image.SetActive(false);
-            return image.GetComponent<Image>();
         }
 
         public void Start()
