@@ -22,21 +22,15 @@ namespace TalvitecJas.Tests.Battle
         [Fact]
         public async Task AbilityActivatesAndEndsAndItsCooldownRefusesUseUntilItRunsOut()
         {
-            var (contexts, connection, player) = await RoomTests.StartFirstBattle();
-            RoomTests.AddSpawnPoints(contexts);
             // The ability blueprint as LoadAbilitiesSettingsSystem builds it from the character's prefab.
-            var blueprint = contexts.client.CreateEntity();
-            blueprint.AddAbility(Abilities.Dummy, BlueprintId.ValueOf("bastion_assault"));
-            blueprint.AddMetaPartOf("bastion_assault");
-            blueprint.AddToggleCooldownDescription(new FloatField { value = 1f }, new FloatField { value = 1f });
-            blueprint.isClientOnlyAbility = true;
-            connection.Service();
-            var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
-            var spawn = SpawnRequest.Get();
-            spawn.SlotNumber = 1;
-            connection.SendReliable(spawn);
-            connection.Service();
-            connection.Service();
+            var (contexts, connection, actor) = await RoomTests.StartAndSpawn(battle =>
+            {
+                var blueprint = battle.client.CreateEntity();
+                blueprint.AddAbility(Abilities.Dummy, BlueprintId.ValueOf("bastion_assault"));
+                blueprint.AddMetaPartOf("bastion_assault");
+                blueprint.AddToggleCooldownDescription(new FloatField { value = 1f }, new FloatField { value = 1f });
+                blueprint.isClientOnlyAbility = true;
+            });
             var ability = contexts.server.GetEntities()
                 .Single(e => e.hasAbility && e.hasParent && e.parent.Value == actor.spawnedCharacter.CharacterId);
             // The client's request, in the ability's state that the client sends; the room takes it on the next tick.

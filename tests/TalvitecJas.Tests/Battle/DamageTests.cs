@@ -22,17 +22,9 @@ namespace TalvitecJas.Tests.Battle
         /// </summary>
         private static async Task<(IClientToServerConnection, ServerEntity, ServerEntity, CcgActorId)> SpawnUnderBotsDot()
         {
-            var (contexts, connection, player) = await RoomTests.StartFirstBattle();
-            RoomTests.AddSpawnPoints(contexts);
-            // The global settings of the damage handlers, from the same meta upload.
-            contexts.meta.CreateEntity().AddComponent(MetaComponentsLookup.HermitDotGlobalSettings, new HermitDotGlobalSettings());
-            connection.Service();
-            var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
-            var spawn = SpawnRequest.Get();
-            spawn.SlotNumber = 1;
-            connection.SendReliable(spawn);
-            connection.Service();
-            connection.Service();
+            // The global settings of the damage handlers, uploaded with the client's meta.
+            var (contexts, connection, actor) = await RoomTests.StartAndSpawn(battle =>
+                battle.meta.CreateEntity().AddComponent(MetaComponentsLookup.HermitDotGlobalSettings, new HermitDotGlobalSettings()));
             Assert.Equal(GameStates.Battle, contexts.server.gameEntity.gameState.state);
 
             var character = contexts.server.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId);

@@ -27,6 +27,7 @@ using Talvitec.Jas.Shared.Network;
 using UnityEngine;
 using Talvitec.Jas.Shared.Network.Messages;
 using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
+using Talvitec.Meta.Engine.Api.Protocol.Player;
 using Talvitec.Meta.Engine.Client;
 using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Auth;
@@ -34,6 +35,7 @@ using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
+using Talvitec.Meta.Engine.Transport;
 using UnityEngine.Purchasing;
 using TalvitecJas.Tests.Meta;
 using Xunit;
@@ -43,15 +45,31 @@ namespace TalvitecJas.Tests.Battle
     [Collection("Unity engine state")]
     public class RoomTests
     {
-        /// <summary>Hands each command on to the meta server's own handler, keeping the last one.</summary>
-        internal sealed class RecordingSaveGameResultHandler : IHandler<SaveGameResultCommand>
+        /// <summary>The meta gateway as the client sends to it, keeping the last battle result it took.</summary>
+        internal sealed class SavedGameResult : IGatewayTransport
         {
             public static SaveGameResultCommand Last;
+            private readonly IGatewayTransport _gateway;
 
-            public void Handle(Context context, SaveGameResultCommand command)
+            public SavedGameResult(IGatewayTransport gateway) => _gateway = gateway;
+            public bool Connected => _gateway.Connected;
+            public Task Connect() => _gateway.Connect();
+            public void Disconnect() => _gateway.Disconnect();
+            public Task Ping() => _gateway.Ping();
+            public void Dispose() => _gateway.Dispose();
+
+            public event Action<object, DateTime> OnNotification
             {
-                Last = command;
-                new SaveGameResultCommandHandler().Handle(context, command);
+                add => _gateway.OnNotification += value;
+                remove => _gateway.OnNotification -= value;
+            }
+
+            public async Task<TResponse> Send<TRequest, TResponse>(TRequest request, TimeSpan? requestTimeout = null)
+            {
+                var response = await _gateway.Send<TRequest, TResponse>(request, requestTimeout);
+                if (request is ExecuteCommandRpc.Request { CommandType: nameof(SaveGameResultCommand) } command)
+                    Last = JsonSerializer.Instance.Deserialize<SaveGameResultCommand>(command.CommandBytes);
+                return response;
             }
         }
 
@@ -92,14 +110,11 @@ namespace TalvitecJas.Tests.Battle
             return path;
         }
 
-        /// <summary>Signs in over the in-memory gateway as LoginTests does, with the given game config.</summary>
+        /// <summary>Signs in over the meta server's in-memory gateway as LoginTests does, with the given game config.</summary>
         internal static async Task<(JasPlayerManager, JasPlayer)> SignIn(string gameConfigPath = null)
         {
-            var commands = new CommandsExecutor();
-            commands.RegisterCommand<SaveGameResultCommand, RecordingSaveGameResultHandler>();
-            commands.AddHandlersFrom(typeof(GatewayServer).Assembly.GetTypes().Where(t => t != typeof(SaveGameResultCommandHandler)));
-            commands.AddDefaultHandlers();
-            var (transport, _) = MetaClient.Gateway(gameConfigPath ?? WithBotDropTeam(), commands);
+            var (gateway, _) = MetaClient.Gateway(gameConfigPath ?? WithBotDropTeam());
+            var transport = new SavedGameResult(gateway);
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
             var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
             var manager = new JasPlayerManager(new AutoReconnectMetaApi(transport, gatewayClient, new PlayerManager(gatewayClient, cache)));
@@ -148,19 +163,38 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
+        /// The first battle with the spawn points and whatever else <paramref name="upload"/> adds to the client's meta
+        /// upload, and the player's character spawned from its drop team's first slot.
+        /// </summary>
+        internal static async Task<(Contexts, IClientToServerConnection, ServerEntity)> StartAndSpawn(Action<Contexts> upload = null)
+        {
+            var (contexts, connection, player) = await StartFirstBattle();
+            AddSpawnPoints(contexts);
+            upload?.Invoke(contexts);
+            connection.Service();
+            var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
+            var spawn = SpawnRequest.Get();
+            spawn.SlotNumber = 1;
+            connection.SendReliable(spawn);
+            connection.Service();
+            connection.Service();
+            return (contexts, connection, actor);
+        }
+
+        /// <summary>
         /// C27: the generated bots join the first battle; time runs fast until the game ends by
         /// time and the player's statistic goes to the meta server.
         /// </summary>
         [Fact]
         public async Task FirstBattleWithBotsEndsByTimeAndSavesThePlayersResult()
         {
-            RecordingSaveGameResultHandler.Last = null;
+            SavedGameResult.Last = null;
             var (contexts, connection, player) = await StartFirstBattle();
             TimeScale.Value = 5f;
             try
             {
                 var clock = Stopwatch.StartNew();
-                while (RecordingSaveGameResultHandler.Last == null && clock.Elapsed < TimeSpan.FromSeconds(20))
+                while (SavedGameResult.Last == null && clock.Elapsed < TimeSpan.FromSeconds(20))
                 {
                     connection.Service();
                     await Task.Delay(1);
@@ -173,7 +207,7 @@ namespace TalvitecJas.Tests.Battle
 
             Assert.Equal(GameStates.EndBattle, contexts.server.gameEntity.gameState.state);
             Assert.Equal(9, contexts.server.GetEntities().Count(e => e.hasActor && e.hasBot));
-            var statistic = Assert.Single(RecordingSaveGameResultHandler.Last.GameStatistics);
+            var statistic = Assert.Single(SavedGameResult.Last.GameStatistics);
             Assert.Equal(player.Id.Value, statistic.playerId);
             Assert.Equal("bastion_assault", statistic.characterIdFromPlayerDropTeam);
         }
@@ -185,15 +219,11 @@ namespace TalvitecJas.Tests.Battle
         [Fact]
         public async Task DeathBlocksTheSlotAndPutsTheDropTeamOnCooldown()
         {
-            var (contexts, connection, player) = await StartFirstBattle();
-            AddSpawnPoints(contexts);
-            connection.Service();
-            var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
+            var (contexts, connection, actor) = await StartAndSpawn();
             var dropTeam = contexts.server.GetEntities().Single(e => e.isDropTeam && e.ownerId.Value == actor.actor.ActorId);
             void Send(INetworkMessage message) { connection.SendReliable(message); connection.Service(); connection.Service(); }
             SpawnRequest Spawn() { var request = SpawnRequest.Get(); request.SlotNumber = 1; return request; }
 
-            Send(Spawn());
             Assert.True(actor.hasSpawnedCharacter);
             Send(CheatKillSelf.Get());
             Send(Spawn());

@@ -55,20 +55,15 @@ namespace TalvitecJas.Tests.Battle
         /// <summary>The player's character spawned with the rifle the room builds from the uploaded meta, and the bots'.</summary>
         private static async Task<(IClientToServerConnection, ServerEntity, ServerEntity, ServerEntity, ServerEntity)> SpawnWithRifle()
         {
-            var (contexts, connection, player) = await RoomTests.StartFirstBattle();
-            RoomTests.AddSpawnPoints(contexts);
             // The rifle's definitions with its prefab's default damage, as the client's weapon
             // meta loading uploads them, and the damage handlers' global settings.
-            var rifle = contexts.meta.CreateEntity();
-            rifle.AddMetaId(new MetaId(3));
-            rifle.AddWeaponMetaDefinitions(BlueprintId.ValueOf("gun_rifle"), 7, Maybe<int>.None);
-            contexts.meta.CreateEntity().AddComponent(MetaComponentsLookup.HermitDotGlobalSettings, new HermitDotGlobalSettings());
-            connection.Service();
-            var actor = contexts.server.GetEntityWithSrvPlayerIdentity(new Talvitec.Jas.Shared.Model.PlayerId(player.Id.Value));
-            var spawn = SpawnRequest.Get();
-            spawn.SlotNumber = 1;
-            connection.SendReliable(spawn);
-            connection.Service();
+            var (contexts, connection, actor) = await RoomTests.StartAndSpawn(battle =>
+            {
+                var rifle = battle.meta.CreateEntity();
+                rifle.AddMetaId(new MetaId(3));
+                rifle.AddWeaponMetaDefinitions(BlueprintId.ValueOf("gun_rifle"), 7, Maybe<int>.None);
+                battle.meta.CreateEntity().AddComponent(MetaComponentsLookup.HermitDotGlobalSettings, new HermitDotGlobalSettings());
+            });
             // With the client's first state the bots spawn.
             SendClientState(connection, actor, 1);
 

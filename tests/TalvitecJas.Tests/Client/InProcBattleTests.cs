@@ -176,11 +176,11 @@ namespace TalvitecJas.Tests.Client
         public async Task BattleEndedByTimeReachesTheClientAndItsResultTheMetaServer()
         {
             var joined = await Join();
-            RoomTests.RecordingSaveGameResultHandler.Last = null;
+            RoomTests.SavedGameResult.Last = null;
             TimeScale.Value = 100f;
             try
             {
-                await joined.Frames(20000, () => RoomTests.RecordingSaveGameResultHandler.Last != null
+                await joined.Frames(20000, () => RoomTests.SavedGameResult.Last != null
                     && joined.Client.server.gameEntity is { hasGameState: true } game && game.gameState.state == GameStates.EndBattle);
             }
             finally
@@ -189,7 +189,7 @@ namespace TalvitecJas.Tests.Client
             }
 
             Assert.Equal(GameStates.EndBattle, joined.Client.server.gameEntity.gameState.state);
-            Assert.NotNull(RoomTests.RecordingSaveGameResultHandler.Last);
+            Assert.NotNull(RoomTests.SavedGameResult.Last);
         }
     }
 }

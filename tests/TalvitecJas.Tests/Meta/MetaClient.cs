@@ -25,9 +25,8 @@ namespace TalvitecJas.Tests.Meta
 {
     /// <summary>
     /// The meta client as InitializeMetaClientState joins it (JasPlayerManager under the
-    /// PlayerManagerHighLevel the screens use), over the in-memory gateway with the meta server's
-    /// handlers and game config, signed in with AuthFactorManager's factors and the server time
-    /// taken.
+    /// PlayerManagerHighLevel the screens use), over the meta server's in-memory gateway, signed
+    /// in with AuthFactorManager's factors and the server time taken.
     /// </summary>
     internal sealed class MetaClient
     {
@@ -35,26 +34,13 @@ namespace TalvitecJas.Tests.Meta
         public PlayerManagerHighLevel PlayerManager { get; private set; }
 
         /// <summary>
-        /// The in-memory gateway with the meta server's handlers (or the given commands) and the game
-        /// config that ships (or the one at the path), answering at once; its options stay open to change.
+        /// The meta server's in-memory gateway for one player, as the server makes it (its handlers and hooks), with
+        /// the game config that ships (or the one at the path); its options stay open to change.
         /// </summary>
-        public static (TestKitGatewayTransport, TestKitGatewayTransportOptions) Gateway(string gameConfigPath = null, CommandsExecutor commands = null)
+        public static (TestKitGatewayTransport, TestKitGatewayTransportOptions) Gateway(string gameConfigPath = null)
         {
             var scripts = new NeoLuaScriptEngineFactory();
-            if (commands == null)
-            {
-                commands = new CommandsExecutor();
-                commands.AddHandlersFrom(typeof(GatewayServer));
-                commands.AddDefaultHandlers();
-            }
-
-            var options = new TestKitGatewayTransportOptions
-            {
-                ConnectionTime = TimeSpan.Zero,
-                LagTime = new Range<TimeSpan>(TimeSpan.Zero, TimeSpan.Zero),
-                GameConfig = GameConfigFile.Load(gameConfigPath ?? GameConfigFile.DefaultPath, scripts).Model,
-            };
-            return (new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options), options);
+            return new GatewayServer(0, GameConfigFile.Load(gameConfigPath ?? GameConfigFile.DefaultPath, scripts).Model, scripts).CreateGateway();
         }
 
         public static async Task<MetaClient> SignIn()
