@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using MetaServer;
-using MetaServer.Handlers;
 using Talvitec.Jas.Client;
 using Talvitec.Jas.Client.Applications.Managers.Auth;
 using Talvitec.Jas.Client.Core.EventsSystem;

@@ -16,8 +16,6 @@ using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Shared;
 using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
 using Talvitec.Meta.Engine.Client;
-using Talvitec.Meta.Engine.Commons;
-using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
 
