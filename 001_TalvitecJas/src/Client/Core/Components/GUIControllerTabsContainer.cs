@@ -17,8 +17,8 @@ namespace Talvitec.Jas.Client.Core.Components
             TabController tab = CreateInnerController<TabController, TabModel>();
             tab.SetID(id);
             SubscribeAggregator.ListenEvent(tab.OnClick, HandleTabClick);
-            ViewModel.Tabs.Tabs.Add(id, tab.ViewModel);
             ViewModel.Tabs.TabsList.Add(tab.ViewModel);
+            ViewModel.Tabs.Tabs.Add(id, tab.ViewModel);
             _tabControllers.Add(id, tab);
             _tabControllersList.Add(tab);
             return tab;
