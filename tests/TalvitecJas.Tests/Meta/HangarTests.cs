@@ -24,6 +24,9 @@ namespace TalvitecJas.Tests.Meta
             var client = await MetaClient.SignIn();
             var faction = Faction.Bastion;
             var member = client.PlayerManager.PlayerState.DropTeams.GetSlot(faction, 0).Description.PredefinedCharacter.Get();
+            var config = client.PlayerManager.Config();
+            foreach (var cost in config.Characters[member.CharacterId].Prices.Values.Concat(config.Weapons[member.FindWeaponAtSlot(SlotNumber.First).Get()].Prices.Values))
+                await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(cost.Currency, cost.Amount));
             var player = await client.PlayerManager.ExecuteCommand(BuyCharacterCommand.Create(member.CharacterId));
             var characterId = player.Characters.Single(character => character.Description.Id == member.CharacterId).Id;
             player = await client.PlayerManager.ExecuteCommand(BuyWeaponCommand.Create(member.FindWeaponAtSlot(SlotNumber.First).Get()));
