@@ -14,6 +14,7 @@ using Talvitec.Meta.Engine.Api.Protocol.Player;
 using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Commons.Serialization;
 using Talvitec.Meta.Engine.Core.Commons;
+using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Engine.Notifications;
 using Talvitec.Meta.Engine.Core.Engine.Purchases;
@@ -155,8 +156,20 @@ namespace MetaServer
                 case GetGameServersRpc.Request _:
                     throw new MetaEngineException("No game server.");
 
+                case GetPlayerPublicProfileRpc.Request profiles:
+                    return _server.Profiles.Find(profiles);
+
+                case GetPlayerRpc.Request _ when PlayerId.TryGet(out var player):
+                    return _server.Profiles.Keep(player, (GetPlayerRpc.Response)SendToGateway(request));
+
+                case ExecuteCommandRpc.Request execute when execute.CommandType == nameof(ChangePlayerNameCommand)
+                                                            && PlayerId.TryGet(out var player):
+                    return _server.Profiles.ChangeName(player, execute, SendToGateway);
+
                 default:
-                    return SendToGateway(request);
+                    return PlayerId.TryGet(out var member) && _server.Lobbies.Handle(member, request).TryGet(out var answer)
+                        ? answer
+                        : SendToGateway(request);
             }
         }
 

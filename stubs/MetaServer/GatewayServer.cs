@@ -1,6 +1,6 @@
 // Stands in for the game's meta server: it listens on loopback for GatewayTransport connections,
 // authorizes through 006's AuthService and answers through 003's TestKitGatewayTransport, one per
-// player, kept for as long as the server runs.
+// player, kept for as long as the server runs; lobbies and players' names are one store for all players.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +20,6 @@ using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Engine.Persistence.InMemory;
 using Talvitec.Meta.Engine.Core.Scripts;
 using Talvitec.Meta.Engine.TestKit;
-using Talvitec.Meta.Engine.TestKit.Lobby;
 
 namespace MetaServer
 {
@@ -48,9 +47,15 @@ namespace MetaServer
             _commandsExecutor.AddDefaultHandlers();
             _hooksExecutor.AddHooksFrom(typeof(GatewayServer));
             _listener = new TcpListener(IPAddress.Loopback, port);
+            Lobbies = new LobbyStore(this);
+            Profiles = new PlayerProfiles(this);
         }
 
         public ITypeRegistry TypeRegistry { get; } = new DefaultTypeRegistry();
+
+        public LobbyStore Lobbies { get; }
+
+        public PlayerProfiles Profiles { get; }
 
         /// <summary>
         /// The port listened on; with port 0 the system picks a free one at Start.
@@ -76,11 +81,6 @@ namespace MetaServer
         {
             lock (_paidReceipts) return _paidReceipts.TryGetValue(receipt ?? string.Empty, out skuId);
         }
-
-        /// <summary>
-        /// A test's own call: plays the other members of the player's lobbies.
-        /// </summary>
-        public ITestKitLobbyExternalApi LobbyOf(PlayerId playerId) => GatewayOf(playerId).Transport.LobbyExternalApi;
 
         public bool IsOnline(PlayerId playerId)
         {

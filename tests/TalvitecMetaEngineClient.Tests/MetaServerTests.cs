@@ -117,22 +117,35 @@ namespace TalvitecMetaEngineClient.Tests
         }
 
         /// <summary>
-        /// Job M4: a lobby notification is pushed to the member's connection.
+        /// Job M4 between two players on the one server: the owner's invite is pushed to the other
+        /// player, who joins; the join is pushed to the owner, and a name the one holds is refused
+        /// to the other.
         /// </summary>
         [Fact]
-        public async Task A_member_joining_the_lobby_is_pushed_to_its_owner()
+        public async Task An_invite_reaches_another_player_whose_join_is_pushed_to_the_owner()
         {
-            using var client = Connect();
-            var me = await new PlayerManager(client, NullGatewayClientConfigCache.Instance)
-                .Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
+            using var owner = Connect();
+            using var friend = Connect();
+            var ownerManager = new PlayerManager(owner, NullGatewayClientConfigCache.Instance);
+            await ownerManager.Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
+            var friendManager = new PlayerManager(friend, NullGatewayClientConfigCache.Instance);
+            var friendPlayer = await friendManager.Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
+            var invited = new TaskCompletionSource<LobbyInvitePlayerNotification>();
+            friend.Lobby.OnLobbyInviteReceived += n => invited.TrySetResult(n);
             var joined = new TaskCompletionSource<LobbyMemberJoinedNotification>();
-            client.Lobby.OnMemberJoined += n => joined.TrySetResult(n);
-            await client.Lobby.Create(new Bundle(), new Bundle(), 2);
+            owner.Lobby.OnMemberJoined += n => joined.TrySetResult(n);
 
-            _server.LobbyOf(me.Id).Join(new PlayerId("friend"), new Bundle());
+            var lobby = await owner.Lobby.Create(new Bundle(), new Bundle(), 2);
+            await owner.Lobby.InvitePlayer(lobby.Value.Id, friendPlayer.Id);
+            var invite = await invited.Task.WaitAsync(TimeSpan.FromSeconds(5));
+            await friend.Lobby.Join(invite.LobbyId, new Bundle());
 
             var pushed = await joined.Task.WaitAsync(TimeSpan.FromSeconds(5));
-            Assert.Equal(new PlayerId("friend"), pushed.MemberId);
+            Assert.Equal(friendPlayer.Id, pushed.MemberId);
+            await ownerManager.ExecuteCommand(new ChangePlayerNameCommand { NewPlayerName = "Neo" });
+            var refused = await Assert.ThrowsAsync<MetaEngineException>(() =>
+                friendManager.ExecuteCommand(new ChangePlayerNameCommand { NewPlayerName = "Neo" }));
+            Assert.Equal(ErrorCode.PLAYER_WITH_SAME_NAME_ALREADY_EXIST, refused.ErrorCode);
         }
 
         [Fact]
