@@ -344,9 +344,9 @@ namespace Talvitec.Jas.Client.Meta {
         }
 
         private static bool IsDisconnectException(Exception e) {
-            // Only MetaEngineException or SocketException, excluding WAL_MustWait, count as a
-            // disconnect and trigger a retry.
-            return !e.IsErrorOf(ErrorCode.WAL_MustWait, out MetaEngineException _) && (e is MetaEngineException || e is SocketException);
+            // Only a MetaEngineException without a server's error code, or a SocketException,
+            // counts as a disconnect and triggers a retry; a refusal with a code ends the task.
+            return e is MetaEngineException { ErrorCode: ErrorCode.NoError } || e is SocketException;
         }
     }
 }
