@@ -88,14 +88,18 @@ namespace UnityPlayer
             return marks;
         }
 
+        /// <summary>A PATH ending in #N names the N-th (from 0) of the objects at that path, e.g. of a list's items.</summary>
         private static GameObject Find(string path)
         {
+            var hash = path.LastIndexOf('#');
+            var index = hash > 0 && int.TryParse(path.Substring(hash + 1), out var n) ? n : -1;
+            if (index >= 0) path = path.Substring(0, hash);
             var objects = ActiveObjects().ToList();
             var exact = objects.Where(o => o.Path == path).ToList();
             var matches = exact.Count > 0 ? exact : objects.Where(o => o.Path.EndsWith("/" + path, StringComparison.Ordinal)).ToList();
-            if (matches.Count != 1)
+            if (index >= 0 ? index >= matches.Count : matches.Count != 1)
                 throw new InvalidOperationException(matches.Count == 0 ? $"No active object at '{path}'" : $"'{path}' names {matches.Count} objects");
-            return matches[0].Go;
+            return matches[Math.Max(index, 0)].Go;
         }
 
         private static IEnumerable<(string Path, GameObject Go)> ActiveObjects()
