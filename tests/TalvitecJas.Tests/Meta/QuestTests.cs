@@ -1,9 +1,13 @@
 using System.Linq;
 using System.Threading.Tasks;
+using Talvitec.Jas.Client.LockedContentService;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Meta.Model.Quests;
+using TalvitecJas.Tests.Lobby;
+using TMPro;
+using UnityEngine;
 using Xunit;
 
 namespace TalvitecJas.Tests.Meta
@@ -30,6 +34,30 @@ namespace TalvitecJas.Tests.Meta
             var player = await client.PlayerManager.ExecuteCommand(new ClaimQuestRewardCommand { QuestId = questId });
 
             Assert.Equal(QuestState.Collected, player.QuestsManager.GetQuest(questId).State);
+        }
+
+        /// <summary>
+        /// C13 in the lobby: the quests widget opens the quests screen on the Bastion tab; with the
+        /// factions unlocked every tab is offered, and the general tab lists the daily quest that has
+        /// no faction, with its progress.
+        /// </summary>
+        [Fact]
+        public async Task GeneralTabListsTheDailyQuest()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            app.Di.Resolve<ITutorialLockedContentManager>().Unlock(LockableContent.Factions);
+            await app.PlayerManager.ExecuteCommand(new GrantQuestCheatCommand("q_play"));
+
+            app.Click("questsWidget", "button");
+            await app.Frames(() => GameObject.Find("GuiQuestsScreen(Clone)") != null);
+            var screen = GameObject.Find("GuiQuestsScreen(Clone)").transform;
+            Assert.Null(screen.Find("dailyPart/questsContainer/GuiQuestView(Clone)"));
+            app.Click("GuiQuestsScreen(Clone)", "tabs/generalTab/button");
+            await app.Frames(() => screen.Find("dailyPart/questsContainer/GuiQuestView(Clone)") != null);
+
+            var quest = screen.Find("dailyPart/questsContainer/GuiQuestView(Clone)");
+            Assert.Equal("q_play", quest.Find("description").GetComponent<TMP_Text>().text);
+            Assert.Equal("0/1", quest.Find("counter").GetComponent<TMP_Text>().text);
         }
     }
 }
