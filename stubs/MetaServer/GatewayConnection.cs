@@ -149,6 +149,10 @@ namespace MetaServer
                 case HandleReceiptRpc.Request receipt:
                     return HandleReceipt(receipt);
 
+                // A purchase is granted only through a paid receipt, never as a command the client sends.
+                case ExecuteCommandRpc.Request execute when execute.CommandType == nameof(InAppPurchaseCommand):
+                    throw new MetaEngineException("Purchase is not paid.");
+
                 case MatchPlayerRpc.Request _:
                 case MatchPlayerServiceRpc.Request _:
                 case CancelMatchingRpc.Request _:

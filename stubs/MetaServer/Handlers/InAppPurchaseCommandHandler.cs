@@ -1,5 +1,7 @@
 // Stands in for the meta server's handler of 006's InAppPurchaseCommand: a paid SKU grants its
-// subscription from the subscriptions shop, or else the goods of its IAP product.
+// subscription from the subscriptions shop, or else the goods of its IAP product. It is reached only
+// through a receipt that a test marked paid (GatewayConnection.HandleReceipt); the same command sent
+// by a client is refused before it.
 using Talvitec.Jas.Meta.Model.Analytics;
 using Talvitec.Jas.Meta.Model.Purchases;
 using Talvitec.Jas.Meta.Model.Rewards;

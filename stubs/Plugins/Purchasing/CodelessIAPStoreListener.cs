@@ -1,7 +1,10 @@
-// Stand-in for UnityEngine.Purchasing.CodelessIAPStoreListener: the store and its catalog. Billing answers
-// unpaid: every purchase the game starts is declined. Only a test's own call to CompletePurchase makes one
-// succeed.
+// Stand-in for UnityEngine.Purchasing.CodelessIAPStoreListener: the store and its catalog, which it loads when
+// it starts from the product catalog that ships in Resources (IAPProductCatalog: each product's id and price).
+// Billing answers unpaid: every purchase the game starts is declined. Only a test's own call to
+// CompletePurchase makes one succeed.
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
@@ -15,14 +18,23 @@ namespace UnityEngine.Purchasing
 
         public static CodelessIAPStoreListener Instance => _instance ??= new CodelessIAPStoreListener();
 
+        private CodelessIAPStoreListener()
+        {
+            var catalog = Resources.Load<TextAsset>("IAPProductCatalog");
+            if (catalog == null) return;
+            using var document = JsonDocument.Parse(catalog.text);
+            foreach (var item in document.RootElement.GetProperty("products").EnumerateArray())
+            {
+                var price = item.GetProperty("googlePrice").GetProperty("num").GetDecimal();
+                var id = item.GetProperty("id").GetString();
+                _catalog[id] = new Product(new ProductDefinition(id),
+                    new ProductMetadata("$" + price.ToString("0.00", CultureInfo.InvariantCulture), price, "USD"));
+            }
+        }
+
         public IStoreController StoreController => this;
 
         public IReadOnlyCollection<Product> PendingPurchases => _pendingPurchases;
-
-        public void AddProduct(Product product)
-        {
-            _catalog[product.definition.id] = product;
-        }
 
         /// <summary>
         /// Null for an id the catalog does not hold.

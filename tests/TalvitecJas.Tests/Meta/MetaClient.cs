@@ -20,6 +20,7 @@ using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
+using Talvitec.Meta.Engine.Transport;
 
 namespace TalvitecJas.Tests.Meta
 {
@@ -57,9 +58,10 @@ namespace TalvitecJas.Tests.Meta
             return (new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options), options);
         }
 
-        public static async Task<MetaClient> SignIn()
+        /// <summary>Signs in over the in-memory gateway, or over the given transport.</summary>
+        public static async Task<MetaClient> SignIn(IGatewayTransport transport = null)
         {
-            var (transport, _) = Gateway();
+            transport ??= Gateway().Item1;
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
             var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
             var client = new MetaClient();
@@ -70,8 +72,11 @@ namespace TalvitecJas.Tests.Meta
             var forwarder = new PlayerMetaAnalyticsEventsForwarder(GameEnvironmentKind.Local, () => client.PlayerManager, analytics);
             var time = new TimeProviderManual();
             var coroutines = new CoroutineManager { TimeProvider = time };
+            // As InitializeSingularStep, which a purchase needs.
+            var singular = new SingularController();
+            singular.Initialize();
             client.PlayerManager = new PlayerManagerHighLevel(client.JasPlayerManager, null,
-                new ProcessAggregatorsFactory(new ErrorHandler(), coroutines), forwarder, new SingularController(), new DateTimeProvider(gatewayClient));
+                new ProcessAggregatorsFactory(new ErrorHandler(), coroutines), forwarder, singular, new DateTimeProvider(gatewayClient));
 
             // As AuthorizePlayerState: sign in, then take the server time.
             await client.PlayerManager.Auth(new AuthFactorManager().GetPlayerAuthFactors());

@@ -23,7 +23,6 @@ namespace TalvitecJas.Tests.Meta
             var client = await MetaClient.SignIn();
             var pack = client.PlayerManager.Config().CurrencyShopDescription.HardEntries.First();
             var store = CodelessIAPStoreListener.Instance;
-            store.AddProduct(new Product(new ProductDefinition(pack.IapProductId.Value), new ProductMetadata("$0.99", 0.99m, "USD")));
             var scene = new GameObject("IAP");
             var storeListener = scene.AddComponent<IAPListener>();
             var jasIapListener = scene.AddComponent<JasIapListener>();

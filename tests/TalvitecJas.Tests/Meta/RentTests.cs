@@ -1,12 +1,18 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
+using MetaServer;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Meta.Model.Rent;
-using Talvitec.Meta.Engine.Core.Engine.Purchases;
+using Talvitec.Meta.Engine.Api.Protocol;
+using Talvitec.Meta.Engine.Commons.Serialization;
+using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
+using Talvitec.Meta.Engine.Transport;
+using UnityEngine.Purchasing;
 using Xunit;
 
 namespace TalvitecJas.Tests.Meta
@@ -15,7 +21,7 @@ namespace TalvitecJas.Tests.Meta
     public class RentTests
     {
         /// <summary>
-        /// C12: with a subscription (granted as the meta server grants a paid SKU) the armory
+        /// C12: with a subscription (bought in the store with a receipt the meta server holds paid) the armory
         /// offers rent and rents a character, which the hangar equips; when the subscription
         /// ends (the developer console's cheat), HangarRebuildState's RemoveAllRentedItems takes
         /// it off the team (the expired pop-up offers that while rented items are in teams).
@@ -23,9 +29,14 @@ namespace TalvitecJas.Tests.Meta
         [Fact]
         public async Task RentedCharacterLeavesTheTeamWhenTheSubscriptionEnds()
         {
-            var client = await MetaClient.SignIn();
+            var scripts = new NeoLuaScriptEngineFactory();
+            using var server = new GatewayServer(0, GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model, scripts);
+            server.Start();
+            var client = await MetaClient.SignIn(new GatewayTransport("127.0.0.1", server.Port, MsgPackSerializer.Instance, new DefaultTypeRegistry(),
+                new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024));
             var sku = client.PlayerManager.Config().SubscriptionsShop.Entries.First().Sku;
-            await client.PlayerManager.ExecuteCommand(new InAppPurchaseCommand { SkuId = sku }, false);
+            server.SetReceiptPaid("premium-receipt", sku);
+            await client.PlayerManager.Purchase(CodelessIAPStoreListener.Instance.CompletePurchase(sku, "premium-receipt"));
             Assert.True(client.PlayerManager.HasActiveSubscription());
             var item = NotOwnedCharacter(client);
             Assert.True(client.PlayerManager.IsRentAvailable(player => player.Characters, character => character.Description.Id == item.Id, out var rented, out var limit));
