@@ -49,6 +49,7 @@ namespace UnityEngine.Purchasing
             var product = GetProduct(productId);
             var reason = product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined;
             product ??= new Product(new ProductDefinition(productId), null);
+            Debug.Log($"Purchase of {productId} failed: {reason}");
             foreach (var listener in _listeners.ToArray())
             {
                 listener.onPurchaseFailed.Invoke(product, reason);
