@@ -15,8 +15,10 @@ using Talvitec.Jas.Client.Plugins.Singular;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Shared;
 using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
+using Talvitec.Meta.Engine.Api.Protocol;
 using Talvitec.Meta.Engine.Client;
 using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Commons.Serialization;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
@@ -58,10 +60,24 @@ namespace TalvitecJas.Tests.Meta
             return (new TestKitGatewayTransport(commands, new HooksExecutor(), JsonSerializer.Instance, scripts, options), options);
         }
 
-        /// <summary>Signs in over the in-memory gateway, or over the given transport.</summary>
-        public static async Task<MetaClient> SignIn(IGatewayTransport transport = null)
+        /// <summary>
+        /// The meta server stand-in on a free loopback port, serving the game config that ships.
+        /// </summary>
+        public static GatewayServer Server()
         {
-            transport ??= Gateway().Item1;
+            var scripts = new NeoLuaScriptEngineFactory();
+            var server = new GatewayServer(0, GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model, scripts);
+            server.Start();
+            return server;
+        }
+
+        /// <summary>Signs in over the in-memory gateway, or over TCP to the given server.</summary>
+        public static async Task<MetaClient> SignIn(GatewayServer server = null)
+        {
+            IGatewayTransport transport = server == null
+                ? Gateway().Item1
+                : new GatewayTransport("127.0.0.1", server.Port, MsgPackSerializer.Instance, new DefaultTypeRegistry(),
+                    new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024);
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
             var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
             var client = new MetaClient();

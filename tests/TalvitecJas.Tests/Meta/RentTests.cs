@@ -1,17 +1,11 @@
-using System;
 using System.Linq;
 using System.Threading.Tasks;
-using MetaServer;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Meta.Model.Rent;
-using Talvitec.Meta.Engine.Api.Protocol;
-using Talvitec.Meta.Engine.Commons.Serialization;
-using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
-using Talvitec.Meta.Engine.Transport;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -29,11 +23,8 @@ namespace TalvitecJas.Tests.Meta
         [Fact]
         public async Task RentedCharacterLeavesTheTeamWhenTheSubscriptionEnds()
         {
-            var scripts = new NeoLuaScriptEngineFactory();
-            using var server = new GatewayServer(0, GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model, scripts);
-            server.Start();
-            var client = await MetaClient.SignIn(new GatewayTransport("127.0.0.1", server.Port, MsgPackSerializer.Instance, new DefaultTypeRegistry(),
-                new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024));
+            using var server = MetaClient.Server();
+            var client = await MetaClient.SignIn(server);
             var sku = client.PlayerManager.Config().SubscriptionsShop.Entries.First().Sku;
             server.SetReceiptPaid("premium-receipt", sku);
             await client.PlayerManager.Purchase(CodelessIAPStoreListener.Instance.CompletePurchase(sku, "premium-receipt"));
