@@ -27,12 +27,21 @@ namespace UnityPlayer
             output.WriteLine("---");
         }
 
-        /// <summary>Clicks the object at path (a full path, or the end of exactly one path), as a tap on it would.</summary>
+        /// <summary>
+        /// Clicks the object at path (a full path, or the end of exactly one path), as a tap on it would. Where nothing on
+        /// a UI object takes the click, the tap goes through it to the screen point it shows at (the mouse button is down
+        /// for the next frame there), as it does onto a 3D object shown behind a label.
+        /// </summary>
         public static void Click(string path)
         {
             var go = Find(path);
-            if (!ExecuteEvents.Execute<IPointerClickHandler>(go, new PointerEventData(EventSystem.current), (h, d) => h.OnPointerClick((PointerEventData)d)))
+            if (ExecuteEvents.Execute<IPointerClickHandler>(go, new PointerEventData(EventSystem.current), (h, d) => h.OnPointerClick((PointerEventData)d)))
+                return;
+            if (!(go.transform is RectTransform))
                 throw new InvalidOperationException($"'{path}' takes no click");
+            Input.mousePosition = go.transform.position;
+            Input.SetMouseButton(0, true);
+            Input.SetMouseButton(0, false);
         }
 
         /// <summary>Types text into the input field at path and ends the edit.</summary>

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.LayerMask: a bit mask of layers, and the layer names (Unity's built-in ones).
+// Stand-in for UnityEngine.LayerMask: a bit mask of layers, and the layer names (Unity's built-in ones and the project's,
+// as its GameLayers numbers them).
 using System;
 
 namespace UnityEngine
@@ -6,7 +7,7 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        private static readonly string[] s_Layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+        private static readonly string[] s_Layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", "WeaponProjectile", "HitBox", "Character", "DeathObject", "Shield", "DamageZone" };
 
         private int m_Mask;
 
