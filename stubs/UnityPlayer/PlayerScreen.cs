@@ -27,12 +27,21 @@ namespace UnityPlayer
             output.WriteLine("---");
         }
 
-        /// <summary>Clicks the object at path (a full path, or the end of exactly one path), as a tap on it would.</summary>
+        /// <summary>
+        /// Clicks the object at path (a full path, or the end of exactly one path), as a tap on it would. Where nothing on
+        /// a UI object takes the click, the tap goes through it to the screen point it shows at (the mouse button is down
+        /// for the next frame there), as it does onto a 3D object shown behind a label.
+        /// </summary>
         public static void Click(string path)
         {
             var go = Find(path);
-            if (!ExecuteEvents.Execute<IPointerClickHandler>(go, new PointerEventData(EventSystem.current), (h, d) => h.OnPointerClick((PointerEventData)d)))
+            if (ExecuteEvents.Execute<IPointerClickHandler>(go, new PointerEventData(EventSystem.current), (h, d) => h.OnPointerClick((PointerEventData)d)))
+                return;
+            if (!(go.transform is RectTransform))
                 throw new InvalidOperationException($"'{path}' takes no click");
+            Input.mousePosition = go.transform.position;
+            Input.SetMouseButton(0, true);
+            Input.SetMouseButton(0, false);
         }
 
         /// <summary>Types text into the input field at path and ends the edit.</summary>
@@ -88,14 +97,18 @@ namespace UnityPlayer
             return marks;
         }
 
+        /// <summary>A PATH ending in #N names the N-th (from 0) of the objects at that path, e.g. of a list's items.</summary>
         private static GameObject Find(string path)
         {
+            var hash = path.LastIndexOf('#');
+            var index = hash > 0 && int.TryParse(path.Substring(hash + 1), out var n) ? n : -1;
+            if (index >= 0) path = path.Substring(0, hash);
             var objects = ActiveObjects().ToList();
             var exact = objects.Where(o => o.Path == path).ToList();
             var matches = exact.Count > 0 ? exact : objects.Where(o => o.Path.EndsWith("/" + path, StringComparison.Ordinal)).ToList();
-            if (matches.Count != 1)
+            if (index >= 0 ? index >= matches.Count : matches.Count != 1)
                 throw new InvalidOperationException(matches.Count == 0 ? $"No active object at '{path}'" : $"'{path}' names {matches.Count} objects");
-            return matches[0].Go;
+            return matches[Math.Max(index, 0)].Go;
         }
 
         private static IEnumerable<(string Path, GameObject Go)> ActiveObjects()
