@@ -15,9 +15,13 @@ using Talvitec.Jas.Client.Plugins.Singular;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Shared;
 using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
+using Talvitec.Meta.Engine.Api.Protocol;
 using Talvitec.Meta.Engine.Client;
+using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Commons.Serialization;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
+using Talvitec.Meta.Engine.Transport;
 
 namespace TalvitecJas.Tests.Meta
 {
@@ -41,9 +45,24 @@ namespace TalvitecJas.Tests.Meta
             return new GatewayServer(0, GameConfigFile.Load(gameConfigPath ?? GameConfigFile.DefaultPath, scripts).Model, scripts).CreateGateway();
         }
 
-        public static async Task<MetaClient> SignIn()
+        /// <summary>
+        /// The meta server stand-in on a free loopback port, serving the game config that ships.
+        /// </summary>
+        public static GatewayServer Server()
         {
-            var (transport, _) = Gateway();
+            var scripts = new NeoLuaScriptEngineFactory();
+            var server = new GatewayServer(0, GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model, scripts);
+            server.Start();
+            return server;
+        }
+
+        /// <summary>Signs in over the in-memory gateway, or over TCP to the given server.</summary>
+        public static async Task<MetaClient> SignIn(GatewayServer server = null)
+        {
+            IGatewayTransport transport = server == null
+                ? Gateway().Item1
+                : new GatewayTransport("127.0.0.1", server.Port, MsgPackSerializer.Instance, new DefaultTypeRegistry(),
+                    new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024);
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
             var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
             var client = new MetaClient();
@@ -54,8 +73,11 @@ namespace TalvitecJas.Tests.Meta
             var forwarder = new PlayerMetaAnalyticsEventsForwarder(GameEnvironmentKind.Local, () => client.PlayerManager, analytics);
             var time = new TimeProviderManual();
             var coroutines = new CoroutineManager { TimeProvider = time };
+            // As InitializeSingularStep, which a purchase needs.
+            var singular = new SingularController();
+            singular.Initialize();
             client.PlayerManager = new PlayerManagerHighLevel(client.JasPlayerManager, null,
-                new ProcessAggregatorsFactory(new ErrorHandler(), coroutines), forwarder, new SingularController(), new DateTimeProvider(gatewayClient));
+                new ProcessAggregatorsFactory(new ErrorHandler(), coroutines), forwarder, singular, new DateTimeProvider(gatewayClient));
 
             // As AuthorizePlayerState: sign in, then take the server time.
             await client.PlayerManager.Auth(new AuthFactorManager().GetPlayerAuthFactors());

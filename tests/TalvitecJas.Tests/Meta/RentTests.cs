@@ -6,7 +6,7 @@ using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Meta.Model.Rent;
-using Talvitec.Meta.Engine.Core.Engine.Purchases;
+using UnityEngine.Purchasing;
 using Xunit;
 
 namespace TalvitecJas.Tests.Meta
@@ -15,7 +15,7 @@ namespace TalvitecJas.Tests.Meta
     public class RentTests
     {
         /// <summary>
-        /// C12: with a subscription (granted as the meta server grants a paid SKU) the armory
+        /// C12: with a subscription (bought in the store with a receipt the meta server holds paid) the armory
         /// offers rent and rents a character, which the hangar equips; when the subscription
         /// ends (the developer console's cheat), HangarRebuildState's RemoveAllRentedItems takes
         /// it off the team (the expired pop-up offers that while rented items are in teams).
@@ -23,9 +23,11 @@ namespace TalvitecJas.Tests.Meta
         [Fact]
         public async Task RentedCharacterLeavesTheTeamWhenTheSubscriptionEnds()
         {
-            var client = await MetaClient.SignIn();
+            using var server = MetaClient.Server();
+            var client = await MetaClient.SignIn(server);
             var sku = client.PlayerManager.Config().SubscriptionsShop.Entries.First().Sku;
-            await client.PlayerManager.ExecuteCommand(new InAppPurchaseCommand { SkuId = sku }, false);
+            server.SetReceiptPaid("premium-receipt", sku);
+            await client.PlayerManager.Purchase(CodelessIAPStoreListener.Instance.CompletePurchase(sku, "premium-receipt"));
             Assert.True(client.PlayerManager.HasActiveSubscription());
             var item = NotOwnedCharacter(client);
             Assert.True(client.PlayerManager.IsRentAvailable(player => player.Characters, character => character.Description.Id == item.Id, out var rented, out var limit));
