@@ -101,7 +101,7 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets()
         {
             var operation = new AsyncOperation();
-            operation.Complete();
+            LowLevel.EngineLoop.NextFrame(operation.Complete);
             return operation;
         }
 
