@@ -214,7 +214,8 @@ namespace UnityEngine
         /// <summary>
         /// A blank GameObject asset with the requested component and, when a prefab description ships
         /// (PATH.prefab.json: {"components": ["Full.Type.Name" or {"type": "Full.Type.Name", field: value}, ...],
-        /// "children": [{"name": "child", "components": [...], "children": [...]}, ...]}), what it describes.
+        /// "children": [{"name": "child", "position": [x, y, z], "components": [...], "children": [...]}, ...]}), what it
+        /// describes.
         /// </summary>
         private static GameObject Placeholder(string name, Type componentType, string prefabFile)
         {
@@ -244,6 +245,9 @@ namespace UnityEngine
                     go.transform.m_Children.Add(child.transform);
                     Describe(child, entry, prefabFile);
                 }
+
+            if (description.TryGetProperty("position", out var position))
+                go.transform.localPosition = new Vector3(position[0].GetSingle(), position[1].GetSingle(), position[2].GetSingle());
 
             if (description.TryGetProperty("components", out var components))
                 foreach (var entry in components.EnumerateArray())

@@ -14,6 +14,7 @@ using Talvitec.Jas.Client.CoreGameplay.Ecs.Systems;
 using Talvitec.Jas.Client.Features.Camera;
 using Talvitec.Jas.Client.Features.ConnectionQuality;
 using Talvitec.Jas.Client.Features.Hud;
+using Talvitec.Jas.Client.UI.SpawnPanel;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.MetaTutorial;
 using Talvitec.Jas.Client.SceneManagement.LevelUpRewards;
@@ -521,7 +522,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new ClientHandleBossDamageRewardEventSystem(contexts));
 
             // Meta data of the map, the characters, weapons and abilities.
-            LoadMetaDataFromClientResources(contexts, new MetaId(0), executionPipeline, gameBuilder, _resourceSystem);
+            LoadMetaDataFromClientResources(contexts, _commonMetaData.NextMetaId, executionPipeline, gameBuilder, _resourceSystem);
             executionPipeline.Add(new LoadAbilitiesSettingsSystem(contexts, _resourceContextManager));
             executionPipeline.Add(new ClientEffectsAsParticlesPreloaderSystem(contexts, effectControllersFactory));
             executionPipeline.Add(new ScenarioInitSystem(contexts));
@@ -628,6 +629,9 @@ namespace Talvitec.Jas.Client.CoreGameplay
                 _localization, _timeService, _aimSettings));
             executionPipeline.Add(new BattleControlPanelHudSystem(contexts, playerActorId, _guiManager,
                 _finishGameService, _timeService));
+            executionPipeline.Add(HudSpawnSystems.Create(contexts, playerActorId, _timeService, _connection, _guiManager,
+                _resourceContextManager, _minimapManager, _finishGameService, settings.SpawnPanelAfterDeathDelay,
+                _sceneHierarchyLocator, new AnalyticsHelper(_analyticsClient)));
             executionPipeline.Add(new GameMessagesHudSystem(contexts, _guiManager, _localization, settings, _gameMode));
             RegisterHudSystems(executionPipeline, contexts, playerActorId, _gameMode);
             executionPipeline.Add(new OutlineTargetSystem(contexts, _resourceContextManager));

@@ -97,12 +97,12 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Features {
                         cooldownDescription.Accept(_cooldownVisitor);
                     }
 
-                    entity.AddReplication<AbilityComponent>(ReplicationKind.Meta);
-                    entity.AddReplication<MetaPartOfComponent>(ReplicationKind.Meta);
-                    entity.AddReplication<CharacterSlotNumberComponent>(ReplicationKind.Meta);
+                    entity.AddReplication<AbilityComponent>(ReplicationKind.Init);
+                    entity.AddReplication<MetaPartOfComponent>(ReplicationKind.Init);
+                    entity.AddReplication<CharacterSlotNumberComponent>(ReplicationKind.Init);
                     // Besides the fixed components, the concrete type returned by EnrichMetaData
                     // is replicated.
-                    entity.AddReplication(abilityDescriptionType, ReplicationKind.Meta);
+                    entity.AddReplication(abilityDescriptionType, ReplicationKind.Init);
                 }
             }
         }
@@ -129,10 +129,10 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Features {
                     // A slot without a cooldown description gets no cooldown data.
                     slot.CooldownDescription?.Accept(_cooldownVisitor);
 
-                    entity.AddReplication<AbilityComponent>(ReplicationKind.Meta);
-                    entity.AddReplication<MetaPartOfComponent>(ReplicationKind.Meta);
-                    entity.AddReplication<CharacterSlotNumberComponent>(ReplicationKind.Meta);
-                    entity.AddReplication(abilityDescriptionType, ReplicationKind.Meta);
+                    entity.AddReplication<AbilityComponent>(ReplicationKind.Init);
+                    entity.AddReplication<MetaPartOfComponent>(ReplicationKind.Init);
+                    entity.AddReplication<CharacterSlotNumberComponent>(ReplicationKind.Init);
+                    entity.AddReplication(abilityDescriptionType, ReplicationKind.Init);
                 }
             }
         }
@@ -154,10 +154,10 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Features {
                         cooldownDescription.Accept(_cooldownVisitor);
                     }
 
-                    entity.AddReplication<AbilityComponent>(ReplicationKind.Meta);
-                    entity.AddReplication<MetaPartOfComponent>(ReplicationKind.Meta);
-                    entity.AddReplication<CharacterSlotNumberComponent>(ReplicationKind.Meta);
-                    entity.AddReplication(abilityDescriptionType, ReplicationKind.Meta);
+                    entity.AddReplication<AbilityComponent>(ReplicationKind.Init);
+                    entity.AddReplication<MetaPartOfComponent>(ReplicationKind.Init);
+                    entity.AddReplication<CharacterSlotNumberComponent>(ReplicationKind.Init);
+                    entity.AddReplication(abilityDescriptionType, ReplicationKind.Init);
                 }
             }
         }

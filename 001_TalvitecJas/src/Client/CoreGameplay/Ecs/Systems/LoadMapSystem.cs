@@ -70,7 +70,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Systems
 
             var newEntity = _contexts.client.CreateEntity();
             newEntity.AddBeaconRushGameSettings(settings.winPoints, settings.winPointsCoefficient);
-            newEntity.AddReplication().Add<BeaconRushGameSettingsComponent>(ReplicationKind.Meta);
+            newEntity.AddReplication().Add<BeaconRushGameSettingsComponent>(ReplicationKind.Init);
         }
     }
 }

@@ -53,11 +53,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
 
                 set = Init;
             }
-            else if (kind == ReplicationKind.Meta)
-            {
-                // Meta components are applied on the server's side and never sent: no set holds them.
-                return;
-            }
             else
             {
                 throw new JasException($"Unexpected replication kind: {kind}");

@@ -246,8 +246,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
                 var shortcut = _componentTypes[componentIndex];
                 var componentType = shortcut.Type;
 
-                // Meta data comes only from clients, so its components are not held to the client state rules.
-                if (_handlingPlayerState && replicationKind != ReplicationKind.Meta && !_clientReplicatedTypes.Contains(componentType))
+                // Meta data and the initial data (settings the client loads once from its resources) are not held
+                // to the client state rules.
+                if (_handlingPlayerState && replicationKind != ReplicationKind.Meta && replicationKind != ReplicationKind.Init
+                    && !_clientReplicatedTypes.Contains(componentType))
                 {
                     throw new JasException($"Component is not replicated from client (component_name={componentType.Name})");
                 }
