@@ -514,8 +514,8 @@ namespace Talvitec.Jas.Client.CoreGameplay
 
             // Server state and system events in.
             executionPipeline.Add(connectionQuality);
-            executionPipeline.Add(new ClientHandleDeltaNetSyncSystem(contexts));
             executionPipeline.Add(new ProcessSystemEventsSystem(contexts, eventsService, _timeService));
+            executionPipeline.Add(new ClientHandleDeltaNetSyncSystem(contexts));
             executionPipeline.Add(new ClientRegisterActorSystem(contexts, playerActorId));
             executionPipeline.Add(new ClientMatchStateTracker(contexts));
             executionPipeline.Add(new ClientHandleBossDefeatedEventSystem(contexts));
