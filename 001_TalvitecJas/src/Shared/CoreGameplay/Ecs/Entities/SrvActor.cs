@@ -189,7 +189,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities
                 member.AddReplication();
 
                 var dropTeamMemberComponent = member.CreateComponent<DropTeamMemberComponent>(DropTeamMemberComponentIndex);
-                member.AddReplication<DropTeamMemberComponent>(ReplicationKind.Public);
+                member.AddReplication<DropTeamMemberComponent>(ReplicationKind.Private);
 
                 dropTeamMemberComponent.character = new DropTeamMemberCharacter
                 {
