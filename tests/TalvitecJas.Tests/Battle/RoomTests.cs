@@ -73,10 +73,8 @@ namespace TalvitecJas.Tests.Battle
             public Task<JasPlayer> Purchase(Product product) => throw new NotSupportedException();
         }
 
-        /// <summary>The meta server's game config plus one drop team tagged for bots.</summary>
+        /// <summary>The meta server's game config (its bots' drop team included) with a short team battle.</summary>
         private static string WithBotDropTeam() => ConfigWith(
-            "{\"id\": \"bastion_bots\", \"tags\": [\"bot\", \"bastion\"], " +
-            "\"rows\": [{\"MM\": true, \"Slot\": 1, \"Character\": \"bastion_assault\", \"Weapon1\": \"gun_rifle\"}]}",
             "{\"id\": \"Settings\", \"rows\": [{\"name\": \"TDM.Duration\", \"value\": \"10s\"}]}");
 
         /// <summary>The meta server's game config plus the given blueprints, written to a file of its own.</summary>
