@@ -149,7 +149,7 @@ namespace UnityEngine
         {
             var file = FindFile(path);
             var name = path.Substring(path.LastIndexOf('/') + 1);
-            if (type.IsAbstract && ScriptOf(file) is Type script && type.IsAssignableFrom(script) && !script.IsAbstract)
+            if ((type.IsAbstract || type == typeof(ScriptableObject)) && ScriptOf(file) is Type script && type.IsAssignableFrom(script) && !script.IsAbstract)
                 return Load(path, script);
             if (typeof(ScriptableObject).IsAssignableFrom(type))
                 return file == null || type.IsAbstract ? null : LoadScriptableObject(file, type, name);
