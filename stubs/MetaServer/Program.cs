@@ -32,6 +32,8 @@ namespace MetaServer
             using var server = new GatewayServer(port, config.Model, scriptEngineFactory);
             server.Start();
             Console.WriteLine($"Meta server on 127.0.0.1:{server.Port}, game config {configPath}");
+            using var analytics = new AnalyticsServer(AnalyticsServer.DefaultPort);
+            analytics.Start();
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

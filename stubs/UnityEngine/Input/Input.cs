@@ -43,7 +43,9 @@ namespace UnityEngine
         {
             foreach (KeyCode k in System.Enum.GetValues(typeof(KeyCode)))
                 if (string.Equals(k.ToString(), name, System.StringComparison.OrdinalIgnoreCase)) return k;
-            return name.Length == 1 && char.IsLetter(name[0]) ? (KeyCode)char.ToLowerInvariant(name[0]) : KeyCode.None;
+            // A one-character name is the key that types it: Unity's key code is the character's code ("`" is BackQuote).
+            var key = name.Length == 1 ? (KeyCode)char.ToLowerInvariant(name[0]) : KeyCode.None;
+            return System.Enum.IsDefined(typeof(KeyCode), key) ? key : KeyCode.None;
         }
 
         /// <summary>The player program presses or releases a key (or mouse button) for the coming frame.</summary>
