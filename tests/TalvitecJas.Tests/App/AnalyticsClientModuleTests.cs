@@ -1,6 +1,10 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
+using MetaServer;
 using Talvitec.Jas.Client.Analytics;
+using Talvitec.Jas.Client.Settings;
 using UnityEngine;
 using Xunit;
 
@@ -8,20 +12,38 @@ namespace TalvitecJas.Tests.App
 {
     public class AnalyticsClientModuleTests
     {
+        /// <summary>
+        /// C28: on Flush the app start event is written to the events folder as a batch, which the
+        /// sender posts to the environment's analytics service and removes once it is taken.
+        /// </summary>
         [Fact]
-        public void AppStartEventIsWrittenToTheEventsFolderOnFlush()
+        public void AppStartEventReachesTheAnalyticsServiceAndLeavesTheEventsFolder()
         {
             Resources.RootFolder = GameResources.Folder;
             Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
             var folder = Path.Combine(Application.persistentDataPath, "analytics_events");
+            var port = FreePort();
+            using var service = new AnalyticsServer(port);
+            service.Start();
+            GameSettings.Instance.GetCurrentEnvironment().analyticsServiceAddress = $"http://127.0.0.1:{port}/events";
             var client = AnalyticsClientModule.CreateClient(false);
 
             AnalyticsAppEventsTracker.Init(client);
             client.Flush();
 
-            for (var i = 0; i < 50 && !(Directory.Exists(folder) && Directory.GetFiles(folder, "*.events").Length > 0); i++)
+            for (var i = 0; i < 50 && !(Directory.Exists(folder) && Directory.GetFiles(folder).Length == 0); i++)
                 Thread.Sleep(100);
-            Assert.Single(Directory.GetFiles(folder, "*.events"));
+            Assert.True(Directory.Exists(folder));
+            Assert.Empty(Directory.GetFiles(folder));
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
     }
 }

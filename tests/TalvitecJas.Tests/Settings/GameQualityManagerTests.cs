@@ -12,7 +12,7 @@ namespace TalvitecJas.Tests.Settings
     public class GameQualityManagerTests
     {
         [Fact]
-        public void LowLobbyPresetSwitchesTheSceneVolumeEffectsOff()
+        public void QualityLevelSwitchesTheSceneVolumeEffects()
         {
             Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
             Resources.RootFolder = GameResources.Folder;
@@ -28,6 +28,13 @@ namespace TalvitecJas.Tests.Settings
             Assert.False(bloom.active);
             Assert.False(autoExposure.active);
             Assert.False(hbao.active);
+
+            GameQualityManager.SetQualityLevel(GameQualityManager.QualityHigh);
+
+            Assert.True(bloom.active);
+            Assert.True(autoExposure.active);
+            Assert.True(hbao.active);
+            Assert.Equal(GameQualityManager.QualityHigh, QualitySettings.GetQualityLevel());
         }
     }
 }

@@ -128,17 +128,20 @@ namespace Talvitec.Jas.Client.Applications.Managers.DeveloperTools
 		/// Runs in order: tutorial, then currency and exp, then all characters five times and all
 		/// weapons ten times, then the battle count is set to 10.
 		/// </summary>
-		void GrantAndUnlockAll()
+		async void GrantAndUnlockAll()
 		{
 			// Set before any grant runs and never reset here, so it stays on for the rest of the
 			// session.
 			LevelUpControllerSetup.DisableMessagesInCurrentSession = true;
 			
 			CompleteMetaTutorial();
-			GrantCurrencyAndFactionExp();
-			DslUtils.Times(5, GrantAllCharacters);
-			DslUtils.Times(10, GrantAllWeapons);
-			SetBattlesCount(10);
+			// Each command waits for the one before: the player manager runs one task at a time.
+			await _playerManagerHighLevel.ExecuteCommand(new GrantCurrencyAndFactionExpCommand {Amount = 100000, SkipLevelRewards = true}, false);
+			for (var i = 0; i < 5; i++)
+				await _playerManagerHighLevel.ExecuteCommand(new GrantAllCharactersCheatCommand(), false);
+			for (var i = 0; i < 10; i++)
+				await _playerManagerHighLevel.ExecuteCommand(new GrantAllWeaponsCheatCommand(), false);
+			await _playerManagerHighLevel.ExecuteCommand(new SetBattlesCountCommand {BattlesCount = 10}, false);
 		}
 
 		void BuyCharacter(string characterDescriptionId = "spitfire")
