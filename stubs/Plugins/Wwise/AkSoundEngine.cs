@@ -1,5 +1,6 @@
 // Stand-in for Wwise's AkSoundEngine: no audio is played; it keeps the registered game objects, their
-// positions, switches and RTPC values, and the events posted, as the sound engine would.
+// positions, switches and RTPC values, and the events posted, as the sound engine would; posted events and
+// global RTPC values are logged.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,12 +51,14 @@ public static class AkSoundEngine
     {
         var playingId = ++_lastPlayingId;
         Playing.Add((playingId, eventName, gameObject));
+        Debug.Log($"[AkSoundEngine] PostEvent {eventName} (game_object={gameObject?.name})");
         return playingId;
     }
 
     public static void SetRTPCValue(string name, float value)
     {
         Rtpcs[(name, null)] = value;
+        Debug.Log($"[AkSoundEngine] SetRTPCValue {name} {value}");
     }
 
     public static void SetRTPCValue(string name, float value, GameObject gameObject)
