@@ -27,7 +27,7 @@ namespace Opencoding.CommandHandlerSystem
         /// <summary>
         /// Runs one typed line such as <c>Game.TimeScale 0.5</c>. Arguments are separated by
         /// spaces; double quotes keep spaces inside one argument. Throws for an unknown command or
-        /// a wrong number of arguments.
+        /// a wrong number of arguments; arguments left out take their parameters' default values.
         /// </summary>
         public static void RunCommand(string line)
         {
@@ -40,14 +40,16 @@ namespace Opencoding.CommandHandlerSystem
 
             var parameters = handler.Method.GetParameters();
             var args = tokens.Skip(1).ToArray();
-            if (args.Length != parameters.Length)
+            // A parameter with a default value may be left out, with those after it.
+            var required = parameters.Count(p => !p.HasDefaultValue);
+            if (args.Length < required || args.Length > parameters.Length)
                 throw new ArgumentException(
                     $"Command '{tokens[0]}' takes {parameters.Length} argument(s), {args.Length} given");
 
-            var values = new object[args.Length];
-            for (var i = 0; i < args.Length; i++)
+            var values = new object[parameters.Length];
+            for (var i = 0; i < parameters.Length; i++)
             {
-                values[i] = Convert(args[i], parameters[i].ParameterType);
+                values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
             }
 
             handler.DynamicInvoke(values);
