@@ -153,7 +153,7 @@ namespace MetaServer
                 case MatchPlayerServiceRpc.Request _:
                 case CancelMatchingRpc.Request _:
                 case GetGameServersRpc.Request _:
-                    throw new MetaEngineException("No game server.");
+                    return _server.Matchmaking.Answer(PlayerId, request);
 
                 default:
                     return SendToGateway(request);

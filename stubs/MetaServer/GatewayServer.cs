@@ -48,7 +48,10 @@ namespace MetaServer
             _commandsExecutor.AddDefaultHandlers();
             _hooksExecutor.AddHooksFrom(typeof(GatewayServer));
             _listener = new TcpListener(IPAddress.Loopback, port);
+            Matchmaking = new Matchmaking(this, gameConfig);
         }
+
+        public Matchmaking Matchmaking { get; }
 
         public ITypeRegistry TypeRegistry { get; } = new DefaultTypeRegistry();
 
@@ -158,6 +161,7 @@ namespace MetaServer
         public void Dispose()
         {
             _listener.Stop();
+            Matchmaking.Rooms.Dispose();
             lock (_connections)
                 foreach (var connection in _connections.ToList())
                     connection.Close();
