@@ -101,7 +101,15 @@ namespace BattleServer
                 _netManager.PollEvents();
                 foreach (var (gameId, room) in _rooms.ToList())
                 {
-                    room.Service();
+                    try
+                    {
+                        room.Service();
+                    }
+                    catch (Exception e)
+                    {
+                        Log.Error(e, $"Unexpected error in a room (game_id={gameId})");
+                    }
+
                     if (room.IsAlive)
                         continue;
                     room.Stop();

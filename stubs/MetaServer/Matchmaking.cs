@@ -2,7 +2,9 @@
 // is stubs/BattleServer's RoomsServer, run in this process. A join puts the player into a gathering
 // game of the mode and map that the request names or the config gives; squad mates go in together,
 // on one team. Once the gathering time has passed and every squad in it is whole, the game is opened
-// on the battle server and the polls answer with it.
+// on the battle server and the polls answer with it; its room starts with the players who have come
+// once the wait for players is over. A waiting player whose polls stop (the client's cancel may end
+// its search without a cancel request) leaves the game it waited in.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -29,6 +31,7 @@ namespace MetaServer
         private const int MaxPlayers = 10;
         private static readonly TimeSpan GatherTime = TimeSpan.FromSeconds(3);
         private static readonly TimeSpan WaitPlayersTime = TimeSpan.FromSeconds(5);
+        private static readonly TimeSpan PollsStopped = TimeSpan.FromSeconds(2);
 
         private readonly Versioned<JasGameConfig> _gameConfig;
         private readonly List<Game> _games = new();
@@ -111,6 +114,9 @@ namespace MetaServer
             lock (_games)
             {
                 var game = GameOf(ticket) ?? throw new MetaEngineException("Unknown matchmaking ticket.");
+                game.Players.FirstOrDefault(p => SameRequest(p.Ticket, ticket))?.LastPoll.Restart();
+                if (!game.Opened)
+                    game.Players.RemoveAll(p => p.LastPoll.Elapsed >= PollsStopped);
                 if (!game.Opened && (game.Players.Count >= MaxPlayers || game.Since.Elapsed >= GatherTime && game.SquadsWhole))
                     Open(game);
 
@@ -138,8 +144,7 @@ namespace MetaServer
             lock (_games)
             {
                 var game = GameOf(ticket);
-                var player = game?.Players.FirstOrDefault(p => p.Ticket.RequestId?.RequestNumber == ticket.RequestId?.RequestNumber
-                                                               && p.Ticket.RequestId?.CreatedAt == ticket.RequestId?.CreatedAt);
+                var player = game?.Players.FirstOrDefault(p => SameRequest(p.Ticket, ticket));
                 if (game == null || game.Opened || player == null)
                     return;
                 game.Players.Remove(player);
@@ -158,6 +163,9 @@ namespace MetaServer
             }
         }
 
+        private static bool SameRequest(MatchMakingTicket a, MatchMakingTicket b) =>
+            a.RequestId?.RequestNumber == b.RequestId?.RequestNumber && a.RequestId?.CreatedAt == b.RequestId?.CreatedAt;
+
         private Game GameOf(MatchMakingTicket ticket) => _games.FirstOrDefault(g => g.Id.Value == ticket?.RoomName);
 
         private void Open(Game game)
@@ -166,7 +174,7 @@ namespace MetaServer
             var gameData = GameData.Mutable(data);
             gameData.Mode = game.Mode;
             gameData.Map = game.Map;
-            gameData.MinPlayersCount = game.Players.Count;
+            gameData.MinPlayersCount = 1;
             gameData.MaxPlayersCount = MaxPlayers;
             gameData.WaitPlayerTime = WaitPlayersTime;
             gameData.StartAutomatically = true;
@@ -174,7 +182,7 @@ namespace MetaServer
             game.Data = ModelToDtoConverter.CreateBundleSnapshotDto(data.CreateSnapshot());
             var settings = new GameServerSettings(
                 allowCheats: true,
-                minPlayersInRoom: game.Players.Count,
+                minPlayersInRoom: 1,
                 maxPlayersInRoom: MaxPlayers,
                 waitPlayersTime: WaitPlayersTime,
                 gameDuration: Rooms.GameDuration(game.Mode),
@@ -212,6 +220,7 @@ namespace MetaServer
             public readonly Maybe<string> Squad;
             public readonly int SquadSize;
             public readonly MatchMakingTicket Ticket;
+            public readonly Stopwatch LastPoll = Stopwatch.StartNew();
 
             public Player(PlayerId id, MatchedPlayerData data, Maybe<string> squad, int squadSize, MatchMakingTicket ticket)
             {
