@@ -2,8 +2,9 @@
 // LiteNetLib listener on loopback hands each peer's messages to a Room per game id and services the
 // rooms on its own thread; a UDP echo beside it answers the client's region pings (UdpPingClient).
 // The meta server opens a room for each match it makes; a join for a game id it did not open (the
-// direct start from the command line) opens one with the settings the join request carries. A room's
-// result goes to the meta server through the IGameServerClient it is given.
+// direct start from the command line) opens one with the settings the join request carries and its
+// player as the meta server knows it, if it has a drop team. A room's result goes to the meta server through the
+// IGameServerClient it is given.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -45,6 +46,7 @@ namespace BattleServer
 
         private readonly Versioned<JasGameConfig> _gameConfig;
         private readonly IGameServerClient _gameServerClient;
+        private readonly Func<PlayerId, string, MatchedPlayer[]> _unmatchedPlayer;
         private readonly NetManager _netManager;
         private readonly UdpClient _pingEcho = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
         private readonly NetworkMessageMap _messageMap = CcgMessageMapResolver.CollectFrom(AssemblyLocator.GetAssembly(), _ => false);
@@ -59,8 +61,10 @@ namespace BattleServer
         private readonly Dictionary<NetPeer, PlayerPeer> _peers = new();
         private volatile bool _stopped;
 
-        public RoomsServer(Versioned<JasGameConfig> gameConfig, IGameServerClient gameServerClient)
+        public RoomsServer(Versioned<JasGameConfig> gameConfig, IGameServerClient gameServerClient,
+            Func<PlayerId, string, MatchedPlayer[]> unmatchedPlayer)
         {
+            _unmatchedPlayer = unmatchedPlayer;
             _gameConfig = gameConfig;
             _gameServerClient = gameServerClient;
             _messageFactory = NetworkMessageFactory.Create(_messageMap);
@@ -179,7 +183,7 @@ namespace BattleServer
                     maxPlayersInRoom: join.MaxPlayersInRoom,
                     waitPlayersTime: TimeSpan.FromSeconds(join.WaitPlayersTime),
                     gameDuration: GameDuration(mode),
-                    startGameAutomatically: true), Array.Empty<MatchedPlayer>());
+                    startGameAutomatically: true), _unmatchedPlayer(new PlayerId(join.PlayerId), "a"));
             }
 
             var timeService = new TimeService();

@@ -15,9 +15,12 @@ using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.MatchMaking;
+using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Meta.Engine.Api.Protocol.MatchMaking;
+using Talvitec.Meta.Engine.Api.Protocol.Player;
 using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Commons;
+using Talvitec.Meta.Engine.Core.Engine.EventSourcing;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Engine.Serialization;
 using GameId = Talvitec.Jas.Shared.Model.GameId;
@@ -33,13 +36,15 @@ namespace MetaServer
         private static readonly TimeSpan WaitPlayersTime = TimeSpan.FromSeconds(5);
         private static readonly TimeSpan PollsStopped = TimeSpan.FromSeconds(2);
 
+        private readonly GatewayServer _server;
         private readonly Versioned<JasGameConfig> _gameConfig;
         private readonly List<Game> _games = new();
 
         public Matchmaking(GatewayServer server, Versioned<GameConfig> gameConfig)
         {
+            _server = server;
             _gameConfig = new Versioned<JasGameConfig>(JasGameConfig.CreateFrom(gameConfig.Value, false), gameConfig.Version);
-            Rooms = new RoomsServer(_gameConfig, new GameServerClient(server));
+            Rooms = new RoomsServer(_gameConfig, new GameServerClient(server), Unmatched);
         }
 
         public RoomsServer Rooms { get; }
@@ -60,6 +65,33 @@ namespace MetaServer
                 default:
                     throw new MetaEngineException($"Unexpected matchmaking request {request.GetType()}.");
             }
+        }
+
+        /// <summary>
+        /// A player joining a room that no match opened (the direct start from the command line)
+        /// plays as the meta server knows it: its name and the drop team of its first faction that
+        /// has a character in it. A player with none is not matched: its join names no drop team,
+        /// which the room refuses.
+        /// </summary>
+        private MatchedPlayer[] Unmatched(Talvitec.Jas.Shared.Model.PlayerId playerId, string team)
+        {
+            var gateway = _server.GatewayOf(new PlayerId(playerId.Value)).Transport;
+            GetPlayerRpc.Response response;
+            lock (gateway)
+                response = (GetPlayerRpc.Response)gateway.Send<object, object>(new GetPlayerRpc.Request()).GetAwaiter().GetResult();
+            var snapshot = DtoToModelConverter.CreateVersionedPlayerSnapshot(response.PlayerSnapshot).Value;
+            var player = new JasPlayer(new Talvitec.Meta.Engine.Core.Engine.Model.Player(snapshot.Id, new Versioned<GameConfig>(_gameConfig.Value.Source, _gameConfig.Version),
+                new EventsRegistry(true), snapshot, Array.Empty<EventEnvelope>()), _gameConfig, null);
+            return Faction.All.Select(faction => MatchedPlayerDropTeam.From(player, player.DropTeams.GetDropTeam(faction)))
+                .Where(dropTeam => dropTeam.Members.Count > 0)
+                .Take(1)
+                .Select(dropTeam => new MatchedPlayer(playerId, new MatchedPlayerData(new Bundle())
+                {
+                    PlayerName = player.Name,
+                    PlayerTeam = team,
+                    DropTeam = dropTeam
+                }))
+                .ToArray();
         }
 
         private GetGameServersRpc.Response GetGameServers()
