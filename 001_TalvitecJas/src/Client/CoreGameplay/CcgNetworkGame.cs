@@ -512,10 +512,10 @@ namespace Talvitec.Jas.Client.CoreGameplay
             LoadGameModulesExplicitly(contexts, gameBuilder);
             LoadGameModulesImplicitly(gameBuilder, contexts);
 
-            // Server state and system events in.
-            executionPipeline.Add(connectionQuality);
+            // Server state and system events in; the connection quality counts the frame's state.
             executionPipeline.Add(new ProcessSystemEventsSystem(contexts, eventsService, _timeService));
             executionPipeline.Add(new ClientHandleDeltaNetSyncSystem(contexts));
+            executionPipeline.Add(connectionQuality);
             executionPipeline.Add(new ClientRegisterActorSystem(contexts, playerActorId));
             executionPipeline.Add(new ClientMatchStateTracker(contexts));
             executionPipeline.Add(new ClientHandleBossDefeatedEventSystem(contexts));
