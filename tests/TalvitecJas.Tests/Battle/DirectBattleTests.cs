@@ -21,7 +21,7 @@ namespace TalvitecJas.Tests.Battle
             typeof(Environment).GetField("s_commandLineArgs", BindingFlags.Static | BindingFlags.NonPublic)!;
 
         /// <summary>Runs the start as if the process had been given these arguments.</summary>
-        private static bool StartWith(IPlayerManagerHighLevel player, params string[] args)
+        internal static bool StartWith(IPlayerManagerHighLevel player, params string[] args)
         {
             var original = Environment.GetCommandLineArgs();
             CommandLine.SetValue(null, args);
