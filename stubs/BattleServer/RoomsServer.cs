@@ -144,16 +144,13 @@ namespace BattleServer
         }
 
         /// <summary>
-        /// A join binds its peer to the game and player it names; every message then goes to that
-        /// game's room, which takes only messages from peers bound to it.
+        /// The first join binds its peer to the game and player it names (later joins on the peer are
+        /// the client's bots); every message then goes to that game's room.
         /// </summary>
         private void Handle(PlayerPeer peer, INetworkMessage message)
         {
-            if (message is JoinRequest join && !peer.TryBind(new GameId(join.GameId), new PlayerId(join.PlayerId)))
-            {
-                Log.Error($"Join for another game on a bound peer (peer_address={peer.Address},game_id={join.GameId})");
-                return;
-            }
+            if (message is JoinRequest join && !peer.Binding.HasValue)
+                peer.TryBind(new GameId(join.GameId), new PlayerId(join.PlayerId));
 
             if (!peer.Binding.TryGet(out var binding))
             {
