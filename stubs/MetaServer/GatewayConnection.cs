@@ -158,7 +158,7 @@ namespace MetaServer
                 case MatchPlayerServiceRpc.Request _:
                 case CancelMatchingRpc.Request _:
                 case GetGameServersRpc.Request _:
-                    throw new MetaEngineException("No game server.");
+                    return _server.Matchmaking.Answer(PlayerId, request);
 
                 case GetPlayerPublicProfileRpc.Request profiles:
                     return _server.Profiles.Find(profiles);
