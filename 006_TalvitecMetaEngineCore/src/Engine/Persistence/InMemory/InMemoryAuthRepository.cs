@@ -16,8 +16,8 @@ namespace Talvitec.Meta.Engine.Core.Engine.Persistence.InMemory
 
         public Task<AuthorizedPlayer> CreateNewPlayer(AuthFactors factors)
         {
-            // Ids are fresh GUID strings, so Add does not meet an existing key in practice.
-            PlayerId playerId = new PlayerId(Guid.NewGuid().ToString());
+            // Ids are fresh upper-case GUID strings (the form the client's player search takes), so Add does not meet an existing key in practice.
+            PlayerId playerId = new PlayerId(Guid.NewGuid().ToString().ToUpperInvariant());
 
             this._players.Add(playerId, new List<IAuthFactor>(factors));
 
