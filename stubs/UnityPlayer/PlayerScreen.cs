@@ -1,5 +1,5 @@
 // Stands in for the screen and the touch/keyboard input of the Unity player: prints the active UI as lines of object
-// paths with their views, texts, buttons and input fields, and clicks a button or types into a field found by path.
+// paths with their views, texts, buttons, input fields, sliders and dropdowns, and clicks a button or types into a field found by path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,7 +44,7 @@ namespace UnityPlayer
             Input.SetMouseButton(0, false);
         }
 
-        /// <summary>Types text into the input field at path and ends the edit.</summary>
+        /// <summary>Types text into the input field at path and ends the edit; on a slider it sets the value, on a dropdown it picks the option of that text.</summary>
         public static void Type(string path, string text)
         {
             var go = Find(path);
@@ -56,6 +56,14 @@ namespace UnityPlayer
             else if (go.GetComponent<TMP_InputField>() is TMP_InputField tmpField && tmpField)
             {
                 tmpField.text = text;
+            }
+            else if (go.GetComponent<Slider>() is Slider slider && slider)
+            {
+                slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            else if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown dropdown && dropdown)
+            {
+                dropdown.value = dropdown.options.FindIndex(option => option.text == text);
             }
             else
             {
@@ -84,6 +92,12 @@ namespace UnityPlayer
                         break;
                     case Toggle toggle:
                         marks.Add(toggle.isOn ? "[toggle on]" : "[toggle off]");
+                        break;
+                    case Slider slider:
+                        marks.Add($"[slider {slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture)}]");
+                        break;
+                    case TMP_Dropdown dropdown:
+                        marks.Add($"[dropdown {string.Join(" | ", dropdown.options.Select(option => option.text))}: {dropdown.value}]");
                         break;
                     case InputField field:
                         marks.Add($"[input \"{field.text}\"]");
