@@ -90,8 +90,10 @@ namespace Talvitec.Jas.Client.UI.Lobby.UIComponent
 
         private void OnAcceptClick(object sender, GameEventArgs args)
         {
-            // Ignores repeated accept presses while a change is still in progress.
-            if (_setNameCommand != null)
+            // Ignores repeated accept presses while a change is still in progress. A process that
+            // ends at once (an empty name) completes inside RegisterIEnumerateProcessor, before it
+            // is assigned, so a completed one does not count.
+            if (_setNameCommand is { IsCompleted: false })
             {
                 return;
             }
