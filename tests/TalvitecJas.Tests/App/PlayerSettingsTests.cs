@@ -1,9 +1,14 @@
+using System.Threading.Tasks;
 using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
+using TalvitecJas.Tests.Lobby;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace TalvitecJas.Tests.App
 {
+    [Collection("Unity engine state")]
     public class PlayerSettingsTests
     {
         [Fact]
@@ -14,6 +19,32 @@ namespace TalvitecJas.Tests.App
             new ManagerPlayerSettings().SoundVolume = 1.5f;
 
             Assert.Equal(1f, new ManagerPlayerSettings().SoundVolume);
+        }
+
+        /// <summary>
+        /// C19: the lobby's settings button opens the settings screen; its sliders keep the volume,
+        /// which reaches Wwise's master volume, and the sensitivity; reset restores the defaults.
+        /// </summary>
+        [Fact]
+        public async Task SettingsScreenKeepsVolumeAndSensitivityAndResetRestoresThem()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            var settings = app.Di.Resolve<IManagerPlayerSettings>();
+            app.Click("GuiCurrenciesWidget(Clone)", "settingsButton");
+            await app.Frames(() => GameObject.Find("GuiScreenSettingsMobile(Clone)") != null);
+            var screen = GameObject.Find("GuiScreenSettingsMobile(Clone)").transform;
+
+            screen.Find("volume").GetComponent<Slider>().value = 0.4f;
+            screen.Find("sensitivity").GetComponent<Slider>().value = 0.5f;
+            Assert.Equal(0.4f, settings.SoundVolume);
+            Assert.Equal(40f, AkSoundEngine.GetRTPCValue("Master_Volume"), 3);
+            Assert.Equal(0.5f, settings.Sensitivity);
+
+            app.Click("GuiScreenSettingsMobile(Clone)", "resetButton");
+
+            Assert.Equal(settings.DefaultSoundVolume, settings.SoundVolume);
+            Assert.Equal(settings.DefaultSensitivity, settings.Sensitivity);
+            Assert.Equal("100", screen.Find("volume/value").GetComponent<TMP_Text>().text);
         }
     }
 }
