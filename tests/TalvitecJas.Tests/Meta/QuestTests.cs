@@ -23,10 +23,12 @@ namespace TalvitecJas.Tests.Meta
         public async Task CompletedQuestIsClaimed()
         {
             var client = await MetaClient.SignIn();
+            // The first operation brings the daily bag up to now; the quest granted is one it did not draw.
+            await client.PlayerManager.ExecuteCommand(new SetBattlesCountCommand { BattlesCount = 0 });
             var quests = client.PlayerManager.PlayerState.QuestsManager;
             var bagTags = quests.Groups.SelectMany(group => group.Description.Bags).Select(bag => bag.AssociatedQuestsTag).ToList();
             var questId = quests.Quests.All()
-                .First(item => !item.Description.SubscriptionRequired && item.Description.Tags.Any(bagTags.Contains)).Description.Id;
+                .First(item => item.State == QuestState.Free && !item.Description.SubscriptionRequired && item.Description.Tags.Any(bagTags.Contains)).Description.Id;
             await client.PlayerManager.ExecuteCommand(new GrantQuestCheatCommand(questId));
             await client.PlayerManager.ExecuteCommand(new CompleteQuestCheatCommand(questId));
             Assert.True(client.PlayerManager.CanClaimQuestBySubscription(client.PlayerManager.PlayerState.QuestsManager.GetQuest(questId)));
