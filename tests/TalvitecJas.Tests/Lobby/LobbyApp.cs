@@ -67,9 +67,10 @@ namespace TalvitecJas.Tests.Lobby
         public IPlayerManagerHighLevel PlayerManager => Di.Resolve<IPlayerManagerHighLevel>();
 
         /// <summary>
-        /// Starts the app and runs it to the lobby main screen.
+        /// Starts the app and runs it to the lobby main screen; without metaTutorial the lobby
+        /// skips the meta tutorial, as for a player who has done it.
         /// </summary>
-        public static async Task<LobbyApp> StartToLobby()
+        public static async Task<LobbyApp> StartToLobby(bool metaTutorial = false)
         {
             // As ApplicationInitializer begins.
             MetaSetup.Serializer = BundleDtoSerializer.Instance;
@@ -90,11 +91,21 @@ namespace TalvitecJas.Tests.Lobby
             app.Di.BindInstance<IInitializeApplicationPipeline>(app);
             app._fsm.RegistryState<StartApplicationState>(app.Di.Instantiate<StartApplicationState>);
             app._fsm.RegistryState<WorkingApplicationState>(app.Di.Instantiate<WorkingApplicationState>);
-            app.GoToNextState();
+            var environment = GameSettings.Instance.GetCurrentEnvironment();
+            environment.skipMetaTutor = !metaTutorial;
+            try
+            {
+                app.GoToNextState();
 
-            await app.Frames(() => GameObject.Find("GuiGdprDialog(Clone)") != null);
-            app.Click("GuiGdprDialog(Clone)", "button");
-            await app.Frames(() => GameObject.Find("GuiMainScreen_Mobile(Clone)") != null);
+                await app.Frames(() => GameObject.Find("GuiGdprDialog(Clone)") != null);
+                app.Click("GuiGdprDialog(Clone)", "button");
+                await app.Frames(() => GameObject.Find("GuiMainScreen_Mobile(Clone)") != null);
+            }
+            finally
+            {
+                environment.skipMetaTutor = false;
+            }
+
             return app;
         }
 

@@ -1,9 +1,10 @@
 using System;
 using System.Threading.Tasks;
+using Opencoding.Console;
 using Talvitec.Jas.Client.LockedContentService;
 using Talvitec.Jas.Client.MetaTutorial;
-using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Meta.Model;
+using UnityEngine;
 using Xunit;
 using Zenject;
 
@@ -15,24 +16,15 @@ namespace TalvitecJas.Tests.Lobby
         private const string Step = "s1_equip_weapon";
 
         /// <summary>
-        /// Enters the lobby with the meta tutorial on (the Local environment skips it): the
+        /// Enters the lobby with the meta tutorial on, as the Local environment ships: the
         /// controller is initialized as LobbyContainer's initializables are.
         /// </summary>
         private static IMetaTutorialController EnterLobby(LobbyClient client, Action beforeEnter = null)
         {
-            var environment = GameSettings.Instance.GetCurrentEnvironment();
-            environment.skipMetaTutor = false;
-            try
-            {
-                beforeEnter?.Invoke();
-                var tutorial = client.Lobby().Resolve<IMetaTutorialController>();
-                ((IInitializable)tutorial).Initialize();
-                return tutorial;
-            }
-            finally
-            {
-                environment.skipMetaTutor = true;
-            }
+            beforeEnter?.Invoke();
+            var tutorial = client.Lobby().Resolve<IMetaTutorialController>();
+            ((IInitializable)tutorial).Initialize();
+            return tutorial;
         }
 
         /// <summary>The player as the meta server holds it, once the condition holds.</summary>
@@ -69,6 +61,31 @@ namespace TalvitecJas.Tests.Lobby
             player = await OnServer(client, p => p.Tutorial.IsFinished);
             Assert.True(player.Tutorial.IsFinished);
             Assert.True(locked.IsUnlocked(LockableContent.Quests));
+        }
+
+        /// <summary>
+        /// C21 from the start: a new player's lobby runs the tutorial's tree; its first step's pop-up
+        /// shows and, while it is open, the battle button is held on the unfinished-tutorial dialog;
+        /// the pop-up's button completes the step on the meta server, and the developer console's
+        /// Meta.FinishMetaTutor ends the tutorial there.
+        /// </summary>
+        [Fact]
+        public async Task NewPlayersLobbyRunsTheFirstStepAndTheConsoleFinishesTheTutorial()
+        {
+            using var app = await LobbyApp.StartToLobby(metaTutorial: true);
+            await app.Frames(() => GameObject.Find("GuiPopUpDialog(Clone)") != null);
+            app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");
+            await app.Frames(() => GameObject.Find("GuiTutorIsNotFinished(Clone)") != null);
+            app.Click("GuiTutorIsNotFinished(Clone)", "buttonGoToSlots");
+            await app.Frames(() => GameObject.Find("GuiTutorIsNotFinished(Clone)") == null);
+
+            app.Click("GuiPopUpDialog(Clone)", "actionButton");
+            JasPlayer player = null;
+            await app.Frames(() => (player = app.PlayerManager.Get(forceSync: true).Result).Tutorial.IsTutorialStepCompleted("s1_welcome"));
+            Assert.False(player.Tutorial.IsFinished);
+
+            Assert.True(DebugConsole.TypeLine("Meta.FinishMetaTutor"));
+            await app.Frames(() => app.PlayerManager.Get(forceSync: true).Result.Tutorial.IsFinished);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Stand-in for Behavior Designer's BehaviorDesigner.Runtime.Behavior: a behavior tree on a game object with its blackboard
-// variables. A tree built in code sets RootTask; the BehaviorManager ticks an enabled behavior every frame, and Tick
-// advances any behavior by one step.
+// variables. A tree built in code sets RootTask; a tree serialized with the object (mBehaviorSource, see
+// JSONDeserialization) is read when the behavior is first enabled. The BehaviorManager ticks an enabled behavior every
+// frame, and Tick advances any behavior by one step; disabling the behavior (or its object) ends its running tasks.
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
@@ -10,6 +11,7 @@ namespace BehaviorDesigner.Runtime
     public class Behavior : MonoBehaviour
     {
         private readonly Dictionary<string, SharedVariable> _variables = new Dictionary<string, SharedVariable>();
+        [SerializeField] private string mBehaviorSource;
         private Task _rootTask;
 
         public bool StartWhenEnabled { get; set; } = true;
@@ -43,6 +45,11 @@ namespace BehaviorDesigner.Runtime
 
         public void EnableBehavior()
         {
+            if (_rootTask == null && !string.IsNullOrEmpty(mBehaviorSource))
+            {
+                RootTask = JSONDeserialization.Load(mBehaviorSource, this);
+            }
+
             BehaviorManager.GetOrCreate().EnableBehavior(this);
         }
 
@@ -52,6 +59,18 @@ namespace BehaviorDesigner.Runtime
             {
                 BehaviorManager.instance.DisableBehavior(this);
             }
+        }
+
+        /// <summary>Ends the tasks still running, as a behavior that is disabled or destroyed does.</summary>
+        internal void Stop()
+        {
+            _rootTask?.Interrupt();
+            ExecutionStatus = TaskStatus.Inactive;
+        }
+
+        private void OnDisable()
+        {
+            DisableBehavior();
         }
 
         internal void Restart()

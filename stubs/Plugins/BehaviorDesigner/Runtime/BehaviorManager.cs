@@ -38,7 +38,10 @@ namespace BehaviorDesigner.Runtime
 
         internal void DisableBehavior(Behavior behavior)
         {
-            _enabled.Remove(behavior);
+            if (_enabled.Remove(behavior))
+            {
+                behavior.Stop();
+            }
         }
 
         public void RestartBehavior(Behavior behavior)
