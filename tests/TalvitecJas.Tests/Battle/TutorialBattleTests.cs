@@ -105,6 +105,9 @@ namespace TalvitecJas.Tests.Battle
             connection.SendReliable(join);
             var joined = Assert.IsType<JoinResponse>(connection.Service().Single(m => m is JoinResponse));
             Assert.True(joined.Success.TryGet(out var success));
+            // A reconnect joins again over the same connection and is answered as the first join.
+            connection.SendReliable(join);
+            Assert.True(Assert.IsType<JoinResponse>(connection.Service().Single(m => m is JoinResponse)).Success.HasValue);
             Assert.Equal(GameMode.Tutorial.Code, room.server.game.gameMode);
             Assert.Equal("BastionTutorial", room.server.game.map);
 

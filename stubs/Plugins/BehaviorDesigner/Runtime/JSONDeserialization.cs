@@ -1,7 +1,7 @@
 // Stand-in for Behavior Designer's BehaviorDesigner.Runtime.JSONDeserialization: builds the task tree that a behavior
 // keeps serialized with its object. The tree is JSON: {"type": "Full.Task.Type", field: value, ..., "children": [...]};
 // a field takes its task's serialized value (a shared variable its value, an object field "./child/path" below the
-// behavior's object or "." the object itself), and a composite's children follow in order.
+// behavior's object or "." the object itself), and a parent task's children follow in order.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -29,7 +29,7 @@ namespace BehaviorDesigner.Runtime
             var type = FindType(typeName) ?? throw new InvalidOperationException("Unknown task type " + typeName);
             var task = (Task)Activator.CreateInstance(type, true);
             task.Bind(owner);
-            for (var t = type; t != typeof(Task) && t != typeof(Composite); t = t.BaseType)
+            for (var t = type; t != typeof(Task) && t != typeof(ParentTask); t = t.BaseType)
             {
                 foreach (var field in t.GetFields(FieldFlags))
                 {
@@ -40,11 +40,11 @@ namespace BehaviorDesigner.Runtime
                 }
             }
 
-            if (task is Composite composite && json.TryGetProperty("children", out var children))
+            if (task is ParentTask parent && json.TryGetProperty("children", out var children))
             {
                 foreach (var child in children.EnumerateArray())
                 {
-                    composite.children.Add(ReadTask(child, owner));
+                    parent.children.Add(ReadTask(child, owner));
                 }
             }
 

@@ -1,13 +1,9 @@
 // Stand-in for Behavior Designer's BehaviorDesigner.Runtime.Tasks.Composite: a task that runs its children in order, one
 // at a time, until one of them ends with the status that stops it (or all have run).
-using System.Collections.Generic;
-
 namespace BehaviorDesigner.Runtime.Tasks
 {
-    public abstract class Composite : Task
+    public abstract class Composite : ParentTask
     {
-        internal readonly List<Task> children = new List<Task>();
-
         private int _current;
 
         /// <summary>The status of a child that ends the composite at once.</summary>

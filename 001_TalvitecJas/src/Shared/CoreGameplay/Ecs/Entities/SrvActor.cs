@@ -124,7 +124,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities
                 serverEntity.srvClientPeer.value.Disconnect("New join requested.");
                 serverEntity.srvClientPeer.value = peer;
             }
-            else
+            else if (!serverEntity.hasSrvClientPeer)
             {
                 serverEntity.AddSrvClientPeer(peer);
             }
