@@ -61,8 +61,9 @@ namespace UnityEngine
         {
             var folder = RootFolder == null ? null : Path.Combine(RootFolder, path);
             if (folder == null || !Directory.Exists(folder)) return new Object[0];
+            // A description's name is its file's without ".prefab.json" (gun_rifle.prefab.json names gun_rifle).
             return Directory.GetFiles(folder)
-                .Select(Path.GetFileNameWithoutExtension)
+                .Select(file => Path.GetFileNameWithoutExtension(file.EndsWith(".prefab.json", StringComparison.Ordinal) ? Path.GetFileNameWithoutExtension(file) : file))
                 .Distinct()
                 .OrderBy(name => name, StringComparer.Ordinal)
                 .Select(name => Load(path.TrimEnd('/') + "/" + name, type))

@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
 using Talvitec.Jas.Client;
+using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using UnityEngine;
@@ -36,7 +38,7 @@ namespace TalvitecJas.Tests.Lobby
         }
 
         /// <summary>
-        /// A player owning characters but with an empty drop-team slot is held on the "not all
+        /// A player owning characters but with an empty drop-team slot (the initial character taken off) is held on the "not all
         /// slots assigned" dialog; matchmaking starts only once the player chooses to fight anyway.
         /// </summary>
         [Fact]
@@ -44,6 +46,8 @@ namespace TalvitecJas.Tests.Lobby
         {
             using var app = await LobbyApp.StartToLobby();
             await app.PlayerManager.ExecuteCommand(new GrantAllCharactersCheatCommand());
+            app.PlayerManager.PlayerState.DropTeams.GetSlot(Faction.Bastion, 0).TryGetEquipment(out var initial);
+            await app.PlayerManager.ExecuteCommand(new UnEquipCharacterCommand(initial));
             GameRoomInfo.RoomId = null;
 
             app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");

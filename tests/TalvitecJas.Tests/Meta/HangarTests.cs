@@ -12,9 +12,9 @@ namespace TalvitecJas.Tests.Meta
     public class HangarTests
     {
         /// <summary>
-        /// C7: a new player's team is empty, so the slot's configured character and its weapon are
-        /// bought in the armory, then equipped as HangarChangeCharacterState and
-        /// HangarChangeWeaponState do; the locked second slot is bought at the price
+        /// C7: a new player's team holds the slot's configured character with its weapon (the meta
+        /// server's initial drop team); the weapon is taken off and equipped again as
+        /// HangarChangeWeaponState does; the locked second slot is bought at the price
         /// HangarDropTeamOverviewState's SlotPurchase shows and takes the character, which then
         /// leaves the team with its weapon taken off (PlayerManagerExtensions.RemoveAllRentedItems).
         /// </summary>
@@ -23,13 +23,13 @@ namespace TalvitecJas.Tests.Meta
         {
             var client = await MetaClient.SignIn();
             var faction = Faction.Bastion;
-            var member = client.PlayerManager.PlayerState.DropTeams.GetSlot(faction, 0).Description.PredefinedCharacter.Get();
-            var player = await client.PlayerManager.ExecuteCommand(BuyCharacterCommand.Create(member.CharacterId));
-            var characterId = player.Characters.Single(character => character.Description.Id == member.CharacterId).Id;
-            player = await client.PlayerManager.ExecuteCommand(BuyWeaponCommand.Create(member.FindWeaponAtSlot(SlotNumber.First).Get()));
-            var weaponId = player.Weapons.Single().Id;
+            var player = client.PlayerManager.PlayerState;
+            var member = player.DropTeams.GetSlot(faction, 0).Description.PredefinedCharacter.Get();
+            Assert.True(player.DropTeams.GetSlot(faction, 0).TryGetEquipment(out var characterId));
+            Assert.Equal(member.CharacterId, player.Characters.GetCharacter(characterId).Description.Id);
+            Assert.True(player.Characters.GetCharacter(characterId).TryGetWeaponBySlot(SlotNumber.First, out var weaponId));
 
-            await client.PlayerManager.ExecuteCommand(EquipCharacterCommand.Create(characterId, SlotNumber.First));
+            await client.PlayerManager.ExecuteCommand(UnEquipWeaponCommand.Create(characterId, SlotNumber.First));
             player = await client.PlayerManager.ExecuteCommand(EquipWeaponCommand.Create(characterId, weaponId, SlotNumber.First));
             Assert.True(player.Characters.GetCharacter(characterId).TryGetWeaponBySlot(SlotNumber.First, out var equipped));
             Assert.Equal(weaponId, equipped);

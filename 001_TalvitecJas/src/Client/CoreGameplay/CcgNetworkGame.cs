@@ -513,9 +513,10 @@ namespace Talvitec.Jas.Client.CoreGameplay
             LoadGameModulesImplicitly(gameBuilder, contexts);
 
             // Server state and system events in.
-            executionPipeline.Add(connectionQuality);
             executionPipeline.Add(new ProcessSystemEventsSystem(contexts, eventsService, _timeService));
             executionPipeline.Add(new ClientHandleDeltaNetSyncSystem(contexts));
+            // After the state is applied, so that it counts the frames that received one.
+            executionPipeline.Add(connectionQuality);
             executionPipeline.Add(new ClientRegisterActorSystem(contexts, playerActorId));
             executionPipeline.Add(new ClientMatchStateTracker(contexts));
             executionPipeline.Add(new ClientHandleBossDefeatedEventSystem(contexts));
@@ -613,6 +614,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new UnregisterSoundTimerSystem(contexts, _soundService, _timeService));
 
             // Camera, HUD and aim.
+            executionPipeline.Add(RoleSystems.Create(contexts, playerActorId));
             executionPipeline.Add(new AttachCameraSystem(contexts));
             executionPipeline.Add(new CameraSystem(_cameraManager, _timeService, _playerSettings, _inputManager));
             executionPipeline.Add(new FreeCameraStatesRoleSystem(contexts));
