@@ -1,5 +1,6 @@
 // Stands in for the screen and the touch/keyboard input of the Unity player: prints the active UI as lines of object
-// paths with their views, texts, buttons and input fields, and clicks a button or types into a field found by path.
+// paths with their views, texts, buttons and input fields, and clicks a button, touches and drags (a joystick, a held
+// button) or types into a field found by path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +34,20 @@ namespace UnityPlayer
             var go = Find(path);
             if (!ExecuteEvents.Execute<IPointerClickHandler>(go, new PointerEventData(EventSystem.current), (h, d) => h.OnPointerClick((PointerEventData)d)))
                 throw new InvalidOperationException($"'{path}' takes no click");
+        }
+
+        /// <summary>
+        /// Touches the object at path (x, y) pixels from its centre and holds the touch there (a joystick's direction, a
+        /// held button); without an offset the touch lifts.
+        /// </summary>
+        public static void Drag(string path, Vector2? offset)
+        {
+            var go = Find(path);
+            var data = new PointerEventData(EventSystem.current) { position = (Vector2)go.transform.position + offset.GetValueOrDefault() };
+            var handled = offset.HasValue
+                ? ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d))
+                : ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+            if (!handled) throw new InvalidOperationException($"'{path}' takes no touch");
         }
 
         /// <summary>Types text into the input field at path and ends the edit.</summary>

@@ -50,7 +50,7 @@ namespace Talvitec.Jas.Client
 	/// This settles a finished team match and runs the end screens through claiming quests and
 	/// exiting.
 	/// </summary>
-	public sealed class MatchCompleteSystem : IMatchCompleteSystem
+	public sealed class MatchCompleteSystem : IMatchCompleteSystem, Entitas.ITearDownSystem
 	{
         private static readonly ILog Log = LogManager.CreateLog<MatchCompleteSystem>();
 
