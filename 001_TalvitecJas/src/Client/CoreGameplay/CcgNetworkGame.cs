@@ -613,6 +613,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new UnregisterSoundTimerSystem(contexts, _soundService, _timeService));
 
             // Camera, HUD and aim.
+            executionPipeline.Add(RoleSystems.Create(contexts, playerActorId));
             executionPipeline.Add(new AttachCameraSystem(contexts));
             executionPipeline.Add(new CameraSystem(_cameraManager, _timeService, _playerSettings, _inputManager));
             executionPipeline.Add(new FreeCameraStatesRoleSystem(contexts));
