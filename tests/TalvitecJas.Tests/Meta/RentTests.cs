@@ -67,7 +67,8 @@ namespace TalvitecJas.Tests.Meta
 
         private static CharacterDescription NotOwnedCharacter(MetaClient client)
         {
-            return client.PlayerManager.Config().Characters.Values.First(item => !item.Hidden && item.Prices.Count > 0 && item.Faction.HasValue);
+            var owned = client.PlayerManager.PlayerState.Characters.Select(character => character.Description.Id).ToList();
+            return client.PlayerManager.Config().Characters.Values.First(item => !item.Hidden && item.Prices.Count > 0 && item.Faction.HasValue && !owned.Contains(item.Id));
         }
     }
 }
