@@ -1,10 +1,9 @@
 // Stands in for the meta server's handler of 009's GrantCurrencyAndFactionExpCommand: the amount of
-// each currency and upgrade token is put in the wallet and each faction gains it as exp; their level
-// rewards are granted unless SkipLevelRewards is set.
+// each currency and upgrade token is put in the wallet and each faction gains it as exp, as the faction
+// exp cheat grants it; their level rewards are granted unless SkipLevelRewards is set.
 using System.Linq;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Commands;
-using Talvitec.Jas.Meta.Model.Rewards;
 using Talvitec.Jas.Meta.Model.Wallets;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 
@@ -19,11 +18,8 @@ namespace MetaServer.Handlers
                 player.Wallet.Put(currency, command.Amount, CurrencyMoveReason.Null);
 
             foreach (var faction in Faction.All)
-                player.AccountProgression.GrantExp(faction, command.Amount,
-                    source => command.SkipLevelRewards
-                        ? SkippedRewardsGranter.Instance
-                        : new DefaultRewardsGranter(player, RewardGrantReason.Cheat, source),
-                    player.Analytics, RewardGrantReason.Cheat);
+                new GrantFactionExpCheatCommandHandler().Handle(context,
+                    GrantFactionExpCheatCommand.Create(faction, command.Amount, command.SkipLevelRewards));
         }
     }
 }
