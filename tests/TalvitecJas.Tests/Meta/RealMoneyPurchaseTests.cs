@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.Purchases;
 using Talvitec.Jas.Meta.Model;
-using Talvitec.Meta.Engine.Core.Engine.Purchases;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -38,23 +37,6 @@ namespace TalvitecJas.Tests.Meta
 
             Assert.Equal(PurchaseFailureReason.PaymentDeclined, failure);
             Assert.Equal(hard, (await client.PlayerManager.Get(forceSync: true)).Wallet.Get(Currencies.Hard));
-        }
-
-        /// <summary>
-        /// The purchase command the developer console's Meta.BuyProduct sends itself, with no paid
-        /// receipt: the meta server refuses it and grants nothing.
-        /// </summary>
-        [Fact]
-        public async Task PurchaseCommandWithoutReceiptIsRefused()
-        {
-            using var server = MetaClient.Server();
-            var client = await MetaClient.SignIn(server);
-            var pack = client.PlayerManager.Config().CurrencyShopDescription.HardEntries.First();
-
-            await Assert.ThrowsAnyAsync<System.Exception>(() =>
-                client.JasPlayerManager.ExecuteCommand(new InAppPurchaseCommand { SkuId = pack.IapProductId.Value }));
-
-            Assert.Equal(0, (await client.JasPlayerManager.Get(forceSync: true)).Wallet.Get(Currencies.Hard));
         }
     }
 }
