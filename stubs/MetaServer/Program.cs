@@ -1,6 +1,6 @@
 // Stands in for the game's meta server process: `dotnet run --project stubs/MetaServer -- --port 10111`
 // (10111 is the port of the client's Local environment; --config names another config data file). The
-// battle server stand-in runs beside it on UDP --battle-port (9050, the direct start's default port).
+// battle server stand-in runs beside it on UDP port 9050, the direct start's default port.
 using System;
 using System.IO;
 using System.Threading;
@@ -15,13 +15,11 @@ namespace MetaServer
         public static int Main(string[] args)
         {
             var port = 10111;
-            var battlePort = 9050;
             var configPath = Path.Combine(AppContext.BaseDirectory, GameConfigFile.DefaultPath);
             for (var i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
                 else if (args[i] == "--config") configPath = args[i + 1];
-                else if (args[i] == "--battle-port") battlePort = int.Parse(args[i + 1]);
             }
 
             // The battle server's rooms log as the client does, through Unity's console.
@@ -38,7 +36,7 @@ namespace MetaServer
 
             using var server = new GatewayServer(port, config.Model, scriptEngineFactory);
             server.Start();
-            server.Matchmaking.Rooms.Start(battlePort);
+            server.Matchmaking.Rooms.Start(9050);
             Console.WriteLine($"Meta server on 127.0.0.1:{server.Port}, game config {configPath}");
             Console.WriteLine($"Battle server on 127.0.0.1:{server.Matchmaking.Rooms.Port} (UDP), region pings on {server.Matchmaking.Rooms.PingPort}");
             using var analytics = new AnalyticsServer(AnalyticsServer.DefaultPort);
