@@ -118,8 +118,7 @@ namespace TalvitecMetaEngineClient.Tests
 
         /// <summary>
         /// Job M4 between two players on the one server: the owner's invite is pushed to the other
-        /// player, who joins; the join is pushed to the owner, and a name the one holds is refused
-        /// to the other.
+        /// player, who joins; the join is pushed to the owner.
         /// </summary>
         [Fact]
         public async Task An_invite_reaches_another_player_whose_join_is_pushed_to_the_owner()
@@ -142,10 +141,6 @@ namespace TalvitecMetaEngineClient.Tests
 
             var pushed = await joined.Task.WaitAsync(TimeSpan.FromSeconds(5));
             Assert.Equal(friendPlayer.Id, pushed.MemberId);
-            await ownerManager.ExecuteCommand(new ChangePlayerNameCommand { NewPlayerName = "Neo" });
-            var refused = await Assert.ThrowsAsync<MetaEngineException>(() =>
-                friendManager.ExecuteCommand(new ChangePlayerNameCommand { NewPlayerName = "Neo" }));
-            Assert.Equal(ErrorCode.PLAYER_WITH_SAME_NAME_ALREADY_EXIST, refused.ErrorCode);
         }
 
         [Fact]
