@@ -11,9 +11,6 @@ using Talvitec.Jas.Client.MatchMaking;
 using Talvitec.Jas.Client.Network;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Meta.Model;
-using Talvitec.Jas.Meta.Model.Commands;
-using Talvitec.Jas.Meta.Model.Commands.Cheats;
-using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Shared;
 using Talvitec.Jas.Shared.MatchMaking;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
@@ -25,12 +22,10 @@ using Talvitec.Meta.Engine.Client;
 using Talvitec.Meta.Engine.Commons.Serialization;
 using Talvitec.Meta.Engine.Core.Auth;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.Transport;
 using Xunit;
 using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
-using GameId = Talvitec.Jas.Shared.Model.GameId;
 
 namespace TalvitecJas.Tests.Battle
 {
@@ -123,30 +118,6 @@ namespace TalvitecJas.Tests.Battle
             using var cancel = new CancellationTokenSource(TimeSpan.FromSeconds(1));
 
             await Assert.ThrowsAnyAsync<OperationCanceledException>(() => Match(player, cancel.Token));
-        }
-
-        /// <summary>
-        /// C35 on the game server: "--room" with the battle server's port sends the client straight
-        /// into that room, which takes the player with its drop team; a flag without its value is
-        /// refused as the start's parsing refuses it.
-        /// </summary>
-        [Fact]
-        public async Task DirectStartJoinsTheNamedRoomWithThePlayersDropTeam()
-        {
-            var (_, manager, player) = await SignIn();
-            player = await manager.ExecuteCommand(new GrantAllCharactersCheatCommand());
-            player = await manager.ExecuteCommand(EquipCharacterCommand.Create(
-                player.Characters.First(c => c.Description.Id == BlueprintId.ValueOf("bastion_assault")).Id, SlotNumber.First));
-            var port = _server.Matchmaking.Rooms.Port.ToString();
-
-            Assert.True(DirectBattleTests.StartWith(new RoomTests.SignedInPlayer(player), "Player", "--room", "r1", "--port", port,
-                "--dropteam", "tutorial_bastion"));
-            var game = new MatchedGame(new GameId(GameRoomInfo.RoomId), new GameServer(GameRoomInfo.ServerAddress, GameRoomInfo.ServerPort),
-                GameRoomInfo.GameMode, default, GameRoomInfo.SceneName);
-            var connected = await Join(game, player);
-
-            Assert.Equal("r1", connected.GameId.Value);
-            Assert.Throws<IndexOutOfRangeException>(() => DirectBattleTests.StartWith(new RoomTests.SignedInPlayer(player), "Player", "--room"));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace TalvitecJas.Tests.Battle
             typeof(Environment).GetField("s_commandLineArgs", BindingFlags.Static | BindingFlags.NonPublic)!;
 
         /// <summary>Runs the start as if the process had been given these arguments.</summary>
-        internal static bool StartWith(IPlayerManagerHighLevel player, params string[] args)
+        private static bool StartWith(IPlayerManagerHighLevel player, params string[] args)
         {
             var original = Environment.GetCommandLineArgs();
             CommandLine.SetValue(null, args);
@@ -39,7 +39,7 @@ namespace TalvitecJas.Tests.Battle
         /// C35: "--room" with a map, a port and a drop team sends the client straight into that
         /// battle: GameRoomInfo names the room, its scene and the drop team, and the connection
         /// GameContainer makes for a battle that is not simulated reaches the game server on that
-        /// port with the client's key.
+        /// port with the client's key. A flag without its value is refused as the start's parsing refuses it.
         /// </summary>
         [Fact]
         public async Task RoomArgumentsLeadToThatRoomOnTheNamedGameServer()
@@ -74,6 +74,7 @@ namespace TalvitecJas.Tests.Battle
             }
 
             Assert.True(accepted);
+            Assert.Throws<IndexOutOfRangeException>(() => StartWith(player, "Player", "--room"));
         }
 
         /// <summary>Without "--room" nothing is set up: the start goes on to the tutorial check and the lobby.</summary>
