@@ -49,9 +49,12 @@ namespace Talvitec.Jas.Client.Core.ExtendedTypes
 			}
 		}
 
+		/// <summary>
+		/// A key added again takes the new value (a controller registers a view's id again when it refills the view).
+		/// </summary>
 		public new void Add(TKey key, TValue value)
 		{
-			base.Add(key, value);
+			base[key] = value;
 			Fire(OnAddItem, _onAddItemArgs, key, value);
 		}
 
