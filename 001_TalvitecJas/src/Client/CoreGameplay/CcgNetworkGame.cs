@@ -90,6 +90,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Lifecycle;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Role;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scene;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound;
@@ -576,6 +577,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new WeaponClipBasedShootingSystem(contexts, _gameConfig, projectileIdFactory,
                 effectIdFactory, randomService));
             executionPipeline.Add(new WeaponClientUpdateShootFrameHistorySystem(contexts));
+            executionPipeline.Add(VisibilitySystems.Create(contexts, playerActorId, _hitScansService, _timeService));
             executionPipeline.Add(new ProjectileClientScheduleHitScansSystem(contexts, _hitScansService));
             executionPipeline.Add(new HitScansExecuteSystem(_hitScansService));
             executionPipeline.Add(new ProjectileClientCheckHitScansSystem(contexts, _hitScansService));
