@@ -26,7 +26,7 @@ namespace TalvitecJas.Tests.MatchMaking
             });
 
             var statistics = await new UdpPingClient().Ping("127.0.0.1", port,
-                new UdpPingClientOptions { PingsCount = 3 }, CancellationToken.None);
+                new UdpPingClientOptions { PingsCount = 3, Timeout = TimeSpan.FromSeconds(5) }, CancellationToken.None);
             stop.Cancel();
 
             Assert.True(statistics.IsEndpointReachable);

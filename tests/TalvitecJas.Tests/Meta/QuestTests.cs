@@ -48,7 +48,11 @@ namespace TalvitecJas.Tests.Meta
         {
             using var app = await LobbyApp.StartToLobby();
             app.Di.Resolve<ITutorialLockedContentManager>().Unlock(LockableContent.Factions);
-            await app.PlayerManager.ExecuteCommand(new GrantQuestCheatCommand("q_play"));
+            // The first operation brings the daily bag up to now; when it drew no quest, one is granted.
+            await app.PlayerManager.ExecuteCommand(new SetBattlesCountCommand { BattlesCount = 0 });
+            var questId = app.PlayerManager.PlayerState.QuestsManager.Quests.All().FirstOrDefault(item => item.State == QuestState.Active)?.Description.Id;
+            if (questId == null)
+                await app.PlayerManager.ExecuteCommand(new GrantQuestCheatCommand(questId = "q_play"));
 
             app.Click("questsWidget", "button");
             await app.Frames(() => GameObject.Find("GuiQuestsScreen(Clone)") != null);
@@ -58,7 +62,7 @@ namespace TalvitecJas.Tests.Meta
             await app.Frames(() => screen.Find("dailyPart/questsContainer/GuiQuestView(Clone)") != null);
 
             var quest = screen.Find("dailyPart/questsContainer/GuiQuestView(Clone)");
-            Assert.Equal("q_play", quest.Find("description").GetComponent<TMP_Text>().text);
+            Assert.Equal(questId, quest.Find("description").GetComponent<TMP_Text>().text);
             Assert.Equal("0/1", quest.Find("counter").GetComponent<TMP_Text>().text);
         }
     }
