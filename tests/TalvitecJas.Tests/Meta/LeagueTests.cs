@@ -15,7 +15,8 @@ namespace TalvitecJas.Tests.Meta
     {
         /// <summary>
         /// C16: once a faction reaches the leagues' unlock level, battle results (as the battle
-        /// server sends them for the player) place the player and then move its marks. Checked as
+        /// server sends them for the player) count its battles, place the player and then move its
+        /// marks. Checked as
         /// MatchCompleteSystem compares the division before and after each: a win that crosses
         /// the division's marks is a promotion with the division's reward, and a loss after it
         /// drops the division but keeps the highest one reached.
@@ -28,8 +29,10 @@ namespace TalvitecJas.Tests.Meta
             var faction = client.PlayerManager.PlayerState.AccountProgression[Faction.Bastion];
             await client.PlayerManager.ExecuteCommand(GrantFactionExpCheatCommand.Create(Faction.Bastion, faction.ExpToLevel(leagues.UnlockFactionLevel)));
             Assert.False(client.PlayerManager.PlayerState.Leagues.Division.HasValue);
+            var battles = client.PlayerManager.PlayerState.BattlesCount;
 
             await Battle(client, won: true);
+            Assert.Equal(battles + 1, client.PlayerManager.PlayerState.BattlesCount);
             var placed = client.PlayerManager.PlayerState.Leagues.Division.Get();
             Assert.Equal(leagues.Divisions[0].DivisionId, placed.Division.DivisionId);
             var before = client.PlayerManager.PlayerState.Wallet;
