@@ -117,12 +117,14 @@ namespace Talvitec.Meta.Engine.Core.Lobby
 			EnsureThatMemberIsOwner(kickerId);
 
 			// Kicking a non-member returns silently, with no version bump or notification.
-			if (!_members.Remove(memberId)) return;
+			if (!_members.Remove(memberId, out var kicked)) return;
 			_lobbyClosed = _members.Count == 0;
 
 			var version = IncLobbyVersion();
 			var message = new LobbyMemberLeaveNotification(Id, version, (_lobbyClosed) ? 0 : _members.Count, _lobbyClosed, memberId);
 			NotifyMembers(message, NotifyAllMembers);
+			// The kicked member is already removed, so it is told apart from the others.
+			kicked.Notify(new Notification(message));
 
 			if (Log.IsDebugEnabled()) Log.D($"Lobby member kicked (lobby_id={Id.Value},member_id={memberId.Value},members_count={_members.Count})");
 		}
