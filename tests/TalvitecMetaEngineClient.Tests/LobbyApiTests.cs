@@ -65,7 +65,7 @@ namespace TalvitecMetaEngineClient.Tests
         }
 
         [Fact]
-        public async Task Invited_player_joins_sees_lobby_data_and_takes_over_when_the_owner_leaves()
+        public async Task Invited_player_joins_is_told_of_its_kick_and_takes_over_when_the_owner_leaves()
         {
             using var gateway = new TestGateway();
             var me = await SignIn(gateway);
@@ -87,12 +87,16 @@ namespace TalvitecMetaEngineClient.Tests
             var error = await Assert.ThrowsAsync<MetaEngineException>(() => lobby.Kick(invite.LobbyId, _friend));
             Assert.Equal(ErrorCode.MEMBER_IS_NOT_AN_OWNER, error.ErrorCode);
 
+            others.Kick(_friend, me);
+            Assert.Equal(me, Assert.IsType<LobbyMemberLeaveNotification>(received[1]).MemberId);
+            await lobby.Join(invite.LobbyId, new Bundle());
+
             others.SetLobbyData(_friend, Values(Mode, (BundleValue)"squad"));
             others.Leave(_friend);
 
-            Assert.Equal("squad", Assert.IsType<LobbyDataChangedNotification>(received[1]).LobbyData.Get(Mode).AsString());
-            Assert.Equal(_friend, Assert.IsType<LobbyMemberLeaveNotification>(received[2]).MemberId);
-            Assert.Equal(me, Assert.IsType<LobbyOwnerChangedNotification>(received[3]).OwnerId);
+            Assert.Equal("squad", Assert.IsType<LobbyDataChangedNotification>(received[2]).LobbyData.Get(Mode).AsString());
+            Assert.Equal(_friend, Assert.IsType<LobbyMemberLeaveNotification>(received[3]).MemberId);
+            Assert.Equal(me, Assert.IsType<LobbyOwnerChangedNotification>(received[4]).OwnerId);
         }
     }
 }
