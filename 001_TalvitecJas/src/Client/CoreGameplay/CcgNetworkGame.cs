@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Talvitec.Analytics.Client;
+using Talvitec.Jas.Client.Applications.Managers.DeveloperTools;
 using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.GUI.System;
@@ -495,6 +496,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
 
             _hitScansService = new HitScansService(MaxLineCastsBatchSize, MaxSphereCastsBatchSize, MinHitScanCommandsPerJob);
             _disposableObjects.Add(_hitScansService);
+            GameDeveloperConsoleContext.HitScansService = _hitScansService;
             _sceneHierarchyLocator = HierarchyLocator.CreateFromCurrentScene();
             var connectionQuality = new GameConnectionQualityWatchSystem(contexts, _connection, _performanceService);
             _gameConnectionQualityService = connectionQuality;
