@@ -536,6 +536,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new InputUpdateSystem(_inputManager, connectionQuality));
             executionPipeline.Add(new ClientPollInputEventsSystem(contexts, _externalInputEventsProvider));
             executionPipeline.Add(new ClientCheatInputSystem(contexts, _connection));
+            executionPipeline.Add(ClientBotSystems.Create(contexts, _botManager));
             executionPipeline.Add(new ClientInputSystem(contexts, playerActorId, _timeService, interpolationManager,
                 MaxShootFrameDiff));
             executionPipeline.Add(new ClientApplyPlayerInputSystem(contexts, playerActorId));
