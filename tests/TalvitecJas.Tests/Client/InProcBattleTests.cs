@@ -13,11 +13,15 @@ using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
+using Talvitec.Jas.Client.CoreGameplay.Ecs.Systems;
+using Talvitec.Jas.Client.Features.Cheats;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
@@ -137,6 +141,7 @@ namespace TalvitecJas.Tests.Client
             pipeline.Add(new ProcessSystemEventsSystem(client, eventsService, time));
             pipeline.Add(new ClientRegisterActorSystem(client, actorId));
             pipeline.Add(new ClientApplyPlayerInputSystem(client, actorId));
+            pipeline.Add(ClientBotSystems.Create(client, new ManagerClientBots(client.client)));
             var frames = new NetSyncStateFrameSequence();
             pipeline.Add(new ClientToServerReplicationScope(connection, time, new AiClientConfigureReplication(client),
                 new ReplicateMetaDataFromClientToServer(client, connection, frames),
@@ -147,7 +152,7 @@ namespace TalvitecJas.Tests.Client
 
         /// <summary>
         /// C24: the joined client receives its actor and drop team from the room, and the player's
-        /// input (move and fire) reaches the server's actor.
+        /// input (move and fire) reaches the server's actor; C34: a bot the console requests spawns in the room.
         /// </summary>
         [Fact]
         public async Task JoinedClientReceivesItsActorAndItsInputReachesTheServer()
@@ -165,6 +170,13 @@ namespace TalvitecJas.Tests.Client
 
             Assert.True(onServer.input.TriggerPressed);
             Assert.Equal(UnityEngine.Vector2.right, onServer.input.MoveDirection);
+
+            var botPosition = new UnityEngine.Vector3(3, 0, 3);
+            new ManagerClientBots(joined.Client.client).RequestNewBot(new DropTeamMemberData("",
+                joined.Player.Config.Value.Characters.Keys.First().Value, 1, Array.Empty<string>()), new Team(2), botPosition);
+            bool BotSpawned() => joined.Room.server.GetEntities().Any(e => e.hasCharacter && e.hasPosition && e.position.value == botPosition);
+            await joined.Frames(200, BotSpawned);
+            Assert.True(BotSpawned());
         }
 
         /// <summary>
