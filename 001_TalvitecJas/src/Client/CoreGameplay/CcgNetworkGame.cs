@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Talvitec.Analytics.Client;
+using Talvitec.Jas.Client.Applications.Managers.DeveloperTools;
 using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.GUI.System;
@@ -495,6 +496,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
 
             _hitScansService = new HitScansService(MaxLineCastsBatchSize, MaxSphereCastsBatchSize, MinHitScanCommandsPerJob);
             _disposableObjects.Add(_hitScansService);
+            GameDeveloperConsoleContext.HitScansService = _hitScansService;
             _sceneHierarchyLocator = HierarchyLocator.CreateFromCurrentScene();
             var connectionQuality = new GameConnectionQualityWatchSystem(contexts, _connection, _performanceService);
             _gameConnectionQualityService = connectionQuality;
@@ -534,6 +536,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new InputUpdateSystem(_inputManager, connectionQuality));
             executionPipeline.Add(new ClientPollInputEventsSystem(contexts, _externalInputEventsProvider));
             executionPipeline.Add(new ClientCheatInputSystem(contexts, _connection));
+            executionPipeline.Add(ClientBotSystems.Create(contexts, _botManager));
             executionPipeline.Add(new ClientInputSystem(contexts, playerActorId, _timeService, interpolationManager,
                 MaxShootFrameDiff));
             executionPipeline.Add(new ClientApplyPlayerInputSystem(contexts, playerActorId));
