@@ -36,7 +36,8 @@ namespace TalvitecJas.Tests.Meta
 
         /// <summary>
         /// C10: one of today's character tokens UpgradeTokensShopState lists, bought at the time
-        /// the player confirms: the token is put in the wallet and its price taken.
+        /// the player confirms: the token is put in the wallet and its price taken; past the
+        /// entry's limit a purchase is refused.
         /// </summary>
         [Fact]
         public async Task TodaysUpgradeTokenIsBought()
@@ -45,7 +46,7 @@ namespace TalvitecJas.Tests.Meta
             var now = client.PlayerManager.DateTimeProvider.Now;
             var offer = client.PlayerManager.PlayerState.UpgradeTokensShop.Schedule
                 .GetSetOfTokensOnDate(now, UpgradeTokenCategory.Character).Entries.First();
-            await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(offer.Price.Currency, offer.Price.Amount));
+            await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(offer.Price.Currency, offer.Price.Amount * offer.UpgradeTokenLimit));
             var currency = client.PlayerManager.Wallet.Get(offer.Price.Currency);
             var tokens = client.PlayerManager.Wallet.Get(offer.UpgradeToken);
 
@@ -53,6 +54,9 @@ namespace TalvitecJas.Tests.Meta
 
             Assert.Equal(tokens + 1, player.Wallet.Get(offer.UpgradeToken));
             Assert.Equal(currency - offer.Price.Amount, player.Wallet.Get(offer.Price.Currency));
+            for (var i = 1; i < offer.UpgradeTokenLimit; i++)
+                await client.PlayerManager.ExecuteCommand(BuyUpgradeTokensCommandV1.Create(now, offer.UpgradeToken, 1), false, false);
+            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(BuyUpgradeTokensCommandV1.Create(now, offer.UpgradeToken, 1)));
         }
     }
 }

@@ -11,6 +11,7 @@ using Talvitec.Jas.Client.Subscriptions;
 using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Client.View.Hangar;
 using Talvitec.Jas.Meta.Model;
+using Talvitec.Jas.Meta.Model.Shops;
 using Zenject;
 
 namespace Talvitec.Jas.Client.SceneManagement
@@ -105,10 +106,10 @@ namespace Talvitec.Jas.Client.SceneManagement
       _subscribeAggregator.ListenEvent(changeWeaponState.OnToCurrencyShopRequest, ToShop<CurrencyShopState>);
 
       _subscribeAggregator.ListenEvent(upgradeCharacterState.OnToCurrencyShopRequest, ToShop<CurrencyShopState>);
-      _subscribeAggregator.ListenEvent(upgradeCharacterState.OnToTokensShopRequest, ToShop<LootBoxesShopState>);
+      _subscribeAggregator.ListenEvent(upgradeCharacterState.OnToTokensShopRequest, () => ChangeState<UpgradeTokensShopState, UpgradeTokenCategory>(UpgradeTokenCategory.Character));
 
       _subscribeAggregator.ListenEvent(upgradeWeapon.OnToCurrencyShopRequest, ToShop<CurrencyShopState>);
-      _subscribeAggregator.ListenEvent(upgradeWeapon.OnToTokensShopRequest, ToShop<LootBoxesShopState>);
+      _subscribeAggregator.ListenEvent(upgradeWeapon.OnToTokensShopRequest, () => ChangeState<UpgradeTokensShopState, UpgradeTokenCategory>(UpgradeTokenCategory.Weapon));
 
       // A state type stored in the model overrides the default start. It must be one of the types
       // registered above, or the Fsm lookup throws KeyNotFoundException.

@@ -130,6 +130,7 @@ namespace Talvitec.Jas.Client.SceneManagement
             Registry<HangarState>();
             Registry<ShopHubScreenState>();
             Registry<LootBoxesShopState>();
+            Registry<UpgradeTokensShopState>();
             Registry<CurrencyShopState>();
             Registry<SubscriptionsShopState>();
             Registry<HangarRebuildState>();
