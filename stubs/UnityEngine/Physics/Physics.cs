@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine.Physics: the physics scene's queries and settings. No physics engine is rebuilt: a ray cast into
-// several hits is answered against the bounds of the enabled colliders that active objects on the masked layers hold, every
-// other query finds no hit; the settings are plain state.
+// Stand-in for UnityEngine.Physics: the physics scene's queries and settings. No physics engine is rebuilt: a ray or sphere
+// cast into several hits is answered against the bounds of the enabled colliders that active objects on the masked layers
+// hold (a sphere that overlaps a collider at the start hits it at distance zero with a zero point), every other query finds
+// no hit; the settings are plain state.
 using System.Linq;
 
 namespace UnityEngine
@@ -34,19 +35,36 @@ namespace UnityEngine
         }
 
         public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+            => Cast(ray, 0f, results, maxDistance, layerMask);
+
+        /// <summary>The hits of a sphere of radius swept along the ray (a ray for radius 0), as many as results holds.</summary>
+        private static int Cast(Ray ray, float radius, RaycastHit[] results, float maxDistance, int layerMask)
         {
             var count = 0;
             foreach (var collider in Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0))
-                if (count < results.Length && Enter(ray, collider.bounds, out var distance) && distance <= maxDistance)
-                    results[count++] = new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) };
+            {
+                if (count >= results.Length) break;
+                var box = collider.bounds;
+                if (radius > 0f && box.SqrDistance(ray.origin) < radius * radius)
+                {
+                    results[count++] = new RaycastHit { collider = collider, distance = 0f, point = Vector3.zero, normal = -ray.direction };
+                    continue;
+                }
+
+                var swept = new Bounds(box.center, box.size + Vector3.one * (radius * 2f));
+                if (Enter(ray, swept, out var distance, out var normal) && distance <= maxDistance)
+                    results[count++] = new RaycastHit { collider = collider, distance = distance, point = box.ClosestPoint(ray.GetPoint(distance)), normal = normal };
+            }
+
             return count;
         }
 
-        /// <summary>Where the ray enters the box (slab test); false when it misses or the box is behind it.</summary>
-        private static bool Enter(Ray ray, Bounds box, out float distance)
+        /// <summary>Where the ray enters the box (slab test) and the normal of the face it enters by; false when it misses or the box is behind it.</summary>
+        private static bool Enter(Ray ray, Bounds box, out float distance, out Vector3 normal)
         {
             float near = 0f, far = float.PositiveInfinity;
             var missed = false;
+            normal = Vector3.zero;
             for (var axis = 0; axis < 3; axis++)
             {
                 float origin = ray.origin[axis], direction = ray.direction[axis], min = box.min[axis], max = box.max[axis];
@@ -57,7 +75,13 @@ namespace UnityEngine
                 }
 
                 float t1 = (min - origin) / direction, t2 = (max - origin) / direction;
-                near = Mathf.Max(near, Mathf.Min(t1, t2));
+                if (Mathf.Min(t1, t2) > near)
+                {
+                    near = Mathf.Min(t1, t2);
+                    normal = Vector3.zero;
+                    normal[axis] = -Mathf.Sign(direction);
+                }
+
                 far = Mathf.Min(far, Mathf.Max(t1, t2));
             }
 
@@ -65,7 +89,8 @@ namespace UnityEngine
             return !missed && near <= far;
         }
 
-        public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
+        public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+            => Cast(new Ray(origin, direction), 0f, results, maxDistance, layerMask);
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => false;
 
@@ -75,9 +100,11 @@ namespace UnityEngine
             return false;
         }
 
-        public static int SphereCastNonAlloc(Ray ray, float radius, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
+        public static int SphereCastNonAlloc(Ray ray, float radius, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+            => Cast(ray, radius, results, maxDistance, layerMask);
 
-        public static int SphereCastNonAlloc(Vector3 origin, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
+        public static int SphereCastNonAlloc(Vector3 origin, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+            => Cast(new Ray(origin, direction), radius, results, maxDistance, layerMask);
 
         public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
     }
