@@ -332,9 +332,11 @@ namespace UnityEngine
             }
 
             var instance = type.IsValueType ? Activator.CreateInstance(type) : Create(type);
-            foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!field.IsStatic && json.TryGetProperty(field.Name, out var value))
-                    field.SetValue(instance, Convert(value, field.FieldType));
+            // A base class's private fields too (an AssetReferenceGameObject's GUID is its base AssetReference's).
+            for (var t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
+                foreach (var field in t.GetFields(FieldFlags))
+                    if (!field.IsStatic && json.TryGetProperty(field.Name, out var value))
+                        field.SetValue(instance, Convert(value, field.FieldType));
             (instance as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return instance;
         }

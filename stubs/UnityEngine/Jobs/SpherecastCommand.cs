@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.SpherecastCommand: a batched sphere cast. ScheduleBatch runs the batch at once through Physics,
-// which finds no hit (no physics engine): each result is an empty hit.
+// Stand-in for UnityEngine.SpherecastCommand: a batched sphere cast. ScheduleBatch runs the batch at once through Physics's
+// sphere casts (the nearest hit); a result without a hit is an empty hit.
 using Unity.Collections;
 using Unity.Jobs;
 

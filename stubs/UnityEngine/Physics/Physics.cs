@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Physics: the physics scene's queries and settings. No physics engine is rebuilt: a ray or sphere
 // cast into several hits is answered against the bounds of the enabled colliders that active objects on the masked layers
-// hold (a sphere that overlaps a collider at the start hits it at distance zero with a zero point), every other query finds
-// no hit; the settings are plain state.
+// hold, nearest first (a sphere that overlaps a collider at the start hits it at distance zero with a zero point, a ray that
+// starts inside one misses it), every other query finds no hit; the settings are plain state.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -37,25 +38,30 @@ namespace UnityEngine
         public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Cast(ray, 0f, results, maxDistance, layerMask);
 
-        /// <summary>The hits of a sphere of radius swept along the ray (a ray for radius 0), as many as results holds.</summary>
+        /// <summary>
+        /// The hits of a sphere of radius swept along the ray (a ray for radius 0), nearest first, as many as results holds. A ray
+        /// that starts inside a collider does not hit it.
+        /// </summary>
         private static int Cast(Ray ray, float radius, RaycastHit[] results, float maxDistance, int layerMask)
         {
-            var count = 0;
+            var hits = new List<RaycastHit>();
             foreach (var collider in Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0))
             {
-                if (count >= results.Length) break;
                 var box = collider.bounds;
                 if (radius > 0f && box.SqrDistance(ray.origin) < radius * radius)
                 {
-                    results[count++] = new RaycastHit { collider = collider, distance = 0f, point = Vector3.zero, normal = -ray.direction };
+                    hits.Add(new RaycastHit { collider = collider, distance = 0f, point = Vector3.zero, normal = -ray.direction });
                     continue;
                 }
 
                 var swept = new Bounds(box.center, box.size + Vector3.one * (radius * 2f));
-                if (Enter(ray, swept, out var distance, out var normal) && distance <= maxDistance)
-                    results[count++] = new RaycastHit { collider = collider, distance = distance, point = box.ClosestPoint(ray.GetPoint(distance)), normal = normal };
+                if (Enter(ray, swept, out var distance, out var normal) && distance > 0f && distance <= maxDistance)
+                    hits.Add(new RaycastHit { collider = collider, distance = distance, point = box.ClosestPoint(ray.GetPoint(distance)), normal = normal });
             }
 
+            var count = 0;
+            foreach (var hit in hits.OrderBy(h => h.distance).Take(results.Length))
+                results[count++] = hit;
             return count;
         }
 

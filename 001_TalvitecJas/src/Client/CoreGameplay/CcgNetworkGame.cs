@@ -518,6 +518,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new ClientHandleDeltaNetSyncSystem(contexts));
             executionPipeline.Add(connectionQuality);
             executionPipeline.Add(new ClientRegisterActorSystem(contexts, playerActorId));
+            executionPipeline.Add(new TimeSystem<ClientContext, ClientEntity>(contexts.client, _timeService, playerActorId));
             executionPipeline.Add(new ClientMatchStateTracker(contexts));
             executionPipeline.Add(new ClientHandleBossDefeatedEventSystem(contexts));
             executionPipeline.Add(new ClientHandleBossDamageRewardEventSystem(contexts));
