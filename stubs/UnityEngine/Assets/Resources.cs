@@ -216,7 +216,8 @@ namespace UnityEngine
         /// A blank GameObject asset with the requested component and, when a prefab description ships
         /// (PATH.prefab.json: {"components": ["Full.Type.Name" or {"type": "Full.Type.Name", field: value}, ...],
         /// "children": [{"name": "child", "components": [...], "children": [...]}, ...]}, and where an object of a
-        /// 3D view or scene is placed or layered: "position": {"x": .., "y": .., "z": ..}, "layer": N), what it describes.
+        /// 3D view or scene is placed, sized or layered: "position": {"x": .., "y": .., "z": ..}, "scale": {..}, "layer": N), what
+        /// it describes.
         /// </summary>
         private static GameObject Placeholder(string name, Type componentType, string prefabFile)
         {
@@ -239,6 +240,7 @@ namespace UnityEngine
         private static void Describe(GameObject go, JsonElement description, string prefabFile)
         {
             if (description.TryGetProperty("position", out var position)) go.transform.localPosition = (Vector3)Convert(position, typeof(Vector3));
+            if (description.TryGetProperty("scale", out var scale)) go.transform.localScale = (Vector3)Convert(scale, typeof(Vector3));
             if (description.TryGetProperty("layer", out var layer)) go.layer = layer.GetInt32();
             if (description.TryGetProperty("children", out var children))
                 foreach (var entry in children.EnumerateArray())
@@ -330,9 +332,11 @@ namespace UnityEngine
             }
 
             var instance = type.IsValueType ? Activator.CreateInstance(type) : Create(type);
-            foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!field.IsStatic && json.TryGetProperty(field.Name, out var value))
-                    field.SetValue(instance, Convert(value, field.FieldType));
+            // A base class's private fields too (an AssetReferenceGameObject's GUID is its base AssetReference's).
+            for (var t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
+                foreach (var field in t.GetFields(FieldFlags))
+                    if (!field.IsStatic && json.TryGetProperty(field.Name, out var value))
+                        field.SetValue(instance, Convert(value, field.FieldType));
             (instance as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return instance;
         }
