@@ -540,6 +540,9 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(ClientBotSystems.Create(contexts, _botManager));
             executionPipeline.Add(new ClientInputSystem(contexts, playerActorId, _timeService, interpolationManager,
                 MaxShootFrameDiff));
+            // The ability button's release sets this frame's input event, which the next system applies.
+            executionPipeline.Add(guidelineParent);
+            executionPipeline.Add(new AbilityGuidelineSystem(contexts, _timeService, guidelineParent));
             executionPipeline.Add(new ClientApplyPlayerInputSystem(contexts, playerActorId));
             executionPipeline.Add(new WeaponSwitchingSystem(contexts));
 
@@ -564,8 +567,6 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new ClientCallbacksAbilityActivationSystem(contexts));
             gameBuilder.EmbedExecAbilities(executionPipeline);
             executionPipeline.Add(new ActiveAbilityViewSystem(contexts));
-            executionPipeline.Add(guidelineParent);
-            executionPipeline.Add(new AbilityGuidelineSystem(contexts, _timeService, guidelineParent));
 
             // AI of the bots this client drives.
             executionPipeline.Add(new AiClientUpdateSightSystem(contexts, _timeService));

@@ -129,7 +129,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation
             var deltaTime = this._timeService.TimeSinceLastFrameSeconds;
             // Iterates over a buffered copy because removing the request changes the group while
             // it is being walked.
-            foreach (var requestEntity in _requests.IterateOver(_requestsIter))
+            foreach (var requestEntity in _requests.IterateOver(_requestsIter, true))
             {
                 var timeout = requestEntity.activationRequestTimeout.value - deltaTime;
                 if (timeout <= 0)

@@ -40,8 +40,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
     }
 
     /// <summary>
-    /// Copies a description into the matching description component and registers it for automatic
-    /// synchronization.
+    /// Copies a description into the matching description component and registers it with the
+    /// entity's initial data, which the server takes once with the blueprint.
     /// </summary>
     public class CooldownReplicationVisitor<TEntity> : ICooldownDescriptionVisitor<Unit>
         where TEntity:
@@ -59,7 +59,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
             // component.
             var description = entity.GetOrAdd<SimpleCooldownDescriptionComponent>();
             description.cooldownTime.value = cooldown.CooldownTime;
-            entity.AddReplication<SimpleCooldownDescriptionComponent>(ReplicationKind.Public);
+            entity.AddReplication<SimpleCooldownDescriptionComponent>(ReplicationKind.Init);
             return Unit.Instance;
         }
 
@@ -70,7 +70,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
             description.stackSize.value = cooldown.StackSize;
             description.delay.value = cooldown.Delay;
             description.isSequential.value = cooldown.IsSequential;
-            entity.AddReplication<MultipleCooldownDescriptionComponent>(ReplicationKind.Public);
+            entity.AddReplication<MultipleCooldownDescriptionComponent>(ReplicationKind.Init);
             return Unit.Instance;
         }
 
@@ -81,7 +81,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
             // both are plain field writes.
             description.cooldownTimeOnDisable.value = cooldown.CooldownTimeOnDisable;
             description.cooldownTimeOnEnable.value = cooldown.CooldownTimeOnEnable;
-            entity.AddReplication<ToggleCooldownDescriptionComponent>(ReplicationKind.Public);
+            entity.AddReplication<ToggleCooldownDescriptionComponent>(ReplicationKind.Init);
             return Unit.Instance;
         }
     }
