@@ -37,23 +37,17 @@ namespace TalvitecJasMetaModel.Tests
         }
 
         [Fact]
-        public void BuyCharacterPaysItsPrice()
+        public void BuyCharacterIsRefusedWithoutEnoughCurrencyThenPaysItsPrice()
         {
-            var player = TestConfig.Session(TestConfig.NewPlayer(soft: 600), Now);
+            var player = TestConfig.Session(TestConfig.NewPlayer(soft: 499), Now);
+            Assert.Throws<MetaEngineException>(() => BuyCharacter(player, "c_heavy"));
+            Assert.Equal(499, player.Wallet.Get(Currencies.Soft));
+            player.Wallet.Put(Currencies.Soft, 101, CurrencyMoveReason.Null);
 
             var character = BuyCharacter(player, "c_heavy");
 
             Assert.Equal(100, player.Wallet.Get(Currencies.Soft));
             Assert.Same(character, player.Characters.GetCharacter(character.Id));
-        }
-
-        [Fact]
-        public void BuyCharacterWithoutEnoughCurrencyIsRefused()
-        {
-            var player = TestConfig.Session(TestConfig.NewPlayer(soft: 499), Now);
-
-            Assert.Throws<MetaEngineException>(() => BuyCharacter(player, "c_heavy"));
-            Assert.Equal(499, player.Wallet.Get(Currencies.Soft));
         }
 
         [Fact]
@@ -151,6 +145,10 @@ namespace TalvitecJasMetaModel.Tests
             Assert.Equal(Talvitec.Jas.Meta.Model.Quests.QuestState.Collected, second.State);
         }
 
+        /// <summary>
+        /// A quest of a group without a schedule is granted once another quest completes; of the two
+        /// quests that share a uniqueness group, only one is held at a time.
+        /// </summary>
         [Fact]
         public void TriggeredQuestIsGrantedOnceAnotherQuestCompletes()
         {
@@ -163,20 +161,10 @@ namespace TalvitecJasMetaModel.Tests
 
             Update();
             Assert.Empty(chain.Quests);
+            Assert.Single(quests.Groups.Single(g => g.Description.Id == "weekly").Quests);
             Update();
 
             Assert.Equal(Talvitec.Jas.Meta.Model.Quests.QuestState.Active, chain.Quests.Single().State);
-        }
-
-        [Fact]
-        public void QuestsOfOneUniquenessGroupAreNotHeldTogether()
-        {
-            var player = TestConfig.Session(TestConfig.NewPlayer(), Now);
-
-            player.QuestsManager.UpdateStates(Now, TestConfig.ScriptEngine, player.QuestLifecycleContext,
-                player.QuestCounterContext, new Talvitec.Meta.Engine.Core.Engine.Flow.PlayerSessionData());
-
-            Assert.Single(player.QuestsManager.Groups.Single(g => g.Description.Id == "weekly").Quests);
         }
 
         [Fact]
@@ -215,10 +203,13 @@ namespace TalvitecJasMetaModel.Tests
         [Fact]
         public void DropTeamSlotIsUnlockedOnceThenTakesACharacter()
         {
-            var player = TestConfig.Session(TestConfig.NewPlayer(soft: 100), Now);
+            var player = TestConfig.Session(TestConfig.NewPlayer(soft: 99), Now);
             var slot = player.DropTeams.GetSlot(Faction.Bastion, 1);
             var unlocker = new JasUnlocker(player);
             var scout = player.Characters.CreateNewCharacter(BlueprintId.ValueOf("c_scout"));
+            Assert.Throws<MetaEngineException>(() => slot.Unlock(unlocker));
+            Assert.True(slot.IsLocked(unlocker));
+            player.Wallet.Put(Currencies.Soft, 1, CurrencyMoveReason.Null);
 
             slot.Unlock(unlocker);
             new EquipBehaviour(player.DropTeams.GetSlots(Faction.Bastion),
@@ -228,17 +219,6 @@ namespace TalvitecJasMetaModel.Tests
             Assert.True(slot.TryGetEquipment(out var equipped) && equipped == scout.Id);
             Assert.True(scout.IsEquipped(out var index) && index == 1);
             Assert.Throws<InvalidOperationException>(() => slot.Unlock(unlocker));
-        }
-
-        [Fact]
-        public void LockedDropTeamSlotWithoutEnoughCurrencyStaysLocked()
-        {
-            var player = TestConfig.Session(TestConfig.NewPlayer(soft: 99), Now);
-            var slot = player.DropTeams.GetSlot(Faction.Bastion, 1);
-            var unlocker = new JasUnlocker(player);
-
-            Assert.Throws<MetaEngineException>(() => slot.Unlock(unlocker));
-            Assert.True(slot.IsLocked(unlocker));
         }
 
         [Fact]

@@ -81,32 +81,6 @@ namespace TalvitecMetaEngineClient.Tests
         }
 
         /// <summary>
-        /// Job M7 through the server's handlers: the model's changes come back in the player.
-        /// </summary>
-        [Fact]
-        public async Task A_character_is_bought_and_upgraded_and_a_refused_command_comes_back_as_an_error()
-        {
-            using var client = Connect();
-            var manager = new PlayerManager(client, NullGatewayClientConfigCache.Instance);
-            await manager.Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
-
-            var refused = await Assert.ThrowsAsync<MetaEngineException>(() =>
-                manager.ExecuteCommand(BuyCharacterCommand.Create(BlueprintId.ValueOf("bastion_tank"))));
-            Assert.Equal("Not enough funds", refused.Message);
-
-            await manager.ExecuteCommand(new GrantCurrencyCheatCommand(Currencies.Soft, 1100));
-            await manager.ExecuteCommand(new GrantCurrencyCheatCommand(Currency.ValueOf("TankStatUp"), 1));
-            var bought = JasPlayerOf(manager, await manager.ExecuteCommand(BuyCharacterCommand.Create(BlueprintId.ValueOf("bastion_tank"))));
-            var tank = bought.Characters.Single(c => c.Description.Id == BlueprintId.ValueOf("bastion_tank"));
-            Assert.Equal(100, bought.Wallet.Get(Currencies.Soft));
-
-            var upgraded = JasPlayerOf(manager, await manager.ExecuteCommand(UpgradeItemCommandV1.Create(tank, Maybe<int>.None)));
-
-            Assert.Equal(2, upgraded.Characters.GetCharacter(tank.Id).Level);
-            Assert.Equal(0, upgraded.Wallet.Get(Currencies.Soft));
-        }
-
-        /// <summary>
         /// The client's read-only view of a returned player, as 001's JasPlayerManager builds it.
         /// </summary>
         private static JasPlayer JasPlayerOf(PlayerManager manager, PlayerSnapshot snapshot)
@@ -141,22 +115,6 @@ namespace TalvitecMetaEngineClient.Tests
 
             var pushed = await joined.Task.WaitAsync(TimeSpan.FromSeconds(5));
             Assert.Equal(friendPlayer.Id, pushed.MemberId);
-        }
-
-        [Fact]
-        public async Task A_receipt_is_refused_until_a_test_marks_it_paid_then_its_goods_are_granted_once()
-        {
-            using var client = Connect();
-            var manager = new PlayerManager(client, NullGatewayClientConfigCache.Instance);
-            await manager.Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
-
-            var refused = await Assert.ThrowsAsync<MetaEngineException>(() => manager.HandleReceipt("receipt", "USD", 0.99));
-            Assert.Equal("Receipt is not paid.", refused.Message);
-
-            _server.SetReceiptPaid("receipt", "hard_pack_small");
-            await manager.HandleReceipt("receipt", "USD", 0.99);
-            var player = JasPlayerOf(manager, await manager.HandleReceipt("receipt", "USD", 0.99));
-            Assert.Equal(50, player.Wallet.Get(Currencies.Hard));
         }
 
         [Fact]

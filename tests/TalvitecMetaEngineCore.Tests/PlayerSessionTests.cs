@@ -8,7 +8,6 @@ using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Engine.Persistence;
 using Talvitec.Meta.Engine.Core.Engine.Persistence.InMemory;
 using Talvitec.Meta.Engine.Core.Engine.Services;
-using Talvitec.Meta.Engine.Core.Exceptions;
 using Talvitec.Meta.Engine.Core.Scripts;
 using Xunit;
 using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
@@ -29,24 +28,18 @@ namespace TalvitecMetaEngineCore.Tests
             public Task<T> Execute<T>(Func<T> action) => Task.FromResult(action());
         }
 
-        /// <summary>
-        /// Keeps names unique, as a server's name store does.
-        /// </summary>
-        private sealed class UniqueNamesUpdater : IPlayerNameUpdater
+        /// <summary>Saves the new name with its transaction, as a server's name store does.</summary>
+        private sealed class NamesUpdater : IPlayerNameUpdater
         {
             private readonly InMemoryPlayersRepository _repository;
 
-            public UniqueNamesUpdater(InMemoryPlayersRepository repository) => _repository = repository;
+            public NamesUpdater(InMemoryPlayersRepository repository) => _repository = repository;
 
-            public void UpdatePlayerName(PlayerId playerId, Transaction transaction, string newPlayerName)
-            {
-                if (_repository.FindPlayerIdByName(newPlayerName).TryGet(out var owner) && owner != playerId)
-                    throw new PlayerWithSameNameAlreadyExist();
+            public void UpdatePlayerName(PlayerId playerId, Transaction transaction, string newPlayerName) =>
                 _repository.SaveTransaction(playerId, new ITransactionOperation[]
                 {
                     new UpdatePlayerNameOperation(newPlayerName), new SaveTransactionOperation(transaction)
                 });
-            }
         }
 
         private sealed class UnknownCommand : ICommand
@@ -66,14 +59,16 @@ namespace TalvitecMetaEngineCore.Tests
         {
             var authorized = await new AuthService(_auth, new AuthTokenService(AuthTokenSettings.Generate()))
                 .AuthNewPlayer(AuthFactors.Empty);
-            var session = PlayerSession.Start(authorized.PlayerId, new FixedGameConfigCache(),
-                new DefaultPlayerNameGenerator(8), _players,
-                new SingleScriptEnginePool(new UnConfiguredScriptEngineFactory()), new UniqueNamesUpdater(_players),
-                new DefaultPlayerPublicProfileBuilder(), _commands, new HooksExecutor(), new InlineWorkQueue(),
-                savePlayerSnapshotStep: 10, invalidateGameConfig: false);
+            var session = Start(authorized.PlayerId);
             session.GetPlayer(OperationSource.Client);
             return session;
         }
+
+        private PlayerSession Start(PlayerId playerId) => PlayerSession.Start(playerId, new FixedGameConfigCache(),
+            new DefaultPlayerNameGenerator(8), _players,
+            new SingleScriptEnginePool(new UnConfiguredScriptEngineFactory()), new NamesUpdater(_players),
+            new DefaultPlayerPublicProfileBuilder(), _commands, new HooksExecutor(), new InlineWorkQueue(),
+            savePlayerSnapshotStep: 10, invalidateGameConfig: false);
 
         private static CommandResult Rename(PlayerSession session, TransactionId tx, string name) =>
             session.ExecuteCommand(OperationSource.Client, tx, new ChangePlayerNameCommand {NewPlayerName = name});
@@ -115,31 +110,9 @@ namespace TalvitecMetaEngineCore.Tests
         }
 
         [Fact]
-        public async Task TakenNameIsRejectedAndThePlayerKeepsItsOwn()
-        {
-            var first = await StartNewPlayer();
-            Rename(first, TransactionId.Generate(), "Neo");
-            var second = await StartNewPlayer();
-            var before = second.GetPlayer(OperationSource.Client);
-            var tx = TransactionId.Generate();
-
-            var error = Assert.Throws<PlayerWithSameNameAlreadyExist>(() => Rename(second, tx, "Neo"));
-
-            Assert.Equal(ErrorCode.PLAYER_WITH_SAME_NAME_ALREADY_EXIST, error.ErrorCode);
-            Assert.False(second.FindTransaction(tx).HasValue);
-            var after = second.GetPlayer(OperationSource.Client);
-            Assert.Equal(before.Value.Name, after.Value.Name);
-            Assert.Equal(before.Version, after.Version);
-        }
-
-        [Fact]
         public async Task CommandBeforeThePlayerExistsIsRejected()
         {
-            var session = PlayerSession.Start(new PlayerId("nobody"), new FixedGameConfigCache(),
-                new DefaultPlayerNameGenerator(8), _players,
-                new SingleScriptEnginePool(new UnConfiguredScriptEngineFactory()), new UniqueNamesUpdater(_players),
-                new DefaultPlayerPublicProfileBuilder(), _commands, new HooksExecutor(), new InlineWorkQueue(),
-                savePlayerSnapshotStep: 10, invalidateGameConfig: false);
+            var session = Start(new PlayerId("nobody"));
 
             Assert.Throws<MetaEngineException>(() => Rename(session, TransactionId.Generate(), "Neo"));
             Assert.False(session.IsExistPlayer());

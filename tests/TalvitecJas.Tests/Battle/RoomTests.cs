@@ -72,24 +72,6 @@ namespace TalvitecJas.Tests.Battle
             }
         }
 
-        /// <summary>Only the signed-in state that SimulationConnection reads.</summary>
-        internal sealed class SignedInPlayer : IPlayerManagerHighLevel
-        {
-            public SignedInPlayer(JasPlayer player) => PlayerState = player;
-            public JasPlayer PlayerState { get; }
-            public JasWallet Wallet => throw new NotSupportedException();
-            public DateTimeProvider DateTimeProvider => throw new NotSupportedException();
-            public GameEvent<GameEventArgs> OnPlayerNameChanged => throw new NotSupportedException();
-            public GameEvent<GameEventArgs> OnPlayerStateChanged => throw new NotSupportedException();
-            public DateTime Now => throw new NotSupportedException();
-            public Task<JasPlayer> Auth(AuthFactors authFactors, bool dontShowErrorMessage = false) => throw new NotSupportedException();
-            public Task<JasPlayer> Get(bool forceSync = false) => throw new NotSupportedException();
-            public Task<JasPlayer> ExecuteCommand<T>(T command, bool withoutThrobber = false, bool dontShowErrorMessage = false) where T : ICommand => throw new NotSupportedException();
-            public Task<bool> Bind(AuthFactors authFactors) => throw new NotSupportedException();
-            public Task<JasPlayer> Apply(TransactionId transactionId, bool withoutThrobber = false) => throw new NotSupportedException();
-            public Task<JasPlayer> Purchase(Product product) => throw new NotSupportedException();
-        }
-
         /// <summary>The meta server's game config (its bots' drop team included) with a short team battle.</summary>
         private static string WithBotDropTeam() => ConfigWith(
             "{\"id\": \"Settings\", \"rows\": [{\"name\": \"TDM.Duration\", \"value\": \"10s\"}]}");
@@ -107,32 +89,20 @@ namespace TalvitecJas.Tests.Battle
             return path;
         }
 
-        /// <summary>Signs in over the meta server's in-memory gateway as LoginTests does, with the given game config.</summary>
-        internal static async Task<(JasPlayerManager, JasPlayer)> SignIn(string gameConfigPath = null)
-        {
-            var (gateway, _) = MetaClient.Gateway(gameConfigPath ?? WithBotDropTeam());
-            var transport = new SavedGameResult(gateway);
-            var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
-            var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
-            var manager = new JasPlayerManager(new AutoReconnectMetaApi(transport, gatewayClient, new PlayerManager(gatewayClient, cache)));
-            var player = await manager.Auth(new AuthFactorManager().GetPlayerAuthFactors());
-            return (manager, player);
-        }
-
         /// <summary>
         /// A first battle as GameContainer starts it: the player against generated bots in the
         /// in-process room, whose contexts are the pooled ones it takes. The player has asked to join.
         /// </summary>
         internal static async Task<(Contexts, IClientToServerConnection, JasPlayer)> StartFirstBattle(string checkSum = null)
         {
-            var (manager, player) = await SignIn();
-            var config = manager.GetConfig().Value;
-            GameRoomInfo.DropTeam = StartDropTeam.Create(config, "bastion_bots");
+            var meta = await MetaClient.SignIn(gameConfigPath: WithBotDropTeam());
+            var player = meta.PlayerManager.PlayerState;
+            GameRoomInfo.DropTeam = StartDropTeam.Create(meta.JasPlayerManager.GetConfig().Value, "bastion_bots");
             GameRoomInfo.GameMode = GameMode.TeamDeathMatch;
             var contexts = new Contexts();
             ContextsPool.Return(contexts);
 
-            IClientToServerConnection connection = SimulationConnection.Create(new GameId("first-battle"), new SignedInPlayer(player), manager,
+            IClientToServerConnection connection = SimulationConnection.Create(new GameId("first-battle"), meta.PlayerManager, meta.JasPlayerManager,
                 "map", generateBots: true, sendGameResultToServer: true);
             connection.EstablishConnection();
             // The client's upload of its scene and meta data, which the room waits for before it runs on.

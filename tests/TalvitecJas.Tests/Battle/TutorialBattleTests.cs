@@ -45,17 +45,17 @@ namespace TalvitecJas.Tests.Battle
     public class TutorialBattleTests
     {
         /// <summary>
-        /// Signs in over the in-memory gateway as RoomTests does; the meta server's game config gets
-        /// the named bastion drop team tagged for bots, as predefined drop teams are, if one is given.
+        /// Signs in over the in-memory gateway; the meta server's game config gets the named bastion
+        /// drop team tagged for bots, as predefined drop teams are, if one is given.
         /// </summary>
         internal static async Task<(JasPlayerManager, IPlayerManagerHighLevel)> SignIn(string botDropTeam = null)
         {
-            var config = botDropTeam == null ? GameConfigFile.DefaultPath : RoomTests.ConfigWith(
+            var config = botDropTeam == null ? null : RoomTests.ConfigWith(
                 "{\"id\": \"" + botDropTeam + "\", \"tags\": [\"bot\", \"bastion\"], " +
                 "\"rows\": [{\"Slot\": 1, \"Character\": \"bastion_assault\", \"Weapon1\": \"gun_rifle\"}]}");
 
-            var (manager, player) = await RoomTests.SignIn(config);
-            return (manager, new RoomTests.SignedInPlayer(player));
+            var meta = await MetaClient.SignIn(gameConfigPath: config);
+            return (meta.JasPlayerManager, meta.PlayerManager);
         }
 
         /// <summary>What Unity's deserializer does for a scene object's serialized private field.</summary>

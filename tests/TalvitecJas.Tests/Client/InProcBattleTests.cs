@@ -38,6 +38,7 @@ using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
 using TalvitecJas.Tests.Battle;
+using TalvitecJas.Tests.Meta;
 using Xunit;
 using GameId = Talvitec.Jas.Shared.Model.GameId;
 using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
@@ -69,13 +70,14 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// Signs in over the in-memory gateway as LoginTests does, fills GameRoomInfo for a
+        /// Signs in over the meta server's in-memory gateway, fills GameRoomInfo for a
         /// one-player free-for-all, and joins the in-process room built by SimulationConnection
         /// through CcgNetworkEventsProvider; the room takes the pooled contexts returned here.
         /// </summary>
         private static async Task<JoinedClient> Join()
         {
-            var (manager, player) = await RoomTests.SignIn(GameConfigFile.DefaultPath);
+            var signedIn = await MetaClient.SignIn();
+            var player = signedIn.PlayerManager.PlayerState;
 
             const string map = "forest";
             // A new player owns no character yet: its drop team is built here from the config's first one.
@@ -91,7 +93,7 @@ namespace TalvitecJas.Tests.Client
             var room = new Contexts();
             ContextsPool.Return(room);
             var gameId = new GameId(Guid.NewGuid().ToString("N"));
-            var connection = SimulationConnection.Create(gameId, new RoomTests.SignedInPlayer(player), manager, map, false, true);
+            var connection = SimulationConnection.Create(gameId, signedIn.PlayerManager, signedIn.JasPlayerManager, map, false, true);
             // The room has read its settings; the shared static state goes back for other tests.
             GameRoomInfo.MinPlayersCount = default;
             GameRoomInfo.WaitPlayersTime = default;

@@ -93,9 +93,10 @@ namespace TalvitecJas.Tests.Core
             _log.Add("inner 2");
         }
 
+        /// <summary>Runs on, a step a frame, until stopped (at most 100 steps, so a fault fails rather than hangs).</summary>
         private IEnumerator Forever()
         {
-            while (true)
+            for (var i = 0; i < 100; i++)
             {
                 _log.Add("tick");
                 yield return null;

@@ -60,6 +60,7 @@ namespace TalvitecJas.Tests.Lobby
         };
         private readonly Fsm _fsm = new Fsm();
         private int _step = -1;
+        private Action<LobbyApp> _signedIn;
 
         public ApplicationContainer Application { get; private set; }
         public DiContainer Di { get; } = new DiContainer();
@@ -68,9 +69,9 @@ namespace TalvitecJas.Tests.Lobby
 
         /// <summary>
         /// Starts the app and runs it to the lobby main screen; without metaTutorial the lobby
-        /// skips the meta tutorial, as for a player who has done it.
+        /// skips the meta tutorial, as for a player who has done it. signedIn runs once the player is authorized.
         /// </summary>
-        public static async Task<LobbyApp> StartToLobby(bool metaTutorial = false)
+        public static async Task<LobbyApp> StartToLobby(bool metaTutorial = false, Action<LobbyApp> signedIn = null)
         {
             // As ApplicationInitializer begins.
             MetaSetup.Serializer = BundleDtoSerializer.Instance;
@@ -78,7 +79,7 @@ namespace TalvitecJas.Tests.Lobby
             Resources.RootFolder = GameResources.Folder;
             UnityEngine.Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
             BootScene.LoadSceneObjects();
-            var app = new LobbyApp();
+            var app = new LobbyApp { _signedIn = signedIn };
             var settings = new ManagerPlayerSettings();
             settings.Init();
             app.Di.BindInstance<IManagerPlayerSettings>(settings);
@@ -122,6 +123,8 @@ namespace TalvitecJas.Tests.Lobby
                 return;
             }
 
+            if (_steps[_step] == typeof(InitializeNotificationsState))
+                _signedIn?.Invoke(this);
             if (_steps[_step] == typeof(InitializeMetaClientState))
             {
                 BindMetaClient();
@@ -167,7 +170,7 @@ namespace TalvitecJas.Tests.Lobby
                 squadSettings.CheckSquadPeriod, squadSettings.GoToMatchMakingQueueTimeout)).AsSingle();
             Di.Bind<IRecentTeammatesProvider>().FromInstance(Di.Instantiate<RecentTeammatesProvider>()).AsSingle();
             Di.Bind<IPlayersProvider>().FromInstance(new PlayersProvider(metaApi)).AsSingle();
-            gatewayClient.Connect().Wait();
+            Assert.True(gatewayClient.Connect().Wait(TimeSpan.FromSeconds(10)));
         }
 
         /// <summary>Frames at 60 a second until the condition holds, at most 20 seconds.</summary>
@@ -180,6 +183,13 @@ namespace TalvitecJas.Tests.Lobby
                 await Task.Delay(1);
             }
             Assert.True(until());
+        }
+
+        /// <summary>Runs frames until the task ends (a player manager's call may wait on a dialog), and gives its result.</summary>
+        public async Task<T> Run<T>(Task<T> task)
+        {
+            await Frames(() => task.IsCompleted);
+            return await task;
         }
 
         /// <summary>A tap on a view's child, as the player's screen gives it.</summary>

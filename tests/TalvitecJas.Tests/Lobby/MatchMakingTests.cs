@@ -45,9 +45,9 @@ namespace TalvitecJas.Tests.Lobby
         public async Task EmptySlotHoldsTheBattleUntilThePlayerChoosesToFightAnyway()
         {
             using var app = await LobbyApp.StartToLobby();
-            await app.PlayerManager.ExecuteCommand(new GrantAllCharactersCheatCommand());
+            await app.Run(app.PlayerManager.ExecuteCommand(new GrantAllCharactersCheatCommand()));
             app.PlayerManager.PlayerState.DropTeams.GetSlot(Faction.Bastion, 0).TryGetEquipment(out var initial);
-            await app.PlayerManager.ExecuteCommand(new UnEquipCharacterCommand(initial));
+            await app.Run(app.PlayerManager.ExecuteCommand(new UnEquipCharacterCommand(initial)));
             GameRoomInfo.RoomId = null;
 
             app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");

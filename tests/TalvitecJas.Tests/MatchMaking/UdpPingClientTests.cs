@@ -26,7 +26,7 @@ namespace TalvitecJas.Tests.MatchMaking
             });
 
             var statistics = await new UdpPingClient().Ping("127.0.0.1", port,
-                new UdpPingClientOptions { PingsCount = 3 }, CancellationToken.None);
+                new UdpPingClientOptions { PingsCount = 3 }, CancellationToken.None).WaitAsync(TimeSpan.FromSeconds(10));
             stop.Cancel();
 
             Assert.True(statistics.IsEndpointReachable);
@@ -43,7 +43,7 @@ namespace TalvitecJas.Tests.MatchMaking
 
             var statistics = await new UdpPingClient().Ping("127.0.0.1", port,
                 new UdpPingClientOptions { PingsCount = 2, Timeout = TimeSpan.FromMilliseconds(100) },
-                CancellationToken.None, reply => { if (reply.Status == PingStatus.Timeout) replies++; });
+                CancellationToken.None, reply => { if (reply.Status == PingStatus.Timeout) replies++; }).WaitAsync(TimeSpan.FromSeconds(10));
 
             Assert.False(statistics.IsEndpointReachable);
             Assert.Equal(2, statistics.LostPings);

@@ -12,7 +12,9 @@ namespace TalvitecJas.Tests.Meta
     {
         /// <summary>
         /// The shelf CharactersArmoryShopScreenState shows (visible characters) and the purchase
-        /// command it sends, paid with the first price it shows.
+        /// command it sends, paid with the first price it shows. While the screen marks the price as
+        /// not affordable, a purchase sent anyway is refused by the meta server (sent through
+        /// JasPlayerManager, the call under PlayerManagerHighLevel, whose failures end in a dialog).
         /// </summary>
         [Fact]
         public async Task BoughtCharacterIsOwnedAndPaidFor()
@@ -20,6 +22,10 @@ namespace TalvitecJas.Tests.Meta
             var client = await MetaClient.SignIn();
             var item = NotOwnedCharacter(client);
             var price = item.Prices.Values.First();
+            Assert.True(client.PlayerManager.Wallet.Get(price.Currency) < price.Amount);
+            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(BuyCharacterCommand.Create(item.Id)));
+            Assert.DoesNotContain((await client.JasPlayerManager.Get(forceSync: true)).Characters, character => character.Description.Id == item.Id);
+
             await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount));
             var balance = client.PlayerManager.Wallet.Get(price.Currency);
 
@@ -27,25 +33,6 @@ namespace TalvitecJas.Tests.Meta
 
             Assert.Contains(player.Characters, character => character.Description.Id == item.Id);
             Assert.Equal(balance - price.Amount, player.Wallet.Get(price.Currency));
-        }
-
-        /// <summary>
-        /// The screen marks the price as not affordable; a purchase sent anyway is refused by the
-        /// meta server. Sent through JasPlayerManager, the call under PlayerManagerHighLevel,
-        /// whose failures end in a dialog.
-        /// </summary>
-        [Fact]
-        public async Task CharacterIsRefusedWithoutEnoughCurrency()
-        {
-            var client = await MetaClient.SignIn();
-            var item = NotOwnedCharacter(client);
-            var price = item.Prices.Values.First();
-            Assert.True(client.PlayerManager.Wallet.Get(price.Currency) < price.Amount);
-
-            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(BuyCharacterCommand.Create(item.Id)));
-
-            var player = await client.JasPlayerManager.Get(forceSync: true);
-            Assert.DoesNotContain(player.Characters, character => character.Description.Id == item.Id);
         }
 
         private static CharacterDescription NotOwnedCharacter(MetaClient client)

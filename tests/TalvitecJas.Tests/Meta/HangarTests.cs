@@ -15,7 +15,8 @@ namespace TalvitecJas.Tests.Meta
         /// C7: a new player's team holds the slot's configured character with its weapon (the meta
         /// server's initial drop team); the weapon is taken off and equipped again as
         /// HangarChangeWeaponState does; the locked second slot is bought at the price
-        /// HangarDropTeamOverviewState's SlotPurchase shows and takes the character, which then
+        /// HangarDropTeamOverviewState's SlotPurchase shows (the meta server refuses it to a short wallet,
+        /// which the purchase dialog lets press buy) and takes the character, which then
         /// leaves the team with its weapon taken off (PlayerManagerExtensions.RemoveAllRentedItems).
         /// </summary>
         [Fact]
@@ -37,6 +38,10 @@ namespace TalvitecJas.Tests.Meta
             var slot = player.DropTeams.GetSlot(faction, 1);
             Assert.True(slot.IsLocked(new JasUnlocker(player)));
             var price = slot.Description.Requirements.Entries.OfType<PriceRequirement>().Single().Value;
+            Assert.False(client.PlayerManager.Wallet.CanWithdraw(price));
+            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(new UnlockDropTeamSlotCommand(faction, 1)));
+            player = await client.JasPlayerManager.Get(forceSync: true);
+            Assert.True(player.DropTeams.GetSlot(faction, 1).IsLocked(new JasUnlocker(player)));
             await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount));
             var balance = client.PlayerManager.Wallet.Get(price.Currency);
             player = await client.PlayerManager.ExecuteCommand(new UnlockDropTeamSlotCommand(faction, slot.Index), false, false);
@@ -52,23 +57,6 @@ namespace TalvitecJas.Tests.Meta
             player = await client.PlayerManager.ExecuteCommand(new UnEquipCharacterCommand(characterId));
             Assert.False(player.Characters.GetCharacter(characterId).TryGetWeaponBySlot(SlotNumber.First, out _));
             Assert.False(player.DropTeams.GetSlot(faction, 1).TryGetEquipment(out _));
-        }
-
-        /// <summary>
-        /// C7: the purchase dialog lets a short wallet press buy; the meta server refuses the
-        /// unlock and the slot stays locked.
-        /// </summary>
-        [Fact]
-        public async Task SlotIsRefusedWithoutEnoughCurrency()
-        {
-            var client = await MetaClient.SignIn();
-            var slot = client.PlayerManager.PlayerState.DropTeams.GetSlot(Faction.Bastion, 1);
-            Assert.False(client.PlayerManager.Wallet.CanWithdraw(slot.Description.Requirements.Entries.OfType<PriceRequirement>().Single().Value));
-
-            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(new UnlockDropTeamSlotCommand(Faction.Bastion, 1)));
-
-            var player = await client.JasPlayerManager.Get(forceSync: true);
-            Assert.True(player.DropTeams.GetSlot(Faction.Bastion, 1).IsLocked(new JasUnlocker(player)));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
 using MetaServer;
@@ -22,6 +23,8 @@ using Talvitec.Meta.Engine.Commons.Serialization;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
 using Talvitec.Meta.Engine.Transport;
+using TalvitecJas.Tests.Battle;
+using Xunit;
 
 namespace TalvitecJas.Tests.Meta
 {
@@ -56,11 +59,14 @@ namespace TalvitecJas.Tests.Meta
             return server;
         }
 
-        /// <summary>Signs in over the in-memory gateway, or over TCP to the given server.</summary>
-        public static async Task<MetaClient> SignIn(GatewayServer server = null)
+        /// <summary>
+        /// Signs in over the in-memory gateway (with the game config at the path, if one is given), which keeps the
+        /// last battle result the client saves, or over TCP to the given server.
+        /// </summary>
+        public static async Task<MetaClient> SignIn(GatewayServer server = null, string gameConfigPath = null)
         {
             IGatewayTransport transport = server == null
-                ? Gateway().Item1
+                ? new RoomTests.SavedGameResult(Gateway(gameConfigPath).Item1)
                 : new GatewayTransport("127.0.0.1", server.Port, MsgPackSerializer.Instance, new DefaultTypeRegistry(),
                     new RcpCodeResolver(), TimeSpan.FromSeconds(5), ChannelCompression.Lz4, null, 3 * 1024 * 1024);
             var cache = new GameConfigCache(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), GameEnvironmentKind.Local);
@@ -82,11 +88,13 @@ namespace TalvitecJas.Tests.Meta
             // As AuthorizePlayerState: sign in, then take the server time.
             await client.PlayerManager.Auth(new AuthFactorManager().GetPlayerAuthFactors());
             var serverTime = coroutines.StartCoroutine(client.PlayerManager.DateTimeProvider.Initialize());
-            while (!serverTime.IsCompleted)
+            var clock = Stopwatch.StartNew();
+            while (!serverTime.IsCompleted && clock.Elapsed < TimeSpan.FromSeconds(10))
             {
                 await Task.Delay(1);
                 time.Update(0.01f);
             }
+            Assert.True(serverTime.IsCompleted, "The server time did not come.");
 
             return client;
         }

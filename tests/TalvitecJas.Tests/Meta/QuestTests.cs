@@ -6,6 +6,7 @@ using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Meta.Model.Quests;
 using TalvitecJas.Tests.Lobby;
+using Talvitec.Meta.Engine.Core.Engine.Model;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -48,7 +49,10 @@ namespace TalvitecJas.Tests.Meta
         {
             using var app = await LobbyApp.StartToLobby();
             app.Di.Resolve<ITutorialLockedContentManager>().Unlock(LockableContent.Factions);
-            await app.PlayerManager.ExecuteCommand(new GrantQuestCheatCommand("q_play"));
+            // The daily bag may have drawn one of the daily quests already: the quest granted is one it did not draw.
+            var questId = app.PlayerManager.PlayerState.QuestsManager.Quests.All()
+                .First(item => item.State == QuestState.Free && item.Description.Tags.Contains(Tag.ValueOf("daily_quest"))).Description.Id;
+            await app.Run(app.PlayerManager.ExecuteCommand(new GrantQuestCheatCommand(questId)));
 
             app.Click("questsWidget", "button");
             await app.Frames(() => GameObject.Find("GuiQuestsScreen(Clone)") != null);
@@ -57,8 +61,8 @@ namespace TalvitecJas.Tests.Meta
             app.Click("GuiQuestsScreen(Clone)", "tabs/generalTab/button");
             await app.Frames(() => screen.Find("dailyPart/questsContainer/GuiQuestView(Clone)") != null);
 
-            var quest = screen.Find("dailyPart/questsContainer/GuiQuestView(Clone)");
-            Assert.Equal("q_play", quest.Find("description").GetComponent<TMP_Text>().text);
+            var quest = screen.Find("dailyPart/questsContainer").Cast<Transform>()
+                .Single(view => view.Find("description").GetComponent<TMP_Text>().text == questId);
             Assert.Equal("0/1", quest.Find("counter").GetComponent<TMP_Text>().text);
         }
     }

@@ -16,13 +16,16 @@ namespace TalvitecJas.Tests.Meta
         /// <summary>
         /// C8: each level up to the last sent as UpgradeCharacterState sends it (the perk the
         /// player picked only on a perk level): the character reaches its last level with the
-        /// picked perk, and every level's token and currency prices are taken.
+        /// picked perk, and every level's token and currency prices are taken. Without the level's upgrade
+        /// tokens the meta server refuses the upgrade and the level stays.
         /// </summary>
         [Fact]
         public async Task CharacterIsUpgradedToItsPerkAndPaysForEachLevel()
         {
             var client = await MetaClient.SignIn();
             IUpgradableItem character = await BoughtUpgradableCharacter(client);
+            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(UpgradeItemCommandV1.Create((Character)character, Maybe<int>.None)));
+            Assert.Equal(character.Level(), (await client.JasPlayerManager.Get(forceSync: true)).Characters.GetCharacter(((Character)character).Id).Level());
             var description = character.UpgradableTrait.Description;
             var picked = Maybe<int>.Some(description.PerksProgressions.Last().Branch);
             var wallet = client.PlayerManager.PlayerState.Wallet;
@@ -41,22 +44,6 @@ namespace TalvitecJas.Tests.Meta
             Assert.Equal(1, character.PerksLevels()[picked.Get()]);
             Assert.All(description.Entries.SelectMany(entry => entry.Price), price =>
                 Assert.Equal(wallet.Get(price.Currency), client.PlayerManager.Wallet.Get(price.Currency)));
-        }
-
-        /// <summary>
-        /// C8: without the level's upgrade tokens the meta server refuses the upgrade and the
-        /// level stays.
-        /// </summary>
-        [Fact]
-        public async Task UpgradeIsRefusedWithoutTokens()
-        {
-            var client = await MetaClient.SignIn();
-            var character = await BoughtUpgradableCharacter(client);
-
-            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(UpgradeItemCommandV1.Create(character, Maybe<int>.None)));
-
-            var player = await client.JasPlayerManager.Get(forceSync: true);
-            Assert.Equal(character.Level(), player.Characters.GetCharacter(character.Id).Level());
         }
 
         /// <summary>
