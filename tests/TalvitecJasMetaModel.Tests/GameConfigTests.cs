@@ -1,5 +1,4 @@
 using System.Linq;
-using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.Unlocks;
 using Talvitec.Meta.Engine.Core.Engine.Model;

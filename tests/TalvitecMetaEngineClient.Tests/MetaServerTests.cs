@@ -13,7 +13,6 @@ using Talvitec.Meta.Engine.Client;
 using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Commons.Serialization;
 using Talvitec.Meta.Engine.Core.Auth;
-using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.EventSourcing;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Lobby;

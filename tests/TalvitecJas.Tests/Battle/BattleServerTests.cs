@@ -14,7 +14,6 @@ using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared;
 using Talvitec.Jas.Shared.MatchMaking;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
-using Talvitec.Jas.Shared.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.SystemEvents;
 using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
 using Talvitec.Meta.Engine.Api.Protocol;
@@ -22,8 +21,8 @@ using Talvitec.Meta.Engine.Client;
 using Talvitec.Meta.Engine.Commons.Serialization;
 using Talvitec.Meta.Engine.Core.Auth;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.Transport;
+using TalvitecJas.Tests.Meta;
 using Xunit;
 using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 
@@ -41,9 +40,7 @@ namespace TalvitecJas.Tests.Battle
 
         public BattleServerTests()
         {
-            var scripts = new NeoLuaScriptEngineFactory();
-            _server = new GatewayServer(0, GameConfigFile.Load(GameConfigFile.DefaultPath, scripts).Model, scripts);
-            _server.Start();
+            _server = MetaClient.Server();
             _server.Matchmaking.Rooms.Start(0);
         }
 

@@ -5,7 +5,6 @@ using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.UI;
-using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Meta.Model;
 using UnityEngine;
 using Xunit;

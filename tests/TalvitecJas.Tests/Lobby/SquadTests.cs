@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Talvitec.Jas.Client;
-using Talvitec.Jas.Shared.MatchMaking;
 using Talvitec.Jas.Shared.MatchMaking.Squads;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Xunit;

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Unlocks;

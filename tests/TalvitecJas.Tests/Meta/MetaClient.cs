@@ -18,7 +18,6 @@ using Talvitec.Jas.Shared;
 using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
 using Talvitec.Meta.Engine.Api.Protocol;
 using Talvitec.Meta.Engine.Client;
-using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Commons.Serialization;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Talvitec.Meta.Engine.Core.Engine.Flow;
 using TalvitecJas.Tests.Lobby;
 using TMPro;
 using UnityEngine;
@@ -10,21 +9,6 @@ namespace TalvitecJas.Tests.Meta
     [Collection("Unity engine state")]
     public class NicknameTests
     {
-        /// <summary>
-        /// The command ChangeNicknameController sends through the player manager once the dialog
-        /// is accepted.
-        /// </summary>
-        [Fact]
-        public async Task ChangedNicknameIsThePlayersName()
-        {
-            var client = await MetaClient.SignIn();
-
-            var player = await client.PlayerManager.ExecuteCommand(new ChangePlayerNameCommand { NewPlayerName = "Nova" });
-
-            Assert.Equal("Nova", player.Name);
-            Assert.Equal("Nova", (await client.PlayerManager.Get(forceSync: true)).Name);
-        }
-
         /// <summary>
         /// C18 in the lobby's dialog: an empty name is refused on screen, and the next accept sends
         /// the typed name, which the panel then shows.

@@ -15,7 +15,8 @@ namespace TalvitecJas.Tests.Meta
     public class RentTests
     {
         /// <summary>
-        /// C12: with a subscription (bought in the store with a receipt the meta server holds paid) the armory
+        /// C12: without a subscription the armory shows no rent, and a rent sent anyway is refused;
+        /// with a subscription (bought in the store with a receipt the meta server holds paid) the armory
         /// offers rent and rents a character, which the hangar equips; when the subscription
         /// ends (the developer console's cheat), HangarRebuildState's RemoveAllRentedItems takes
         /// it off the team (the expired pop-up offers that while rented items are in teams).
@@ -25,11 +26,15 @@ namespace TalvitecJas.Tests.Meta
         {
             using var server = MetaClient.Server();
             var client = await MetaClient.SignIn(server);
+            var item = NotOwnedCharacter(client);
+            Assert.False(client.PlayerManager.IsRentAvailable(player => player.Characters, character => character.Description.Id == item.Id, out _, out _));
+            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(RentCharacterCommand.Create(item.Id)));
+            Assert.DoesNotContain((await client.JasPlayerManager.Get(forceSync: true)).Characters, character => character.Description.Id == item.Id);
+
             var sku = client.PlayerManager.Config().SubscriptionsShop.Entries.First().Sku;
             server.SetReceiptPaid("premium-receipt", sku);
             await client.PlayerManager.Purchase(CodelessIAPStoreListener.Instance.CompletePurchase(sku, "premium-receipt"));
             Assert.True(client.PlayerManager.HasActiveSubscription());
-            var item = NotOwnedCharacter(client);
             Assert.True(client.PlayerManager.IsRentAvailable(player => player.Characters, character => character.Description.Id == item.Id, out var rented, out var limit));
             Assert.True(rented < limit);
 
@@ -47,22 +52,6 @@ namespace TalvitecJas.Tests.Meta
 
             Assert.False(client.PlayerManager.PlayerState.Characters.GetCharacter(characterId).IsEquipped());
             Assert.False(client.PlayerManager.HasRentedItemsInDropTeams(null));
-        }
-
-        /// <summary>
-        /// C12: without a subscription the armory shows no rent, and a rent sent anyway is refused.
-        /// </summary>
-        [Fact]
-        public async Task RentIsRefusedWithoutSubscription()
-        {
-            var client = await MetaClient.SignIn();
-            var item = NotOwnedCharacter(client);
-            Assert.False(client.PlayerManager.IsRentAvailable(player => player.Characters, character => character.Description.Id == item.Id, out _, out _));
-
-            await Assert.ThrowsAnyAsync<System.Exception>(() => client.JasPlayerManager.ExecuteCommand(RentCharacterCommand.Create(item.Id)));
-
-            var state = await client.JasPlayerManager.Get(forceSync: true);
-            Assert.DoesNotContain(state.Characters, character => character.Description.Id == item.Id);
         }
 
         private static CharacterDescription NotOwnedCharacter(MetaClient client)
