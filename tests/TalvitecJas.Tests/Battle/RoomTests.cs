@@ -150,8 +150,9 @@ namespace TalvitecJas.Tests.Battle
             TimeScale.Value = 5f;
             try
             {
+                // An earlier test's battle may still be saving its result: this one is the player's.
                 var clock = Stopwatch.StartNew();
-                while (SavedGameResult.Last == null && clock.Elapsed < TimeSpan.FromSeconds(20))
+                while (SavedGameResult.Last?.GameStatistics.FirstOrDefault()?.playerId != player.Id.Value && clock.Elapsed < TimeSpan.FromSeconds(20))
                 {
                     connection.Service();
                     await Task.Delay(1);
