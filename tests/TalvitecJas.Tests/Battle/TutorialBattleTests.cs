@@ -1,20 +1,14 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using BehaviorDesigner.Runtime;
-using MetaServer;
 using Talvitec.Jas.Client;
-using Talvitec.Jas.Client.Applications.Managers.Auth;
 using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
-using Talvitec.Jas.Client.Core.EventsSystem;
-using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.MetaTutorial;
 using Talvitec.Jas.Client.SceneManagement;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Meta.Model;
-using Talvitec.Jas.Meta.Model.Wallets;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Rpc;
@@ -23,19 +17,13 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial.Actions;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
-using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network.Messages;
-using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
-using Talvitec.Meta.Engine.Client;
-using Talvitec.Meta.Engine.Commons;
-using Talvitec.Meta.Engine.Core.Auth;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
 using Talvitec.Meta.Engine.TestKit;
 using UnityEngine;
 using TalvitecJas.Tests.Meta;
-using UnityEngine.Purchasing;
 using Xunit;
 using GameId = Talvitec.Jas.Shared.Model.GameId;
 
@@ -45,17 +33,17 @@ namespace TalvitecJas.Tests.Battle
     public class TutorialBattleTests
     {
         /// <summary>
-        /// Signs in over the in-memory gateway as RoomTests does; the meta server's game config gets
-        /// the named bastion drop team tagged for bots, as predefined drop teams are, if one is given.
+        /// Signs in over the in-memory gateway; the meta server's game config gets the named bastion
+        /// drop team tagged for bots, as predefined drop teams are, if one is given.
         /// </summary>
         internal static async Task<(JasPlayerManager, IPlayerManagerHighLevel)> SignIn(string botDropTeam = null)
         {
-            var config = botDropTeam == null ? GameConfigFile.DefaultPath : RoomTests.ConfigWith(
+            var config = botDropTeam == null ? null : RoomTests.ConfigWith(
                 "{\"id\": \"" + botDropTeam + "\", \"tags\": [\"bot\", \"bastion\"], " +
                 "\"rows\": [{\"Slot\": 1, \"Character\": \"bastion_assault\", \"Weapon1\": \"gun_rifle\"}]}");
 
-            var (manager, player) = await RoomTests.SignIn(config);
-            return (manager, new RoomTests.SignedInPlayer(player));
+            var meta = await MetaClient.SignIn(gameConfigPath: config);
+            return (meta.JasPlayerManager, meta.PlayerManager);
         }
 
         /// <summary>What Unity's deserializer does for a scene object's serialized private field.</summary>

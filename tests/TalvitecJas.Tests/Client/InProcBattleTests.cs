@@ -1,16 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using MetaServer;
-using MetaServer.Handlers;
 using Talvitec.Jas.Client;
-using Talvitec.Jas.Client.Applications.Managers.Auth;
-using Talvitec.Jas.Client.Meta;
-using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Meta.Model;
-using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.DropTeams;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Client.CoreGameplay.Ecs.Systems;
@@ -28,20 +21,14 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Rpc;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
-using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Client;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.SystemEvents;
-using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
-using Talvitec.Meta.Engine.Client;
-using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Commons;
-using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
-using Talvitec.Meta.Engine.Core.Scripts.NeoLua;
-using Talvitec.Meta.Engine.TestKit;
 using TalvitecJas.Tests.Battle;
+using TalvitecJas.Tests.Meta;
 using Xunit;
 using GameId = Talvitec.Jas.Shared.Model.GameId;
 using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
@@ -73,13 +60,14 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// Signs in over the in-memory gateway as LoginTests does, fills GameRoomInfo for a
+        /// Signs in over the meta server's in-memory gateway, fills GameRoomInfo for a
         /// one-player free-for-all, and joins the in-process room built by SimulationConnection
         /// through CcgNetworkEventsProvider; the room takes the pooled contexts returned here.
         /// </summary>
         private static async Task<JoinedClient> Join()
         {
-            var (manager, player) = await RoomTests.SignIn(GameConfigFile.DefaultPath);
+            var signedIn = await MetaClient.SignIn();
+            var player = signedIn.PlayerManager.PlayerState;
 
             const string map = "forest";
             // A new player owns no character yet: its drop team is built here from the config's first one.
@@ -95,7 +83,7 @@ namespace TalvitecJas.Tests.Client
             var room = new Contexts();
             ContextsPool.Return(room);
             var gameId = new GameId(Guid.NewGuid().ToString("N"));
-            var connection = SimulationConnection.Create(gameId, new RoomTests.SignedInPlayer(player), manager, map, false, true);
+            var connection = SimulationConnection.Create(gameId, signedIn.PlayerManager, signedIn.JasPlayerManager, map, false, true);
             // The room has read its settings; the shared static state goes back for other tests.
             GameRoomInfo.MinPlayersCount = default;
             GameRoomInfo.WaitPlayersTime = default;
