@@ -16,6 +16,10 @@ namespace UnityPlayer
 {
     public static class PlayerScreen
     {
+        private static Touch? _screenTouch;
+        private static Vector2 _screenTouchEnd;
+        private static bool _screenTouchLifted;
+
         public static void Print(TextWriter output)
         {
             output.WriteLine($"--- screen, frame {Time.frameCount} ---");
@@ -47,7 +51,8 @@ namespace UnityPlayer
 
         /// <summary>
         /// Touches the object at path (x, y) pixels from its centre and holds the touch there (a joystick's direction, a
-        /// held button); without an offset the touch lifts.
+        /// held button); without an offset the touch lifts. Where nothing on a UI object takes the touch, a finger goes
+        /// down on the screen there and rests until lifted; a drag while it is held moves it there in the next frame (a look).
         /// </summary>
         public static void Drag(string path, Vector2? offset)
         {
@@ -56,7 +61,38 @@ namespace UnityPlayer
             var handled = offset.HasValue
                 ? ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d))
                 : ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
-            if (!handled) throw new InvalidOperationException($"'{path}' takes no touch");
+            if (handled) return;
+            if (!(go.transform is RectTransform)) throw new InvalidOperationException($"'{path}' takes no touch");
+            if (offset.HasValue)
+            {
+                if (!_screenTouch.HasValue || _screenTouchLifted)
+                    _screenTouch = new Touch { position = data.position, phase = TouchPhase.Began, type = TouchType.Direct };
+                _screenTouchEnd = data.position;
+                _screenTouchLifted = false;
+            }
+            else if (_screenTouch.HasValue)
+            {
+                _screenTouchLifted = true;
+            }
+        }
+
+        /// <summary>The finger held on the screen for the coming frame: it goes down, moves, rests, and ends once lifted.</summary>
+        public static void NextFrameTouches()
+        {
+            if (!(_screenTouch is Touch touch))
+            {
+                Input.SetTouches();
+                return;
+            }
+
+            Input.SetTouches(touch);
+            _screenTouch = touch.phase == TouchPhase.Ended ? null : new Touch
+            {
+                position = _screenTouchEnd,
+                deltaPosition = _screenTouchEnd - touch.position,
+                phase = _screenTouchLifted ? TouchPhase.Ended : _screenTouchEnd == touch.position ? TouchPhase.Stationary : TouchPhase.Moved,
+                type = TouchType.Direct
+            };
         }
 
         /// <summary>Types text into the input field at path and ends the edit; on a slider it sets the value, on a dropdown it picks the option of that text.</summary>

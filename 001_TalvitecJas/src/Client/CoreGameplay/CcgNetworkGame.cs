@@ -500,6 +500,14 @@ namespace Talvitec.Jas.Client.CoreGameplay
             _gameConnectionQualityService = connectionQuality;
 
             var interpolationManager = new ClientInterpolationManager();
+            // The service locator hands the game's services to the scene's behaviour tasks (the
+            // tutorial's and the bots') and to the views.
+            contexts.serviceLocator.SetBotManager(_botManager);
+            contexts.serviceLocator.SetAiBehaviourFactory(_aiBehaviourFactory);
+            contexts.serviceLocator.SetAnalyticsClient(_analyticsClient);
+            contexts.serviceLocator.SetHierarchyLocator(_sceneHierarchyLocator);
+            contexts.serviceLocator.SetInterpolationManager(interpolationManager);
+            contexts.serviceLocator.SetTutorialEventsHistory(new TutorialEventsHistory());
             var effectIdFactory = new EffectIdFactory();
             var projectileIdFactory = new ProjectileIdFactory();
             var randomService = new DefaultRandomService();
@@ -534,6 +542,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new InputUpdateSystem(_inputManager, connectionQuality));
             executionPipeline.Add(new ClientPollInputEventsSystem(contexts, _externalInputEventsProvider));
             executionPipeline.Add(new ClientCheatInputSystem(contexts, _connection));
+            executionPipeline.Add(ClientBotSystems.Create(contexts, _botManager));
             executionPipeline.Add(new ClientInputSystem(contexts, playerActorId, _timeService, interpolationManager,
                 MaxShootFrameDiff));
             executionPipeline.Add(new ClientApplyPlayerInputSystem(contexts, playerActorId));
