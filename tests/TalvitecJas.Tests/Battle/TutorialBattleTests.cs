@@ -63,7 +63,7 @@ namespace TalvitecJas.Tests.Battle
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(target, value);
 
         /// <summary>
-        /// C26: on a first run with skipTutor off, TutorialStartService sets up the one-player
+        /// C26: on a first run (skipTutor off, as shipped), TutorialStartService sets up the one-player
         /// tutorial room, which GameContainer starts in-process without bots; the player joins it in
         /// the tutorial mode on its scene, and the tutorial tree's first step, embedded by the
         /// scene's TutorialBehaviourController, spawns the player's character at its point.
@@ -75,8 +75,6 @@ namespace TalvitecJas.Tests.Battle
             Resources.RootFolder = GameResources.Folder;
             PlayerPrefs.DeleteAll();
             var settings = new ManagerPlayerSettings();
-            var environment = ((GameSettings)GameSettings.Instance).GetCurrentEnvironment();
-            environment.skipTutor = false;
             var room = new Contexts();
             IClientToServerConnection connection;
             try
@@ -90,7 +88,6 @@ namespace TalvitecJas.Tests.Battle
             }
             finally
             {
-                environment.skipTutor = true;
                 GameRoomInfo.MinPlayersCount = GameRoomInfo.MaxPlayersCount = default;
                 GameRoomInfo.WaitPlayersTime = default;
             }
@@ -145,11 +142,12 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
-        /// With skipTutor on, as shipped, the first run goes to the lobby and the skipped tutorial
-        /// counts as completed on the meta server, so later runs skip it without the local flag.
+        /// With skipTutor off, as shipped, a new player's first run starts the tutorial battle; once
+        /// completed, the tutorial counts as completed on the meta server, so later runs skip it
+        /// without the local flag.
         /// </summary>
         [Fact]
-        public async Task SkippedTutorialGoesToTheLobbyAndStaysCompletedOnTheMetaServer()
+        public async Task TutorialStartsOnceAndStaysCompletedOnTheMetaServer()
         {
             Resources.RootFolder = GameResources.Folder;
             var meta = await MetaClient.SignIn();
@@ -157,14 +155,16 @@ namespace TalvitecJas.Tests.Battle
             var settings = new ManagerPlayerSettings();
             var tutorial = new CoreTutorialController(meta.PlayerManager, settings);
 
-            Assert.False(TutorialStartService.TryStart(meta.PlayerManager, settings, tutorial));
+            Assert.True(TutorialStartService.TryStart(meta.PlayerManager, settings, tutorial));
+            Assert.Equal("BastionTutorial", GameRoomInfo.SceneName);
+            tutorial.MarkCoreTutorialAsCompleted();
 
             PlayerPrefs.DeleteAll();
             for (var i = 0; i < 100 && !tutorial.IsCoreTutorialCompleted(); i++)
             {
                 await Task.Delay(10);
             }
-            Assert.True(tutorial.IsCoreTutorialCompleted());
+            Assert.False(TutorialStartService.TryStart(meta.PlayerManager, settings, tutorial));
         }
     }
 }

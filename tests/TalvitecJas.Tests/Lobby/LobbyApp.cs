@@ -67,8 +67,8 @@ namespace TalvitecJas.Tests.Lobby
         public IPlayerManagerHighLevel PlayerManager => Di.Resolve<IPlayerManagerHighLevel>();
 
         /// <summary>
-        /// Starts the app and runs it to the lobby main screen; without metaTutorial the lobby
-        /// skips the meta tutorial, as for a player who has done it.
+        /// Starts the app and runs it to the lobby main screen, past the core tutorial; without
+        /// metaTutorial the lobby skips the meta tutorial, as for a player who has done it.
         /// </summary>
         public static async Task<LobbyApp> StartToLobby(bool metaTutorial = false)
         {
@@ -93,6 +93,7 @@ namespace TalvitecJas.Tests.Lobby
             app._fsm.RegistryState<WorkingApplicationState>(app.Di.Instantiate<WorkingApplicationState>);
             var environment = GameSettings.Instance.GetCurrentEnvironment();
             environment.skipMetaTutor = !metaTutorial;
+            environment.skipTutor = true;
             try
             {
                 app.GoToNextState();
@@ -104,6 +105,7 @@ namespace TalvitecJas.Tests.Lobby
             finally
             {
                 environment.skipMetaTutor = false;
+                environment.skipTutor = false;
             }
 
             return app;
