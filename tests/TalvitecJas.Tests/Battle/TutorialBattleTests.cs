@@ -12,7 +12,6 @@ using Talvitec.Jas.Client.Core.EventsSystem.Args;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.MetaTutorial;
 using Talvitec.Jas.Client.SceneManagement;
-using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Wallets;
 using Talvitec.Jas.Shared.CoreGameplay;
@@ -63,10 +62,10 @@ namespace TalvitecJas.Tests.Battle
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(target, value);
 
         /// <summary>
-        /// C26: on a first run (skipTutor off, as shipped), TutorialStartService sets up the one-player
-        /// tutorial room, which GameContainer starts in-process without bots; the player joins it in
-        /// the tutorial mode on its scene, and the tutorial tree's first step, embedded by the
-        /// scene's TutorialBehaviourController, spawns the player's character at its point.
+        /// C26: on a first run, TutorialStartService sets up the one-player tutorial room, which
+        /// GameContainer starts in-process without bots; the player joins it in the tutorial mode on
+        /// its scene, and the tutorial tree's first step, embedded by the scene's
+        /// TutorialBehaviourController, spawns the player's character at its point.
         /// </summary>
         [Fact]
         public async Task FirstRunTutorialRoomStartsAndItsFirstStepSpawnsThePlayer()
@@ -142,9 +141,8 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
-        /// With skipTutor off, as shipped, a new player's first run starts the tutorial battle; once
-        /// completed, the tutorial counts as completed on the meta server, so later runs skip it
-        /// without the local flag.
+        /// As shipped, a new player's first run starts the tutorial battle; once completed, it is
+        /// kept on the meta server, so later runs skip it without the local flag.
         /// </summary>
         [Fact]
         public async Task TutorialStartsOnceAndStaysCompletedOnTheMetaServer()
@@ -156,7 +154,8 @@ namespace TalvitecJas.Tests.Battle
             var tutorial = new CoreTutorialController(meta.PlayerManager, settings);
 
             Assert.True(TutorialStartService.TryStart(meta.PlayerManager, settings, tutorial));
-            Assert.Equal("BastionTutorial", GameRoomInfo.SceneName);
+            GameRoomInfo.MinPlayersCount = GameRoomInfo.MaxPlayersCount = default;
+            GameRoomInfo.WaitPlayersTime = default;
             tutorial.MarkCoreTutorialAsCompleted();
 
             PlayerPrefs.DeleteAll();

@@ -67,8 +67,8 @@ namespace TalvitecJas.Tests.Lobby
         public IPlayerManagerHighLevel PlayerManager => Di.Resolve<IPlayerManagerHighLevel>();
 
         /// <summary>
-        /// Starts the app and runs it to the lobby main screen, past the core tutorial; without
-        /// metaTutorial the lobby skips the meta tutorial, as for a player who has done it.
+        /// Starts the app and runs it to the lobby main screen; without metaTutorial the lobby
+        /// skips the meta tutorial, as for a player who has done it.
         /// </summary>
         public static async Task<LobbyApp> StartToLobby(bool metaTutorial = false)
         {
