@@ -89,6 +89,7 @@ namespace TalvitecJas.Tests.Lobby
             app._fsm.RegistryState<WorkingApplicationState>(app.Di.Instantiate<WorkingApplicationState>);
             var environment = GameSettings.Instance.GetCurrentEnvironment();
             environment.skipMetaTutor = !metaTutorial;
+            environment.skipTutor = true;
             try
             {
                 app.GoToNextState();
@@ -100,6 +101,7 @@ namespace TalvitecJas.Tests.Lobby
             finally
             {
                 environment.skipMetaTutor = false;
+                environment.skipTutor = false;
             }
 
             return app;
