@@ -1,7 +1,8 @@
 // Stand-in for Behavior Designer's BehaviorDesigner.Runtime.JSONDeserialization: builds the task tree that a behavior
 // keeps serialized with its object. The tree is JSON: {"type": "Full.Task.Type", field: value, ..., "children": [...]};
-// a field takes its task's serialized value (a shared variable its value, an object field "./child/path" below the
-// behavior's object or "." the object itself), and a parent task's children follow in order.
+// a field takes its task's serialized value (a shared variable its value, or {"name": N} the behavior's variable N; an
+// object field "./child/path" below the behavior's object or "." the object itself), and a parent task's children follow
+// in order.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -55,6 +56,19 @@ namespace BehaviorDesigner.Runtime
         {
             if (typeof(SharedVariable).IsAssignableFrom(type))
             {
+                if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("name", out var name))
+                {
+                    // A named variable is the behavior's one variable of that name, which every task naming it shares.
+                    var shared = owner.GetVariable(name.GetString());
+                    if (shared == null)
+                    {
+                        shared = (SharedVariable)Activator.CreateInstance(type, true);
+                        owner.SetVariable(name.GetString(), shared);
+                    }
+
+                    return shared;
+                }
+
                 var variable = (SharedVariable)Activator.CreateInstance(type, true);
                 var valueType = type;
                 while (!valueType.IsGenericType || valueType.GetGenericTypeDefinition() != typeof(SharedVariable<>))

@@ -99,7 +99,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
                 return;
             }
 
-            foreach (var e in _entitiesWithInput.IterateOver(_iter))
+            foreach (var e in _entitiesWithInput.IterateOver(_iter, true))
             {
                 // Only AI input from a ScenarioAiController is removed. Player input and other AI
                 // input stay untouched.

@@ -171,7 +171,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server
             }
             
             character.Entity.AddAiAssignBehaviour(aiBehaviour);
-            character.Entity.AddReplication<AiAssignBehaviourComponent>(ReplicationKind.Private);
+            character.Entity.AddReplication<AiAssignBehaviourComponent>(ReplicationKind.Public);
         }
 
 
