@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using Talvitec.Analytics.Client;
 using Talvitec.Jas.Client;
@@ -28,6 +29,7 @@ using UnityPlayer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.LowLevel;
+using TalvitecJas.Tests.Battle;
 using TalvitecJas.Tests.Meta;
 using Xunit;
 using Zenject;
@@ -54,6 +56,7 @@ namespace TalvitecJas.Tests.Lobby
             typeof(InitializeAttentionMarkerServiceState),
         };
         private readonly Fsm _fsm = new Fsm();
+        private readonly MainThreadContext _mainThread = new MainThreadContext();
         private int _step = -1;
         private Action<LobbyApp> _signedIn;
 
@@ -73,6 +76,9 @@ namespace TalvitecJas.Tests.Lobby
             IsGameRunChecker.GameIsRun = true;
             Resources.RootFolder = GameResources.Folder;
             UnityEngine.Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+            // A new start: the objects an earlier test's app left (its canvas, its window manager) are gone.
+            foreach (var gameObject in EngineLoop.AllGameObjects())
+                EngineLoop.DestroyNow(gameObject);
             BootScene.LoadSceneObjects();
             var app = new LobbyApp { _signedIn = signedIn };
             var settings = new ManagerPlayerSettings();
@@ -139,9 +145,11 @@ namespace TalvitecJas.Tests.Lobby
         {
             (Transport, _) = MetaClient.Gateway();
             var cache = new GameConfigCache(Path.Combine(UnityEngine.Application.persistentDataPath, "configs_cache"), GameEnvironmentKind.Local);
-            var gatewayClient = new GatewayClient(Transport, JsonSerializer.Instance, cache);
+            // The battle results the client saves are kept, as MetaClient keeps them.
+            var transport = new RoomTests.SavedGameResult(Transport);
+            var gatewayClient = new GatewayClient(transport, JsonSerializer.Instance, cache);
             var playerManager = new PlayerManager(gatewayClient, cache);
-            var metaApi = new AutoReconnectMetaApi(Transport, gatewayClient, playerManager);
+            var metaApi = new AutoReconnectMetaApi(transport, gatewayClient, playerManager);
             Di.BindInstance(gatewayClient);
             Di.Resolve<IAuthFactorManager>().SetGatewayClient(gatewayClient);
             Di.Bind<IMetaApi>().FromInstance(metaApi).AsSingle();
@@ -168,13 +176,20 @@ namespace TalvitecJas.Tests.Lobby
             Assert.True(gatewayClient.Connect().Wait(TimeSpan.FromSeconds(10)));
         }
 
-        /// <summary>Frames at 60 a second until the condition holds, at most 20 seconds.</summary>
+        /// <summary>
+        /// Frames at 60 a second until the condition holds, at most 20 seconds; as in the player, an await begun in a frame
+        /// resumes in a later frame, not beside it on another thread.
+        /// </summary>
         public async Task Frames(Func<bool> until)
         {
             var clock = Stopwatch.StartNew();
             while (!until() && clock.Elapsed < TimeSpan.FromSeconds(20))
             {
-                EngineLoop.Frame(1f / 60);
+                OnMainThread(() =>
+                {
+                    _mainThread.RunPosted();
+                    EngineLoop.Frame(1f / 60);
+                });
                 await Task.Delay(1);
             }
             Assert.True(until());
@@ -191,8 +206,32 @@ namespace TalvitecJas.Tests.Lobby
         public void Click(string view, string child)
         {
             var target = GameObject.Find(view).transform.Find(child).gameObject;
-            Assert.True(ExecuteEvents.Execute<IPointerClickHandler>(target, new PointerEventData(EventSystem.current),
-                (handler, data) => handler.OnPointerClick((PointerEventData)data)), child + " takes no click");
+            OnMainThread(() => Assert.True(ExecuteEvents.Execute<IPointerClickHandler>(target, new PointerEventData(EventSystem.current),
+                (handler, data) => handler.OnPointerClick((PointerEventData)data)), child + " takes no click"));
+        }
+
+        /// <summary>A touch held on a view's child, offset from its centre, or lifted without an offset, as the player's drag gives it.</summary>
+        public void Drag(string view, string child, Vector2? offset = null)
+        {
+            var target = GameObject.Find(view).transform.Find(child).gameObject;
+            var data = new PointerEventData(EventSystem.current) { position = (Vector2)target.transform.position + offset.GetValueOrDefault() };
+            OnMainThread(() => Assert.True(offset.HasValue
+                ? ExecuteEvents.Execute<IPointerDownHandler>(target, data, (handler, d) => handler.OnPointerDown((PointerEventData)d))
+                : ExecuteEvents.Execute<IPointerUpHandler>(target, data, (handler, d) => handler.OnPointerUp((PointerEventData)d)), child + " takes no touch"));
+        }
+
+        /// <summary>Runs the action with the player's main-thread context, so the awaits it begins resume in a later frame.</summary>
+        private void OnMainThread(Action action)
+        {
+            SynchronizationContext.SetSynchronizationContext(_mainThread);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
         }
 
         public void Dispose()
