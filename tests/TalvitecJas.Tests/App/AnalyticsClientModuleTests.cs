@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -27,13 +28,23 @@ namespace TalvitecJas.Tests.App
             service.Start();
             GameSettings.Instance.GetCurrentEnvironment().analyticsServiceAddress = $"http://127.0.0.1:{port}/events";
             var client = AnalyticsClientModule.CreateClient(false);
+            // The service logs each batch it takes.
+            var output = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(log));
+            try
+            {
+                AnalyticsAppEventsTracker.Init(client);
+                client.Flush();
 
-            AnalyticsAppEventsTracker.Init(client);
-            client.Flush();
-
-            for (var i = 0; i < 50 && !(Directory.Exists(folder) && Directory.GetFiles(folder).Length == 0); i++)
-                Thread.Sleep(100);
-            Assert.True(Directory.Exists(folder));
+                for (var i = 0; i < 100 && !(log.ToString().Contains("Analytics batch") && Directory.GetFiles(folder).Length == 0); i++)
+                    Thread.Sleep(100);
+            }
+            finally
+            {
+                Console.SetOut(output);
+            }
+            Assert.Contains("Analytics batch", log.ToString());
             Assert.Empty(Directory.GetFiles(folder));
         }
 
