@@ -212,14 +212,10 @@ namespace TalvitecJas.Tests.Lobby
                 (handler, data) => handler.OnPointerClick((PointerEventData)data)), child + " takes no click"));
         }
 
-        /// <summary>A touch held on a view's child, offset from its centre, or lifted without an offset, as the player's drag gives it.</summary>
+        /// <summary>A touch held on a view's child, offset from its centre, or lifted without an offset: the player's drag.</summary>
         public void Drag(string view, string child, Vector2? offset = null)
         {
-            var target = GameObject.Find(view).transform.Find(child).gameObject;
-            var data = new PointerEventData(EventSystem.current) { position = (Vector2)target.transform.position + offset.GetValueOrDefault() };
-            OnMainThread(() => Assert.True(offset.HasValue
-                ? ExecuteEvents.Execute<IPointerDownHandler>(target, data, (handler, d) => handler.OnPointerDown((PointerEventData)d))
-                : ExecuteEvents.Execute<IPointerUpHandler>(target, data, (handler, d) => handler.OnPointerUp((PointerEventData)d)), child + " takes no touch"));
+            OnMainThread(() => PlayerScreen.Drag(view + "/" + child, offset));
         }
 
         /// <summary>Runs the action with the player's main-thread context, so the awaits it begins resume in a later frame.</summary>
