@@ -25,19 +25,8 @@ namespace TalvitecJas.Tests.App
         [Fact]
         public async Task LowRatingLeadsToFeedbackMailAndThanks()
         {
-            var start = new AppContainer();
-            var di = start.Application.Di;
-            di.BindInstance<IPlayerManagerHighLevel>((await MetaClient.SignIn()).PlayerManager);
-            di.BindInstance(new EnvironmentSettings());
-            var settings = di.Resolve<IManagerPlayerSettings>();
-            settings.RateUsState = RateUsMode.RepeatShow;
-            settings.BattlesCountRetryShowRateUs = 0;
-            var gui = (GUIManager)start.Application.GuiManager;
-            Application.openedUrls.Clear();
+            var (gui, settings, rateUs) = await ShowRateUs(new EnvironmentSettings());
 
-            di.Instantiate<RateUsManager>().TryShow();
-
-            var rateUs = Assert.IsType<GuiControllerRateUsDialog>(Current(gui, GuiMap.RateUsDialog));
             rateUs.Stars.SelectedStarsCount.Value = 2;
             rateUs.OnClickSubmit.Dispatch(rateUs, GameEventArgs.Empty);
             var feedback = Assert.IsType<GuiControllerFeedbackDialog>(Current(gui, GuiMap.FeedbackDialog));
@@ -48,6 +37,47 @@ namespace TalvitecJas.Tests.App
             Assert.StartsWith("mailto:", mail);
             Assert.Contains("More%20maps", mail);
             Assert.Equal(RateUsMode.Completed, settings.RateUsState);
+        }
+
+        /// <summary>
+        /// A rating of 4 stars or more shows the thanks dialog and opens the store link of the
+        /// platform the client runs on (android here), from the environment's settings.
+        /// </summary>
+        [Fact]
+        public async Task HighRatingOpensThePlatformsStoreLink()
+        {
+            var (gui, _, rateUs) = await ShowRateUs(new EnvironmentSettings
+            {
+                platforms = new[]
+                {
+                    new Platform { platform = "ios", link = "https://store.example/ios" },
+                    new Platform { platform = "android", link = "https://store.example/android" },
+                },
+            });
+
+            rateUs.Stars.SelectedStarsCount.Value = 5;
+            rateUs.OnClickSubmit.Dispatch(rateUs, GameEventArgs.Empty);
+
+            Assert.IsType<GuiControllerRateUsThanksDialog>(Current(gui, GuiMap.RateUsThanksDialog));
+            Assert.Equal(new[] { "https://store.example/android" }, Application.openedUrls);
+        }
+
+        /// <summary>RateUsManager, injected as LobbyContainer binds it, with its retry battle count reached.</summary>
+        private static async Task<(GUIManager, IManagerPlayerSettings, GuiControllerRateUsDialog)> ShowRateUs(EnvironmentSettings environmentSettings)
+        {
+            var start = new AppContainer();
+            var di = start.Application.Di;
+            di.BindInstance<IPlayerManagerHighLevel>((await MetaClient.SignIn()).PlayerManager);
+            di.BindInstance(environmentSettings);
+            var settings = di.Resolve<IManagerPlayerSettings>();
+            settings.RateUsState = RateUsMode.RepeatShow;
+            settings.BattlesCountRetryShowRateUs = 0;
+            var gui = (GUIManager)start.Application.GuiManager;
+            Application.openedUrls.Clear();
+
+            di.Instantiate<RateUsManager>().TryShow();
+
+            return (gui, settings, Assert.IsType<GuiControllerRateUsDialog>(Current(gui, GuiMap.RateUsDialog)));
         }
 
         private static object Current(GUIManager gui, ViewDescription dialog)

@@ -47,5 +47,20 @@ namespace TalvitecJas.Tests.App
             Assert.Same(shown, gui.GetCurrentView(new List<string>()));
             Assert.Equal(0, start.StepsDone);
         }
+
+        /// <summary>A version that the platform's rule matches lets the start go on with no store dialog.</summary>
+        [Fact]
+        public void MatchingVersionLetsTheStartGoOn()
+        {
+            var start = new AppContainer();
+            var settings = new EnvironmentSettings
+            {
+                platforms = new[] { new Platform { platform = "android", clientVersionRegex = @"^1\.0\.", link = "https://store.example/jas" } },
+            };
+
+            new CheckClientVersionState(start.Application, start, settings).Enter();
+
+            Assert.Equal(1, start.StepsDone);
+        }
     }
 }
