@@ -186,20 +186,14 @@ public abstract class UpgradeItemState : BaseStateWithAnalytics, IStateDataRecei
     protected void HandleLevelSelected(object sender, GameEventSimpleArg<int> args)
     {
         var (item, trait) = GetUpgradableItem();
-        var level = args.Value;
+        // Entries holds levels 2 and up, so an item at its max level (index Level() - 1) has no
+        // next entry: its last entry is selected.
+        var level = Math.Min(args.Value, item.UpgradableTrait.Description.Entries.Count - 1);
         _selectedLevel = Maybe.Some(level);
         // Picking a level drops any chosen perk, which lets the perk highlight show again on the
         // new level.
         _selectedBranch = Maybe<int>.None;
         UpdatePerksHighlight();
-
-        // Perk (branch) entries only record the level and clear the branch. The ribbon selection, item
-        // sync and TakeNotice stay on the last non-branch level. Entries is indexed by level
-        // directly, so the level must be a valid entry index.
-        if (item.UpgradableTrait.Description.Entries[level].Kind == UpgradeKind.Perk)
-        {
-            return;
-        }
 
         screen.RibbonLevelsController.Select(level);
         screen.SyncItem(item, trait, _parameterViewDescription, PlayerManager.PlayerState.Wallet, Maybe<int>.None, _perkDescriptions, _specializationDescription);
