@@ -15,6 +15,8 @@ namespace TalvitecJas.Tests.Meta
         /// command it sends, paid with the first price it shows. While the screen marks the price as
         /// not affordable, a purchase sent anyway is refused by the meta server (sent through
         /// JasPlayerManager, the call under PlayerManagerHighLevel, whose failures end in a dialog).
+        /// The bought character holds the weapon each of its slots names (HangarChangeWeaponState
+        /// lists and equips from it).
         /// </summary>
         [Fact]
         public async Task BoughtCharacterIsOwnedAndPaidFor()
@@ -33,6 +35,9 @@ namespace TalvitecJas.Tests.Meta
 
             Assert.Contains(player.Characters, character => character.Description.Id == item.Id);
             Assert.Equal(balance - price.Amount, player.Wallet.Get(price.Currency));
+            var bought = player.Characters.Single(character => character.Description.Id == item.Id);
+            Assert.All(item.WeaponSlotsForEquipment, slot => Assert.True(bought.TryGetWeaponBySlot(slot.Number, out var weaponId)
+                && player.Weapons.GetWeapon(weaponId).Description.Id == slot.DefaultWeaponId));
         }
 
         private static CharacterDescription NotOwnedCharacter(MetaClient client)

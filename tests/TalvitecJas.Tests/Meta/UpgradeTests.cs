@@ -1,10 +1,14 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Upgrades;
 using Talvitec.Meta.Engine.Core.Commons;
+using TalvitecJas.Tests.Lobby;
+using UnityEngine;
+using UnityPlayer;
 using Xunit;
 
 namespace TalvitecJas.Tests.Meta
@@ -43,6 +47,41 @@ namespace TalvitecJas.Tests.Meta
             Assert.Equal(1, character.PerksLevels()[picked.Get()]);
             Assert.All(description.Entries.SelectMany(entry => entry.Price), price =>
                 Assert.Equal(wallet.Get(price.Currency), client.PlayerManager.Wallet.Get(price.Currency)));
+        }
+
+        /// <summary>
+        /// C8 on the screen: a character one level below its perk level, in the team's first slot,
+        /// opens the upgrade screen on that level, and a picked perk offers the upgrade (its price
+        /// is in the wallet).
+        /// </summary>
+        [Fact]
+        public async Task UpgradeScreenOffersThePerkLevelOnceAPerkIsPicked()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            var tank = app.PlayerManager.Config().Characters.Values.First(item => item.Progression.Entries.Count > 0);
+            foreach (var price in tank.Prices.Values)
+                await app.Run(app.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount)));
+            var character = (await app.Run(app.PlayerManager.ExecuteCommand(BuyCharacterCommand.Create(tank.Id)))).Characters.Single(item => item.Description.Id == tank.Id);
+            await app.Run(app.PlayerManager.ExecuteCommand(EquipCharacterCommand.Create(character.Id, SlotNumber.First)));
+            var description = character.Description.Progression;
+            while (description.GetLevelEntry(character.Level + 1).Kind != UpgradeKind.Perk)
+            {
+                foreach (var price in description.GetLevelEntry(character.Level + 1).Price)
+                    await app.Run(app.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount)));
+                character = (await app.Run(app.PlayerManager.ExecuteCommand(UpgradeItemCommandV1.Create(character, Maybe<int>.None)))).Characters.GetCharacter(character.Id);
+            }
+            foreach (var price in description.GetLevelEntry(character.Level + 1).Price)
+                await app.Run(app.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount)));
+
+            app.Click("LobbyMenuControl_Mobile(Clone)", "tabs/HangarTab(Clone)");
+            var frames = 0;
+            await app.Frames(() => GameObject.Find("GuiHangarScreen_Mobile(Clone)") != null && ++frames > 60);
+            PlayerScreen.Click("slotsTitlesRoot/HangarCharacterTitleWidget(Clone)");
+            await app.Frames(() => GameObject.Find("HangarOverviewSelectedCharacterScreen_Mobile(Clone)") != null);
+            app.Click("HangarOverviewSelectedCharacterScreen_Mobile(Clone)", "upgradeCharacterButton");
+            await app.Frames(() => GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)") != null);
+            app.Click("UpgradeCharacterScreen_Mobile(Clone)", "upgradeItemWidget/firstPerkInfo/clicked");
+            await app.Frames(() => GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)").transform.Find("upgradeItemWidget/upgradeButton").gameObject.activeInHierarchy);
         }
 
         /// <summary>
