@@ -38,6 +38,23 @@ namespace TalvitecJas.Tests.Lobby
         }
 
         /// <summary>
+        /// C22: after a cancelled matchmaking the battle button leads into the battle once: the lobby hands the match on to
+        /// one loading, which reaches the battle's spawn screen.
+        /// </summary>
+        [Fact]
+        public async Task AfterACancelTheBattleButtonLeadsIntoTheBattle()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");
+            await app.Frames(() => GameObject.Find("GuiWaitingPlayersScreen(Clone)") != null);
+            app.Click("GuiWaitingPlayersScreen(Clone)", "backButton");
+            await app.Frames(() => GameObject.Find("GuiWaitingPlayersScreen(Clone)") == null);
+
+            app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");
+            await app.Frames(() => GameObject.Find("GuiSpawnScreen_Mobile(Clone)") != null);
+        }
+
+        /// <summary>
         /// A player owning characters but with an empty drop-team slot (the initial character taken off) is held on the "not all
         /// slots assigned" dialog; matchmaking starts only once the player chooses to fight anyway.
         /// </summary>

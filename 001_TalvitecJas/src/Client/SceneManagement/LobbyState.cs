@@ -138,6 +138,8 @@ namespace Talvitec.Jas.Client.SceneManagement
             // [Inject] members from the lobby container.
             _matchMakingState = new LobbyMatchMakingState(Blackboard, _loadingState, AnalyticsClient);
             Registry(_matchMakingState, true);
+            // Subscribed once per enter; the aggregator drops it in CustomExit.
+            _subscribeAggregator.ListenEvent<GameEventSimpleArg<string>>(_matchMakingState.OnBattleRedirect, HandleBattleRedirect);
             Fsm.Start<OffersUpdateState>();
 
             // Called after Start, so the auth factor manager gets an already running FSM.
@@ -170,9 +172,6 @@ namespace Talvitec.Jas.Client.SceneManagement
         
         private void GoToMatchMakingState()
         {
-            // Subscribed only once matchmaking is requested. The aggregator drops every
-            // subscription in CustomExit.
-            _subscribeAggregator.ListenEvent<GameEventSimpleArg<string>>(_matchMakingState.OnBattleRedirect, HandleBattleRedirect);
             Fsm.ToState<LobbyMatchMakingState>();
         }
         
