@@ -23,19 +23,10 @@ namespace TalvitecJas.Tests.Lobby
         public async Task MemberInTheLobbyFollowsTheLeaderIntoMatchMaking()
         {
             using var app = await LobbyApp.StartToLobby();
-            var squads = app.Di.Resolve<ISquadManager>();
+            var (squads, squad) = await JoinFriendsSquad(app);
             var me = app.PlayerManager.PlayerState.Id;
             PlayerId? newOwner = null;
             squads.OnSquadOwnerChanged += (owner, _) => newOwner = owner;
-            app.Transport.SetExternalPlayerPublicProfile(_friend, "Friend", true, new Bundle());
-            app.Transport.LobbyExternalApi.Create(_friend, new Bundle(), new Bundle(), 3);
-            app.Transport.LobbyExternalApi.InvitePlayer(_friend, me);
-            var invites = new List<SquadInviteIncome>();
-            await app.Frames(() => { squads.GetIncomeInvitesTo(ref invites); return invites.Count == 1; });
-            Assert.Equal("Friend", invites[0].InvitingPlayerName);
-            var joined = squads.AcceptInvite(invites[0]);
-            await app.Frames(() => joined.IsCompleted);
-            Assert.True(squads.TryGetCurrentSquad(out var squad));
             Assert.Equal(2, squad.GetSquadMembers().Count);
             Assert.Equal(_friend, squad.OwnerId);
             var battle = squad.BattlesCount;
@@ -58,6 +49,52 @@ namespace TalvitecJas.Tests.Lobby
             var left = squads.LeaveSquad();
             await app.Frames(() => left.IsCompleted);
             Assert.False(squads.TryGetCurrentSquad(out _));
+        }
+
+        /// <summary>
+        /// C17: a member kicked by the leader is told of its own removal and forgets the squad, so its panel holds only
+        /// itself, and it neither polls nor leaves the old squad any more.
+        /// </summary>
+        [Fact]
+        public async Task KickedMemberForgetsTheSquad()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            var (squads, _) = await JoinFriendsSquad(app);
+
+            app.Transport.LobbyExternalApi.Kick(_friend, app.PlayerManager.PlayerState.Id);
+            await app.Frames(() => !squads.TryGetCurrentSquad(out _));
+        }
+
+        /// <summary>
+        /// A squad not yet sent to matchmaking has no enqueued battle in its data; the member's periodical check (its
+        /// own ready mark leaves its version behind) still takes the squad's snapshot and catches up.
+        /// </summary>
+        [Fact]
+        public async Task MemberCatchesUpWithASquadNotYetEnqueued()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            var (squads, squad) = await JoinFriendsSquad(app);
+            var ready = squads.SetIsReadyToBattle(true);
+            await app.Frames(() => ready.IsCompleted);
+            var behind = squad.Version;
+
+            await app.Frames(() => squad.Version > behind);
+        }
+
+        /// <summary>The friend's squad invite arrives with the friend's name, and the player joins that squad.</summary>
+        private async Task<(ISquadManager, Squad)> JoinFriendsSquad(LobbyApp app)
+        {
+            var squads = app.Di.Resolve<ISquadManager>();
+            app.Transport.SetExternalPlayerPublicProfile(_friend, "Friend", true, new Bundle());
+            app.Transport.LobbyExternalApi.Create(_friend, new Bundle(), new Bundle(), 3);
+            app.Transport.LobbyExternalApi.InvitePlayer(_friend, app.PlayerManager.PlayerState.Id);
+            var invites = new List<SquadInviteIncome>();
+            await app.Frames(() => { squads.GetIncomeInvitesTo(ref invites); return invites.Count == 1; });
+            Assert.Equal("Friend", invites[0].InvitingPlayerName);
+            var joined = squads.AcceptInvite(invites[0]);
+            await app.Frames(() => joined.IsCompleted);
+            Assert.True(squads.TryGetCurrentSquad(out var squad));
+            return (squads, squad);
         }
     }
 }

@@ -611,6 +611,13 @@ namespace Talvitec.Jas.Shared.MatchMaking.Squads
                         return Task.CompletedTask;
                     }
 
+                    // A kicked player is told of its own removal: the squad is no longer its own,
+                    // so it is forgotten before the leave event reaches the listeners.
+                    if (memberId == EnsureThatPlayerAuthorized())
+                    {
+                        _currentSquad = null;
+                    }
+
                     RemoveSquadMembers(squad, new[] { memberId });
                     return Task.CompletedTask;
                 });
@@ -1070,10 +1077,15 @@ namespace Talvitec.Jas.Shared.MatchMaking.Squads
                 notFoundKeys.Add(SquadMemberDataKey.SquadReadyToBattleTime.ToString());
             }
 
+            // Both keys missing means the squad has never been enqueued (the leader sets them
+            // only in StartMatchMaking), and that is skipped silently, as for member data.
+            // Exactly one missing is malformed data and throws.
             if (notFoundKeys != null)
             {
-                // Unlike member data, squad data must carry both keys. Any missing key throws,
-                // which fails the notification command or the snapshot update.
+                if (notFoundKeys.Count == 2)
+                {
+                    return;
+                }
                 throw new MetaEngineException(
                     "Squad data should contains required keys but some not found " +
                     $"(not_found_keys=[{String.Join(", ", notFoundKeys)}]");
