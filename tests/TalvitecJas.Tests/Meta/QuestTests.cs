@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
+using Talvitec.Jas.Client.Core.Localizations;
 using Talvitec.Jas.Client.LockedContentService;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Meta.Model.Commands;
@@ -63,7 +64,7 @@ namespace TalvitecJas.Tests.Meta
             await app.Frames(() => screen.Find("dailyPart/questsContainer/GuiQuestView(Clone)") != null);
 
             var quest = screen.Find("dailyPart/questsContainer").Cast<Transform>()
-                .Single(view => view.Find("description").GetComponent<TMP_Text>().text == questId);
+                .Single(view => view.Find("description").GetComponent<TMP_Text>().text == app.Di.Resolve<ILocalizationManager>().GetTranslate(questId));
             Assert.Equal("0/1", quest.Find("counter").GetComponent<TMP_Text>().text);
         }
     }
