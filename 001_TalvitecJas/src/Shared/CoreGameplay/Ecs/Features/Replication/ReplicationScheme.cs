@@ -54,6 +54,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
             |> BeaconDefendedStatisticComponent| Public |         |               |
             |> MechCountComponent             | Public  |         |               |
             |> BotComponent                   | Public  |         |               |
+            |> LeaveGameRequestComponent      |         |    X    |               |
             |> ShooterBeholderLastSeenFrame   | Private |         |               |
             |-------------------------------------------------------------------------------|
             |DropTeamComponent                |         |         |               |
