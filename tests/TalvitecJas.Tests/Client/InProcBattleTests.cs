@@ -65,6 +65,26 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
+        /// C25: after the player's character dies the leave dialog opens by itself; its leave button sends the leave
+        /// request, which the room takes: with no player left in it, the room ends the game, and the client goes back
+        /// to the lobby main screen.
+        /// </summary>
+        [Fact]
+        public async Task LeaveAfterDeathEndsTheRoomsGameAndLeadsToTheLobby()
+        {
+            var (app, client, room) = await SpawnInFirstBattle();
+            using var _ = app;
+            var onServer = room.server.GetEntityWithSrvPlayerIdentity(new PlayerId(app.PlayerManager.PlayerState.Id.Value));
+            await app.Frames(() => client.server.GetEntityWithActor(onServer.actor.ActorId) is { hasSpawnedCharacter: true });
+
+            Assert.True(DebugConsole.TypeLine("Game.Kill.Self"));
+            await app.Frames(() => GameObject.Find("GuiLeaveNormalDialog(Clone)") != null);
+            app.Click("GuiLeaveNormalDialog(Clone)", "button1");
+            await app.Frames(() => room.server.gameEntity.hasTeamsGameFinish);
+            await app.Frames(() => GameObject.Find("GuiMainScreen_Mobile(Clone)") != null);
+        }
+
+        /// <summary>
         /// C25: with time run fast from the console, the first battle ends by time, its result is saved on the meta
         /// server, the results screen shows and its button leads back to the lobby main screen.
         /// </summary>
