@@ -106,6 +106,9 @@ namespace TalvitecJas.Tests.Client
 
             Assert.Equal(GameStates.EndBattle, client.server.gameEntity.gameState.state);
             Assert.Equal(app.PlayerManager.PlayerState.Id.Value, RoomTests.SavedGameResult.Last?.GameStatistics.Single().playerId);
+            // The next tab is the scoreboard, whose own team's table has the player's row.
+            app.Click("GuiMatchResultsScreen_Mobile(Clone)", "buttonNextTab");
+            Assert.True(GameObject.Find("GuiMatchResultsScreen_Mobile(Clone)").transform.Find("scoreboard/myTeam/GuiMatchResultsPlayerStats(Clone)")?.gameObject.activeInHierarchy);
             app.Click("GuiMatchResultsScreen_Mobile(Clone)", "buttonToLobby");
             // The reward of each daily quest that the battle completed (when the bag drew one) shows first and is claimed.
             GameObject claimed = null;
