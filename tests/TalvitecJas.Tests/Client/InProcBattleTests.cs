@@ -72,10 +72,10 @@ namespace TalvitecJas.Tests.Client
         [Fact]
         public async Task LeaveAfterDeathEndsTheRoomsGameAndLeadsToTheLobby()
         {
-            var (app, client, room) = await SpawnInFirstBattle();
+            var (app, _, room) = await SpawnInFirstBattle();
             using var _ = app;
-            var onServer = room.server.GetEntityWithSrvPlayerIdentity(new PlayerId(app.PlayerManager.PlayerState.Id.Value));
-            await app.Frames(() => client.server.GetEntityWithActor(onServer.actor.ActorId) is { hasSpawnedCharacter: true });
+            // The HUD's controls show once the character is in the battle.
+            await app.Frames(() => GameObject.Find("GuiMobileInputScreen(Clone)") != null);
 
             Assert.True(DebugConsole.TypeLine("Game.Kill.Self"));
             await app.Frames(() => GameObject.Find("GuiLeaveNormalDialog(Clone)") != null);
