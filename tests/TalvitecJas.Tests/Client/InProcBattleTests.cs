@@ -65,6 +65,26 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
+        /// C25: after the player's character dies the leave dialog opens by itself; its leave button sends the leave
+        /// request, which the room takes: with no player left in it, the room ends the game, and the client goes back
+        /// to the lobby main screen.
+        /// </summary>
+        [Fact]
+        public async Task LeaveAfterDeathEndsTheRoomsGameAndLeadsToTheLobby()
+        {
+            var (app, _, room) = await SpawnInFirstBattle();
+            using var _ = app;
+            // The HUD's controls show once the character is in the battle.
+            await app.Frames(() => GameObject.Find("GuiMobileInputScreen(Clone)") != null);
+
+            Assert.True(DebugConsole.TypeLine("Game.Kill.Self"));
+            await app.Frames(() => GameObject.Find("GuiLeaveNormalDialog(Clone)") != null);
+            app.Click("GuiLeaveNormalDialog(Clone)", "button1");
+            await app.Frames(() => room.server.gameEntity.hasTeamsGameFinish);
+            await app.Frames(() => GameObject.Find("GuiMainScreen_Mobile(Clone)") != null);
+        }
+
+        /// <summary>
         /// C25: with time run fast from the console, the first battle ends by time, its result is saved on the meta
         /// server, the results screen shows and its button leads back to the lobby main screen.
         /// </summary>
@@ -86,6 +106,9 @@ namespace TalvitecJas.Tests.Client
 
             Assert.Equal(GameStates.EndBattle, client.server.gameEntity.gameState.state);
             Assert.Equal(app.PlayerManager.PlayerState.Id.Value, RoomTests.SavedGameResult.Last?.GameStatistics.Single().playerId);
+            // The next tab is the scoreboard, whose own team's table has the player's row.
+            app.Click("GuiMatchResultsScreen_Mobile(Clone)", "buttonNextTab");
+            Assert.True(GameObject.Find("GuiMatchResultsScreen_Mobile(Clone)").transform.Find("scoreboard/myTeam/GuiMatchResultsPlayerStats(Clone)")?.gameObject.activeInHierarchy);
             app.Click("GuiMatchResultsScreen_Mobile(Clone)", "buttonToLobby");
             // The reward of each daily quest that the battle completed (when the bag drew one) shows first and is claimed.
             GameObject claimed = null;
