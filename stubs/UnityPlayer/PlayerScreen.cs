@@ -1,6 +1,6 @@
 // Stands in for the screen and the touch/keyboard input of the Unity player: prints the active UI as lines of object
 // paths with their views, texts, buttons, input fields, sliders and dropdowns, and clicks a button, touches and drags (a
-// joystick, a held button) or types into a field found by path.
+// joystick, a held button) or types into a field found by path; holds and releases keys and mouse buttons.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -93,6 +93,14 @@ namespace UnityPlayer
                 phase = _screenTouchLifted ? TouchPhase.Ended : _screenTouchEnd == touch.position ? TouchPhase.Stationary : TouchPhase.Moved,
                 type = TouchType.Direct
             };
+        }
+
+        /// <summary>Holds (or releases) a key or mouse button from the next frame on, by its KeyCode name: W, Space, R, Alpha2, Mouse0 (the left button).</summary>
+        public static void Hold(string keyName, bool held)
+        {
+            if (!Enum.TryParse(keyName, true, out KeyCode key) || !Enum.IsDefined(key))
+                throw new InvalidOperationException($"No key '{keyName}'");
+            Input.SetKey(key, held);
         }
 
         /// <summary>Types text into the input field at path and ends the edit; on a slider it sets the value, on a dropdown it picks the option of that text.</summary>

@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.Input: keyboard, mouse and touch state that the player program feeds each frame
-// (SetKey/SetMouseButton/SetTouches); a key or button is "down" or "up" in the frame its state changed.
+// (SetKey/SetMouseButton/MoveMouse/SetTouches); a key or button is "down" or "up" in the frame its state changed. The axes
+// are those of Unity's default input settings, unsmoothed: Horizontal and Vertical from the held arrow or WASD keys (-1,
+// 0 or 1), Mouse X and Mouse Y the mouse's movement in the frame times 0.1.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,7 +12,9 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         private static readonly Dictionary<KeyCode, int> s_DownFrame = new Dictionary<KeyCode, int>();
         private static readonly Dictionary<KeyCode, int> s_UpFrame = new Dictionary<KeyCode, int>();
-        private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        private const float MouseSensitivity = 0.1f;
+        private static Vector2 s_MouseDelta;
+        private static int s_MouseDeltaFrame = -1;
         private static Touch[] s_Touches = new Touch[0];
 
         public static Vector3 mousePosition { get; set; }
@@ -37,7 +41,20 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 
-        public static float GetAxis(string axisName) => s_Axes.TryGetValue(axisName, out var v) ? v : 0f;
+        public static float GetAxis(string axisName)
+        {
+            var mouseDelta = s_MouseDeltaFrame == Time.frameCount ? s_MouseDelta : Vector2.zero;
+            switch (axisName)
+            {
+                case "Horizontal": return KeyAxis(KeyCode.D, KeyCode.RightArrow) - KeyAxis(KeyCode.A, KeyCode.LeftArrow);
+                case "Vertical": return KeyAxis(KeyCode.W, KeyCode.UpArrow) - KeyAxis(KeyCode.S, KeyCode.DownArrow);
+                case "Mouse X": return mouseDelta.x * MouseSensitivity;
+                case "Mouse Y": return mouseDelta.y * MouseSensitivity;
+                default: return 0f;
+            }
+        }
+
+        private static float KeyAxis(KeyCode key, KeyCode alternative) => GetKey(key) || GetKey(alternative) ? 1f : 0f;
 
         private static KeyCode KeyFromName(string name)
         {
@@ -56,6 +73,15 @@ namespace UnityEngine
         }
 
         public static void SetMouseButton(int button, bool held) => SetKey(KeyCode.Mouse0 + button, held);
+
+        /// <summary>The player program moves the mouse by delta pixels in the coming frame (moves there add up).</summary>
+        public static void MoveMouse(Vector2 delta)
+        {
+            if (s_MouseDeltaFrame != Time.frameCount + 1) s_MouseDelta = Vector2.zero;
+            s_MouseDelta += delta;
+            s_MouseDeltaFrame = Time.frameCount + 1;
+            mousePosition += (Vector3)delta;
+        }
 
         public static void SetTouches(params Touch[] touches) => s_Touches = touches ?? new Touch[0];
     }
