@@ -3,6 +3,8 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Opencoding.Console;
 using Talvitec.Jas.Client.Applications.Managers.DeveloperTools;
+using Talvitec.Jas.Client.Features.Camera;
+using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
@@ -95,6 +97,43 @@ namespace TalvitecJas.Tests.Client
                     app.Click((claimed = rewards).name, "claimButton");
                 return GameObject.Find("GuiMainScreen_Mobile(Clone)") != null;
             });
+        }
+
+        /// <summary>
+        /// C24 with PC controls (a battle without the environment's overridePcControls, as the direct start's, C35): the
+        /// camera takes the PC settings, no mobile input screen shows, and the held W key and left mouse button, as the
+        /// player holds them, drive and fire the room's actor.
+        /// </summary>
+        [Fact]
+        public async Task PcControlsTakeTheCameraSettingsAndHeldKeysDriveAndFire()
+        {
+            var environment = GameSettings.Instance.GetCurrentEnvironment();
+            environment.overridePcControls = false;
+            try
+            {
+                var (app, client, room) = await SpawnInFirstBattle();
+                using var _ = app;
+                var onServer = room.server.GetEntityWithSrvPlayerIdentity(new PlayerId(app.PlayerManager.PlayerState.Id.Value));
+                await app.Frames(() => client.server.GetEntityWithActor(onServer.actor.ActorId) is { hasSpawnedCharacter: true });
+                Assert.Null(GameObject.Find("GuiMobileInputScreen(Clone)"));
+                Assert.Equal(3f, ((CameraEnvironment)Field(client.client.camera.Camera, "cameraEnvironment")).Model.SensitivityHorizontal);
+
+                Input.SetKey(KeyCode.W, true);
+                Input.SetKey(KeyCode.Mouse0, true);
+                try
+                {
+                    await app.Frames(() => onServer.hasInput && onServer.input.TriggerPressed && onServer.input.MoveDirection.y > 0);
+                }
+                finally
+                {
+                    Input.SetKey(KeyCode.W, false);
+                    Input.SetKey(KeyCode.Mouse0, false);
+                }
+            }
+            finally
+            {
+                environment.overridePcControls = true;
+            }
         }
     }
 }
