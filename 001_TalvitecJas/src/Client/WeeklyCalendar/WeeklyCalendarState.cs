@@ -288,8 +288,9 @@ namespace Talvitec.Jas.Client.WeeklyCalendar
 
         private void HandleBackClick(object sender, GameEventArgs args)
         {
-            // Only one claim runs at a time. _claimProcess is cleared at the end of the process.
-            if (_claimProcess != null)
+            // Only one claim runs at a time. A process with nothing to wait for ends (and may exit the
+            // state) before it is stored, so a completed one does not count.
+            if (_claimProcess != null && !_claimProcess.IsCompleted)
             {
                 return;
             }
@@ -300,7 +301,7 @@ namespace Talvitec.Jas.Client.WeeklyCalendar
 
         private void ClaimRewards(object sender, GameEventArgs args)
         {
-            if (_claimProcess != null)
+            if (_claimProcess != null && !_claimProcess.IsCompleted)
             {
                 return;
             }
