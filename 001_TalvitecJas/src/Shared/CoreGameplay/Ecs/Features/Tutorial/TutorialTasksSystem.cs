@@ -12,9 +12,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial
 {
     /// <summary>
     /// Shows the tasks screen while the game is in Battle or RespawnScreenImmortal. It closes the
-    /// screen in any other state or when the match completes.
+    /// screen in any other state, when the match completes or when the game is torn down.
     /// </summary>
-    public sealed class TutorialTasksSystem : IExecuteSystem, IMatchCompleteSystem
+    public sealed class TutorialTasksSystem : IExecuteSystem, IMatchCompleteSystem, ITearDownSystem
     {
         private readonly IGuiManager _guiManager;
         private readonly Contexts _contexts;
@@ -83,6 +83,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial
         }
 
         public void MatchComplete(EndGameResult result)
+        {
+            CloseScreen();
+        }
+
+        public void TearDown()
         {
             CloseScreen();
         }
