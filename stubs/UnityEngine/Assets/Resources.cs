@@ -4,9 +4,9 @@
 // the asset's own class, which loads where a base class or an interface of it is asked for), a TextAsset from a
 // text file. Prefabs and art are not shipped: a prefab is a blank placeholder GameObject with the requested
 // component (and the components and children a PATH.prefab.json description names; a field value "./child" names
-// one of its children, "." the object itself), each serialized Component/GameObject field filled with a blank child
-// named after the field; sprites and textures are blank assets. A loaded asset is kept, so the same path gives the
-// same object.
+// one of its children, "../sibling" one described before it beside it, "." the object itself), each serialized
+// Component/GameObject field filled with a blank child named after the field; sprites and textures are blank assets.
+// A loaded asset is kept, so the same path gives the same object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -279,9 +279,10 @@ namespace UnityEngine
             return null;
         }
 
-        private static IEnumerable<FieldInfo> SerializedFields(Type type)
+        /// <summary>The serialized fields of the project's classes; with <paramref name="engineFields"/> an engine component's too.</summary>
+        private static IEnumerable<FieldInfo> SerializedFields(Type type, bool engineFields = false)
         {
-            for (var t = type; t != null && t.Assembly != typeof(Object).Assembly && t != typeof(object); t = t.BaseType)
+            for (var t = type; t != null && (engineFields || t.Assembly != typeof(Object).Assembly) && t != typeof(object); t = t.BaseType)
                 foreach (var field in t.GetFields(FieldFlags))
                     if (!field.IsNotSerialized && !field.IsLiteral && !field.IsInitOnly && !typeof(Delegate).IsAssignableFrom(field.FieldType)
                         && (field.IsPublic || field.IsDefined(typeof(SerializeField), true)))
@@ -291,7 +292,7 @@ namespace UnityEngine
         private static void Fill(object target, JsonElement json)
         {
             if (json.ValueKind != JsonValueKind.Object) return;
-            foreach (var field in SerializedFields(target.GetType()))
+            foreach (var field in SerializedFields(target.GetType(), true))
                 if (json.TryGetProperty(field.Name, out var value))
                     field.SetValue(target, Convert(value, field.FieldType));
             (target as ISerializationCallbackReceiver)?.OnAfterDeserialize();
@@ -310,9 +311,11 @@ namespace UnityEngine
                 return System.Convert.ChangeType(json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText(), type,
                     System.Globalization.CultureInfo.InvariantCulture);
             if (typeof(Object).IsAssignableFrom(type) && s_Describing != null && json.ValueKind == JsonValueKind.String
-                && (json.GetString() == "." || json.GetString().StartsWith("./", StringComparison.Ordinal)))
+                && (json.GetString() == "." || json.GetString().StartsWith("./", StringComparison.Ordinal) || json.GetString().StartsWith("../", StringComparison.Ordinal)))
             {
-                var child = json.GetString() == "." ? s_Describing.transform : s_Describing.transform.Find(json.GetString().Substring(2));
+                var child = json.GetString() == "." ? s_Describing.transform
+                    : json.GetString().StartsWith("../", StringComparison.Ordinal) ? s_Describing.transform.parent?.Find(json.GetString().Substring(3))
+                    : s_Describing.transform.Find(json.GetString().Substring(2));
                 return child == null ? null : type == typeof(GameObject) ? child.gameObject : (object)child.GetComponent(type);
             }
             if (typeof(Object).IsAssignableFrom(type)) return json.ValueKind == JsonValueKind.String ? Load(json.GetString(), type) : null;

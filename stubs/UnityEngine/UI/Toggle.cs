@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI.Toggle: an on/off control: a click flips isOn and invokes onValueChanged.
+// Stand-in for UnityEngine.UI.Toggle: an on/off control: a click flips isOn and invokes onValueChanged; in a ToggleGroup
+// (m_Group, which a description names) switching it on switches the group's others off.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -13,6 +14,8 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         private bool m_IsOn;
+
+        [SerializeField] private ToggleGroup m_Group;
 
         public bool isOn
         {
@@ -35,6 +38,17 @@ namespace UnityEngine.UI
             InternalToggle();
         }
 
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            if (m_Group != null) m_Group.RegisterToggle(this);
+        }
+
+        protected virtual void OnDisable()
+        {
+            if (m_Group != null) m_Group.UnregisterToggle(this);
+        }
+
         private void InternalToggle()
         {
             if (!IsActive() || !IsInteractable()) return;
@@ -45,6 +59,13 @@ namespace UnityEngine.UI
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
+            if (m_Group != null && m_Group.isActiveAndEnabled && IsActive()
+                && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+            {
+                m_IsOn = true;
+                m_Group.NotifyToggleOn(this, sendCallback);
+            }
+
             if (sendCallback) onValueChanged.Invoke(m_IsOn);
         }
     }
