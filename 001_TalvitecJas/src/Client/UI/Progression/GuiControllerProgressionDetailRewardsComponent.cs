@@ -56,7 +56,8 @@ namespace Talvitec.Jas.Client.UI.Progression
         /// </summary>
         public void Sync(string tab, RewardsContainer rewardsContainer, int level, bool received)
         {
-            _levelComponent.Text.Value = level.ToString();
+            // Shown as the other screens show levels (LevelView: one above the entry's level).
+            _levelComponent.Text.Value = (level + 1).ToString();
 
             // Clearing first drops the previous level's cards. Without it, adding "mainReward_0"
             // again would throw on a duplicate key.

@@ -124,9 +124,9 @@ namespace Talvitec.Jas.Client.UI.Progression
 		{
 			Level = level;
 
-			// The level label is the plain number, not a translation. For example, level 7 shows
-			// "7".
-			var levelTranslateKey = Level.ToString();
+			// The level label is the plain number, not a translation, shown as the other screens
+			// show levels (LevelView: one above the entry's level). For example, level 7 shows "8".
+			var levelTranslateKey = (Level + 1).ToString();
 			_levelComponent.Text.Value = levelTranslateKey;
 
 			var nameDescription =
