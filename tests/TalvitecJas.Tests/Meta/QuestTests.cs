@@ -2,6 +2,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Talvitec.Jas.Client.LockedContentService;
 using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Meta.Model.Quests;
@@ -37,6 +38,31 @@ namespace TalvitecJas.Tests.Meta
             var player = await client.PlayerManager.ExecuteCommand(new ClaimQuestRewardCommand { QuestId = questId });
 
             Assert.Equal(QuestState.Collected, player.QuestsManager.GetQuest(questId).State);
+        }
+
+        /// <summary>
+        /// M5: the shipped win quest counts a battle through its Lua counter over the player's own game
+        /// statistic (the saved result of a battle, as the battle server sends it): a lost battle
+        /// leaves it at 0, a won one completes it.
+        /// </summary>
+        [Fact]
+        public async Task WinQuestCountsOnlyAWonBattle()
+        {
+            var client = await MetaClient.SignIn();
+            // The first operation brings the daily bag up to now; the win quest is granted unless it drew it.
+            await client.PlayerManager.ExecuteCommand(new SetBattlesCountCommand { BattlesCount = 0 });
+            if (client.PlayerManager.PlayerState.QuestsManager.GetQuest("q_win").State != QuestState.Active)
+                await client.PlayerManager.ExecuteCommand(new GrantQuestCheatCommand("q_win"));
+            Task<JasPlayer> Battle(bool won) => client.PlayerManager.ExecuteCommand(new SaveGameResultCommand(new[]
+            {
+                new QuestStatisticModel { playerId = client.PlayerManager.PlayerState.Id.Value, isWinner = won },
+            }));
+
+            var lost = (await Battle(won: false)).QuestsManager.GetQuest("q_win");
+            Assert.Equal((QuestState.Active, 0), (lost.State, lost.CounterValue));
+
+            var won = (await Battle(won: true)).QuestsManager.GetQuest("q_win");
+            Assert.Equal(QuestState.CanCollect, won.State);
         }
 
         /// <summary>
