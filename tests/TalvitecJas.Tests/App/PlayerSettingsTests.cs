@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Threading.Tasks;
 using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
+using Talvitec.Jas.Client.Settings;
 using TalvitecJas.Tests.Lobby;
 using TMPro;
 using UnityEngine;
@@ -23,7 +25,8 @@ namespace TalvitecJas.Tests.App
 
         /// <summary>
         /// C19: the lobby's settings button opens the settings screen; its sliders keep the volume,
-        /// which reaches Wwise's master volume, and the sensitivity; reset restores the defaults.
+        /// which reaches Wwise's master volume, and the sensitivity, its quality toggles set the quality
+        /// one at a time; reset restores the defaults.
         /// </summary>
         [Fact]
         public async Task SettingsScreenKeepsVolumeAndSensitivityAndResetRestoresThem()
@@ -39,6 +42,11 @@ namespace TalvitecJas.Tests.App
             Assert.Equal(0.4f, settings.SoundVolume);
             Assert.Equal(40f, AkSoundEngine.GetRTPCValue("Master_Volume"), 3);
             Assert.Equal(0.5f, settings.Sensitivity);
+            // The quality toggles are one toggle group: the one switched on sets the quality, the others go off.
+            app.Click("GuiScreenSettingsMobile(Clone)", "qualityHigh");
+            Assert.Equal(GameQualityManager.QualityHigh, GameQualityManager.GetQualityLevel());
+            Assert.Equal(new[] { false, false, true },
+                new[] { "qualityLow", "qualityMid", "qualityHigh" }.Select(name => screen.Find(name).GetComponent<Toggle>().isOn));
 
             app.Click("GuiScreenSettingsMobile(Clone)", "resetButton");
 

@@ -65,6 +65,25 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
+        /// C21: the first battle shows the tutorial's tasks screen; left by the leave button and its dialog's leave
+        /// button, the battle closes it, and the lobby main screen shows without it.
+        /// </summary>
+        [Fact]
+        public async Task LeftBattleClosesItsTutorialTasksScreen()
+        {
+            var (app, _, _) = await SpawnInFirstBattle();
+            using var _ = app;
+            await app.Frames(() => GameObject.Find("GuiTutorialTasksScreen_Mobile(Clone)") != null && GameObject.Find("GuiCommonControlScreen(Clone)") != null);
+
+            app.Click("GuiCommonControlScreen(Clone)", "leaveButton");
+            await app.Frames(() => GameObject.Find("GuiLeaveWarningDialog(Clone)") != null);
+            app.Click("GuiLeaveWarningDialog(Clone)", "button1");
+            await app.Frames(() => GameObject.Find("GuiMainScreen_Mobile(Clone)") != null);
+
+            Assert.Null(GameObject.Find("GuiTutorialTasksScreen_Mobile(Clone)"));
+        }
+
+        /// <summary>
         /// C25: with time run fast from the console, the first battle ends by time, its result is saved on the meta
         /// server, the results screen shows and its button leads back to the lobby main screen.
         /// </summary>

@@ -14,6 +14,9 @@ using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Extensions;
 using Talvitec.Jas.Meta.Model.Progressions;
 using Talvitec.Jas.Meta.Model.Rewards;
+using TalvitecJas.Tests.Lobby;
+using TMPro;
+using UnityEngine;
 using Xunit;
 
 namespace TalvitecJas.Tests.Meta
@@ -58,6 +61,25 @@ namespace TalvitecJas.Tests.Meta
             Assert.Equal(new[] { $"{faction.Name} {level}", $"account {player.Level}" }, screens.Shown);
             Assert.Equal(level, player[faction].LastViewedLevelUp);
             Assert.Equal(player.Level, player.LastViewedLevelUp);
+        }
+
+        /// <summary>
+        /// C14: the progression screen numbers its reward cells as the account's tab numbers the
+        /// account's level, so the next reward, the one selected, is one level above the tab's.
+        /// </summary>
+        [Fact]
+        public async Task ProgressionScreensNextRewardIsOneLevelAboveTheAccounts()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            app.Click("GuiMainScreen_Mobile(Clone)", "accountProgressionRoot/AccountProgressionWidgetBastion(Clone)/button");
+            await app.Frames(() => GameObject.Find("GuiProgressionScreenMobile(Clone)")?.transform.Find("rewardsScrollWidget/items")?.childCount > 0);
+            var screen = GameObject.Find("GuiProgressionScreenMobile(Clone)").transform;
+            string Text(Transform view, string path) => view.Find(path).GetComponent<TMP_Text>().text;
+
+            var next = screen.Find("rewardsScrollWidget/items").Cast<Transform>().Single(cell => Text(cell, "button/state") == "selected");
+            var account = int.Parse(Text(screen, "accountFactionTabs/tabs/AccountFactionProgressionWidget_Account(Clone)/level"));
+            Assert.Equal((account + 1).ToString(), Text(next, "levelLabel"));
+            Assert.Equal(Text(next, "levelLabel"), Text(screen, "detailRewardsWidget/level"));
         }
 
         /// <summary>
