@@ -216,7 +216,8 @@ namespace UnityEngine
         /// A blank GameObject asset with the requested component and, when a prefab description ships
         /// (PATH.prefab.json: {"components": ["Full.Type.Name" or {"type": "Full.Type.Name", field: value}, ...],
         /// "children": [{"name": "child", "components": [...], "children": [...]}, ...]}, and where an object of a
-        /// 3D view or scene is placed, sized or layered: "position": {"x": .., "y": .., "z": ..}, "scale": {..}, "layer": N), what
+        /// 3D view or scene is placed, turned, sized or layered: "position": {"x": .., "y": .., "z": ..}, "rotation": {..} (Euler
+        /// angles), "scale": {..}, "layer": N), what
         /// it describes.
         /// </summary>
         private static GameObject Placeholder(string name, Type componentType, string prefabFile)
@@ -240,6 +241,7 @@ namespace UnityEngine
         private static void Describe(GameObject go, JsonElement description, string prefabFile)
         {
             if (description.TryGetProperty("position", out var position)) go.transform.localPosition = (Vector3)Convert(position, typeof(Vector3));
+            if (description.TryGetProperty("rotation", out var rotation)) go.transform.localEulerAngles = (Vector3)Convert(rotation, typeof(Vector3));
             if (description.TryGetProperty("scale", out var scale)) go.transform.localScale = (Vector3)Convert(scale, typeof(Vector3));
             if (description.TryGetProperty("layer", out var layer)) go.layer = layer.GetInt32();
             if (description.TryGetProperty("children", out var children))

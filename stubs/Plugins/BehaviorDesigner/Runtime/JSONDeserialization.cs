@@ -1,8 +1,8 @@
 // Stand-in for Behavior Designer's BehaviorDesigner.Runtime.JSONDeserialization: builds the task tree that a behavior
 // keeps serialized with its object. The tree is JSON: {"type": "Full.Task.Type", field: value, ..., "children": [...]};
 // a field takes its task's serialized value (a shared variable its value, or {"name": N} the behavior's variable N; an
-// object field "./child/path" below the behavior's object or "." the object itself), and a parent task's children follow
-// in order.
+// object field "./child/path" below the behavior's object or "." the object itself; a struct {field: value, ...}), and a
+// parent task's children follow in order.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -102,6 +102,21 @@ namespace BehaviorDesigner.Runtime
             if (type.IsEnum)
             {
                 return Enum.Parse(type, json.GetString(), true);
+            }
+
+            if (type.IsValueType && json.ValueKind == JsonValueKind.Object)
+            {
+                // A serialized struct (a condition case): its fields as named, the others left at their defaults.
+                var value = Activator.CreateInstance(type);
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    if (json.TryGetProperty(field.Name, out var fieldValue))
+                    {
+                        field.SetValue(value, Convert(fieldValue, field.FieldType, owner));
+                    }
+                }
+
+                return value;
             }
 
             if (type == typeof(string))
