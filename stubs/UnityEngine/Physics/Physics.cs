@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Physics: the physics scene's queries and settings. No physics engine is rebuilt: a ray or sphere
-// cast into several hits is answered against the bounds of the enabled colliders that active objects on the masked layers
-// hold, nearest first (a sphere that overlaps a collider at the start hits it at distance zero with a zero point, a ray that
-// starts inside one misses it), every other query finds no hit; the settings are plain state.
+// cast into several hits and a line cast are answered against the bounds of the enabled colliders that active objects on
+// the masked layers hold, nearest first (a sphere that overlaps a collider at the start hits it at distance zero with a zero
+// point, a ray that starts inside one misses it), every other query finds no hit; the settings are plain state.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -98,12 +98,16 @@ namespace UnityEngine
         public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Cast(new Ray(origin, direction), 0f, results, maxDistance, layerMask);
 
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => false;
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+            => Linecast(start, end, out _, layerMask, queryTriggerInteraction);
 
+        /// <summary>The nearest hit of the ray from start, no farther than end.</summary>
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
-            hitInfo = default;
-            return false;
+            var results = new RaycastHit[1];
+            var found = Cast(new Ray(start, end - start), 0f, results, Vector3.Distance(start, end), layerMask) > 0;
+            hitInfo = results[0];
+            return found;
         }
 
         public static int SphereCastNonAlloc(Ray ray, float radius, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)

@@ -4,6 +4,7 @@ using Talvitec.Jas.Meta.Model.Config;
 using Talvitec.Jas.Meta.Model.Utils;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
@@ -73,6 +74,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server
             }
 
             var character = result.GetRight();
+            // The bot takes the default controller, as a bot spawned for its drop team takes its own.
+            character.Entity.AddAiAssignBehaviour(Maybe<string>.None);
+            character.Entity.AddReplication<AiAssignBehaviourComponent>(ReplicationKind.Public);
 
             if (request.CharacterPosition.TryGet(out var position))
                 character.Entity.ReplacePosition(position.ToUnity());
