@@ -63,7 +63,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation
 			var matchedPlayers = new List<MatchedPlayer>();
 			var matchedPlayerData = new MatchedPlayerData(new Bundle())
 			{
-				PlayerName = playerId.Value,
+				PlayerName = playerState.Name,
 				PlayerTeam = "a"
 			};
 

@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 using Talvitec.Jas.Meta.Model.Config;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
@@ -23,6 +24,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Invisibility
             // client init system reads this server copy.
             blueprint.invisibilityAbility.CopyTo(ability);
             ability.AddReplication<InvisibilityAbilityComponent>(ReplicationKind.Public);
+            // The cooldown copied from the blueprint goes to the clients too, which take it over their own.
+            ability.AddReplication<CooldownDescriptionComponent>(ReplicationKind.Public);
         }
     }
 }
