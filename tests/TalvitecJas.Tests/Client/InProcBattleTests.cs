@@ -26,7 +26,7 @@ namespace TalvitecJas.Tests.Client
         /// spawn button the player presses; the client's contexts as the battle's console context holds them, and the
         /// room's as the in-process connection that GameContainer made holds its room.
         /// </summary>
-        private static async Task<(LobbyApp, Contexts Client, Contexts Room)> SpawnInFirstBattle()
+        internal static async Task<(LobbyApp, Contexts Client, Contexts Room)> SpawnInFirstBattle()
         {
             var app = await LobbyApp.StartToLobby();
             app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");
@@ -50,6 +50,7 @@ namespace TalvitecJas.Tests.Client
             var onServer = room.server.GetEntityWithSrvPlayerIdentity(new PlayerId(app.PlayerManager.PlayerState.Id.Value));
             await app.Frames(() => client.server.GetEntityWithActor(onServer.actor.ActorId) is { hasSpawnedCharacter: true });
             Assert.True(client.server.GetEntityWithActor(onServer.actor.ActorId).isOnline);
+            Assert.Equal(app.PlayerManager.PlayerState.Name, onServer.playerName.name);
             Assert.Contains(client.server.GetEntities(), e => e.isDropTeam);
 
             app.Drag("GuiMobileInputScreen(Clone)", "joystick", new Vector2(0, 50));
@@ -62,6 +63,9 @@ namespace TalvitecJas.Tests.Client
             var bots = Bots();
             Assert.True(DebugConsole.TypeLine("Game.Bot.CreateNear 1 Enemy"));
             await app.Frames(() => Bots() > bots);
+            // The console's bot takes a controller as the drop team's bots do.
+            var bot = room.server.GetEntities().Where(e => e.hasActor && e.hasBot).OrderBy(e => e.actor.ActorId.Value).Last();
+            await app.Frames(() => client.client.GetEntityWithEntityIdentity(bot.spawnedCharacter.CharacterId) is { hasAiBehaviour: true });
         }
 
         /// <summary>

@@ -1,0 +1,59 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Opencoding.Console;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
+using UnityEngine;
+using Xunit;
+
+namespace TalvitecJas.Tests.Client
+{
+    [Collection("Unity engine state")]
+    public class BattleFightTests
+    {
+        /// <summary>
+        /// C23, C24: in the first battle the bots of each team hurt the other team's characters, and the HUD's HP bar
+        /// shows the player's health as the room keeps it.
+        /// </summary>
+        [Fact]
+        public async Task BotsOfBothTeamsHurtTheirEnemiesAndTheHudShowsThePlayersHealth()
+        {
+            var (app, client, room) = await InProcBattleTests.SpawnInFirstBattle();
+            using var _ = app;
+            bool Hurt(Team team) => room.server.GetEntities().Any(e => e.hasCharacter && e.hasMaxHealth && e.team.value == team && e.health.value < e.maxHealth.value);
+            await app.Frames(() => Hurt(Team.A) && Hurt(Team.B));
+
+            var actor = client.server.GetEntityWithActor(client.client.localPlayer.Id);
+            var health = client.server.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId).health.value;
+            Assert.Equal(health.ToString(), GameObject.Find("GuiHpBarsPanel(Clone)").transform.Find("hpBar/hpText").GetComponent<TMPro.TMP_Text>().text);
+        }
+
+        /// <summary>
+        /// C23, C24: the player who walks onto the map's beacon takes it for the team, whose score on the HUD's top
+        /// panel then counts up.
+        /// </summary>
+        [Fact]
+        public async Task HoldingTheBeaconCountsTheTeamsScore()
+        {
+            var (app, client, room) = await InProcBattleTests.SpawnInFirstBattle();
+            using var _ = app;
+            var actor = room.server.GetEntityWithActor(client.client.localPlayer.Id);
+            await app.Frames(() => actor.hasSpawnedCharacter);
+            var character = room.server.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId);
+            app.Drag("GuiMobileInputScreen(Clone)", "joystick", new Vector2(0, 50));
+            await app.Frames(() => character.position.value.magnitude < 6f);
+            app.Drag("GuiMobileInputScreen(Clone)", "joystick");
+            try
+            {
+                Assert.True(DebugConsole.TypeLine("Game.TimeScale 50"));
+                await app.Frames(() => GameObject.Find("GuiCapturePointTopPanelScreen(Clone)").GetComponentsInChildren<TMPro.TMP_Text>()
+                    .Any(label => int.TryParse(label.text, out var score) && score > 0));
+            }
+            finally
+            {
+                TimeScale.Value = 1f;
+            }
+        }
+    }
+}
