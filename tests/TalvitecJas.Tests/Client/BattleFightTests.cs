@@ -41,6 +41,8 @@ namespace TalvitecJas.Tests.Client
             var actor = room.server.GetEntityWithActor(client.client.localPlayer.Id);
             await app.Frames(() => actor.hasSpawnedCharacter);
             var character = room.server.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId);
+            // No bot shoots the player down on its way.
+            character.isInvulnerable = true;
             app.Drag("GuiMobileInputScreen(Clone)", "joystick", new Vector2(0, 50));
             await app.Frames(() => character.position.value.magnitude < 6f);
             app.Drag("GuiMobileInputScreen(Clone)", "joystick");
