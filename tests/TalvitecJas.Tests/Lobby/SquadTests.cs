@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Talvitec.Jas.Client;
+using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Shared.MatchMaking.Squads;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Xunit;
@@ -81,10 +82,14 @@ namespace TalvitecJas.Tests.Lobby
             await app.Frames(() => squad.Version > behind);
         }
 
-        /// <summary>The friend's squad invite arrives with the friend's name, and the player joins that squad.</summary>
+        /// <summary>
+        /// The friend's squad invite arrives with the friend's name, and the player joins that squad. The player is first
+        /// placed in a league division: until then squads are locked and the lobby declines every invite at once.
+        /// </summary>
         private async Task<(ISquadManager, Squad)> JoinFriendsSquad(LobbyApp app)
         {
             var squads = app.Di.Resolve<ISquadManager>();
+            await app.Run(app.PlayerManager.ExecuteCommand(new LeaguesApplyMarksCheatCommand { MarksCount = 2 }));
             app.Transport.SetExternalPlayerPublicProfile(_friend, "Friend", true, new Bundle());
             app.Transport.LobbyExternalApi.Create(_friend, new Bundle(), new Bundle(), 3);
             app.Transport.LobbyExternalApi.InvitePlayer(_friend, app.PlayerManager.PlayerState.Id);
