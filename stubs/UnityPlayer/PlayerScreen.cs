@@ -1,10 +1,12 @@
 // Stands in for the screen and the touch/keyboard input of the Unity player: prints the active UI as lines of object
 // paths with their views, texts, buttons, input fields, sliders and dropdowns, and clicks a button, touches and drags (a
-// joystick, a held button) or types into a field found by path; holds and releases keys and mouse buttons.
+// joystick, a held button) or types into a field found by path; holds and releases keys and mouse buttons; a dialog that
+// blocks the screen takes the taps on what lies behind it.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Talvitec.Jas.Client.Core.GUI;
 using Talvitec.Jas.Client.Core.GUI.System.BaseView;
 using TMPro;
 using UnityEngine;
@@ -40,6 +42,8 @@ namespace UnityPlayer
         public static void Click(string path)
         {
             var go = Find(path);
+            if (BehindInputBlocker(go))
+                throw new InvalidOperationException($"'{path}' is behind a dialog that blocks the screen: the tap goes to the dialog's input blocker");
             if (ExecuteEvents.Execute<IPointerClickHandler>(go, new PointerEventData(EventSystem.current), (h, d) => h.OnPointerClick((PointerEventData)d)))
                 return;
             if (!(go.transform is RectTransform))
@@ -168,6 +172,23 @@ namespace UnityPlayer
             }
 
             return marks;
+        }
+
+        /// <summary>
+        /// True where a dialog that blocks the screen covers the object: the input blocker (which the GUI puts just behind
+        /// that dialog) is drawn over every object before it in the hierarchy and takes the tap, as its image does in Unity.
+        /// </summary>
+        private static bool BehindInputBlocker(GameObject go)
+        {
+            var blocker = UnityEngine.Object.FindObjectOfType<UguiGameObjectReferences>()?._inputBloker;
+            if (blocker == null || !blocker.gameObject.activeInHierarchy) return false;
+            foreach (var (_, item) in ActiveObjects())
+            {
+                if (item == blocker.gameObject) return false;
+                if (item == go) return true;
+            }
+
+            return false;
         }
 
         /// <summary>A PATH ending in #N names the N-th (from 0) of the objects at that path, e.g. of a list's items.</summary>
