@@ -124,8 +124,9 @@ namespace TalvitecJas.Tests.Client
 
         /// <summary>
         /// C24 with PC controls (a battle without the environment's overridePcControls, as the direct start's, C35): the
-        /// camera takes the PC settings, no mobile input screen shows, and the held W key and left mouse button, as the
-        /// player holds them, drive and fire the room's actor.
+        /// camera takes the PC settings and watches the character, whose aim it is, no mobile input screen shows, the
+        /// mouse turns the view, and the held W key and left mouse button, as the player holds them, drive and fire the
+        /// room's actor.
         /// </summary>
         [Fact]
         public async Task PcControlsTakeTheCameraSettingsAndHeldKeysDriveAndFire()
@@ -140,6 +141,12 @@ namespace TalvitecJas.Tests.Client
                 await app.Frames(() => client.server.GetEntityWithActor(onServer.actor.ActorId) is { hasSpawnedCharacter: true });
                 Assert.Null(GameObject.Find("GuiMobileInputScreen(Clone)"));
                 Assert.Equal(3f, ((CameraEnvironment)Field(client.client.camera.Camera, "cameraEnvironment")).Model.SensitivityHorizontal);
+                var camera = client.client.camera.Camera.Camera.transform;
+                await app.Frames(() => client.client.GetEntityWithEntityIdentity(client.server.GetEntityWithActor(onServer.actor.ActorId).spawnedCharacter.CharacterId) is { hasSight: true } character
+                                       && character.sight.transform == camera);
+                var yaw = camera.eulerAngles.y;
+                Input.MoveMouse(new Vector2(100f, 0f));
+                await app.Frames(() => Mathf.Abs(Mathf.DeltaAngle(camera.eulerAngles.y, yaw)) > 20f);
 
                 Input.SetKey(KeyCode.W, true);
                 Input.SetKey(KeyCode.Mouse0, true);
