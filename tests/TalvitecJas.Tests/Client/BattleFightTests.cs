@@ -13,8 +13,8 @@ namespace TalvitecJas.Tests.Client
     public class BattleFightTests
     {
         /// <summary>
-        /// C23, C24: in the first battle the bots of each team hurt the other team's characters, and the HUD's HP bar
-        /// shows the player's health as the room keeps it.
+        /// C23, C24: in the first battle the bots of each team hurt the other team's characters, the HUD's HP bar
+        /// shows the player's health as the room keeps it, and its target widget the health of the enemy in sight.
         /// </summary>
         [Fact]
         public async Task BotsOfBothTeamsHurtTheirEnemiesAndTheHudShowsThePlayersHealth()
@@ -27,6 +27,12 @@ namespace TalvitecJas.Tests.Client
             var actor = client.server.GetEntityWithActor(client.client.localPlayer.Id);
             var health = client.server.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId).health.value;
             Assert.Equal(health.ToString(), GameObject.Find("GuiHpBarsPanel(Clone)").transform.Find("hpBar/hpText").GetComponent<TMPro.TMP_Text>().text);
+
+            // The enemy in the character's sight becomes its aim target, whose health the HUD's target widget shows.
+            var character = client.client.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId);
+            var targetHp = GameObject.Find("GuiHudScreen(Clone)").transform.Find("onScreenTargetInfoWidget/target/hpBar/hpText");
+            await app.Frames(() => character.hasAimTarget && targetHp.gameObject.activeInHierarchy
+                && targetHp.GetComponent<TMPro.TMP_Text>().text == client.server.GetEntityWithEntityIdentity(character.aimTarget.id).health.value.ToString());
         }
 
         /// <summary>
