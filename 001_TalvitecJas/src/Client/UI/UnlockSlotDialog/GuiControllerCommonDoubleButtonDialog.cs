@@ -8,8 +8,8 @@ using Talvitec.Jas.Meta.Model;
 namespace Talvitec.Jas.Client.UI.UnlockSlotDialog
 {
     /// <summary>
-    /// Generic dialog with two action buttons and a close. The caller sets the texts and listens to
-    /// the three events.
+    /// Generic dialog with two action buttons and a close. Its texts are the view's own localized
+    /// labels; the caller listens to the three events.
     /// </summary>
     public class GuiControllerCommonDoubleButtonDialog : GuiControllerShooterBase<ModelsComponentContainer>
     {
