@@ -1,4 +1,7 @@
-// Stand-in for UnityEngine.EventSystems.ExecuteEvents: sends a UI event to the handlers on a GameObject (active and enabled ones only).
+// Stand-in for UnityEngine.EventSystems.ExecuteEvents: sends a UI event to the handlers on a GameObject (active and enabled ones only);
+// a handler's exception is logged and the others still run.
+using System;
+
 namespace UnityEngine.EventSystems
 {
     public static class ExecuteEvents
@@ -14,7 +17,15 @@ namespace UnityEngine.EventSystems
             {
                 if (component is T handler && (!(component is Behaviour behaviour) || behaviour.isActiveAndEnabled))
                 {
-                    functor(handler, eventData);
+                    try
+                    {
+                        functor(handler, eventData);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
+
                     handled = true;
                 }
             }
