@@ -10,8 +10,8 @@ namespace UnityEngine.UI
         {
         }
 
-        private float m_MinValue;
-        private float m_MaxValue = 1f;
+        [SerializeField] private float m_MinValue;
+        [SerializeField] private float m_MaxValue = 1f;
         private float m_Value;
         private SliderEvent m_OnValueChanged = new SliderEvent();
 
