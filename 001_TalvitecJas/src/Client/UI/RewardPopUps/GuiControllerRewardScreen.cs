@@ -71,6 +71,7 @@ namespace Talvitec.Jas.Client.UI.RewardPopUps {
             _header = ViewModel.Text("header");
             _rewardOrigin = ViewModel.Text("rewardOrigin");
             _header.Text.Value = localization.GetTranslate("general_rewards_title");
+            _rewardOrigin.Text.Value = localization.GetTranslate("rewards_screen_reward_origin");
             _isAccountLevelUp = ViewModel.Bool("isAccountLevelUp");
             _viewsContainer = ViewModel.Container("rewardsContainer");
             _progress = ViewModel.Float("progress");
