@@ -93,5 +93,29 @@ namespace TalvitecJas.Tests.Meta
                 .Single(view => view.Find("description").GetComponent<TMP_Text>().text == app.Di.Resolve<ILocalizationManager>().GetTranslate(questId));
             Assert.Equal("0/1", quest.Find("counter").GetComponent<TMP_Text>().text);
         }
+
+        /// <summary>
+        /// C13: a completed quest claimed on the quests screen shows its rewards pop-up, whose origin line (a quest's
+        /// pop-up is given none, unlike the calendar's) shows the pop-up's default.
+        /// </summary>
+        [Fact]
+        public async Task ClaimedQuestsRewardsPopUpShowsItsOriginLine()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            app.Di.Resolve<ITutorialLockedContentManager>().Unlock(LockableContent.Factions);
+            var player = await app.Run(app.PlayerManager.ExecuteCommand(new SetBattlesCountCommand { BattlesCount = 0 }));
+            var drawn = player.QuestsManager.Quests.All().First(item => item.State == QuestState.Active).Description.Id;
+            await app.Run(app.PlayerManager.ExecuteCommand(new CompleteQuestCheatCommand(drawn)));
+
+            app.Click("questsWidget", "button");
+            await app.Frames(() => GameObject.Find("GuiQuestsScreen(Clone)") != null);
+            app.Click("GuiQuestsScreen(Clone)", "tabs/generalTab/button");
+            await app.Frames(() => GameObject.Find("GuiQuestsScreen(Clone)").transform.Find("completedPart/questsContainer/GuiQuestView(Clone)") != null);
+            app.Click("GuiQuestsScreen(Clone)", "completedPart/questsContainer/GuiQuestView(Clone)/claimButton");
+            await app.Frames(() => GameObject.Find("GuiPopUp_Rewards(Clone)") != null);
+
+            Assert.Equal(app.Di.Resolve<ILocalizationManager>().GetTranslate("rewards_screen_reward_origin"),
+                GameObject.Find("GuiPopUp_Rewards(Clone)").transform.Find("rewardOrigin").GetComponent<TMP_Text>().text);
+        }
     }
 }
