@@ -1,6 +1,7 @@
 // Stand-in for Unity's Instantiate: a deep copy through what Unity serializes. A GameObject is copied with its children and
 // components; each serialized field is copied (public or [SerializeField] fields of the project's scripts, all fields of the
-// engine's own components), references into the copied hierarchy point at the copies, others stay. The copies join the scene
+// engine's own components), references into the copied hierarchy point at the copies, others stay; a copied serializable
+// class is told after it is read back (OnAfterDeserialize), as Unity's deserializer tells it. The copies join the scene
 // only once complete, so Awake sees every field set.
 using System;
 using System.Collections;
@@ -172,6 +173,7 @@ namespace UnityEngine.LowLevel
             var result = Create(type);
             map[value] = result;
             CopyFields(value, result, map, depth + 1);
+            (result as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return result;
         }
     }

@@ -47,6 +47,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPoin
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.ResetBeaconsGlobalEvent;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Rpc;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon;
@@ -596,10 +597,11 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new ProjectileClientCheckHitScansSystem(contexts, _hitScansService));
             executionPipeline.Add(new ClientCheckAoeScansSystem(contexts));
             executionPipeline.Add(new ProjectileClientUpdateRotationSystem(contexts, _timeService));
-            executionPipeline.Add(new HitProcessAndDestroyClientSystem(contexts));
             executionPipeline.Add(new HitClientVisualizeSystem(contexts, effectIdFactory));
             executionPipeline.Add(new HitActionSystem(contexts));
             executionPipeline.Add(new HitSoundSystem(contexts, _timeService));
+            // Last of the hit systems: it destroys the frame's hits once they were shown and heard.
+            executionPipeline.Add(new HitProcessAndDestroyClientSystem(contexts));
             executionPipeline.Add(new ClientRemoveObsoleteHitsSystem(contexts, _timeService, ObsoleteHitTime));
             executionPipeline.Add(new ClientEffectStateSystem(contexts));
             RegisterDamageZonesFeatures(contexts, playerActorId, executionPipeline);
@@ -624,6 +626,10 @@ namespace Talvitec.Jas.Client.CoreGameplay
             executionPipeline.Add(new ClientUpdateEffectsAsParticleSystem(contexts, effectControllersFactory, effectsCommonData));
             executionPipeline.Add(new VfxClientSystem(contexts, _viewService));
             executionPipeline.Add(new LifeTimeSystem<ClientEntity>(contexts, _timeService));
+            // The views' processes (their sub-views' per-frame calls, the sound trackers among them): before, main, after.
+            executionPipeline.Add(new ProcessExecuteSystem<ClientEntity>(contexts, _timeService, NullPerformanceService.Instance, new ProcessBeforeExecutor<ClientEntity>(), false));
+            executionPipeline.Add(new ProcessExecuteSystem<ClientEntity>(contexts, _timeService, NullPerformanceService.Instance, new ProcessExecutor<ClientEntity>(), false));
+            executionPipeline.Add(new ProcessExecuteSystem<ClientEntity>(contexts, _timeService, NullPerformanceService.Instance, new ProcessAfterExecutor<ClientEntity>(), false));
             executionPipeline.Add(new ScenarioExecuteSystem(contexts, _timeService));
             executionPipeline.Add(new UnregisterSoundTimerSystem(contexts, _soundService, _timeService));
 
