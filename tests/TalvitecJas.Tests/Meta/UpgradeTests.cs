@@ -58,7 +58,7 @@ namespace TalvitecJas.Tests.Meta
         public async Task UpgradeScreenOffersThePerkLevelOnceAPerkIsPicked()
         {
             using var app = await LobbyApp.StartToLobby();
-            var tank = app.PlayerManager.Config().Characters.Values.First(item => item.Progression.Entries.Count > 0);
+            var tank = app.PlayerManager.Config().Characters.Values.First(item => item.Progression.PerksProgressions.Count > 0);
             foreach (var price in tank.Prices.Values)
                 await app.Run(app.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount)));
             var character = (await app.Run(app.PlayerManager.ExecuteCommand(BuyCharacterCommand.Create(tank.Id)))).Characters.Single(item => item.Description.Id == tank.Id);
@@ -73,11 +73,7 @@ namespace TalvitecJas.Tests.Meta
             foreach (var price in description.GetLevelEntry(character.Level + 1).Price)
                 await app.Run(app.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount)));
 
-            app.Click("LobbyMenuControl_Mobile(Clone)", "tabs/HangarTab(Clone)");
-            var frames = 0;
-            await app.Frames(() => GameObject.Find("GuiHangarScreen_Mobile(Clone)") != null && ++frames > 60);
-            PlayerScreen.Click("slotsTitlesRoot/HangarCharacterTitleWidget(Clone)");
-            await app.Frames(() => GameObject.Find("HangarOverviewSelectedCharacterScreen_Mobile(Clone)") != null);
+            await OpenTeamCharacter(app);
             app.Click("HangarOverviewSelectedCharacterScreen_Mobile(Clone)", "upgradeCharacterButton");
             await app.Frames(() => GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)") != null);
             app.Click("UpgradeCharacterScreen_Mobile(Clone)", "upgradeItemWidget/firstPerkInfo/clicked");
@@ -85,11 +81,48 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// A character whose description has upgrade levels, bought in the armory.
+        /// C8 for what a new player owns: the team's rifle opens its upgrade screen from the
+        /// change-weapon screen (UpgradeWeaponState shows the tokens of its view's class), and with
+        /// the next level's prices in the wallet the screen's upgrade button raises it a level.
+        /// </summary>
+        [Fact]
+        public async Task StartingRifleIsUpgradedOnItsUpgradeScreen()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            var player = app.PlayerManager.PlayerState;
+            Assert.True(player.DropTeams.GetSlot(Faction.Bastion, 0).TryGetEquipment(out var characterId));
+            Assert.True(player.Characters.GetCharacter(characterId).TryGetWeaponBySlot(SlotNumber.First, out var weaponId));
+            var rifle = player.Weapons.GetWeapon(weaponId);
+            foreach (var price in rifle.Description.Progression.GetLevelEntry(rifle.Level() + 1).Price)
+                await app.Run(app.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount)));
+
+            await OpenTeamCharacter(app);
+            app.Click("HangarOverviewSelectedCharacterScreen_Mobile(Clone)", "weapons/HangarWeaponItem(Clone)/button");
+            await app.Frames(() => GameObject.Find("HangarChangeWeaponScreen_Mobile(Clone)") != null);
+            app.Click("HangarChangeWeaponScreen_Mobile(Clone)", "upgradeWeaponButton");
+            await app.Frames(() => GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)") != null);
+            app.Click("UpgradeCharacterScreen_Mobile(Clone)", "upgradeItemWidget/upgradeButton");
+            await app.Frames(() => app.PlayerManager.PlayerState.Weapons.GetWeapon(rifle.Id).Level() == 2);
+        }
+
+        /// <summary>
+        /// The hangar's first slot, opened from the lobby menu on its character's overview screen.
+        /// </summary>
+        private static async Task OpenTeamCharacter(LobbyApp app)
+        {
+            app.Click("LobbyMenuControl_Mobile(Clone)", "tabs/HangarTab(Clone)");
+            var frames = 0;
+            await app.Frames(() => GameObject.Find("GuiHangarScreen_Mobile(Clone)") != null && ++frames > 60);
+            PlayerScreen.Click("slotsTitlesRoot/HangarCharacterTitleWidget(Clone)");
+            await app.Frames(() => GameObject.Find("HangarOverviewSelectedCharacterScreen_Mobile(Clone)") != null);
+        }
+
+        /// <summary>
+        /// A character whose description has a perk level, bought in the armory.
         /// </summary>
         private static async Task<Character> BoughtUpgradableCharacter(MetaClient client)
         {
-            var description = client.PlayerManager.Config().Characters.Values.First(item => item.Progression.Entries.Count > 0);
+            var description = client.PlayerManager.Config().Characters.Values.First(item => item.Progression.PerksProgressions.Count > 0);
             foreach (var price in description.Prices.Values)
                 await client.PlayerManager.ExecuteCommand(new GrantCurrencyCheatCommand(price.Currency, price.Amount));
             var player = await client.PlayerManager.ExecuteCommand(BuyCharacterCommand.Create(description.Id));
