@@ -42,7 +42,8 @@ namespace TalvitecJas.Tests.Client
 
         /// <summary>
         /// C24: the player's actor is online in the client's contexts once spawned; the joystick and the fire button,
-        /// touched as the player touches them, move and fire the room's actor; C34: a bot the console asks for spawns in the room.
+        /// touched as the player touches them, move and fire the room's actor; C34: a bot the console asks for spawns in the room
+        /// and fights: facing the player, its shots hit and count as its damage.
         /// </summary>
         [Fact]
         public async Task SpawnedPlayersHudInputReachesTheRoomAndTheConsoleSpawnsABot()
@@ -68,6 +69,7 @@ namespace TalvitecJas.Tests.Client
             // The console's bot takes a controller as the drop team's bots do.
             var bot = room.server.GetEntities().Where(e => e.hasActor && e.hasBot).OrderBy(e => e.actor.ActorId.Value).Last();
             await app.Frames(() => client.client.GetEntityWithEntityIdentity(bot.spawnedCharacter.CharacterId) is { hasAiBehaviour: true });
+            await app.Frames(() => bot.totalDamageStatistic.total > 0);
         }
 
         /// <summary>

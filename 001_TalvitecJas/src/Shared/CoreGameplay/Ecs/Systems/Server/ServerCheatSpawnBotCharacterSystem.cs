@@ -17,6 +17,7 @@ using Talvitec.Jas.Shared.Network.Messages;
 using Talvitec.Jas.Shared.Utils;
 using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
+using UnityEngine;
 using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 
 namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server
@@ -80,6 +81,18 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server
 
             if (request.CharacterPosition.TryGet(out var position))
                 character.Entity.ReplacePosition(position.ToUnity());
+
+            // The console's bot (it has no name; the tutorial's named bots stand as its scenario
+            // places them), when of another team, faces the character of the player who asked for
+            // it, as a drop team's bot faces the other team from its spawn point: no spawn point
+            // gives it a direction, a bot turns only as it moves, and its weapon fires along its body.
+            var requester = Contexts.GetPlayerActor(playerId);
+            if (request.Name.IsNullOrEmpty() && requester.Entity.team.value != botTeam
+                && requester.TryGetSpawnedCharacter(out var target))
+            {
+                var toTarget = target.Entity.position.value - character.Entity.position.value;
+                character.Entity.ReplaceDirection(new Vector3(toTarget.x, 0f, toTarget.z).normalized);
+            }
 
             // A null or empty weapon list requests no weapons.
             if (request.CharacterWeapon == null || request.CharacterWeapon.Count <= 0)
