@@ -83,7 +83,8 @@ namespace TalvitecJas.Tests.Meta
         /// <summary>
         /// C8 for what a new player owns: the team's rifle opens its upgrade screen from the
         /// change-weapon screen (UpgradeWeaponState shows the tokens of its view's class), and with
-        /// the next level's prices in the wallet the screen's upgrade button raises it a level.
+        /// the next level's prices in the wallet the screen's upgrade button raises it a level; its
+        /// stat levels show the stat info and no perk widget.
         /// </summary>
         [Fact]
         public async Task StartingRifleIsUpgradedOnItsUpgradeScreen()
@@ -103,6 +104,9 @@ namespace TalvitecJas.Tests.Meta
             await app.Frames(() => GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)") != null);
             app.Click("UpgradeCharacterScreen_Mobile(Clone)", "upgradeItemWidget/upgradeButton");
             await app.Frames(() => app.PlayerManager.PlayerState.Weapons.GetWeapon(rifle.Id).Level() == 2);
+            var widget = GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)").transform.Find("upgradeItemWidget");
+            Assert.True(widget.Find("statUpInfo").gameObject.activeInHierarchy);
+            Assert.False(widget.Find("firstPerkInfo").gameObject.activeInHierarchy);
         }
 
         /// <summary>
