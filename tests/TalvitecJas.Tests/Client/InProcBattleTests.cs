@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -26,11 +27,13 @@ namespace TalvitecJas.Tests.Client
         /// <summary>
         /// A new player's first battle, from the lobby's battle button through the loading to the spawn screen, whose
         /// spawn button the player presses; the client's contexts as the battle's console context holds them, and the
-        /// room's as the in-process connection that GameContainer made holds its room.
+        /// room's as the in-process connection that GameContainer made holds its room. inLobby runs on the lobby main screen.
         /// </summary>
-        internal static async Task<(LobbyApp, Contexts Client, Contexts Room)> SpawnInFirstBattle()
+        internal static async Task<(LobbyApp, Contexts Client, Contexts Room)> SpawnInFirstBattle(Func<LobbyApp, Task> inLobby = null)
         {
             var app = await LobbyApp.StartToLobby();
+            if (inLobby != null)
+                await inLobby(app);
             app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");
             await app.Frames(() => GameObject.Find("GuiSpawnScreen_Mobile(Clone)")?.transform.Find("buttonSpawn") is { gameObject.activeInHierarchy: true });
             app.Click("GuiSpawnScreen_Mobile(Clone)", "buttonSpawn");
@@ -70,6 +73,32 @@ namespace TalvitecJas.Tests.Client
             var bot = room.server.GetEntities().Where(e => e.hasActor && e.hasBot).OrderBy(e => e.actor.ActorId.Value).Last();
             await app.Frames(() => client.client.GetEntityWithEntityIdentity(bot.spawnedCharacter.CharacterId) is { hasAiBehaviour: true });
             await app.Frames(() => bot.totalDamageStatistic.total > 0);
+        }
+
+        /// <summary>
+        /// C23 with another faction's drop team: Hermit's character, chosen on the main screen, spawns with the battle view
+        /// its config's asset names, and the HUD's HP bar shows its health as the room keeps it.
+        /// </summary>
+        [Fact]
+        public async Task AnotherFactionsDropTeamSpawnsWithItsViewAndHud()
+        {
+            var (app, client, _) = await SpawnInFirstBattle(async lobby =>
+            {
+                lobby.Click("selectedDropTeamVariant", "button");
+                await lobby.Frames(() => GameObject.Find("GuiDropTeamSelectionDialog_Mobile(Clone)") != null);
+                // The current faction's team is listed last, so the first is Hermit's.
+                lobby.Click("GuiDropTeamSelectionDialog_Mobile(Clone)", "dropTeamItems/GuiDropTeamSelectionDialog_Mobile_Variant(Clone)/button");
+                await lobby.Frames(() => GameObject.Find("GuiDropTeamSelectionDialog_Mobile(Clone)") == null);
+            });
+            using var _ = app;
+            ServerEntity Actor() => client.server.GetEntityWithActor(client.client.localPlayer.Id);
+            await app.Frames(() => Actor() is { hasSpawnedCharacter: true } actor
+                                   && client.client.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId) is { hasView: true });
+
+            var character = client.server.GetEntityWithEntityIdentity(Actor().spawnedCharacter.CharacterId);
+            Assert.Equal("hermit_assault", character.character.id.Value);
+            var hpText = GameObject.Find("GuiHpBarsPanel(Clone)").transform.Find("hpBar/hpText").GetComponent<TMPro.TMP_Text>();
+            await app.Frames(() => hpText.text == character.health.value.ToString());
         }
 
         /// <summary>
