@@ -63,6 +63,8 @@ namespace Talvitec.Jas.Client.Core.Components
             _tabControllersList.Remove(tabController);
             ViewModel.Tabs.Tabs.Remove(tabID);
             ViewModel.Tabs.TabsList.Remove(tabController.TabModel);
+            if (ViewModel.Tabs.SelectedTab.Value != null && ViewModel.Tabs.SelectedTab.Value.ID.Value == tabID)
+                ViewModel.Tabs.SelectedTab.Value = null;
         }
 
         public void RemoveAll()
