@@ -54,7 +54,7 @@ namespace Talvitec.Jas.Client.Core.Components
             var loopType = settings.isInfinite
                 ? LoopType.Incremental
                 : LoopType.Restart;
-            _tween = target.DORotate(settings.rotation, settings.duration)
+            _tween = target.DORotate(settings.rotation, settings.duration, RotateMode.FastBeyond360)
                 .SetLoops(loop, loopType);
             if (settings.useEase)
             {
