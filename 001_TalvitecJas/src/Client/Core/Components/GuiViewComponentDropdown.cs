@@ -64,6 +64,7 @@ namespace Talvitec.Jas.Client.Core.Components
             // Clearing first keeps a rebuild from appending a second copy of every option.
             dropdown.ClearOptions();
             dropdown.AddOptions(Model.Options);
+            dropdown.SetValueWithoutNotify(Model.Options.IndexOf(Model.Text.Value));
         }
 
         private void OnItemChanged(object sender, GenericPairEventArgs<int, string> args)
