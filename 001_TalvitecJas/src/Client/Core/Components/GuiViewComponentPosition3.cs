@@ -35,11 +35,13 @@ namespace Talvitec.Jas.Client.Core.Components
 
         private void SetPosition(Vector3 position)
         {
-            // The anchored position is applied first; the local or world assignment below still
-            // runs afterwards.
+            // The anchored position is applied first; when it is used, the local or world
+            // assignment below is skipped.
             if (isAnchoredPosition)
             {
                 target.anchoredPosition3D = position;
+
+                return;
             }
             
             // Local position takes priority; without this flag the vector is treated as a world
