@@ -36,7 +36,10 @@ namespace Talvitec.Jas.Client.Core.Components
         {
             while (true)
             {
-                tiledRectView.CutByRect(target);
+                if (target != null && Model.References.ContainsKey(idReference))
+                {
+                    tiledRectView.CutByRect(target);
+                }
                 yield return null;
             }
         }
