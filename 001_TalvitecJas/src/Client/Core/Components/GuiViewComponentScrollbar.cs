@@ -13,6 +13,10 @@ namespace Talvitec.Jas.Client.Core.Components
 
         protected override void SetValue(float value)
         {
+            if (_scrollbar == null)
+            {
+                _scrollbar = GetComponent<Scrollbar>();
+            }
             _scrollbar.size = value;
         }
     }
