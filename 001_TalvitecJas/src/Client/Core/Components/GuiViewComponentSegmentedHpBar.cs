@@ -45,6 +45,7 @@ namespace Talvitec.Jas.Client.Core.Components
         private float _previousHitSegmentProgress;
 
         private float _deferredColorTimer;
+        private IEnumerator _animationProcess;
 
         /// <summary>
         /// At least one segment, so segment sizes never divide by zero.
@@ -99,13 +100,22 @@ namespace Talvitec.Jas.Client.Core.Components
             if (visualizeHit)
             {
                 // Hit fade and deferred pulse both run only when visualizeHit is set.
-                factory.RegisterIEnumerateProcessor(AnimationProcess());
+                _animationProcess = AnimationProcess();
+                factory.RegisterIEnumerateProcessor(RunWhileCurrent(_animationProcess));
             }
         }
 
         private void HandleAvailableSegmentsChanged(object sender, GenericEventArg<int> args)
         {
             PrepareSegments();
+        }
+
+        private IEnumerator RunWhileCurrent(IEnumerator process)
+        {
+            while (_animationProcess == process && process.MoveNext())
+            {
+                yield return process.Current;
+            }
         }
 
         private IEnumerator AnimationProcess()
@@ -176,6 +186,7 @@ namespace Talvitec.Jas.Client.Core.Components
         protected override void CustomUninit()
         {
             base.CustomUninit();
+            _animationProcess = null;
             Model.Segments.OnValueChanged.RemoveSubscription(HandleChangeSegments);
             Model.Value.OnValueChanged.RemoveSubscription(HandleValueChange);
             Model.DeferredValue.OnValueChanged.RemoveSubscription(HandleDeferredValueChange);
