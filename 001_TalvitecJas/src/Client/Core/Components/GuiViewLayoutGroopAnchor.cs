@@ -38,6 +38,7 @@ namespace Talvitec.Jas.Client.Core.Components
         {
             base.CustomInit();
             Model.Anchor.OnValueChanged.AddSubscription(HandleChange);
+            layoutGroup.childAlignment = Model.Anchor.Value;
         }
 
         protected override void CustomUninit()
