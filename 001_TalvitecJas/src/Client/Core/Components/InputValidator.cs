@@ -36,7 +36,17 @@ namespace Talvitec.Jas.Client.Core.Components
         {
             // The whole text is filtered before inserting, so pasted or leftover disallowed
             // characters are removed too.
+            var removedBeforeCaret = 0;
+            for (int i = 0; i < pos && i < text.Length; i++)
+            {
+                if (AvailableCharacter(text[i]) == false)
+                {
+                    removedBeforeCaret++;
+                }
+            }
+
             ValidateString(ref text);
+            pos -= removedBeforeCaret;
             
             
             if (AvailableCharacter(ch))
