@@ -29,18 +29,20 @@ namespace Talvitec.Jas.Client.Core.Components
                 _animationTrack.Complete += HideGraphic;
             }
 
-            return _animationTrack.IsComplete;
+            bool finished = _animationTrack.IsComplete;
+            if (finished)
+                _animationTrack = null;
+            return finished;
         }
 
         /// <summary>
-        /// This clears the track so the next Tween call starts the animation again.
+        /// This hides the graphic once the animation has completed.
         /// </summary>
         private void HideGraphic(TrackEntry trackEntry)
         {
             skeletonGraphic.gameObject.SetActive(false);
             // Unsubscribing stops the handler from firing again on this entry.
-            _animationTrack.Complete -= HideGraphic;
-            _animationTrack = null;
+            trackEntry.Complete -= HideGraphic;
         }
 
         public override void ApplyImmediately()
