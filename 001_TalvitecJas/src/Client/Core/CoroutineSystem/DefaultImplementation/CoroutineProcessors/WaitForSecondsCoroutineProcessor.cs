@@ -10,6 +10,7 @@ namespace Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.Corouti
     internal class WaitForSecondsCoroutineProcessor : ICoroutineProcessor
     {
         private double _currentTimer;
+        private bool _completeRaised;
         private readonly ITimeProvider _timeProvider;
 
         public event Action<ICoroutineProcessor> OnComplete;
@@ -25,8 +26,11 @@ namespace Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.Corouti
             get
             {
                 // A start value of zero or below counts as complete before any Update.
-                if (_currentTimer <= 0)
+                if (_currentTimer <= 0 && !_completeRaised)
+                {
+                    _completeRaised = true;
                     OnComplete?.Invoke(this);
+                }
 
                 return _currentTimer <= 0;
             }
