@@ -70,7 +70,7 @@ namespace Talvitec.Jas.Client.Core.ErrorsHandling
             _processingQueue = new Queue<Exception>();
             _processors = new List<IExceptionProcessor>();
             _exceptionInProcess = null;
-            _processingGroup = null;
+            _processingGroup = new ErrorProcessingGroup(HandleProcessingFinished);
         }
         
         public event EventHandler<ExceptionEventArgs> OnErrorProcessStarted; 
@@ -112,6 +112,7 @@ namespace Talvitec.Jas.Client.Core.ErrorsHandling
             }
             catch (Exception e)
             {
+                _exceptionInProcess = null;
                 throw new ErrorHandlerProcessorException(e, "Error in processing");
             }
         }
