@@ -165,7 +165,7 @@ namespace Talvitec.Jas.Client.Core.EventsSystem
 
 
         /// <summary>
-        /// Entries match by hash code. Every entry whose hash equals the handler's is removed, and
+        /// Entries match by delegate equality. Every entry equal to the handler is removed, and
         /// each match calls RemoveSubscription once.
         /// </summary>
         public void UnsubscribeEvent<TEventArgs>(IGameEvent<TEventArgs> eventInstance,
@@ -180,7 +180,7 @@ namespace Talvitec.Jas.Client.Core.EventsSystem
                 {
                     Delegate item = list[index];
 
-                    if (handler != null && item.GetHashCode() == handler.GetHashCode())
+                    if (handler != null && handler.Equals(item))
                     {
                         eventInstance.RemoveSubscription(handler);
                         list.RemoveAt(index);
