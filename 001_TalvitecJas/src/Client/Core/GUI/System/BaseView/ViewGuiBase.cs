@@ -213,7 +213,7 @@ namespace Talvitec.Jas.Client.Core.GUI.System.BaseView
 
 		public IGuiView CreateInnerView( GUIWidget widgetPrefab, ViewModelGuiBase model, Transform pivot, GUIViewInitialParams viewInitialParam )
 		{
-			var view = _guiFactory.CreateView( widgetPrefab, this, model, Layer, _initParams, _resourcesContext );
+			var view = _guiFactory.CreateView( widgetPrefab, this, model, Layer, viewInitialParam, _resourcesContext );
 			_innerViews.Add( view );
 			AddChild( view.GetGameObject, pivot );
 			return view;
@@ -235,7 +235,6 @@ namespace Talvitec.Jas.Client.Core.GUI.System.BaseView
 			var view = CreateInnerView<EmptyView, ViewModelGuiBase>( viewDescription, ViewModel );
 			var monoBehaviour = view.GetComponent<TView>();
 			_guiFactory.Inject( monoBehaviour );
-			_innerViews.Add( view );
 			return monoBehaviour;
 		}
 		
@@ -244,7 +243,6 @@ namespace Talvitec.Jas.Client.Core.GUI.System.BaseView
 			var view = CreateInnerView<EmptyView, ViewModelGuiBase>( viewDescription, ViewModel, pivot);
 			var monoBehaviour = view.GetComponent<TView>();
 			_guiFactory.Inject( monoBehaviour );
-			_innerViews.Add( view );
 			return monoBehaviour;
 		}
 
