@@ -21,11 +21,15 @@ namespace Talvitec.Jas.Client.Core.GUI.System
             _references = references;
             _processAggregator = factory.Create();
             
-            // The per-frame process is registered only in the editor. Outside it, this class never
-            // sets the resolution.
+            // The per-frame process is registered only in the editor. Outside it, the resolution is
+            // set once here.
             if (Application.isEditor)
             {
                 _processAggregator.RegisterIEnumerateProcessor(UpdateSettingsProcess());
+            }
+            else
+            {
+                UpdateCanvasSettings();
             }
         }
 
