@@ -322,12 +322,14 @@ namespace Talvitec.Jas.Client.Core.GUI.System
 
         public void CloseAll()
         {
-            // Only controllers are uninitialised here; views are not. A controller's Uninit must
-            // not close itself through OnClose: removing an entry while this loop enumerates the
-            // list makes the enumerator throw.
+            // Controllers and views are uninitialised here. The close handler is detached first,
+            // so an OnClose raised during Uninit does not remove entries while this loop
+            // enumerates the list.
             foreach (DialogHistoryContainer element in _historyModel.AllControllersHistory.History)
             {
+                element.Controller.OnClose -= HandleControllerClose;
                 element.Controller.Uninit();
+                element.View.Uninit();
             }
             _historyModel.ClearAllHistory();
         }
