@@ -22,6 +22,22 @@ namespace TalvitecJas.Tests.App
             Assert.Equal("Something went wrong. Please try again later.", localization.GetTranslate("error_dialog_description"));
         }
 
+        [Fact]
+        public void LanguageChangeListenersReadTheNewLanguage()
+        {
+            PlayerPrefs.DeleteAll();
+            Resources.RootFolder = GameResources.Folder;
+            var localization = new ManagerLocalization();
+            localization.Initialize();
+            string seen = null;
+            localization.CurrentLang.OnValueChanged.AddSubscription((_, _) => seen = localization.GetTranslate("error_dialog_description"));
+
+            localization.SetCurrentLang(SystemLanguage.Russian);
+            PlayerPrefs.DeleteAll();
+
+            Assert.Equal("Что-то пошло не так. Попробуйте позже.", seen);
+        }
+
         /// <summary>
         /// C31: the settings screen's language dropdown offers the second language; picking it
         /// changes the lobby's texts at once, and the next start keeps it.

@@ -94,9 +94,9 @@ namespace Talvitec.Jas.Client.Core.Localizations
         public void SetCurrentLang(SystemLanguage lang)
         {
             PreferredLanguage = lang;
-            CurrentLang.Value = lang;
             PlayerPrefs.SetString(CurrentLanguagesKey, lang.ToString());
             BuildTranslateMap();
+            CurrentLang.Value = lang;
         }
 
         /// <summary>
@@ -318,11 +318,11 @@ namespace Talvitec.Jas.Client.Core.Localizations
                 if (StepGetTranslate(index, out result))
                     return true;
 
-                StepFillLanguage(_managerLocalization.CurrentLang.Value);
+                StepFillLanguage(_managerLocalization.PreferredLanguage);
                 if (StepGetTranslate(index, out result))
                     return true;
 
-                if (_managerLocalization._translatePriority.TryGetValue(_managerLocalization.CurrentLang.Value, out var languages))
+                if (_managerLocalization._translatePriority.TryGetValue(_managerLocalization.PreferredLanguage, out var languages))
                 {
                     foreach (var language in languages)
                     {
