@@ -346,13 +346,15 @@ namespace Talvitec.Jas.Client.CoreGameplay
             _performanceService.Flush();
             Dispose();
             // Throws when no connection event ever arrived. In that case the disposables are
-            // already released, and the connection disposal below is not reached.
+            // already released, and the connection is disposed before throwing.
             if (_game.TryGet(out var game))
             {
                 game.Destroy();
             }
             else
             {
+                _connection?.Dispose();
+                _connection = null;
                 throw new JasException(this + $". Not found game");
             }
 
