@@ -119,12 +119,17 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Services
         /// </summary>
         public void PrewarmPool(string assetPath, int count, string group = null)
         {
-            var prefabResult = LoadPrefab(assetPath);
             var instances = new List<GameObject>();
 
             for (var i = 0; i < count; i++)
             {
+                // Each instance gets its own load handle, which is released when that instance is destroyed.
+                var prefabResult = LoadPrefab(assetPath);
                 var go = CreateGameObject(prefabResult.Value, prefabResult);
+                if (go.GetComponent<IPoolView>().ResourceHolder != prefabResult)
+                {
+                    ResourceContextManager.ReleaseAssetHolder(prefabResult);
+                }
                 instances.Add(go);
                 if (group != null)
                 {
