@@ -88,6 +88,12 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                 }
             }
 
+            _muzzleSpawnPoint = new MuzzleMountPoint[muzzleSpawnPoints.Length];
+            for (var i = 0; i < muzzleSpawnPoints.Length; ++i)
+            {
+                _muzzleSpawnPoint[i] = new MuzzleMountPoint(muzzleSpawnPoints[i]);
+            }
+
             var t = transform;
             t.position = entity.position.value; 
             // Faces along the entity's velocity from its current position.
