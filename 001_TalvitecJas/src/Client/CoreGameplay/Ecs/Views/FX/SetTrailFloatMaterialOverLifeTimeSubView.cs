@@ -36,6 +36,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.FX
         private Material _material;
         private Contexts _contexts;
         private ClientEntity _entity;
+        private int _entityCreationIndex;
         
         protected override void OnValidate()
         {
@@ -56,10 +57,13 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.FX
             _idMaterialProperty = MaterialParams[(int) materialPropertyType];
             // Renderer.material gives this renderer its own copy, so changes do not reach other
             // renderers.
-            _material = trailRenderer.material;
-            // The value read here is both the start of every animation and the value restored when
-            // resetOnActivate is set.
-            _savedPropertyValue = _material.GetFloat(_idMaterialProperty);
+            if (_material == null)
+            {
+                _material = trailRenderer.material;
+                // The value read here is both the start of every animation and the value restored when
+                // resetOnActivate is set.
+                _savedPropertyValue = _material.GetFloat(_idMaterialProperty);
+            }
         }
 
         public void OnActivate(ClientEntity entity)
@@ -88,6 +92,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.FX
             StopOthers();
             
             _entity = _contexts.client.CreateEntity();
+            _entityCreationIndex = _entity.creationIndex;
             _entity.AddMaterialFloat(_material, _idMaterialProperty, _savedPropertyValue, target, setTime, 0f, curve.Evaluate);
             // Example: setTime 0.5 plus DestroyDelay 0.1 destroys the entity after 0.6 s.
             _entity.AddDestroy(setTime + DestroyDelay);
@@ -101,7 +106,11 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.FX
             }
             
             // Ends the last created animation entity at once by setting its destroy delay to zero.
-            _entity.ReplaceDestroy(0f);
+            if (_entity.isEnabled && _entity.creationIndex == _entityCreationIndex)
+            {
+                _entity.ReplaceDestroy(0f);
+            }
+            _entity = null;
         }
     }
 }
