@@ -137,7 +137,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
             // switched off around the assignment.
             _characterController.enabled = false;
             mainTransform.position = newPosition;
-            _characterController.enabled = true;
+            _characterController.enabled = !_physicsRemoved;
 
             if (legs != null)
             {
