@@ -37,14 +37,22 @@ public sealed class SubViewControllerPart : MonoBehaviour, IViewControllerPart, 
     {
         _contexts = contexts;
 
-        // Init runs only on the first embed, so the execute lists and the helper entity are built
-        // once.
+        // Init runs only on the first embed; the execute lists and the helper entity are built
+        // again on a later embed when a detach has removed the helper entity.
         if (!_init)
         {
             // Needs the contexts assigned just above, because the helper entity is created from
             // them.
             FillExecuteLists();
             OnInit(contexts, entity);
+        }
+        else
+        {
+            _entity = entity;
+            if (_executeEntity == null)
+            {
+                FillExecuteLists();
+            }
         }
 
         // Skips activation on embed only; init still runs on the first embed.
