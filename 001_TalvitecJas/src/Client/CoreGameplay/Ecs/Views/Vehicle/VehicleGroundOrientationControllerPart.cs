@@ -180,6 +180,10 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.Vehicle
                     return;
                 }
             }
+            else
+            {
+                _timeInAir = 0f;
+            }
             
             // Once the timer runs out, the rotation is left alone until the next recomputation.
             if (_groundOrientationTime <= 0f)
