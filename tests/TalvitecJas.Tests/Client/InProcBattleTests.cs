@@ -76,6 +76,29 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
+        /// C24: the joystick pulled back (a little to the side) drives the vehicle in reverse: its body turns only as far as
+        /// lines its back up with the way it goes, and does not turn around.
+        /// </summary>
+        [Fact]
+        public async Task JoystickPulledBackDrivesTheVehicleInReverse()
+        {
+            var (app, client, room) = await SpawnInFirstBattle();
+            using var _ = app;
+            var onServer = room.server.GetEntityWithSrvPlayerIdentity(new PlayerId(app.PlayerManager.PlayerState.Id.Value));
+            await app.Frames(() => client.server.GetEntityWithActor(onServer.actor.ActorId) is { hasSpawnedCharacter: true });
+            var character = client.client.GetEntityWithEntityIdentity(client.server.GetEntityWithActor(onServer.actor.ActorId).spawnedCharacter.CharacterId);
+            await app.Frames(() => character is { hasSight: true, hasBodyRotation: true });
+            var forward = character.bodyRotation.value * Vector3.forward;
+            var end = Time.frameCount + 150;
+
+            app.Drag("GuiMobileInputScreen(Clone)", "joystick", new Vector2(20, -50));
+            await app.Frames(() => Time.frameCount >= end);
+            app.Drag("GuiMobileInputScreen(Clone)", "joystick");
+
+            Assert.InRange(Vector3.Angle(forward, character.bodyRotation.value * Vector3.forward), 5f, 45f);
+        }
+
+        /// <summary>
         /// C23 with another faction's drop team: Hermit's character, chosen on the main screen, spawns with the battle view
         /// its config's asset names, and the HUD's HP bar shows its health as the room keeps it.
         /// </summary>

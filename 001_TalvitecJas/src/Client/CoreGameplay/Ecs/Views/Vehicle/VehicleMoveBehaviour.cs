@@ -278,7 +278,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.Vehicle
                 }
                 else
                 {
-                    if (moveStick.y < 0)
+                    if (moveStick.z < 0)
                     {
                         // With 45°, a target 150° from the current facing is past 135°, so the
                         // body keeps facing forward and drives in reverse.
