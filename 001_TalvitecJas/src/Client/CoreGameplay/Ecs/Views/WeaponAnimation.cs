@@ -83,7 +83,10 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
             if (_enableSecondaryShootAnimation)
             {
                 animationComponent[secondaryShotAnimation.name].layer = 123;
-                animationComponent[shotAnimation.name].weight = 0.5f;
+                if (_enableShootAnimation)
+                {
+                    animationComponent[shotAnimation.name].weight = 0.5f;
+                }
                 animationComponent[secondaryShotAnimation.name].weight = 0.5f;
             }
 
@@ -119,7 +122,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
         {
             var weapon = _weapon;
             
-            if (weapon == null || !weapon.hasWeaponClip)
+            if (!_enableComponent || weapon == null || !weapon.hasWeaponClip)
             {
                 return ProcessState.Continue;
             }
