@@ -142,6 +142,13 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.WeaponAnimations
             // clip is meant to play on pre-warm.
             if (IsShooting() || _playBeginOnPreWarm && IsPreWarm())
             {
+                if (_isFinishing)
+                {
+                    _isFinishing = false;
+                    _isInBeginState = false;
+                    InitBeginState();
+                }
+
                 return;
             }
 
