@@ -134,7 +134,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                 case TrackingParam.BeforeShootDelay:
                     return _entity.hasShotDelay;
                 case TrackingParam.Burst:
-                    return _entity.hasWeaponBurstSize;
+                    return _entity.hasWeaponBurstSize && _entity.weaponBurstSize.needShoot != 0;
                 default: //TrackingParam.SingleShot
                     return _entity.isShoot;
             }
