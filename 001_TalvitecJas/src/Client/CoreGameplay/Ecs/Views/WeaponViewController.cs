@@ -375,9 +375,9 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
         private void SetupMountDevice()
         {
             _mountDevice = GetComponentInParent<IMountDeviceViewController>();
-            _mountDevice?.LockRotation(Entity.weaponBalance.lockRotation);
             if (Entity != null)
             {
+                _mountDevice?.LockRotation(Entity.weaponBalance.lockRotation);
                 _mountDevice?.SetWeaponEntity(Entity);
             }
         }
@@ -459,8 +459,12 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                 ClampAngle(angles.y, -horizontalLeftDeviationDegrees, horizontalRightDeviationDegrees),
                 0);
 
+            var signedStartRotation = new Vector3(
+                MathExt.ClampAngle180(startRotation.x),
+                MathExt.ClampAngle180(startRotation.y),
+                MathExt.ClampAngle180(startRotation.z));
             var resultRotation =
-                Vector3.Lerp(startRotation, destination, aimSpeedMillis / deltaTime);
+                Vector3.MoveTowards(signedStartRotation, destination, aimSpeedMillis * 1000f * deltaTime);
 
             weaponTransform.localEulerAngles = resultRotation;
         }
