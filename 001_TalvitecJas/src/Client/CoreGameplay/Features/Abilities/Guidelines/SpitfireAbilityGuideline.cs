@@ -210,7 +210,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Abilities.Guidelines
 
             public void AddPoint(Vector3 newPoint)
             {
-                Distance += Vector3.Distance(LastPoint, newPoint);
+                Distance += Points.Count > 0 ? Vector3.Distance(LastPoint, newPoint) : 0f;
                 LastPoint = newPoint;
                 Points.Add(newPoint);
             }
