@@ -56,6 +56,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Abilities.Guidelines
             _radiusView = CreateView(radiusViewPrefab, _environment.Parent);
             _radiusView.Init();
             IsActive = true;
+            _hasValidEndPoint = false;
             // Any target left from an earlier aim is removed, so the character has no target until
             // Hide writes one.
             if (_character.hasLeaperGuidelineTarget)

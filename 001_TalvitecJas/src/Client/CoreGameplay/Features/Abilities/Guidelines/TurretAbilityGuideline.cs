@@ -33,6 +33,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Abilities.Guidelines
         public void Show(GuidelineEnvironment environment)
         {
             IsActive = true;
+            _hasValidEndPoint = false;
             _environment = environment;
             _abilityClientEntity =
                 _environment.EcsContexts.client.GetEntityWithEntityIdentity(AbilityServerEntity.entityIdentity.value);
