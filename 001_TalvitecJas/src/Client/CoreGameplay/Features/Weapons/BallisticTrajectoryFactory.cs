@@ -61,6 +61,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons
         var targetVelocity = aimProvider.hasVelocity
           ? aimProvider.velocity.value
           : Vector3.zero;
+        var interceptSpeed = xSpeed;
 
         if (projectile.Entity.hasProjectileDynamicSpeed)
         {
@@ -68,13 +69,13 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons
 
           // With dynamic speed, the average speed over the distance to the target is used as the
           // interception speed.
-          xSpeed = MathUtils.CalcAverageSpeed(sourcePos, aimProvider.position.value,
+          interceptSpeed = MathUtils.CalcAverageSpeed(sourcePos, aimProvider.position.value,
             projectileDynamicSpeed);
         }
 
         if (target.aimZone == AimZoneKind.Predictive &&
             MathUtils.InterceptDirection(destinationPos, sourcePos, targetVelocity,
-              xSpeed, projectile.MaxPredictionTime, out var interceptPos))
+              interceptSpeed, projectile.MaxPredictionTime, out var interceptPos))
         {
           angle = ApplyAngleDeviation(GetInitialAngle(speed, sourcePos, interceptPos)) *
                   Deg2Rad;
