@@ -203,8 +203,9 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Weapons
             // speed is in degrees per second. For example, speed 90 and deltaTime 0.02 allow at
             // most 1.8 degrees this frame.
             tower.rotation = Quaternion.RotateTowards(tower.rotation, towerRotation, deltaTime * speed);
-            // Requires the RotationLimit found in Init. Init only logs when it is missing.
-            _rotationLimit.Apply();
+            // Uses the RotationLimit found in Init. Skipped when Init logged it as missing.
+            if (_rotationLimit != null)
+                _rotationLimit.Apply();
         }
 
         public void DrawGizmos(Vector3 targetPosition)
