@@ -54,9 +54,9 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             _mechTransform = GetComponentInParent<CharacterController>().transform;
             _myTransform = body != null ? body : transform;
             CalcDiffRotation();
-            // The offset from CalcDiffRotation is applied to every look-at result, so the rest
-            // pose is expressed in the same terms as later targets.
-            _startLocalRotation = _myTransform.localRotation * _diffRotation;
+            // The offset from CalcDiffRotation is applied to every look-at result. The rest
+            // pose is the bone's current local rotation and needs no offset.
+            _startLocalRotation = _myTransform.localRotation;
             _savedRotation = _startLocalRotation;
             _targetRotation = _startLocalRotation;
             _rotationLimit = _myTransform.GetComponent<RotationLimit>();
