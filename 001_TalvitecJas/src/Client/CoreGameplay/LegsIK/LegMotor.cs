@@ -78,6 +78,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
         private float _sqrRadius;
         private Vector3 _currentDirection;
         private float _currSpeed;
+        private float _deltaTime;
 
         private void Start()
         {
@@ -114,8 +115,9 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             {
                 return target.position;
             }
-            _currentDirection = Vector3.Lerp(_currentDirection, direction, Time.deltaTime * GroundNodeRotationSpeed);   
+            _currentDirection = Vector3.Lerp(_currentDirection, direction, deltaTime * GroundNodeRotationSpeed);   
             _currSpeed = currSpeed;
+            _deltaTime = deltaTime;
             
             if (!fly)
             {
@@ -203,7 +205,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             {
                 groundNode.rotation =
                     Quaternion.Lerp(groundNode.rotation, _targetGroundNormalQuaternion,
-                        Time.deltaTime * GroundNodeRotationSpeed);
+                        _deltaTime * GroundNodeRotationSpeed);
                 Vector3 angles = groundNode.localEulerAngles;
 
                 // Each locked axis is put back to the local Euler angle saved in Start after the
@@ -235,7 +237,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             }
             else if (movingToTarget)
             {
-                float delta = legStepSpeedFactor * Time.deltaTime * speed * _distKf / _dist;
+                float delta = legStepSpeedFactor * _deltaTime * speed * _distKf / _dist;
                 _progress += delta;
                 // Progress stays within 0..1, and the step ends when it reaches 1.
                 _progress = Mathf.Clamp01(_progress);
