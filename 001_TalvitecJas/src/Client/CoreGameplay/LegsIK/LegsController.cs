@@ -109,6 +109,11 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
                 sum += legMotor.legSnapTarget.position.y - transform.position.y;
             }
 
+            if (num == 0)
+            {
+                return;
+            }
+
             // Average foot height relative to the root, scaled and floored at minimumBodyY.
             // Example: an average of 0.8 times 0.25 gives 0.2.
             float newY = Mathf.Max(legHighFactor * sum / num, minimumBodyY);
