@@ -174,6 +174,12 @@ namespace Talvitec.Jas.Client.Features.Camera.Attributes
 
                     if (pair.Value.Influence is IPrioritizedCameraInfluence prioritized)
                     {
+                        if (_activeInfluences.ContainsKey(pair.Key))
+                        {
+                            adding = false;
+                            break;
+                        }
+
                         if (prioritized.Priority > current)
                         {
                             adding = true;
