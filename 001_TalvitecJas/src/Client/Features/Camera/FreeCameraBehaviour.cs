@@ -23,7 +23,7 @@ namespace Talvitec.Jas.Client.Features.Camera
         public void Enter()
         {
             // Pitch is seeded from the root's current local x angle.
-            _verticalAngle = _environment.References.finalCameraRoot.localEulerAngles.x;
+            _verticalAngle = Mathf.DeltaAngle(0f, _environment.References.finalCameraRoot.localEulerAngles.x);
         }
 
         public void Execute(float deltaTime)
