@@ -25,7 +25,7 @@ namespace Talvitec.Jas.Client.Features.Camera
                 var clientWeapon = this._contexts.client.GetEntityWithEntityIdentity(eventsEntity.weaponShootEvent.weaponId);
                 // Only weapons with both Weapon and ClientWeaponEvents handle the event. Any other
                 // weapon ignores the shot.
-                if (_weaponsWithHandleWeaponsEvents.Matches(clientWeapon))
+                if (clientWeapon != null && _weaponsWithHandleWeaponsEvents.Matches(clientWeapon))
                     clientWeapon.clientWeaponEvents.handler.HandleEvent(this._contexts, eventsEntity);
             }
         }
