@@ -59,7 +59,7 @@ namespace Talvitec.Jas.Client.Features.Hud
                 return false;
 
             var serverEntity = _contexts.server.GetEntityWithActor(_contexts.client.localPlayer.Id);
-            if (!serverEntity.hasSpawnedCharacter)
+            if (serverEntity == null || !serverEntity.hasSpawnedCharacter)
                 return false;
 
             // The zone test uses the position of the client character entity.

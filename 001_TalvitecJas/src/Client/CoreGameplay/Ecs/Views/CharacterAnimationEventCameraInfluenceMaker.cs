@@ -46,7 +46,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
             // with this one.
             var serverWorldEntity = _contexts.server.GetEntityWithActor(_contexts.client.localPlayer.Id);
             
-            if (!serverWorldEntity.hasSpawnedCharacter)
+            if (serverWorldEntity == null || !serverWorldEntity.hasSpawnedCharacter)
             {
                 return;
             }

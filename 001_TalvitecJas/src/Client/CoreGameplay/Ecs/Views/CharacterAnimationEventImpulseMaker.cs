@@ -43,7 +43,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
 
                     var worldEntity = _contexts.server.GetEntityWithActor(_contexts.client.localPlayer.Id);
 
-                    if (!worldEntity.hasSpawnedCharacter ||
+                    if (worldEntity == null || !worldEntity.hasSpawnedCharacter ||
                         worldEntity.spawnedCharacter.CharacterId != _characterEntity.entityIdentity.value)
                     {
                         continue;

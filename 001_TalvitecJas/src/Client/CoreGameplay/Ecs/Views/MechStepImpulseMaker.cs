@@ -47,7 +47,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
             }
             
             var local = contexts.server.GetEntityWithActor(contexts.client.localPlayer.Id);
-            if (!local.hasSpawnedCharacter)
+            if (local == null || !local.hasSpawnedCharacter)
             {
                 return false;
             }

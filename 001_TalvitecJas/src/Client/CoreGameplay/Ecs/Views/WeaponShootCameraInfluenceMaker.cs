@@ -55,7 +55,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                 }
 
                 var playerEntity = contexts.server.GetEntityWithActor(contexts.client.localPlayer.Id);
-                if (!playerEntity.hasSpawnedCharacter)
+                if (playerEntity == null || !playerEntity.hasSpawnedCharacter)
                 {
                     return;
                 }
