@@ -150,7 +150,7 @@ namespace Talvitec.Jas.Client.Features.Hud
         private void UpdatePlayersInfo()
         {
             var mePlayer = _contexts.server.GetEntityWithActor(_playerId);
-            if (!mePlayer.hasSpawnedCharacter)
+            if (mePlayer == null || !mePlayer.hasSpawnedCharacter)
                 return;
 
             bool isTeamPlay = mePlayer.hasTeam;
@@ -198,6 +198,7 @@ namespace Talvitec.Jas.Client.Features.Hud
         public void MatchComplete(EndGameResult result)
         {
             CloseScreen();
+            _isActive = false;
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Talvitec.Jas.Client.Features.Hud
 
             // Nothing is shown until the player has a spawned character, and nothing while that
             // character is dead.
-            if (!playerEntity.hasSpawnedCharacter) return;
+            if (playerEntity == null || !playerEntity.hasSpawnedCharacter) return;
 
             Team playerTeam = Team.None;
             if (playerEntity.hasTeam) playerTeam = playerEntity.team.value;

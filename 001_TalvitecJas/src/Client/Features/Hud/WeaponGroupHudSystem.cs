@@ -85,7 +85,7 @@ namespace Talvitec.Jas.Client.Features.Hud
 
             ServerEntity playerActor = _contexts.server.GetEntityWithActor(_contexts.client.localPlayer.Id);
 
-            if (!playerActor.hasSpawnedCharacter)
+            if (playerActor == null || !playerActor.hasSpawnedCharacter)
             {
                 return;
             }
