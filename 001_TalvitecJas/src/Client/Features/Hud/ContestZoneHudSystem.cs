@@ -46,7 +46,7 @@ namespace Talvitec.Jas.Client.Features.Hud
       var score = _contexts.server.contestZoneStateEntity.contestZoneScore;
       var settings = _contexts.meta.contestZoneSettings.Data;
       var player = _contexts.server.GetEntityWithActor(_contexts.client.localPlayer.Id);
-      if (!player.hasTeam) return;
+      if (player == null || !player.hasTeam) return;
 
       var myTeam = player.team.value;
 

@@ -40,9 +40,7 @@ namespace Talvitec.Jas.Client.Features.Hud.GameMessage
             }
             
             var localPlayerEntity = _contexts.server.GetEntityWithActor(_contexts.client.localPlayer.Id);
-            // The local player's entity is not null-checked; it must exist once the zone has a
-            // score.
-            if (false == localPlayerEntity.hasTeam)
+            if (localPlayerEntity is null || false == localPlayerEntity.hasTeam)
             {
                 return;
             }
