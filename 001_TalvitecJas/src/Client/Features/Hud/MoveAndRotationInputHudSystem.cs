@@ -97,9 +97,14 @@ namespace Talvitec.Jas.Client.Features.Hud
     {
       // The input service that was given this screen is removed, by its saved id, before the
       // screen is closed.
-      if (_controller != null)
+      if (_inputId != -1)
       {
         _inputManager.RemoveInputService(_inputId);
+        _inputId = -1;
+      }
+
+      if (_controller != null)
+      {
         _controller.Close();
         _controller = null;
       }
