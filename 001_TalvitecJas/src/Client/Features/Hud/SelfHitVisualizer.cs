@@ -71,7 +71,7 @@ namespace Talvitec.Jas.Client.Features.Hud
                 ClientEntity target =
                     _contexts.client.GetEntityWithEntityIdentity(targetId);
                 // Only targets owned by the local player count; hits on anything else are ignored.
-                if (target == null || target.ownerId.Value != _playerId)
+                if (target == null || !target.hasOwnerId || target.ownerId.Value != _playerId)
                     continue;
 
                 ClientEntity sourceEntity =
