@@ -78,7 +78,7 @@ namespace Talvitec.Jas.Client.Features.Hud
                 _isActive = isActive;
             }
 
-            if (!_isActive)
+            if (!_isActive || _weaponGroupController == null)
             {
                 return;
             }
@@ -108,6 +108,7 @@ namespace Talvitec.Jas.Client.Features.Hud
         public void TearDown()
         {
             CloseWeaponGroupPanel();
+            CloseTutorialGuides();
         }
 
         private void AbilityLogic(ServerEntity playerActor)
@@ -291,10 +292,13 @@ namespace Talvitec.Jas.Client.Features.Hud
                 return;
             }
 
-            _tutorialGuidesScreen = _guiManager.CreateDialog<GuiControllerTutorialHudGuides,
-                    GuiComponentedView, ModelsComponentContainer>(GuiMap.TutorialHudGuides,
-                    ShowDialogOptions.DefaultScreenOption,
-                    "commonUiResourceContext");
+            if (_tutorialGuidesScreen == null)
+            {
+                _tutorialGuidesScreen = _guiManager.CreateDialog<GuiControllerTutorialHudGuides,
+                        GuiComponentedView, ModelsComponentContainer>(GuiMap.TutorialHudGuides,
+                        ShowDialogOptions.DefaultScreenOption,
+                        "commonUiResourceContext");
+            }
 
             // In tutorial mode the HUD elements controller must be a TutorialHudController, or
             // this cast throws.
