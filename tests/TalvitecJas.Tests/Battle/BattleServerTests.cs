@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using MetaServer;
@@ -115,6 +116,24 @@ namespace TalvitecJas.Tests.Battle
             using var cancel = new CancellationTokenSource(TimeSpan.FromSeconds(1));
 
             await Assert.ThrowsAnyAsync<OperationCanceledException>(() => Match(player, cancel.Token));
+        }
+
+        /// <summary>
+        /// A player who cancels while waiting between the polls is taken out of the game it waited in on the meta
+        /// server, which then holds no waiting game.
+        /// </summary>
+        [Fact]
+        public async Task CancelBetweenPollsTakesThePlayerOutOfTheWaitingGame()
+        {
+            var player = await SignIn();
+            using var cancel = new CancellationTokenSource(TimeSpan.FromSeconds(1.5));
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => Match(player, cancel.Token));
+
+            var games = (System.Collections.IList)typeof(Matchmaking).GetField("_games", BindingFlags.NonPublic | BindingFlags.Instance)!
+                .GetValue(_server.Matchmaking);
+            for (var i = 0; i < 100 && games.Count > 0; i++)
+                await Task.Delay(10);
+            Assert.Empty(games);
         }
     }
 }

@@ -199,7 +199,13 @@ namespace Talvitec.Jas.Client.MatchMaking
                         var elapsed = _pollPeriod - requestTime.Elapsed;
                         if (elapsed > TimeSpan.Zero)
                         {
-                            await Task.Delay(elapsed, cancellationToken);
+                            try
+                            {
+                                await Task.Delay(elapsed, cancellationToken);
+                            }
+                            catch (OperationCanceledException)
+                            {
+                            }
                         }
                     }
                     else if (serviceResponse.Matched != null)
