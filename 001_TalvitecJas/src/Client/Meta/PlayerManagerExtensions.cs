@@ -55,8 +55,14 @@ namespace Talvitec.Jas.Client.Meta
         public static async Task RemoveAllRentedItemsWithThrobber(this IPlayerManagerHighLevel manager, IGuiManager guiManager)
         {
             var throbber = guiManager.CreateThrobber();
-            await manager.RemoveAllRentedItems();
-            throbber.Close();
+            try
+            {
+                await manager.RemoveAllRentedItems();
+            }
+            finally
+            {
+                throbber.Close();
+            }
         }
         
         public static async Task RemoveAllRentedItems(this IPlayerManagerHighLevel manager)
