@@ -33,6 +33,7 @@ namespace Talvitec.Jas.Client.MetaTutorial.Actions
         public override void OnStart()
         {
             base.OnStart();
+            _isDialogClosed = false;
 
             // A new pop-up is created on every start, and OnEnd always closes it, so each run of
             // the task owns exactly one dialog.
