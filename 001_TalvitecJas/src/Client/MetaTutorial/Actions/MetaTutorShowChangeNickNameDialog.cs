@@ -15,6 +15,7 @@ namespace Talvitec.Jas.Client.MetaTutorial.Actions
         public override void OnStart()
         {
             base.OnStart();
+            _isDialogClosed = false;
 
             // Completes when the nickname controller reports a close, whatever the outcome of the
             // rename.
