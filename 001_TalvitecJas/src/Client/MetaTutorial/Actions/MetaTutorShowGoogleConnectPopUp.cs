@@ -34,6 +34,7 @@ namespace Talvitec.Jas.Client.MetaTutorial.Actions
         public override void OnStart()
         {
             base.OnStart();
+            _isDialogClosed = false;
 
             // Off mobile platforms, and for players already authenticated, the pop-up is skipped:
             // the flag is set with no dialog created, so the first update succeeds.
