@@ -28,6 +28,7 @@ namespace Talvitec.Jas.Client.MetaTutorial.Actions
         public override void OnStart()
         {
             base.OnStart();
+            _isDialogClosed = false;
 
             // The companion builds and shows the dialog from the localization keys; this task only
             // subscribes and waits for the action button.
