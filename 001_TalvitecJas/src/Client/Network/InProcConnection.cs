@@ -93,8 +93,12 @@ namespace Talvitec.Jas.Client.Network
                             state.Recycle();
                             composed.Recycle();
                         }
-
-                        message.Recycle();
+                        else
+                        {
+                            message.Recycle();
+                            _messagesToClient.RemoveAt(i);
+                            i--;
+                        }
                     }
                     else
                     {
