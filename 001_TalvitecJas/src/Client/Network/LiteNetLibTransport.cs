@@ -94,7 +94,7 @@ namespace Talvitec.Jas.Client.Network
 
         /// <summary>
         /// The new state is assigned before Init runs, so anything Init sets off already sees the
-        /// new state. If Init throws, the new state stays in place anyway.
+        /// new state. If Init throws, ChangeState does not undo the assignment itself.
         /// </summary>
         private void ChangeState(IState newState)
         {
@@ -301,11 +301,19 @@ namespace Talvitec.Jas.Client.Network
             {
                 Log.Info($"Start connecting (address={_address},port={_port})");
                 var netManager = _transport._netManager;
-                // Start must succeed before Connect; the connection key must match the one the
-                // server expects.
-                if (!netManager.Start())
-                    throw new JasException("Can't start NetManager with unknown reason.");
-                netManager.Connect(_address, _port, ClientConnectionKey.Value);
+                try
+                {
+                    // Start must succeed before Connect; the connection key must match the one the
+                    // server expects.
+                    if (!netManager.Start())
+                        throw new JasException("Can't start NetManager with unknown reason.");
+                    netManager.Connect(_address, _port, ClientConnectionKey.Value);
+                }
+                catch (Exception)
+                {
+                    _transport.ChangeState(new DisconnectedState(_transport, "error_on_start_connect"));
+                    throw;
+                }
             }
 
             /// <summary>
