@@ -6,6 +6,8 @@ using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Commands;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Meta.Model.Rent;
+using TalvitecJas.Tests.Lobby;
+using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -52,6 +54,19 @@ namespace TalvitecJas.Tests.Meta
 
             Assert.False(client.PlayerManager.PlayerState.Characters.GetCharacter(characterId).IsEquipped());
             Assert.False(client.PlayerManager.HasRentedItemsInDropTeams(null));
+        }
+
+        /// <summary>
+        /// C12: an offer that the device's offer history keeps but the offers config no longer lists
+        /// counts as finished, and the lobby main screen opens.
+        /// </summary>
+        [Fact]
+        public async Task OfferHistoryWithAnOfferTheConfigDroppedStillOpensTheLobby()
+        {
+            using var app = await LobbyApp.StartToLobby(signedIn: _ => PlayerPrefs.SetString("Offers.History",
+                "{\"entries\":{\"dropped_offer\":{\"id\":\"dropped_offer\",\"grantDateTicks\":0}}}"));
+
+            Assert.NotNull(GameObject.Find("GuiMainScreen_Mobile(Clone)"));
         }
 
         private static CharacterDescription NotOwnedCharacter(MetaClient client)

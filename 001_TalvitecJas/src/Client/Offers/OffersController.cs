@@ -91,8 +91,8 @@ public sealed class OffersController : IDisposable
         }
 
         var history = _history.entries;
-        // The first unfinished history entry becomes active. Each history id must still exist in
-        // the config, or the lookup throws.
+        // The first unfinished history entry becomes active. A history id missing from the config
+        // counts as finished.
         foreach (var (id, historyEntry) in history)
         {
             if (IsOfferFinished(historyEntry)) continue;
@@ -172,7 +172,7 @@ public sealed class OffersController : IDisposable
 
     private bool IsOfferFinished(OfferHistoryEntry historyEntry)
     {
-        var description = _descriptions[historyEntry.id];
+        if (!_descriptions.TryGetValue(historyEntry.id, out var description)) return true;
         // The offer still runs at the exact end time. Granted at 10:00 for 2h, it counts as
         // finished only after 12:00.
         return historyEntry.GrantDate + description.Duration < Now;
