@@ -112,12 +112,13 @@ namespace Talvitec.Jas.Client.SceneManagement
       _loadingViewName = viewName;
       _sceneName = sceneName;
       _nextState = typeof(T);
+      _gameMode = default;
     }
     
     public void Setup<T>(string sceneName, ViewDescription viewName, GameMode mode) where T : IState
     {
-      _gameMode = Maybe.Some(mode);
       Setup<T>(sceneName, viewName);
+      _gameMode = Maybe.Some(mode);
     }
   }
 }
