@@ -194,10 +194,6 @@ namespace Talvitec.Jas.Client.SceneManagement
         private void InitMainScreenBranch()
         {
             _currenciesViewService.ShowDefaultCurrency(UILayers.Dialog, true, true);
-            _subscribeAggregator.ListenEvent(_currenciesViewService.OnAddCurrenciesClicked, () =>
-            {
-                ChangeState<CurrencyShopState, ShopOpenerInfo>(ShopOpenerInfo.AddCurrencyButton);
-            });
             _subscribeAggregator.ListenEvent(_currenciesViewService.OnSettingsClicked, HandleClickSettings);
         }
 
