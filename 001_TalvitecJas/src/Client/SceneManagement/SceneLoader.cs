@@ -43,8 +43,8 @@ namespace Talvitec.Jas.Client.SceneManagement
         }
 
         /// <summary>
-        /// Throws if a load is still running. _loadingOperation is cleared only after every step
-        /// succeeds, so a second call before that point is rejected.
+        /// Throws if a load is still running. _loadingOperation is cleared once every step
+        /// succeeds or a step fails, so a second call before that point is rejected.
         /// </summary>
         public ILoadingOperation StartLoad(SceneLoadingDescription loadingDescription)
         {
@@ -156,6 +156,9 @@ namespace Talvitec.Jas.Client.SceneManagement
                 if (stepLoadingOperation.Status == LoadingStatus.Failed)
                 {
                     ApplicationCallbacks.RaiseLoadProcessStepUpdate(stepName, loadingTime.Elapsed, StepFinishedFail);
+                    _loadingOperation.CompleteFail();
+                    _loadingOperation = null;
+                    FinishLoading();
                     throw new JasException(
                         $"{this}. " +
                         $"Failed loading scene: {_loadingDescription.SceneName}. " +
