@@ -260,6 +260,7 @@ namespace Talvitec.Jas.Client.SceneManagement
             var resetResolution = _playerSettings.DefaultScreenResolution;
             // Full screen is applied here through the third argument, using the new default.
             Screen.SetResolution(resetResolution.x, resetResolution.y, newFullScreenValue);
+            _playerSettings.ScreenResolution = resetResolution;
             _screen.SelectResolution(resetResolution);
             RaiseResolutionChanged(previousResolution, resetResolution);
         }
