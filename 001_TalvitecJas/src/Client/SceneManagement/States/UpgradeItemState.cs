@@ -91,8 +91,8 @@ public abstract class UpgradeItemState : BaseStateWithAnalytics, IStateDataRecei
         
         MetaTutorialEvents.NotifyUpgradeWeaponOpened();
         
-        // These handlers use screen and _upgradableItem, so they rely on CreateScreen having run
-        // before a highlight value changes.
+        // These handlers use screen and _upgradableItem, so they do nothing until CreateScreen
+        // has run.
         _subscribeAggregator.ListenEvent(
             _contentHighlight.UpgradeLevel.OnValueChanged, 
             UpdateUpgradeLevelHighlight);
@@ -245,6 +245,7 @@ public abstract class UpgradeItemState : BaseStateWithAnalytics, IStateDataRecei
 
     private void UpdateUpgradeLevelHighlight()
     {
+        if (screen == null) return;
         // Highlights the entry for the item's current level, using the same zero-based index as
         // the initial selection.
         screen.RibbonLevelsController.SetLevelHighlight(_upgradableItem.Level() - 1, _contentHighlight.UpgradeLevel.Value);
@@ -252,12 +253,14 @@ public abstract class UpgradeItemState : BaseStateWithAnalytics, IStateDataRecei
 
     private void UpdateUpgradeButtonHighlight()
     {
+        if (screen == null) return;
         // Lit only when the highlighted item id matches this item.
         screen.SetUpgradeButtonHighlight(_contentHighlight.UpgradeButtonForItem.Value.Is(_upgradableItem.Id));
     }
 
     private void UpdateBackButtonHighlight()
     {
+        if (screen == null) return;
         screen.NavigationWidget.SetBackButtonHighlight(false);
         
         var menuTab = _contentHighlight.MenuTab.Value;
@@ -270,6 +273,7 @@ public abstract class UpgradeItemState : BaseStateWithAnalytics, IStateDataRecei
 
     private void UpdatePerksHighlight()
     {
+        if (screen == null) return;
         if (!_contentHighlight.PerksHighlight.Value.TryGet(out var perkInfo))
         {
             // No highlight configured.
