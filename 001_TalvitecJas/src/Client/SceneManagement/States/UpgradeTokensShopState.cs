@@ -369,7 +369,10 @@ namespace Talvitec.Jas.Client.SceneManagement.States
             _soundService.SendUISoundEvent(UISoundEventTypes.CurrencyReceived);
 
             // Refreshes offers and wallet from the player state the command produced.
-            Sync();
+            if (_screen != null)
+            {
+                Sync();
+            }
         }
 
         private IEnumerator UnlockNextDay()
@@ -388,7 +391,10 @@ namespace Talvitec.Jas.Client.SceneManagement.States
             yield return _currentTask.WaitWithCoroutine();
             _currentTask = null;
 
-            Sync();
+            if (_screen != null)
+            {
+                Sync();
+            }
         }
 
         private UpgradeTokenCategory GetSelectedCategory()
