@@ -270,7 +270,7 @@ namespace Talvitec.Jas.Client.TA.Benchmarks.BenchmarkModules
             // vertices, so dynamic non-character meshes appear in no vertex total.
             foreach (var r in _renderers)
             {
-                if (!r.isVisible)
+                if (r == null || !r.isVisible)
                 {
                     continue;
                 }
@@ -285,7 +285,7 @@ namespace Talvitec.Jas.Client.TA.Benchmarks.BenchmarkModules
 
             foreach (var r in _characterRenderers)
             {
-                if (!r.isVisible)
+                if (r == null || !r.isVisible)
                 {
                     continue;
                 }
@@ -304,7 +304,7 @@ namespace Talvitec.Jas.Client.TA.Benchmarks.BenchmarkModules
         {
             if (rendererComponent.TryGetComponent(out MeshFilter meshFilter))
             {
-                return meshFilter.mesh == null ? 0 : meshFilter.mesh.vertexCount;
+                return meshFilter.sharedMesh == null ? 0 : meshFilter.sharedMesh.vertexCount;
             }
 
             if (rendererComponent.TryGetComponent(out SkinnedMeshRenderer skinMesh))
