@@ -24,13 +24,13 @@ namespace Talvitec.Jas.Client
         }
 
         /// <summary>
-        /// Walks up the parent chain recursively. A transform with no parent returns false.
+        /// Walks up the parent chain recursively. A transform with no parent returns true only if it is the target.
         /// </summary>
         public static bool ContainsParent(this Transform transform, Transform target)
         {
             if (transform.parent == null)
             {
-                return false;
+                return transform == target;
             }
             return transform == target || transform.parent.ContainsParent(target);
         } 
