@@ -67,14 +67,15 @@ namespace Talvitec.Jas.Client.UI.CoreTutorial
             var destroyTime = container.Get<ModelComponentFloat>("destroyTime").Value.Value;
 
             // The background fades in first, then the mark. Each step uses its own duration.
-            _sequence = DOTween.Sequence()
+            var sequence = DOTween.Sequence()
                 .Append(DOTween.To(() => backAlpha.Value, value => backAlpha.Value = value, 1, backAnimationDuration))
                 .Append(DOTween.To(() => markAlpha.Value, value => markAlpha.Value = value, 1, markAnimationDuration))
                 .Play();
+            _sequence = sequence;
 
             // The sequence is killed only after it has finished.
-            yield return _sequence.WaitForCompletion(true);
-            _sequence.Kill();
+            yield return sequence.WaitForCompletion(true);
+            sequence.Kill();
 
             yield return new CoroutineSystemWaitForSeconds(destroyTime);
             // The task leaves the list only after destroyTime seconds.
