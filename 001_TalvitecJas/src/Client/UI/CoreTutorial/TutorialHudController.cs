@@ -177,6 +177,7 @@ namespace Talvitec.Jas.Client.UI.CoreTutorial
         private void EnableMove(bool withAnimation)
         {
             _inputBlockEntity.SafeRemoveComponent<BlockMovementInputOfComponent>();
+            _onMobileInputSet.Clear();
             MobileInputScreen?.SetVisible(true);
             if (withAnimation)
                 MobileInputScreen?.ShowJoystickPreviewAnimation(true);
