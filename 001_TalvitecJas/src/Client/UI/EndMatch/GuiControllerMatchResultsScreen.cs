@@ -180,9 +180,10 @@ namespace Talvitec.Jas.Client.UI.EndMatch
             CreateQuestsTab();
 
             _tabsContainer.SelectTab(HighlightsTab);
-            // UpdateStates is not called during init, so the initial highlight flag is set
-            // directly.
+            // UpdateStates is not called during init, so the initial highlight and result-info
+            // flags are set directly.
             _tabsStates[HighlightsTab].Value.Value = true;
+            _battleTeamsScoresVisible.Value.Value = ShowResultInfoTabs.Contains(HighlightsTab);
         }
 
         private void CreateScoreboardTab()
