@@ -87,6 +87,7 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
                 controller.Uninit();
                 _subscribeAggregator.UnsubscribeEvent(controller.OnClick, HandleClickDropTeamItem);
             }
+            _dropTeamControllers.Clear();
         }
 
         private Sprite GetRobotSprite(string characterId)
