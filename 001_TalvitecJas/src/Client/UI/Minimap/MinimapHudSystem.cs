@@ -90,7 +90,7 @@ namespace Talvitec.Jas.Client.UI.Minimap
                     minimapEntityProcessor.Execute();
                 }
 
-                if (Input.GetKeyDown(KeyCode.M))
+                if (_cornerMiniMapScreen != null && Input.GetKeyDown(KeyCode.M))
                 {
                     if (_minimapState)
                     {
@@ -152,6 +152,7 @@ namespace Talvitec.Jas.Client.UI.Minimap
                     , simpleParams
                     , "commonUiResourceContext");
             _cornerMiniMapScreen.Show();
+            _minimapState = true;
             CreateCornerMinimapProcessors();
 
             _subscriber.ListenEvent<GameEventArgs>(_cornerMiniMapScreen.OnClick, ToFullScreenState);
