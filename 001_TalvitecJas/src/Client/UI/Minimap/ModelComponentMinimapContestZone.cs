@@ -44,6 +44,7 @@ namespace Talvitec.Jas.Client.UI.Minimap
             
             IsEnabled = container.Bool("isEnabled");
             _positionComponent = container.RegistryComponent("position", new ModelComponentVector2());
+            _sizeComponent = container.RegistryComponent("size", new ModelComponentVector2());
             _animator = container.RegistryComponent("animator", new GuiModelComponentAnimator());
 
             Model.Add("contestZone", container);
