@@ -74,6 +74,7 @@ namespace Talvitec.Jas.Client.UI.MobileInputScreen
         
         private void MobileLogic()
         {
+            RotationTouched = false;
             foreach (var t in GetTouches())
             {
                 HandleTouch(t);
@@ -134,7 +135,7 @@ namespace Talvitec.Jas.Client.UI.MobileInputScreen
 
             // A stationary finger counts as touched, but its delta is zero, so rotation is zero
             // while the finger rests.
-            RotationTouched = rotateTouched;
+            RotationTouched |= rotateTouched;
 
             if (!rotateTouched)
             {
