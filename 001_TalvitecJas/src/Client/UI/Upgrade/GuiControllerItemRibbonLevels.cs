@@ -34,6 +34,7 @@ namespace Talvitec.Jas.Client.UI.Upgrade
             // are dropped before the cells are rebuilt.
             _subscribeAggregator.Unsubscribe();
             ResourcesAggregator.ReleaseAllAssetHolders();
+            _selectedLevel = Maybe<int>.None;
 
             var path = ResourcesPathUtils.MakeStatDescriptions();
             var statDescriptions = ResourcesAggregator.GetAsset<StatDescriptions>(path, "lobbyResourcesContext").Value;
