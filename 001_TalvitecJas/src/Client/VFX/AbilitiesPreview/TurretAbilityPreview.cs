@@ -57,6 +57,11 @@ namespace Talvitec.Jas.Client.VFX.AbilitiesPreview
             Init();
             UpdateMaterials();
         }
+
+        private void Update()
+        {
+            UpdateMaterials();
+        }
         
         private void Cleanup()
         {
