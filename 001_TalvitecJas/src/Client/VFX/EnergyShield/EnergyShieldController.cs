@@ -53,8 +53,10 @@ namespace Talvitec.Jas.Client.VFX.EnergyShield
 
         public void ChangeCurveMode(CurveToUse mode)
         {
+            var previousMode = animationCurves.curveToUse;
             foreach (var mat in _uniqueMaterials)
             {
+                animationCurves.curveToUse = previousMode;
                 animationCurves.ChangeCurrentActiveCurve(mode, mat);
             }
         }
@@ -81,10 +83,7 @@ namespace Talvitec.Jas.Client.VFX.EnergyShield
             
             RendererInit();
             ParticlesInit();
-            foreach (var mat in _uniqueMaterials)
-            {
-                animationCurves.ChangeCurrentActiveCurve(CurveToUse.Disable, mat);
-            }
+            ChangeCurveMode(CurveToUse.Disable);
             // Evaluates the disabling curve at 0 so the first material push uses its start value.
             animationCurves.ProgressEvaluateActive(0);
             SetMaterialProperties();
@@ -181,9 +180,15 @@ namespace Talvitec.Jas.Client.VFX.EnergyShield
         /// </summary>
         private void ParticleUpdate()
         {
-            controlParticleSystem.GetParticles(_controlParticles);
+            var liveCount = controlParticleSystem.GetParticles(_controlParticles);
             for (var i = 0; i < MaxHitPointsCount; i++)
             {
+                if (i >= liveCount)
+                {
+                    _controlParticlesPositions[i] = Vector4.zero;
+                    _controlParticlesSizes[i] = 0f;
+                    continue;
+                }
                 _controlParticlesPositions[i] = _controlParticles[i].position;
                 _controlParticlesSizes[i] = _controlParticles[i].GetCurrentSize(controlParticleSystem) * controlParticleSystem.transform.lossyScale.x;
             }
