@@ -41,7 +41,7 @@ namespace Services.ResourcesStorageService {
 
         public override int GetHashCode() {
             if (!(value is null)) {
-                return value.GetHashCode();
+                return value.AssetGUID?.GetHashCode() ?? 0;
             }
             
             return 0;
