@@ -65,6 +65,11 @@ namespace Services.ResourcesStorageService
                 return loadingOperation;
             }
 
+            if (_initializeLoadingOperation != null)
+            {
+                return _initializeLoadingOperation;
+            }
+
             _initializeLoadingOperation = new LoadingOperation();
             _processAggregator.RegisterIEnumerateProcessor(InnerInitialize());
             return _initializeLoadingOperation;
@@ -89,8 +94,8 @@ namespace Services.ResourcesStorageService
                     throw new Exception($"GetAsset Asset name: {assetName}. Loading failed");
                 }
 
+                HandleLoadingResource(handle.Result);
                 value = handle.Result.GetComponent<T>();
-                HandleLoadingResource(value);
             }
             else
             {
