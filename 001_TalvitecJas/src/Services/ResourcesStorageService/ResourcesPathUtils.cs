@@ -86,7 +86,7 @@ namespace Services.ResourcesStorageService
         private static string HandleId(string id)
         {
             // A null id throws NullReferenceException.
-            return id.ToLower();
+            return id.ToLowerInvariant();
         }  
     }
     

@@ -60,7 +60,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss
         /// <summary>
         /// The prefab must be assigned. Its name is lowercased, so "BossBoom" gives "bossboom".
         /// </summary>
-        public string ExplosionAssetName => explosionPrefab.name.ToLower();
+        public string ExplosionAssetName => explosionPrefab.name.ToLowerInvariant();
         public float ExplosionTimer => explosionDestroyTimer;
         /// <summary>
         /// Lowercased the same way as ExplosionAssetName. The area object must be assigned.
