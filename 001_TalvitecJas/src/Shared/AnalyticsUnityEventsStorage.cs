@@ -132,7 +132,8 @@ namespace Talvitec.Jas.Shared
                 {
                     if (storage._sendBuffer.Count == 0)
                     {
-                        Monitor.Wait(storage._sendLock);
+                        if (storage._backBuffer.Count == 0)
+                            Monitor.Wait(storage._sendLock);
                         // After waking, the loop goes back to move whatever Send added into the
                         // send buffer.
                         continue;
