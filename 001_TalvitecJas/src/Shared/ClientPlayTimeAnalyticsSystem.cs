@@ -67,7 +67,9 @@ namespace Talvitec.Jas.Shared
             
             GameId gameId = _contexts.client.game.id;
             // The actor may not exist yet. The statistics then stay 0 and mech_name is left out.
-            ServerEntity playerActor = _contexts.server.GetEntityWithActor(_contexts.client.localPlayer.Id);
+            ServerEntity playerActor = _contexts.client.hasLocalPlayer
+                ? _contexts.server.GetEntityWithActor(_contexts.client.localPlayer.Id)
+                : null;
             int killsCount = 0, deathsCount = 0, assistsCount = 0, beacons = 0;
             if (playerActor != null)
             {
