@@ -65,6 +65,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
                 Add(_events);
             if (system is IMatchCompleteSystem _matchComplete)
                 Add(_matchComplete);
+            if (system is IReleaseResourcesSystem _releaseResources)
+                Add(_releaseResources);
         }
 
         private void Add(Entitas.IInitializeSystem system)
