@@ -11,10 +11,17 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
             TComponent source)
             where TComponent : Entitas.IComponent, IReplicationComponent
         {
-            // The copy happens after the component is added. Add listeners therefore see the reset
-            // values, and the copy itself raises no replace event.
-            var component = entity.GetOrAdd<TComponent>();
+            // The copy happens before the component is added or replaced. Listeners therefore see the
+            // copied values, and an existing component raises a replace event.
+            var type = typeof(TComponent);
+            var componentIndex = GetComponentIndex(entity, type);
+            var component = (TComponent)entity.CreateComponent(componentIndex, type);
+            if (component is AutoReplicationBase autoReplication)
+            {
+                autoReplication.Reset();
+            }
             source.CopyTo(component);
+            entity.ReplaceComponent(componentIndex, component);
             return component;
         }
 
