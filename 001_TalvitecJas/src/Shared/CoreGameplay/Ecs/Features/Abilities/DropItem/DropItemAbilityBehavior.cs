@@ -120,13 +120,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem
 			Vector3 dir = direction;
 
 			Vector3 point = currentPoint + dir * settings.ForwardDist;
-			// The forward trace must hit something within ForwardDist, or the whole lookup fails.
+			// With no hit within ForwardDist, the preset far point is kept.
 			// For example, with ForwardDist 10 and a wall at 6, the point ends up 4 units out
 			// after the pullback.
-			if (!Raycast(currentPoint, dir, settings.ForwardDist, ref point))
-			{
-				return false;
-			}
+			Raycast(currentPoint, dir, settings.ForwardDist, ref point);
 
 			point -= dir * OffsetFromWall;
 
