@@ -55,7 +55,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropI
             parameters.assetName.value     = itemSpawnerSpell.assetName.value;
             parameters.hitPoints.value     = itemSpawnerSpell.hitPoints.value;
             parameters.lifeTime.value      = itemSpawnerSpell.lifeTime.value;
-            parameters.spawnDelay          = itemSpawnerSpell.spawnDelay;
+            parameters.spawnDelay.value    = itemSpawnerSpell.spawnDelay.value;
             parameters.weaponId.list.Clear();
             parameters.weaponDamage.list.Clear();
             parameters.position.value      = pos;
