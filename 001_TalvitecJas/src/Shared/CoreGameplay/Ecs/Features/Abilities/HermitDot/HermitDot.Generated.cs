@@ -90,7 +90,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot
             // An existing global settings entity is reused instead of creating a second one.
             var metaEntity = _contexts.meta.hermitDotGlobalSettingsEntity ?? _contexts.meta.CreateEntity();
 
-            metaEntity.AddMetaId(metaIdProvider.Next());
+            if (!metaEntity.hasMetaId)
+            {
+                metaEntity.AddMetaId(metaIdProvider.Next());
+            }
             var globalSettings = metaEntity.GetOrAdd<HermitDotGlobalSettings>();
             globalSettings.damageAccumulationTimeoutSeconds.value = globalSettingsDescription.incomingDamageAccumulationTimeoutSeconds;
             globalSettings.instantDamageDelaySeconds.value = globalSettingsDescription.outgoingInstantDamageDelaySeconds;
