@@ -63,6 +63,29 @@ namespace TalvitecJas.Tests.Battle
             Assert.Equal(bot, character.dead.killerId.Get());
         }
 
+        /// <summary>
+        /// C23: a hit whose source is gone by the time the room handles its damage event, as a
+        /// projectile removed on impact, still counts as the damage the player's actor took.
+        /// </summary>
+        [Fact]
+        public async Task DamageFromASourceGoneBeforeItsEventIsHandledCounts()
+        {
+            var (contexts, connection, actor) = await RoomTests.StartAndSpawn(battle =>
+                battle.meta.CreateEntity().AddComponent(MetaComponentsLookup.HermitDotGlobalSettings, new HermitDotGlobalSettings()));
+            var character = contexts.server.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId);
+            var bot = contexts.server.GetEntities().First(e => e.hasActor && e.hasBot).actor.ActorId;
+            var shot = contexts.server.CreateEntity();
+            shot.AddEntityIdentity(CcgEntityId.ValueOf(100001u));
+            shot.AddAbility(new AbilityId("shot"), BlueprintId.ValueOf("bastion_assault"));
+
+            contexts.DoDamage(bot, shot.entityIdentity.value, character.entityIdentity.value, DamageKind.Kinetic,
+                isEffect: false, hitsCount: 1, damageAmount: 10);
+            shot.Destroy();
+            connection.Service();
+
+            Assert.Equal(10u, actor.totalTakenDamageStatistic.value);
+        }
+
         /// <summary>An invulnerable character, set so by the player's command, takes no damage.</summary>
         [Fact]
         public async Task InvulnerableCharacterTakesNoDamage()

@@ -67,7 +67,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot
             ServerEntity sourceEntity = server.GetEntityWithEntityIdentity(sourceId);
 
             // Only sources that carry weapon settings build up poison.
-            if (!sourceEntity.hasHermitDotWeaponSettings)
+            if (sourceEntity == null || !sourceEntity.hasHermitDotWeaponSettings)
             {
                 return;
             }
