@@ -93,7 +93,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
                     if (!targetClientEntity.isPhysicalDamageAcceptor)
                         continue;
 
-                    if (!targetClientEntity.hasAimPoint && !targetClientEntity.hasPosition)
+                    if (!targetClientEntity.hasPosition && !(targetClientEntity.hasAimPoint && targetClientEntity.hasAimPointProvider))
                         continue;
 
                     ServerEntity targetServerEntity = _contexts.server.GetEntityWithEntityIdentity(targetId);
