@@ -66,6 +66,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
             {
                 var ownerId = zoneEntity.ownerId.Value;
                 var ownerEntity = server.GetEntityWithActor(ownerId);
+                if (ownerEntity is null)
+                {
+                    Log.Warn($"Puskar owner actor not found (owner_id={ownerId})");
+                    continue;
+                }
 
                 // The parent is the entity that gets healed. If it is missing or dead, the whole
                 // zone is skipped, damage included.
