@@ -22,7 +22,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Shield
 			// activation-border flag is set.
 			var serverAbilityEntity = contexts.server.GetEntityWithEntityIdentity(ability.entityIdentity.value);
 			
-			return !serverAbilityEntity.isUseHealthRegenerationActivateBorder;
+			return serverAbilityEntity != null && !serverAbilityEntity.isUseHealthRegenerationActivateBorder;
 		}
 
 		public void EmbedToCharacter(JasGameConfig gameConfig, Contexts contexts, ClientEntity character, ClientEntity ability)
