@@ -53,6 +53,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper
                 // view is not retried.
                 _entitiesToDestroy.Add(request);
 
+                // The server ability is already gone, so there is nothing to mount.
+                if (serverAbility is null)
+                {
+                    continue;
+                }
+
                 var parentEntity = client.GetEntityWithEntityIdentity(serverAbility.parent.Value);
                 if (!parentEntity.hasView)
                 {

@@ -53,6 +53,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
                 // change the group being enumerated.
                 _entitiesToDestroy.Add(request);
                 
+                // The server ability is already gone, so there is nothing to mount.
+                if (serverEntity == null)
+                {
+                    continue;
+                }
+
                 serverEntity.puskarAbility.CopyTo(clientEntity);
 
                 var ownerEntity = _contexts.client.GetEntityWithEntityIdentity(serverEntity.parent.Value);

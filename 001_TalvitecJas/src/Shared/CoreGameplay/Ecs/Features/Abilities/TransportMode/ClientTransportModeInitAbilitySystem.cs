@@ -41,6 +41,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode
                 {
                     _entitiesToDestroy.Add(request);
 
+                    // The server ability is already gone, so there is nothing to mount.
+                    if (serverEntity == null)
+                    {
+                        continue;
+                    }
+
                     serverEntity.transportModeAbility.CopyTo(clientEntity);
 
                     var ownerEntity = clientContext.GetEntityWithEntityIdentity(serverEntity.parent.Value);
