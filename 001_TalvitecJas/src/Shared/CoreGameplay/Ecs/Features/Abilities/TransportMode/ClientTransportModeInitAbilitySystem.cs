@@ -64,7 +64,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode
                     var abilitiesDescriptions = ownerView.GetComponentsInChildren<TransportModeAbilityUnityDescription>();
                     foreach (var abilityDescription in abilitiesDescriptions)
                     {
-                        if (abilityDescription.GetComponent<AbilityUnitySlotNumber>().slotNumber != slotNumber)
+                        var slotNumberComponent = abilityDescription.GetComponent<AbilityUnitySlotNumber>();
+                        var descriptionSlotNumber = slotNumberComponent != null ? slotNumberComponent.slotNumber : AbilityUnitySlotNumber.DefaultSlotNumber;
+                        if (descriptionSlotNumber != slotNumber)
                         {
                             continue;
                         }
