@@ -121,7 +121,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai
             }
 
             ServerEntity ownerActor = _contexts.server.GetEntityWithActor(entity.ownerId.Value);
-            if (!ownerActor.hasPlayerName)
+            if (ownerActor == null || !ownerActor.hasPlayerName)
             {
                 return $"AI Controller (entity_id={entity.entityIdentity.value},actor_id={entity.ownerId.Value})";
             }

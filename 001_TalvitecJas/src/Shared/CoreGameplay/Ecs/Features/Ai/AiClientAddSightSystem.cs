@@ -58,7 +58,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai
             if (!entity.hasOwnerId) return $"AI Sight (entity_id={entity.entityIdentity.value})";
 
             var serverEntity = _contexts.server.GetEntityWithActor(entity.ownerId.Value);
-            if (!serverEntity.hasPlayerName) return $"AI Sight (entity_id={entity.entityIdentity.value},actor_id={entity.ownerId.Value})";
+            if (serverEntity == null || !serverEntity.hasPlayerName) return $"AI Sight (entity_id={entity.entityIdentity.value},actor_id={entity.ownerId.Value})";
 
             return "AI Sight ("
                    + $"entity_id={entity.entityIdentity.value},"
