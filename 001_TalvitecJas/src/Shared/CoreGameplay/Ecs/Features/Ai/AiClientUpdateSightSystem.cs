@@ -46,11 +46,14 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai
             {
                 if (!bot.aiBehaviour.controller.IsEnabled) continue;
                 
-                var botOwnerId = bot.ownerId.Value;
-                
-                if (IsBotScenarioFinished(botOwnerId)) continue;
-                
-                if (IsBotLocalPlayerInFreeCamMode(botOwnerId, localPlayerId, isLocalPlayerInFreeCamStateRole)) continue;
+                if (bot.hasOwnerId)
+                {
+                    var botOwnerId = bot.ownerId.Value;
+                    
+                    if (IsBotScenarioFinished(botOwnerId)) continue;
+                    
+                    if (IsBotLocalPlayerInFreeCamMode(botOwnerId, localPlayerId, isLocalPlayerInFreeCamStateRole)) continue;
+                }
 
                 UpdateLookDirection(bot, deltaTime);
             }
