@@ -115,7 +115,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiConditions {
             // horizontal.
             var angleVertical = Mathf.Atan2(direction.y, direction.z) * Mathf.Rad2Deg;
             var angleHorizontal = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
-            var isInside = angleVertical <= fov.vertical && angleHorizontal <= fov.horizontal;
+            var isInside = Mathf.Abs(angleVertical) <= fov.vertical && Mathf.Abs(angleHorizontal) <= fov.horizontal;
             
             if (!isInside) {
                 return false;
