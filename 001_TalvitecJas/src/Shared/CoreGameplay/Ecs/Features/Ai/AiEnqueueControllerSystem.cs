@@ -25,7 +25,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai
 
         protected override bool Filter(ServerEntity entity)
         {
-            if (!entity.hasAiAssignBehaviour && entity.hasEntityIdentity)
+            if (!entity.hasAiAssignBehaviour || !entity.hasEntityIdentity)
             {
                 return false;
             }
