@@ -73,7 +73,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai
             var currentAiBrainId = entityUnderAiControl.aiBrain.ownerId;
             var brainEntity = server.GetEntityWithActor(currentAiBrainId);
             // A unit whose owner is still online keeps that owner.
-            if (brainEntity.isOnline)
+            if (brainEntity != null && brainEntity.isOnline)
             {
                 newAiBrainId = null;
                 return false;
