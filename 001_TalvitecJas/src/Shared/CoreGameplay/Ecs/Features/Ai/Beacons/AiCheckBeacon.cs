@@ -25,8 +25,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Beacons
             var beaconId = inBeacon.Value;
             var clientBeacon = contexts.client.GetEntityWithEntityIdentity(beaconId);
             var serverBeacon = contexts.server.GetEntityWithEntityIdentity(beaconId);
-            // Fails when the client entity is missing or the server entity has no beacon state.
-            if (clientBeacon == null || serverBeacon.hasBeaconState == false)
+            // Fails when the client entity is missing, or the server entity is missing or has no beacon state.
+            if (clientBeacon == null || serverBeacon == null || serverBeacon.hasBeaconState == false)
             {
                 return TaskStatus.Failure;
             }
