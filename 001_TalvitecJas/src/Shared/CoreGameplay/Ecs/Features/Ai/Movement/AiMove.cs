@@ -337,7 +337,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Movement
                 return false;
             }
 
-            var input = GetInputDirection(_keepDirection.Value);
+            var input = _keepDirection.Value == Vector3.zero ? Vector2.zero : GetInputDirection(_keepDirection.Value);
             InputUtils.SetInputAi(entity);
             InputUtils.SetInputMoveDirection(entity, input);
             return true;
