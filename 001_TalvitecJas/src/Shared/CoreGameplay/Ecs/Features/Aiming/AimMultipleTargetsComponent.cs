@@ -87,7 +87,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
         {
             var startComponent = (AimMultipleTargetsComponent)start;
             var endComponent = (AimMultipleTargetsComponent)end;
-            startComponent.CopyTo(endComponent);
+            startComponent.CopyTo(this);
         }
     }
 
