@@ -389,8 +389,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
             float selectedSqrDistance = float.MaxValue;
             foreach (KeyValuePair<int, Visibility.VisibilityPivot> pair in visibilityMember)
             {
-                // A pivot with lower priority than the current pick is skipped. Among the rest,
-                // the one nearest the crosshair wins.
+                // A pivot with lower priority than the current pick is skipped. A higher-priority
+                // pivot replaces the pick; among equal priority, the one nearest the crosshair wins.
                 if (pivotWithHighestPriority != null && pivotWithHighestPriority.priority > pair.Value.priority)
                 {
                     continue;
@@ -398,7 +398,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
 
                 var pivotItemScreenPosition = camera.Camera.WorldToScreenPoint(pair.Value.pivot.position);
                 float pivotSqrDistance = (crosshairPosition - (Vector2) pivotItemScreenPosition).sqrMagnitude;
-                if (pivotSqrDistance < selectedSqrDistance)
+                if (pivotWithHighestPriority == null || pair.Value.priority > pivotWithHighestPriority.priority ||
+                    pivotSqrDistance < selectedSqrDistance)
                 {
                     selectedSqrDistance = pivotSqrDistance;
                     pivotWithHighestPriority = pair.Value;
