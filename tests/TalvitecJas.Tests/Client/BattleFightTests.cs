@@ -2,6 +2,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Opencoding.Console;
 using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using UnityEngine;
@@ -33,6 +34,26 @@ namespace TalvitecJas.Tests.Client
             var targetHp = GameObject.Find("GuiHudScreen(Clone)").transform.Find("onScreenTargetInfoWidget/target/hpBar/hpText");
             await app.Frames(() => character.hasAimTarget && targetHp.gameObject.activeInHierarchy
                 && targetHp.GetComponent<TMPro.TMP_Text>().text == client.server.GetEntityWithEntityIdentity(character.aimTarget.id).health.value.ToString());
+        }
+
+        /// <summary>
+        /// C24: an aim target that is not on the client, as an enemy destroyed while aimed at, gives the character
+        /// no screen rectangle for the HUD.
+        /// </summary>
+        [Fact]
+        public async Task AimTargetMissingOnTheClientGivesNoScreenRect()
+        {
+            var (app, client, _) = await InProcBattleTests.SpawnInFirstBattle();
+            using var _ = app;
+            ServerEntity Actor() => client.server.GetEntityWithActor(client.client.localPlayer.Id);
+            await app.Frames(() => Actor() is { hasSpawnedCharacter: true } actor
+                                   && client.client.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId) != null);
+            var character = client.client.GetEntityWithEntityIdentity(Actor().spawnedCharacter.CharacterId);
+
+            character.ReplaceAimTarget(CcgEntityId.ValueOf(100001u), AimZoneKind.Normal, 0);
+            new AimScreenRectSystem(client).Execute();
+
+            Assert.False(character.hasAimScreenRect);
         }
 
         /// <summary>

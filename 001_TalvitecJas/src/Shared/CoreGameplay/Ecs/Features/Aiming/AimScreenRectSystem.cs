@@ -76,6 +76,16 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
             }
 
             ClientEntity target = clientContext.GetEntityWithEntityIdentity(localCharacter.aimTarget.id);
+            if (target == null)
+            {
+                if (localCharacter.hasAimScreenRect)
+                {
+                    localCharacter.RemoveAimScreenRect();
+                }
+
+                return;
+            }
+
             if (!target.hasAimBoundingBox)
             {
                 if (localCharacter.hasAimScreenRect)
