@@ -113,7 +113,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons
                 }
 
                 var viewOwner = _contexts.server.GetEntityWithActor(viewController.Entity.ownerId.Value);
-                if (viewOwner.team.value == playerTeam)
+                if (viewOwner == null || !viewOwner.hasTeam || viewOwner.team.value == playerTeam)
                 {
                     continue;
                 }
