@@ -21,6 +21,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss
         private readonly IGroup<ServerEntity> _entities;
         private readonly IGroup<ServerEntity> _beacons;
         private readonly List<ServerEntity> _entitiesToIterate = new List<ServerEntity>();
+        private readonly HashSet<int> _rewardedBossIds = new HashSet<int>();
 
         public BossDeathServerSystem(Contexts contexts)
         {
@@ -65,8 +66,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss
                 throw new Exception("Boss died without anybody killing it! How is that possible?!....");
             }
 
-            // The reward is paid before the settings check, whether or not a death sequence
+            // The reward is paid once, before the settings check, whether or not a death sequence
             // follows.
+            if (!_rewardedBossIds.Add(entity.creationIndex))
+            {
+                return;
+            }
+
             RewardForBossDeath(killerId);
 
             MetaEntity metaEntity = _contexts.meta.GetEntityWithMetaId(entity.metaRef.value);
