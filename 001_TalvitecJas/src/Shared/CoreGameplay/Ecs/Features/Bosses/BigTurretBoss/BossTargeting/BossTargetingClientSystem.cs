@@ -32,7 +32,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.Bos
             foreach (ServerEntity serverEntity in entities)
             {
                 ClientEntity clientEntity = _contexts.client.GetEntityWithEntityIdentity(serverEntity.entityIdentity.value);
-                if (clientEntity.hasTargetedByBossView)
+                if (clientEntity != null && clientEntity.hasTargetedByBossView)
                 {
                     // The flag is read at execution time, so the latest value wins. Entities
                     // without a view are left alone.
