@@ -98,7 +98,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss
         {
             uint reward = bossMeta.bigTurretBoss.scoreForDamage.value;
             ServerEntity playerEntity = _contexts.server.GetEntityWithEntityIdentity(player);
-            if (!playerEntity.hasTeam)
+            if (playerEntity == null || !playerEntity.hasTeam)
             {
                 return;
             }
