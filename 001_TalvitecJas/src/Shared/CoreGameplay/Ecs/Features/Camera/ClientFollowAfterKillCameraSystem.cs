@@ -30,9 +30,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera
                     return;
                 }
 
-                //follow target is destroyed or is dead, search for new target
-                ResolveNewFollowTarget();
-                return;
+                //follow target is destroyed or is dead, run the local-player checks again before searching for a new target
+                _followTargetId = null;
             }
 
             //find local character and start to follow it when it dies
