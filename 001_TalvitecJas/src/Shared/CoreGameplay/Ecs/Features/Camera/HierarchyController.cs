@@ -10,6 +10,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera
 
         private readonly List<HierarchyData> _hierarchyMap = new List<HierarchyData>();
         private int _counter = 0;
+        private Vector3 _targetLocalPosition;
+        private Quaternion _targetLocalRotation = Quaternion.identity;
 
         private int GetId => _counter++;
 
@@ -20,6 +22,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera
         public int IncreaseHierarchy(out Transform newRoot)
         {
             var id = GetId;
+
+            // The first layer's middle object holds target's own local pose; the others sit at zero.
+            if (_hierarchyMap.Count == 0)
+            {
+                _targetLocalPosition = target.localPosition;
+                _targetLocalRotation = target.localRotation;
+            }
 
             var newRootObject = new GameObject($"dynamicHierarchy_{id}");
             newRoot = newRootObject.transform;
@@ -63,8 +72,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera
                 // The child must leave the middle object first, because destroying a GameObject
                 // also destroys its children.
                 removeRootData.Child.SetParent(removeRootData.Parent);
-                removeRootData.Child.localPosition = Vector3.zero;
-                removeRootData.Child.localRotation = Quaternion.identity;
+                removeRootData.Child.localPosition = isFirst ? _targetLocalPosition : Vector3.zero;
+                removeRootData.Child.localRotation = isFirst ? _targetLocalRotation : Quaternion.identity;
 
                 if (!isFirst)
                 {
