@@ -58,8 +58,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone
 
         public ProcessState Handle(Contexts contexts, Entitas.IEntity process, float deltaTime)
         {
+            if (!_contexts.server.hasGame || !_contexts.client.hasLocalPlayer)
+            {
+                return ProcessState.Continue;
+            }
+
             var localPlayer = _contexts.client.GetEntityWithActor(_contexts.client.localPlayer.Id);
-            if (!localPlayer.hasZoneBeholder)
+            if (localPlayer == null || !localPlayer.hasZoneBeholder)
             {
                 return ProcessState.Continue;
             }
@@ -91,8 +96,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone
 
         private void ClearZone()
         {
+            if (!_contexts.client.hasLocalPlayer)
+            {
+                return;
+            }
+
             var localPlayer = _contexts.client.GetEntityWithActor(_contexts.client.localPlayer.Id);
-            if (localPlayer.hasZoneBeholder)
+            if (localPlayer != null && localPlayer.hasZoneBeholder)
             {
                 foreach (var entityId in _entitiesInZoneCounters.Keys.ToList())
                 {
