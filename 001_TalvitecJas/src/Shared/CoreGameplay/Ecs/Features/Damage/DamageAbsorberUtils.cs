@@ -25,7 +25,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
 
                 foreach (var damageAbsorber in damageAbsorbers)
                 {
-                    if (!damageAbsorber.isActive || damageAbsorber.hasSelfEnergyShield)
+                    if (!damageAbsorber.isActive)
+                        continue;
+
+                    if (damageAbsorber.hasSelfEnergyShield)
                     {
                         current = 0u;
                         max = 0u;
