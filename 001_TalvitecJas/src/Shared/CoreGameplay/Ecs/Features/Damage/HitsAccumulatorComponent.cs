@@ -59,6 +59,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
                 component1.hits[key] = new HitsHolder
                 {
                     count = value.count,
+                    damage = value.damage,
                     time = value.time,
                 };
             }
