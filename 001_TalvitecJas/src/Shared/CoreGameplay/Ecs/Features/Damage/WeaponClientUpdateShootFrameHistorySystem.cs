@@ -72,7 +72,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
                     if (serverWeaponEntity.hasAiBrain)
                     {
                         var aiOwner = _contexts.server.GetEntityWithActor(serverWeaponEntity.aiBrain.ownerId);
-                        if (!aiOwner.hasShootFrame)
+                        if (aiOwner == null || !aiOwner.hasShootFrame)
                         {
                             // actor is not initialized yet
                             continue;
