@@ -65,7 +65,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams
                     _gameConfig,
                     actorId,
                     playerName,
-                    actorOnServer.team.value,
+                    actorOnServer.hasTeam ? actorOnServer.team.value : Team.None,
                     totalTakenDamage,
                     totalBlockedDamage,
                     actorOnServer.kills,
