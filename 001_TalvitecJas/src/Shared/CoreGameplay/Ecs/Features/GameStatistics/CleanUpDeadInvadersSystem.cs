@@ -69,6 +69,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GameStatistics
 
             ServerContext context = _contexts.server;
             ServerEntity killerActor = context.GetEntityWithActor(killerActorId);
+            if (killerActor == null)
+            {
+                return;
+            }
 
             var killerTeam = killerActor.team.value;
             var victimTeam = context.GetEntityWithActor(victimActorId).team.value;
