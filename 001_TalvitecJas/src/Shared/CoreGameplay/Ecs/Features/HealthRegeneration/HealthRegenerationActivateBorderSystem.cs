@@ -30,6 +30,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration
             // finding it.
             var victimEntity = _contexts.server.GetEntityWithEntityIdentity(entity.damageDoneEvent.victimId);
             return victimEntity != null
+                   && victimEntity.hasHealth
                    && victimEntity.health.value == 0
                    && victimEntity.isImmortal
                    && victimEntity.hasHealthRegenerationActivateBorder;
