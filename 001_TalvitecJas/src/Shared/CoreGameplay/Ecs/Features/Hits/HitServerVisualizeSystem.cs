@@ -23,7 +23,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits
 
         protected override bool Filter(ServerEntity entity)
         {
-            return true;
+            return entity.hasHitVfxFromServer && entity.hasParent;
         }
 
         protected override void Execute(List<ServerEntity> entities)
@@ -33,7 +33,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits
             foreach (var entity in entities)
             {
                 var vfxToSpawn = entity.hitVfxFromServer.name;
-                // Every entity must carry Parent. Its value is the unit id looked up in the client
+                // Filter skips entities without Parent. Its value is the unit id looked up in the client
                 // context.
                 var unitId = entity.parent.Value;
 
