@@ -286,6 +286,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Invisibility
             
             if (!_isAllyPlayer)
             {
+                _modifiedMeshRenderers = new MeshRenderer[0];
+                _modifiedSkinnedMeshRenderers = new SkinnedMeshRenderer[0];
                 return;
             }
 
