@@ -263,7 +263,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
             {
                 // A handle from an earlier use counts as released even after the flags are
                 // cleared.
-                return _releasedIndexes[index] == 1 || version < Version;
+                return version < Version || (_isScheduled && _releasedIndexes[index] == 1);
             }
 
             public void Dispose()
