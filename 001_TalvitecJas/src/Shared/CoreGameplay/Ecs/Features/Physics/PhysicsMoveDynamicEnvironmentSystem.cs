@@ -34,8 +34,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
             _dynamicEnvironment = contexts.client.GetGroup(ClientMatcher.DynamicEnvironmentObjectTime);
             _linkedEntities = contexts.client.GetGroup(
                 ClientMatcher.AllOf(
+                    ClientMatcher.DynamicEnvironmentLink).AnyOf(
                     ClientMatcher.LocalControl,
-                    ClientMatcher.DynamicEnvironmentLink));
+                    ClientMatcher.ClientExtrapolation));
             _physicsLocalEntities = contexts.client.GetGroup(
                 ClientMatcher.AllOf(
                     ClientMatcher.LocalControl,
@@ -72,7 +73,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
 
         private void UpdateDynamicEnvironmentLinks()
         {
-            // Every currently linked local entity starts as detached; entities found inside a snap
+            // Every currently linked local or extrapolated entity starts as detached; entities found inside a snap
             // volume below are taken out of this set.
             _detachedEntities.Clear();
             foreach (var entity in _linkedEntities)
