@@ -8,7 +8,9 @@ using Talvitec.Jas.Client.Features.Camera;
 using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
+using Talvitec.Jas.Shared.Utils;
 using TalvitecJas.Tests.Battle;
 using TalvitecJas.Tests.Lobby;
 using UnityEngine;
@@ -122,6 +124,28 @@ namespace TalvitecJas.Tests.Client
             Assert.Equal("hermit_assault", character.character.id.Value);
             var hpText = GameObject.Find("GuiHpBarsPanel(Clone)").transform.Find("hpBar/hpText").GetComponent<TMPro.TMP_Text>();
             await app.Frames(() => hpText.text == character.health.value.ToString());
+        }
+
+        /// <summary>
+        /// C24 under a slow: a speed factor of one half on the player's character, as the room puts it on, caps the
+        /// speed the joystick drives it to at half its top speed, not a quarter.
+        /// </summary>
+        [Fact]
+        public async Task SlowedCharacterRunsAtItsFactorOfTheTopSpeed()
+        {
+            var (app, client, room) = await SpawnInFirstBattle();
+            using var _ = app;
+            var onServer = room.server.GetEntityWithSrvPlayerIdentity(new PlayerId(app.PlayerManager.PlayerState.Id.Value));
+            await app.Frames(() => client.server.GetEntityWithActor(onServer.actor.ActorId) is { hasSpawnedCharacter: true });
+            var characterId = onServer.spawnedCharacter.CharacterId;
+            room.server.GetEntityWithEntityIdentity(characterId).isInvulnerable = true;
+            room.server.AddSpeedFactor(characterId, characterId, 0.5f);
+            var character = client.client.GetEntityWithEntityIdentity(characterId);
+
+            app.Drag("GuiMobileInputScreen(Clone)", "joystick", new Vector2(0, 50));
+            await app.Frames(() => character.hasMaxLateralSpeed && character.hasVelocity
+                && character.velocity.value.ToLateral().magnitude > character.maxLateralSpeed.Value * 0.45f);
+            app.Drag("GuiMobileInputScreen(Clone)", "joystick");
         }
 
         /// <summary>

@@ -115,9 +115,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
                 var lateralVelocity = velocity.ToLateral();
                 var maxLateralSpeed = entity.maxLateralSpeed.Value * speedFactor;
                 var maxLateralSpeedSqr = maxLateralSpeed * maxLateralSpeed;
-                if (lateralVelocity.sqrMagnitude > maxLateralSpeedSqr * speedFactor * speedFactor)
+                if (lateralVelocity.sqrMagnitude > maxLateralSpeedSqr)
                 {
-                    velocity = Vector3.ClampMagnitude(lateralVelocity , maxLateralSpeed * speedFactor) + 
+                    velocity = Vector3.ClampMagnitude(lateralVelocity , maxLateralSpeed) + 
                                new Vector3(0f, velocity.y, 0);
                 }
             }
