@@ -203,7 +203,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Quests
             var winnerTeam = _contexts.server.gameEntity.hasTeamsGameFinish
                 ? _contexts.server.gameEntity.teamsGameFinish.winnerTeam
                 : Team.None;
-            var isWinner = entity.team.value == winnerTeam;
+            var isWinner = entity.hasTeam && entity.team.value == winnerTeam;
             var isDraw = winnerTeam == Team.None;
             return new QuestStatisticModel
             {
