@@ -2,6 +2,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Meta.Engine.Core.Engine.Model;
@@ -68,6 +69,13 @@ namespace TalvitecJas.Tests.Battle
             Assert.Equal(1u, ability.activation.deactivationNumber.value);
             Assert.Equal(DeactivationReason.Manual, ability.lastDeactivationReason.value);
             Assert.True(ability.hasSimpleCooldown);
+        }
+
+        /// <summary>An ability whose vfx name is not set compares with its last replicated state.</summary>
+        [Fact]
+        public void AbilityWithoutVfxNameComparesWithItsReplicatedState()
+        {
+            Assert.True(new PuskarAbilityComponent().EqualsTo(new PuskarAbilityComponent()));
         }
     }
 }

@@ -226,7 +226,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
         {
             // The comparison is exact, so for float and Vector3 any tiny difference counts as a
             // change.
-            return ((AutoReplicationField<T>) component).value.Equals(value);
+            return EqualityComparer<T>.Default.Equals(((AutoReplicationField<T>) component).value, value);
         }
 
         public override string ToString()
