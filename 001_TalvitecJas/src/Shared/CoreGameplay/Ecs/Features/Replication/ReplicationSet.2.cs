@@ -89,7 +89,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
         }
 
         // ReSharper disable once NonReadonlyMemberInGetHashCode
-        public override int GetHashCode() => _types.GetHashCode();
+        public override int GetHashCode() => _types.Aggregate(17, (hash, type) => unchecked(hash * 31 + (type?.GetHashCode() ?? 0)));
 
         private List<Type> _types;
     }
