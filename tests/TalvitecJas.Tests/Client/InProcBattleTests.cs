@@ -9,6 +9,7 @@ using Talvitec.Jas.Client.Settings;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Role;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.Utils;
 using TalvitecJas.Tests.Battle;
@@ -221,6 +222,31 @@ namespace TalvitecJas.Tests.Client
                     app.Click((claimed = rewards).name, "claimButton");
                 return GameObject.Find("GuiMainScreen_Mobile(Clone)") != null;
             });
+        }
+
+        /// <summary>
+        /// At the battle's end the player's control goes off: the controlled-character role is left
+        /// once and not entered again while the character still stands.
+        /// </summary>
+        [Fact]
+        public void ControlledCharacterRoleStaysOffOnceControlEnds()
+        {
+            var contexts = new Contexts();
+            var player = CcgActorId.ValueOf(1);
+            var local = contexts.client.SetLocalPlayer(player);
+            var actor = contexts.server.CreateEntity();
+            actor.AddActor(player);
+            actor.AddSpawnedCharacter(CcgEntityId.ValueOf(10u));
+            var roles = new ControlledCharacterClientRoleSystem(contexts, player);
+            local.isPlayerControlRole = true;
+            roles.Execute();
+            Assert.True(local.isControlledCharacterStateRole);
+
+            local.isPlayerControlRole = false;
+            roles.Execute();
+            roles.Execute();
+
+            Assert.False(local.isControlledCharacterStateRole);
         }
 
         /// <summary>

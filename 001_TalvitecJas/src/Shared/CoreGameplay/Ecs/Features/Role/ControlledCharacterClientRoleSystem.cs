@@ -65,6 +65,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Role
                 return false;
             }
 
+            if (!_contexts.client.localPlayerEntity.isPlayerControlRole)
+            {
+                return false;
+            }
+
             // Free camera overrides a spawned character, so turning it on makes this role exit.
             if (_contexts.client.localPlayerEntity.isFreeCameraStateRole)
             {
