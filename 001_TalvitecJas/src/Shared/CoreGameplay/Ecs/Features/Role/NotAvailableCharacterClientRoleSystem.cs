@@ -33,7 +33,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Role
                 return;
             }
 
-            var control = Condition();
+            var control = clientPlayerEntity.isPlayerControlRole && Condition();
             if (control == clientPlayerEntity.isNotAvailableCharactersStateRole)
             {
                 return;
