@@ -32,8 +32,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Role
                 return;
             }
             
-            var control = Condition();
-            // Events are raised and the flag changes only when Condition differs from the current
+            var control = clientPlayerEntity.isPlayerControlRole && Condition();
+            // Events are raised and the flag changes only when control differs from the current
             // flag.
             if (control != clientPlayerEntity.isSelectSpawnCharacterStateRole)
             {
