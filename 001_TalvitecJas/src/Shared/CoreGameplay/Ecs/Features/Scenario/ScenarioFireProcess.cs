@@ -16,6 +16,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         public override ScenarioProcessResolution Execute(Scenario scenario, Contexts contexts, CcgActorId actorId, float deltaTime)
         {
             var actor = contexts.server.GetEntityWithActor(actorId);
+            if (!actor.hasSpawnedCharacter)
+            {
+                return ScenarioProcessResolution.Continue;
+            }
             var character = contexts.client.GetEntityWithEntityIdentity(actor.spawnedCharacter.CharacterId);
             if (character == null)
             {
