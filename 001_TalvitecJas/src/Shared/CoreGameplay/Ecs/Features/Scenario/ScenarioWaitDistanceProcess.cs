@@ -13,7 +13,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
         
         private Maybe<Vector3> _lastPosition;
         /// <summary>
-        /// Running sum of squared per-call step lengths, compared against distance squared.
+        /// Square of the running sum of per-call step lengths, compared against distance squared.
         /// </summary>
         private float _sqrDistance;
         private float _sqrTargetDistance;
@@ -51,9 +51,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Scenario
 
             var currentPosition = client.position.value;
             var sqrDistanceBetweenStepFrames = (currentPosition - lastPosition).sqrMagnitude;
-            // Each call adds the squared length of this call's movement, so a step of 3 units adds
-            // 9.
-            _sqrDistance += sqrDistanceBetweenStepFrames;
+            // Each call adds the length of this call's movement to the path length and stores its
+            // square.
+            var travelledDistance = Mathf.Sqrt(_sqrDistance) + Mathf.Sqrt(sqrDistanceBetweenStepFrames);
+            _sqrDistance = travelledDistance * travelledDistance;
             // Updated on every call so that the next step is measured from here.
             _lastPosition = Maybe.Some(currentPosition);
             
