@@ -32,6 +32,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
             // Starting from the current count keeps shots fired earlier from counting as a new
             // shot on the first frame.
             _lastShotCount = GetShotCount();
+            _lastRoundsCount = GetRoundsCount();
         }
 
         public void OnAfterExecute(float deltaTime)
