@@ -92,6 +92,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
                 SoundMapComponentHelper.StopAllSounds(_contexts.client, _entity, foot);
                 SoundMapComponentHelper.UnregisterObject(_contexts.client, _entity, foot);
             }
+            _foots.Clear();
         }
     }
 }
