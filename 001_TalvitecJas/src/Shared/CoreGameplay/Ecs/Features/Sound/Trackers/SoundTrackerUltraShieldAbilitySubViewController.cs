@@ -26,7 +26,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
             // The server entity is looked up once here by the client entity's identity and reused
             // every frame.
             _serverEntity = contexts.server.GetEntityWithEntityIdentity(entity.entityIdentity.value);
-            _delay = delay;
+            _delay = 0f;
         }
 
         public void OnExecute(float deltaTime)
