@@ -6,6 +6,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.Network.Messages;
 using Talvitec.Meta.Engine.Core.Engine.Model;
@@ -103,6 +104,17 @@ namespace TalvitecJas.Tests.Battle
 
             Assert.True(character.isInvulnerable);
             Assert.Equal(fullHealth, character.health.value);
+        }
+
+        /// <summary>A shot whose shooter's actor has left the room belongs to no team.</summary>
+        [Fact]
+        public void ShotOfAnActorThatLeftHasNoTeam()
+        {
+            var contexts = new Contexts();
+            var shot = contexts.server.CreateEntity();
+            shot.AddOwnerId(CcgActorId.ValueOf(7));
+
+            Assert.False(shot.GetTeam(contexts).HasValue);
         }
     }
 }

@@ -107,7 +107,7 @@ namespace Talvitec.Jas.Client.UI.Hud
         }
 
         /// <summary>
-        /// An entity with no owner, or whose owner has no team, counts as an enemy.
+        /// An entity with no owner, or whose owner is gone or has no team, counts as an enemy.
         /// </summary>
         private Union GetUnion(Contexts contexts, ServerEntity entity, bool hasTeam, Team playerTeam)
         {
@@ -117,7 +117,7 @@ namespace Talvitec.Jas.Client.UI.Hud
             }
 
             var owner = contexts.server.GetEntityWithActor(entity.ownerId.Value);
-            if (!owner.hasTeam)
+            if (owner == null || !owner.hasTeam)
             {
                 return Union.Enemy;
             }

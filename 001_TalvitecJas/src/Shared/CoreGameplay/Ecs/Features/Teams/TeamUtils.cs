@@ -36,7 +36,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams
             if (entity.hasOwnerId)
             {
                 var owner = ctx.GetEntityWithActor(entity.ownerId.Value);
-                return !owner.hasTeam
+                return owner == null || !owner.hasTeam
                     ? Maybe<Team>.None
                     : Maybe<Team>.Some(owner.team.value);
             }
