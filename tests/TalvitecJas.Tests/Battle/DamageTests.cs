@@ -7,6 +7,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.Network.Messages;
 using Talvitec.Meta.Engine.Core.Engine.Model;
@@ -115,6 +116,17 @@ namespace TalvitecJas.Tests.Battle
             shot.AddOwnerId(CcgActorId.ValueOf(7));
 
             Assert.False(shot.GetTeam(contexts).HasValue);
+        }
+
+        /// <summary>
+        /// Health regeneration ticks once per tick time: a frame spanning several ticks leaves the
+        /// time until the next one, so a short frame after it adds none.
+        /// </summary>
+        [Fact]
+        public void RegenerationAfterALongFrameWaitsForTheNextTick()
+        {
+            Assert.Equal(4, TimeUtils.CalcTicks(1f, 2f, 7f, out var residue));
+            Assert.Equal(0, TimeUtils.CalcTicks(residue, 2f, 1f, out _));
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time
         public static int CalcTicks(float tickResidue, float tickTime, float elapsedTime, out float newTickResidue)
         {
             // Example with residue 1, tick time 2, elapsed 7: six seconds remain after the
-            // residue, giving 3 whole ticks plus one, residue 0.
+            // residue, giving 3 whole ticks plus one, residue 2.
             if (tickResidue > elapsedTime)
             {
                 newTickResidue = tickResidue - elapsedTime;
@@ -23,7 +23,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time
             }
 
             var tickCount = (int)(elapsedTime / tickTime);
-            newTickResidue = elapsedTime - tickCount * tickTime;
+            newTickResidue = tickTime - (elapsedTime - tickCount * tickTime);
             return 1 + tickCount;
         }
     }
