@@ -45,14 +45,14 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial.Actions
 
         public override TaskStatus OnUpdate()
         {
-            // Fails rather than waits while the actor is missing. SingleOrDefault throws when two
+            // Waits while the actor is missing. SingleOrDefault throws when two
             // actors share a name, so bot names must be unique.
             var playerEntity = contexts.server.GetGroup(ServerMatcher.AllOf(ServerMatcher.Actor, ServerMatcher.PlayerName)).GetEntities()
                 .SingleOrDefault(entity => entity.playerName.name == _name);
 
             if (playerEntity == null)
             {
-                return TaskStatus.Failure;
+                return TaskStatus.Running;
             }
             
             var succeeded = TryAddBehaviour(playerEntity);
