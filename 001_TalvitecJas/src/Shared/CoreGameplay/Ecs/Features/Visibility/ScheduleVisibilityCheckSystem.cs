@@ -167,7 +167,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Visibility
                 var visibilityMemberEntityId = visibilityMemberEntity.entityIdentity.value;
                 var visibilityMemberEntityPivots = visibilityMemberEntity.visibilityMember.view.Pivots;
                 // Invisible members and the tracker itself are never cast at.
-                if (_contexts.server.GetEntityWithEntityIdentity(visibilityMemberEntityId).isInvisible
+                var serverMemberEntity = _contexts.server.GetEntityWithEntityIdentity(visibilityMemberEntityId);
+                if (serverMemberEntity == null
+                    || serverMemberEntity.isInvisible
                     || trackerEntity == visibilityMemberEntity)
                 {
                     continue;
