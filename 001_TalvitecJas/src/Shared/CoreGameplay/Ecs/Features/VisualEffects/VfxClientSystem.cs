@@ -220,8 +220,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects
             var effectNormal = deferredEffect.settings.IsResetDirection ? Vector3.zero : deferredEffect.normal;
             if (gameObject == null)
             {
-                position = deferredEffect.position;
-                normal = effectNormal;
+                position = deferredEffect.worldPosition;
+                normal = deferredEffect.settings.IsResetDirection ? Vector3.zero : deferredEffect.worldNormal;
                 owner = null;
                 return;
             }
@@ -285,6 +285,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects
                 ref var deferredEffect = ref deferredEffects[index];
                 deferredEffect.effectName = effectName;
                 deferredEffect.settings = vfxSettings;
+                deferredEffect.worldPosition = vfxRequest.position;
+                deferredEffect.worldNormal = vfxRequest.normal;
                 if (gameObject == null)
                 {
                     deferredEffect.position = vfxRequest.position;
@@ -405,6 +407,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects
             public GameObject gameObject;
 
             public VfxSettings settings;
+
+            public Vector3 worldPosition;
+
+            public Vector3 worldNormal;
         }
     }
 }
