@@ -120,10 +120,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects
             }
 
             // A raycast scheduled by Handle but not yet read still holds a handle. It is released
-            // only once it reports completion.
-            if (_requested && _hitScanHandle.Complete() && _hitScanHandle.IsCompleted)
+            // here.
+            if (_requested)
             {
+                _hitScansService.ExecuteScheduledCastsAsync();
+                _hitScanHandle.Complete();
                 _hitScanHandle.Release();
+                _requested = false;
             }
         }
 
@@ -144,6 +147,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects
 
         public ProcessState Handle(Contexts contexts, Entitas.IEntity process, float deltaTime)
         {
+            if (contexts.client.GetEntityWithEntityIdentity(_parentEntityId) == null)
+            {
+                return ProcessState.Terminate;
+            }
+
             RequestCheckObstacle();
 
             if (isSyncWithShooting)
@@ -231,6 +239,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects
 
         private void RequestCheckObstacle()
         {
+            if (_requested)
+            {
+                return;
+            }
+
             // Marks a handle that DetachFromEntity may have to release.
             _requested = true;
             _hitScanHandle = _hitScansService.ScheduleRaycast(_myTransform.position, _myTransform.forward,
