@@ -156,6 +156,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             }
 
             var victimEntity = contexts.GetEntityWithEntityIdentity(victimId);
+            if (victimEntity == null)
+            {
+                return false;
+            }
             var acceptorId = acceptorEntity.entityIdentity.value;
             // A ray stopped by some other damage acceptor does not count as a hit on this victim.
             if (acceptorId != victimEntity.entityIdentity.value)
