@@ -144,7 +144,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
                 var switchTargetLockModePressed = !blockedWeapons && input.SwitchTargetLockModePressed;
                 var nextTargetPressed = !blockedWeapons && input.NextTargetPressed;
                 var previousTargetPressed = !blockedWeapons && input.PreviousTargetPressed;
-                character.ReplaceInput(moveDirection, viewDirection, shoot, reload, switchTargetLockModePressed, nextTargetPressed, previousTargetPressed, ability1, false);
+                character.ReplaceInput(moveDirection, viewDirection, shoot, reload, switchTargetLockModePressed, nextTargetPressed, previousTargetPressed, ability1, input.ai);
             }
         }
 
