@@ -85,6 +85,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
         private Maybe<Team> GetTeam(ClientEntity entity)
         {
             ServerEntity serverEntity = _contexts.server.GetEntityWithActor(entity.ownerId.Value);
+            if (serverEntity == null)
+                return Maybe<Team>.None;
             return !serverEntity.hasTeam ? 
                     Maybe<Team>.None 
                     : Maybe.Some(serverEntity.team.value);
@@ -92,6 +94,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
         
         private void AddEntityToBeholder(ClientEntity entity)
         {
+            if (_beholder == null)
+                return;
             CcgEntityId id = entity.entityIdentity.value;
             // Registers an entity only on first entry. Repeat contacts just reset its countdown.
             if (!_entitiesInsideZone.ContainsKey(id))
