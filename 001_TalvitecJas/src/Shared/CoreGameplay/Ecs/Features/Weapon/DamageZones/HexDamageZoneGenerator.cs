@@ -179,7 +179,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
                             Vector3 normal = Vector3.Cross(-hit.Value.normal, transform.right);
                             normal = normal.y < 0f ? -normal : normal;
                             spawned.transform.rotation =
-                                Quaternion.LookRotation(hit.Value.point + normal, hit.Value.normal);
+                                Quaternion.LookRotation(normal, hit.Value.normal);
                         }
 
                         spawned.transform.SetParent(transform);
