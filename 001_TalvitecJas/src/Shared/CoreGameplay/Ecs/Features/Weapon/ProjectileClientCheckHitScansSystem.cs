@@ -315,8 +315,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
                 ? projectile.hitResolver.Value
                 : PointHitResolver.Instance;
             Maybe<ClientEntity> victimMaybe = FindVictim(hit);
-            ServerEntity parent = _contexts.server.GetEntityWithEntityIdentity(projectile.parent.Value);
-            if (parent == null)
+            ServerEntity parent = projectile.hasParent
+                ? _contexts.server.GetEntityWithEntityIdentity(projectile.parent.Value)
+                : null;
+            if (projectile.hasParent && parent == null)
             {
                 return;
             }
