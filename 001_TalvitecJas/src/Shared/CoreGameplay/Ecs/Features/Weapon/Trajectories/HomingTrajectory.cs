@@ -108,7 +108,14 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories
             }
 
             // A fixed-point target uses that point plus the same offset and counts as stationary.
-            _target.TryGetRight(out position);
+            if (!_target.TryGetRight(out position))
+            {
+                // A missing target entity keeps the last provider point and counts as stationary.
+                position = _lastTargetPosition;
+                velocity = Vector3.zero;
+                return;
+            }
+
             position += _aimPointOffset;
             velocity = Vector3.zero;
         }
