@@ -230,10 +230,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
 
             balance.damage = weapon.GetFrom(weaponConfig, projectileKeys.Damage, a => a.AsInt(), projectileSettings.damage);
 
-            // Selection 0 is constant speed. It reads the unprefixed ProjectileSpeed key, unlike
-            // the dynamic and homing values, which use projectileKeys. Values other than 0 and 1
-            // set neither speed.
-            if (projectileSettings.speedSettings.selected == 0) balance.constantSpeed = new ConstantSpeed(weapon.GetFloat(weaponConfig, MetaPredefinedAttributes.Weapon.ProjectileSpeed, projectileSettings.speedSettings.constant.speed));
+            // Selection 0 is constant speed. It reads the ProjectileSpeed key from projectileKeys,
+            // like the dynamic and homing values. Values other than 0 and 1 set neither speed.
+            if (projectileSettings.speedSettings.selected == 0) balance.constantSpeed = new ConstantSpeed(weapon.GetFloat(weaponConfig, projectileKeys.ProjectileSpeed, projectileSettings.speedSettings.constant.speed));
 
             if (projectileSettings.speedSettings.selected == 1) {
                 var @dynamic = projectileSettings.speedSettings.@dynamic;
