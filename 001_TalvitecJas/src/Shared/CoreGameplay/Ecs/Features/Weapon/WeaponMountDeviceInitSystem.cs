@@ -23,11 +23,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
 	    }
 
         /// <summary>
-        /// Every collected entity qualifies. The null check happens per entity in Execute.
+        /// Only collected entities that still have a WeaponMountDevice qualify. The null check happens per entity in Execute.
         /// </summary>
         protected override bool Filter(ClientEntity entity)
         {
-            return true;
+            return entity.hasWeaponMountDevice;
         }
 
         protected override void Execute(List<ClientEntity> entities)
