@@ -39,6 +39,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
         public SparseGroup(IGroup<TEntity> group)
         {
             _group = group;
+            foreach (var entity in _group.GetEntities())
+            {
+                OnAdd(_group, entity, 0, null);
+            }
             _group.OnEntityAdded += OnAdd;
             _group.OnEntityRemoved += OnRemove;
         }
