@@ -311,7 +311,7 @@ namespace Talvitec.Jas.Client.Network
                 }
                 catch (Exception)
                 {
-                    _transport.ChangeState(new DisconnectedState(_transport, "error_on_start_connect"));
+                    Disconnect("error_on_start_connect");
                     throw;
                 }
             }

@@ -68,8 +68,8 @@ namespace Talvitec.Jas.Client.SceneManagement
         }
 
         /// <summary>
-        /// Closing the screen is kept apart from finishing the operation, so the caller decides
-        /// when the screen goes away. A second call does nothing.
+        /// Closing the screen is kept apart from a successful finish, so the caller decides when
+        /// the screen goes away; a failed load closes it itself. A second call does nothing.
         /// </summary>
         public void FinishLoading()
         {

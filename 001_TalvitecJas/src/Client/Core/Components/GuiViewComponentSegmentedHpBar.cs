@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Talvitec.Jas.Client.Core.CoroutineSystem;
 using Talvitec.Jas.Client.Core.EventsSystem;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using UnityEngine;
@@ -45,7 +46,7 @@ namespace Talvitec.Jas.Client.Core.Components
         private float _previousHitSegmentProgress;
 
         private float _deferredColorTimer;
-        private IEnumerator _animationProcess;
+        private ICoroutineProcessor _animationProcessor;
 
         /// <summary>
         /// At least one segment, so segment sizes never divide by zero.
@@ -100,22 +101,13 @@ namespace Talvitec.Jas.Client.Core.Components
             if (visualizeHit)
             {
                 // Hit fade and deferred pulse both run only when visualizeHit is set.
-                _animationProcess = AnimationProcess();
-                factory.RegisterIEnumerateProcessor(RunWhileCurrent(_animationProcess));
+                _animationProcessor = factory.RegisterIEnumerateProcessor(AnimationProcess());
             }
         }
 
         private void HandleAvailableSegmentsChanged(object sender, GenericEventArg<int> args)
         {
             PrepareSegments();
-        }
-
-        private IEnumerator RunWhileCurrent(IEnumerator process)
-        {
-            while (_animationProcess == process && process.MoveNext())
-            {
-                yield return process.Current;
-            }
         }
 
         private IEnumerator AnimationProcess()
@@ -186,7 +178,8 @@ namespace Talvitec.Jas.Client.Core.Components
         protected override void CustomUninit()
         {
             base.CustomUninit();
-            _animationProcess = null;
+            _animationProcessor?.Stop();
+            _animationProcessor = null;
             Model.Segments.OnValueChanged.RemoveSubscription(HandleChangeSegments);
             Model.Value.OnValueChanged.RemoveSubscription(HandleValueChange);
             Model.DeferredValue.OnValueChanged.RemoveSubscription(HandleDeferredValueChange);

@@ -78,7 +78,6 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
         private float _sqrRadius;
         private Vector3 _currentDirection;
         private float _currSpeed;
-        private float _deltaTime;
 
         private void Start()
         {
@@ -117,7 +116,6 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             }
             _currentDirection = Vector3.Lerp(_currentDirection, direction, deltaTime * GroundNodeRotationSpeed);   
             _currSpeed = currSpeed;
-            _deltaTime = deltaTime;
             
             if (!fly)
             {
@@ -132,7 +130,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
                 _targetGroundNormalQuaternion = _startGroundNormalQuaternion;
             }
 
-            MoveLeg();
+            MoveLeg(deltaTime);
 
             // IK is solved after the foot point has moved, and the foot correctors run after IK so
             // they adjust the solved pose.
@@ -199,13 +197,13 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             return false;
         }
 
-        private void MoveLeg()
+        private void MoveLeg(float deltaTime)
         {
             if (groundNode != null)
             {
                 groundNode.rotation =
                     Quaternion.Lerp(groundNode.rotation, _targetGroundNormalQuaternion,
-                        _deltaTime * GroundNodeRotationSpeed);
+                        deltaTime * GroundNodeRotationSpeed);
                 Vector3 angles = groundNode.localEulerAngles;
 
                 // Each locked axis is put back to the local Euler angle saved in Start after the
@@ -237,7 +235,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             }
             else if (movingToTarget)
             {
-                float delta = legStepSpeedFactor * _deltaTime * speed * _distKf / _dist;
+                float delta = legStepSpeedFactor * deltaTime * speed * _distKf / _dist;
                 _progress += delta;
                 // Progress stays within 0..1, and the step ends when it reaches 1.
                 _progress = Mathf.Clamp01(_progress);

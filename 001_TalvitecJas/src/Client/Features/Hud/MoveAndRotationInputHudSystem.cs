@@ -95,8 +95,8 @@ namespace Talvitec.Jas.Client.Features.Hud
 
     private void CloseDialog()
     {
-      // The input service that was given this screen is removed, by its saved id, before the
-      // screen is closed.
+      // The registered input service is removed by its saved id, then the screen, if any, is
+      // closed.
       if (_inputId != -1)
       {
         _inputManager.RemoveInputService(_inputId);

@@ -109,6 +109,12 @@ namespace Talvitec.Jas.Client.SceneManagement.States
         /// </summary>
         private void Sync()
         {
+            // A command can complete after the state has exited; with no screen there is nothing to sync.
+            if (_screen == null)
+            {
+                return;
+            }
+
             _nextDayUnlockProcessor?.Stop();
             _nextDayUnlockProcessor = _processAggregator.RegisterIEnumerateProcessor(StartTimer());
 
@@ -369,10 +375,7 @@ namespace Talvitec.Jas.Client.SceneManagement.States
             _soundService.SendUISoundEvent(UISoundEventTypes.CurrencyReceived);
 
             // Refreshes offers and wallet from the player state the command produced.
-            if (_screen != null)
-            {
-                Sync();
-            }
+            Sync();
         }
 
         private IEnumerator UnlockNextDay()
@@ -391,10 +394,7 @@ namespace Talvitec.Jas.Client.SceneManagement.States
             yield return _currentTask.WaitWithCoroutine();
             _currentTask = null;
 
-            if (_screen != null)
-            {
-                Sync();
-            }
+            Sync();
         }
 
         private UpgradeTokenCategory GetSelectedCategory()

@@ -13,7 +13,8 @@ namespace Talvitec.Jas.Client.UI.CoreTutorial
     /// <summary>
     /// Shows or hides HUD parts for the tutorial. Hiding adds a block component for the matching
     /// input to one client entity, and showing removes it. A hide requested before its screen is
-    /// assigned is queued and runs when that screen is set.
+    /// assigned is queued and runs when that screen is set; showing movement drops a queued
+    /// movement hide.
     /// </summary>
     public sealed class TutorialHudController : IHudElementController
     {

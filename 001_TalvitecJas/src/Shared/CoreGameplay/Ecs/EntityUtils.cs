@@ -16,10 +16,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
             var type = typeof(TComponent);
             var componentIndex = GetComponentIndex(entity, type);
             var component = (TComponent)entity.CreateComponent(componentIndex, type);
-            if (component is AutoReplicationBase autoReplication)
-            {
-                autoReplication.Reset();
-            }
             source.CopyTo(component);
             entity.ReplaceComponent(componentIndex, component);
             return component;

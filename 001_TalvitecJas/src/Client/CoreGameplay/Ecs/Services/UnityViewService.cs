@@ -123,7 +123,8 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Services
 
             for (var i = 0; i < count; i++)
             {
-                // Each instance gets its own load handle, which is released when that instance is destroyed.
+                // Each new instance keeps its own load handle, released when it is destroyed; a reused
+                // instance keeps its first one, so this handle is released at once.
                 var prefabResult = LoadPrefab(assetPath);
                 var go = CreateGameObject(prefabResult.Value, prefabResult);
                 if (go.GetComponent<IPoolView>().ResourceHolder != prefabResult)

@@ -78,8 +78,8 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                 return;
             }
             
-            // The secondary clip goes on its own layer, and both clips get half weight before it
-            // is blended in.
+            // The secondary clip goes on its own layer at half weight; the primary clip, when present,
+            // gets half weight too.
             if (_enableSecondaryShootAnimation)
             {
                 animationComponent[secondaryShotAnimation.name].layer = 123;

@@ -156,8 +156,8 @@ namespace Talvitec.Jas.Client.Features.Camera.Attributes
                 _activeInfluences.Remove(pair.Key);
             }
             
-            // For each channel that lost an influence, the highest-priority remaining prioritized
-            // influence is made active; on a tie the first one enumerated wins.
+            // For each channel that lost an influence and has no active prioritized influence left, the
+            // highest-priority remaining one is made active; on a tie the first one enumerated wins.
             foreach (var item in _cachedHashSet)
             {
                 var adding = false;

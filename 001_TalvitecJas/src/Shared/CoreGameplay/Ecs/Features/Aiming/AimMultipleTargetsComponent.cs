@@ -86,7 +86,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
         public void Interpolate(IComponent start, IComponent end, float progress)
         {
             var startComponent = (AimMultipleTargetsComponent)start;
-            var endComponent = (AimMultipleTargetsComponent)end;
             startComponent.CopyTo(this);
         }
     }

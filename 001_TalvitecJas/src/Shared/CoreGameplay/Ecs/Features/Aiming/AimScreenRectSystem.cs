@@ -64,18 +64,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
         private void UpdateAimScreenRect(ClientEntity localCharacter, ICamera camera)
         {
             ClientContext clientContext = _contexts.client;
+            ClientEntity target = localCharacter.hasAimTarget
+                ? clientContext.GetEntityWithEntityIdentity(localCharacter.aimTarget.id)
+                : null;
             // Removing the rect here keeps a stale rectangle from outliving the target.
-            if (!localCharacter.hasAimTarget)
-            {
-                if (localCharacter.hasAimScreenRect)
-                {
-                    localCharacter.RemoveAimScreenRect();
-                }
-
-                return;
-            }
-
-            ClientEntity target = clientContext.GetEntityWithEntityIdentity(localCharacter.aimTarget.id);
             if (target == null)
             {
                 if (localCharacter.hasAimScreenRect)

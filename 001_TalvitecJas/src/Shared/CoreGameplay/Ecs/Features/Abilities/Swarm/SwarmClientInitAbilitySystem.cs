@@ -49,23 +49,22 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm
                 // earlier in time than its owner and controller/view.
                 if (clientAbility != null)
                 {
-                    var owner = serverAbility == null
-                        ? null
-                        : _contexts.client.GetEntityWithEntityIdentity(serverAbility.parent.Value);
+                    // The server ability is already gone, so there is nothing to mount.
+                    if (serverAbility == null)
+                    {
+                        _entitiesToDestroy.Add(request);
+                        continue;
+                    }
+
+                    var owner = _contexts.client.GetEntityWithEntityIdentity(serverAbility.parent.Value);
                     // The owner may arrive later than the ability; keep the request and retry.
-                    if (serverAbility != null && owner == null)
+                    if (owner == null)
                     {
                         continue;
                     }
 
                     // Still need to be cleared afterwards.
                     _entitiesToDestroy.Add(request);
-
-                    // The server ability is already gone, so there is nothing to mount.
-                    if (owner == null)
-                    {
-                        continue;
-                    }
                     // The request is destroyed even when the owner has no view. The mount point is
                     // then set later by SwarmClientAbilityBehaviour.Use.
                     if (!owner.hasView)

@@ -63,7 +63,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss
         public string ExplosionAssetName => explosionPrefab.name.ToLowerInvariant();
         public float ExplosionTimer => explosionDestroyTimer;
         /// <summary>
-        /// Lowercased the same way as ExplosionAssetName. The area object must be assigned.
+        /// Lowercased with the current culture, unlike ExplosionAssetName. The area object must be assigned.
         /// </summary>
         public string DeathExplosionArea => deathExplosionArea.name.ToLower();
         /// <summary>

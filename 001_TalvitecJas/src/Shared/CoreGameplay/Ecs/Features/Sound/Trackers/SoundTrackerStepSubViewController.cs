@@ -60,7 +60,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
 
         private void AddGameObject(GameObject go)
         {
-            // Each foot is registered with the sound service once. The set also lists the feet to
+            // Each foot is registered with the sound service once per activation. The set also lists the feet to
             // stop on deactivation.
             if (_foots.Contains(go))
             {

@@ -58,8 +58,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
 
         private void UpdateFinishEvent(float deltaTime)
         {
-            // A countdown at or below zero means the finish event was already sent; wait for the
-            // next state change.
+            // A countdown at or below zero means none is running (not started yet, or the finish
+            // event was already sent); wait for the next state change.
             if (_delay <= 0)
             {
                 return;
