@@ -116,6 +116,16 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Client
                     return false;
                 }
 
+                if (viewControllerLoadingTask.IsFaulted || viewControllerLoadingTask.IsCanceled) {
+                    viewControllerLoadingRequest.Destroy();
+                    Log.Warn(
+                        $"Character view loading failed (" +
+                        $"actor_id={actorId}," +
+                        $"entity_id={charterEntityId})");
+                    characterDescription = null;
+                    return false;
+                }
+
                 var viewController = viewControllerLoadingTask.Result;
                 // Destroying the request is what stops this branch from running again for the same
                 // character.
