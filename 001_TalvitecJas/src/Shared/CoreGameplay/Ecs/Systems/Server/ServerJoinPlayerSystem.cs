@@ -193,7 +193,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server {
         }
 
         private void RegisterNewPlayer(PlayerId playerId, string playerName, MatchedPlayerDropTeam playerDropTeam, Team playerTeam, Maybe<INetworkPeer> peerOpt, Maybe<BotDescription> botOpt, bool isScenario) {
-            if (peerOpt.TryGet(out var peer) && !_allowToJoinUnknownPlayers) {
+            if (peerOpt.TryGet(out var peer) && !_allowToJoinUnknownPlayers && !_matchedPlayers.ContainsKey(playerId)) {
                 peer.Disconnect("Room does not allow to join unknown players.");
                 Log.Error($"Unknown player attempt join to game (game_id={_gameId},player_id={playerId})");
                 return;
