@@ -45,7 +45,7 @@ namespace Talvitec.Jas.Shared.Hierarchy
 				if (child.GetComponent<IViewController>() != null)
 				{
 					// Do not collect nodes from other entities rigs
-					return;
+					continue;
 				}
 
 				RegisterNodes(child, nodes);
