@@ -119,7 +119,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
             {
 				if (entitiesStateBytes == null)
                 {
-                    writer.WriteInt(0);
+                    writer.WriteUShort(0);
+                    writer.WriteByte(partsCount);
+                    writer.WriteByte(partNumber);
                     return;
                 }
                 var val = entitiesStateLength;
