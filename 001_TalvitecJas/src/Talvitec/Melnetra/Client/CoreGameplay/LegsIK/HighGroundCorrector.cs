@@ -76,6 +76,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
 
         public void OnActivate(ClientEntity entity)
         {
+            _entity = entity;
             _savedPosition = _myTransform.position;
             _stable = true;
             AddPhysicRoot();
