@@ -102,8 +102,15 @@ namespace Talvitec.Jas.Client.UI.EndMatch
                     modelContainer.Bool($"is{faction}").Value.Value = _factionFlags[faction].Value.Value;
                 }
 
-                // Entries are keyed by the reward's display name text.
-                _nextLevelRewardsContainer.Model.Add(name.Text, modelContainer);
+                // Entries are keyed by the reward's display name text, with a numeric suffix when
+                // that key repeats.
+                var key = name.Text;
+                for (var i = 1; _nextLevelRewardsContainer.Model.ContainsKey(key); i++)
+                {
+                    key = name.Text + "_" + i;
+                }
+
+                _nextLevelRewardsContainer.Model.Add(key, modelContainer);
             }
         }
 

@@ -104,6 +104,8 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
                 .SelectMany(group => group.Entries)
                 .Select(entry => entry.Thing);
 
+            _comingRewardsContainer.Model.Clear();
+
             foreach (var reward in rewardThings)
             {
                 var model = new ModelsComponentContainer();
@@ -122,8 +124,15 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
 
                 description.Text.Value = _localization.GetTranslate(descriptionParticles.Text);
 
-                // Each reward is keyed by its untranslated name key, not by the translated text.
-                _comingRewardsContainer.Model.Add(descriptionParticles.Text, model);
+                // Each reward is keyed by its untranslated name key, not by the translated text,
+                // with a numeric suffix when that key repeats.
+                var key = descriptionParticles.Text;
+                for (var i = 1; _comingRewardsContainer.Model.ContainsKey(key); i++)
+                {
+                    key = descriptionParticles.Text + "_" + i;
+                }
+
+                _comingRewardsContainer.Model.Add(key, model);
             }
         }
     }
