@@ -154,10 +154,10 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
             }
 
             // Если содержимое текущего окна не входит в табы и есть кнопка назад, подсвечиваем её
-            if (currentMenuTab.HasValue && !anyTabHighlighted && _backButton != null)
+            if (_backButton != null)
             {
                 _backButton.ViewModel.ComponentContainer
-                    .Get<ModelComponentBool>("isHighlighted").Value.Value = true;
+                    .Get<ModelComponentBool>("isHighlighted").Value.Value = currentMenuTab.HasValue && !anyTabHighlighted;
             }
         }
     }
