@@ -20,15 +20,17 @@ namespace Talvitec.Meta.Engine.TestKit.Lobby
     {
         private readonly TestKitGatewayTransport _transport;
         private readonly LobbyLogic _logic;
+        private LobbyId _lobbyId;
         
         public TestKitGatewayTransportLobby(TestKitGatewayTransport transport)
         {
-            // Generated once per instance. The id provider passed to the logic always returns this
-            // same value, and the request-building methods read it back through _logic.LobbyId.
-            var lobbyId = new LobbyId(Guid.NewGuid().ToString());
+            // Generated once per instance unless a create request names its own id. The id provider
+            // passed to the logic returns the current value, and the request-building methods read
+            // it back through _logic.LobbyId.
+            _lobbyId = new LobbyId(Guid.NewGuid().ToString());
             _transport = transport;
             _logic = new LobbyLogic(
-                () => lobbyId, new TestKitLobbyMemberFactory(transport), DefaultTimeProvider.Instance);
+                () => _lobbyId, new TestKitLobbyMemberFactory(transport), DefaultTimeProvider.Instance);
         }
         
         /// <summary>
@@ -167,6 +169,10 @@ namespace Talvitec.Meta.Engine.TestKit.Lobby
         
         private LobbyCreateRpc.Response CreateLobby(PlayerId playerId, LobbyCreateRpc.Request request)
         {
+            if (request.LobbyId != null)
+            {
+                _lobbyId = new LobbyId(request.LobbyId);
+            }
             var lobby = _logic.CreateLobby(playerId, request.LobbyData, request.OwnerData, request.MembersLimit);
             return new LobbyCreateRpc.Response {Lobby = lobby};
         }
