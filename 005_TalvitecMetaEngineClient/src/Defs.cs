@@ -67,9 +67,12 @@ namespace Talvitec.Meta.Engine.Client
 
       // Replays only when the server version is exactly one past the local one. For example, local
       // 5 and remote 6 replays, while remote 8 or remote 5 reloads the whole snapshot.
-      if (_playerVersion.Next() == commandResult.PlayerVersion)
+      lock (_syncRoot)
       {
-        return ApplyCommandEvents(commandResult);
+        if (_playerVersion.Next() == commandResult.PlayerVersion)
+        {
+          return ApplyCommandEvents(commandResult);
+        }
       }
 
       if (Log.IsDebugEnabled())
