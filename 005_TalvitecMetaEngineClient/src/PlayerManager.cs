@@ -215,7 +215,10 @@ namespace Talvitec.Meta.Engine.Client {
                     }
                     catch (Exception e) {
                         exception = e;
-                        await ReconnectIfRequired();
+                        if (!_client.Connected) {
+                            await _client.Connect();
+                            await _client.Player.Auth(_usedAuthFactors, true);
+                        }
                         continue;
                     }
 

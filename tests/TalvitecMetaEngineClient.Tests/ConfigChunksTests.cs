@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Talvitec.Meta.Engine.Client;
@@ -20,6 +21,7 @@ namespace TalvitecMetaEngineClient.Tests
         {
             public StoredChunks Chunks;
             public readonly Dictionary<Version, GameConfigDto> Configs = new();
+            public Action OnFindChunks;
 
             public Task<Maybe<GameConfigDto>> FindGameConfig(Version version) =>
                 Task.FromResult(Configs.TryGetValue(version, out var dto) ? Maybe.Some(dto) : Maybe<GameConfigDto>.None);
@@ -30,7 +32,11 @@ namespace TalvitecMetaEngineClient.Tests
                 return Task.CompletedTask;
             }
             public Task SaveChunk(int chunkIndex, byte[] chunkData) { ((List<byte[]>)Chunks.Chunks).Add(chunkData); return Task.CompletedTask; }
-            public Task<Maybe<StoredChunks>> FindChunks() => Task.FromResult(Chunks == null ? Maybe<StoredChunks>.None : Maybe.Some(Chunks));
+            public Task<Maybe<StoredChunks>> FindChunks()
+            {
+                OnFindChunks?.Invoke();
+                return Task.FromResult(Chunks == null ? Maybe<StoredChunks>.None : Maybe.Some(Chunks));
+            }
             public Task RemoveChunks() { Chunks = null; return Task.CompletedTask; }
         }
 
@@ -46,6 +52,26 @@ namespace TalvitecMetaEngineClient.Tests
             Assert.True(gateway.Player.GetConfig().Value.Blueprints.TryGetById(BlueprintId.ValueOf("rifle"), out _));
             Assert.Null(cache.Chunks);
             Assert.True(cache.Configs.ContainsKey(new Version(7)));
+        }
+
+        [Fact]
+        public async Task A_connection_lost_while_the_config_loads_is_restored_and_the_load_goes_on()
+        {
+            var cache = new MemoryConfigCache();
+            var weapon = new BlueprintBuilder().WithId("rifle").Build();
+            using var gateway = new TestGateway(GameConfig.Empty.AddBlueprint(weapon), cache);
+            cache.OnFindChunks = () =>
+            {
+                cache.OnFindChunks = null;
+                gateway.Client.Disconnect();
+            };
+
+            var auth = gateway.Player.Auth(new AuthFactors(new IAuthFactor[] { InternalAuthFactor.Generate() }));
+
+            Assert.Same(auth, await Task.WhenAny(auth, Task.Delay(TimeSpan.FromSeconds(10))));
+            await auth;
+            Assert.True(gateway.Client.Connected);
+            Assert.True(gateway.Player.GetConfig().Value.Blueprints.TryGetById(BlueprintId.ValueOf("rifle"), out _));
         }
     }
 }
