@@ -59,6 +59,11 @@ namespace Talvitec.Meta.Engine.Core.Commons.Threading
             
             lock (_syncRoot)
             {
+                if (_shutdown)
+                {
+                    return Task.FromException<T>(new InfrastructureException("The work queue has been shut down."));
+                }
+
                 if (_queue.Count == _maxActionsInQueue)
                 {
                     return Task.FromException<T>(new InfrastructureException("Max limit of actions in queue was reached."));
@@ -97,12 +102,13 @@ namespace Talvitec.Meta.Engine.Core.Commons.Threading
 
         private void ProcessQueue()
         {
-            while (!_shutdown)
+            while (true)
             {
                 Action action = null;
                 lock (_syncRoot)
                 {
                     if (_queue.Count > 0) action = _queue.Dequeue();
+                    else if (_shutdown) return;
                 }
 
                 if (action == null)
