@@ -169,12 +169,18 @@ namespace Talvitec.Meta.Engine.Core.Engine.EventSourcing
         }
 
         /// <summary>
-        /// A segment starting with 'I' becomes an index part and the characters after it are read
-        /// as decimal digits: "I42" gives 42, and "I" alone gives 0.
+        /// A segment of 'I' followed only by decimal digits becomes an index part: "I42" gives 42,
+        /// and "I" alone gives 0. Any other segment is a name.
         /// </summary>
         static EventPathPart ParseEventPathPart(StringBuilder sb)
         {
-            if (sb[0] == 'I')
+            var isIndex = sb[0] == 'I';
+            for (var i = 1; isIndex && i < sb.Length; i++)
+            {
+                isIndex = sb[i] >= '0' && sb[i] <= '9';
+            }
+
+            if (isIndex)
             {
                 var intValue = 0;
                 for (var i = 1; i < sb.Length ; i++)
