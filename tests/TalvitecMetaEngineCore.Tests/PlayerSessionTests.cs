@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Talvitec.Meta.Engine.Commons;
 using Talvitec.Meta.Engine.Core.Auth;
 using Talvitec.Meta.Engine.Core.Commons.Threading;
+using Talvitec.Meta.Engine.Core.Engine.EventSourcing;
 using Talvitec.Meta.Engine.Core.Engine.Flow;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Talvitec.Meta.Engine.Core.Engine.Persistence;
@@ -107,6 +108,21 @@ namespace TalvitecMetaEngineCore.Tests
 
             Assert.False(session.FindTransaction(tx).HasValue);
             Assert.Equal(before.Version, session.GetPlayer(OperationSource.Client).Version);
+        }
+
+        [Fact]
+        public void NestedBundleReplacedWhileBoundTakesOverItsPath()
+        {
+            var data = new Bundle();
+            EventsContext.Root(new EventsRegistry()).Bind(EventPathPart.ValueOf("data"), data);
+            var inner = (BundleKey)"inner";
+            var old = data / inner;
+
+            data[inner] = new Bundle();
+            (data / inner)[(BundleKey)"level"] = 9;
+
+            Assert.Equal(9, (data / inner)[(BundleKey)"level"].AsInt());
+            Assert.False(old.TryGet((BundleKey)"level", out _));
         }
 
         [Fact]

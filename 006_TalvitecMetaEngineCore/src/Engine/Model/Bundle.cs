@@ -127,6 +127,10 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
 				{
 					bundleValue = new Bundle(bundleSnapshotAsBundleValue.Value);
 				}
+				if (_table != null && _table.TryGetValue(key, out var previousValue) && previousValue.TryGetAsBundle(out var _))
+				{
+					_context.Unbind(EventPathPart.ValueOf(key.ToString()));
+				}
 				// The nested bundle is bound before it is stored, using the same key-derived path
 				// as Bind.
 				BindNestedBundle(_context, key, bundleValue);
@@ -263,7 +267,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
 			{
 				return false;
 			}
-			if (_table == null && other._table == null)
+			if (Size == 0 && other.Size == 0)
 			{
 				return true;
 			}
