@@ -87,8 +87,8 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
         {
             var size = Count;
             var arrayLen = array.Length;
-            for (var i = arrayIndex; i < size && i < arrayLen; i++)
-                array[i] = this[i];
+            for (var i = 0; i < size && arrayIndex + i < arrayLen; i++)
+                array[arrayIndex + i] = this[i];
         }
 
         public bool Remove(T item)
