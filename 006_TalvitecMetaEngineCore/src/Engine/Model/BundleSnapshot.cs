@@ -92,6 +92,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
                 _dump = sb;
             }
 
+            _dump = null;
             sb.Clear();
             // Output shape is {{k1,1},{k2,{...}}}, with nested snapshots dumped in place.
             sb.Append('{');
@@ -122,7 +123,9 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
             }
 
             sb.Append('}');
-            return sb.ToString();
+            var result = sb.ToString();
+            _dump = sb;
+            return result;
         }
     }
 }
