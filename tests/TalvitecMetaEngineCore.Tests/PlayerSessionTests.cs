@@ -126,6 +126,22 @@ namespace TalvitecMetaEngineCore.Tests
         }
 
         [Fact]
+        public async Task RenameWhoseSaveFailsKeepsTheStoredName()
+        {
+            var session = await StartNewPlayer();
+            var tx = TransactionId.Generate();
+            Rename(session, tx, "Neo");
+            var stored = _players.FindTransaction(session.PlayerId, tx).Get();
+
+            // Saving the same transaction again is refused, and so is the name that came with it.
+            Assert.Throws<PersistenceConcurrencyException>(() =>
+                new NamesUpdater(_players).UpdatePlayerName(session.PlayerId, stored, "Trinity"));
+
+            Assert.False(_players.FindPlayerIdByName("Trinity").HasValue);
+            Assert.Equal(session.PlayerId, _players.FindPlayerIdByName("Neo").GetOrElse(default(PlayerId)));
+        }
+
+        [Fact]
         public async Task CommandBeforeThePlayerExistsIsRejected()
         {
             var session = Start(new PlayerId("nobody"));

@@ -97,6 +97,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Persistence.InMemory
 
         public void SaveTransaction(PlayerId playerId, IReadOnlyCollection<ITransactionOperation> operations) {
             Transaction transaction = null;
+            UpdatePlayerNameOperation nameUpdate = null;
             // When several operations of one kind are present, the last transaction and the last
             // name win.
             foreach (var op in operations) {
@@ -104,7 +105,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Persistence.InMemory
                     transaction = st.Transaction;
                 }
                 if (op is UpdatePlayerNameOperation un) {
-                    _playerNames[playerId] = un.NewPlayerName;
+                    nameUpdate = un;
                 }
             }
             
@@ -134,6 +135,9 @@ namespace Talvitec.Meta.Engine.Core.Engine.Persistence.InMemory
                 // Transactions stay in insertion order, which paging and Holder's first/last
                 // properties rely on.
                 holder.Transactions.Add(transaction);
+                if (nameUpdate != null) {
+                    _playerNames[playerId] = nameUpdate.NewPlayerName;
+                }
             }
         }
 
