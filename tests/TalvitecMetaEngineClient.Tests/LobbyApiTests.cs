@@ -98,5 +98,27 @@ namespace TalvitecMetaEngineClient.Tests
             Assert.Equal(_friend, Assert.IsType<LobbyMemberLeaveNotification>(received[3]).MemberId);
             Assert.Equal(me, Assert.IsType<LobbyOwnerChangedNotification>(received[4]).OwnerId);
         }
+
+        [Fact]
+        public async Task The_member_left_takes_over_when_the_owner_kicks_itself()
+        {
+            using var gateway = new TestGateway();
+            var me = await SignIn(gateway);
+            var lobby = gateway.Client.Lobby;
+            var others = gateway.Transport.LobbyExternalApi;
+            var received = new List<object>();
+            lobby.OnLobbyInviteReceived += n => received.Add(n);
+            lobby.OnLobbyOwnerChanged += n => received.Add(n);
+
+            others.Create(_friend, new Bundle(), new Bundle(), 4);
+            others.InvitePlayer(_friend, me);
+            var invite = Assert.IsType<LobbyInvitePlayerNotification>(Assert.Single(received));
+            await lobby.Join(invite.LobbyId, new Bundle());
+
+            others.Kick(_friend, _friend);
+
+            Assert.Equal(me, Assert.IsType<LobbyOwnerChangedNotification>(received[1]).OwnerId);
+            await lobby.SetLobbyData(invite.LobbyId, Values(Mode, (BundleValue)"squad"));
+        }
     }
 }

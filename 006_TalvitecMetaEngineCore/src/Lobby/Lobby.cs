@@ -127,6 +127,8 @@ namespace Talvitec.Meta.Engine.Core.Lobby
 			kicked.Notify(new Notification(message));
 
 			if (Log.IsDebugEnabled()) Log.D($"Lobby member kicked (lobby_id={Id.Value},member_id={memberId.Value},members_count={_members.Count})");
+
+			if (memberId == OwnerId && !_lobbyClosed) SwitchOwnershipToRandomMember();
 		}
 
 		public BundleSnapshot GetLobbyDataSnapshot()
