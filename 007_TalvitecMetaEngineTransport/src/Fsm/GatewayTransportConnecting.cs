@@ -53,6 +53,7 @@ namespace Talvitec.Meta.Engine.Transport.Fsm
 
                 _fsm.SetState(new GatewayTransportDisconnected(_fsm, _options, _callback, _bufferPool, reason));
                 _disconnectRequested = true;
+                _completion.TrySetCanceled();
             }
         }
 
