@@ -376,7 +376,7 @@ namespace Talvitec.Meta.Engine.Transport
                 {
                     if (_requestsCallbacks.Count == 0)
                     {
-                        Monitor.Wait(_requestsCallbacks);
+                        if (!_dispose) Monitor.Wait(_requestsCallbacks);
 
                         continue;
                     }
