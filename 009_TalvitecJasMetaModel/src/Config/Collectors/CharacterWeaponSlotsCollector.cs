@@ -27,6 +27,7 @@ namespace Talvitec.Jas.Meta.Model.Config.Collectors
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                throw;
             }
 
             // Slots are read in order from the first up to Character.MaxWeaponSlotNumber. The
