@@ -109,7 +109,7 @@ namespace Talvitec.Jas.Meta.Model.DropTeams
             IReadOnlyCollection<Blueprint> weapons, 
             Blueprint dropTeamBlueprint)
         {
-            List<BundleSnapshot> members = null;
+            List<BundleSnapshot> members = new List<BundleSnapshot>();
             List<Error> errors = null;
             foreach (var memberData in dropTeamBlueprint.DataList)
             {
