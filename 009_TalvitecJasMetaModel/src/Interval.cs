@@ -20,6 +20,10 @@ namespace Talvitec.Jas.Meta.Model {
             var right = interval.Right.GetOrElse(max);
             // Next excludes its upper bound, so the +1 makes Right inclusive. For example, [2, 5]
             // yields 2 to 5. Next throws when Left is greater than Right + 1.
+            // At int.MaxValue the range is shifted down by one so Right + 1 cannot overflow.
+            if (right == int.MaxValue) {
+                return left > int.MinValue ? rnd.Next(left - 1, right) + 1 : rnd.Next(left, right);
+            }
             return rnd.Next(left, right + 1);
         }
     }
