@@ -72,6 +72,18 @@ namespace TalvitecJasMetaModel.Tests
         }
 
         [Fact]
+        public void FactionProgressIsFullAtTheTopLevel()
+        {
+            var player = TestConfig.Session(TestConfig.NewPlayer(), Now);
+
+            player.AccountProgression.GrantExp(Faction.Bastion, 100,
+                source => new DefaultRewardsGranter(player, RewardGrantReason.Game, source), player.Analytics,
+                FactionGameGrantExpReason.Instance);
+
+            Assert.Equal(1f, player.AccountProgression.Factions[Faction.Bastion].ProgressToNextLevel());
+        }
+
+        [Fact]
         public void UpgradeItemPaysTheNextLevelUntilTheLast()
         {
             var player = TestConfig.Session(TestConfig.NewPlayer(soft: 40), Now);

@@ -402,7 +402,7 @@ namespace Talvitec.Jas.Client
             // This is the fraction of the way from start to end that the exp now covers. Example:
             // TotalExp 150, start 100, end 200 gives 0.5. Clamping keeps it at 1 when the exp has
             // passed end.
-            var next = Mathf.Clamp01((factionProgression.TotalExp - start) * 1f / (end - start));
+            var next = end == start ? 1f : Mathf.Clamp01((factionProgression.TotalExp - start) * 1f / (end - start));
 
             widget.InitFaction(faction, currentProgress: exp, totalProgress: end, progress: _progressBeforeBattle.Progress, newProgress: next, level: prevLevel);
             widget.SetExpAmount(expAmount);

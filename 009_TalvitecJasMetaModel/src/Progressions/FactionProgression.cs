@@ -46,6 +46,7 @@ namespace Talvitec.Jas.Meta.Model.Progressions
                           0;
 
             var diff = next - current;
+            if (diff == 0) return 1f;
             // Example: current entry 100, next 250 and TotalExp 175 give 75 / 150 = 0.5.
             return Utils.Utils.Clamp((float) (TotalExp - current) / diff, 0f, 1f);
         }
