@@ -59,6 +59,21 @@ namespace TalvitecJasMetaModel.Tests
         }
 
         [Fact]
+        public void SoftPackMustNameAReward()
+        {
+            var badPack = new BlueprintBuilder().WithId("SoftPacksCurrencyShop")
+                .AddAttribute("Id", "soft_pack").AddAttribute("Reward", "no_such_reward")
+                .AddAttribute("Currency", "hard").AddAttribute("CurrencyAmount", 5).Build();
+            var raw = new GameConfig(new BlueprintsCollection(
+                TestConfig.Raw().Blueprints.Where(b => b.Id.Value != "softpackscurrencyshop"))).AddBlueprint(badPack);
+
+            var built = TestConfig.Parse(raw);
+
+            Assert.True(built.IsFail);
+            Assert.Contains(built.Errors, e => e.Message == "Rewards container not exists: no_such_reward");
+        }
+
+        [Fact]
         public void CalendarBonusMustNameACalendar()
         {
             var subscription = new BlueprintBuilder().WithId("gold").WithTags("subscription")

@@ -109,7 +109,7 @@ namespace Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl
         {
             List<Error> errors = null;
             
-            return Validation.Join(
+            var result = Validation.Join(
                     ValidationHelpers.ValidatedNotEmptyString(entrySource, blueprint, Keys.CurrencyShop.RawConfig.PackId),
                     out var packId)
                 .Join(ValidationHelpers.ValidatedNotEmptyString(entrySource, blueprint, Keys.CurrencyShop.RawConfig.Reward),
@@ -149,6 +149,11 @@ namespace Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl
                     
                     return bundle;
                 });
+
+            if (errors != null)
+                return errors;
+
+            return result;
         }
         
         /// <summary>
