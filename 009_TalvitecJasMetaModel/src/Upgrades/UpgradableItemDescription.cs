@@ -128,7 +128,7 @@ namespace Talvitec.Jas.Meta.Model.Upgrades
         public Maybe<Entry> FindLevelEntry(int level)
         {
             var untyped = level - ProgressionStartLevel;
-            return untyped >= Entries.Count 
+            return untyped < 0 || untyped >= Entries.Count 
                 ? Maybe<Entry>.None 
                 : Maybe<Entry>.Some(Entries[untyped]);
         }
