@@ -194,7 +194,7 @@ namespace Talvitec.Jas.Meta.Model.Upgrades
             }
 
             // Если выбрали перк - то индекс должен быть больше нуля, и меньше числа слотов перков
-            if (levelWithPerks && Description.PerksProgressions.Count > 1)
+            if (levelWithPerks && branchSpecified)
             {
                 if (selectedBranch < UpgradableItemDefinitions.PerkProgression.StartLevel ||
                     selectedBranch > Description.PerksProgressions.Count)
