@@ -116,7 +116,7 @@ namespace Talvitec.Jas.Meta.Model.WeeklyCalendar {
 					// are not granted twice. When continuity reaches now, the new cycle's days are
 					// dropped from the list and left for ClaimRewards.
 					if (continuousStreak < actualStreak) {
-						newClaimed = newStreak - (actualStreak - continuousStreak);
+						newClaimed = Math.Max(newStreak - (actualStreak - continuousStreak), 0);
 					}
 					else {
 						unclaimedCount -= newStreak;
