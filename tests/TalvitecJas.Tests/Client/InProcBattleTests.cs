@@ -92,9 +92,12 @@ namespace TalvitecJas.Tests.Client
             var character = client.client.GetEntityWithEntityIdentity(client.server.GetEntityWithActor(onServer.actor.ActorId).spawnedCharacter.CharacterId);
             await app.Frames(() => character is { hasSight: true, hasBodyRotation: true });
             var forward = character.bodyRotation.value * Vector3.forward;
-            var end = Time.frameCount + 150;
+            var start = character.position.value;
 
             app.Drag("GuiMobileInputScreen(Clone)", "joystick", new Vector2(20, -50));
+            // The character stands a while after its spawn: the 150 frames count from its first step.
+            await app.Frames(() => character.position.value != start);
+            var end = Time.frameCount + 150;
             await app.Frames(() => Time.frameCount >= end);
             app.Drag("GuiMobileInputScreen(Clone)", "joystick");
 
