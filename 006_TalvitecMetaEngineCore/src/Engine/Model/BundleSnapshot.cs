@@ -89,9 +89,9 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
             if (sb is null)
             {
                 sb = new StringBuilder();
-                _dump = sb;
             }
 
+            // The builder is taken while this dump uses it, so a nested dump makes its own.
             _dump = null;
             sb.Clear();
             // Output shape is {{k1,1},{k2,{...}}}, with nested snapshots dumped in place.
