@@ -17,7 +17,7 @@ namespace Talvitec.Jas.Client.AI
 
     public override TaskStatus OnUpdate()
     {
-      if ((UnityEngine.Object) this.target.Value == (UnityEngine.Object) null)
+      if (this.target.Value == null)
         return TaskStatus.Failure;
       return !AiCompanion.IsAlive(this.target.Value) ? TaskStatus.Failure : TaskStatus.Success;
     }

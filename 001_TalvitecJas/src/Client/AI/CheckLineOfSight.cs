@@ -24,14 +24,14 @@ namespace Talvitec.Jas.Client.AI
     {
       // The controller is looked up once and cached. If the target is unset at start, the lookup
       // is skipped.
-      if ((object) this == null || (UnityEngine.Object) this.gameObject == (UnityEngine.Object) null || (object) this.target == null || (UnityEngine.Object) this.target.Value == (UnityEngine.Object) null || this._viewController != null)
+      if (this == null || this.gameObject == null || this.target == null || this.target.Value == null || this._viewController != null)
         return;
       this._viewController = this.gameObject.GetComponentInParent<IViewController>();
     }
 
     public override TaskStatus OnUpdate()
     {
-      if ((UnityEngine.Object) this.target.Value == (UnityEngine.Object) null)
+      if (this.target.Value == null)
         return TaskStatus.Failure;
       // The target must sit under an IViewController to have an entity id.
       IViewController componentInParent = this.target.Value.GetComponentInParent<IViewController>();

@@ -15,7 +15,7 @@ namespace Talvitec.Jas.Client.AI
 
     public override TaskStatus OnUpdate()
     {
-      if ((UnityEngine.Object) this.target.Value == (UnityEngine.Object) null)
+      if (this.target.Value == null)
         return TaskStatus.Failure;
       // The angle is measured flat, so height and turret pitch are ignored. The origin is this
       // task's transform, not the tower.

@@ -24,7 +24,7 @@ namespace Talvitec.Jas.Client.AI
     {
       this._transform = this.transform;
       // Clearing the target here means a failed search leaves no stale target.
-      this.target.Value = (Transform) null;
+      this.target.Value = null;
     }
 
     public override TaskStatus OnUpdate()

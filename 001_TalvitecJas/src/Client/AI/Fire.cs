@@ -29,7 +29,7 @@ namespace Talvitec.Jas.Client.AI
     {
       // Nothing changes if the target is unset or no controller is found. The controller is cached
       // after the first lookup.
-      if ((object) this == null || (UnityEngine.Object) this.gameObject == (UnityEngine.Object) null || (object) this.target == null || (UnityEngine.Object) this.target.Value == (UnityEngine.Object) null || this._viewController == null && (this._viewController = this.gameObject.GetComponentInParent<IViewController>()) == null)
+      if (this == null || this.gameObject == null || this.target == null || this.target.Value == null || this._viewController == null && (this._viewController = this.gameObject.GetComponentInParent<IViewController>()) == null)
         return;
       // Aim is only set when turning fire on. Turning it off leaves the aim as it was.
       if (this.fireState)
@@ -42,7 +42,7 @@ namespace Talvitec.Jas.Client.AI
       // Off always succeeds. On succeeds only while a target is still set.
       if (!this.fireState)
         return TaskStatus.Success;
-      return !((UnityEngine.Object) this.target.Value == (UnityEngine.Object) null) ? TaskStatus.Success : TaskStatus.Failure;
+      return !(this.target.Value == null) ? TaskStatus.Success : TaskStatus.Failure;
     }
 
     private void Shoot(bool value)
@@ -92,7 +92,7 @@ namespace Talvitec.Jas.Client.AI
         // Otherwise aim goes to aim point 0 with index 0, or to the target's own position when
         // that point is null.
         Transform aimPoint = entity.aimPointProvider.provider.GetAimPoint(0);
-        AimUtils.SetAimTargetAndPoint(clientEntity, this._viewController.Contexts.client, ccgEntityId, (byte) 0, aimPoint != null ? aimPoint.position : this.target.Value.position, AimZoneKind.Predictive);
+        AimUtils.SetAimTargetAndPoint(clientEntity, this._viewController.Contexts.client, ccgEntityId, 0, aimPoint != null ? aimPoint.position : this.target.Value.position, AimZoneKind.Predictive);
       }
     }
   }

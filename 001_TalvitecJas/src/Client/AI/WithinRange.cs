@@ -21,7 +21,7 @@ namespace Talvitec.Jas.Client.AI
 
     public override TaskStatus OnUpdate()
     {
-      if ((UnityEngine.Object) this.target.Value == (UnityEngine.Object) null)
+      if (this.target.Value == null)
         return TaskStatus.Failure;
       // Full 3D distance is used, height included. A target exactly on the radius counts as in
       // range.
