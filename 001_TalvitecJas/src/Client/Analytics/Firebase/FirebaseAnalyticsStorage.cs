@@ -30,11 +30,11 @@ namespace Talvitec.Jas.Client.Analytics.Firebase
 
     public void AddEvent(AnalyticsEvent analyticsEvent)
     {
-      Parameter[] firebaseParameters = this.ToFirebaseParameters((Dictionary<string, object>) analyticsEvent.Parameters);
+      Parameter[] firebaseParameters = this.ToFirebaseParameters(analyticsEvent.Parameters);
       // This count includes the three appended session parameters, so 22 caller parameters already
       // reach the limit. Going over only logs a warning, and the event is still sent in full.
       if (firebaseParameters.Length > MaxParametersCount)
-        LogCompanion.W(Log, string.Format("Event parameters more then expected (event_name={0},", (object) analyticsEvent.Name) + string.Format("params_count={0},", (object) firebaseParameters.Length) + string.Format("max_params_count={0})", (object) MaxParametersCount));
+        LogCompanion.W(Log, string.Format("Event parameters more then expected (event_name={0},", analyticsEvent.Name) + string.Format("params_count={0},", firebaseParameters.Length) + string.Format("max_params_count={0})", MaxParametersCount));
       FirebaseAnalytics.LogEvent(analyticsEvent.Name, firebaseParameters);
     }
 
@@ -42,13 +42,13 @@ namespace Talvitec.Jas.Client.Analytics.Firebase
     {
       // The id is set first, so a new player gets the device event before the properties below.
       this.SetPlayerId(player.Id.Value);
-      FirebaseAnalyticsStorage.SetUserProperty("battles", (object) player.BattlesCount);
+      FirebaseAnalyticsStorage.SetUserProperty("battles", player.BattlesCount);
       LeaguesPlayerTrait.PlayerDivision playerDivision;
       // Without a division, only battles is set, and the league properties are left untouched.
       if (!player.Leagues.Division.TryGet(out playerDivision))
         return;
       FirebaseAnalyticsStorage.SetUserProperty("league_division", playerDivision.Division.DivisionId.Value);
-      FirebaseAnalyticsStorage.SetUserProperty("league_rating", (object) playerDivision.LeaguesMarks);
+      FirebaseAnalyticsStorage.SetUserProperty("league_rating", playerDivision.LeaguesMarks);
     }
 
     /// <summary>
@@ -135,14 +135,14 @@ namespace Talvitec.Jas.Client.Analytics.Firebase
 
     private static void SendPlayerDeviceData()
     {
-      FirebaseAnalytics.LogEvent("player_device", new Parameter("graphics_device_name", SystemInfo.graphicsDeviceName), new Parameter("graphics_device_type", SystemInfo.graphicsDeviceType.ToString()), new Parameter("graphics_memory_size", (long) SystemInfo.graphicsMemorySize), new Parameter("processor_type", SystemInfo.processorType), new Parameter("system_memory_size", (long) SystemInfo.systemMemorySize), new Parameter("battery_level", (double) SystemInfo.batteryLevel), new Parameter("battery_status", SystemInfo.batteryStatus.ToString()), new Parameter("os", SystemInfo.operatingSystem));
+      FirebaseAnalytics.LogEvent("player_device", new Parameter("graphics_device_name", SystemInfo.graphicsDeviceName), new Parameter("graphics_device_type", SystemInfo.graphicsDeviceType.ToString()), new Parameter("graphics_memory_size", SystemInfo.graphicsMemorySize), new Parameter("processor_type", SystemInfo.processorType), new Parameter("system_memory_size", SystemInfo.systemMemorySize), new Parameter("battery_level", (double) SystemInfo.batteryLevel), new Parameter("battery_status", SystemInfo.batteryStatus.ToString()), new Parameter("os", SystemInfo.operatingSystem));
     }
 
     private IEnumerable<Parameter> GetSystemParameters()
     {
-      yield return new Parameter("talvitec_event_number", (long) this.GetNextEventNumber());
+      yield return new Parameter("talvitec_event_number", this.GetNextEventNumber());
       yield return new Parameter("talvitec_session_id", SessionManager.Instance.SessionId);
-      yield return new Parameter("talvitec_funnel_id", (long) SessionManager.Instance.FunnelId);
+      yield return new Parameter("talvitec_funnel_id", SessionManager.Instance.FunnelId);
     }
 
     /// <summary>
@@ -161,7 +161,7 @@ namespace Talvitec.Jas.Client.Analytics.Firebase
         // Ints widen to long, floats widen to double, bools become 1 or 0, and DateTime becomes
         // UTC ticks.
         case int intValue:
-          return new Parameter(name, (long) intValue);
+          return new Parameter(name, intValue);
         case float floatValue:
           return new Parameter(name, (double) floatValue);
         case double doubleValue:
@@ -190,7 +190,7 @@ namespace Talvitec.Jas.Client.Analytics.Firebase
     private static Parameter UnsupportedType(
       KeyValuePair<string, object> keyValue)
     {
-      throw new Exception(string.Format("Unsupported parameter type {0} for parameter {1}", (object) keyValue.Value.GetType(), (object) keyValue.Key));
+      throw new Exception(string.Format("Unsupported parameter type {0} for parameter {1}", keyValue.Value.GetType(), keyValue.Key));
     }
   }
 }

@@ -44,13 +44,13 @@ namespace Talvitec.Jas.Client.Analytics.Firebase
         if (result == DependencyStatus.Available)
         {
           FirebaseApp defaultInstance = FirebaseApp.DefaultInstance;
-          LogCompanion.Info(Log, $"Firebase app: initialized (app_name={defaultInstance.Name}," + string.Format("is_enabled={0})", (object) Crashlytics.IsCrashlyticsCollectionEnabled));
+          LogCompanion.Info(Log, $"Firebase app: initialized (app_name={defaultInstance.Name}," + string.Format("is_enabled={0})", Crashlytics.IsCrashlyticsCollectionEnabled));
           isFirebaseInitialized[0] = true;
           FirebaseModule.InitializeFirebaseNonFatalExceptions();
           FirebaseModule.InitializeFirebaseAnalytics(playerSettingsManager);
         }
         else
-          LogCompanion.Error(Log, $"Firebase app: Error, could not resolve all Firebase dependencies: {string.Format("{0}", (object) result)}");
+          LogCompanion.Error(Log, $"Firebase app: Error, could not resolve all Firebase dependencies: {string.Format("{0}", result)}");
       });
       // Waits for the callback or 8 real-time seconds, whichever comes first. The timeout does not
       // cancel the check.
@@ -68,7 +68,7 @@ namespace Talvitec.Jas.Client.Analytics.Firebase
     private static void InitializeFirebaseAnalytics(
       IManagerPlayerSettings playerSettingsManager)
     {
-      Debug.Log((object) "Firebase analytics: initializing");
+      Debug.Log("Firebase analytics: initializing");
       // This settings id can later be replaced by the authorised player id in
       // FirebaseAnalyticsStorage.
       string id = playerSettingsManager.Id;
@@ -76,7 +76,7 @@ namespace Talvitec.Jas.Client.Analytics.Firebase
       FirebaseAnalytics.SetUserProperty(FirebaseAnalytics.UserPropertySignUpMethod, "Fake");
       FirebaseAnalytics.SetUserId(id);
       FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventAppOpen);
-      Debug.Log((object) "Firebase analytics: initialized");
+      Debug.Log("Firebase analytics: initialized");
     }
   }
 }
