@@ -24,7 +24,7 @@ namespace Talvitec.Jas.Client.Core.Components
 
         public GuiControllersComponentContainer ComponentContainer { get; private set; }
 
-        public GUIModelTab TabModel => (GUIModelTab) ViewModel;
+        public GUIModelTab TabModel => ViewModel;
 
         /// <summary>
         /// One args instance is reused for every click and its Model is reset before each dispatch,

@@ -34,7 +34,7 @@ namespace Talvitec.Jas.Client.Core.Components
             {
                 // Both points are in viewport space, so content minus target plus offset is the
                 // content position that puts the target at offset.
-                move = (Vector3)scrollRect.InverseTransformPoint(scrollContent.position) - (Vector3)scrollRect.InverseTransformPoint(target.position) + new Vector3(offset.x,offset.y);
+                move = scrollRect.InverseTransformPoint(scrollContent.position) - scrollRect.InverseTransformPoint(target.position) + new Vector3(offset.x,offset.y);
 
                 var deltaMove = contentPosition - (Vector2) move; 
                 
@@ -50,7 +50,7 @@ namespace Talvitec.Jas.Client.Core.Components
             }
             else
             {
-                move = (Vector3)scrollRect.InverseTransformPoint(scrollContent.position) - (Vector3)scrollRect.InverseTransformPoint(target.position) + new Vector3(offset.x,offset.y);
+                move = scrollRect.InverseTransformPoint(scrollContent.position) - scrollRect.InverseTransformPoint(target.position) + new Vector3(offset.x,offset.y);
 
             }
             

@@ -29,7 +29,7 @@ namespace Talvitec.Jas.Client.Core.EventsSystem
         public static void RedispatchWithArg<TArg>(this SubscribeAggregator subscribeAggregator,
             ModelComponentClicked clicked, IGameEvent<GameEventSimpleArg<TArg>> eventRepeater, TArg arg)
         {
-            subscribeAggregator.ListenEvent((IGameEvent<GameEventArgs>) clicked.OnEvent, (dispatcher, _) =>
+            subscribeAggregator.ListenEvent(clicked.OnEvent, (dispatcher, _) =>
             {
                 eventRepeater?.Dispatch(dispatcher, new GameEventSimpleArg<TArg>(arg));
             });

@@ -288,8 +288,7 @@ namespace Talvitec.Jas.Client.Core.GUI.System.BaseView
 				throw new ExceptionGUIViewInitialize( this, view, "Trying inited view missing _innerViews list. " +
 				                                                 "This instanse view must be created via CreateInnerView< TView >( ViewDescription viewDescription ) method" ); 
 			}
-			// The cast lets this class read the private IsInited of a TView.
-			if ( ( (ViewGuiBase<TModel>)view ).IsInited ) {
+			if ( view.IsInited ) {
 				throw new ExceptionGUIViewInitialize( this, view, "Trying inited view already inited" );
 			}
 			
