@@ -397,8 +397,8 @@ namespace Talvitec.Jas.Client
             // final entry's rewards.
             var nextLevelReward = desc.Entries[Mathf.Min(prevLevel, desc.Entries.Count - 1)].Rewards;
             var exp = _progressBeforeBattle.Exp;
-            var start = (int)desc.GetNextOrMax(prevLevel - 2).Exp;
-            var end = (int)desc.GetNextOrMax(prevLevel - 1).Exp;
+            var start = desc.GetNextOrMax(prevLevel - 2).Exp;
+            var end = desc.GetNextOrMax(prevLevel - 1).Exp;
             // This is the fraction of the way from start to end that the exp now covers. Example:
             // TotalExp 150, start 100, end 200 gives 0.5. Clamping keeps it at 1 when the exp has
             // passed end.

@@ -58,7 +58,7 @@ public class WeaponGroupPCInputBehaviour : IInputService
         for (var i = 0; i < 9; i++)
         {
             if (Input.GetKeyDown(KeyCode.Alpha1 + i))
-                result |= (SwitchedWeaponsInputsEvent)((short)1 << i);
+                result |= (SwitchedWeaponsInputsEvent)(1 << i);
         }
 
         return result;

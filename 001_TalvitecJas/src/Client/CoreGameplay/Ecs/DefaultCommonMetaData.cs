@@ -57,7 +57,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs
                         // to overwrite every field.
                         var copy = (IReplicationComponent)tempEntity.CreateComponent(index, component.GetType());
                         ((IReplicationComponent)component).CopyTo(copy);
-                        tempEntity.AddComponent(index, (IComponent)copy);
+                        tempEntity.AddComponent(index, copy);
                     }
                 }
             }
@@ -86,7 +86,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs
                         var index = metaCopyInfo[component.GetType()];
                         var copy = (IReplicationComponent)tempEntity.CreateComponent(index, component.GetType());
                         ((IReplicationComponent)component).CopyTo(copy);
-                        tempEntity.AddComponent(index, (IComponent)copy);
+                        tempEntity.AddComponent(index, copy);
                     }
                 }
             }

@@ -25,7 +25,7 @@ namespace Talvitec.Jas.Client.Features.Hud
 
             if (client.hasSystemTime)
             {
-                builder.Set("time_in_battle_seconds", (double) client.systemTime.Total);
+                builder.Set("time_in_battle_seconds", client.systemTime.Total);
             }
 
             return builder;

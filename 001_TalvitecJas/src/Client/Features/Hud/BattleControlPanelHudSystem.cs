@@ -153,7 +153,7 @@ namespace Talvitec.Jas.Client.Features.Hud
             // Screen subscriptions use their own aggregator, so closing the dialog never drops the
             // screen's leave button.
             _subscribeAggregator.ListenEvent(
-                (IGameEvent<GameEventArgs>)_screen.OnClickLeave, HandleClickLeave);
+                _screen.OnClickLeave, HandleClickLeave);
         }
 
         private void HandleClickLeave(object sender, GameEventArgs args)
@@ -205,13 +205,13 @@ namespace Talvitec.Jas.Client.Features.Hud
             // Button 1 leaves the battle. Button 2 and the cancel action both just dismiss the
             // dialog.
             _actionDialogSubscriber.ListenEvent(
-                (IGameEvent<GameEventArgs>)_actionDialog.OnClickButton1, LeaveBattle);
+                _actionDialog.OnClickButton1, LeaveBattle);
             
             _actionDialogSubscriber.ListenEvent(
-                (IGameEvent<GameEventArgs>)_actionDialog.OnClickButton2, CancelAction);
+                _actionDialog.OnClickButton2, CancelAction);
             
             _actionDialogSubscriber.ListenEvent(
-                (IGameEvent<GameEventArgs>)_actionDialog.OnClickCancel, CancelAction);
+                _actionDialog.OnClickCancel, CancelAction);
         }
 
         private void LeaveBattle(object sender, GameEventArgs args)

@@ -30,7 +30,7 @@ namespace Talvitec.Jas.Client.Features.Hud
       var deferredDamage = CalcDeferredDamage(contexts, entity);
       var deferredProgress = progress;
       if (deferredDamage > 0)
-        deferredProgress = ((int)hp - (long)deferredDamage) / (float)maxHp;
+        deferredProgress = ((int)hp - deferredDamage) / (float)maxHp;
 
       var totalSegments = 0;
       var availableSegments = 0;

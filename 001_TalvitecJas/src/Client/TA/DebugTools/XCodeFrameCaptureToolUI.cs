@@ -46,7 +46,7 @@ namespace Talvitec.Jas.Client.TA.DebugTools
             // Sizes scale with screen height. For example, at 2160 px against the 1080 reference,
             // the factor is 2, so buttons are 200, the window is 1000x400 and the font is 60.
             float resCoef = Screen.height / (float)referenceScreenHeight;
-            _buttonSize = (int)(resCoef * (float)referenceButtonHeight);
+            _buttonSize = (int)(resCoef * referenceButtonHeight);
             
             // These values are set to have enough space in the GUI for these dimensions
             _windowRect.width = _buttonSize * 5;

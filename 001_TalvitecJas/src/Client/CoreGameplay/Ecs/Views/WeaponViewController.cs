@@ -273,7 +273,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
         {
             // The configured burst size for this level and these perks wins. The inspector value
             // is used only when the config has none.
-            var weaponBurstSize = (uint)weaponConfig.GetActualValue(weaponLevel, weaponPerksLevels, MetaPredefinedAttributes.Weapon.BurstSize)
+            var weaponBurstSize = weaponConfig.GetActualValue(weaponLevel, weaponPerksLevels, MetaPredefinedAttributes.Weapon.BurstSize)
                                       .Map(a => (uint)a.AsInt()).GetOrElse(this.burstSize);
             // A size of 0 or 1 means no burst. Example: with no config values, burstSize 3 and
             // burstShotDelay 0.1, bursts are 3 shots 0.1 apart.

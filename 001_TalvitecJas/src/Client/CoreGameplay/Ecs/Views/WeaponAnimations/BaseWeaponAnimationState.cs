@@ -85,7 +85,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views.WeaponAnimations
         /// </summary>
         protected virtual bool IsShooting()
         {
-            var nowWeaponRounds = (uint)(Weapon.hasWeaponClip ? Weapon.weaponClip.rounds : 0);
+            var nowWeaponRounds = Weapon.hasWeaponClip ? Weapon.weaponClip.rounds : 0;
             var isAmmoCountDecreased = nowWeaponRounds < _lastWeaponRounds;
             _lastWeaponRounds = nowWeaponRounds;
             return WeaponUtils.IsShooting(Weapon) & isAmmoCountDecreased && (!Weapon.isWeaponClipReloading || Weapon.weaponBalance.reloadAllowsShoot);

@@ -73,7 +73,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Features.Abilities.Guidelines
                 throw new Exception("Failed to find IBallisticTrajectorySettings component in weaponViewController");
             }
 
-            _trajectoryFactory = new BallisticTrajectoryFactory((IBallisticTrajectorySettings)_ballisticTrajectorySettings);
+            _trajectoryFactory = new BallisticTrajectoryFactory(_ballisticTrajectorySettings);
             _projectileDescription = weaponViewController.GetComponent<SimpleProjectileDescription>();
             if (_projectileDescription == null)
             {
