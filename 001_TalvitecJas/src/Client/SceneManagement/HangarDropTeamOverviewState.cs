@@ -180,10 +180,10 @@ namespace Talvitec.Jas.Client.SceneManagement
             _hangarScreen.SetHasRemoveAllRentedContentButton(
                 !_playerStateManager.HasActiveSubscription() &&
                 _playerStateManager.HasRentedItemsInDropTeams(null));
-            _subscribeAggregator.ListenEvent((IGameEvent<GameEventArgs>)_hangarScreen.OnRemoveAllRentedContentClicked,
+            _subscribeAggregator.ListenEvent(_hangarScreen.OnRemoveAllRentedContentClicked,
                 HandleRemoveAllRentedContent);
 
-            _subscribeAggregator.ListenEvent((IGameEvent<GameEventSimpleArg<Faction>>)_hangarScreen.OnChangeFaction,
+            _subscribeAggregator.ListenEvent(_hangarScreen.OnChangeFaction,
                 HandleChangeFaction);
             _subscribeAggregator.ListenEvent(
                 _hangarService.OnCreateEntity,
@@ -691,10 +691,10 @@ namespace Talvitec.Jas.Client.SceneManagement
                         _price,
                         "hangar_unlocking_character_slot_pop_up_title",
                         "hangar_unlocking_character_slot_pop_up_description");
-                    SubscribeAggregator.ListenEvent((IGameEvent<GameEventArgs>)_dialog.OnClickCancel, HandleCancel);
-                    SubscribeAggregator.ListenEvent((IGameEvent<GameEventArgs>)_dialog.OnClickPurchase,
+                    SubscribeAggregator.ListenEvent(_dialog.OnClickCancel, HandleCancel);
+                    SubscribeAggregator.ListenEvent(_dialog.OnClickPurchase,
                         HandlePurchase);
-                    SubscribeAggregator.ListenEvent((IGameEvent<GameEventArgs>)_dialog.OnClickGetCurrency,
+                    SubscribeAggregator.ListenEvent(_dialog.OnClickGetCurrency,
                         HandleClickGetCurrency);
                 }
 
@@ -818,13 +818,13 @@ namespace Talvitec.Jas.Client.SceneManagement
                         "lobbyResourcesContext");
 
                     SubscribeAggregator.ListenEvent(
-                        (IGameEvent<GameEventArgs>)_dialog.OnClickButton1, 
+                        _dialog.OnClickButton1, 
                         config.Handler1);
                     SubscribeAggregator.ListenEvent(
-                        (IGameEvent<GameEventArgs>)_dialog.OnClickButton2, 
+                        _dialog.OnClickButton2, 
                         config.Handler2);
                     SubscribeAggregator.ListenEvent(
-                        (IGameEvent<GameEventArgs>)_dialog.OnClickCancel, 
+                        _dialog.OnClickCancel, 
                         Cancel);
                 }
                 private struct StateConfig

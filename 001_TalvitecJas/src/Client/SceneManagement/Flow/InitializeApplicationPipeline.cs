@@ -167,7 +167,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow
             analyticsClient.CreateEvent("loading_step")
                 .Set("step", stepType.Name)
                 .Set("enter", false)
-                .Set("elapsed_ms", (double)_timeInState.ElapsedMilliseconds)
+                .Set("elapsed_ms", _timeInState.ElapsedMilliseconds)
                 .Complete();
             analyticsClient.Flush();
         }

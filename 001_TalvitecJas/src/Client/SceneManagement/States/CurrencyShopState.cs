@@ -350,9 +350,8 @@ namespace Talvitec.Jas.Client.SceneManagement.States
         {
             var contextAddresses = _resourceContextManager.GetAsset<T>(path, contextName);
 
-            // Every loaded asset is recorded for UnloadAllAssets; the returned object must
-            // implement IResourceHolder, or the cast throws.
-            _resourceHolders.Add((IResourceHolder)contextAddresses);
+            // Every loaded asset is recorded for UnloadAllAssets.
+            _resourceHolders.Add(contextAddresses);
 
             value = contextAddresses.Value;
         }

@@ -443,9 +443,8 @@ namespace Talvitec.Jas.Client.SceneManagement.States
         private void LoadAsset<T>(string path, string contextName, out T value) where T : Object
         {
             var resourceHandle = _resourceContextManager.GetAsset<T>(path, contextName);
-            // The cast throws if the returned handle is not an IResourceHolder. Holders are kept
-            // so UnloadAllAssets can release every one of them.
-            _resourceHolders.Add((IResourceHolder)resourceHandle);
+            // Holders are kept so UnloadAllAssets can release every one of them.
+            _resourceHolders.Add(resourceHandle);
             value = resourceHandle.Value;
         }
 

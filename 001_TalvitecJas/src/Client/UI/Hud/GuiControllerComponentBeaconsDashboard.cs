@@ -213,7 +213,7 @@ namespace Talvitec.Jas.Client.UI.Hud
             model.RegistryComponent<ModelComponentBool>(Available, new ModelComponentBool()).Value.Value = true;
             // The handler captures this beacon's id, so clicks report the right beacon even though
             // they share one args object.
-            _subscribeAggregator.ListenEvent((IGameEvent<GameEventArgs>)buttonModel.OnEvent, (_, _) =>
+            _subscribeAggregator.ListenEvent(buttonModel.OnEvent, (_, _) =>
             {
                 _uintSimpleArgs.Value = id;
                 OnClickBeacon.Dispatch(this, _uintSimpleArgs);

@@ -101,9 +101,8 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
 
             var path = ResourcesPathUtils.MakeCharacterViewDescriptionPath(characterId);
             var handle = _resourceContextManager.GetAsset<GameObject>(path, "lobbyResourcesContext");
-            // The returned handle must also be an IResourceHolder, or this cast throws. It is kept
-            // so CustomUninit can release it.
-            _resourceHolders.Add((IResourceHolder)handle);
+            // The returned handle is kept so CustomUninit can release it.
+            _resourceHolders.Add(handle);
             sprite = handle.Value.GetComponent<IViewCharacterDescription>().CharacterIcon;
 
             _robotsIconMap.Add(characterId, sprite);
