@@ -39,7 +39,7 @@ namespace Talvitec.Jas.Client.Core.ObjectsPoolingSystem.DefaultImplementation.Un
 
         protected virtual IPoolable MakePoolableComponent<TObject>(TObject target) where TObject : Object
         {
-            IPoolable poolable = null;
+            IPoolable poolable;
             if (target is Component componentTarget)
             {
                 poolable = componentTarget.GetComponent<UnityPoolableObject>() ??
