@@ -51,8 +51,7 @@ namespace Talvitec.Jas.Client.Core.Components
                     : -alphaSpeedDownChange * Time.deltaTime;
                 // Assumes offValue is not greater than onValue. Once alpha reaches a bound, it
                 // stays there.
-                var value = Mathf.Clamp(canvasGroup.alpha + difference, offValue, onValue);
-                canvasGroup.alpha = value;
+                canvasGroup.alpha = Mathf.Clamp(canvasGroup.alpha + difference, offValue, onValue);
                 yield return null;
             }
         }

@@ -21,8 +21,7 @@ namespace Talvitec.Jas.Client.Core.Components
             {
                 // With preserveAlpha, each graphic's current alpha is passed to WithAlpha along
                 // with the model colour.
-                var result = preserveAlpha ? color.WithAlpha(image.color.a) : color;
-                image.color = result;
+                image.color = preserveAlpha ? color.WithAlpha(image.color.a) : color;
             }
         }
     }

@@ -95,8 +95,7 @@ namespace Talvitec.Jas.Client.Core.Components
             }
 
             // The model stores the option label, not its index.
-            var newOption = dropdown.options[dropdown.value].text;
-            Model.Text.Value = newOption;
+            Model.Text.Value = dropdown.options[dropdown.value].text;
         }
     }
 }

@@ -39,8 +39,7 @@ namespace Talvitec.Jas.Client.Core.Components
                 // image 3 empty.
                 var lowBorder = (0.25f * i);
                 var highBorder = (0.25f * (i + 1));
-                var progressInRange = Mathf.InverseLerp(lowBorder, highBorder, progress);
-                filledImages[i].fillAmount = progressInRange;
+                filledImages[i].fillAmount = Mathf.InverseLerp(lowBorder, highBorder, progress);
             }
         }
     }

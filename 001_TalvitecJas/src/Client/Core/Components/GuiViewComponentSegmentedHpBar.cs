@@ -250,9 +250,8 @@ namespace Talvitec.Jas.Client.Core.Components
                 if (checkDamage)
                 {
                     var hitSegment = _hitSegments[i];
-                    var hitSegmentProgress =
+                    hitSegment.fillAmount =
                         Mathf.InverseLerp(segmentStart, segmentEnd, _previousHitSegmentProgress);
-                    hitSegment.fillAmount = hitSegmentProgress;
                 }
             }
 
@@ -356,9 +355,8 @@ namespace Talvitec.Jas.Client.Core.Components
             for (var i = 0; i < _bgSegments.Count; i++)
             {
                 var bgSegment = _bgSegments[i];
-                var enableSegment = i < availableSegmentsCount;
 
-                bgSegment.enabled = enableSegment;
+                bgSegment.enabled = i < availableSegmentsCount;
             }
         }
     }

@@ -148,8 +148,7 @@ namespace Talvitec.Jas.Client.Core.MiniFsm
 
 			// An unregistered name throws KeyNotFoundException after the old state has already
 			// exited.
-			var stateForStart = _states[stateName];
-			_currentState = stateForStart;
+			_currentState = _states[stateName];
 			CurrentStateName = stateName;
 
 			// Only the new state's conditions are subscribed. StopCurrentState unsubscribes every

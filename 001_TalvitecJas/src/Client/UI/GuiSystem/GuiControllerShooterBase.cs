@@ -78,8 +78,7 @@ namespace Talvitec.Jas.Client.UI.GuiSystem
                 }
             }
 
-            var newProcess = aib.RegisterIEnumerateProcessor(process);
-            _processes[key] = newProcess;
+            _processes[key] = aib.RegisterIEnumerateProcessor(process);
         }
 
         private void HandleUninit()

@@ -16,8 +16,7 @@ namespace Talvitec.Jas.Client.UI.GuiSystem
 
         public override void Localize(ILocalizationManager localizationManager)
         {
-            var text = localizationManager.GetTranslate(localizeKey);
-            label.text = text;
+            label.text = localizationManager.GetTranslate(localizeKey);
         }
     }
 }

@@ -14,8 +14,7 @@ namespace Talvitec.Jas.Client.UI.GuiSystem
             // value twice.
             foreach (var s1 in System.Enum.GetNames(typeof(T)))
             {
-                var res = (T) System.Enum.Parse(typeof(T), s1);
-                yield return res;
+                yield return (T) System.Enum.Parse(typeof(T), s1);
             }
         }
         
