@@ -108,8 +108,7 @@ namespace Talvitec.Jas.Client
         {
             var oldColor = Gizmos.color;
 
-            var showColor = new Color(color.r, color.g, color.b, alpha);
-            Gizmos.color = showColor;
+            Gizmos.color = new Color(color.r, color.g, color.b, alpha);
             Gizmos.DrawCube(center, size);
 
             // The fill uses the given alpha, while the wire outline keeps the colour's own alpha.
@@ -123,8 +122,7 @@ namespace Talvitec.Jas.Client
         {
             var oldColor = Gizmos.color;
 
-            var showColor = new Color(color.r, color.g, color.b, alpha);
-            Gizmos.color = showColor;
+            Gizmos.color = new Color(color.r, color.g, color.b, alpha);
             // Only size.x is used, as the sphere radius. size.y and size.z have no effect.
             Gizmos.DrawSphere(center, size.x);
 

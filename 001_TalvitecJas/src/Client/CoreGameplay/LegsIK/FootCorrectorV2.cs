@@ -151,8 +151,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             // eased in CustomUpdate instead of snapping.
             var prevLocalRotation = _myTransform.localRotation;
             _myTransform.LookAt(_lastHitPosition + lookAtOffset, _mechTransform.up);
-            var newLocalRotation = _myTransform.localRotation * _diffRotation;
-            _targetRotation = newLocalRotation;
+            _targetRotation = _myTransform.localRotation * _diffRotation;
             _myTransform.localRotation = prevLocalRotation;
         }
 

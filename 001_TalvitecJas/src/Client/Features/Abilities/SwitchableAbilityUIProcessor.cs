@@ -87,8 +87,7 @@ namespace Talvitec.Jas.Client.Features.Abilities
             if (Mathf.Abs(cooldownTime - _currentCustomCooldown) > 0.001f)
             {
                 _currentCustomCooldown = cooldownTime;
-                float progress = Mathf.Clamp01(cooldownTime / maxCooldown);
-                _customCooldownComponent.Value.Value = progress;
+                _customCooldownComponent.Value.Value = Mathf.Clamp01(cooldownTime / maxCooldown);
             }
         }
     }

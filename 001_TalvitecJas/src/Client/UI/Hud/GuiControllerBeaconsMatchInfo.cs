@@ -176,15 +176,13 @@ namespace Talvitec.Jas.Client.UI.Hud
             _unionTeamScore.Text.Value = _unionCurrentTeamHp.ToString();
             // Clamp01 keeps the bar within [0, 1] when hp is above the max or negative, e.g. 300 /
             // 1000 = 0.3, 1200 / 1000 = 1.
-            var progress = Mathf.Clamp01(_unionCurrentTeamHp / (float) _maxTeamHp);
-            _unionTeamHpProgress.Value.Value = progress;
+            _unionTeamHpProgress.Value.Value = Mathf.Clamp01(_unionCurrentTeamHp / (float) _maxTeamHp);
         }
 
         private void UpdateEnemyTeamHp()
         {
             _enemyTeamScore.Text.Value = _enemyCurrentTeamHp.ToString();
-            var progress = Mathf.Clamp01(_enemyCurrentTeamHp / (float) _maxTeamHp);
-            _enemyTeamHpProgress.Value.Value = progress;
+            _enemyTeamHpProgress.Value.Value = Mathf.Clamp01(_enemyCurrentTeamHp / (float) _maxTeamHp);
         }
     }
 }

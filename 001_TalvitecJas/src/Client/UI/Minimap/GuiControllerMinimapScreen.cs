@@ -188,8 +188,7 @@ namespace Talvitec.Jas.Client.UI.Minimap
             // throws.
             var beacon = BeaconsController.Beacons[args.Key];
             var root = ((ModelComponentReferences) beacon.ComponentsModels[References]).References[Root];
-            var point = GuiSystem.Utils.GetNearPositionOnRect(rect, root.position);
-            positionModel.Value.Value = point;
+            positionModel.Value.Value = GuiSystem.Utils.GetNearPositionOnRect(rect, root.position);
         }
 
         /// <summary>

@@ -147,9 +147,7 @@ namespace Talvitec.Jas.Client.UI.MobileInputScreen
             float deltaPositionX = touch.deltaPosition.x / Screen.width;
             float deltaPositionY = touch.deltaPosition.y / Screen.height;
 
-            var joystickInput = new Vector2(deltaPositionX, deltaPositionY);
-
-            RotationInput = joystickInput;
+            RotationInput = new Vector2(deltaPositionX, deltaPositionY);
         }
 
         private void HandleTouch(Touch touch)

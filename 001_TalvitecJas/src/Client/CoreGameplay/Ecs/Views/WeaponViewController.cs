@@ -463,10 +463,9 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                 MathExt.ClampAngle180(startRotation.x),
                 MathExt.ClampAngle180(startRotation.y),
                 MathExt.ClampAngle180(startRotation.z));
-            var resultRotation =
-                Vector3.MoveTowards(signedStartRotation, destination, aimSpeedMillis * 1000f * deltaTime);
 
-            weaponTransform.localEulerAngles = resultRotation;
+            weaponTransform.localEulerAngles =
+                Vector3.MoveTowards(signedStartRotation, destination, aimSpeedMillis * 1000f * deltaTime);
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace Talvitec.Jas.Client.Features.Camera.Attributes
             else
             {
                 float t = _description.enterBehaviour.Evaluate(Time);
-                var lerp = Mathf.Lerp(current, _description.value, t * DeltaTime);
-                CameraReferences.camera.fieldOfView = lerp;
+                CameraReferences.camera.fieldOfView = Mathf.Lerp(current, _description.value, t * DeltaTime);
             }
         }
     }
