@@ -455,7 +455,7 @@ namespace Talvitec.Jas.Client.CoreGameplay
             
             // Systems are built lazily by the game through this factory, which receives the game's
             // contexts rather than this instance's field.
-            var game = new Game(gameId, _gameMode, _gameMap, playerActorId,
+            return new Game(gameId, _gameMode, _gameMap, playerActorId,
                 (contexts) =>
                     CreateGameSystems(
                         gameId,
@@ -468,9 +468,6 @@ namespace Talvitec.Jas.Client.CoreGameplay
                 _statisticsService,
                 _contexts
             );
-
-
-            return game;
         }
 
         /// <summary>

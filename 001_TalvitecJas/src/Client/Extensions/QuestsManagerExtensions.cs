@@ -42,8 +42,7 @@ namespace Talvitec.Jas.Client.Extensions
             Maybe<PlayerQuestGroup> maybeGroup = manager.GetGroupWithFaction(type, faction);
             // Yields 0 both when no group matches and when the group has no reroll usage.
             Maybe<ReRollsUsage> rerolls = maybeGroup.FlatMap(group => group.ReRollsUsage);
-            int reRollsRemains = rerolls.Map(ReRollUsageExtensions.Remains).GetOrElse(0);
-            return reRollsRemains;
+            return rerolls.Map(ReRollUsageExtensions.Remains).GetOrElse(0);
         }
 
         public static Maybe<PlayerQuestGroup> GetQuestGroup(this QuestsManager manager, PlayerQuest quest)

@@ -74,9 +74,8 @@ public sealed class GuiControllerLootBoxesShopScreen : GuiControllerShooterBase<
             container.Registry<ModelComponentTimer>("timer").Value.Value = dailyState.NextResetAt - _dateTimeProvider.Now;
         }
 
-        Sprite sprite = _progressionViewDescription
+        container.Image("icon").Img.Value = _progressionViewDescription
             .GetViewDescriptionParamForContainer<ViewImageComponent>("image", slot.Description.Reward).Image;
-        container.Image("icon").Img.Value = sprite;
         container.Text("name").Text.Value =  localization.GetLootBoxName(slot);
         container.Color("color").Value.Value = _raritySettings.GetRarityColor(slot.Rarity);
 

@@ -79,14 +79,12 @@ namespace Talvitec.Jas.Client.Settings
             var gameEnvironment = GameSettings.Instance.GetCurrentEnvironment();
             var environmentSettingsUrl = $"{EnvironmentSettingsAddress}/{gameEnvironment.environment.ToString().ToLowerInvariant()}.settings";
 
-            var content = await ConnectionConsts.AlwaysRetryPipeline.ExecuteAsync(async () =>
+            return await ConnectionConsts.AlwaysRetryPipeline.ExecuteAsync(async () =>
             {
                 using var httpClient = new HttpClient();
                 var httpResponse = await httpClient.GetAsync(environmentSettingsUrl);
                 return await httpResponse.Content.ReadAsStringAsync();
             });
-
-            return content;
         }
     }
 }

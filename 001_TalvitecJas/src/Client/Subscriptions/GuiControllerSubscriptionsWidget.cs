@@ -78,9 +78,7 @@ namespace Talvitec.Jas.Client.Subscriptions
                     .FirstOrNone(entry => entry.Sku == offer.Description.sku)
                     .FlatMap(entry => entry.Value);
 
-                var value = valueOption.GetOrElse("150%");
-
-                _subscriptionValue.Text.Value = value;
+                _subscriptionValue.Text.Value = valueOption.GetOrElse("150%");
             }
         }
     }

@@ -233,8 +233,7 @@ namespace Talvitec.Jas.Client.WeeklyCalendar
             }
             else
             {
-                var text = _countResolver.GetText(reward);
-                container.Text("amount").Text.Value = text;
+                container.Text("amount").Text.Value = _countResolver.GetText(reward);
             }
 
             // Every day shows the same remaining time, taken from the last SetRemainingTime call.

@@ -73,9 +73,8 @@ namespace Talvitec.Jas.Client.Features.Hud
 
         private GuiControllerBossHealthHud CreateController()
         {
-            var guiController = _guiManager.CreateDialog<GuiControllerBossHealthHud, GuiComponentedView, ModelsComponentContainer>(
+            return _guiManager.CreateDialog<GuiControllerBossHealthHud, GuiComponentedView, ModelsComponentContainer>(
                 GuiMap.BossHealthHudPanel, ShowDialogOptions.DefaultScreenOption, "commonUiResourceContext");
-            return guiController;
         }
 
         private ServerEntity FindClosestBoss()

@@ -71,13 +71,12 @@ namespace Talvitec.Jas.Client.UI.EndMatch
             var category = TitleCategory.GetOrElse(StatisticType.Kill);
             // Assumes Stats holds an entry for the category, because the indexer is used here
             // rather than TryGetValue.
-            var characterPair = GameResults.Stats[category].CharacterStats
+            TitleCharacter = GameResults.Stats[category].CharacterStats
                                            .Any()
                                             ? GameResults.Stats[category].CharacterStats
                                                          .OrderByDescending(kvp => kvp.Value).First()
                                                          .Key
                                             : GameResults.LastCharacter;
-            TitleCharacter = characterPair;
         }
 
         /// <summary>

@@ -60,14 +60,11 @@ namespace Talvitec.Jas.Client.UI.Leagues
         /// </summary>
         public void SetChangeKind(LeaguesDivisionChangeKind changeKind)
         {
-            var title = GetChangeKindTitle(changeKind);
-            _header.Text.Value = title;
+            _header.Text.Value = GetChangeKindTitle(changeKind);
             
-            var hint = GetChangeKindHint(changeKind);
-            _subHeader.Text.Value = hint;
+            _subHeader.Text.Value = GetChangeKindHint(changeKind);
             
-            var color = GetChangeKindColor(changeKind);
-            _backgroundColor.Value.Value = color;
+            _backgroundColor.Value.Value = GetChangeKindColor(changeKind);
         }
 
         private string GetChangeKindTitle(LeaguesDivisionChangeKind changeKind)

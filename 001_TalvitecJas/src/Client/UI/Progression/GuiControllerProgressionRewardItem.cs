@@ -126,8 +126,7 @@ namespace Talvitec.Jas.Client.UI.Progression
 
 			// The level label is the plain number, not a translation, shown as the other screens
 			// show levels (LevelView: one above the entry's level). For example, level 7 shows "8".
-			var levelTranslateKey = (Level + 1).ToString();
-			_levelComponent.Text.Value = levelTranslateKey;
+			_levelComponent.Text.Value = (Level + 1).ToString();
 
 			var nameDescription =
 				_progressionViewDescription

@@ -23,8 +23,7 @@ namespace Talvitec.Jas.Client.UI.ScreenVersion
         public void SetPlayerId(PlayerId playerId)
         {
             // The build info is read again on each call and separated from the id by " | ".
-            var playerIdText = $"{GetBuildInfo()} | {playerId.Value}";
-            _versionInfoText.Text.Value = playerIdText;
+            _versionInfoText.Text.Value = $"{GetBuildInfo()} | {playerId.Value}";
         }
 
         private static string GetBuildInfo()

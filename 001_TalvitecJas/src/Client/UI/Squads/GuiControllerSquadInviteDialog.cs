@@ -47,8 +47,7 @@ namespace Talvitec.Jas.Client.UI.Squads
             // The nick is wrapped in bold rich-text tags before it goes into the localized
             // message.
             string playerNickWithTags = $"<b>{playerNick}</b>";
-            string translation = _localization.GetTranslate("squad_invite_popup_message", playerNickWithTags);
-            _messageTextComponent.Text.Value = translation;
+            _messageTextComponent.Text.Value = _localization.GetTranslate("squad_invite_popup_message", playerNickWithTags);
         }
         
         public void StartCountdown(SquadInviteIncome inviteIncome)

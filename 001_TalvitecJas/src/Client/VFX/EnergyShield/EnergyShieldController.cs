@@ -339,14 +339,13 @@ namespace Talvitec.Jas.Client.VFX.EnergyShield
             /// </summary>
             private ParameterAnimationCurve ActiveCurve()
             {
-                var curve = curveToUse switch
+                return curveToUse switch
                 {
                     CurveToUse.Enable => enablingCurve,
                     CurveToUse.Disable => disablingCurve,
                     CurveToUse.Destruct => destructionCurve,
                     _ => throw new ArgumentOutOfRangeException()
                 };
-                return curve;
             }
 
  

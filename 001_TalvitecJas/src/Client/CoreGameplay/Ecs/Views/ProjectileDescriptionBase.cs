@@ -368,7 +368,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                 return _ => {};
             }
 
-            Action<ProjectileModel> action = projectile =>
+            return projectile =>
             {
                 var projectileSpeed = projectile.Speed;
                 
@@ -379,8 +379,6 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Views
                     component.speedChangeTime
                 );
             };
-
-            return action;
         }
         
         public IProjectileLifeCycle CreateProjectileLifeCycle()

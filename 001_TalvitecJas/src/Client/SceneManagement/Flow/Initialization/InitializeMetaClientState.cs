@@ -191,7 +191,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
             // SquadManagerDisabled is bound instead.
             if (!_environmentSettings.IsFeatureDisabled("squads"))
             {
-                var squadManagerConcrete = new SquadManager(
+                squadManager = new SquadManager(
                     gatewayClient,
                     playerManager,
                     timeProvider,
@@ -202,13 +202,10 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
                     squadSettings.CheckSquadPeriod,
                     squadSettings.GoToMatchMakingQueueTimeout
                 );
-
-                squadManager = squadManagerConcrete;
             }
             else
             {
-                var squadManagerConcrete = new SquadManagerDisabled();
-                squadManager = squadManagerConcrete;
+                squadManager = new SquadManagerDisabled();
             }
 
             Di.Bind<ISquadManager>().FromInstance(squadManager).AsSingle();
