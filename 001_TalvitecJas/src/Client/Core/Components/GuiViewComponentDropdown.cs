@@ -87,7 +87,7 @@ namespace Talvitec.Jas.Client.Core.Components
             dropdown.SetValueWithoutNotify(Model.Options.IndexOf(args.Value));
         }
 
-        private void HandleChange(int arg0)
+        private void HandleChange(int index)
         {
             if (!_inited)
             {

@@ -20,27 +20,27 @@ namespace Talvitec.Jas.Client.Core.Components
             listener.OnPointerClickEvent += HandlePointerClick;
         }
 
-        private void HandlePointerExit(UnityEngine.EventSystems.PointerEventData obj)
+        private void HandlePointerExit(UnityEngine.EventSystems.PointerEventData eventData)
         {
             Model.OnPointerExit.Dispatch(this, GameEventArgs.Empty);
         }
 
-        private void HandlePointerEnter(UnityEngine.EventSystems.PointerEventData obj)
+        private void HandlePointerEnter(UnityEngine.EventSystems.PointerEventData eventData)
         {
             Model.OnPointerEnter.Dispatch(this, GameEventArgs.Empty);
         }
 
-        private void HandlePointerDown(UnityEngine.EventSystems.PointerEventData obj)
+        private void HandlePointerDown(UnityEngine.EventSystems.PointerEventData eventData)
         {
             Model.OnPointerDown.Dispatch(this, GameEventArgs.Empty);
         }
 
-        private void HandlePointerUp(UnityEngine.EventSystems.PointerEventData obj)
+        private void HandlePointerUp(UnityEngine.EventSystems.PointerEventData eventData)
         {
             Model.OnPointerUp.Dispatch(this, GameEventArgs.Empty);
         }
 
-        private void HandlePointerClick(UnityEngine.EventSystems.PointerEventData obj)
+        private void HandlePointerClick(UnityEngine.EventSystems.PointerEventData eventData)
         {
             Model.OnPointerClick.Dispatch(this, GameEventArgs.Empty);
         }

@@ -36,12 +36,12 @@ namespace Talvitec.Jas.Client.Core.GUI
             UpdateFadeBackground();
         }
 
-        void HandleUpdateHistory(DialogHistoryContainer obj)
+        void HandleUpdateHistory(DialogHistoryContainer history)
         {
           
         }
 
-        void HandleRemoveHistory(DialogHistoryContainer arg1, int arg2)
+        void HandleRemoveHistory(DialogHistoryContainer history, int historyIndex)
         {
           
             UndateInputBlocker();

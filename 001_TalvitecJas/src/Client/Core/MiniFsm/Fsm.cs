@@ -243,15 +243,15 @@ namespace Talvitec.Jas.Client.Core.MiniFsm
 			}
 		}
 
-		private void HandleMatchedCondition(ICondition obj)
+		private void HandleMatchedCondition(ICondition condition)
 		{
-			LaunchState(obj.ToState);
+			LaunchState(condition.ToState);
 		}
 
 		/// <summary>
 		/// Exceptions from both the polling coroutine and state coroutines end up here.
 		/// </summary>
-		private void HandleException(object obj, Exception exception)
+		private void HandleException(object enumerator, Exception exception)
 		{
 			_errorHandler.Process(exception);
 		}
