@@ -22,28 +22,28 @@ namespace Talvitec.Jas.Client.Core.Components
             // The EventTrigger is added at runtime, so the button object needs none in its prefab.
             _trigger = ButtonObject.AddComponent<EventTrigger>();
             
-            var callBack = new EventTrigger.Entry();
+            var pointerDownEntry = new EventTrigger.Entry();
             // Entries are kept so their listeners can be dropped in CustomUninit.
-            _entries.Add(callBack);
+            _entries.Add(pointerDownEntry);
             
-            callBack.eventID = EventTriggerType.PointerDown;
-            callBack.callback.AddListener(e =>
+            pointerDownEntry.eventID = EventTriggerType.PointerDown;
+            pointerDownEntry.callback.AddListener(e =>
             {
                 Model.Value.Value = true;
             });
-            _trigger.triggers.Add(callBack);
+            _trigger.triggers.Add(pointerDownEntry);
 
-            var callBack1 = new EventTrigger.Entry();
-            _entries.Add(callBack1);
+            var pointerUpEntry = new EventTrigger.Entry();
+            _entries.Add(pointerUpEntry);
             
-            callBack1.eventID = EventTriggerType.PointerUp;
+            pointerUpEntry.eventID = EventTriggerType.PointerUp;
             // PointerUp reaches the object that got PointerDown even after the pointer leaves it,
             // so the flag does not stay set.
-            callBack1.callback.AddListener(e =>
+            pointerUpEntry.callback.AddListener(e =>
             {
                 Model.Value.Value = false;
             });
-            _trigger.triggers.Add(callBack1);
+            _trigger.triggers.Add(pointerUpEntry);
         }
 
         protected override void CustomUninit()

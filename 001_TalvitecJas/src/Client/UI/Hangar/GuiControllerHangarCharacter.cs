@@ -174,12 +174,12 @@ namespace Talvitec.Jas.Client.UI.Hangar
             // null when either is missing.
             var descriptionRequestHandle = ResourcesAggregator.GetAsset<GameObject>(descriptionPath, "lobbyResourcesContext");
 
-            var description1 = descriptionRequestHandle.Value.GetComponent<IViewCharacterDescription>();
-            _characterGameplayType.Text.Value = Localization.GetCharacterGamePlayTypeTranslate(description1.GameplayType);
-            _characterIcon.Img.Value = description1.CharacterIcon;
-            _description.Text.Value = Localization.GetTranslate(description1.DescriptionLocalizationKey);
+            var characterViewDescription = descriptionRequestHandle.Value.GetComponent<IViewCharacterDescription>();
+            _characterGameplayType.Text.Value = Localization.GetCharacterGamePlayTypeTranslate(characterViewDescription.GameplayType);
+            _characterIcon.Img.Value = characterViewDescription.CharacterIcon;
+            _description.Text.Value = Localization.GetTranslate(characterViewDescription.DescriptionLocalizationKey);
 
-            var gamePlayTypePath = ResourcesPathUtils.MakeGameplayTypePath(description1.GameplayType);
+            var gamePlayTypePath = ResourcesPathUtils.MakeGameplayTypePath(characterViewDescription.GameplayType);
             var gameplayTypeRequestHandle = ResourcesAggregator.GetAsset<GameplayTypeDescription>(gamePlayTypePath, "lobbyResourcesContext");
 
             var factionPath = ResourcesPathUtils.MakeFactionPath(description.Faction.Get().Name);

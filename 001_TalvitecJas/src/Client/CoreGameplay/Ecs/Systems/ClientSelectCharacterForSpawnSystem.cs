@@ -149,9 +149,9 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Systems
                 CreateMinimapProcessors();
             }
 
-            foreach (var a in _minimapEntityProcessors)
+            foreach (var processor in _minimapEntityProcessors)
             {
-                a.Execute();
+                processor.Execute();
             }
 
             // The panel update polls screen events into the input context before

@@ -25,9 +25,9 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Systems
         protected override void Handle(JoinResponse message)
         {
             var controllers = Object.FindObjectsOfType<PredefinedBotViewController>();
-            foreach (var c in controllers)
+            foreach (var controller in controllers)
             {
-                var dropTeam = c.GetComponent<DropTeamMember>();
+                var dropTeam = controller.GetComponent<DropTeamMember>();
                 if (dropTeam == null)
                 {
                     continue;
@@ -47,13 +47,13 @@ namespace Talvitec.Jas.Client.CoreGameplay.Ecs.Systems
 
                 if (!hasCharacter)
                 {
-                    LogCompanion.Error(Log, "Predefined bot without character was found: " + c.name);
+                    LogCompanion.Error(Log, "Predefined bot without character was found: " + controller.name);
                     continue;
                 }
                 
                 // Uses the controller's own team and world position.
-                _botManager.RequestNewBot(dropTeam.GetData(), new Team(c.team),
-                    c.transform.position, "");
+                _botManager.RequestNewBot(dropTeam.GetData(), new Team(controller.team),
+                    controller.transform.position, "");
             }
         }
     }

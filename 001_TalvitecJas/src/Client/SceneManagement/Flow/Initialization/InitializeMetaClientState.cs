@@ -139,7 +139,7 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
                 Di.Resolve<IAnalyticsClient>()
             );
 
-            var playerManager2 = new
+            var playerManagerHighLevel = new
                 PlayerManagerHighLevel(
                     jasPlayerManager,
                     Container.GuiManager,
@@ -149,11 +149,11 @@ namespace Talvitec.Jas.Client.SceneManagement.Flow.Initialization
                     dateTimeService
                 );
 
-            // From here on, the forwarder's getter returns playerManager2.
-            playerManagerClojure[0] = playerManager2;
+            // From here on, the forwarder's getter returns playerManagerHighLevel.
+            playerManagerClojure[0] = playerManagerHighLevel;
 
-            Di.Bind<IPlayerManagerHighLevel>().FromInstance(playerManager2).AsSingle();
-            Di.Bind<UserPrefs>().FromInstance(new UserPrefs(playerManager2));
+            Di.Bind<IPlayerManagerHighLevel>().FromInstance(playerManagerHighLevel).AsSingle();
+            Di.Bind<UserPrefs>().FromInstance(new UserPrefs(playerManagerHighLevel));
 
             // Runs after the high-level manager is bound, but is given the low-level
             // PlayerManager.
