@@ -34,14 +34,14 @@ namespace Talvitec.Jas.Client.AI
       if (this.target.Value == null)
         return TaskStatus.Failure;
       // The target must sit under an IViewController to have an entity id.
-      IViewController componentInParent = this.target.Value.GetComponentInParent<IViewController>();
-      if (componentInParent == null)
+      IViewController targetViewController = this.target.Value.GetComponentInParent<IViewController>();
+      if (targetViewController == null)
         return TaskStatus.Failure;
       ClientEntity entity = this._viewController.Entity;
       // An entity without a visibility tracker never sees anything.
       if (!entity.hasVisibilityTracker)
         return TaskStatus.Failure;
-      CcgEntityId ccgEntityId = componentInParent.Entity.entityIdentity.value;
+      CcgEntityId ccgEntityId = targetViewController.Entity.entityIdentity.value;
       return !entity.visibilityTracker.IsVisible(ccgEntityId) ? TaskStatus.Failure : TaskStatus.Success;
     }
   }

@@ -29,11 +29,11 @@ namespace Talvitec.Jas.Client.AI
 
     public override TaskStatus OnUpdate()
     {
-      IViewController componentInParent = this._transform.GetComponentInParent<IViewController>();
-      Contexts contexts = componentInParent.Contexts;
-      ClientEntity entity = componentInParent.Entity;
+      IViewController viewController = this._transform.GetComponentInParent<IViewController>();
+      Contexts contexts = viewController.Contexts;
+      ClientEntity entity = viewController.Entity;
       // The owner's server entity is what team comparison uses.
-      ServerEntity entityWithActor = contexts.server.GetEntityWithActor(entity.ownerId.Value);
+      ServerEntity ownerServerEntity = contexts.server.GetEntityWithActor(entity.ownerId.Value);
       // The list is reused across updates to avoid allocation, so it must be cleared first.
       this._targets.Clear();
       AiVisibleTargetsResolver.Instance.ResolveTargets(contexts, entity, this.seekRadius.Value, this._targets);
@@ -43,11 +43,11 @@ namespace Talvitec.Jas.Client.AI
       // aim point 0.
       foreach (ClientEntity target in this._targets)
       {
-        if (TeamUtils.IsEnemy(contexts.server.GetEntityWithEntityIdentity(target.entityIdentity.value), entityWithActor))
+        if (TeamUtils.IsEnemy(contexts.server.GetEntityWithEntityIdentity(target.entityIdentity.value), ownerServerEntity))
         {
-          Transform transform = ((MonoBehaviour) target.view.Controller).transform;
+          Transform targetTransform = ((MonoBehaviour) target.view.Controller).transform;
           AimUtils.SetAimPoint(entity, contexts.client, target.aimPointProvider.provider.GetAimPoint(0).position);
-          this.target.Value = transform;
+          this.target.Value = targetTransform;
           return TaskStatus.Success;
         }
       }

@@ -73,25 +73,25 @@ namespace Talvitec.Jas.Client.AI
 
     private void ResolveAimPoint()
     {
-      IViewController componentInParent = this.target.Value.GetComponentInParent<IViewController>();
-      if (componentInParent == null)
+      IViewController targetViewController = this.target.Value.GetComponentInParent<IViewController>();
+      if (targetViewController == null)
         return;
-      ClientEntity entity = componentInParent.Entity;
-      CcgEntityId ccgEntityId = entity.entityIdentity.value;
+      ClientEntity targetEntity = targetViewController.Entity;
+      CcgEntityId ccgEntityId = targetEntity.entityIdentity.value;
       ClientEntity clientEntity = this._viewController.Entity;
       // The previous aim target is cleared before a new one is set.
       AimUtils.ClearAimTargetAndPoint(clientEntity, this._viewController.Contexts.client);
       if (clientEntity.hasVisibilityTracker && clientEntity.visibilityTracker.IsVisible(ccgEntityId))
       {
         // For a visible target, aim goes to the pivot the tracker resolves, along with its index.
-        ResoledVisibilityPivot minVisibilityPointFor = clientEntity.visibilityTracker.ResolveMinVisibilityPointFor(ccgEntityId);
-        AimUtils.SetAimTargetAndPoint(clientEntity, this._viewController.Contexts.client, ccgEntityId, minVisibilityPointFor.Index, minVisibilityPointFor.Pivot.pivot.position, AimZoneKind.Predictive);
+        ResoledVisibilityPivot visibilityPivot = clientEntity.visibilityTracker.ResolveMinVisibilityPointFor(ccgEntityId);
+        AimUtils.SetAimTargetAndPoint(clientEntity, this._viewController.Contexts.client, ccgEntityId, visibilityPivot.Index, visibilityPivot.Pivot.pivot.position, AimZoneKind.Predictive);
       }
       else
       {
         // Otherwise aim goes to aim point 0 with index 0, or to the target's own position when
         // that point is null.
-        Transform aimPoint = entity.aimPointProvider.provider.GetAimPoint(0);
+        Transform aimPoint = targetEntity.aimPointProvider.provider.GetAimPoint(0);
         AimUtils.SetAimTargetAndPoint(clientEntity, this._viewController.Contexts.client, ccgEntityId, 0, aimPoint != null ? aimPoint.position : this.target.Value.position, AimZoneKind.Predictive);
       }
     }
