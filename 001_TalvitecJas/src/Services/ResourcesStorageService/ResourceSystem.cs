@@ -329,7 +329,7 @@ namespace Services.ResourcesStorageService
                     // Initializers run before the handle is completed, so consumers get an already
                     // initialized prefab.
                     HandleLoadingResource(OperationHandle.Result);
-                    var loadedValue = _monoBehaviourMode ? ((GameObject) (object) OperationHandle.Result).GetComponent<T>() : (T) (object) OperationHandle.Result;
+                    var loadedValue = _monoBehaviourMode ? ((GameObject) OperationHandle.Result).GetComponent<T>() : (T) OperationHandle.Result;
                     _outRequestOperationHandle.Complete(loadedValue);
                     LoadingOperation.CompleteSuccess();
                 }

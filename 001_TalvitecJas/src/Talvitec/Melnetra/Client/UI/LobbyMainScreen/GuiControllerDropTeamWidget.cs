@@ -123,7 +123,7 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
             }
             var descriptionResourceName = ResourcesPathUtils.MakeCharacterViewDescriptionPath(characterId);
             var assetHandle = ResourcesAggregator.GetAsset<GameObject>(descriptionResourceName, "lobbyResourcesContext");
-            _resourceHolders.Add((IResourceHolder)assetHandle);
+            _resourceHolders.Add(assetHandle);
             icon = assetHandle.Value.GetComponent<IViewCharacterDescription>().CharacterIcon;
             _robotsIconMap.Add(characterId, icon);
 
