@@ -231,9 +231,8 @@ namespace Talvitec.Meta.Engine.Client
 				LobbySnapshotRpc.Request,
 				LobbySnapshotRpc.Response>(request);
 
-			// The object cast makes this a plain reference check that bypasses any == overload on
-			// the DTO. A null lobby is returned as None, not as an exception.
-			if ((object)response.Lobby == null)
+			// A null lobby is returned as None, not as an exception.
+			if (response.Lobby == null)
 			{
 				return Maybe<Versioned<LobbySnapshot>>.None;
 			}

@@ -226,7 +226,7 @@ namespace Talvitec.Meta.Engine.TestKit.Lobby
             // An absent LobbyVersion is passed on as a null Version rather than a default one.
             var lobby = _logic.GetLobbySnapshot(
                 playerId, 
-                request.LobbyVersion.HasValue ? new Version(request.LobbyVersion.Value) : (Version?)null);
+                request.LobbyVersion.HasValue ? new Version(request.LobbyVersion.Value) : null);
             var response = new LobbySnapshotRpc.Response();
             // When the logic returns no snapshot, the response goes back with Lobby left unset.
             if (lobby.TryGet(out var snapshot))

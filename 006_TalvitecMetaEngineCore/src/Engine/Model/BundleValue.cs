@@ -320,7 +320,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
                 !(!(obj is BundleValue other) ||
                   !Equals(other));
 
-            public override int GetHashCode() => (int)Value;
+            public override int GetHashCode() => Value;
         }
 
         internal sealed class LongValue : GenericValue<long>

@@ -32,12 +32,12 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
         /// </summary>
         public static bool operator ==(ItemId x, ItemId y)
         {
-            return Equals((EitherUnsignedIntStringKey<ItemId>) x, (EitherUnsignedIntStringKey<ItemId>) y);
+            return Equals(x, y);
         }
 
         public static bool operator !=(ItemId x, ItemId y)
         {
-            return !Equals((EitherUnsignedIntStringKey<ItemId>) x, (EitherUnsignedIntStringKey<ItemId>) y);
+            return !Equals(x, y);
         }
     }
 }
