@@ -46,7 +46,7 @@ namespace Talvitec.Jas.Meta.Model.Commands
             {
                 PurchaseDate = purchaseDate.Date,
                 Token = token.Name,
-                Count = count == DefaultUpgradeTokensToBuyCount ? (int?) null : count,
+                Count = count == DefaultUpgradeTokensToBuyCount ? null : count,
             };
         }
     }

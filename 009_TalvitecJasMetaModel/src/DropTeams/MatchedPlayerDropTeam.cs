@@ -36,13 +36,12 @@ namespace Talvitec.Jas.Meta.Model.DropTeams
         {
             var members = new Dictionary<SlotNumber, MatchedPlayerDropTeamMember>();
 
-            foreach (var (keyObj, valueObj) in data) {
-                var slotKey = (BundleKey) keyObj;
-                var memberData = ((BundleValue) valueObj).AsBundleSnapshot();
+            foreach (var (slotKey, memberValue) in data) {
+                var memberData = memberValue.AsBundleSnapshot();
                 var member = MatchedPlayerDropTeamMember.Restore(memberData);
                 // Keys were written as slot.Index, so they are read back as ints and turned into
                 // slot numbers with FromIndex.
-                members.Add(SlotNumber.FromIndex(((EitherUnsignedIntStringKey<BundleKey>) slotKey).AsInt()), member);
+                members.Add(SlotNumber.FromIndex(slotKey.AsInt()), member);
             }
 
             return new MatchedPlayerDropTeam(data, members);

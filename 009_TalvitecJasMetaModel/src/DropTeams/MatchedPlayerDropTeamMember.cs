@@ -50,13 +50,12 @@ namespace Talvitec.Jas.Meta.Model.DropTeams
             var weaponsSnapshot = data[WeaponsKey].AsBundleSnapshot();
             var weapons = new Dictionary<SlotNumber, MatchedPlayerDropTeamWeapon>();
 
-            foreach (var (keyObj, valueObj) in weaponsSnapshot) {
-                var slotKey = (BundleKey) keyObj;
-                var weaponSnapshot = ((BundleValue) valueObj).AsBundleSnapshot();
+            foreach (var (slotKey, weaponValue) in weaponsSnapshot) {
+                var weaponSnapshot = weaponValue.AsBundleSnapshot();
 
                 var weaponData = new Bundle(weaponSnapshot);
                 var weapon = MatchedPlayerDropTeamWeapon.Restore(weaponData);
-                weapons.Add(SlotNumber.FromIndex(((EitherUnsignedIntStringKey<BundleKey>) slotKey).AsInt()), weapon);
+                weapons.Add(SlotNumber.FromIndex(slotKey.AsInt()), weapon);
             }
 
             return new MatchedPlayerDropTeamMember(data, character, weapons);

@@ -29,7 +29,7 @@ namespace Talvitec.Jas.Meta.Model.DropTeams
         {
             if(accessor.Data.TryGet(PerksKey, out var perks))
                 return perks.AsBundleSnapshot().ToDictionary(
-                    kx => ((EitherUnsignedIntStringKey<BundleKey>)kx.Key).AsInt(),
+                    kx => kx.Key.AsInt(),
                     kx => kx.Value.AsInt()
                 );
             
