@@ -247,8 +247,7 @@ namespace Talvitec.Jas.Client.CoreGameplay.LegsIK
             else
             {
                 Log("Lerp 0");
-                float weight = Mathf.Lerp(ik.solver.IKPositionWeight, 0, deltaTime * StopIKSpeed);
-                ik.solver.IKPositionWeight = weight; 
+                ik.solver.IKPositionWeight = Mathf.Lerp(ik.solver.IKPositionWeight, 0, deltaTime * StopIKSpeed);
                 // stepOffGround fires once, on the frame the snap ends.
                 if (_lastSnap)
                 {

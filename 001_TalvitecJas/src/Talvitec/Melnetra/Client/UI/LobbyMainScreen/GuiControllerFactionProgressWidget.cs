@@ -119,8 +119,7 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
                 var image = _progressionViewDescription.GetViewDescriptionParam<ViewImageComponent>(
                     "image", rewards, reward);
 
-                var sprite = image.Image;
-                icon.Img.Value = sprite;
+                icon.Img.Value = image.Image;
 
                 description.Text.Value = _localization.GetTranslate(descriptionParticles.Text);
 
