@@ -322,8 +322,7 @@ namespace Talvitec.Meta.Engine.TestKit
             // up to just under 600 ms. If From equals To, the lag is always From. To must not be
             // before From, and the span must fit in an int of ticks, which is about 214 seconds.
             var rndTicks = _rnd.Next((int) diff);
-            var time = new TimeSpan(from + rndTicks);
-            return time;
+            return new TimeSpan(from + rndTicks);
         }
 
         private static Api.Protocol.Player.Transaction ToDto(CommandResult result)

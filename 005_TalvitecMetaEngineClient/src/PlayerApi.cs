@@ -74,9 +74,7 @@ namespace Talvitec.Meta.Engine.Client
 			var response = await Send<GetPlayerRpc.Request, GetPlayerRpc.Response>( new GetPlayerRpc.Request());
 			var playerId = new PlayerId(response.PlayerId);
 			var playerSnapshot = DtoToModelConverter.CreateVersionedPlayerSnapshot( response.PlayerSnapshot );
-			var result = new GetPlayerResult( playerId, playerSnapshot );
-
-			return result;
+			return new GetPlayerResult( playerId, playerSnapshot );
 		}
 
 		public async Task< CommandResult > ExecuteCommand< T >( T command, TransactionId? transactionId = null ) where T : ICommand

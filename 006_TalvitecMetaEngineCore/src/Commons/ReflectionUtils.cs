@@ -11,14 +11,12 @@ namespace Talvitec.Meta.Engine.Core.Commons
         /// </summary>
         public static MethodInfo GetMethodInfo(Expression<System.Action> expression)
         {
-            var mi = ((MethodCallExpression) expression.Body).Method;
-            return mi;
+            return ((MethodCallExpression) expression.Body).Method;
         }
 
         public static MethodInfo GetMethodInfo<TClass>(Expression<System.Action<TClass>> expression)
         {
-            var mi = ((MethodCallExpression) expression.Body).Method;
-            return mi;
+            return ((MethodCallExpression) expression.Body).Method;
         }
     }
 }

@@ -32,14 +32,12 @@ namespace Talvitec.Meta.Engine.Core.Lobby
 
 		LobbyDataChangedNotificationDto IModelToDto<LobbyDataChangedNotificationDto>.ToDto()
 		{
-			var dto = new LobbyDataChangedNotificationDto
+			return new LobbyDataChangedNotificationDto
 			{
 				LobbyId      = LobbyId.Value,
 				LobbyVersion = LobbyVersion.Value,
 				LobbyData    = ModelToDtoConverter.CreateBundleSnapshotDto(LobbyData)
 			};
-
-			return dto;
 		}
 	}
 

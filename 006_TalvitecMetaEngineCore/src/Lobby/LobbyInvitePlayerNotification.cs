@@ -34,15 +34,13 @@ namespace Talvitec.Meta.Engine.Core.Lobby
 		{
 			// CreatedAt is sent as raw ticks. DateTime.Kind is not carried, so the sender must
 			// supply UTC.
-			var dto = new LobbyInvitePlayerNotificationDto
+			return new LobbyInvitePlayerNotificationDto
 			{
 				LobbyId   = LobbyId.Value,
 				MemberId  = MemberId.Value,
 				LobbyData = ModelToDtoConverter.CreateBundleSnapshotDto(LobbyData),
 				CreatedAt = CreatedAt.Ticks
 			};
-
-			return dto;
 		}
 	}
 

@@ -92,7 +92,7 @@ namespace Talvitec.Meta.Engine.Core.Lobby
             }
             else
             {
-                var lobbyInstance = new Lobby(
+                _lobby = new Lobby(
                     LobbyId,
                     ownerId,
                     lobbyDataSnapshot,
@@ -100,8 +100,6 @@ namespace Talvitec.Meta.Engine.Core.Lobby
                     _lobbyMemberFactory,
                     _timeProvider,
                     membersLimit);
-
-                _lobby = lobbyInstance;
 
                 return CreateLobbySnapshotResponse();
             }

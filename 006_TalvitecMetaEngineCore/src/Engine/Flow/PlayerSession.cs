@@ -422,8 +422,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Flow
                 return;
             }
 
-            var genericPlayerName = _playerNameGenerator.GeneratePlayerName();
-            context.Player.Name = genericPlayerName;
+            context.Player.Name = _playerNameGenerator.GeneratePlayerName();
         }
 
         private bool LoadPlayer()

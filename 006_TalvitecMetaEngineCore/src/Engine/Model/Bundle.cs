@@ -78,8 +78,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
 			Dictionary<BundleKey, BundleValue> table = _table;
 			if (table != null)
 			{
-				IEnumerator<KeyValuePair<BundleKey, BundleValue>> enumerator = table.GetEnumerator();
-				return enumerator;
+				return table.GetEnumerator();
 			}
 			return Enumerable.Empty<KeyValuePair<BundleKey, BundleValue>>().GetEnumerator();
 		}

@@ -194,8 +194,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Serialization
 
             foreach (var keyValuePair in bundle)
             {
-                var entryDto = CreateBundleEntryDto(keyValuePair, bundleValueConverter, internedStrings);
-                entries[idx] = entryDto;
+                entries[idx] = CreateBundleEntryDto(keyValuePair, bundleValueConverter, internedStrings);
                 idx++;
             }
 
