@@ -96,7 +96,7 @@ namespace Talvitec.Meta.Engine.Core.Commons
                 }
 
                 // Fills each column width with dashes and puts spaces where text rows have gaps.
-                if (row0 is HorizontalLine line)
+                if (row0 is HorizontalLine)
                 {
                     sb.Clear();
                     for (var i = 0; i < _colsCount; i++)

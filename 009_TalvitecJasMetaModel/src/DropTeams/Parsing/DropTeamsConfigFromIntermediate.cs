@@ -62,11 +62,10 @@ namespace Talvitec.Jas.Meta.Model.DropTeams.Parsing
                 // default.
                 return new PlayerInitialDropTeamMember(characterId, weapons);
             }
-            var weaponId = default(BlueprintId);
             // Only weapon list indexes below the maximum slot count are read. Others are ignored.
             for (var i = 0; i < Character.MaxWeaponSlotNumber.Number; i ++)
             {
-                if (weaponsBundle.TryGetAsBlueprintId(i, out weaponId))
+                if (weaponsBundle.TryGetAsBlueprintId(i, out var weaponId))
                 {
                     weapons[i] = Maybe.Some(weaponId);
                 }
