@@ -200,12 +200,10 @@ namespace Talvitec.Jas.Meta.Model
         private int GetBattlesCount()
         {
             var commonData = FindCommonData();
-            var debugTutorialsCount = commonData
+            return commonData
                 .FlatMap(commonData => commonData.Find(BattlesCountKey))
                 .Map(value => value.AsInt())
                 .GetOrElse(0);
-
-            return debugTutorialsCount;
         }
 
         private void SetBattlesCount(int newValue)

@@ -334,8 +334,7 @@ namespace Talvitec.Jas.Meta.Model.Analytics {
 		/// </summary>
 		public void TrackTo(IMetaAnalytics analytics) {
 			if (_rewards != null && _rewards.Count > 0) {
-				var json = JsonConvert.SerializeObject(_rewards);
-				_eventAttributes[RewardJson] = json;
+				_eventAttributes[RewardJson] = JsonConvert.SerializeObject(_rewards);
 			}
             
 			analytics.Track("shop_purchase", _eventAttributes);

@@ -18,8 +18,7 @@ namespace Talvitec.Jas.Meta.Model.DropTeams
 				var factionDropTeams = source.Blueprints.FindByTags(Tags.Bot, faction.Tag);
 				foreach (var factionDropTeam in factionDropTeams)
 				{
-					var result = CreatePredefinedDropTeam(faction, factionDropTeam);
-					dropTeams.Add(result);
+					dropTeams.Add(CreatePredefinedDropTeam(faction, factionDropTeam));
 				}
 			}
 

@@ -123,8 +123,7 @@ namespace Talvitec.Jas.Meta.Model.Shops
 		/// </summary>
 		private static UpgradeTokenCategory GetTokenCategory(Currency upgradeToken)
 		{
-			var wellKnownCharacterProgressionKinds = TokensProvider.WellKnownCharacterProgressionKinds;
-			foreach (var characterProgressionKindName in wellKnownCharacterProgressionKinds)
+			foreach (var characterProgressionKindName in TokensProvider.WellKnownCharacterProgressionKinds)
 			{
 				if (upgradeToken.Name.StartsWith(characterProgressionKindName, StringComparison.OrdinalIgnoreCase))
 				{

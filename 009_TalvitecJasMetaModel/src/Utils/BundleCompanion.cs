@@ -60,8 +60,7 @@ namespace Talvitec.Jas.Meta.Model.Utils
         /// </summary>
         public static Bundle SetDto<TDto>(this Bundle bundle, BundleKey key, TDto value)
         {
-            var s = MetaSetup.Serializer.Serialize(value);
-            bundle[key] = s;
+            bundle[key] = MetaSetup.Serializer.Serialize(value);
 
             return bundle;
         }

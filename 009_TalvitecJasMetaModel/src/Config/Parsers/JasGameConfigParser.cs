@@ -248,9 +248,7 @@ namespace Talvitec.Jas.Meta.Model.Config.Parsers
 
                 var processedConfig = new GameConfig(new BlueprintsCollection(static_configs));
 
-                var result = new GameConfigWithParts(processedConfig, gameConfigParts);
-
-                return result;
+                return new GameConfigWithParts(processedConfig, gameConfigParts);
             }
             catch (Exception e)
             {

@@ -24,8 +24,7 @@ namespace Talvitec.Jas.Meta.Model.Progressions.Config
             foreach (var pair in Keys.AccountProgression.FactionProgressionBlueprintId)
             {
                 var faction = config.Blueprints.GetById(pair.Value);
-                var description = IntermediateToModel.ToFactionDescription(faction, rewards);
-                factions[pair.Key] = description;
+                factions[pair.Key] = IntermediateToModel.ToFactionDescription(faction, rewards);
             }
 
             var account = config.Blueprints.GetById(Keys.AccountProgression.AccountProgressionBlueprintId);

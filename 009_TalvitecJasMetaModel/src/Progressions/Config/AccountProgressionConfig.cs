@@ -138,8 +138,7 @@ namespace Talvitec.Jas.Meta.Model.Progressions.Config
 
                 IReadOnlyList<RewardsGroup> reward = new List<RewardsGroup>();
 
-                var container = new RewardsContainer(rewardsContainerId, reward);
-                return container;
+                return new RewardsContainer(rewardsContainerId, reward);
             }
 
             public static class Account

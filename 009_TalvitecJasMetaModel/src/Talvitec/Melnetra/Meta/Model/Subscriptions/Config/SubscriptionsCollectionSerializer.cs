@@ -48,8 +48,7 @@ namespace Talvitec.Jas.Meta.Model.Subscriptions.Config
             // 0..EntriesCount-1, so keys must stay contiguous and start at zero.
             for (var i = 0; i < subscriptions.Count; i++)
             {
-                var serializedEntry = Serialize(subscriptions[i]);
-                bundle[i] = serializedEntry;
+                bundle[i] = Serialize(subscriptions[i]);
             }
             
             return bundle.CreateSnapshot();
@@ -81,8 +80,7 @@ namespace Talvitec.Jas.Meta.Model.Subscriptions.Config
             var bundle = new Bundle();
             for (var i = 0; i < bonuses.Count; i++)
             {
-                var serializedBonus = Serialize(bonuses[i]);
-                bundle[i] = serializedBonus;
+                bundle[i] = Serialize(bonuses[i]);
             }
 
             return bundle.CreateSnapshot();
