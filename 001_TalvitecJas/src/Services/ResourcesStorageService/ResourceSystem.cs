@@ -45,12 +45,12 @@ namespace Services.ResourcesStorageService
             }
 
             var loadingProcess = new DownloadDependenciesToCacheLoadingProcess(assets);
-            var loadingOperation2 = loadingProcess.LoadingOperation;
+            var downloadOperation = loadingProcess.LoadingOperation;
             // This process is not added to _holdersMap, so ReleaseHolder cannot cancel it. Its
             // download handle is released in its own Execute once it finishes.
             _loadingProcesses.Add(loadingProcess);
 
-            return loadingOperation2;
+            return downloadOperation;
         }
 
         public ILoadingOperation Initialize()
