@@ -295,30 +295,30 @@ namespace Talvitec.Meta.Engine.Client
 		/// Handlers run synchronously inside the transport's notification callback. Objects of any
 		/// other type are ignored.
 		/// </summary>
-		void OnNotification(object? obj, DateTime sentAt)
+		void OnNotification(object? notification, DateTime sentAt)
 		{
-			if (obj is LobbyMemberJoinedNotification memberJoinedNotification)
+			if (notification is LobbyMemberJoinedNotification memberJoinedNotification)
 			{
 				OnMemberJoined?.Invoke(memberJoinedNotification);
 			}
-			else if (obj is LobbyMemberLeaveNotification memberLeaveNotification)
+			else if (notification is LobbyMemberLeaveNotification memberLeaveNotification)
 			{
 				OnMemberLeave?.Invoke(memberLeaveNotification);
 			}
-			else if (obj is LobbyDataChangedNotification lobbyDataChangedNotification)
+			else if (notification is LobbyDataChangedNotification lobbyDataChangedNotification)
 			{
 				OnLobbyDataChanged?.Invoke(lobbyDataChangedNotification);
 			}
-			else if (obj is LobbyMemberDataChangedNotification
+			else if (notification is LobbyMemberDataChangedNotification
 				memberDataChangedNotification)
 			{
 				OnMemberDataChanged?.Invoke(memberDataChangedNotification);
 			}
-			else if (obj is LobbyOwnerChangedNotification ownerChangedNotification)
+			else if (notification is LobbyOwnerChangedNotification ownerChangedNotification)
 			{
 				OnLobbyOwnerChanged?.Invoke(ownerChangedNotification);
 			}
-			else if (obj is LobbyInvitePlayerNotification invitePlayerNotification)
+			else if (notification is LobbyInvitePlayerNotification invitePlayerNotification)
 			{
 				// The invite is rebuilt with its time moved onto the local clock. The gap from
 				// CreatedAt to sentAt is subtracted from the local receive time. For example,

@@ -36,9 +36,9 @@ namespace Talvitec.Meta.Engine.Core.Commons
         {
             var maxByCol = new int[_colsCount];
 
-            foreach (var row0 in _rows)
+            foreach (var tableRow in _rows)
             {
-                if (row0 is TextRow row)
+                if (tableRow is TextRow row)
                 {
                     for (var i = 0; i < _colsCount; i++)
                     {
@@ -59,9 +59,9 @@ namespace Talvitec.Meta.Engine.Core.Commons
 
             var sb = new StringBuilder();
 
-            foreach (var row0 in _rows)
+            foreach (var tableRow in _rows)
             {
-                if (row0 is TextRow row)
+                if (tableRow is TextRow row)
                 {
                     sb.Clear();
                     for (var i = 0; i < _colsCount; i++)
@@ -96,7 +96,7 @@ namespace Talvitec.Meta.Engine.Core.Commons
                 }
 
                 // Fills each column width with dashes and puts spaces where text rows have gaps.
-                if (row0 is HorizontalLine)
+                if (tableRow is HorizontalLine)
                 {
                     sb.Clear();
                     for (var i = 0; i < _colsCount; i++)

@@ -14,13 +14,13 @@ namespace Talvitec.Meta.Engine.Core.Commons
         
         public static byte[] Get()
         {
-            var v = _reusableBytesReadBuff;
-            if (v is null)
+            var buffer = _reusableBytesReadBuff;
+            if (buffer is null)
             {
-                v = new byte[ReusableBytesReadBuffSize];
-                _reusableBytesReadBuff = v;
+                buffer = new byte[ReusableBytesReadBuffSize];
+                _reusableBytesReadBuff = buffer;
             }
-            return v;
+            return buffer;
         }
     }
 }
