@@ -28,8 +28,8 @@ namespace Talvitec.Jas.Meta.Model.DropTeams
             character.SetProgressLevel(level);
 
             // Branch numbers are one-based. A repeated branch keeps the last level.
-            foreach (var (branch, level1) in perksProgression)
-                character.SetProgressPerkBranchLevel(branch, level1);
+            foreach (var (branch, branchLevel) in perksProgression)
+                character.SetProgressPerkBranchLevel(branch, branchLevel);
 
             return character;
         }

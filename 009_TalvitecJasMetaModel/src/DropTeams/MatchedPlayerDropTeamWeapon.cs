@@ -25,8 +25,8 @@ namespace Talvitec.Jas.Meta.Model.DropTeams
             weapon.SetProgressLevel(level);
 
             // Branch numbers are one-based. A repeated branch keeps the last level.
-            foreach (var (branch, level1) in perksProgression)
-                weapon.SetProgressPerkBranchLevel(branch, level1);
+            foreach (var (branch, branchLevel) in perksProgression)
+                weapon.SetProgressPerkBranchLevel(branch, branchLevel);
 
             return weapon;
         }

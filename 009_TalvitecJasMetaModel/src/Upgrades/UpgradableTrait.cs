@@ -89,7 +89,7 @@ namespace Talvitec.Jas.Meta.Model.Upgrades
                 return DictionaryUtils.Empty<int,int>();
 
             // Allocated only when some branch has a selected level.
-            Dictionary<int, int> v = default;
+            Dictionary<int, int> perksLevels = default;
             for (var branch = UpgradableItemDefinitions.PerkProgression.StartPerkBranchNumber;
                 branch <= Description.PerksProgressions.Count;
                 branch++)
@@ -98,10 +98,10 @@ namespace Talvitec.Jas.Meta.Model.Upgrades
                 if (selectedLevel == 0)
                     continue;
 
-                (v ??= new Dictionary<int, int>()).Add(branch, selectedLevel);
+                (perksLevels ??= new Dictionary<int, int>()).Add(branch, selectedLevel);
             }
 
-            return (IReadOnlyDictionary<int, int>) v ?? DictionaryUtils.Empty<int,int>();
+            return (IReadOnlyDictionary<int, int>) perksLevels ?? DictionaryUtils.Empty<int,int>();
         }
 
         /// <summary>

@@ -188,13 +188,13 @@ internal class QuestLifecycleValidationContext : IQuestLifecycleContext
 
     public bool IsGrantedQuestCompleted(string tag)
     {
-        var t = Tag.ValueOf(tag);
+        var questTag = Tag.ValueOf(tag);
 
         // Any single quest carrying the tag is enough.
         var any = false;
         foreach (var quest in _quests)
         {
-            if (quest.Tags.Contains(t))
+            if (quest.Tags.Contains(questTag))
             {
                 any = true;
                 break;

@@ -111,8 +111,8 @@ namespace Talvitec.Jas.Meta.Model.WeeklyCalendar.Config {
 				}
 			}
 
-			if (!generalCalendarFound && internalGameConfig.Blueprints.FindById(ConfigKeys.GeneralCalendarBlueprintId).TryGet(out var dto2)) {
-				var calendar = dto2.Deserialize(rewards);
+			if (!generalCalendarFound && internalGameConfig.Blueprints.FindById(ConfigKeys.GeneralCalendarBlueprintId).TryGet(out var generalCalendarBlueprint)) {
+				var calendar = generalCalendarBlueprint.Deserialize(rewards);
 				calendars.Add(calendar);
 			}
 
