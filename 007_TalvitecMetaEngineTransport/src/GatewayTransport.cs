@@ -241,7 +241,7 @@ namespace Talvitec.Meta.Engine.Transport
         void IGatewayTransportCallback.OnMessageReceived(ArraySegment<byte> messageBytes)
         {
             // 7 bytes is the minimum: the header with an empty payload.
-            if (messageBytes.Count < RequestIdLen + 2 + 1)
+            if (messageBytes.Count < RequestIdLen + RpcCodeLen + FormatCodeLen)
             {
                 _log.E("Unexpected message with length less then header length (" + $"message_length={messageBytes.Count}," +
                         $"header_length={RequestIdLen + RpcCodeLen + FormatCodeLen})");
