@@ -8,7 +8,7 @@ using Xunit;
 namespace TalvitecJasMetaModel.Tests
 {
     /// <summary>
-    /// Job M6: the raw config is validated and built by JasGameConfigParser on the server, and
+    /// The raw config is validated and built by JasGameConfigParser on the server, and
     /// read back by the client through JasGameConfig.CreateFrom.
     /// </summary>
     public class GameConfigTests

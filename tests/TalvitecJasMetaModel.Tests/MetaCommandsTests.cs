@@ -18,7 +18,7 @@ using Xunit;
 namespace TalvitecJasMetaModel.Tests
 {
     /// <summary>
-    /// Job M7: the model calls that the meta commands' handlers make on a player in a session,
+    /// The model calls that the meta commands' handlers make on a player in a session,
     /// and the refusals they rest on.
     /// </summary>
     public class MetaCommandsTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace TalvitecMetaEngineClient.Tests
 {
     /// <summary>
-    /// Job M4: the lobby through LobbyApi over the test gateway, whose external API plays the
+    /// The lobby through LobbyApi over the test gateway, whose external API plays the
     /// other member.
     /// </summary>
     public class LobbyApiTests

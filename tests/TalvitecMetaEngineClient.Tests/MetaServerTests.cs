@@ -24,7 +24,7 @@ using Xunit;
 namespace TalvitecMetaEngineClient.Tests
 {
     /// <summary>
-    /// Jobs M3 and C4 against the meta server stand-in on loopback: the client joined as the game
+    /// Against the meta server stand-in on loopback: the client joined as the game
     /// joins it (GatewayTransport with LZ4, GatewayClient with the JSON command serializer,
     /// PlayerManager), and the server serving the config data that ships with 009.
     /// </summary>
@@ -90,7 +90,7 @@ namespace TalvitecMetaEngineClient.Tests
         }
 
         /// <summary>
-        /// Job M4 between two players on the one server: the owner's invite is pushed to the other
+        /// Between two players on the one server: the owner's invite is pushed to the other
         /// player, who joins; the join is pushed to the owner.
         /// </summary>
         [Fact]

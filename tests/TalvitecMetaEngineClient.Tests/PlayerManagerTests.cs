@@ -10,7 +10,7 @@ using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
 namespace TalvitecMetaEngineClient.Tests
 {
     /// <summary>
-    /// Job M3: the gateway client over the in-memory test gateway.
+    /// The gateway client over the in-memory test gateway.
     /// </summary>
     public class PlayerManagerTests
     {

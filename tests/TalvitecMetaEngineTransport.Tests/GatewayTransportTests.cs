@@ -20,7 +20,7 @@ using Version = Talvitec.Meta.Engine.Core.Engine.Model.Version;
 namespace TalvitecMetaEngineTransport.Tests
 {
     /// <summary>
-    /// Job M3 over the wire: GatewayTransport as the client builds it, against the meta server's end of a connection
+    /// Over the wire: GatewayTransport as the client builds it, against the meta server's end of a connection
     /// on loopback, whose handshake and frames the test reads and writes itself.
     /// </summary>
     public class GatewayTransportTests : IDisposable

@@ -14,7 +14,7 @@ namespace TalvitecJas.Tests.App
     public class AnalyticsClientModuleTests
     {
         /// <summary>
-        /// C28: on Flush the app start event is written to the events folder as a batch, which the
+        /// On Flush the app start event is written to the events folder as a batch, which the
         /// sender posts to the environment's analytics service and removes once it is taken.
         /// </summary>
         [Fact]

@@ -30,7 +30,7 @@ using Xunit;
 
 namespace TalvitecJas.Tests.App
 {
-    /// <summary>C5: connection loss, the reconnect and disconnect dialogs (meta and battle).</summary>
+    /// <summary>Connection loss, the reconnect and disconnect dialogs (meta and battle).</summary>
     [Collection("Unity engine state")]
     public class ConnectionLossTests
     {

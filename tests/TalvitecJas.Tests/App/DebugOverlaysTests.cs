@@ -7,7 +7,7 @@ using Xunit;
 
 namespace TalvitecJas.Tests.App
 {
-    /// <summary>C36: debug overlays.</summary>
+    /// <summary>Debug overlays.</summary>
     [Collection("Unity engine state")]
     public class DebugOverlaysTests
     {

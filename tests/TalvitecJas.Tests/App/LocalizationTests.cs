@@ -39,7 +39,7 @@ namespace TalvitecJas.Tests.App
         }
 
         /// <summary>
-        /// C31: the settings screen's language dropdown offers the second language; picking it
+        /// The settings screen's language dropdown offers the second language; picking it
         /// changes the lobby's texts at once, and the next start keeps it.
         /// </summary>
         [Fact]

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace TalvitecJas.Tests.App
 {
-    /// <summary>C30: local notifications scheduled.</summary>
+    /// <summary>Local notifications scheduled.</summary>
     [Collection("Unity engine state")]
     public class NotificationsTests
     {

@@ -24,7 +24,7 @@ namespace TalvitecJas.Tests.App
         }
 
         /// <summary>
-        /// C19: the lobby's settings button opens the settings screen; its sliders keep the volume,
+        /// The lobby's settings button opens the settings screen; its sliders keep the volume,
         /// which reaches Wwise's master volume, and the sensitivity, its quality toggles set the quality
         /// one at a time; reset restores the defaults.
         /// </summary>

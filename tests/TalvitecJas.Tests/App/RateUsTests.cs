@@ -13,7 +13,7 @@ using Xunit;
 
 namespace TalvitecJas.Tests.App
 {
-    /// <summary>C20: rate us and feedback.</summary>
+    /// <summary>Rate us and feedback.</summary>
     [Collection("Unity engine state")]
     public class RateUsTests
     {

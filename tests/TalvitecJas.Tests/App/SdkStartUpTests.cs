@@ -10,7 +10,7 @@ using Xunit;
 
 namespace TalvitecJas.Tests.App
 {
-    /// <summary>C29: SDK start-up (Firebase, Facebook, Singular, Pushwoosh).</summary>
+    /// <summary>SDK start-up (Firebase, Facebook, Singular, Pushwoosh).</summary>
     [Collection("Unity engine state")]
     public class SdkStartUpTests
     {

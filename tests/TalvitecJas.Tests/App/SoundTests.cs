@@ -8,7 +8,7 @@ using Xunit;
 
 namespace TalvitecJas.Tests.App
 {
-    /// <summary>C32: sound and music through the Wwise sound service.</summary>
+    /// <summary>Sound and music through the Wwise sound service.</summary>
     [Collection("Unity engine state")]
     public class SoundTests
     {
@@ -29,7 +29,7 @@ namespace TalvitecJas.Tests.App
         }
 
         /// <summary>
-        /// C32 in a battle: the fire button's shots post the shot event that the rifle view's sound map names, on the
+        /// In a battle: the fire button's shots post the shot event that the rifle view's sound map names, on the
         /// view's shooting sound tracker, which its sub-views' process runs each frame.
         /// </summary>
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace TalvitecJas.Tests.App
 {
-    /// <summary>C3: version gate, the forced-update dialog when the client version does not match.</summary>
+    /// <summary>Version gate, the forced-update dialog when the client version does not match.</summary>
     [Collection("Unity engine state")]
     public class VersionGateTests
     {

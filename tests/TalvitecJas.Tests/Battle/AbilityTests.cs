@@ -14,7 +14,7 @@ namespace TalvitecJas.Tests.Battle
     public class AbilityTests
     {
         /// <summary>
-        /// C23: the player's character spawns with an on/off ability from the blueprint the client
+        /// The player's character spawns with an on/off ability from the blueprint the client
         /// loads for it (a client-only ability with a toggle cooldown of 1 s each way). The first
         /// request turns it on and starts the cooldown; a request during the cooldown is refused;
         /// once the cooldown has run out the next request turns it off, which starts the cooldown again.

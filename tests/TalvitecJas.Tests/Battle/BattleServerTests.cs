@@ -30,7 +30,7 @@ using PlayerId = Talvitec.Jas.Shared.Model.PlayerId;
 namespace TalvitecJas.Tests.Battle
 {
     /// <summary>
-    /// C22 and C23 on the game server: clients signed in to the meta server stand-in on loopback are
+    /// On the game server: clients signed in to the meta server stand-in on loopback are
     /// matched by the client's MatchMakingService and join the game's room on the battle server over
     /// the client's LiteNetLib connection.
     /// </summary>

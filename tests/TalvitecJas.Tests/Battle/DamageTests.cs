@@ -42,7 +42,7 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
-        /// C23: each tick of the effect lowers the character's health through the room's damage
+        /// Each tick of the effect lowers the character's health through the room's damage
         /// system, and the tick that takes the rest kills it, credited to the bot.
         /// </summary>
         [Fact]
@@ -66,7 +66,7 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
-        /// C23: a hit whose source is gone by the time the room handles its damage event, as a
+        /// A hit whose source is gone by the time the room handles its damage event, as a
         /// projectile removed on impact, still counts as the damage the player's actor took.
         /// </summary>
         [Fact]

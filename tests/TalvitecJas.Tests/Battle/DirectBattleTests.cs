@@ -36,7 +36,7 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
-        /// C35: "--room" with a map, a port and a drop team sends the client straight into that
+        /// "--room" with a map, a port and a drop team sends the client straight into that
         /// battle: GameRoomInfo names the room, its scene and the drop team, and the connection
         /// GameContainer makes for a battle that is not simulated reaches the game server on that
         /// port with the client's key. A flag without its value is refused as the start's parsing refuses it.

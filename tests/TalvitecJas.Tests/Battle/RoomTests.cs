@@ -139,7 +139,7 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
-        /// C27: the generated bots join the first battle; time runs fast until the game ends by
+        /// The generated bots join the first battle; time runs fast until the game ends by
         /// time and the player's statistic goes to the meta server.
         /// </summary>
         [Fact]
@@ -171,7 +171,7 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
-        /// C23: the player spawns its drop-team character at its team's point and dies; the dead
+        /// The player spawns its drop-team character at its team's point and dies; the dead
         /// character's slot refuses a respawn and the drop team is on cooldown until it runs out.
         /// </summary>
         [Fact]

@@ -50,7 +50,7 @@ namespace TalvitecJas.Tests.Battle
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(target, value);
 
         /// <summary>
-        /// C26: on a first run, TutorialStartService sets up the one-player tutorial room, which
+        /// On a first run, TutorialStartService sets up the one-player tutorial room, which
         /// GameContainer starts in-process without bots; the player joins it in the tutorial mode on
         /// its scene, and the tutorial tree's first step, embedded by the scene's
         /// TutorialBehaviourController, spawns the player's character at its point.

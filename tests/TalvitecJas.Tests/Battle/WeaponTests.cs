@@ -74,7 +74,7 @@ namespace TalvitecJas.Tests.Battle
         }
 
         /// <summary>
-        /// C23: the rifle carries the game config's damage, and its hit on an enemy, as the
+        /// The rifle carries the game config's damage, and its hit on an enemy, as the
         /// client reports it, takes that damage from the target's health in the room.
         /// </summary>
         [Fact]

@@ -14,7 +14,7 @@ namespace TalvitecJas.Tests.Client
     public class BattleFightTests
     {
         /// <summary>
-        /// C23, C24: in the first battle the bots of each team hurt the other team's characters, the HUD's HP bar
+        /// In the first battle the bots of each team hurt the other team's characters, the HUD's HP bar
         /// shows the player's health as the room keeps it, and its target widget the health of the enemy in sight.
         /// </summary>
         [Fact]
@@ -37,7 +37,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C24: an aim target that is not on the client, as an enemy destroyed while aimed at, gives the character
+        /// An aim target that is not on the client, as an enemy destroyed while aimed at, gives the character
         /// no screen rectangle for the HUD.
         /// </summary>
         [Fact]
@@ -57,7 +57,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C23, C24: the player who walks onto the map's beacon takes it for the team, whose score on the HUD's top
+        /// The player who walks onto the map's beacon takes it for the team, whose score on the HUD's top
         /// panel then counts up.
         /// </summary>
         [Fact]

@@ -47,8 +47,8 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C24: the player's actor is online in the client's contexts once spawned; the joystick and the fire button,
-        /// touched as the player touches them, move and fire the room's actor; C34: a bot the console asks for spawns in the room
+        /// The player's actor is online in the client's contexts once spawned; the joystick and the fire button,
+        /// touched as the player touches them, move and fire the room's actor; a bot the console asks for spawns in the room
         /// and fights: facing the player, its shots hit and count as its damage.
         /// </summary>
         [Fact]
@@ -79,7 +79,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C24: the joystick pulled back (a little to the side) drives the vehicle in reverse: its body turns only as far as
+        /// The joystick pulled back (a little to the side) drives the vehicle in reverse: its body turns only as far as
         /// lines its back up with the way it goes, and does not turn around.
         /// </summary>
         [Fact]
@@ -105,7 +105,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C23 with another faction's drop team: Hermit's character, chosen on the main screen, spawns with the battle view
+        /// With another faction's drop team: Hermit's character, chosen on the main screen, spawns with the battle view
         /// its config's asset names, and the HUD's HP bar shows its health as the room keeps it.
         /// </summary>
         [Fact]
@@ -131,7 +131,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C24 under a slow: a speed factor of one half on the player's character, as the room puts it on, caps the
+        /// Under a slow: a speed factor of one half on the player's character, as the room puts it on, caps the
         /// speed the joystick drives it to at half its top speed, not a quarter.
         /// </summary>
         [Fact]
@@ -153,7 +153,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C25: after the player's character dies the leave dialog opens by itself; its leave button sends the leave
+        /// After the player's character dies the leave dialog opens by itself; its leave button sends the leave
         /// request, which the room takes: with no player left in it, the room ends the game, and the client goes back
         /// to the lobby main screen.
         /// </summary>
@@ -173,7 +173,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C21: the first battle shows the tutorial's tasks screen; left by the leave button and its dialog's leave
+        /// The first battle shows the tutorial's tasks screen; left by the leave button and its dialog's leave
         /// button, the battle closes it, and the lobby main screen shows without it.
         /// </summary>
         [Fact]
@@ -192,7 +192,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C25: with time run fast from the console, the first battle ends by time, its result is saved on the meta
+        /// With time run fast from the console, the first battle ends by time, its result is saved on the meta
         /// server, the results screen shows and its button leads back to the lobby main screen.
         /// </summary>
         [Fact]
@@ -253,7 +253,7 @@ namespace TalvitecJas.Tests.Client
         }
 
         /// <summary>
-        /// C24 with PC controls (a battle without the environment's overridePcControls, as the direct start's, C35): the
+        /// With PC controls (a battle without the environment's overridePcControls, as the direct start's): the
         /// camera takes the PC settings and watches the character, whose aim it is, no mobile input screen shows, the
         /// mouse turns the view, and the held W key and left mouse button, as the player holds them, drive and fire the
         /// room's actor.

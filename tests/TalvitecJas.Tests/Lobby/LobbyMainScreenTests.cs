@@ -15,7 +15,7 @@ namespace TalvitecJas.Tests.Lobby
     public class LobbyMainScreenTests
     {
         /// <summary>
-        /// C6: the lobby main screen shows the current drop team; a tap on it opens the drop-team
+        /// The lobby main screen shows the current drop team; a tap on it opens the drop-team
         /// selection with one team a faction, the current one last; choosing another faction's team
         /// makes it the current faction, kept in the player's settings, and closes the selection.
         /// </summary>

@@ -13,7 +13,7 @@ namespace TalvitecJas.Tests.Lobby
     public class MatchMakingTests
     {
         /// <summary>
-        /// C22: in the lobby the player presses the battle button; the go-to-battle checks pass,
+        /// In the lobby the player presses the battle button; the go-to-battle checks pass,
         /// the waiting screen shows, and a new player (under the config's bots-only battles) is
         /// matched into a simulated first battle on a map from the config, which the lobby loads.
         /// </summary>
@@ -38,7 +38,7 @@ namespace TalvitecJas.Tests.Lobby
         }
 
         /// <summary>
-        /// C22: after a cancelled matchmaking the battle button leads into the battle once: the lobby hands the match on to
+        /// After a cancelled matchmaking the battle button leads into the battle once: the lobby hands the match on to
         /// one loading, which reaches the battle's spawn screen.
         /// </summary>
         [Fact]

@@ -15,7 +15,7 @@ namespace TalvitecJas.Tests.Lobby
         private const string Step = "s1_equip_weapon";
 
         /// <summary>
-        /// C21 from the start: a new player's lobby runs the tutorial's tree; its first step's pop-up
+        /// From the start: a new player's lobby runs the tutorial's tree; its first step's pop-up
         /// shows and, while it is open, the battle button is held on the unfinished-tutorial dialog;
         /// the pop-up's button completes the step on the meta server and on the device, and the developer
         /// console's Meta.FinishMetaTutor ends the tutorial there and unlocks the content it held locked.

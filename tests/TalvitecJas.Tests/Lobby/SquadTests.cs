@@ -15,7 +15,7 @@ namespace TalvitecJas.Tests.Lobby
         private readonly PlayerId _friend = new PlayerId("friend");
 
         /// <summary>
-        /// C17 in the lobby: a friend's squad invite arrives with the friend's name and the player joins;
+        /// In the lobby: a friend's squad invite arrives with the friend's name and the player joins;
         /// the leader's start of matchmaking reaches the member as squad data: the member's client goes to
         /// matchmaking for the same squad (its id and member count), as SquadStartMatchMakingBehaviour hands
         /// it to GoToMatchController. The player takes the lead when the friend leaves, and leaves the squad.
@@ -53,7 +53,7 @@ namespace TalvitecJas.Tests.Lobby
         }
 
         /// <summary>
-        /// C17: a member kicked by the leader is told of its own removal and forgets the squad, so its panel holds only
+        /// A member kicked by the leader is told of its own removal and forgets the squad, so its panel holds only
         /// itself, and it neither polls nor leaves the old squad any more.
         /// </summary>
         [Fact]

@@ -11,7 +11,7 @@ namespace TalvitecJas.Tests.Meta
     public class HangarTests
     {
         /// <summary>
-        /// C7: a new player's team holds the slot's configured character with its weapon (the meta
+        /// A new player's team holds the slot's configured character with its weapon (the meta
         /// server's initial drop team); the weapon is taken off and equipped again as
         /// HangarChangeWeaponState does; the locked second slot is bought at the price
         /// HangarDropTeamOverviewState's SlotPurchase shows (the meta server refuses it to a short wallet,

@@ -14,7 +14,7 @@ namespace TalvitecJas.Tests.Meta
     public class LeagueTests
     {
         /// <summary>
-        /// C16: once a faction reaches the leagues' unlock level, battle results (as the battle
+        /// Once a faction reaches the leagues' unlock level, battle results (as the battle
         /// server sends them for the player) count its battles, place the player and then move its
         /// marks. Checked as
         /// MatchCompleteSystem compares the division before and after each: a win that crosses

@@ -10,7 +10,7 @@ namespace TalvitecJas.Tests.Meta
     public class NicknameTests
     {
         /// <summary>
-        /// C18 in the lobby's dialog: an empty name is refused on screen, and the next accept sends
+        /// In the lobby's dialog: an empty name is refused on screen, and the next accept sends
         /// the typed name, which the panel then shows.
         /// </summary>
         [Fact]

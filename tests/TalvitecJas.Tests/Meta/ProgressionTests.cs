@@ -25,7 +25,7 @@ namespace TalvitecJas.Tests.Meta
     public class ProgressionTests
     {
         /// <summary>
-        /// C14: the exp a faction needs for its next level (AccountProgressionState's figure)
+        /// The exp a faction needs for its next level (AccountProgressionState's figure)
         /// raises the faction and the account a level and grants both levels' rewards; the
         /// LevelUpController queues both level-up screens, marks them viewed and is ready for the
         /// next change.
@@ -64,7 +64,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// C14: the progression screen numbers its reward cells as the account's tab numbers the
+        /// The progression screen numbers its reward cells as the account's tab numbers the
         /// account's level, so the next reward, the one selected, is one level above the tab's.
         /// </summary>
         [Fact]

@@ -42,7 +42,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// M5: the shipped win quest counts a battle through its Lua counter over the player's own game
+        /// The shipped win quest counts a battle through its Lua counter over the player's own game
         /// statistic (the saved result of a battle, as the battle server sends it): a lost battle
         /// leaves it at 0, a won one completes it.
         /// </summary>
@@ -67,7 +67,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// C13 in the lobby: the quests widget opens the quests screen on the Bastion tab; with the
+        /// In the lobby: the quests widget opens the quests screen on the Bastion tab; with the
         /// factions unlocked every tab is offered, and the general tab lists the daily quest that has
         /// no faction, with its progress.
         /// </summary>
@@ -95,7 +95,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// C13: a completed quest claimed on the quests screen shows its rewards pop-up, whose origin line (a quest's
+        /// A completed quest claimed on the quests screen shows its rewards pop-up, whose origin line (a quest's
         /// pop-up is given none, unlike the calendar's) shows the pop-up's default.
         /// </summary>
         [Fact]

@@ -17,7 +17,7 @@ namespace TalvitecJas.Tests.Meta
     public class RentTests
     {
         /// <summary>
-        /// C12: without a subscription the armory shows no rent, and a rent sent anyway is refused;
+        /// Without a subscription the armory shows no rent, and a rent sent anyway is refused;
         /// with a subscription (bought in the store with a receipt the meta server holds paid) the armory
         /// offers rent and rents a character, which the hangar equips; when the subscription
         /// ends (the developer console's cheat), HangarRebuildState's RemoveAllRentedItems takes
@@ -57,7 +57,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// C12: an offer that the device's offer history keeps but the offers config no longer lists
+        /// An offer that the device's offer history keeps but the offers config no longer lists
         /// counts as finished, and the lobby main screen opens.
         /// </summary>
         [Fact]

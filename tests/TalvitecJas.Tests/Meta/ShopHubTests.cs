@@ -11,7 +11,7 @@ namespace TalvitecJas.Tests.Meta
     public class ShopHubTests
     {
         /// <summary>
-        /// C10: LootBoxesShopState buys a slot with no price straight away; the rewards it then
+        /// LootBoxesShopState buys a slot with no price straight away; the rewards it then
         /// shows (the shop's last granted rewards) are in the wallet, and the slot's limit refuses
         /// one more box the same day.
         /// </summary>
@@ -34,7 +34,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// C10: one of today's character tokens UpgradeTokensShopState lists, bought at the time
+        /// One of today's character tokens UpgradeTokensShopState lists, bought at the time
         /// the player confirms: the token is put in the wallet and its price taken; past the
         /// entry's limit a purchase is refused.
         /// </summary>

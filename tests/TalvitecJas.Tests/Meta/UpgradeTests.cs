@@ -17,7 +17,7 @@ namespace TalvitecJas.Tests.Meta
     public class UpgradeTests
     {
         /// <summary>
-        /// C8: each level up to the last sent as UpgradeCharacterState sends it (the perk the
+        /// Each level up to the last sent as UpgradeCharacterState sends it (the perk the
         /// player picked only on a perk level): the character reaches its last level with the
         /// picked perk, and every level's token and currency prices are taken. Without the level's upgrade
         /// tokens the meta server refuses the upgrade and the level stays.
@@ -50,7 +50,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// C8 on the screen: a character one level below its perk level, in the team's first slot,
+        /// On the screen: a character one level below its perk level, in the team's first slot,
         /// opens the upgrade screen on that level, and a picked perk offers the upgrade (its price
         /// is in the wallet).
         /// </summary>
@@ -81,7 +81,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// C8 for what a new player owns: the team's rifle opens its upgrade screen from the
+        /// For what a new player owns: the team's rifle opens its upgrade screen from the
         /// change-weapon screen (UpgradeWeaponState shows the tokens of its view's class), and with
         /// the next level's prices in the wallet the screen's upgrade button raises it a level; its
         /// stat levels show the stat info and no perk widget.

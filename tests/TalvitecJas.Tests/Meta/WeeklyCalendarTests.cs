@@ -32,7 +32,7 @@ namespace TalvitecJas.Tests.Meta
         }
 
         /// <summary>
-        /// C15: with the day claimed, the main screen's calendar button reopens the calendar and its
+        /// With the day claimed, the main screen's calendar button reopens the calendar and its
         /// back button leads to the lobby main screen, again on the next reopening.
         /// </summary>
         [Fact]
