@@ -63,7 +63,7 @@ namespace MetaServer
                     case LobbySnapshotRpc.Request r:
                         var response = new LobbySnapshotRpc.Response();
                         if (Of(r.LobbyId).GetLobbySnapshot(playerId,
-                                r.LobbyVersion.HasValue ? new Version(r.LobbyVersion.Value) : (Version?)null).TryGet(out var lobby))
+                                r.LobbyVersion.HasValue ? new Version(r.LobbyVersion.Value) : null).TryGet(out var lobby))
                             response.Lobby = lobby;
                         return Maybe.Some<object>(response);
                     case LobbyInvitePlayerRpc.Request r:

@@ -318,7 +318,7 @@ namespace UnityEngine
                 var child = json.GetString() == "." ? s_Describing.transform
                     : json.GetString().StartsWith("../", StringComparison.Ordinal) ? s_Describing.transform.parent?.Find(json.GetString().Substring(3))
                     : s_Describing.transform.Find(json.GetString().Substring(2));
-                return child == null ? null : type == typeof(GameObject) ? child.gameObject : (object)child.GetComponent(type);
+                return child == null ? null : type == typeof(GameObject) ? child.gameObject : child.GetComponent(type);
             }
             if (typeof(Object).IsAssignableFrom(type)) return json.ValueKind == JsonValueKind.String ? Load(json.GetString(), type) : null;
             if (type.IsArray)

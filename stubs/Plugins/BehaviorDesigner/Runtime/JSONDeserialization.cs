@@ -84,7 +84,7 @@ namespace BehaviorDesigner.Runtime
             {
                 var path = json.GetString();
                 var target = path == "." ? owner.transform : owner.transform.Find(path.Substring(2));
-                return target == null ? null : type == typeof(GameObject) ? target.gameObject : (object)target.GetComponent(type);
+                return target == null ? null : type == typeof(GameObject) ? target.gameObject : target.GetComponent(type);
             }
 
             if (type.IsArray)
