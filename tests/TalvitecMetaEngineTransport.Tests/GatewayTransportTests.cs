@@ -72,14 +72,14 @@ namespace TalvitecMetaEngineTransport.Tests
             await Connect();
             var first = AskTime();
             var second = AskTime();
-            var a = await Receive();
-            var b = await Receive();
-            Assert.Equal(RpcCode.SystemGetDateTime, a.RpcCode);
-            Assert.NotEqual(a.RequestId, b.RequestId);
+            var firstRequest = await Receive();
+            var secondRequest = await Receive();
+            Assert.Equal(RpcCode.SystemGetDateTime, firstRequest.RpcCode);
+            Assert.NotEqual(firstRequest.RequestId, secondRequest.RequestId);
 
             // Answered in the opposite order.
-            _gateway.Send(b.RequestId, Msgpack, b.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 222 }));
-            _gateway.Send(a.RequestId, Msgpack, a.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 111 }));
+            _gateway.Send(secondRequest.RequestId, Msgpack, secondRequest.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 222 }));
+            _gateway.Send(firstRequest.RequestId, Msgpack, firstRequest.RpcCode, Serialize(new GetSystemDateTimeRpc.Response { Ticks = 111 }));
 
             Assert.Equal(111, (await first).Ticks);
             Assert.Equal(222, (await second).Ticks);
