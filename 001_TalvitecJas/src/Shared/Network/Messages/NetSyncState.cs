@@ -56,7 +56,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 			}
 			else {
                 if (result.entitiesStateBytes == null) {
-                    result.entitiesStateBytes = new byte[(int)entitiesStateLength];
+                    result.entitiesStateBytes = new byte[entitiesStateLength];
                 }
                 if (result.entitiesStateBytes.Length < entitiesStateLength)
                 {

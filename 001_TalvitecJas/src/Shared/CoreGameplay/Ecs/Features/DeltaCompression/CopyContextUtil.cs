@@ -80,7 +80,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression {
                         destinationComponent = (IReplicationComponent)destinationEntity.CreateComponent(componentIndex, componentType);
                         sourceComponent.CopyTo(destinationComponent);
 
-                        destinationEntity.AddComponent(componentIndex, (IComponent)destinationComponent);
+                        destinationEntity.AddComponent(componentIndex, destinationComponent);
                     }
                     else {
                         destinationComponent = (IReplicationComponent)destinationEntity.GetComponent(componentIndex);
@@ -89,7 +89,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression {
                         if (!sourceComponent.EqualsTo(destinationComponent)) {
                             sourceComponent.CopyTo(destinationComponent);
 
-                            destinationEntity.ReplaceComponent(componentIndex, (IComponent)destinationComponent);
+                            destinationEntity.ReplaceComponent(componentIndex, destinationComponent);
                         }
                     }
                 }

@@ -84,7 +84,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
                     var entity = context.GetEntityWithReplicationId(replicationId);
                     if (entity == null)
                     {
-                        entity = (ServerEntity) context.CreateEntity();
+                        entity = context.CreateEntity();
                         entity.AddReplicationId(replicationId);
                     }
 

@@ -47,7 +47,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
                 // CreateComponent may return a pooled instance; the copy that follows overwrites
                 // every registered field.
                 copy = (IReplicationComponent) entity.CreateComponent(index, type);
-                entity.AddComponent(index, (IComponent) copy);
+                entity.AddComponent(index, copy);
             }
 
             CopyTo(copy);
@@ -65,7 +65,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
             else
             {
                 copy = (IReplicationComponent) entity.CreateComponent(index, type);
-                entity.AddComponent(index, (IComponent) copy);
+                entity.AddComponent(index, copy);
             }
 
             CopyTo(copy);
@@ -131,7 +131,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
         {
             foreach (var field in _fields)
             {
-                ((IReplicationComponent) field).ReadFrom(reader);
+                field.ReadFrom(reader);
             }
         }
 
@@ -139,7 +139,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
         {
             foreach (var field in _fields)
             {
-                ((IReplicationComponent) field).WriteTo(writer);
+                field.WriteTo(writer);
             }
         }
 
@@ -152,7 +152,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
             {
                 var source = _fields[i];
                 var target = targetFields[i];
-                ((IReplicationComponent) source).CopyTo(target);
+                source.CopyTo(target);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
             {
                 var left = _fields[i];
                 var right = targetFields[i];
-                if (!((IReplicationComponent) left).EqualsTo(right))
+                if (!left.EqualsTo(right))
                 {
                     return false;
                 }

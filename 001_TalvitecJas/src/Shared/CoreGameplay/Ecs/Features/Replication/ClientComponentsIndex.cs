@@ -19,7 +19,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
         {
             return TypeIndex.TryGetValue(type, out var value)
                 ? value
-                : (int?) null;
+                : null;
         }
 
         public static int GetIndexOf(Type type)

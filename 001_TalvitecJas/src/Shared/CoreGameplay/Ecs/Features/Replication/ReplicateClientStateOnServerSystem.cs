@@ -64,7 +64,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
                 {
                     var targetComponent = (IReplicationComponent) serverEntity.CreateComponent(serverIndex, type);
                     sourceComponent.CopyTo(targetComponent);
-                    serverEntity.ReplaceComponent(serverIndex, (Entitas.IComponent) targetComponent);
+                    serverEntity.ReplaceComponent(serverIndex, targetComponent);
                 }
                 else
                 {

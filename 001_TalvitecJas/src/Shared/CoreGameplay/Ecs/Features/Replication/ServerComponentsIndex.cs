@@ -25,7 +25,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication
         public static int? GetIndexOfOpt(Type type)
         {
             return TypeIndex.TryGetValue(type, out var index)
-                ? (int?) index
+                ? index
                 : null;
         }
 
