@@ -79,7 +79,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities {
                 perksLevels);
             weapon.AddCharacterSlotNumber((uint)characterWeaponSlot.Number);
             var replication = weapon.AddReplication();
-            var overwriteDamage = (int)description.GetActualValue(level, perksLevels, metaW.DamageAttribute());
+            var overwriteDamage = description.GetActualValue(level, perksLevels, metaW.DamageAttribute());
             weapon.AddSrvOverwriteDamage((uint)overwriteDamage);
             var maybeOverwriteMultipleTargets =
                 description.GetActualValue(level, perksLevels, metaW.MultipleTargetsAttribute());

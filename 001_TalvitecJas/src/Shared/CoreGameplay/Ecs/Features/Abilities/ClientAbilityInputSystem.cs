@@ -119,7 +119,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities
       {
       // Numbers start at 1 and rise by one per request, e.g. last 4 gives 5. History is kept on
       // the ability, so the count carries on between requests.
-      var requestNumber = (uint) (ability.hasActivationRequestsHistory ? (ability.activationRequestsHistory.lastRequestNumber + 1) : 1);
+      var requestNumber = ability.hasActivationRequestsHistory ? (ability.activationRequestsHistory.lastRequestNumber + 1) : 1;
       ability.ReplaceActivationRequestsHistory(requestNumber);
       return requestNumber;
       }

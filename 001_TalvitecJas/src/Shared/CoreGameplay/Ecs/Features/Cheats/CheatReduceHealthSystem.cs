@@ -25,7 +25,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cheats
                 return;
             }
 
-            var newHealth = (long) entity.health.value - message.Amount;
+            var newHealth = entity.health.value - message.Amount;
             if (newHealth < 0)
             {
                 newHealth = 0;

@@ -87,8 +87,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
             var entity = context.GetEntityWithEntityIdentity(entityId);
             if (entity == null) return;
 
-            health = (uint)(entity.hasHealth ? entity.health.value : 0);
-            maxHealth = (uint)(entity.hasMaxHealth ? entity.maxHealth.value : 0);
+            health = entity.hasHealth ? entity.health.value : 0;
+            maxHealth = entity.hasMaxHealth ? entity.maxHealth.value : 0;
 
             var damageAbsorberEntities = context.GetEntitiesWithDamageAbsorber(entityId);
             if (damageAbsorberEntities.Count == 0) return;

@@ -37,7 +37,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
                 damageAbsorbers.Sort(DamageAbsorbersPriorityComparer.Instance);
 
                 var damageFactor = GetDamageFactor(contexts, targetId);
-                damageAmount = (uint)Mathf.RoundToInt((float)damageAmount * damageFactor);
+                damageAmount = (uint)Mathf.RoundToInt(damageAmount * damageFactor);
                 if (damageAmount == 0u) return 0;
 
                 var singleHitDamage = Math.Max(1u, damageAmount / hitsCount);

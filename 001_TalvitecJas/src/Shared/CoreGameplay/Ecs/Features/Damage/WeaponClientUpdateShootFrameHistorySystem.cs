@@ -117,7 +117,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
 
                     if (!alreadyExists)
                     {
-                        history.Enqueue(new ShootFrameHistoryComponent.FrameInfo(shootFrame, (uint)shotsCount));
+                        history.Enqueue(new ShootFrameHistoryComponent.FrameInfo(shootFrame, shotsCount));
                     }
 
                     while (history.Count > HistorySize)

@@ -47,7 +47,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.EffectState
                 // count.
                 float stackCoefficient = globalSettings.instantDamageCoefficients.list[count - 1];
                 // Every hit is scaled by the same coefficient: hits of 10 and 20 with 1.5 give 45.
-                float sum = dotComp.deferredDamage.Sum(d => (float)d.Amount * stackCoefficient);
+                float sum = dotComp.deferredDamage.Sum(d => d.Amount * stackCoefficient);
                 // The cast truncates, so 44.9 becomes 44.
                 effectStateComp.damageAmount = (uint)sum;
                 effectStateComp.stackAmount = (uint)count;

@@ -74,7 +74,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation
 			if (GameRoomInfo.DropTeam.IsDropTeam)
 			{
 				matchedPlayerData.DropTeam = GameRoomInfo.DropTeam.Instance;
-				playerFactionLevel = ((BaseProgression)playerState.AccountProgression.Factions[GameRoomInfo.DropTeam.Faction]).Level;
+				playerFactionLevel = playerState.AccountProgression.Factions[GameRoomInfo.DropTeam.Faction].Level;
 			}
 			else
 			{

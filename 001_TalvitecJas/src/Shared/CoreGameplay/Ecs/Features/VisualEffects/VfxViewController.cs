@@ -57,7 +57,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects
             _virtualParentSet = false;
             _tfm = transform;
             // Replace works whether or not the entity already has a Process component.
-            entity.ReplaceProcess(ProcessName, this as IProcessHandler);
+            entity.ReplaceProcess(ProcessName, this);
         }
 
         public void SetVirtualParent(Transform virtualParent)

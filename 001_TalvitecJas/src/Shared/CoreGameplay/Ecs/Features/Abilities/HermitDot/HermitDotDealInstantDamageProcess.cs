@@ -107,7 +107,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot
                 // For example, 150 raw damage, percent 0.5 and duration 10 give a DoT total of 75
                 // and 7 per tick, truncated.
                 uint dotPercentDamageSize = (uint)(damageToDealRaw * globalDotSettings.dotPercentFromInstanceDamage.value);
-                uint damagePerTick = (uint)((float)dotPercentDamageSize / globalDotSettings.dotDurationSeconds.value);
+                uint damagePerTick = (uint)(dotPercentDamageSize / globalDotSettings.dotDurationSeconds.value);
 
                 // With a zero per-tick value, HermitDotEffectProcess would never reduce
                 // damageToDeal and would keep returning Continue.

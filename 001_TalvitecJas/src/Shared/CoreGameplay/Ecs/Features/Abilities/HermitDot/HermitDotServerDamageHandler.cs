@@ -137,7 +137,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot
 
             // For example, a threshold of 300 with a 0.8 mod needs 240 accumulated damage. The
             // total is not reset after crossing the threshold.
-            if (accumulator.damageAmount < (float)weaponSettings.incomingDamageAccumulationThreshold.value * damageAmountThreshold)
+            if (accumulator.damageAmount < weaponSettings.incomingDamageAccumulationThreshold.value * damageAmountThreshold)
             {
                 return;
             }

@@ -13,7 +13,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
         {
             var maxHealth = owner.maxHealth.value;
             var minHealth = maxHealth * ability.minHealthPercent.value;
-            var healthPercentT = Mathf.Max(0, ((float)owner.health.value - minHealth)) / (maxHealth - minHealth);
+            var healthPercentT = Mathf.Max(0, (owner.health.value - minHealth)) / (maxHealth - minHealth);
             return Mathf.Lerp(min(ability), max(ability), 1f - healthPercentT);
         }
     }

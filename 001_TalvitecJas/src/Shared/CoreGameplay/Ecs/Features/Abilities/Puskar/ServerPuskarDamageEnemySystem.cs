@@ -84,7 +84,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
 
                 var puskarConfig = zoneEntity.puskarAbility;
                 var vampiricFactor = puskarConfig.vampiringFactor.value;
-                var damage = (float) puskarConfig.zoneDamage.value;
+                var damage = puskarConfig.zoneDamage.value;
                 var vfx = puskarConfig.vfx.value;
                 var hitCounter = 0;
 

@@ -57,8 +57,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams
                 }
                 
                 var playerName = actorOnServer.hasPlayerName ? actorOnServer.playerName.name : $"Player ({actorId})";
-                var totalTakenDamage = (uint)(actorOnServer.hasTotalTakenDamageStatistic ? actorOnServer.totalTakenDamageStatistic.value : 0);
-                var totalBlockedDamage = (uint)(actorOnServer.hasTotalBlockedDamageStatistic ? actorOnServer.totalBlockedDamageStatistic.value : 0);
+                var totalTakenDamage = actorOnServer.hasTotalTakenDamageStatistic ? actorOnServer.totalTakenDamageStatistic.value : 0;
+                var totalBlockedDamage = actorOnServer.hasTotalBlockedDamageStatistic ? actorOnServer.totalBlockedDamageStatistic.value : 0;
                 var lastCharacter = GameUtils.GetLastCharacter(actorOnServer, _contexts);
 
                 playerGameResultsList.Add(new PlayerGameResults(

@@ -30,6 +30,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers {
         /// <summary>
         /// Lets SoundTrackerAnimatorStateBehaviour reuse the same per-event object mapping.
         /// </summary>
-        public GameObject GetCustomGameObjectByEventName(string eventName) => ((IReadOnlyDictionary<string, GameObject>)goMaps).GetValueOrDefault(eventName);
+        public GameObject GetCustomGameObjectByEventName(string eventName) => goMaps.GetValueOrDefault(eventName);
     }
 }

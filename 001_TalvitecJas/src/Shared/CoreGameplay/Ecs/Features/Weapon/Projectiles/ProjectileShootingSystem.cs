@@ -280,11 +280,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
       {
         // Fires on every frame. If aim finds nothing, the aim stays reset and the
         // configured-directions resolver is used.
-        case ( int ) ProjectileShootingTriggerSettings.AlwaysKey:
+        case ProjectileShootingTriggerSettings.AlwaysKey:
           ResolveAimTargets(contexts, projectileShootingProcess, projectileShootingComponent);
           return true;
 
-        case ( int ) ProjectileShootingTriggerSettings.OnDestroyKey:
+        case ProjectileShootingTriggerSettings.OnDestroyKey:
           return ResolveOnDestroyTrigger(
             contexts,
             projectile,
@@ -294,11 +294,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles
           );
 
         // Fires only on frames where aim resolution left a single or multiple target.
-        case ( int ) ProjectileShootingTriggerSettings.HaveTargetKey:
+        case ProjectileShootingTriggerSettings.HaveTargetKey:
           ResolveAimTargets(contexts, projectileShootingProcess, projectileShootingComponent);
           return projectileShootingProcess.hasAimTarget || projectileShootingProcess.hasAimMultipleTargets;
 
-        case ( int ) ProjectileShootingTriggerSettings.DelayKey:
+        case ProjectileShootingTriggerSettings.DelayKey:
           // Compares against the parent's total lifeTime, so nested delays do not add up. Delay 1
           // with a nested delay 2 fires at 2 seconds, not 3.
           if ( projectile.lifeTime.value < projectileShootingComponent.trigger.delay.delaySeconds )
