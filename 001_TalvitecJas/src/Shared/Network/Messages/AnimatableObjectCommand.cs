@@ -67,10 +67,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
         /// </summary>
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var value = reader.ReadInt(); 
-                State = value;
-            }
+            State = reader.ReadInt();
             {
                 Maybe<System.String> value;
                 // A false flag means None, and no value follows.

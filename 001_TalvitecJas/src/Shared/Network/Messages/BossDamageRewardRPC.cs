@@ -54,10 +54,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
         /// </summary>
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var value = reader.ReadInt(); 
-                TeamId = value;
-            }
+            TeamId = reader.ReadInt();
         }
 
         public void WriteTo(IDataWriter writer)

@@ -84,8 +84,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 		/// </summary>
 		public void ReadFrom(IDataReader reader)
 		{
-			var actorId = reader.ReadUInt();
-			ActorId = actorId;
+			ActorId = reader.ReadUInt();
 			var spawnPosition = SpawnPosition;
 			if (spawnPosition == null)
 			{

@@ -110,12 +110,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
 		/// </summary>
 		public void ReadFrom(IDataReader reader)
 		{
-			var slot = reader.ReadUInt();
-			Slot = slot;
-			var abilityId = reader.ReadString();
-			AbilityId = abilityId;
-			var abilityType = reader.ReadUInt();
-			AbilityType = abilityType;
+			Slot = reader.ReadUInt();
+			AbilityId = reader.ReadString();
+			AbilityType = reader.ReadUInt();
 			// Bytes are appended, so the list must start empty. Recycle clears it, and a new
 			// instance has no list yet.
 			var cooldownData = CooldownData ?? new List<byte>();

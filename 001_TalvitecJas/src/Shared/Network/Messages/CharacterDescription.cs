@@ -66,10 +66,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 		/// </summary>
 		public void ReadFrom(IDataReader reader)
 		{
-			var id = reader.ReadString();
-			Id = id;
-			var level = reader.ReadInt();
-			Level = level;
+			Id = reader.ReadString();
+			Level = reader.ReadInt();
 		}
 
 		public void WriteTo(IDataWriter writer)

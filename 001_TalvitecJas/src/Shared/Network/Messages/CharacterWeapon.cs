@@ -74,12 +74,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
 		/// </summary>
 		public void ReadFrom(IDataReader reader)
 		{
-			var slot = reader.ReadUInt();
-			Slot = slot;
-			var id = reader.ReadString();
-			Id = id;
-			var level = reader.ReadInt();
-			Level = level;
+			Slot = reader.ReadUInt();
+			Id = reader.ReadString();
+			Level = reader.ReadInt();
 		}
 
 		public void WriteTo(IDataWriter writer)

@@ -63,8 +63,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 		/// </summary>
 		public void ReadFrom(IDataReader reader)
 		{
-			var winnerTeam = reader.ReadInt();
-			WinnerTeam = winnerTeam;
+			WinnerTeam = reader.ReadInt();
 		}
 
 		public void WriteTo(IDataWriter writer)

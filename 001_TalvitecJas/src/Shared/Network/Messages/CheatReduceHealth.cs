@@ -71,10 +71,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 		/// </summary>
 		public void ReadFrom(IDataReader reader)
 		{
-			var entityId = reader.ReadInt();
-			EntityId = entityId;
-			var amount = reader.ReadInt();
-			Amount = amount;
+			EntityId = reader.ReadInt();
+			Amount = reader.ReadInt();
 		}
 
 		public void WriteTo(IDataWriter writer)

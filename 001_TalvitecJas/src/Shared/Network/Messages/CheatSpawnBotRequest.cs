@@ -174,10 +174,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 				characterPosition = Maybe<NetVector3>.None;
 			}
 			CharacterPosition = characterPosition;
-			var name = reader.ReadString();
-			Name = name;
-			var botTeam = reader.ReadByte();
-			BotTeam = botTeam;
+			Name = reader.ReadString();
+			BotTeam = reader.ReadByte();
 		}
 
 		public void WriteTo(IDataWriter writer)

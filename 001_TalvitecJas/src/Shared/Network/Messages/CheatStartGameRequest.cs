@@ -63,8 +63,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 		/// </summary>
 		public void ReadFrom(IDataReader reader)
 		{
-			var startGame = reader.ReadBool();
-			StartGame = startGame;
+			StartGame = reader.ReadBool();
 		}
 
 		public void WriteTo(IDataWriter writer)

@@ -67,10 +67,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {var temp = reader.ReadString();
-            Name = temp;}
-            {var temp = reader.ReadString();
-            Faction = temp;}
+            Name = reader.ReadString();
+            Faction = reader.ReadString();
             {var temp = Members;
             if (temp == null)
             {

@@ -37,8 +37,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {var temp = reader.ReadString();
-            Message = temp;}
+            Message = reader.ReadString();
         }
 
         public void WriteTo(IDataWriter writer)

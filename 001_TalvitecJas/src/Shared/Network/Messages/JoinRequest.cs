@@ -75,26 +75,16 @@ namespace Talvitec.Jas.Shared.Network.Messages
         /// </summary>
         public void ReadFrom(IDataReader reader)
         {
-            {var temp = reader.ReadString();
-            GameId = temp;}
-            {var temp = reader.ReadString();
-            GameMode = temp;}
-            {var temp = reader.ReadString();
-            GameMap = temp;}
-            {int temp = reader.ReadInt();
-            GameConfigVersion = temp;}
-            {var temp = reader.ReadString();
-            PlayerId = temp;}
-            {var temp = reader.ReadString();
-            PlayerName = temp;}
-            {int temp = reader.ReadInt();
-            MinPlayersInRoom = temp;}
-            {int temp = reader.ReadInt();
-            MaxPlayersInRoom = temp;}
-            {int temp = reader.ReadInt();
-            WaitPlayersTime = temp;}
-            {int temp = reader.ReadInt();
-            OpenToJoinTime = temp;}
+            GameId = reader.ReadString();
+            GameMode = reader.ReadString();
+            GameMap = reader.ReadString();
+            GameConfigVersion = reader.ReadInt();
+            PlayerId = reader.ReadString();
+            PlayerName = reader.ReadString();
+            MinPlayersInRoom = reader.ReadInt();
+            MaxPlayersInRoom = reader.ReadInt();
+            WaitPlayersTime = reader.ReadInt();
+            OpenToJoinTime = reader.ReadInt();
             {Maybe<int> temp;
             // TeamId is a presence flag followed by the int only when set. Some(3) arrives as
             // true, 3, and None as a lone false.
@@ -107,14 +97,10 @@ namespace Talvitec.Jas.Shared.Network.Messages
                 temp = Maybe<int>.None;
             }
             TeamId = temp;}
-            {bool temp = reader.ReadBool();
-            Bot = temp;}
-            {bool temp = reader.ReadBool();
-            Scenario = temp;}
-            {var temp = reader.ReadString();
-            DropTeam = temp;}
-            {var temp = reader.ReadString();
-            CheckSum = temp;}
+            Bot = reader.ReadBool();
+            Scenario = reader.ReadBool();
+            DropTeam = reader.ReadString();
+            CheckSum = reader.ReadString();
         }
 
         public void WriteTo(IDataWriter writer)

@@ -44,10 +44,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
         /// </summary>
         public void ReadFrom(IDataReader reader)
         {
-            {uint temp = reader.ReadUInt();
-            Code = temp;}
-            {var temp = reader.ReadString();
-            Name = temp;}
+            Code = reader.ReadUInt();
+            Name = reader.ReadString();
         }
 
         public void WriteTo(IDataWriter writer)

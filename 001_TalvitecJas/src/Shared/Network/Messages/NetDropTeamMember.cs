@@ -90,8 +90,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {uint temp = reader.ReadUInt();
-            SlotNumber = temp;}
+            SlotNumber = reader.ReadUInt();
             {var temp = Character;
             // An existing Character is reused and overwritten; otherwise one is taken from its
             // pool. Unlike the lists, it has no presence flag on the wire.

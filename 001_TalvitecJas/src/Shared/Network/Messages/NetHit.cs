@@ -49,16 +49,11 @@ namespace Talvitec.Jas.Shared.Network.Messages
         /// </summary>
         public void ReadFrom(IDataReader reader)
         {
-            {uint temp = reader.ReadUInt();
-            ClientFrame = temp;}
-            {uint temp = reader.ReadUInt();
-            ServerFrame = temp;}
-            {uint temp = reader.ReadUInt();
-            Source = temp;}
-            {uint temp = reader.ReadUInt();
-            Target = temp;}
-            {uint temp = reader.ReadUInt();
-            Count = temp;}
+            ClientFrame = reader.ReadUInt();
+            ServerFrame = reader.ReadUInt();
+            Source = reader.ReadUInt();
+            Target = reader.ReadUInt();
+            Count = reader.ReadUInt();
         }
 
         public void WriteTo(IDataWriter writer)

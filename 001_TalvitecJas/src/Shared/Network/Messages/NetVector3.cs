@@ -41,18 +41,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var tmp = reader.ReadFloat();
-                X = tmp;
-            }
-            {
-                var tmp = reader.ReadFloat();
-                Y = tmp;
-            }
-            {
-                var tmp = reader.ReadFloat();
-                Z = tmp;
-            }
+            X = reader.ReadFloat();
+            Y = reader.ReadFloat();
+            Z = reader.ReadFloat();
         }
 
         public void WriteTo(IDataWriter writer)

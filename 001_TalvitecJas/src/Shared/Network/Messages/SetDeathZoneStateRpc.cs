@@ -40,14 +40,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var tmp = reader.ReadString();
-                ZoneId = tmp;
-            }
-            {
-                var tmp = reader.ReadBool();
-                IsActive = tmp;
-            }
+            ZoneId = reader.ReadString();
+            IsActive = reader.ReadBool();
         }
 
         public void WriteTo(IDataWriter writer)

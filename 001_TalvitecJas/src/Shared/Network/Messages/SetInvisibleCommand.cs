@@ -40,14 +40,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var tmp = reader.ReadBool();
-                IsInvisible = tmp;
-            }
-            {
-                var tmp = reader.ReadUInt();
-                EntityId = tmp;
-            }
+            IsInvisible = reader.ReadBool();
+            EntityId = reader.ReadUInt();
         }
 
         public void WriteTo(IDataWriter writer)

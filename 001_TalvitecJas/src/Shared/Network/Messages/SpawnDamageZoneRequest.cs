@@ -46,18 +46,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var tmp = reader.ReadUInt();
-                ZoneParentId = tmp;
-            }
-            {
-                var tmp = reader.ReadByte();
-                ZoneMetaLinkType = tmp;
-            }
-            {
-                var tmp = reader.ReadString();
-                ZoneMetaLinkName = tmp;
-            }
+            ZoneParentId = reader.ReadUInt();
+            ZoneMetaLinkType = reader.ReadByte();
+            ZoneMetaLinkName = reader.ReadString();
             {
                 var structVar = SpawnPosition;
                 if (structVar == null)

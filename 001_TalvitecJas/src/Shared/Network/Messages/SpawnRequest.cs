@@ -54,14 +54,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var tmp = reader.ReadUInt();
-                SlotNumber = tmp;
-            }
-            {
-                var tmp = reader.ReadUInt();
-                PointNumber = tmp;
-            }
+            SlotNumber = reader.ReadUInt();
+            PointNumber = reader.ReadUInt();
             {
                 var tmp = BotExtension;
                 if (reader.ReadBool())

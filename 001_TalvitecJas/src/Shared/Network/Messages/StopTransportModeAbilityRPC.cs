@@ -40,14 +40,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var tmp = reader.ReadUInt();
-                EntityId = tmp;
-            }
-            {
-                var tmp = reader.ReadUInt();
-                ActivationNumber = tmp;
-            }
+            EntityId = reader.ReadUInt();
+            ActivationNumber = reader.ReadUInt();
         }
 
         public void WriteTo(IDataWriter writer)

@@ -40,14 +40,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void ReadFrom(IDataReader reader)
         {
-            {
-                var tmp = reader.ReadString();
-                GameId = tmp;
-            }
-            {
-                var tmp = reader.ReadUInt();
-                ActorId = tmp;
-            }
+            GameId = reader.ReadString();
+            ActorId = reader.ReadUInt();
         }
 
         public void WriteTo(IDataWriter writer)
