@@ -28,13 +28,11 @@ namespace Talvitec.Jas.Shared.Network
             // When the stack for this type is empty, a new instance is created instead of reused.
             if (stack.Count <= 0)
             {
-                var instance = Activator.CreateInstance<TMessage>();
-                return instance;
+                return Activator.CreateInstance<TMessage>();
             }
             else
             {
-                var instance = (TMessage) stack.Pop();
-                return instance;
+                return (TMessage) stack.Pop();
             }
         }
     }

@@ -79,8 +79,7 @@ namespace Talvitec.Jas.Shared.Network.Serialization
         {
             // Floats travel as 16-bit half precision, so they lose precision and range in transit.
             var halfValue = BitBuffer.ReadUShort();
-            var value = HalfPrecision.Dequantize(halfValue); 
-            return value;
+            return HalfPrecision.Dequantize(halfValue);
         }
         
         public Vector2 ReadVector2() => new Vector2(ReadFloat(), ReadFloat());

@@ -42,8 +42,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities
             }
 
             CcgEntityId abilityId = abilityIndex.Abilities[index];
-            ClientEntity abilityEntity = context.GetEntityWithEntityIdentity(abilityId);
-            return abilityEntity;
+            return context.GetEntityWithEntityIdentity(abilityId);
         }
     }
 }

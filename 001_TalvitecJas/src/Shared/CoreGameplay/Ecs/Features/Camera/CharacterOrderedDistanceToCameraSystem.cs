@@ -41,8 +41,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Camera
             foreach (ClientEntity entity in _entities)
             {
                 // Squared distance keeps the same ordering without taking a square root.
-                var sqrDistance = (entity.position.value - cameraPosition).sqrMagnitude;
-                entity.orderedDistanceToCamera.sqrDistance = sqrDistance;
+                entity.orderedDistanceToCamera.sqrDistance = (entity.position.value - cameraPosition).sqrMagnitude;
             }
 
             _list.AddRange(_entities.AsEnumerable());

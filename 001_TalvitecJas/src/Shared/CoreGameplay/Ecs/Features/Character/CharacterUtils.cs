@@ -44,8 +44,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Character
                 return null;
             }
 
-            CcgEntityId ccgEntityId = serverEntityLocalPlayer.spawnedCharacter.CharacterId;
-            return ccgEntityId;
+            return serverEntityLocalPlayer.spawnedCharacter.CharacterId;
         }
 
         public static ClientEntity GetLocalPlayerClientEntity(this Contexts contexts)

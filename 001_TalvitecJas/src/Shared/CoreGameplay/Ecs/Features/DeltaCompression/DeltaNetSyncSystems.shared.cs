@@ -49,8 +49,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeltaCompression
                 return new ServerStateDelta();
             }
 
-            var result = pool.Pop();
-            return result;
+            return pool.Pop();
         }
 
         public void Recycle()

@@ -207,8 +207,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation
 
             ServerEntity systemActorEntity = _entitiesByActorIdOnServer.GetEntity(CcgActorId.System);
             if (systemActorEntity == null) return false;
-            float serverFrameTime = 1 / (float) systemActorEntity.replicationFps.value;
-            _serverFrameTime = serverFrameTime;
+            _serverFrameTime = 1 / (float) systemActorEntity.replicationFps.value;
             return true;
         }
 

@@ -41,8 +41,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         public bool EqualsTo(IReplicationComponent component)
         {
             var other = (PhysicsMoveBehaviourComponent) component;
-            var result = other.behaviourKind == behaviourKind;
-            return result;
+            return other.behaviourKind == behaviourKind;
         }
 
         #endregion

@@ -52,12 +52,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
             var other = (PhysicsMoveSpeedFactorComponent) component;
             // Factors within 0.01 of each other count as equal, so smaller changes are not seen as
             // a difference.
-            var result =
+            return
                 parent == other.parent &&
                 target == other.target &&
                 UnityEngine.Mathf.Abs(speedFactor - other.speedFactor) < 0.01f;
-
-            return result;
         }
         #endregion
     }

@@ -39,8 +39,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
         speed01 = 1f;
       }
 
-      float acceleration = accelerationCurve.Evaluate(speed01) * maxAcceleration;
-      return acceleration;
+      return accelerationCurve.Evaluate(speed01) * maxAcceleration;
     }
 
     /// <summary>

@@ -17,8 +17,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics
       }
 
       float deltaAngle = MathExt.ClampAngle180(currentAngle - targetAngle);
-      bool isReverse = Mathf.Abs(deltaAngle) >= 180 - entity.reverseMovement.bodyReverseAngle;
-      return isReverse;
+      return Mathf.Abs(deltaAngle) >= 180 - entity.reverseMovement.bodyReverseAngle;
     }
   }
 }

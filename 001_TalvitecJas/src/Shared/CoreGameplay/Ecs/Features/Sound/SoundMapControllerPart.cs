@@ -110,8 +110,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound {
                 return false;
             }
 
-            uint frame = _client.systemTime.Frame;
-            groupDictionary[soundSourceId].frame = frame;
+            groupDictionary[soundSourceId].frame = _client.systemTime.Frame;
             groupDictionary[soundSourceId].longBlockingObject = blockingObject;
             return true;
         }

@@ -204,8 +204,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
             uint projectileNumber)
         {
             var spawnPointIndex = (int)projectileNumber % spawnPoints.Count;
-            var spawnPoint = spawnPoints[spawnPointIndex];
-            return spawnPoint;
+            return spawnPoints[spawnPointIndex];
         }
 
         /// <summary>
