@@ -118,17 +118,13 @@ namespace Talvitec.Jas.Shared.Network.Messages
 			var cooldownData = CooldownData ?? new List<byte>();
 			for (int cooldownDataCount = reader.ReadInt(), cooldownDataIndex = 0; cooldownDataIndex < cooldownDataCount; cooldownDataIndex++)
 			{
-				var cooldownDataInstance = default(byte);
-				cooldownDataInstance = reader.ReadByte();
-				cooldownData.Add(cooldownDataInstance);
+				cooldownData.Add(reader.ReadByte());
 			}
 			CooldownData = cooldownData;
 			var settingsData = SettingsData ?? new List<byte>();
 			for (int settingsDataCount = reader.ReadInt(), settingsDataIndex = 0; settingsDataIndex < settingsDataCount; settingsDataIndex++)
 			{
-				var settingsDataInstance = default(byte);
-				settingsDataInstance = reader.ReadByte();
-				settingsData.Add(settingsDataInstance);
+				settingsData.Add(reader.ReadByte());
 			}
 			SettingsData = settingsData;
 		}
