@@ -206,15 +206,15 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
         private void UpdateRotationProgress(float deltaTime)
         {
             float y = _characterTransform.localEulerAngles.y;
-            float num = y - _lastBodyRotationY;
+            float yawDelta = y - _lastBodyRotationY;
             _lastBodyRotationY = y;
-            float num2 = 0f;
-            if (Mathf.Abs(num) > 0.1f)
+            float targetProgress = 0f;
+            if (Mathf.Abs(yawDelta) > 0.1f)
             {
-                num2 = Mathf.Sign(num);
+                targetProgress = Mathf.Sign(yawDelta);
             }
 
-            _rotationProgress = Mathf.MoveTowards(_rotationProgress, num2, deltaTime * 4f);
+            _rotationProgress = Mathf.MoveTowards(_rotationProgress, targetProgress, deltaTime * 4f);
         }
 
         private void UpdateBigNozzles(float deltaTime)
@@ -223,21 +223,21 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
             Vector3 velocity = (_entity.hasVelocity ? _entity.velocity.value : Vector3.zero);
             // Tower-local forward speed above 2 gives full strength 1. Otherwise the strength is
             // 0.5 while jumping and 0 when not jumping.
-            bool flag = MathExt.InverseTransformVectorWithLength(transform, velocity).z > 2f;
-            float num = (_isJumpActivated ? (flag ? 1f : 0.5f) : 0f);
+            bool isMovingForwardFast = MathExt.InverseTransformVectorWithLength(transform, velocity).z > 2f;
+            float targetStrength = (_isJumpActivated ? (isMovingForwardFast ? 1f : 0.5f) : 0f);
             // Values are sent only while the current value or the target is non-zero, so an idle
             // unit goes quiet once it has faded to 0. The step is deltaTime, so fading from 1 to 0
             // takes one second.
-            if (!(Mathf.Abs(_bigNozzlesValue) <= 0f) || !(Mathf.Abs(num) <= 0f))
+            if (!(Mathf.Abs(_bigNozzlesValue) <= 0f) || !(Mathf.Abs(targetStrength) <= 0f))
             {
-                _bigNozzlesValue = Mathf.MoveTowards(_bigNozzlesValue, num, deltaTime);
+                _bigNozzlesValue = Mathf.MoveTowards(_bigNozzlesValue, targetStrength, deltaTime);
                 SoundMapComponentHelper.TrySendSoundEventValue(_contexts.client, _entity, SoundEvents.JumperAbilityBigNozzlesStrength, MathExt.CheckInRangeAndClampValue(_bigNozzlesValue, Range));
             }
         }
 
         private void UpdateSmallNozzles(float deltaTime)
         {
-            float num = 0f;
+            float targetStrength = 0f;
             // On nozzle units, leaving the ground for any reason enters the jump state, without a
             // Jump event.
             if (!_entity.hasGrounded)
@@ -250,16 +250,16 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
                 // 1, above 0.5 gives -1, otherwise 0. This applies only while airborne.
                 if (_rotationProgress < -0.5f)
                 {
-                    num = 1f;
+                    targetStrength = 1f;
                 }
                 else if (_rotationProgress > 0.5f)
                 {
-                    num = -1f;
+                    targetStrength = -1f;
                 }
             }
-            if (!(Mathf.Abs(_smallNozzlesValue) <= 0f) || !(Mathf.Abs(num) <= 0f))
+            if (!(Mathf.Abs(_smallNozzlesValue) <= 0f) || !(Mathf.Abs(targetStrength) <= 0f))
             {
-                _smallNozzlesValue = Mathf.MoveTowards(_smallNozzlesValue, num, deltaTime);
+                _smallNozzlesValue = Mathf.MoveTowards(_smallNozzlesValue, targetStrength, deltaTime);
                 SoundMapComponentHelper.TrySendSoundEventValue(_contexts.client, _entity, SoundEvents.JumperAbilitySmallNozzlesStrength, MathExt.CheckInRangeAndClampValue(_smallNozzlesValue, Range));
             }
         }

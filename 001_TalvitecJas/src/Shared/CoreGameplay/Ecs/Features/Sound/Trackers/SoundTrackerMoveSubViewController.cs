@@ -75,8 +75,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
             _speedStrafe = new NotifierProperty<float>(TypeDispatchEventMode.ValueChange);
             _speedStrafe.OnValueChanged.AddSubscription(delegate(object _, GenericEventArg<float> arg)
             {
-                float value2 = ((!_isStarted) ? 0f : arg.Value);
-                SoundMapComponentHelper.TrySendSoundEventValue(_contexts.client, _entity, SoundEvents.MoveSpeedStrafe, value2);
+                float value = ((!_isStarted) ? 0f : arg.Value);
+                SoundMapComponentHelper.TrySendSoundEventValue(_contexts.client, _entity, SoundEvents.MoveSpeedStrafe, value);
             });
             // The initial zeros set both parameters before any change notification arrives.
             SoundMapComponentHelper.TrySendSoundEventValue(_contexts.client, _entity, SoundEvents.MoveSpeedForward, 0f);
@@ -114,9 +114,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
         {
             // The step is 100 * smoothSpeed per second. With smoothSpeed 2 at 60 fps that is about
             // 3.33 per frame, so going from 0 to 100 takes half a second.
-            float num = deltaTime * 100f * smoothSpeed;
-            _speedForward.Value = Mathf.MoveTowards(_speedForward.Value, _targetSpeedForward, num);
-            _speedStrafe.Value = Mathf.MoveTowards(_speedStrafe.Value, _targetSpeedStrafe, num);
+            float speedStep = deltaTime * 100f * smoothSpeed;
+            _speedForward.Value = Mathf.MoveTowards(_speedForward.Value, _targetSpeedForward, speedStep);
+            _speedStrafe.Value = Mathf.MoveTowards(_speedStrafe.Value, _targetSpeedStrafe, speedStep);
             _lastSpeed = _currentSpeed;
             // Absolute values keep the sum non-negative, which the start and finish checks rely
             // on.

@@ -98,15 +98,15 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
 
         private void UpdateReloading()
         {
-            bool flag = IsReloading();
-            if (flag != _lastReloadingState)
+            bool isReloading = IsReloading();
+            if (isReloading != _lastReloadingState)
             {
-                _lastReloadingState = flag;
+                _lastReloadingState = isReloading;
                 // ReloadStart needs a free group slot, while ReloadFinish always goes out. The
                 // state updates either way, so a blocked start is dropped, not retried.
-                if (!flag || UseAttemptPlayOneShotUniqSoundInThisFrame(SoundGroupIds.WeaponReload))
+                if (!isReloading || UseAttemptPlayOneShotUniqSoundInThisFrame(SoundGroupIds.WeaponReload))
                 {
-                    SoundMapComponentHelper.TrySendSoundEvent(contexts.client, weapon, flag ? SoundEvents.StartReloading : SoundEvents.FinishReloading, parentGameObject);
+                    SoundMapComponentHelper.TrySendSoundEvent(contexts.client, weapon, isReloading ? SoundEvents.StartReloading : SoundEvents.FinishReloading, parentGameObject);
                 }
             }
         }

@@ -73,30 +73,30 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
             // Reload iteration time is kept only when the clip was empty now and last frame and
             // the reload allows shooting. Otherwise the delay is the burst delay or the
             // interpolated rate. Example: max 0.5, min 0.1, scale 0.5 gives 0.3.
-            float num = _weaponBalance.reloadIterationTime;
+            float timeBetweenShots = _weaponBalance.reloadIterationTime;
             if (roundsCount != 0 || _lastRoundsCount != 0 || !_weaponBalance.reloadAllowsShoot)
             {
                 if (weapon.hasWeaponBurstSize)
                 {
-                    num = _weaponBurstModeDescription.BurstShotDelay;
+                    timeBetweenShots = _weaponBurstModeDescription.BurstShotDelay;
                 }
                 else
                 {
                     float speedScale = ShootingSpeedResolver.GetSpeedScale(weapon, _weaponBalance.shootingSpeed);
-                    num = Mathf.Lerp(_maxTimeBetweenShots, _minTimeBetweenShots, speedScale);
+                    timeBetweenShots = Mathf.Lerp(_maxTimeBetweenShots, _minTimeBetweenShots, speedScale);
                 }
             }
 
             if (_lastShotCount != shotCount)
             {
                 // A delay exactly equal to delayBorder counts as a single shot.
-                if (num >= delayBorder)
+                if (timeBetweenShots >= delayBorder)
                 {
                     UpdateOneShot();
                 }
                 else
                 {
-                    UpdateContinuesShot(num);
+                    UpdateContinuesShot(timeBetweenShots);
                 }
                 _lastShotCount = shotCount;
             }
