@@ -81,8 +81,8 @@ namespace Talvitec.Jas.Shared.MatchMaking {
                 if (!Find(RoundTripTimeKey).Map(v => v.AsBundleSnapshot()).TryGet(out BundleSnapshot value))
                     return new Dictionary<string, int>(0);
                 Dictionary<string, int> dictionary = new Dictionary<string, int>(value.EntriesCount);
-                foreach (var (key, value1) in value)
-                    dictionary[key.AsString()] = value1.AsInt();
+                foreach (var (key, rtt) in value)
+                    dictionary[key.AsString()] = rtt.AsInt();
 
                 return dictionary;
             }

@@ -69,13 +69,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming
         {
             var other = (AimMultipleTargetsComponent)component;
             // Null and empty count as equal, matching how WriteTo encodes both.
-            var a = entries?.Count ?? 0;
-            var b = other.entries?.Count ?? 0;
-            if (a != b)
+            var count = entries?.Count ?? 0;
+            var otherCount = other.entries?.Count ?? 0;
+            if (count != otherCount)
                 return false;
-            if (a == 0 && b == 0)
+            if (count == 0 && otherCount == 0)
                 return true;
-            for (int i = 0; i < a; i++)
+            for (int i = 0; i < count; i++)
             {
                 if (!entries[i].Equals(other.entries[i]))
                     return false;

@@ -55,17 +55,17 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation
 		{
 			foreach (var server in _entities)
 			{
-				var c = server.animatorStateViewController;
+				var controller = server.animatorStateViewController;
 				var client = _contexts.client.GetEntityWithEntityIdentity(server.entityIdentity.value);
 				if (client.hasAnimatorStateView)
 				{
 					var animState = client.animatorStateView;
-					if (animState.lastAppliedCommandIdx != c.commandIdx.value)
+					if (animState.lastAppliedCommandIdx != controller.commandIdx.value)
 					{
 						// The offset is the time since the state was set. For example, set at 10.0
 						// and now 10.25 starts the state 0.25 s in.
-						animState.view.SetState(c.stateHash.value, _timeService.TimeSinceStart - c.setTime.value);
-						animState.lastAppliedCommandIdx = c.commandIdx.value;
+						animState.view.SetState(controller.stateHash.value, _timeService.TimeSinceStart - controller.setTime.value);
+						animState.lastAppliedCommandIdx = controller.commandIdx.value;
 					}
 				}
 			}

@@ -51,12 +51,12 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
 
         public void CopyTo(IReplicationComponent component)
         {
-            var component1 = (HitsAccumulatorComponent)component;
-            component1.hits ??= new Dictionary<ClientHitKey, HitsHolder>();
-            component1.hits.Clear();
+            var target = (HitsAccumulatorComponent)component;
+            target.hits ??= new Dictionary<ClientHitKey, HitsHolder>();
+            target.hits.Clear();
             foreach (var (key, value) in hits)
             {
-                component1.hits[key] = new HitsHolder
+                target.hits[key] = new HitsHolder
                 {
                     count = value.count,
                     damage = value.damage,

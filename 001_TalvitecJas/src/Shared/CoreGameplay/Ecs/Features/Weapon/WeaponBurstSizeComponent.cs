@@ -34,15 +34,15 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
 
         public void CopyTo(IReplicationComponent component)
         {
-            var c = (WeaponBurstSizeComponent) component;
-            c.needShoot = needShoot;
-            c.frame = frame;
+            var target = (WeaponBurstSizeComponent) component;
+            target.needShoot = needShoot;
+            target.frame = frame;
         }
 
         public bool EqualsTo(IReplicationComponent component)
         {
-            var c = (WeaponBurstSizeComponent) component;
-            return c.needShoot == needShoot && c.frame == frame;
+            var other = (WeaponBurstSizeComponent) component;
+            return other.needShoot == needShoot && other.frame == frame;
         }
 
         public void Interpolate(IComponent start, IComponent end, float progress)

@@ -94,13 +94,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones
 
         private bool WaitStabPeriod()
         {
-            var s = Mathf.FloorToInt(_timeService.TimeSinceStart);
-            if (s == _lastSecond)
+            var currentSecond = Mathf.FloorToInt(_timeService.TimeSinceStart);
+            if (currentSecond == _lastSecond)
             {
                 return true;
             }
 
-            _lastSecond = s;
+            _lastSecond = currentSecond;
             return false;
         }
     }
