@@ -556,7 +556,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation
 
                 // For these indices, a component missing from the new state keeps its old value
                 // instead of being removed.
-                if (newComponent == null && (componentIndex == 218 || componentIndex == 223))
+                if (newComponent == null && (componentIndex == ClientComponentsLookup.Position || componentIndex == ClientComponentsLookup.TowerRotation))
                 {
                     newComponent = oldComponent;
                 }
@@ -564,9 +564,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation
                 // Shadow components and these indices are passed to the manager with their
                 // progress. Shadow ones are not written to the entity here.
                 if (kind == ClientInterpolationKind.Shadow || (
-                    componentIndex == 218 ||
-                    componentIndex == 170 ||
-                    componentIndex == 224))
+                    componentIndex == ClientComponentsLookup.Position ||
+                    componentIndex == ClientComponentsLookup.DynamicEnvironmentLink ||
+                    componentIndex == ClientComponentsLookup.Velocity))
                 {
                     if (replicationEntity.hasEntityIdentity)
                     {
