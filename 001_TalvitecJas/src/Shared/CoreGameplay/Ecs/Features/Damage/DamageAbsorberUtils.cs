@@ -95,7 +95,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
 
             foreach (var damageAbsorber in damageAbsorberEntities)
             {
-                if (damageAbsorber.isActive && damageAbsorber.damageAbsorber.priority == 500)
+                if (damageAbsorber.isActive && damageAbsorber.damageAbsorber.priority == DamageAbsorbersPriority.ExtraHealth)
                 {
                     health += damageAbsorber.health.value;
                     maxHealth += damageAbsorber.maxHealth.value;

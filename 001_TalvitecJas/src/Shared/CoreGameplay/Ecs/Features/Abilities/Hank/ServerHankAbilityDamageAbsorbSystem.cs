@@ -100,7 +100,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank {
 			var target = _contexts.server.GetEntityWithEntityIdentity(targetId);
 			// The absorber is a child of the character and starts with health equal to max.
 			var absorber = _contexts.server.CreateWithParent(_idFactory, target);
-			absorber.AddDamageAbsorber(targetId, 500);
+			absorber.AddDamageAbsorber(targetId, DamageAbsorbersPriority.ExtraHealth);
 			absorber.AddMaxHealth(extraHitPoints);
 			absorber.AddHealth(extraHitPoints);
 			absorber.AddDestroy(destroyDelay);

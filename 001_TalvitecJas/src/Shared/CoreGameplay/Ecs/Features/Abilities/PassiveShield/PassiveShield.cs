@@ -23,7 +23,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.PassiveShield
             entity.isPassiveShield = true;
             // The defended id is the parent's identity. The activation system reads it back as
             // defendId to find the holder.
-            entity.AddDamageAbsorber(parent.entityIdentity.value, 1000);
+            entity.AddDamageAbsorber(parent.entityIdentity.value, DamageAbsorbersPriority.PassiveShield);
             entity.AddMaxHealth(settings.maxHitPoints);
             entity.AddHealth(settings.initialHitPoints);
             // Settings are copied onto the shield entity, so the activation system never needs the

@@ -34,7 +34,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShie
             // all take its hitPoints.
             var energyShieldDescription = AddEnergyShieldDescription(character, energyShield, blueprint);
             
-            energyShield.AddDamageAbsorber(character.entityIdentity.value, 2000);
+            energyShield.AddDamageAbsorber(character.entityIdentity.value, DamageAbsorbersPriority.EnergyShield);
             // The shield starts full. The reached level also starts at max, so a fresh shield
             // already counts as charged for the faction perk check (for example, 500 hit points
             // against barrier 0.5 needs 250).
