@@ -232,9 +232,9 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
 
             // Selection 0 is constant speed. It reads the ProjectileSpeed key from projectileKeys,
             // like the dynamic and homing values. Values other than 0 and 1 set neither speed.
-            if (projectileSettings.speedSettings.selected == 0) balance.constantSpeed = new ConstantSpeed(weapon.GetFloat(weaponConfig, projectileKeys.ProjectileSpeed, projectileSettings.speedSettings.constant.speed));
+            if (projectileSettings.speedSettings.selected == ProjectileSpeedSettings.ConstantSpeedKey) balance.constantSpeed = new ConstantSpeed(weapon.GetFloat(weaponConfig, projectileKeys.ProjectileSpeed, projectileSettings.speedSettings.constant.speed));
 
-            if (projectileSettings.speedSettings.selected == 1) {
+            if (projectileSettings.speedSettings.selected == ProjectileSpeedSettings.DynamicSpeedKey) {
                 var @dynamic = projectileSettings.speedSettings.@dynamic;
                 balance.dynamicSpeed = new DynamicSpeed(
                     @dynamic.speedCurve,
@@ -244,7 +244,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
             }
 
             // Any non-zero launch selection is treated as homing.
-            if (projectileSettings.launchSettings.selected != 0) {
+            if (projectileSettings.launchSettings.selected != ProjectileLaunchSettings.SimpleLaunchKey) {
                 IHomingSettings homingSettings = projectileSettings.launchSettings.homing;
                 balance.homingSettings = new HomingLaunchSettings(weapon.GetFloat(weaponConfig, projectileKeys.HomingOriginalTrajectoryTime, homingSettings.OriginalTrajectoryTime),
                                                                   weapon.GetFloat(weaponConfig, projectileKeys.HomingMaxDistancePredict, homingSettings.MaxDistancePredict),
@@ -257,10 +257,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
 
             // Selection 0 means distance, and any other value means time-to-live. The attribute
             // below can still override the kind.
-            var projectileKind = projectileSettings.lifeCycle.selected == 0
+            var projectileKind = projectileSettings.lifeCycle.selected == ProjectileLifecycleSettings.DistanceKey
                 ? ProjectileControlKind.Distance
                 : ProjectileControlKind.TimeToLive;
-            var lifeCycleValue = projectileSettings.lifeCycle.selected == 0
+            var lifeCycleValue = projectileSettings.lifeCycle.selected == ProjectileLifecycleSettings.DistanceKey
                 ? projectileSettings.lifeCycle.distance.distance
                 : projectileSettings.lifeCycle.time.lifeTimeSeconds;
 
@@ -278,7 +278,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon {
             };
 
             // Selection 0 is a point hit, and any other value builds an area resolver.
-            if (projectileSettings.hitDamage.selected == 0) {
+            if (projectileSettings.hitDamage.selected == ProjectileDamageSettings.PointDamageKey) {
                 balance.hitResolverFactory = PointHitResolverFactory.Instance;
             }
             else {
