@@ -99,10 +99,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var value = State;
-                writer.WriteInt(value);
-            }
+            writer.WriteInt(State);
             {
                 var value = ObjectId;
                 if (!value.TryGet(out var v))

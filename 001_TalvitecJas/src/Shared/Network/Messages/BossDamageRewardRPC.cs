@@ -59,10 +59,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var value = TeamId;
-                writer.WriteInt(value);
-            }
+            writer.WriteInt(TeamId);
         }
 
         public void Recycle()

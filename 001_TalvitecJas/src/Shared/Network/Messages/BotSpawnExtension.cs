@@ -106,8 +106,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 		/// </summary>
 		public void WriteTo(IDataWriter writer)
 		{
-			var actorId = ActorId;
-			writer.WriteUInt(actorId);
+			writer.WriteUInt(ActorId);
 			SpawnPosition.WriteTo(writer);
 			SpawnDirection.WriteTo(writer);
 		}

@@ -131,12 +131,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
 		public void WriteTo(IDataWriter writer)
 		{
-			var slot = Slot;
-			writer.WriteUInt(slot);
-			var abilityId = AbilityId;
-			writer.WriteString(abilityId);
-			var abilityType = AbilityType;
-			writer.WriteUInt(abilityType);
+			writer.WriteUInt(Slot);
+			writer.WriteString(AbilityId);
+			writer.WriteUInt(AbilityType);
 			// A null list is written as count 0, so it reads back as an empty list, not as null.
 			var cooldownData = CooldownData ?? new List<byte>();
 			writer.WriteInt(cooldownData.Count);

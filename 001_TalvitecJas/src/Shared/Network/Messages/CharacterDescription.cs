@@ -72,10 +72,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
 		public void WriteTo(IDataWriter writer)
 		{
-			var id = Id;
-			writer.WriteString(id);
-			var level = Level;
-			writer.WriteInt(level);
+			writer.WriteString(Id);
+			writer.WriteInt(Level);
 		}
 
 		/// <summary>

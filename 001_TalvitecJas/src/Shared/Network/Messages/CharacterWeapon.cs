@@ -81,12 +81,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
 		public void WriteTo(IDataWriter writer)
 		{
-			var slot = Slot;
-			writer.WriteUInt(slot);
-			var id = Id;
-			writer.WriteString(id);
-			var level = Level;
-			writer.WriteInt(level);
+			writer.WriteUInt(Slot);
+			writer.WriteString(Id);
+			writer.WriteInt(Level);
 		}
 
 		/// <summary>

@@ -68,8 +68,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
 		public void WriteTo(IDataWriter writer)
 		{
-			var winnerTeam = WinnerTeam;
-			writer.WriteInt(winnerTeam);
+			writer.WriteInt(WinnerTeam);
 		}
 
 		/// <summary>

@@ -77,10 +77,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
 		public void WriteTo(IDataWriter writer)
 		{
-			var entityId = EntityId;
-			writer.WriteInt(entityId);
-			var amount = Amount;
-			writer.WriteInt(amount);
+			writer.WriteInt(EntityId);
+			writer.WriteInt(Amount);
 		}
 
 		public void Recycle()

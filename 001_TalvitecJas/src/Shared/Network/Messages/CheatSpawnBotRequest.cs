@@ -199,10 +199,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 				writer.WriteBool(true);
 				characterPositionValue.WriteTo(writer);
 			}
-			var name = Name;
-			writer.WriteString(name);
-			var botTeam = BotTeam;
-			writer.WriteByte(botTeam);
+			writer.WriteString(Name);
+			writer.WriteByte(BotTeam);
 		}
 
 		public void Recycle()

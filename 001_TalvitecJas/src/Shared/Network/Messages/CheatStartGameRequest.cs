@@ -68,8 +68,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
 		public void WriteTo(IDataWriter writer)
 		{
-			var startGame = StartGame;
-			writer.WriteBool(startGame);
+			writer.WriteBool(StartGame);
 		}
 
 		/// <summary>

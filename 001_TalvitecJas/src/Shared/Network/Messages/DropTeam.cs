@@ -90,10 +90,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {var temp = Name;
-            writer.WriteString(temp);}
-            {var temp = Faction;
-            writer.WriteString(temp);}
+            writer.WriteString(Name);
+            writer.WriteString(Faction);
             {var temp = Members;
             // A null list is written as count 0 and reads back as an empty list.
             if (temp == null)

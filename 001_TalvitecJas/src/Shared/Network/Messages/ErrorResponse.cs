@@ -42,8 +42,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {var temp = Message;
-            writer.WriteString(temp);}
+            writer.WriteString(Message);
         }
 
         /// <summary>

@@ -105,18 +105,13 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {var temp = GameId;
-            writer.WriteString(temp);}
-            {var temp = GameMode;
-            writer.WriteString(temp);}
-            {var temp = GameMap;
-            writer.WriteString(temp);}
+            writer.WriteString(GameId);
+            writer.WriteString(GameMode);
+            writer.WriteString(GameMap);
             {int temp = GameConfigVersion;
             writer.WriteInt(temp);}
-            {var temp = PlayerId;
-            writer.WriteString(temp);}
-            {var temp = PlayerName;
-            writer.WriteString(temp);}
+            writer.WriteString(PlayerId);
+            writer.WriteString(PlayerName);
             {int temp = MinPlayersInRoom;
             writer.WriteInt(temp);}
             {int temp = MaxPlayersInRoom;
@@ -141,10 +136,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
             writer.WriteBool(temp);}
             {bool temp = Scenario;
             writer.WriteBool(temp);}
-            {var temp = DropTeam;
-            writer.WriteString(temp);}
-            {var temp = CheckSum;
-            writer.WriteString(temp);}
+            writer.WriteString(DropTeam);
+            writer.WriteString(CheckSum);
         }
 
         /// <summary>

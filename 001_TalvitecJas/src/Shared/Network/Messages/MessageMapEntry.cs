@@ -52,8 +52,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
         {
             {uint temp = Code;
             writer.WriteUInt(temp);}
-            {var temp = Name;
-            writer.WriteString(temp);}
+            writer.WriteString(Name);
         }
 
         /// <summary>

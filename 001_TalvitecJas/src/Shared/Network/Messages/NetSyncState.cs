@@ -96,26 +96,11 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = channel;
-                writer.WriteByte(val);
-            }
-            {
-                var val = flags;
-                writer.WriteByte(val);
-            }
-            {
-                var val = currentFrame;
-                writer.WriteUInt(val);
-            }
-            {
-                var val = deltaFrame;
-                writer.WriteUInt(val);
-            }
-            {
-                var val = entitiesCount;
-                writer.WriteUInt(val);
-            }
+            writer.WriteByte(channel);
+            writer.WriteByte(flags);
+            writer.WriteUInt(currentFrame);
+            writer.WriteUInt(deltaFrame);
+            writer.WriteUInt(entitiesCount);
             {
 				if (entitiesStateBytes == null)
                 {
@@ -124,20 +109,13 @@ namespace Talvitec.Jas.Shared.Network.Messages
                     writer.WriteByte(partNumber);
                     return;
                 }
-                var val = entitiesStateLength;
-                writer.WriteUShort(val);
+                writer.WriteUShort(entitiesStateLength);
             }
             {
                 writer.WriteBytes(entitiesStateBytes, entitiesStateLength);
             }
-            {
-                var val = partsCount;
-                writer.WriteByte(val);
-            }
-            {
-                var val = partNumber;
-                writer.WriteByte(val);
-            }
+            writer.WriteByte(partsCount);
+            writer.WriteByte(partNumber);
         }
 
         public void Recycle()

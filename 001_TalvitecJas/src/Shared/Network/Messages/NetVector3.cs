@@ -48,18 +48,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = X;
-                writer.WriteFloat(val);
-            }
-            {
-                var val = Y;
-                writer.WriteFloat(val);
-            }
-            {
-                var val = Z;
-                writer.WriteFloat(val);
-            }
+            writer.WriteFloat(X);
+            writer.WriteFloat(Y);
+            writer.WriteFloat(Z);
         }
 
         public void Recycle()

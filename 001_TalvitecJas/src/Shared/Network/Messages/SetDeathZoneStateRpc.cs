@@ -46,14 +46,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = ZoneId;
-                writer.WriteString(val);
-            }
-            {
-                var val = IsActive;
-                writer.WriteBool(val);
-            }
+            writer.WriteString(ZoneId);
+            writer.WriteBool(IsActive);
         }
 
         public void Recycle()

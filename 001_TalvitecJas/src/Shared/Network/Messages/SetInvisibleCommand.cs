@@ -46,14 +46,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = IsInvisible;
-                writer.WriteBool(val);
-            }
-            {
-                var val = EntityId;
-                writer.WriteUInt(val);
-            }
+            writer.WriteBool(IsInvisible);
+            writer.WriteUInt(EntityId);
         }
 
         public void Recycle()

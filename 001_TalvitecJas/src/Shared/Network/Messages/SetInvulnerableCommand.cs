@@ -46,14 +46,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = IsInvulnerable;
-                writer.WriteBool(val);
-            }
-            {
-                var val = EntityId;
-                writer.WriteUInt(val);
-            }
+            writer.WriteBool(IsInvulnerable);
+            writer.WriteUInt(EntityId);
         }
 
         public void Recycle()

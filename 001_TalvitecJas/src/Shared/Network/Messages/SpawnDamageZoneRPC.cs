@@ -84,8 +84,7 @@ namespace Talvitec.Jas.Shared.Network.Messages
                 {
                     buffer = new List<SpawnDamageZoneRequest>();
                 }
-                var len = buffer.Count;
-                writer.WriteInt(len);
+                writer.WriteInt(buffer.Count);
                 foreach (var val in buffer)
                 {
                     {

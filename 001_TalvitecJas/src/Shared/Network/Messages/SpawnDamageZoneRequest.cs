@@ -65,18 +65,9 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = ZoneParentId;
-                writer.WriteUInt(val);
-            }
-            {
-                var val = ZoneMetaLinkType;
-                writer.WriteByte(val);
-            }
-            {
-                var val = ZoneMetaLinkName;
-                writer.WriteString(val);
-            }
+            writer.WriteUInt(ZoneParentId);
+            writer.WriteByte(ZoneMetaLinkType);
+            writer.WriteString(ZoneMetaLinkName);
             {
                 var val = SpawnPosition;
                 val.WriteTo(writer);

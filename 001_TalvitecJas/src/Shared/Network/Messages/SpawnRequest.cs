@@ -81,14 +81,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = SlotNumber;
-                writer.WriteUInt(val);
-            }
-            {
-                var val = PointNumber;
-                writer.WriteUInt(val);
-            }
+            writer.WriteUInt(SlotNumber);
+            writer.WriteUInt(PointNumber);
             {
                 var val = BotExtension;
                 if (!val.TryGet(out var valInner))

@@ -46,14 +46,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = EntityId;
-                writer.WriteUInt(val);
-            }
-            {
-                var val = ActivationNumber;
-                writer.WriteUInt(val);
-            }
+            writer.WriteUInt(EntityId);
+            writer.WriteUInt(ActivationNumber);
         }
 
         public void Recycle()

@@ -46,14 +46,8 @@ namespace Talvitec.Jas.Shared.Network.Messages
 
         public void WriteTo(IDataWriter writer)
         {
-            {
-                var val = GameId;
-                writer.WriteString(val);
-            }
-            {
-                var val = ActorId;
-                writer.WriteUInt(val);
-            }
+            writer.WriteString(GameId);
+            writer.WriteUInt(ActorId);
         }
 
         public void Recycle()
