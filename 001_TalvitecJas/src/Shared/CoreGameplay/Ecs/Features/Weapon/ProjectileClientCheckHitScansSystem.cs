@@ -213,7 +213,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
         private bool IsCorrectTarget(ClientEntity projectileEntity, RaycastHit target)
         {
             // Layer 0 targets are always valid.
-            if (target.transform.gameObject.layer == 0)
+            if (target.transform.gameObject.layer == GameLayers.Default)
             {
                 return true;
             }
@@ -262,21 +262,21 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon
 
             // Only layer 10 targets go through the team comparison. On other layers any other
             // actor is a valid target.
-            if (target.transform.gameObject.layer != 10)
+            if (target.transform.gameObject.layer != GameLayers.Shield)
             {
                 return true;
             }
 
             ServerEntity shooterEntity = _contexts.server.GetEntityWithActor(shooterActorId);
-            ServerEntity victimEntity2 = _contexts.server.GetEntityWithActor(victimActorId);
+            ServerEntity victimActorEntity = _contexts.server.GetEntityWithActor(victimActorId);
             // Missing actor entities or teams do not block the hit.
-            if (shooterEntity == null || victimEntity2 == null || !shooterEntity.hasTeam || !victimEntity2.hasTeam)
+            if (shooterEntity == null || victimActorEntity == null || !shooterEntity.hasTeam || !victimActorEntity.hasTeam)
             {
                 return true;
             }
 
             int shooterTeamId = shooterEntity.team.value.Id;
-            int victimTeamId = victimEntity2.team.value.Id;
+            int victimTeamId = victimActorEntity.team.value.Id;
             return shooterTeamId != victimTeamId;
         }
 
