@@ -132,19 +132,19 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.Trackers
             {
                 return;
             }
-            Vector3 value = _entity.velocity.value;
+            Vector3 velocity = _entity.velocity.value;
             // Without acceleration, velocity stands in for it, so the direction checks below
             // always pass.
-            Vector3 vector = (_entity.hasAcceleration ? _entity.acceleration.Value : value);
-            if (!(value.sqrMagnitude <= 0f))
+            Vector3 acceleration = (_entity.hasAcceleration ? _entity.acceleration.Value : velocity);
+            if (!(velocity.sqrMagnitude <= 0f))
             {
-                Vector3 vector2 = MathExt.InverseTransformVectorWithLength(_transform, value);
-                Vector3 vector3 = MathExt.InverseTransformVectorWithLength(_transform, vector);
+                Vector3 localVelocity = MathExt.InverseTransformVectorWithLength(_transform, velocity);
+                Vector3 localAcceleration = MathExt.InverseTransformVectorWithLength(_transform, acceleration);
                 // A component whose velocity and acceleration have opposite signs, as when braking
                 // or reversing, targets 0. Otherwise it is scaled against the max speed for its
                 // direction.
-                _targetSpeedForward = ((vector2.z * vector3.z >= 0f) ? MathExt.CheckInRangeAndClampValue(vector2.z, (vector2.z > 0f) ? maxForwardSpeed : maxBackwardSpeed, Range) : 0f);
-                _targetSpeedStrafe = ((vector2.x * vector3.x >= 0f) ? MathExt.CheckInRangeAndClampValue(vector2.x, maxStrafeSpeed, Range) : 0f);
+                _targetSpeedForward = ((localVelocity.z * localAcceleration.z >= 0f) ? MathExt.CheckInRangeAndClampValue(localVelocity.z, (localVelocity.z > 0f) ? maxForwardSpeed : maxBackwardSpeed, Range) : 0f);
+                _targetSpeedStrafe = ((localVelocity.x * localAcceleration.x >= 0f) ? MathExt.CheckInRangeAndClampValue(localVelocity.x, maxStrafeSpeed, Range) : 0f);
             }
         }
 
