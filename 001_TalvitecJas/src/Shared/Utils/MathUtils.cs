@@ -52,7 +52,7 @@ namespace Talvitec.Jas.Shared.Utils
             }
 
             // Calculate the shortest intercept between the projectile and the target assuming linear path
-            var target = targetVelocity.magnitude / projectileSpeed;
+            var speedRatio = targetVelocity.magnitude / projectileSpeed;
             // The line above is r, the ratio of target speed to projectile speed. θ is the angle
             // between the separation and the target velocity, in radians for Mathf.Cos.
             var angle = Vector3.Angle(dirToTarget, targetVelocity) * Mathf.Deg2Rad;
@@ -60,12 +60,12 @@ namespace Talvitec.Jas.Shared.Utils
 
             // Law of cosines with the projectile covering d while the target covers r·d: (1 −
             // r²)d² + 2rD·cosθ·d − D² = 0, solved for the distance d.
-            var interceptParameter1 = solveQuadratic(1 - target * target, 2 * target * dirToTarget.magnitude * cosAngle,
+            var rootsCount = solveQuadratic(1 - speedRatio * speedRatio, 2 * speedRatio * dirToTarget.magnitude * cosAngle,
                 -(dirToTarget.magnitude * dirToTarget.magnitude), out var root1, out var root2);
 
             // Zero comes back only for an exactly zero discriminant. A negative one yields NaN
             // roots, which end in the NaN check below.
-            if (interceptParameter1 == 0)
+            if (rootsCount == 0)
             {
                 // No intercept
                 interceptPoint = Vector3.zero;
