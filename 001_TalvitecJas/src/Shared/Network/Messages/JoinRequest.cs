@@ -123,10 +123,10 @@ namespace Talvitec.Jas.Shared.Network.Messages
             {var temp = TeamId;
             // Mirrors the read side. Skipping the int when absent keeps the following fields
             // aligned.
-            if (temp.TryGet(out var v2))
+            if (temp.TryGet(out var teamId))
             {
                 writer.WriteBool(true);
-                writer.WriteInt(v2);
+                writer.WriteInt(teamId);
             }
             else
             {

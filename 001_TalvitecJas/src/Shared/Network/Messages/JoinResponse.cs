@@ -34,31 +34,31 @@ namespace Talvitec.Jas.Shared.Network.Messages
             var m = GetMessageFromPool();
             m._recycled = false;
             // Some(null) is kept as Some(null). A non-null value is deep-copied from its own pool.
-            if (!Error.TryGet(out var temp0))
+            if (!Error.TryGet(out var error))
             {
                 m.Error = Maybe<ErrorResponse>.None;
             }
             else
             {
-                ErrorResponse temp1 = null;
-                if (temp0 != null)
+                ErrorResponse errorClone = null;
+                if (error != null)
                 {
-                    temp1 = temp0.Clone();
+                    errorClone = error.Clone();
                 }
-                m.Error = Maybe<ErrorResponse>.Some(temp1);
+                m.Error = Maybe<ErrorResponse>.Some(errorClone);
             }
-            if (!Success.TryGet(out var temp2))
+            if (!Success.TryGet(out var success))
             {
                 m.Success = Maybe<SuccessJoinResponse>.None;
             }
             else
             {
-                SuccessJoinResponse temp3 = null;
-                if (temp2 != null)
+                SuccessJoinResponse successClone = null;
+                if (success != null)
                 {
-                    temp3 = temp2.Clone();
+                    successClone = success.Clone();
                 }
-                m.Success = Maybe<SuccessJoinResponse>.Some(temp3);
+                m.Success = Maybe<SuccessJoinResponse>.Some(successClone);
             }
             return m;
         }
@@ -71,15 +71,15 @@ namespace Talvitec.Jas.Shared.Network.Messages
             // this field. Error is always read before Success.
             if (reader.ReadBool())
             {
-                ErrorResponse temp0 = null;
-                if (temp0 == null)
+                ErrorResponse error = null;
+                if (error == null)
                 {
                     // Nested messages come from their own pools and are owned by this response
                     // until its Recycle.
-                    temp0 = ErrorResponse.Get();
+                    error = ErrorResponse.Get();
                 }
-                temp0.ReadFrom(reader);
-                temp = Maybe<ErrorResponse>.Some(temp0);
+                error.ReadFrom(reader);
+                temp = Maybe<ErrorResponse>.Some(error);
             }
             else
             {
@@ -89,13 +89,13 @@ namespace Talvitec.Jas.Shared.Network.Messages
             {Maybe<SuccessJoinResponse> temp;
             if (reader.ReadBool())
             {
-                SuccessJoinResponse temp1 = null;
-                if (temp1 == null)
+                SuccessJoinResponse success = null;
+                if (success == null)
                 {
-                    temp1 = SuccessJoinResponse.Get();
+                    success = SuccessJoinResponse.Get();
                 }
-                temp1.ReadFrom(reader);
-                temp = Maybe<SuccessJoinResponse>.Some(temp1);
+                success.ReadFrom(reader);
+                temp = Maybe<SuccessJoinResponse>.Some(success);
             }
             else
             {
@@ -107,21 +107,21 @@ namespace Talvitec.Jas.Shared.Network.Messages
         public void WriteTo(IDataWriter writer)
         {
             {var temp = Error;
-            if (temp.TryGet(out var v2))
+            if (temp.TryGet(out var error))
             {
                 writer.WriteBool(true);
-                // v2 must be non-null when present, since its WriteTo is called directly.
-                v2.WriteTo(writer);
+                // error must be non-null when present, since its WriteTo is called directly.
+                error.WriteTo(writer);
             }
             else
             {
                 writer.WriteBool(false);
             }}
             {var temp = Success;
-            if (temp.TryGet(out var v3))
+            if (temp.TryGet(out var success))
             {
                 writer.WriteBool(true);
-                v3.WriteTo(writer);
+                success.WriteTo(writer);
             }
             else
             {
@@ -140,23 +140,23 @@ namespace Talvitec.Jas.Shared.Network.Messages
             {Maybe<ErrorResponse> temp = Error;
             // The nested messages go back to their own pools before both fields become None, so a
             // pooled response starts empty.
-            if (temp.TryGet(out var v0))
+            if (temp.TryGet(out var error))
             {
-                if (v0 != null)
+                if (error != null)
                 {
-                    v0.Recycle();
-                    v0 = null;
+                    error.Recycle();
+                    error = null;
                 }
             }
             temp = Maybe<ErrorResponse>.None;
             Error = temp;}
             {Maybe<SuccessJoinResponse> temp = Success;
-            if (temp.TryGet(out var v1))
+            if (temp.TryGet(out var success))
             {
-                if (v1 != null)
+                if (success != null)
                 {
-                    v1.Recycle();
-                    v1 = null;
+                    success.Recycle();
+                    success = null;
                 }
             }
             temp = Maybe<SuccessJoinResponse>.None;
