@@ -49,13 +49,10 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs
 
             contexts.meta.SetReplicationManager(1u);
 
-            var executionPipeline = executionPipelineFactory.Invoke(contexts);
+            _executionPipeline = executionPipelineFactory.Invoke(contexts);
 
-            _executionPipeline = executionPipeline;
-
-            var _client = contexts.client;
             // This camera entity is bound to the local actor with empty zone tracking.
-            var camera = _client.CreateEntity();
+            var camera = contexts.client.CreateEntity();
             camera.AddActor(actorId);
             camera.AddZoneBeholder(new Dictionary<ZoneInstanceId, int>(), new HashSet<DamageZoneBeholderUnit>());
         }

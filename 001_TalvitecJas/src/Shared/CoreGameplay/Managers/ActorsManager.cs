@@ -43,9 +43,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Managers
             botEntity.AddBot(dropTeamName);
             botEntity.AddTeam(team);
 
-            var srvActor = botEntity.AsSrvActor(_contexts);
-
-            return srvActor;
+            return botEntity.AsSrvActor(_contexts);
         }
 
         /// <summary>
@@ -58,9 +56,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Managers
             playerServerEntity.AddSrvPlayerIdentity(playerId);
             playerServerEntity.AddTeam(team);
 
-            var actor = playerServerEntity.AsSrvActor(_contexts);
-
-            return actor;
+            return playerServerEntity.AsSrvActor(_contexts);
         }
 
         /// <summary>

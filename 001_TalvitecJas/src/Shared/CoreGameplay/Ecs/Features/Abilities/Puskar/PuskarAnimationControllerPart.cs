@@ -184,9 +184,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar
             // a uniform scale.
             _progressVfx = Mathf.MoveTowards(_progressVfx, target, deltaTime * speed);
 
-            var targetScale = Vector3.one * curve.Evaluate(_progressVfx);
-
-            _currentVfxTransform.localScale = targetScale;
+            _currentVfxTransform.localScale = Vector3.one * curve.Evaluate(_progressVfx);
 
             if (isActive) 
             {

@@ -43,7 +43,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Targeting
             var viewDistance = this.viewDistance.Value;
 
             // The resolved pivot is discarded; only the yes/no result is used.
-            var result = AiCheckLineOfSightUtils.CheckVisibility(
+            return AiCheckLineOfSightUtils.CheckVisibility(
                 contexts,
                 entity,
                 sightTransform,
@@ -51,7 +51,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.Targeting
                 viewDistance,
                 fov,
                 out var visibilityPivot);
-            return result;
         }
 
         private static bool IsTargetAlive(Contexts contexts, CcgEntityId entityId)

@@ -104,9 +104,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.SoundEnvironment
             }
 
             var vecProj = nVec * d;
-            var res = v1 + vecProj;
-
-            return res;
+            return v1 + vecProj;
         }
 
         private void OnDrawGizmos()
