@@ -456,9 +456,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Leaper
                 return;
             }
 
-            var maybeVfxName = vfxName;
             var e = _contexts.client.CreateEntity();
-            e.AddVfxRequest(maybeVfxName, position, direction, null);
+            e.AddVfxRequest(vfxName, position, direction, null);
         }
     }
 }
