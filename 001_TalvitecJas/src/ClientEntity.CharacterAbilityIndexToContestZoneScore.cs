@@ -25,13 +25,13 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // Remove for one component must all use the same slot. The getter casts whatever sits in that
     // slot, so a mismatched index reads another component or fails the cast. In Entitas,
     // GetComponent throws when the slot is empty, so check hasCharacterAbilityIndex first.
-    public CharacterAbilityIndex characterAbilityIndex { get { return (CharacterAbilityIndex)GetComponent(42); } }
-    public bool hasCharacterAbilityIndex { get { return HasComponent(42); } }
+    public CharacterAbilityIndex characterAbilityIndex { get { return (CharacterAbilityIndex)GetComponent(ClientComponentsLookup.CharacterAbilityIndex); } }
+    public bool hasCharacterAbilityIndex { get { return HasComponent(ClientComponentsLookup.CharacterAbilityIndex); } }
 
     // Entitas throws if the entity already has this component, so use Replace when it may be
     // present.
     public void AddCharacterAbilityIndex(System.Collections.Generic.IReadOnlyList<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newAbilities) {
-        var index = 42;
+        var index = ClientComponentsLookup.CharacterAbilityIndex;
         // CreateComponent can return a pooled instance that still holds values from its last use.
         // Every parameter is therefore written onto it before it is attached.
         var component = (CharacterAbilityIndex)CreateComponent(index, typeof(CharacterAbilityIndex));
@@ -44,7 +44,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // no reference to it after this call. Swapping in a new instance raises a replace event that
     // reactive systems see, which editing the old component's fields in place would not.
     public void ReplaceCharacterAbilityIndex(System.Collections.Generic.IReadOnlyList<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newAbilities) {
-        var index = 42;
+        var index = ClientComponentsLookup.CharacterAbilityIndex;
         var component = (CharacterAbilityIndex)CreateComponent(index, typeof(CharacterAbilityIndex));
         component.Abilities = newAbilities;
         ReplaceComponent(index, component);
@@ -53,16 +53,16 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // Entitas throws when removing a component the entity does not have, so guard with
     // hasCharacterAbilityIndex when unsure. The removed instance returns to the pool for slot 42.
     public void RemoveCharacterAbilityIndex() {
-        RemoveComponent(42);
+        RemoveComponent(ClientComponentsLookup.CharacterAbilityIndex);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent character { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent)GetComponent(6); } }
-    public bool hasCharacter { get { return HasComponent(6); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent character { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent)GetComponent(ClientComponentsLookup.Character); } }
+    public bool hasCharacter { get { return HasComponent(ClientComponentsLookup.Character); } }
 
     // Id, level and perk levels are set together. Replace needs all three again, because it builds
     // a new instance rather than patching the old one.
     public void AddCharacter(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newId, System.Int32 newLevel, System.Collections.Generic.IReadOnlyDictionary<System.Int32, System.Int32> newPerksLevels) {
-        var index = 6;
+        var index = ClientComponentsLookup.Character;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent));
         component.id = newId;
         component.level = newLevel;
@@ -73,7 +73,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // Passing the same id and level with new perk levels still replaces the whole component and
     // fires one replace event.
     public void ReplaceCharacter(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newId, System.Int32 newLevel, System.Collections.Generic.IReadOnlyDictionary<System.Int32, System.Int32> newPerksLevels) {
-        var index = 6;
+        var index = ClientComponentsLookup.Character;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent));
         component.id = newId;
         component.level = newLevel;
@@ -82,193 +82,193 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveCharacter() {
-        RemoveComponent(6);
+        RemoveComponent(ClientComponentsLookup.Character);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent characterSlotNumber { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent)GetComponent(7); } }
-    public bool hasCharacterSlotNumber { get { return HasComponent(7); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent characterSlotNumber { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent)GetComponent(ClientComponentsLookup.CharacterSlotNumber); } }
+    public bool hasCharacterSlotNumber { get { return HasComponent(ClientComponentsLookup.CharacterSlotNumber); } }
 
     // The slot number is unsigned, so a negative value cannot be passed without an explicit cast.
     public void AddCharacterSlotNumber(System.UInt32 newValue) {
-        var index = 7;
+        var index = ClientComponentsLookup.CharacterSlotNumber;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceCharacterSlotNumber(System.UInt32 newValue) {
-        var index = 7;
+        var index = ClientComponentsLookup.CharacterSlotNumber;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveCharacterSlotNumber() {
-        RemoveComponent(7);
+        RemoveComponent(ClientComponentsLookup.CharacterSlotNumber);
     }
 
-    public ClientCreateInfoComponent clientCreateInfo { get { return (ClientCreateInfoComponent)GetComponent(196); } }
-    public bool hasClientCreateInfo { get { return HasComponent(196); } }
+    public ClientCreateInfoComponent clientCreateInfo { get { return (ClientCreateInfoComponent)GetComponent(ClientComponentsLookup.ClientCreateInfo); } }
+    public bool hasClientCreateInfo { get { return HasComponent(ClientComponentsLookup.ClientCreateInfo); } }
 
     // The frame is unsigned, so zero is the lowest frame this can record.
     public void AddClientCreateInfo(System.UInt32 newFrame) {
-        var index = 196;
+        var index = ClientComponentsLookup.ClientCreateInfo;
         var component = (ClientCreateInfoComponent)CreateComponent(index, typeof(ClientCreateInfoComponent));
         component.frame = newFrame;
         AddComponent(index, component);
     }
 
     public void ReplaceClientCreateInfo(System.UInt32 newFrame) {
-        var index = 196;
+        var index = ClientComponentsLookup.ClientCreateInfo;
         var component = (ClientCreateInfoComponent)CreateComponent(index, typeof(ClientCreateInfoComponent));
         component.frame = newFrame;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientCreateInfo() {
-        RemoveComponent(196);
+        RemoveComponent(ClientComponentsLookup.ClientCreateInfo);
     }
 
-    public ClientExtrapolationComponent clientExtrapolation { get { return (ClientExtrapolationComponent)GetComponent(192); } }
-    public bool hasClientExtrapolation { get { return HasComponent(192); } }
+    public ClientExtrapolationComponent clientExtrapolation { get { return (ClientExtrapolationComponent)GetComponent(ClientComponentsLookup.ClientExtrapolation); } }
+    public bool hasClientExtrapolation { get { return HasComponent(ClientComponentsLookup.ClientExtrapolation); } }
 
     public void AddClientExtrapolation(System.Single newStartTime) {
-        var index = 192;
+        var index = ClientComponentsLookup.ClientExtrapolation;
         var component = (ClientExtrapolationComponent)CreateComponent(index, typeof(ClientExtrapolationComponent));
         component.startTime = newStartTime;
         AddComponent(index, component);
     }
 
     public void ReplaceClientExtrapolation(System.Single newStartTime) {
-        var index = 192;
+        var index = ClientComponentsLookup.ClientExtrapolation;
         var component = (ClientExtrapolationComponent)CreateComponent(index, typeof(ClientExtrapolationComponent));
         component.startTime = newStartTime;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientExtrapolation() {
-        RemoveComponent(192);
+        RemoveComponent(ClientComponentsLookup.ClientExtrapolation);
     }
 
-    public ClientGhostComponent clientGhost { get { return (ClientGhostComponent)GetComponent(193); } }
-    public bool hasClientGhost { get { return HasComponent(193); } }
+    public ClientGhostComponent clientGhost { get { return (ClientGhostComponent)GetComponent(ClientComponentsLookup.ClientGhost); } }
+    public bool hasClientGhost { get { return HasComponent(ClientComponentsLookup.ClientGhost); } }
 
     public void AddClientGhost(System.UInt32 newReplicationId) {
-        var index = 193;
+        var index = ClientComponentsLookup.ClientGhost;
         var component = (ClientGhostComponent)CreateComponent(index, typeof(ClientGhostComponent));
         component.replicationId = newReplicationId;
         AddComponent(index, component);
     }
 
     public void ReplaceClientGhost(System.UInt32 newReplicationId) {
-        var index = 193;
+        var index = ClientComponentsLookup.ClientGhost;
         var component = (ClientGhostComponent)CreateComponent(index, typeof(ClientGhostComponent));
         component.replicationId = newReplicationId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientGhost() {
-        RemoveComponent(193);
+        RemoveComponent(ClientComponentsLookup.ClientGhost);
     }
 
-    public ClientHankAbilityInitRequestComponent clientHankAbilityInitRequest { get { return (ClientHankAbilityInitRequestComponent)GetComponent(54); } }
-    public bool hasClientHankAbilityInitRequest { get { return HasComponent(54); } }
+    public ClientHankAbilityInitRequestComponent clientHankAbilityInitRequest { get { return (ClientHankAbilityInitRequestComponent)GetComponent(ClientComponentsLookup.ClientHankAbilityInitRequest); } }
+    public bool hasClientHankAbilityInitRequest { get { return HasComponent(ClientComponentsLookup.ClientHankAbilityInitRequest); } }
 
     // While a request of this kind is pending, adding a second one throws. Replace overwrites the
     // pending ability id instead, and Remove clears the request.
     public void AddClientHankAbilityInitRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 54;
+        var index = ClientComponentsLookup.ClientHankAbilityInitRequest;
         var component = (ClientHankAbilityInitRequestComponent)CreateComponent(index, typeof(ClientHankAbilityInitRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         AddComponent(index, component);
     }
 
     public void ReplaceClientHankAbilityInitRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 54;
+        var index = ClientComponentsLookup.ClientHankAbilityInitRequest;
         var component = (ClientHankAbilityInitRequestComponent)CreateComponent(index, typeof(ClientHankAbilityInitRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientHankAbilityInitRequest() {
-        RemoveComponent(54);
+        RemoveComponent(ClientComponentsLookup.ClientHankAbilityInitRequest);
     }
 
-    public ClientInterpolationComponent clientInterpolation { get { return (ClientInterpolationComponent)GetComponent(194); } }
-    public bool hasClientInterpolation { get { return HasComponent(194); } }
+    public ClientInterpolationComponent clientInterpolation { get { return (ClientInterpolationComponent)GetComponent(ClientComponentsLookup.ClientInterpolation); } }
+    public bool hasClientInterpolation { get { return HasComponent(ClientComponentsLookup.ClientInterpolation); } }
 
     // The interpolation map is keyed by component System.Type. Replacing it with the same
     // dictionary instance still builds a new component and raises a replace event.
     public void AddClientInterpolation(System.Collections.Generic.Dictionary<System.Type, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.ClientInterpolationKind> newComponents) {
-        var index = 194;
+        var index = ClientComponentsLookup.ClientInterpolation;
         var component = (ClientInterpolationComponent)CreateComponent(index, typeof(ClientInterpolationComponent));
         component.components = newComponents;
         AddComponent(index, component);
     }
 
     public void ReplaceClientInterpolation(System.Collections.Generic.Dictionary<System.Type, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.ClientInterpolationKind> newComponents) {
-        var index = 194;
+        var index = ClientComponentsLookup.ClientInterpolation;
         var component = (ClientInterpolationComponent)CreateComponent(index, typeof(ClientInterpolationComponent));
         component.components = newComponents;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientInterpolation() {
-        RemoveComponent(194);
+        RemoveComponent(ClientComponentsLookup.ClientInterpolation);
     }
 
-    public ClientInvisibilityAbilityRequestComponent clientInvisibilityAbilityRequest { get { return (ClientInvisibilityAbilityRequestComponent)GetComponent(58); } }
-    public bool hasClientInvisibilityAbilityRequest { get { return HasComponent(58); } }
+    public ClientInvisibilityAbilityRequestComponent clientInvisibilityAbilityRequest { get { return (ClientInvisibilityAbilityRequestComponent)GetComponent(ClientComponentsLookup.ClientInvisibilityAbilityRequest); } }
+    public bool hasClientInvisibilityAbilityRequest { get { return HasComponent(ClientComponentsLookup.ClientInvisibilityAbilityRequest); } }
 
     public void AddClientInvisibilityAbilityRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 58;
+        var index = ClientComponentsLookup.ClientInvisibilityAbilityRequest;
         var component = (ClientInvisibilityAbilityRequestComponent)CreateComponent(index, typeof(ClientInvisibilityAbilityRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         AddComponent(index, component);
     }
 
     public void ReplaceClientInvisibilityAbilityRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 58;
+        var index = ClientComponentsLookup.ClientInvisibilityAbilityRequest;
         var component = (ClientInvisibilityAbilityRequestComponent)CreateComponent(index, typeof(ClientInvisibilityAbilityRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientInvisibilityAbilityRequest() {
-        RemoveComponent(58);
+        RemoveComponent(ClientComponentsLookup.ClientInvisibilityAbilityRequest);
     }
 
-    public ClientLeaperInitAbilityRequestComponent clientLeaperInitAbilityRequest { get { return (ClientLeaperInitAbilityRequestComponent)GetComponent(61); } }
-    public bool hasClientLeaperInitAbilityRequest { get { return HasComponent(61); } }
+    public ClientLeaperInitAbilityRequestComponent clientLeaperInitAbilityRequest { get { return (ClientLeaperInitAbilityRequestComponent)GetComponent(ClientComponentsLookup.ClientLeaperInitAbilityRequest); } }
+    public bool hasClientLeaperInitAbilityRequest { get { return HasComponent(ClientComponentsLookup.ClientLeaperInitAbilityRequest); } }
 
     public void AddClientLeaperInitAbilityRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 61;
+        var index = ClientComponentsLookup.ClientLeaperInitAbilityRequest;
         var component = (ClientLeaperInitAbilityRequestComponent)CreateComponent(index, typeof(ClientLeaperInitAbilityRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         AddComponent(index, component);
     }
 
     public void ReplaceClientLeaperInitAbilityRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 61;
+        var index = ClientComponentsLookup.ClientLeaperInitAbilityRequest;
         var component = (ClientLeaperInitAbilityRequestComponent)CreateComponent(index, typeof(ClientLeaperInitAbilityRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientLeaperInitAbilityRequest() {
-        RemoveComponent(61);
+        RemoveComponent(ClientComponentsLookup.ClientLeaperInitAbilityRequest);
     }
 
     // This is a flag component: its presence alone is the value, so the getter is only a has-check
     // on slot 43.
     public bool isClientOnlyAbility {
-        get { return HasComponent(43); }
+        get { return HasComponent(ClientComponentsLookup.ClientOnlyAbility); }
         set {
             // Comparing with the current state first makes setting the same value twice do nothing
             // and raise no event. Without it, AddComponent would throw on a present flag and
             // RemoveComponent on an absent one.
             if (value != isClientOnlyAbility) {
-                var index = 43;
+                var index = ClientComponentsLookup.ClientOnlyAbility;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // A pooled instance for slot 43 is reused when one is available. Otherwise
@@ -285,34 +285,34 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
         }
     }
 
-    public ClientPuskarAbilitySpawnRequestComponent clientPuskarAbilitySpawnRequest { get { return (ClientPuskarAbilitySpawnRequestComponent)GetComponent(69); } }
-    public bool hasClientPuskarAbilitySpawnRequest { get { return HasComponent(69); } }
+    public ClientPuskarAbilitySpawnRequestComponent clientPuskarAbilitySpawnRequest { get { return (ClientPuskarAbilitySpawnRequestComponent)GetComponent(ClientComponentsLookup.ClientPuskarAbilitySpawnRequest); } }
+    public bool hasClientPuskarAbilitySpawnRequest { get { return HasComponent(ClientComponentsLookup.ClientPuskarAbilitySpawnRequest); } }
 
     public void AddClientPuskarAbilitySpawnRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 69;
+        var index = ClientComponentsLookup.ClientPuskarAbilitySpawnRequest;
         var component = (ClientPuskarAbilitySpawnRequestComponent)CreateComponent(index, typeof(ClientPuskarAbilitySpawnRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         AddComponent(index, component);
     }
 
     public void ReplaceClientPuskarAbilitySpawnRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 69;
+        var index = ClientComponentsLookup.ClientPuskarAbilitySpawnRequest;
         var component = (ClientPuskarAbilitySpawnRequestComponent)CreateComponent(index, typeof(ClientPuskarAbilitySpawnRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientPuskarAbilitySpawnRequest() {
-        RemoveComponent(69);
+        RemoveComponent(ClientComponentsLookup.ClientPuskarAbilitySpawnRequest);
     }
 
-    public ClientRemoteTimeComponent clientRemoteTime { get { return (ClientRemoteTimeComponent)GetComponent(195); } }
-    public bool hasClientRemoteTime { get { return HasComponent(195); } }
+    public ClientRemoteTimeComponent clientRemoteTime { get { return (ClientRemoteTimeComponent)GetComponent(ClientComponentsLookup.ClientRemoteTime); } }
+    public bool hasClientRemoteTime { get { return HasComponent(ClientComponentsLookup.ClientRemoteTime); } }
 
     // Frame, local time and server time are written as one set. Replace must supply all three even
     // when only one of them changed.
     public void AddClientRemoteTime(System.UInt32 newFrame, System.Single newTime, System.Single newServerTime) {
-        var index = 195;
+        var index = ClientComponentsLookup.ClientRemoteTime;
         var component = (ClientRemoteTimeComponent)CreateComponent(index, typeof(ClientRemoteTimeComponent));
         component.frame = newFrame;
         component.time = newTime;
@@ -321,7 +321,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceClientRemoteTime(System.UInt32 newFrame, System.Single newTime, System.Single newServerTime) {
-        var index = 195;
+        var index = ClientComponentsLookup.ClientRemoteTime;
         var component = (ClientRemoteTimeComponent)CreateComponent(index, typeof(ClientRemoteTimeComponent));
         component.frame = newFrame;
         component.time = newTime;
@@ -330,55 +330,55 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveClientRemoteTime() {
-        RemoveComponent(195);
+        RemoveComponent(ClientComponentsLookup.ClientRemoteTime);
     }
 
-    public ClientTransportModeInitAbilityRequestComponent clientTransportModeInitAbilityRequest { get { return (ClientTransportModeInitAbilityRequestComponent)GetComponent(82); } }
-    public bool hasClientTransportModeInitAbilityRequest { get { return HasComponent(82); } }
+    public ClientTransportModeInitAbilityRequestComponent clientTransportModeInitAbilityRequest { get { return (ClientTransportModeInitAbilityRequestComponent)GetComponent(ClientComponentsLookup.ClientTransportModeInitAbilityRequest); } }
+    public bool hasClientTransportModeInitAbilityRequest { get { return HasComponent(ClientComponentsLookup.ClientTransportModeInitAbilityRequest); } }
 
     public void AddClientTransportModeInitAbilityRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 82;
+        var index = ClientComponentsLookup.ClientTransportModeInitAbilityRequest;
         var component = (ClientTransportModeInitAbilityRequestComponent)CreateComponent(index, typeof(ClientTransportModeInitAbilityRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         AddComponent(index, component);
     }
 
     public void ReplaceClientTransportModeInitAbilityRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 82;
+        var index = ClientComponentsLookup.ClientTransportModeInitAbilityRequest;
         var component = (ClientTransportModeInitAbilityRequestComponent)CreateComponent(index, typeof(ClientTransportModeInitAbilityRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientTransportModeInitAbilityRequest() {
-        RemoveComponent(82);
+        RemoveComponent(ClientComponentsLookup.ClientTransportModeInitAbilityRequest);
     }
 
-    public ClientWeaponEventsComponent clientWeaponEvents { get { return (ClientWeaponEventsComponent)GetComponent(285); } }
-    public bool hasClientWeaponEvents { get { return HasComponent(285); } }
+    public ClientWeaponEventsComponent clientWeaponEvents { get { return (ClientWeaponEventsComponent)GetComponent(ClientComponentsLookup.ClientWeaponEvents); } }
+    public bool hasClientWeaponEvents { get { return HasComponent(ClientComponentsLookup.ClientWeaponEvents); } }
 
     // The handler is stored on the component as given. Replace builds a new component holding the
     // new handler.
     public void AddClientWeaponEvents(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.IWeaponEventsHandler newHandler) {
-        var index = 285;
+        var index = ClientComponentsLookup.ClientWeaponEvents;
         var component = (ClientWeaponEventsComponent)CreateComponent(index, typeof(ClientWeaponEventsComponent));
         component.handler = newHandler;
         AddComponent(index, component);
     }
 
     public void ReplaceClientWeaponEvents(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.IWeaponEventsHandler newHandler) {
-        var index = 285;
+        var index = ClientComponentsLookup.ClientWeaponEvents;
         var component = (ClientWeaponEventsComponent)CreateComponent(index, typeof(ClientWeaponEventsComponent));
         component.handler = newHandler;
         ReplaceComponent(index, component);
     }
 
     public void RemoveClientWeaponEvents() {
-        RemoveComponent(285);
+        RemoveComponent(ClientComponentsLookup.ClientWeaponEvents);
     }
 
     // Entitas throws when the entity has no score component, so check hasContestZoneScore before
     // reading.
-    public ContestZoneScoreComponent contestZoneScore { get { return (ContestZoneScoreComponent)GetComponent(138); } }
-    public bool hasContestZoneScore { get { return HasComponent(138); } }
+    public ContestZoneScoreComponent contestZoneScore { get { return (ContestZoneScoreComponent)GetComponent(ClientComponentsLookup.ContestZoneScore); } }
+    public bool hasContestZoneScore { get { return HasComponent(ClientComponentsLookup.ContestZoneScore); } }
 }

@@ -24,7 +24,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddTransferredTime(System.Single newSeconds)
     {
-        var index = 268;
+        var index = ClientComponentsLookup.TransferredTime;
         // CreateComponent either reuses an instance from this index's pool or constructs a new
         // one. A reused instance still carries whatever it held before, so every field must be
         // assigned before the component is attached.
@@ -41,7 +41,7 @@ public sealed partial class ClientEntity
     {
         // Index 268 must stay identical across the getter, has-check, Add, Replace and Remove for
         // this component. A mismatch would read or overwrite another component's slot.
-        var index = 268;
+        var index = ClientComponentsLookup.TransferredTime;
         var component = (TransferredTimeComponent)CreateComponent(index, typeof(TransferredTimeComponent));
         component.seconds = newSeconds;
         ReplaceComponent(index, component);
@@ -53,7 +53,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void RemoveTransferredTime()
     {
-        RemoveComponent(268);
+        RemoveComponent(ClientComponentsLookup.TransferredTime);
     }
 
     /// <summary>
@@ -61,8 +61,8 @@ public sealed partial class ClientEntity
     /// hasTransportModeAbility is true. The returned instance is pooled, so do not keep it after a
     /// Remove or Replace on index 83, because it may be handed to another entity.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent transportModeAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)GetComponent(83); } }
-    public bool hasTransportModeAbility { get { return HasComponent(83); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent transportModeAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)GetComponent(ClientComponentsLookup.TransportModeAbility); } }
+    public bool hasTransportModeAbility { get { return HasComponent(ClientComponentsLookup.TransportModeAbility); } }
 
     /// <summary>
     /// All three FloatField values are stored as given. Nothing here checks their range or
@@ -70,7 +70,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddTransportModeAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDamageReduction, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRadius)
     {
-        var index = 83;
+        var index = ClientComponentsLookup.TransportModeAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent));
         component.duration = newDuration;
         component.damageReduction = newDamageReduction;
@@ -82,7 +82,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceTransportModeAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDamageReduction, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRadius)
     {
-        var index = 83;
+        var index = ClientComponentsLookup.TransportModeAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent));
         component.duration = newDuration;
         component.damageReduction = newDamageReduction;
@@ -94,11 +94,11 @@ public sealed partial class ClientEntity
 
     public void RemoveTransportModeAbility()
     {
-        RemoveComponent(83);
+        RemoveComponent(ClientComponentsLookup.TransportModeAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent transportModeAbilityStopped { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent)GetComponent(84); } }
-    public bool hasTransportModeAbilityStopped { get { return HasComponent(84); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent transportModeAbilityStopped { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent)GetComponent(ClientComponentsLookup.TransportModeAbilityStopped); } }
+    public bool hasTransportModeAbilityStopped { get { return HasComponent(ClientComponentsLookup.TransportModeAbilityStopped); } }
 
     /// <summary>
     /// The activation number is a uint and is stored without any check. Comparing it against other
@@ -106,7 +106,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddTransportModeAbilityStopped(System.UInt32 newActivationNumber)
     {
-        var index = 84;
+        var index = ClientComponentsLookup.TransportModeAbilityStopped;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent));
         component.activationNumber = newActivationNumber;
         AddComponent(index, component);
@@ -114,7 +114,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceTransportModeAbilityStopped(System.UInt32 newActivationNumber)
     {
-        var index = 84;
+        var index = ClientComponentsLookup.TransportModeAbilityStopped;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityStoppedComponent));
         component.activationNumber = newActivationNumber;
         ReplaceComponent(index, component);
@@ -122,11 +122,11 @@ public sealed partial class ClientEntity
 
     public void RemoveTransportModeAbilityStopped()
     {
-        RemoveComponent(84);
+        RemoveComponent(ClientComponentsLookup.TransportModeAbilityStopped);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent travolatorZone { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent)GetComponent(269); } }
-    public bool hasTravolatorZone { get { return HasComponent(269); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent travolatorZone { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent)GetComponent(ClientComponentsLookup.TravolatorZone); } }
+    public bool hasTravolatorZone { get { return HasComponent(ClientComponentsLookup.TravolatorZone); } }
 
     /// <summary>
     /// The zone view reference is stored as is. A null argument is accepted, and the component then
@@ -134,7 +134,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddTravolatorZone(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZone newZoneView)
     {
-        var index = 269;
+        var index = ClientComponentsLookup.TravolatorZone;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent));
         component.zoneView = newZoneView;
         AddComponent(index, component);
@@ -142,7 +142,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceTravolatorZone(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZone newZoneView)
     {
-        var index = 269;
+        var index = ClientComponentsLookup.TravolatorZone;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone.TravolatorZoneComponent));
         component.zoneView = newZoneView;
         ReplaceComponent(index, component);
@@ -150,18 +150,18 @@ public sealed partial class ClientEntity
 
     public void RemoveTravolatorZone()
     {
-        RemoveComponent(269);
+        RemoveComponent(ClientComponentsLookup.TravolatorZone);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent turret { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)GetComponent(49); } }
-    public bool hasTurret { get { return HasComponent(49); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent turret { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)GetComponent(ClientComponentsLookup.Turret); } }
+    public bool hasTurret { get { return HasComponent(ClientComponentsLookup.Turret); } }
 
     /// <summary>
     /// The asset name is stored without any check, so null or an empty string is kept unchanged.
     /// </summary>
     public void AddTurret(System.String newAssetName)
     {
-        var index = 49;
+        var index = ClientComponentsLookup.Turret;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent));
         component.assetName = newAssetName;
         AddComponent(index, component);
@@ -169,7 +169,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceTurret(System.String newAssetName)
     {
-        var index = 49;
+        var index = ClientComponentsLookup.Turret;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent));
         component.assetName = newAssetName;
         ReplaceComponent(index, component);
@@ -177,11 +177,11 @@ public sealed partial class ClientEntity
 
     public void RemoveTurret()
     {
-        RemoveComponent(49);
+        RemoveComponent(ClientComponentsLookup.Turret);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent turretSpawner { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)GetComponent(50); } }
-    public bool hasTurretSpawner { get { return HasComponent(50); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent turretSpawner { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)GetComponent(ClientComponentsLookup.TurretSpawner); } }
+    public bool hasTurretSpawner { get { return HasComponent(ClientComponentsLookup.TurretSpawner); } }
 
     /// <summary>
     /// Both arrays are stored by reference, not copied. Later changes the caller makes to these
@@ -189,7 +189,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddTurretSpawner(System.String[] newWeapons, System.UInt32[] newDamages)
     {
-        var index = 50;
+        var index = ClientComponentsLookup.TurretSpawner;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent));
         component.weapons = newWeapons;
         component.damages = newDamages;
@@ -198,7 +198,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceTurretSpawner(System.String[] newWeapons, System.UInt32[] newDamages)
     {
-        var index = 50;
+        var index = ClientComponentsLookup.TurretSpawner;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent));
         component.weapons = newWeapons;
         component.damages = newDamages;
@@ -207,19 +207,19 @@ public sealed partial class ClientEntity
 
     public void RemoveTurretSpawner()
     {
-        RemoveComponent(50);
+        RemoveComponent(ClientComponentsLookup.TurretSpawner);
     }
 
     /// <summary>
     /// The component is stored at index 250. That this matches the literal in the index lines below
     /// is coincidence, not a rule.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField uintField { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField)GetComponent(250); } }
-    public bool hasUintField { get { return HasComponent(250); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField uintField { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField)GetComponent(ClientComponentsLookup.UintField); } }
+    public bool hasUintField { get { return HasComponent(ClientComponentsLookup.UintField); } }
 
     public void AddUintField(System.UInt32 newValue)
     {
-        var index = 250;
+        var index = ClientComponentsLookup.UintField;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField));
         component.value = newValue;
         AddComponent(index, component);
@@ -227,7 +227,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceUintField(System.UInt32 newValue)
     {
-        var index = 250;
+        var index = ClientComponentsLookup.UintField;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -235,15 +235,15 @@ public sealed partial class ClientEntity
 
     public void RemoveUintField()
     {
-        RemoveComponent(250);
+        RemoveComponent(ClientComponentsLookup.UintField);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent ultraShieldAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)GetComponent(85); } }
-    public bool hasUltraShieldAbility { get { return HasComponent(85); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent ultraShieldAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)GetComponent(ClientComponentsLookup.UltraShieldAbility); } }
+    public bool hasUltraShieldAbility { get { return HasComponent(ClientComponentsLookup.UltraShieldAbility); } }
 
     public void AddUltraShieldAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown)
     {
-        var index = 85;
+        var index = ClientComponentsLookup.UltraShieldAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -252,7 +252,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceUltraShieldAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown)
     {
-        var index = 85;
+        var index = ClientComponentsLookup.UltraShieldAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -261,18 +261,18 @@ public sealed partial class ClientEntity
 
     public void RemoveUltraShieldAbility()
     {
-        RemoveComponent(85);
+        RemoveComponent(ClientComponentsLookup.UltraShieldAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent ultraShieldClientSpawnRequest { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent)GetComponent(86); } }
-    public bool hasUltraShieldClientSpawnRequest { get { return HasComponent(86); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent ultraShieldClientSpawnRequest { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent)GetComponent(ClientComponentsLookup.UltraShieldClientSpawnRequest); } }
+    public bool hasUltraShieldClientSpawnRequest { get { return HasComponent(ClientComponentsLookup.UltraShieldClientSpawnRequest); } }
 
     /// <summary>
     /// The entity id is stored as given. Nothing here confirms that an entity with this id exists.
     /// </summary>
     public void AddUltraShieldClientSpawnRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId)
     {
-        var index = 86;
+        var index = ClientComponentsLookup.UltraShieldClientSpawnRequest;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         AddComponent(index, component);
@@ -280,7 +280,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceUltraShieldClientSpawnRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId)
     {
-        var index = 86;
+        var index = ClientComponentsLookup.UltraShieldClientSpawnRequest;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldClientSpawnRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         ReplaceComponent(index, component);
@@ -288,11 +288,11 @@ public sealed partial class ClientEntity
 
     public void RemoveUltraShieldClientSpawnRequest()
     {
-        RemoveComponent(86);
+        RemoveComponent(ClientComponentsLookup.UltraShieldClientSpawnRequest);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent unregisterSoundTimer { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent)GetComponent(263); } }
-    public bool hasUnregisterSoundTimer { get { return HasComponent(263); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent unregisterSoundTimer { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent)GetComponent(ClientComponentsLookup.UnregisterSoundTimer); } }
+    public bool hasUnregisterSoundTimer { get { return HasComponent(ClientComponentsLookup.UnregisterSoundTimer); } }
 
     /// <summary>
     /// The GameObject reference is kept as given and the timer value is not checked. A zero or
@@ -300,7 +300,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddUnregisterSoundTimer(System.Single newTimer, UnityEngine.GameObject newTarget)
     {
-        var index = 263;
+        var index = ClientComponentsLookup.UnregisterSoundTimer;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent));
         component.timer = newTimer;
         component.target = newTarget;
@@ -309,7 +309,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceUnregisterSoundTimer(System.Single newTimer, UnityEngine.GameObject newTarget)
     {
-        var index = 263;
+        var index = ClientComponentsLookup.UnregisterSoundTimer;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Sound.UnregisterSoundTimerComponent));
         component.timer = newTimer;
         component.target = newTarget;
@@ -318,7 +318,7 @@ public sealed partial class ClientEntity
 
     public void RemoveUnregisterSoundTimer()
     {
-        RemoveComponent(263);
+        RemoveComponent(ClientComponentsLookup.UnregisterSoundTimer);
     }
 
     /// <summary>
@@ -327,7 +327,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public bool isUseHealthRegenerationActivateBorder
     {
-        get { return HasComponent(34); }
+        get { return HasComponent(ClientComponentsLookup.UseHealthRegenerationActivateBorder); }
         set
         {
             // This guard keeps the setter idempotent. Without it, setting true twice would make
@@ -335,7 +335,7 @@ public sealed partial class ClientEntity
             // RemoveComponent throw on a missing component.
             if (value != isUseHealthRegenerationActivateBorder)
             {
-                var index = 34;
+                var index = ClientComponentsLookup.UseHealthRegenerationActivateBorder;
 
                 if (value)
                 {
@@ -360,8 +360,8 @@ public sealed partial class ClientEntity
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field vector2Field { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field)GetComponent(251); } }
-    public bool hasVector2Field { get { return HasComponent(251); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field vector2Field { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field)GetComponent(ClientComponentsLookup.Vector2Field); } }
+    public bool hasVector2Field { get { return HasComponent(ClientComponentsLookup.Vector2Field); } }
 
     /// <summary>
     /// The Vector2 is a value type and is copied into the component, so later changes to the
@@ -369,7 +369,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddVector2Field(UnityEngine.Vector2 newValue)
     {
-        var index = 251;
+        var index = ClientComponentsLookup.Vector2Field;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field));
         component.value = newValue;
         AddComponent(index, component);
@@ -377,7 +377,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceVector2Field(UnityEngine.Vector2 newValue)
     {
-        var index = 251;
+        var index = ClientComponentsLookup.Vector2Field;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector2Field));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -385,18 +385,18 @@ public sealed partial class ClientEntity
 
     public void RemoveVector2Field()
     {
-        RemoveComponent(251);
+        RemoveComponent(ClientComponentsLookup.Vector2Field);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field vector3Field { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field)GetComponent(252); } }
-    public bool hasVector3Field { get { return HasComponent(252); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field vector3Field { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field)GetComponent(ClientComponentsLookup.Vector3Field); } }
+    public bool hasVector3Field { get { return HasComponent(ClientComponentsLookup.Vector3Field); } }
 
     /// <summary>
     /// The Vector3 is copied by value into the component, the same as in AddVector2Field.
     /// </summary>
     public void AddVector3Field(UnityEngine.Vector3 newValue)
     {
-        var index = 252;
+        var index = ClientComponentsLookup.Vector3Field;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field));
         component.value = newValue;
         AddComponent(index, component);
@@ -404,7 +404,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceVector3Field(UnityEngine.Vector3 newValue)
     {
-        var index = 252;
+        var index = ClientComponentsLookup.Vector3Field;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -412,11 +412,11 @@ public sealed partial class ClientEntity
 
     public void RemoveVector3Field()
     {
-        RemoveComponent(252);
+        RemoveComponent(ClientComponentsLookup.Vector3Field);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent vehicleTargetSpeed { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent)GetComponent(270); } }
-    public bool hasVehicleTargetSpeed { get { return HasComponent(270); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent vehicleTargetSpeed { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent)GetComponent(ClientComponentsLookup.VehicleTargetSpeed); } }
+    public bool hasVehicleTargetSpeed { get { return HasComponent(ClientComponentsLookup.VehicleTargetSpeed); } }
 
     /// <summary>
     /// The target speed is stored without clamping, so negative or non-finite values reach the
@@ -424,7 +424,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddVehicleTargetSpeed(System.Single newValue)
     {
-        var index = 270;
+        var index = ClientComponentsLookup.VehicleTargetSpeed;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent));
         component.Value = newValue;
         AddComponent(index, component);
@@ -432,7 +432,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceVehicleTargetSpeed(System.Single newValue)
     {
-        var index = 270;
+        var index = ClientComponentsLookup.VehicleTargetSpeed;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleTargetSpeedComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
@@ -440,18 +440,18 @@ public sealed partial class ClientEntity
 
     public void RemoveVehicleTargetSpeed()
     {
-        RemoveComponent(270);
+        RemoveComponent(ClientComponentsLookup.VehicleTargetSpeed);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent vehicleWheelsSteerAngle { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent)GetComponent(271); } }
-    public bool hasVehicleWheelsSteerAngle { get { return HasComponent(271); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent vehicleWheelsSteerAngle { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent)GetComponent(ClientComponentsLookup.VehicleWheelsSteerAngle); } }
+    public bool hasVehicleWheelsSteerAngle { get { return HasComponent(ClientComponentsLookup.VehicleWheelsSteerAngle); } }
 
     /// <summary>
     /// The steer angle is stored as given. No unit conversion or limit is applied here.
     /// </summary>
     public void AddVehicleWheelsSteerAngle(System.Single newValue)
     {
-        var index = 271;
+        var index = ClientComponentsLookup.VehicleWheelsSteerAngle;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent));
         component.Value = newValue;
         AddComponent(index, component);
@@ -459,7 +459,7 @@ public sealed partial class ClientEntity
 
     public void ReplaceVehicleWheelsSteerAngle(System.Single newValue)
     {
-        var index = 271;
+        var index = ClientComponentsLookup.VehicleWheelsSteerAngle;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Vehicles.VehicleWheelsSteerAngleComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
@@ -467,11 +467,11 @@ public sealed partial class ClientEntity
 
     public void RemoveVehicleWheelsSteerAngle()
     {
-        RemoveComponent(271);
+        RemoveComponent(ClientComponentsLookup.VehicleWheelsSteerAngle);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent velocity { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent)GetComponent(224); } }
-    public bool hasVelocity { get { return HasComponent(224); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent velocity { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent)GetComponent(ClientComponentsLookup.Velocity); } }
+    public bool hasVelocity { get { return HasComponent(ClientComponentsLookup.Velocity); } }
 
     /// <summary>
     /// The velocity is copied by value. Reading it requires hasVelocity, because the getter throws
@@ -479,7 +479,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddVelocity(UnityEngine.Vector3 newValue)
     {
-        var index = 224;
+        var index = ClientComponentsLookup.Velocity;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -491,7 +491,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void ReplaceVelocity(UnityEngine.Vector3 newValue)
     {
-        var index = 224;
+        var index = ClientComponentsLookup.Velocity;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.VelocityComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -499,12 +499,12 @@ public sealed partial class ClientEntity
 
     public void RemoveVelocity()
     {
-        RemoveComponent(224);
+        RemoveComponent(ClientComponentsLookup.Velocity);
     }
 
     /// <summary>
     /// This getter throws when index 283 is absent, so check hasVfx first.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.VfxComponent vfx { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.VfxComponent)GetComponent(283); } }
-    public bool hasVfx { get { return HasComponent(283); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.VfxComponent vfx { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.VisualEffects.VfxComponent)GetComponent(ClientComponentsLookup.Vfx); } }
+    public bool hasVfx { get { return HasComponent(ClientComponentsLookup.Vfx); } }
 }

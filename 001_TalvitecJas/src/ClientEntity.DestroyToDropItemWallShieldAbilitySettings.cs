@@ -151,7 +151,7 @@ public sealed partial class ClientEntity :
     public void ReplaceDestroy(float newDelay) {
         // Index 198 is the Destroy slot on this entity. Add, Replace, Remove and reads must all
         // use the same number, or they touch another component's slot.
-        var index = 198;
+        var index = ClientComponentsLookup.Destroy;
         // CreateComponent can hand back a pooled instance that still holds a previous owner's
         // delay, so every field must be assigned before ReplaceComponent. A field added to
         // DestroyComponent has to be assigned here too.
@@ -164,17 +164,17 @@ public sealed partial class ClientEntity :
 
     public void RemoveDestroy() {
         // Throws when no component sits at index 198.
-        RemoveComponent(198);
+        RemoveComponent(ClientComponentsLookup.Destroy);
     }
 
     // Direction
-    public DirectionComponent direction { get { return (DirectionComponent) GetComponent(204); } }
+    public DirectionComponent direction { get { return (DirectionComponent) GetComponent(ClientComponentsLookup.Direction); } }
 
     // Check this before reading direction, since GetComponent throws when the slot is empty.
-    public bool hasDirection { get { return HasComponent(204); } }
+    public bool hasDirection { get { return HasComponent(ClientComponentsLookup.Direction); } }
 
     public void AddDirection(UnityEngine.Vector3 newValue) {
-        var index = 204;
+        var index = ClientComponentsLookup.Direction;
         var component = (DirectionComponent) CreateComponent(index, typeof(DirectionComponent));
         component.value = newValue;
         // AddComponent throws if a Direction component is already present. Use ReplaceDirection
@@ -183,7 +183,7 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDirection(UnityEngine.Vector3 newValue) {
-        var index = 204;
+        var index = ClientComponentsLookup.Direction;
         // The pooled instance may hold an old value, so value is always overwritten before it is
         // attached.
         var component = (DirectionComponent) CreateComponent(index, typeof(DirectionComponent));
@@ -193,18 +193,18 @@ public sealed partial class ClientEntity :
 
     public void RemoveDirection() {
         // Throws when the entity has no Direction component.
-        RemoveComponent(204);
+        RemoveComponent(ClientComponentsLookup.Direction);
     }
 
     // Disable
     public bool isDisable {
-        get { return HasComponent(10); }
+        get { return HasComponent(ClientComponentsLookup.Disable); }
         set {
             // This guard is required. Entitas throws when adding a component the entity already
             // has, or removing one it lacks, so setting the flag to its current value must do
             // nothing and raise no events.
             if (value != isDisable) {
-                var index = 10;
+                var index = ClientComponentsLookup.Disable;
                 if (value) {
                     // A flag component carries no data, so a pooled instance is reused when one
                     // exists. Otherwise the disableComponent instance is used instead of
@@ -227,10 +227,10 @@ public sealed partial class ClientEntity :
 
     // DisableRemoveViewWithParent
     public bool isDisableRemoveViewWithParent {
-        get { return HasComponent(8); }
+        get { return HasComponent(ClientComponentsLookup.DisableRemoveViewWithParent); }
         set {
             if (value != isDisableRemoveViewWithParent) {
-                var index = 8;
+                var index = ClientComponentsLookup.DisableRemoveViewWithParent;
                 if (value) {
                     // Same reuse rule as isDisable: a pooled instance is taken first, otherwise
                     // the shared disableRemoveViewWithParentComponent instance, with no fields
@@ -252,10 +252,10 @@ public sealed partial class ClientEntity :
 
     // DisabledWeapon
     public bool isDisabledWeapon {
-        get { return HasComponent(293); }
+        get { return HasComponent(ClientComponentsLookup.DisabledWeapon); }
         set {
             if (value != isDisabledWeapon) {
-                var index = 293;
+                var index = ClientComponentsLookup.DisabledWeapon;
                 if (value) {
                     // Same reuse rule as isDisable, using the pool at index 293.
                     var component = GetComponentPool(index).Count > 0
@@ -274,13 +274,13 @@ public sealed partial class ClientEntity :
     }
 
     // DistanceLifecycle
-    public DistanceLifecycleComponent distanceLifecycle { get { return (DistanceLifecycleComponent) GetComponent(199); } }
+    public DistanceLifecycleComponent distanceLifecycle { get { return (DistanceLifecycleComponent) GetComponent(ClientComponentsLookup.DistanceLifecycle); } }
 
     // Guard reads of distanceLifecycle with this, since GetComponent throws on an empty slot.
-    public bool hasDistanceLifecycle { get { return HasComponent(199); } }
+    public bool hasDistanceLifecycle { get { return HasComponent(ClientComponentsLookup.DistanceLifecycle); } }
 
     public void AddDistanceLifecycle(float newTrackedValue, float newMaxValue) {
-        var index = 199;
+        var index = ClientComponentsLookup.DistanceLifecycle;
         var component = (DistanceLifecycleComponent) CreateComponent(index, typeof(DistanceLifecycleComponent));
         // Both fields are written because a pooled instance keeps the values of its last owner.
         // Setting only one would leave a stale TrackedValue or MaxValue.
@@ -291,7 +291,7 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDistanceLifecycle(float newTrackedValue, float newMaxValue) {
-        var index = 199;
+        var index = ClientComponentsLookup.DistanceLifecycle;
         // Replace both values together. Reading the current component, editing it and replacing it
         // would hand back the same instance.
         var component = (DistanceLifecycleComponent) CreateComponent(index, typeof(DistanceLifecycleComponent));
@@ -301,16 +301,16 @@ public sealed partial class ClientEntity :
     }
 
     public void RemoveDistanceLifecycle() {
-        RemoveComponent(199);
+        RemoveComponent(ClientComponentsLookup.DistanceLifecycle);
     }
 
     // DotEffectOnDamageTrigger
-    public DotEffectOnDamageTriggerComponent dotEffectOnDamageTrigger { get { return (DotEffectOnDamageTriggerComponent) GetComponent(154); } }
+    public DotEffectOnDamageTriggerComponent dotEffectOnDamageTrigger { get { return (DotEffectOnDamageTriggerComponent) GetComponent(ClientComponentsLookup.DotEffectOnDamageTrigger); } }
 
-    public bool hasDotEffectOnDamageTrigger { get { return HasComponent(154); } }
+    public bool hasDotEffectOnDamageTrigger { get { return HasComponent(ClientComponentsLookup.DotEffectOnDamageTrigger); } }
 
     public void AddDotEffectOnDamageTrigger(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newDamageSourceId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.DamageKind newDamageMask) {
-        var index = 154;
+        var index = ClientComponentsLookup.DotEffectOnDamageTrigger;
         // damageSourceId and damageMask are both assigned, so no stale value from a pooled
         // instance survives.
         var component = (DotEffectOnDamageTriggerComponent) CreateComponent(index, typeof(DotEffectOnDamageTriggerComponent));
@@ -322,7 +322,7 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDotEffectOnDamageTrigger(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newDamageSourceId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.DamageKind newDamageMask) {
-        var index = 154;
+        var index = ClientComponentsLookup.DotEffectOnDamageTrigger;
         var component = (DotEffectOnDamageTriggerComponent) CreateComponent(index, typeof(DotEffectOnDamageTriggerComponent));
         component.damageSourceId = newDamageSourceId;
         component.damageMask = newDamageMask;
@@ -330,16 +330,16 @@ public sealed partial class ClientEntity :
     }
 
     public void RemoveDotEffectOnDamageTrigger() {
-        RemoveComponent(154);
+        RemoveComponent(ClientComponentsLookup.DotEffectOnDamageTrigger);
     }
 
     // DotEffectOnDamageTriggerDescription
-    public DotEffectOnDamageTriggerDescriptionComponent dotEffectOnDamageTriggerDescription { get { return (DotEffectOnDamageTriggerDescriptionComponent) GetComponent(155); } }
+    public DotEffectOnDamageTriggerDescriptionComponent dotEffectOnDamageTriggerDescription { get { return (DotEffectOnDamageTriggerDescriptionComponent) GetComponent(ClientComponentsLookup.DotEffectOnDamageTriggerDescription); } }
 
-    public bool hasDotEffectOnDamageTriggerDescription { get { return HasComponent(155); } }
+    public bool hasDotEffectOnDamageTriggerDescription { get { return HasComponent(ClientComponentsLookup.DotEffectOnDamageTriggerDescription); } }
 
     public void AddDotEffectOnDamageTriggerDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.DamageKind newDamageMask) {
-        var index = 155;
+        var index = ClientComponentsLookup.DotEffectOnDamageTriggerDescription;
         // The description slot (155) is separate from the trigger slot (154), so an entity can
         // hold either, both or neither.
         var component = (DotEffectOnDamageTriggerDescriptionComponent) CreateComponent(index, typeof(DotEffectOnDamageTriggerDescriptionComponent));
@@ -348,23 +348,23 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDotEffectOnDamageTriggerDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.DamageKind newDamageMask) {
-        var index = 155;
+        var index = ClientComponentsLookup.DotEffectOnDamageTriggerDescription;
         var component = (DotEffectOnDamageTriggerDescriptionComponent) CreateComponent(index, typeof(DotEffectOnDamageTriggerDescriptionComponent));
         component.damageMask = newDamageMask;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDotEffectOnDamageTriggerDescription() {
-        RemoveComponent(155);
+        RemoveComponent(ClientComponentsLookup.DotEffectOnDamageTriggerDescription);
     }
 
     // DotEffectSettings
-    public DotEffectSettingsComponent dotEffectSettings { get { return (DotEffectSettingsComponent) GetComponent(156); } }
+    public DotEffectSettingsComponent dotEffectSettings { get { return (DotEffectSettingsComponent) GetComponent(ClientComponentsLookup.DotEffectSettings); } }
 
-    public bool hasDotEffectSettings { get { return HasComponent(156); } }
+    public bool hasDotEffectSettings { get { return HasComponent(ClientComponentsLookup.DotEffectSettings); } }
 
     public void AddDotEffectSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots.DotEffectSettings newSettings) {
-        var index = 156;
+        var index = ClientComponentsLookup.DotEffectSettings;
         // Only the reference to the settings is stored.
         var component = (DotEffectSettingsComponent) CreateComponent(index, typeof(DotEffectSettingsComponent));
         component.settings = newSettings;
@@ -372,26 +372,26 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDotEffectSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots.DotEffectSettings newSettings) {
-        var index = 156;
+        var index = ClientComponentsLookup.DotEffectSettings;
         var component = (DotEffectSettingsComponent) CreateComponent(index, typeof(DotEffectSettingsComponent));
         component.settings = newSettings;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDotEffectSettings() {
-        RemoveComponent(156);
+        RemoveComponent(ClientComponentsLookup.DotEffectSettings);
     }
 
     // DropItemAbilityActivationParameters
-    public DropItemAbilityActivationParametersComponent dropItemAbilityActivationParameters { get { return (DropItemAbilityActivationParametersComponent) GetComponent(44); } }
+    public DropItemAbilityActivationParametersComponent dropItemAbilityActivationParameters { get { return (DropItemAbilityActivationParametersComponent) GetComponent(ClientComponentsLookup.DropItemAbilityActivationParameters); } }
 
-    public bool hasDropItemAbilityActivationParameters { get { return HasComponent(44); } }
+    public bool hasDropItemAbilityActivationParameters { get { return HasComponent(ClientComponentsLookup.DropItemAbilityActivationParameters); } }
 
     // All seven replication fields are assigned in parameter order. A field added to the component
     // needs a matching parameter and assignment in both Add and Replace, or pooled instances keep
     // old data.
     public void AddDropItemAbilityActivationParameters(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newCanBeAttackedByAlly, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 44;
+        var index = ClientComponentsLookup.DropItemAbilityActivationParameters;
         var component = (DropItemAbilityActivationParametersComponent) CreateComponent(index, typeof(DropItemAbilityActivationParametersComponent));
         component.assetName = newAssetName;
         component.hitPoints = newHitPoints;
@@ -405,7 +405,7 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDropItemAbilityActivationParameters(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newCanBeAttackedByAlly, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 44;
+        var index = ClientComponentsLookup.DropItemAbilityActivationParameters;
         // Same assignments as the Add variant. The two must stay in step, or Replace leaves a
         // field from a previous owner.
         var component = (DropItemAbilityActivationParametersComponent) CreateComponent(index, typeof(DropItemAbilityActivationParametersComponent));
@@ -420,16 +420,16 @@ public sealed partial class ClientEntity :
     }
 
     public void RemoveDropItemAbilityActivationParameters() {
-        RemoveComponent(44);
+        RemoveComponent(ClientComponentsLookup.DropItemAbilityActivationParameters);
     }
 
     // DropItem
-    public DropItemComponent dropItem { get { return (DropItemComponent) GetComponent(45); } }
+    public DropItemComponent dropItem { get { return (DropItemComponent) GetComponent(ClientComponentsLookup.DropItem); } }
 
-    public bool hasDropItem { get { return HasComponent(45); } }
+    public bool hasDropItem { get { return HasComponent(ClientComponentsLookup.DropItem); } }
 
     public void AddDropItem(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName) {
-        var index = 45;
+        var index = ClientComponentsLookup.DropItem;
         // The asset name is the only field, and it is overwritten on every reuse of a pooled
         // instance.
         var component = (DropItemComponent) CreateComponent(index, typeof(DropItemComponent));
@@ -438,23 +438,23 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDropItem(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName) {
-        var index = 45;
+        var index = ClientComponentsLookup.DropItem;
         var component = (DropItemComponent) CreateComponent(index, typeof(DropItemComponent));
         component.assetName = newAssetName;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDropItem() {
-        RemoveComponent(45);
+        RemoveComponent(ClientComponentsLookup.DropItem);
     }
 
     // DropItemSpawnPosition
-    public DropItemSpawnPositionComponent dropItemSpawnPosition { get { return (DropItemSpawnPositionComponent) GetComponent(46); } }
+    public DropItemSpawnPositionComponent dropItemSpawnPosition { get { return (DropItemSpawnPositionComponent) GetComponent(ClientComponentsLookup.DropItemSpawnPosition); } }
 
-    public bool hasDropItemSpawnPosition { get { return HasComponent(46); } }
+    public bool hasDropItemSpawnPosition { get { return HasComponent(ClientComponentsLookup.DropItemSpawnPosition); } }
 
     public void AddDropItemSpawnPosition(UnityEngine.Vector3 newPosition, UnityEngine.Vector3 newDirection) {
-        var index = 46;
+        var index = ClientComponentsLookup.DropItemSpawnPosition;
         // Position and direction are both set. A pooled instance would otherwise keep the last
         // spawn's values.
         var component = (DropItemSpawnPositionComponent) CreateComponent(index, typeof(DropItemSpawnPositionComponent));
@@ -464,7 +464,7 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDropItemSpawnPosition(UnityEngine.Vector3 newPosition, UnityEngine.Vector3 newDirection) {
-        var index = 46;
+        var index = ClientComponentsLookup.DropItemSpawnPosition;
         var component = (DropItemSpawnPositionComponent) CreateComponent(index, typeof(DropItemSpawnPositionComponent));
         component.position = newPosition;
         component.direction = newDirection;
@@ -472,16 +472,16 @@ public sealed partial class ClientEntity :
     }
 
     public void RemoveDropItemSpawnPosition() {
-        RemoveComponent(46);
+        RemoveComponent(ClientComponentsLookup.DropItemSpawnPosition);
     }
 
     // DropItemTurretAbilityActivationParameters
-    public DropItemTurretAbilityActivationParametersComponent dropItemTurretAbilityActivationParameters { get { return (DropItemTurretAbilityActivationParametersComponent) GetComponent(47); } }
+    public DropItemTurretAbilityActivationParametersComponent dropItemTurretAbilityActivationParameters { get { return (DropItemTurretAbilityActivationParametersComponent) GetComponent(ClientComponentsLookup.DropItemTurretAbilityActivationParameters); } }
 
-    public bool hasDropItemTurretAbilityActivationParameters { get { return HasComponent(47); } }
+    public bool hasDropItemTurretAbilityActivationParameters { get { return HasComponent(ClientComponentsLookup.DropItemTurretAbilityActivationParameters); } }
 
     public void AddDropItemTurretAbilityActivationParameters(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings newWeaponId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint newWeaponDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 47;
+        var index = ClientComponentsLookup.DropItemTurretAbilityActivationParameters;
         // Eight fields are assigned, including the weapon id and damage lists. Keep this list in
         // step with the Replace variant below.
         var component = (DropItemTurretAbilityActivationParametersComponent) CreateComponent(index, typeof(DropItemTurretAbilityActivationParametersComponent));
@@ -497,7 +497,7 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDropItemTurretAbilityActivationParameters(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings newWeaponId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint newWeaponDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 47;
+        var index = ClientComponentsLookup.DropItemTurretAbilityActivationParameters;
         // Mirrors the Add variant field for field. A field left out here would survive from the
         // pooled instance.
         var component = (DropItemTurretAbilityActivationParametersComponent) CreateComponent(index, typeof(DropItemTurretAbilityActivationParametersComponent));
@@ -513,18 +513,18 @@ public sealed partial class ClientEntity :
     }
 
     public void RemoveDropItemTurretAbilityActivationParameters() {
-        RemoveComponent(47);
+        RemoveComponent(ClientComponentsLookup.DropItemTurretAbilityActivationParameters);
     }
 
     // DropItemTurretAbilitySettings
-    public DropItemTurretAbilitySettingsComponent dropItemTurretAbilitySettings { get { return (DropItemTurretAbilitySettingsComponent) GetComponent(48); } }
+    public DropItemTurretAbilitySettingsComponent dropItemTurretAbilitySettings { get { return (DropItemTurretAbilitySettingsComponent) GetComponent(ClientComponentsLookup.DropItemTurretAbilitySettings); } }
 
-    public bool hasDropItemTurretAbilitySettings { get { return HasComponent(48); } }
+    public bool hasDropItemTurretAbilitySettings { get { return HasComponent(ClientComponentsLookup.DropItemTurretAbilitySettings); } }
 
     // The component holds the list passed in. Later changes made by the caller to that list are
     // visible through the component.
     public void AddDropItemTurretAbilitySettings(System.Collections.Generic.List<byte> newSettingsBuffer) {
-        var index = 48;
+        var index = ClientComponentsLookup.DropItemTurretAbilitySettings;
         // The turret settings use slot 48, and the wall shield settings below use slot 51. These
         // slots must not be confused.
         var component = (DropItemTurretAbilitySettingsComponent) CreateComponent(index, typeof(DropItemTurretAbilitySettingsComponent));
@@ -533,23 +533,23 @@ public sealed partial class ClientEntity :
     }
 
     public void ReplaceDropItemTurretAbilitySettings(System.Collections.Generic.List<byte> newSettingsBuffer) {
-        var index = 48;
+        var index = ClientComponentsLookup.DropItemTurretAbilitySettings;
         var component = (DropItemTurretAbilitySettingsComponent) CreateComponent(index, typeof(DropItemTurretAbilitySettingsComponent));
         component.settingsBuffer = newSettingsBuffer;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDropItemTurretAbilitySettings() {
-        RemoveComponent(48);
+        RemoveComponent(ClientComponentsLookup.DropItemTurretAbilitySettings);
     }
 
     // DropItemWallShieldAbilitySettings
-    public DropItemWallShieldAbilitySettingsComponent dropItemWallShieldAbilitySettings { get { return (DropItemWallShieldAbilitySettingsComponent) GetComponent(51); } }
+    public DropItemWallShieldAbilitySettingsComponent dropItemWallShieldAbilitySettings { get { return (DropItemWallShieldAbilitySettingsComponent) GetComponent(ClientComponentsLookup.DropItemWallShieldAbilitySettings); } }
 
-    public bool hasDropItemWallShieldAbilitySettings { get { return HasComponent(51); } }
+    public bool hasDropItemWallShieldAbilitySettings { get { return HasComponent(ClientComponentsLookup.DropItemWallShieldAbilitySettings); } }
 
     public void AddDropItemWallShieldAbilitySettings(System.Collections.Generic.List<byte> newSettingsBuffer) {
-        var index = 51;
+        var index = ClientComponentsLookup.DropItemWallShieldAbilitySettings;
         var component = (DropItemWallShieldAbilitySettingsComponent) CreateComponent(index, typeof(DropItemWallShieldAbilitySettingsComponent));
         component.settingsBuffer = newSettingsBuffer;
         // Throws if wall shield settings are already attached at index 51.

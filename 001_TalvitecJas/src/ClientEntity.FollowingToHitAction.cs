@@ -19,7 +19,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // component when it is absent and swaps it in when it is present. Either way the entity's
     // groups and reactive systems see the change, even when the new object equals the old one.
     public void ReplaceFollowing(UnityEngine.GameObject newFollowingObject) {
-        var index = 235;
+        var index = ClientComponentsLookup.Following;
         // CreateComponent may hand back an instance from the pool of index 235, left over from an
         // earlier removal. Every field therefore has to be assigned here, or stale data from that
         // earlier use would remain.
@@ -34,20 +34,20 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // presence first. The removed instance goes back to the pool and may be handed out again by a
     // later Add or Replace.
     public void RemoveFollowing() {
-        RemoveComponent(235);
+        RemoveComponent(ClientComponentsLookup.Following);
     }
 
     // GetComponent throws when the component is absent rather than returning null, so read
     // hasForward first. The index must be the same in the getter, has-check, Add, Replace and
     // Remove, and must match this component's slot in the context's component lookup.
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles.ForwardComponent forward { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles.ForwardComponent)GetComponent(236); } }
-    public bool hasForward { get { return HasComponent(236); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles.ForwardComponent forward { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles.ForwardComponent)GetComponent(ClientComponentsLookup.Forward); } }
+    public bool hasForward { get { return HasComponent(ClientComponentsLookup.Forward); } }
 
     // Add throws if a ForwardComponent is already present. Use ReplaceForward when the entity may
     // already have one. Vector3 is a struct, so the stored value is a copy and later changes to
     // the argument do not reach the component.
     public void AddForward(UnityEngine.Vector3 newForward) {
-        var index = 236;
+        var index = ClientComponentsLookup.Forward;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles.ForwardComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles.ForwardComponent));
         component.forward = newForward;
         AddComponent(index, component);
@@ -55,26 +55,26 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     // Unlike AddForward, this never throws because the component already exists.
     public void ReplaceForward(UnityEngine.Vector3 newForward) {
-        var index = 236;
+        var index = ClientComponentsLookup.Forward;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles.ForwardComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Projectiles.ForwardComponent));
         component.forward = newForward;
         ReplaceComponent(index, component);
     }
 
     public void RemoveForward() {
-        RemoveComponent(236);
+        RemoveComponent(ClientComponentsLookup.Forward);
     }
 
     // Flag property: presence of component 254 is the whole state, and the component carries no
     // data.
     public bool isFreeCameraStateRole {
-        get { return HasComponent(254); }
+        get { return HasComponent(ClientComponentsLookup.FreeCameraStateRole); }
         set {
             // The guard keeps the setter idempotent. Without it, setting true twice would make
             // AddComponent throw on a duplicate, and setting false on an entity without the flag
             // would make RemoveComponent throw. Setting the current value raises no events.
             if (value != isFreeCameraStateRole) {
-                var index = 254;
+                var index = ClientComponentsLookup.FreeCameraStateRole;
                 if (value) {
                     // Reuses a pooled instance when one was returned by an earlier removal.
                     var componentPool = GetComponentPool(index);
@@ -98,10 +98,10 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // Same flag pattern as isFreeCameraStateRole, for component 294. The equality guard is what
     // makes repeated true or false assignments harmless instead of throwing.
     public bool isFriendlyFire {
-        get { return HasComponent(294); }
+        get { return HasComponent(ClientComponentsLookup.FriendlyFire); }
         set {
             if (value != isFriendlyFire) {
-                var index = 294;
+                var index = ClientComponentsLookup.FriendlyFire;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     var component = componentPool.Count > 0
@@ -117,13 +117,13 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     // Throws when the entity has no game component; check hasGame before reading.
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent game { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent)GetComponent(175); } }
-    public bool hasGame { get { return HasComponent(175); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent game { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent)GetComponent(ClientComponentsLookup.Game); } }
+    public bool hasGame { get { return HasComponent(ClientComponentsLookup.Game); } }
 
     // All five values are written before AddComponent. Listeners fired by the add therefore see a
     // fully filled component, including both received flags, and never a half-initialised one.
     public void AddGame(Talvitec.Jas.Shared.Model.GameId newId, string newGameMode, string newMap, bool newMetaDataReceived, bool newInitialDataReceived) {
-        var index = 175;
+        var index = ClientComponentsLookup.Game;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent));
         component.id = newId;
         component.gameMode = newGameMode;
@@ -137,7 +137,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // component from the arguments, and any field left out would carry data from a pooled
     // instance.
     public void ReplaceGame(Talvitec.Jas.Shared.Model.GameId newId, string newGameMode, string newMap, bool newMetaDataReceived, bool newInitialDataReceived) {
-        var index = 175;
+        var index = ClientComponentsLookup.Game;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameComponent));
         component.id = newId;
         component.gameMode = newGameMode;
@@ -148,82 +148,82 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveGame() {
-        RemoveComponent(175);
+        RemoveComponent(ClientComponentsLookup.Game);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent gameState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent)GetComponent(176); } }
-    public bool hasGameState { get { return HasComponent(176); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent gameState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent)GetComponent(ClientComponentsLookup.GameState); } }
+    public bool hasGameState { get { return HasComponent(ClientComponentsLookup.GameState); } }
 
     public void AddGameState(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStates newState) {
-        var index = 176;
+        var index = ClientComponentsLookup.GameState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent));
         component.state = newState;
         AddComponent(index, component);
     }
 
     public void ReplaceGameState(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStates newState) {
-        var index = 176;
+        var index = ClientComponentsLookup.GameState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.GameStateComponent));
         component.state = newState;
         ReplaceComponent(index, component);
     }
 
     public void RemoveGameState() {
-        RemoveComponent(176);
+        RemoveComponent(ClientComponentsLookup.GameState);
     }
 
     // Throws when absent. The stored value is a plain float with no sign or range check in these
     // accessors.
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GravityComponent gravity { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GravityComponent)GetComponent(206); } }
-    public bool hasGravity { get { return HasComponent(206); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GravityComponent gravity { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GravityComponent)GetComponent(ClientComponentsLookup.Gravity); } }
+    public bool hasGravity { get { return HasComponent(ClientComponentsLookup.Gravity); } }
 
     public void AddGravity(float newValue) {
-        var index = 206;
+        var index = ClientComponentsLookup.Gravity;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GravityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GravityComponent));
         component.Value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceGravity(float newValue) {
-        var index = 206;
+        var index = ClientComponentsLookup.Gravity;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GravityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GravityComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveGravity() {
-        RemoveComponent(206);
+        RemoveComponent(ClientComponentsLookup.Gravity);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundCheckerComponent groundChecker { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundCheckerComponent)GetComponent(207); } }
-    public bool hasGroundChecker { get { return HasComponent(207); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundCheckerComponent groundChecker { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundCheckerComponent)GetComponent(ClientComponentsLookup.GroundChecker); } }
+    public bool hasGroundChecker { get { return HasComponent(ClientComponentsLookup.GroundChecker); } }
 
     public void AddGroundChecker(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.IGroundCheckBehaviour newBehaviour) {
-        var index = 207;
+        var index = ClientComponentsLookup.GroundChecker;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundCheckerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundCheckerComponent));
         component.behaviour = newBehaviour;
         AddComponent(index, component);
     }
 
     public void ReplaceGroundChecker(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.IGroundCheckBehaviour newBehaviour) {
-        var index = 207;
+        var index = ClientComponentsLookup.GroundChecker;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundCheckerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundCheckerComponent));
         component.behaviour = newBehaviour;
         ReplaceComponent(index, component);
     }
 
     public void RemoveGroundChecker() {
-        RemoveComponent(207);
+        RemoveComponent(ClientComponentsLookup.GroundChecker);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundedComponent grounded { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundedComponent)GetComponent(208); } }
-    public bool hasGrounded { get { return HasComponent(208); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundedComponent grounded { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundedComponent)GetComponent(ClientComponentsLookup.Grounded); } }
+    public bool hasGrounded { get { return HasComponent(ClientComponentsLookup.Grounded); } }
 
     // RaycastHit is a struct, so the hit is copied at this moment. A later raycast into the same
     // variable does not change the stored hit. The two distances are stored as given, with no
     // ordering or sign check between them.
     public void AddGrounded(float newCheckDistance, float newStickDistance, UnityEngine.RaycastHit newHit) {
-        var index = 208;
+        var index = ClientComponentsLookup.Grounded;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundedComponent));
         component.checkDistance = newCheckDistance;
         component.stickDistance = newStickDistance;
@@ -232,7 +232,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceGrounded(float newCheckDistance, float newStickDistance, UnityEngine.RaycastHit newHit) {
-        var index = 208;
+        var index = ClientComponentsLookup.Grounded;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.GroundedComponent));
         component.checkDistance = newCheckDistance;
         component.stickDistance = newStickDistance;
@@ -241,17 +241,17 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveGrounded() {
-        RemoveComponent(208);
+        RemoveComponent(ClientComponentsLookup.Grounded);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankAbilityComponent hankAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankAbilityComponent)GetComponent(55); } }
-    public bool hasHankAbility { get { return HasComponent(55); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankAbilityComponent hankAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankAbilityComponent)GetComponent(ClientComponentsLookup.HankAbility); } }
+    public bool hasHankAbility { get { return HasComponent(ClientComponentsLookup.HankAbility); } }
 
     // The arguments are the replication field wrappers FloatField and IntField, plus an entity id,
     // not raw numbers. The component stores them as passed. Add throws if the entity already has a
     // HankAbilityComponent.
     public void AddHankAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newStopTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newTemporaryHp, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpeedFactor, Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbsorberId) {
-        var index = 55;
+        var index = ClientComponentsLookup.HankAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -263,7 +263,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceHankAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newStopTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newTemporaryHp, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpeedFactor, Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbsorberId) {
-        var index = 55;
+        var index = ClientComponentsLookup.HankAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -275,42 +275,42 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveHankAbility() {
-        RemoveComponent(55);
+        RemoveComponent(ClientComponentsLookup.HankAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankPreparingStateComponent hankPreparingState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankPreparingStateComponent)GetComponent(56); } }
-    public bool hasHankPreparingState { get { return HasComponent(56); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankPreparingStateComponent hankPreparingState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankPreparingStateComponent)GetComponent(ClientComponentsLookup.HankPreparingState); } }
+    public bool hasHankPreparingState { get { return HasComponent(ClientComponentsLookup.HankPreparingState); } }
 
     // The delay is stored as given. Nothing here counts it down, checks its sign or removes the
     // component when it runs out.
     public void AddHankPreparingState(float newDelay) {
-        var index = 56;
+        var index = ClientComponentsLookup.HankPreparingState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankPreparingStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankPreparingStateComponent));
         component.delay = newDelay;
         AddComponent(index, component);
     }
 
     public void ReplaceHankPreparingState(float newDelay) {
-        var index = 56;
+        var index = ClientComponentsLookup.HankPreparingState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankPreparingStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank.HankPreparingStateComponent));
         component.delay = newDelay;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHankPreparingState() {
-        RemoveComponent(56);
+        RemoveComponent(ClientComponentsLookup.HankPreparingState);
     }
 
     // Index 13 is shared by the getter, the has-check and all three mutators below; they must stay
     // in step.
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HealthComponent health { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HealthComponent)GetComponent(13); } }
-    public bool hasHealth { get { return HasComponent(13); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HealthComponent health { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HealthComponent)GetComponent(ClientComponentsLookup.Health); } }
+    public bool hasHealth { get { return HasComponent(ClientComponentsLookup.Health); } }
 
     // Health is an unsigned integer, so it cannot hold a negative value. Subtracting more than the
     // current amount before calling this wraps around. For example, 10u - 15u gives 4294967291,
     // not -5, so callers must clamp at zero first.
     public void AddHealth(uint newValue) {
-        var index = 13;
+        var index = ClientComponentsLookup.Health;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HealthComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HealthComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -319,46 +319,46 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // Replacing health with the same number still counts as a change for reactive systems watching
     // this component.
     public void ReplaceHealth(uint newValue) {
-        var index = 13;
+        var index = ClientComponentsLookup.Health;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HealthComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HealthComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHealth() {
-        RemoveComponent(13);
+        RemoveComponent(ClientComponentsLookup.Health);
     }
 
     // Stored as an unsigned value with no check against health or the start border. Any ordering
     // between the borders is not enforced here.
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent healthRegenerationActivateBorder { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent)GetComponent(180); } }
-    public bool hasHealthRegenerationActivateBorder { get { return HasComponent(180); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent healthRegenerationActivateBorder { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent)GetComponent(ClientComponentsLookup.HealthRegenerationActivateBorder); } }
+    public bool hasHealthRegenerationActivateBorder { get { return HasComponent(ClientComponentsLookup.HealthRegenerationActivateBorder); } }
 
     public void AddHealthRegenerationActivateBorder(uint newValue) {
-        var index = 180;
+        var index = ClientComponentsLookup.HealthRegenerationActivateBorder;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceHealthRegenerationActivateBorder(uint newValue) {
-        var index = 180;
+        var index = ClientComponentsLookup.HealthRegenerationActivateBorder;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationActivateBorderComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHealthRegenerationActivateBorder() {
-        RemoveComponent(180);
+        RemoveComponent(ClientComponentsLookup.HealthRegenerationActivateBorder);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationComponent healthRegeneration { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationComponent)GetComponent(181); } }
-    public bool hasHealthRegeneration { get { return HasComponent(181); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationComponent healthRegeneration { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationComponent)GetComponent(ClientComponentsLookup.HealthRegeneration); } }
+    public bool hasHealthRegeneration { get { return HasComponent(ClientComponentsLookup.HealthRegeneration); } }
 
     // Both the amount and the tick time are replication field wrappers and are stored as passed,
     // without validation.
     public void AddHealthRegeneration(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHealth, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTickTime) {
-        var index = 181;
+        var index = ClientComponentsLookup.HealthRegeneration;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationComponent));
         component.health = newHealth;
         component.tickTime = newTickTime;
@@ -366,7 +366,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceHealthRegeneration(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHealth, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTickTime) {
-        var index = 181;
+        var index = ClientComponentsLookup.HealthRegeneration;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationComponent));
         component.health = newHealth;
         component.tickTime = newTickTime;
@@ -374,16 +374,16 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveHealthRegeneration() {
-        RemoveComponent(181);
+        RemoveComponent(ClientComponentsLookup.HealthRegeneration);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive.HealthRegenerationPassiveAbilityComponent healthRegenerationPassiveAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive.HealthRegenerationPassiveAbilityComponent)GetComponent(57); } }
-    public bool hasHealthRegenerationPassiveAbility { get { return HasComponent(57); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive.HealthRegenerationPassiveAbilityComponent healthRegenerationPassiveAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive.HealthRegenerationPassiveAbilityComponent)GetComponent(ClientComponentsLookup.HealthRegenerationPassiveAbility); } }
+    public bool hasHealthRegenerationPassiveAbility { get { return HasComponent(ClientComponentsLookup.HealthRegenerationPassiveAbility); } }
 
     // Three settings are kept together in one component, so replacing any one of them means
     // passing all three again.
     public void AddHealthRegenerationPassiveAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRegenerateTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerateHitPointsPerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerationSegments) {
-        var index = 57;
+        var index = ClientComponentsLookup.HealthRegenerationPassiveAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive.HealthRegenerationPassiveAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive.HealthRegenerationPassiveAbilityComponent));
         component.regenerateTickTime = newRegenerateTickTime;
         component.regenerateHitPointsPerTick = newRegenerateHitPointsPerTick;
@@ -392,7 +392,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceHealthRegenerationPassiveAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRegenerateTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerateHitPointsPerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerationSegments) {
-        var index = 57;
+        var index = ClientComponentsLookup.HealthRegenerationPassiveAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive.HealthRegenerationPassiveAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HealthRegenerationPassive.HealthRegenerationPassiveAbilityComponent));
         component.regenerateTickTime = newRegenerateTickTime;
         component.regenerateHitPointsPerTick = newRegenerateHitPointsPerTick;
@@ -401,32 +401,32 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveHealthRegenerationPassiveAbility() {
-        RemoveComponent(57);
+        RemoveComponent(ClientComponentsLookup.HealthRegenerationPassiveAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationStartBorderComponent healthRegenerationStartBorder { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationStartBorderComponent)GetComponent(182); } }
-    public bool hasHealthRegenerationStartBorder { get { return HasComponent(182); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationStartBorderComponent healthRegenerationStartBorder { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationStartBorderComponent)GetComponent(ClientComponentsLookup.HealthRegenerationStartBorder); } }
+    public bool hasHealthRegenerationStartBorder { get { return HasComponent(ClientComponentsLookup.HealthRegenerationStartBorder); } }
 
     public void AddHealthRegenerationStartBorder(uint newValue) {
-        var index = 182;
+        var index = ClientComponentsLookup.HealthRegenerationStartBorder;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationStartBorderComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationStartBorderComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceHealthRegenerationStartBorder(uint newValue) {
-        var index = 182;
+        var index = ClientComponentsLookup.HealthRegenerationStartBorder;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationStartBorderComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.HealthRegeneration.HealthRegenerationStartBorderComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHealthRegenerationStartBorder() {
-        RemoveComponent(182);
+        RemoveComponent(ClientComponentsLookup.HealthRegenerationStartBorder);
     }
 
     // Only read access is defined for the hit action here. The getter throws when the entity has
     // no component at index 184, so check hasHitAction first.
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits.HitActionComponent hitAction { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits.HitActionComponent)GetComponent(184); } }
-    public bool hasHitAction { get { return HasComponent(184); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits.HitActionComponent hitAction { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hits.HitActionComponent)GetComponent(ClientComponentsLookup.HitAction); } }
+    public bool hasHitAction { get { return HasComponent(ClientComponentsLookup.HitAction); } }
 }

@@ -17,7 +17,7 @@ using LifeTimeComponent = Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.Lif
 public sealed partial class ClientEntity {
 
     public void ReplaceItemSpawner(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newCanBeAttackedByAlly, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 52;
+        var index = ClientComponentsLookup.ItemSpawner;
         // CreateComponent can return a pooled instance that still holds the values of its previous
         // owner, so every field is assigned before ReplaceComponent; leaving one out would carry a
         // stale value onto this entity.
@@ -38,7 +38,7 @@ public sealed partial class ClientEntity {
     /// spawner is attached.
     /// </summary>
     public void RemoveItemSpawner() {
-        RemoveComponent(52);
+        RemoveComponent(ClientComponentsLookup.ItemSpawner);
     }
 
     /// <summary>
@@ -46,15 +46,15 @@ public sealed partial class ClientEntity {
     /// would read or remove another component type, and the cast here would then throw.
     /// GetComponent throws when the component is absent, so check hasJumpAbilityState first.
     /// </summary>
-    public JumpAbilityStateComponent jumpAbilityState { get { return (JumpAbilityStateComponent)GetComponent(60); } }
-    public bool hasJumpAbilityState { get { return HasComponent(60); } }
+    public JumpAbilityStateComponent jumpAbilityState { get { return (JumpAbilityStateComponent)GetComponent(ClientComponentsLookup.JumpAbilityState); } }
+    public bool hasJumpAbilityState { get { return HasComponent(ClientComponentsLookup.JumpAbilityState); } }
 
     /// <summary>
     /// AddComponent throws when index 60 is already present; use ReplaceJumpAbilityState when the
     /// entity may already carry it.
     /// </summary>
     public void AddJumpAbilityState(bool newIsCanJumpAgain, float newGravity, float newJumpSpeed, float newTimeInJump, float newFallGravityMul) {
-        var index = 60;
+        var index = ClientComponentsLookup.JumpAbilityState;
         var component = (JumpAbilityStateComponent)CreateComponent(index, typeof(JumpAbilityStateComponent));
         component.isCanJumpAgain = newIsCanJumpAgain;
         component.gravity = newGravity;
@@ -70,7 +70,7 @@ public sealed partial class ClientEntity {
     /// change under the caller.
     /// </summary>
     public void ReplaceJumpAbilityState(bool newIsCanJumpAgain, float newGravity, float newJumpSpeed, float newTimeInJump, float newFallGravityMul) {
-        var index = 60;
+        var index = ClientComponentsLookup.JumpAbilityState;
         var component = (JumpAbilityStateComponent)CreateComponent(index, typeof(JumpAbilityStateComponent));
         component.isCanJumpAgain = newIsCanJumpAgain;
         component.gravity = newGravity;
@@ -81,47 +81,47 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveJumpAbilityState() {
-        RemoveComponent(60);
+        RemoveComponent(ClientComponentsLookup.JumpAbilityState);
     }
 
     /// <summary>
     /// Same rules as the other accessors: read only after hasLastKnownServerState, and keep index
     /// 30 identical across all five members.
     /// </summary>
-    public LastKnownServerStateComponent lastKnownServerState { get { return (LastKnownServerStateComponent)GetComponent(30); } }
-    public bool hasLastKnownServerState { get { return HasComponent(30); } }
+    public LastKnownServerStateComponent lastKnownServerState { get { return (LastKnownServerStateComponent)GetComponent(ClientComponentsLookup.LastKnownServerState); } }
+    public bool hasLastKnownServerState { get { return HasComponent(ClientComponentsLookup.LastKnownServerState); } }
 
     /// <summary>
     /// Throws if index 30 is already present; ReplaceLastKnownServerState covers both the first
     /// write and later updates.
     /// </summary>
     public void AddLastKnownServerState(uint newValue) {
-        var index = 30;
+        var index = ClientComponentsLookup.LastKnownServerState;
         var component = (LastKnownServerStateComponent)CreateComponent(index, typeof(LastKnownServerStateComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceLastKnownServerState(uint newValue) {
-        var index = 30;
+        var index = ClientComponentsLookup.LastKnownServerState;
         var component = (LastKnownServerStateComponent)CreateComponent(index, typeof(LastKnownServerStateComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLastKnownServerState() {
-        RemoveComponent(30);
+        RemoveComponent(ClientComponentsLookup.LastKnownServerState);
     }
 
-    public LastPositionComponent lastPosition { get { return (LastPositionComponent)GetComponent(18); } }
-    public bool hasLastPosition { get { return HasComponent(18); } }
+    public LastPositionComponent lastPosition { get { return (LastPositionComponent)GetComponent(ClientComponentsLookup.LastPosition); } }
+    public bool hasLastPosition { get { return HasComponent(ClientComponentsLookup.LastPosition); } }
 
     /// <summary>
     /// Vector3 is a struct, so the stored value is a copy and later changes to the caller's vector
     /// do not reach the component.
     /// </summary>
     public void AddLastPosition(UnityEngine.Vector3 newValue) {
-        var index = 18;
+        var index = ClientComponentsLookup.LastPosition;
         var component = (LastPositionComponent)CreateComponent(index, typeof(LastPositionComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -132,25 +132,25 @@ public sealed partial class ClientEntity {
     /// frame produces an event per frame even when the position has not moved.
     /// </summary>
     public void ReplaceLastPosition(UnityEngine.Vector3 newValue) {
-        var index = 18;
+        var index = ClientComponentsLookup.LastPosition;
         var component = (LastPositionComponent)CreateComponent(index, typeof(LastPositionComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLastPosition() {
-        RemoveComponent(18);
+        RemoveComponent(ClientComponentsLookup.LastPosition);
     }
 
-    public LastSpawnedCharacterComponent lastSpawnedCharacter { get { return (LastSpawnedCharacterComponent)GetComponent(19); } }
-    public bool hasLastSpawnedCharacter { get { return HasComponent(19); } }
+    public LastSpawnedCharacterComponent lastSpawnedCharacter { get { return (LastSpawnedCharacterComponent)GetComponent(ClientComponentsLookup.LastSpawnedCharacter); } }
+    public bool hasLastSpawnedCharacter { get { return HasComponent(ClientComponentsLookup.LastSpawnedCharacter); } }
 
     /// <summary>
     /// Both ids are written together, so characterEntityId and characterMetaId always come from the
     /// same call.
     /// </summary>
     public void AddLastSpawnedCharacter(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newCharacterEntityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterMetaId) {
-        var index = 19;
+        var index = ClientComponentsLookup.LastSpawnedCharacter;
         var component = (LastSpawnedCharacterComponent)CreateComponent(index, typeof(LastSpawnedCharacterComponent));
         component.characterEntityId = newCharacterEntityId;
         component.characterMetaId = newCharacterMetaId;
@@ -162,7 +162,7 @@ public sealed partial class ClientEntity {
     /// and keep the other.
     /// </summary>
     public void ReplaceLastSpawnedCharacter(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newCharacterEntityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterMetaId) {
-        var index = 19;
+        var index = ClientComponentsLookup.LastSpawnedCharacter;
         var component = (LastSpawnedCharacterComponent)CreateComponent(index, typeof(LastSpawnedCharacterComponent));
         component.characterEntityId = newCharacterEntityId;
         component.characterMetaId = newCharacterMetaId;
@@ -170,18 +170,18 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveLastSpawnedCharacter() {
-        RemoveComponent(19);
+        RemoveComponent(ClientComponentsLookup.LastSpawnedCharacter);
     }
 
-    public LeaperAbilityComponent leaperAbility { get { return (LeaperAbilityComponent)GetComponent(62); } }
-    public bool hasLeaperAbility { get { return HasComponent(62); } }
+    public LeaperAbilityComponent leaperAbility { get { return (LeaperAbilityComponent)GetComponent(ClientComponentsLookup.LeaperAbility); } }
+    public bool hasLeaperAbility { get { return HasComponent(ClientComponentsLookup.LeaperAbility); } }
 
     /// <summary>
     /// AddComponent throws when index 62 is already present. Every one of the seventeen fields is
     /// assigned because a pooled instance may carry values from an earlier owner.
     /// </summary>
     public void AddLeaperAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDelayBeforeJump, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTurnSpeedBeforeJump, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newDisableAimToTarget, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newCollisionDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCollisionRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMinJumpHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMaxJumpHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newJumpDistance, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMinJumpDistance, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newJumpLateralSpeed, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newAoeDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newAoeRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newAoeIgnoreObstacles, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAoeVfx, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newBlockInputTimeAfterJump, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newCollisionDamageSourceId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newAoeDamageSourceId) {
-        var index = 62;
+        var index = ClientComponentsLookup.LeaperAbility;
         var component = (LeaperAbilityComponent)CreateComponent(index, typeof(LeaperAbilityComponent));
         component.delayBeforeJump = newDelayBeforeJump;
         component.turnSpeedBeforeJump = newTurnSpeedBeforeJump;
@@ -209,7 +209,7 @@ public sealed partial class ClientEntity {
     /// aoeDamageSourceId, so swapped arguments still compile.
     /// </summary>
     public void ReplaceLeaperAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDelayBeforeJump, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTurnSpeedBeforeJump, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newDisableAimToTarget, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newCollisionDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCollisionRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMinJumpHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMaxJumpHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newJumpDistance, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMinJumpDistance, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newJumpLateralSpeed, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newAoeDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newAoeRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newAoeIgnoreObstacles, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAoeVfx, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newBlockInputTimeAfterJump, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newCollisionDamageSourceId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newAoeDamageSourceId) {
-        var index = 62;
+        var index = ClientComponentsLookup.LeaperAbility;
         var component = (LeaperAbilityComponent)CreateComponent(index, typeof(LeaperAbilityComponent));
         component.delayBeforeJump = newDelayBeforeJump;
         component.turnSpeedBeforeJump = newTurnSpeedBeforeJump;
@@ -232,95 +232,95 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveLeaperAbility() {
-        RemoveComponent(62);
+        RemoveComponent(ClientComponentsLookup.LeaperAbility);
     }
 
-    public LeaperAbilityStoppedComponent leaperAbilityStopped { get { return (LeaperAbilityStoppedComponent)GetComponent(63); } }
-    public bool hasLeaperAbilityStopped { get { return HasComponent(63); } }
+    public LeaperAbilityStoppedComponent leaperAbilityStopped { get { return (LeaperAbilityStoppedComponent)GetComponent(ClientComponentsLookup.LeaperAbilityStopped); } }
+    public bool hasLeaperAbilityStopped { get { return HasComponent(ClientComponentsLookup.LeaperAbilityStopped); } }
 
     /// <summary>
     /// Add throws if index 63 is present; use ReplaceLeaperAbilityStopped to record a newer
     /// activationNumber.
     /// </summary>
     public void AddLeaperAbilityStopped(uint newActivationNumber) {
-        var index = 63;
+        var index = ClientComponentsLookup.LeaperAbilityStopped;
         var component = (LeaperAbilityStoppedComponent)CreateComponent(index, typeof(LeaperAbilityStoppedComponent));
         component.activationNumber = newActivationNumber;
         AddComponent(index, component);
     }
 
     public void ReplaceLeaperAbilityStopped(uint newActivationNumber) {
-        var index = 63;
+        var index = ClientComponentsLookup.LeaperAbilityStopped;
         var component = (LeaperAbilityStoppedComponent)CreateComponent(index, typeof(LeaperAbilityStoppedComponent));
         component.activationNumber = newActivationNumber;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLeaperAbilityStopped() {
-        RemoveComponent(63);
+        RemoveComponent(ClientComponentsLookup.LeaperAbilityStopped);
     }
 
-    public LeaperAimingStateComponent leaperAimingState { get { return (LeaperAimingStateComponent)GetComponent(64); } }
-    public bool hasLeaperAimingState { get { return HasComponent(64); } }
+    public LeaperAimingStateComponent leaperAimingState { get { return (LeaperAimingStateComponent)GetComponent(ClientComponentsLookup.LeaperAimingState); } }
+    public bool hasLeaperAimingState { get { return HasComponent(ClientComponentsLookup.LeaperAimingState); } }
 
     /// <summary>
     /// Throws if the aiming state at index 64 is already attached.
     /// </summary>
     public void AddLeaperAimingState(float newDelay) {
-        var index = 64;
+        var index = ClientComponentsLookup.LeaperAimingState;
         var component = (LeaperAimingStateComponent)CreateComponent(index, typeof(LeaperAimingStateComponent));
         component.delay = newDelay;
         AddComponent(index, component);
     }
 
     public void ReplaceLeaperAimingState(float newDelay) {
-        var index = 64;
+        var index = ClientComponentsLookup.LeaperAimingState;
         var component = (LeaperAimingStateComponent)CreateComponent(index, typeof(LeaperAimingStateComponent));
         component.delay = newDelay;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLeaperAimingState() {
-        RemoveComponent(64);
+        RemoveComponent(ClientComponentsLookup.LeaperAimingState);
     }
 
     /// <summary>
     /// Index 179 sits apart from the other leaper indices (62 to 66), so indices cannot be inferred
     /// from grouping by name; each one has to be copied exactly.
     /// </summary>
-    public LeaperGuidelineTargetComponent leaperGuidelineTarget { get { return (LeaperGuidelineTargetComponent)GetComponent(179); } }
-    public bool hasLeaperGuidelineTarget { get { return HasComponent(179); } }
+    public LeaperGuidelineTargetComponent leaperGuidelineTarget { get { return (LeaperGuidelineTargetComponent)GetComponent(ClientComponentsLookup.LeaperGuidelineTarget); } }
+    public bool hasLeaperGuidelineTarget { get { return HasComponent(ClientComponentsLookup.LeaperGuidelineTarget); } }
 
     /// <summary>
     /// Throws if index 179 is already present; ReplaceLeaperGuidelineTarget works in both cases.
     /// </summary>
     public void AddLeaperGuidelineTarget(UnityEngine.Vector3 newDestinationPosition) {
-        var index = 179;
+        var index = ClientComponentsLookup.LeaperGuidelineTarget;
         var component = (LeaperGuidelineTargetComponent)CreateComponent(index, typeof(LeaperGuidelineTargetComponent));
         component.destinationPosition = newDestinationPosition;
         AddComponent(index, component);
     }
 
     public void ReplaceLeaperGuidelineTarget(UnityEngine.Vector3 newDestinationPosition) {
-        var index = 179;
+        var index = ClientComponentsLookup.LeaperGuidelineTarget;
         var component = (LeaperGuidelineTargetComponent)CreateComponent(index, typeof(LeaperGuidelineTargetComponent));
         component.destinationPosition = newDestinationPosition;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLeaperGuidelineTarget() {
-        RemoveComponent(179);
+        RemoveComponent(ClientComponentsLookup.LeaperGuidelineTarget);
     }
 
-    public LeaperJumpStateComponent leaperJumpState { get { return (LeaperJumpStateComponent)GetComponent(65); } }
-    public bool hasLeaperJumpState { get { return HasComponent(65); } }
+    public LeaperJumpStateComponent leaperJumpState { get { return (LeaperJumpStateComponent)GetComponent(ClientComponentsLookup.LeaperJumpState); } }
+    public bool hasLeaperJumpState { get { return HasComponent(ClientComponentsLookup.LeaperJumpState); } }
 
     /// <summary>
     /// originalGravity and gravity are stored side by side, so both can be read back from this one
     /// component.
     /// </summary>
     public void AddLeaperJumpState(float newOriginalGravity, float newGravity, float newMoveDistance, UnityEngine.Vector3 newLastPosition) {
-        var index = 65;
+        var index = ClientComponentsLookup.LeaperJumpState;
         var component = (LeaperJumpStateComponent)CreateComponent(index, typeof(LeaperJumpStateComponent));
         component.originalGravity = newOriginalGravity;
         component.gravity = newGravity;
@@ -334,7 +334,7 @@ public sealed partial class ClientEntity {
     /// pass the current values of the other three.
     /// </summary>
     public void ReplaceLeaperJumpState(float newOriginalGravity, float newGravity, float newMoveDistance, UnityEngine.Vector3 newLastPosition) {
-        var index = 65;
+        var index = ClientComponentsLookup.LeaperJumpState;
         var component = (LeaperJumpStateComponent)CreateComponent(index, typeof(LeaperJumpStateComponent));
         component.originalGravity = newOriginalGravity;
         component.gravity = newGravity;
@@ -344,31 +344,31 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveLeaperJumpState() {
-        RemoveComponent(65);
+        RemoveComponent(ClientComponentsLookup.LeaperJumpState);
     }
 
-    public LeaperRemoteTrackComponent leaperRemoteTrack { get { return (LeaperRemoteTrackComponent)GetComponent(66); } }
-    public bool hasLeaperRemoteTrack { get { return HasComponent(66); } }
+    public LeaperRemoteTrackComponent leaperRemoteTrack { get { return (LeaperRemoteTrackComponent)GetComponent(ClientComponentsLookup.LeaperRemoteTrack); } }
+    public bool hasLeaperRemoteTrack { get { return HasComponent(ClientComponentsLookup.LeaperRemoteTrack); } }
 
     /// <summary>
     /// Throws if index 66 is already present.
     /// </summary>
     public void AddLeaperRemoteTrack(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PhysicsMoveBehaviourKind newLastMoveBehaviourKind) {
-        var index = 66;
+        var index = ClientComponentsLookup.LeaperRemoteTrack;
         var component = (LeaperRemoteTrackComponent)CreateComponent(index, typeof(LeaperRemoteTrackComponent));
         component.lastMoveBehaviourKind = newLastMoveBehaviourKind;
         AddComponent(index, component);
     }
 
     public void ReplaceLeaperRemoteTrack(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PhysicsMoveBehaviourKind newLastMoveBehaviourKind) {
-        var index = 66;
+        var index = ClientComponentsLookup.LeaperRemoteTrack;
         var component = (LeaperRemoteTrackComponent)CreateComponent(index, typeof(LeaperRemoteTrackComponent));
         component.lastMoveBehaviourKind = newLastMoveBehaviourKind;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLeaperRemoteTrack() {
-        RemoveComponent(66);
+        RemoveComponent(ClientComponentsLookup.LeaperRemoteTrack);
     }
 
     /// <summary>
@@ -376,13 +376,13 @@ public sealed partial class ClientEntity {
     /// and false into a remove instead of storing a value.
     /// </summary>
     public bool isLeaveGameRequest {
-        get { return HasComponent(331); }
+        get { return HasComponent(ClientComponentsLookup.LeaveGameRequest); }
         set {
             // The guard makes the setter idempotent. Entitas AddComponent throws when index 331 is
             // already present and RemoveComponent throws when it is absent, so setting true twice,
             // or false on an entity without the flag, would otherwise throw.
             if (value != isLeaveGameRequest) {
-                var index = 331;
+                var index = ClientComponentsLookup.LeaveGameRequest;
                 if (value) {
                     // A pooled instance is reused when the pool has one; with an empty pool the
                     // leaveGameRequestComponent instance is added instead of creating a new one.
@@ -402,14 +402,14 @@ public sealed partial class ClientEntity {
     /// <summary>
     /// GetComponent throws when index 265 is absent; check hasLifeTime first.
     /// </summary>
-    public LifeTimeComponent lifeTime { get { return (LifeTimeComponent)GetComponent(265); } }
-    public bool hasLifeTime { get { return HasComponent(265); } }
+    public LifeTimeComponent lifeTime { get { return (LifeTimeComponent)GetComponent(ClientComponentsLookup.LifeTime); } }
+    public bool hasLifeTime { get { return HasComponent(ClientComponentsLookup.LifeTime); } }
 
     /// <summary>
     /// AddComponent throws when a lifetime is already attached to this entity.
     /// </summary>
     public void AddLifeTime(float newValue) {
-        var index = 265;
+        var index = ClientComponentsLookup.LifeTime;
         var component = (LifeTimeComponent)CreateComponent(index, typeof(LifeTimeComponent));
         component.value = newValue;
         AddComponent(index, component);

@@ -19,7 +19,7 @@ using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta;
 public partial class ClientEntity
 {
     public void ReplaceLifeTime(float newValue) {
-        var index = 265;
+        var index = ClientComponentsLookup.LifeTime;
         // CreateComponent may return a pooled instance that still holds an earlier value, so every
         // field must be set before the component is attached. ReplaceComponent also adds when the
         // entity lacks the component, so no prior Add is needed.
@@ -30,18 +30,18 @@ public partial class ClientEntity
 
     public void RemoveLifeTime() {
          // Entitas throws when the entity has no component at this index.
-         RemoveComponent(265);
+         RemoveComponent(ClientComponentsLookup.LifeTime);
     }
     /// <summary>
     /// Throws when the component is absent, so check hasListOfFloat first. Index 242 has to be the
     /// same in all five members for this type; a different number would touch another component
     /// type and the cast would fail.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat listOfFloat { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat)GetComponent(242); } }
-    public bool hasListOfFloat { get { return HasComponent(242); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat listOfFloat { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat)GetComponent(ClientComponentsLookup.ListOfFloat); } }
+    public bool hasListOfFloat { get { return HasComponent(ClientComponentsLookup.ListOfFloat); } }
 
     public void AddListOfFloat(System.Collections.Generic.List<float> newList) {
-        var index = 242;
+        var index = ClientComponentsLookup.ListOfFloat;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat));
         // The list is stored by reference, not copied. Changing its contents later raises no
         // change event; call ReplaceListOfFloat so groups and reactive systems see the update. A
@@ -54,7 +54,7 @@ public partial class ClientEntity
     }
 
     public void ReplaceListOfFloat(System.Collections.Generic.List<float> newList) {
-        var index = 242;
+        var index = ClientComponentsLookup.ListOfFloat;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat));
         component.list = newList;
         // Replace puts a new component instance in place and returns the old one to the pool, so
@@ -64,13 +64,13 @@ public partial class ClientEntity
 
     public void RemoveListOfFloat() {
         // Throws if absent; check hasListOfFloat first when presence is uncertain.
-        RemoveComponent(242);
+        RemoveComponent(ClientComponentsLookup.ListOfFloat);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt listOfInt { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt)GetComponent(243); } }
-    public bool hasListOfInt { get { return HasComponent(243); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt listOfInt { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt)GetComponent(ClientComponentsLookup.ListOfInt); } }
+    public bool hasListOfInt { get { return HasComponent(ClientComponentsLookup.ListOfInt); } }
 
     public void AddListOfInt(System.Collections.Generic.List<int> newList) {
-        var index = 243;
+        var index = ClientComponentsLookup.ListOfInt;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt));
         // The caller's list is kept by reference, as with the float list; later edits to it raise
         // no event.
@@ -79,20 +79,20 @@ public partial class ClientEntity
     }
 
     public void ReplaceListOfInt(System.Collections.Generic.List<int> newList) {
-        var index = 243;
+        var index = ClientComponentsLookup.ListOfInt;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt));
         component.list = newList;
         ReplaceComponent(index, component);
     }
 
     public void RemoveListOfInt() {
-        RemoveComponent(243);
+        RemoveComponent(ClientComponentsLookup.ListOfInt);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings listOfStrings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings)GetComponent(244); } }
-    public bool hasListOfStrings { get { return HasComponent(244); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings listOfStrings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings)GetComponent(ClientComponentsLookup.ListOfStrings); } }
+    public bool hasListOfStrings { get { return HasComponent(ClientComponentsLookup.ListOfStrings); } }
 
     public void AddListOfStrings(System.Collections.Generic.List<string> newList) {
-        var index = 244;
+        var index = ClientComponentsLookup.ListOfStrings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings));
         // Strings are kept in the caller's list by reference; null entries are stored as given.
         component.list = newList;
@@ -100,20 +100,20 @@ public partial class ClientEntity
     }
 
     public void ReplaceListOfStrings(System.Collections.Generic.List<string> newList) {
-        var index = 244;
+        var index = ClientComponentsLookup.ListOfStrings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings));
         component.list = newList;
         ReplaceComponent(index, component);
     }
 
     public void RemoveListOfStrings() {
-        RemoveComponent(244);
+        RemoveComponent(ClientComponentsLookup.ListOfStrings);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint listOfUint { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint)GetComponent(245); } }
-    public bool hasListOfUint { get { return HasComponent(245); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint listOfUint { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint)GetComponent(ClientComponentsLookup.ListOfUint); } }
+    public bool hasListOfUint { get { return HasComponent(ClientComponentsLookup.ListOfUint); } }
 
     public void AddListOfUint(System.Collections.Generic.List<uint> newList) {
-        var index = 245;
+        var index = ClientComponentsLookup.ListOfUint;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint));
         // Same reference rule as the other list components: edit, then Replace, to publish
         // changes.
@@ -122,14 +122,14 @@ public partial class ClientEntity
     }
 
     public void ReplaceListOfUint(System.Collections.Generic.List<uint> newList) {
-        var index = 245;
+        var index = ClientComponentsLookup.ListOfUint;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint));
         component.list = newList;
         ReplaceComponent(index, component);
     }
 
     public void RemoveListOfUint() {
-        RemoveComponent(245);
+        RemoveComponent(ClientComponentsLookup.ListOfUint);
     }
 
     /// <summary>
@@ -138,10 +138,10 @@ public partial class ClientEntity
     /// throws when adding a component that is already present or removing one that is absent.
     /// </summary>
     public bool isLocalControl {
-        get { return HasComponent(140); }
+        get { return HasComponent(ClientComponentsLookup.LocalControl); }
         set {
             if (value != isLocalControl) {
-                var index = 140;
+                var index = ClientComponentsLookup.LocalControl;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // Reuses a pooled instance when the pool has one, otherwise attaches
@@ -162,11 +162,11 @@ public partial class ClientEntity
     /// <summary>
     /// Throws when absent; check hasLocalPlayer first.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent localPlayer { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent)GetComponent(20); } }
-    public bool hasLocalPlayer { get { return HasComponent(20); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent localPlayer { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent)GetComponent(ClientComponentsLookup.LocalPlayer); } }
+    public bool hasLocalPlayer { get { return HasComponent(ClientComponentsLookup.LocalPlayer); } }
 
     public void AddLocalPlayer(Talvitec.Jas.Shared.CoreGameplay.CcgActorId newId) {
-        var index = 20;
+        var index = ClientComponentsLookup.LocalPlayer;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent));
         // Set before AddComponent so systems reacting to the add already see the id.
         component.Id = newId;
@@ -174,14 +174,14 @@ public partial class ClientEntity
     }
 
     public void ReplaceLocalPlayer(Talvitec.Jas.Shared.CoreGameplay.CcgActorId newId) {
-        var index = 20;
+        var index = ClientComponentsLookup.LocalPlayer;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.LocalPlayerComponent));
         component.Id = newId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLocalPlayer() {
-        RemoveComponent(20);
+        RemoveComponent(ClientComponentsLookup.LocalPlayer);
     }
 
     /// <summary>
@@ -189,10 +189,10 @@ public partial class ClientEntity
     /// presence of index 113 is the whole state.
     /// </summary>
     public bool isManualTargetLock {
-        get { return HasComponent(113); }
+        get { return HasComponent(ClientComponentsLookup.ManualTargetLock); }
         set {
             if (value != isManualTargetLock) {
-                var index = 113;
+                var index = ClientComponentsLookup.ManualTargetLock;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // Reuses a pooled instance when the pool has one, otherwise attaches
@@ -208,15 +208,15 @@ public partial class ClientEntity
             }
         }
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaterialFloatComponent materialFloat { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaterialFloatComponent)GetComponent(21); } }
-    public bool hasMaterialFloat { get { return HasComponent(21); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaterialFloatComponent materialFloat { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaterialFloatComponent)GetComponent(ClientComponentsLookup.MaterialFloat); } }
+    public bool hasMaterialFloat { get { return HasComponent(ClientComponentsLookup.MaterialFloat); } }
 
     /// <summary>
     /// All seven fields are assigned on every call because a pooled instance could still carry the
     /// previous animation's material, property id, range, times and delegate.
     /// </summary>
     public void AddMaterialFloat(UnityEngine.Material newMaterial, int newIdProperty, float newFrom, float newTo, float newTime, float newCurrentTime, System.Func<float,float> newFunc) {
-        var index = 21;
+        var index = ClientComponentsLookup.MaterialFloat;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaterialFloatComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaterialFloatComponent));
         // Unity objects are held by reference. Once the material is destroyed, Unity's overloaded
         // equality makes this field compare equal to null even though the component is still
@@ -237,7 +237,7 @@ public partial class ClientEntity
     /// Takes the full argument set; changing one value still means passing all the others again.
     /// </summary>
     public void ReplaceMaterialFloat(UnityEngine.Material newMaterial, int newIdProperty, float newFrom, float newTo, float newTime, float newCurrentTime, System.Func<float,float> newFunc) {
-        var index = 21;
+        var index = ClientComponentsLookup.MaterialFloat;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaterialFloatComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaterialFloatComponent));
         component.material = newMaterial;
         component.idProperty = newIdProperty;
@@ -250,13 +250,13 @@ public partial class ClientEntity
     }
 
     public void RemoveMaterialFloat() {
-        RemoveComponent(21);
+        RemoveComponent(ClientComponentsLookup.MaterialFloat);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaxHealthComponent maxHealth { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaxHealthComponent)GetComponent(22); } }
-    public bool hasMaxHealth { get { return HasComponent(22); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaxHealthComponent maxHealth { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaxHealthComponent)GetComponent(ClientComponentsLookup.MaxHealth); } }
+    public bool hasMaxHealth { get { return HasComponent(ClientComponentsLookup.MaxHealth); } }
 
     public void AddMaxHealth(uint newValue) {
-        var index = 22;
+        var index = ClientComponentsLookup.MaxHealth;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaxHealthComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaxHealthComponent));
         // Unsigned, so negative values cannot be stored; a cast from a negative int wraps to a
         // large value.
@@ -265,20 +265,20 @@ public partial class ClientEntity
     }
 
     public void ReplaceMaxHealth(uint newValue) {
-        var index = 22;
+        var index = ClientComponentsLookup.MaxHealth;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaxHealthComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.MaxHealthComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMaxHealth() {
-        RemoveComponent(22);
+        RemoveComponent(ClientComponentsLookup.MaxHealth);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxLateralSpeedComponent maxLateralSpeed { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxLateralSpeedComponent)GetComponent(209); } }
-    public bool hasMaxLateralSpeed { get { return HasComponent(209); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxLateralSpeedComponent maxLateralSpeed { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxLateralSpeedComponent)GetComponent(ClientComponentsLookup.MaxLateralSpeed); } }
+    public bool hasMaxLateralSpeed { get { return HasComponent(ClientComponentsLookup.MaxLateralSpeed); } }
 
     public void AddMaxLateralSpeed(float newValue) {
-        var index = 209;
+        var index = ClientComponentsLookup.MaxLateralSpeed;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxLateralSpeedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxLateralSpeedComponent));
         // This component's field is Value with a capital V, unlike value on most others here.
         component.Value = newValue;
@@ -286,40 +286,40 @@ public partial class ClientEntity
     }
 
     public void ReplaceMaxLateralSpeed(float newValue) {
-        var index = 209;
+        var index = ClientComponentsLookup.MaxLateralSpeed;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxLateralSpeedComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxLateralSpeedComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMaxLateralSpeed() {
-        RemoveComponent(209);
+        RemoveComponent(ClientComponentsLookup.MaxLateralSpeed);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxPredictionTimeComponent maxPredictionTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxPredictionTimeComponent)GetComponent(210); } }
-    public bool hasMaxPredictionTime { get { return HasComponent(210); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxPredictionTimeComponent maxPredictionTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxPredictionTimeComponent)GetComponent(ClientComponentsLookup.MaxPredictionTime); } }
+    public bool hasMaxPredictionTime { get { return HasComponent(ClientComponentsLookup.MaxPredictionTime); } }
 
     public void AddMaxPredictionTime(float newValue) {
-        var index = 210;
+        var index = ClientComponentsLookup.MaxPredictionTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxPredictionTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxPredictionTimeComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceMaxPredictionTime(float newValue) {
-        var index = 210;
+        var index = ClientComponentsLookup.MaxPredictionTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxPredictionTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.MaxPredictionTimeComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMaxPredictionTime() {
-        RemoveComponent(210);
+        RemoveComponent(ClientComponentsLookup.MaxPredictionTime);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent metaPartOf { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent)GetComponent(200); } }
-    public bool hasMetaPartOf { get { return HasComponent(200); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent metaPartOf { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent)GetComponent(ClientComponentsLookup.MetaPartOf); } }
+    public bool hasMetaPartOf { get { return HasComponent(ClientComponentsLookup.MetaPartOf); } }
 
     public void AddMetaPartOf(string newParentMetaId) {
-        var index = 200;
+        var index = ClientComponentsLookup.MetaPartOf;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent));
         // The id string is stored as given; null or empty is not rejected here.
         component.parentMetaId = newParentMetaId;
@@ -327,64 +327,64 @@ public partial class ClientEntity
     }
 
     public void ReplaceMetaPartOf(string newParentMetaId) {
-        var index = 200;
+        var index = ClientComponentsLookup.MetaPartOf;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent));
         component.parentMetaId = newParentMetaId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMetaPartOf() {
-        RemoveComponent(200);
+        RemoveComponent(ClientComponentsLookup.MetaPartOf);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent metaSourceLink { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent)GetComponent(201); } }
-    public bool hasMetaSourceLink { get { return HasComponent(201); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent metaSourceLink { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent)GetComponent(ClientComponentsLookup.MetaSourceLink); } }
+    public bool hasMetaSourceLink { get { return HasComponent(ClientComponentsLookup.MetaSourceLink); } }
 
     public void AddMetaSourceLink(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLink newLink) {
-        var index = 201;
+        var index = ClientComponentsLookup.MetaSourceLink;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent));
         component.link = newLink;
         AddComponent(index, component);
     }
 
     public void ReplaceMetaSourceLink(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLink newLink) {
-        var index = 201;
+        var index = ClientComponentsLookup.MetaSourceLink;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent));
         component.link = newLink;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMetaSourceLink() {
-        RemoveComponent(201);
+        RemoveComponent(ClientComponentsLookup.MetaSourceLink);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attachments.MountPointComponent mountPoint { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attachments.MountPointComponent)GetComponent(117); } }
-    public bool hasMountPoint { get { return HasComponent(117); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attachments.MountPointComponent mountPoint { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attachments.MountPointComponent)GetComponent(ClientComponentsLookup.MountPoint); } }
+    public bool hasMountPoint { get { return HasComponent(ClientComponentsLookup.MountPoint); } }
 
     /// <summary>
     /// Same Unity rule as the material: a destroyed pivot compares equal to null while the
     /// component is still attached, so test it before use.
     /// </summary>
     public void AddMountPoint(UnityEngine.Transform newPivot) {
-        var index = 117;
+        var index = ClientComponentsLookup.MountPoint;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attachments.MountPointComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attachments.MountPointComponent));
         component.pivot = newPivot;
         AddComponent(index, component);
     }
 
     public void ReplaceMountPoint(UnityEngine.Transform newPivot) {
-        var index = 117;
+        var index = ClientComponentsLookup.MountPoint;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attachments.MountPointComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Attachments.MountPointComponent));
         component.pivot = newPivot;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMountPoint() {
-        RemoveComponent(117);
+        RemoveComponent(ClientComponentsLookup.MountPoint);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy.MountRequestComponent mountRequest { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy.MountRequestComponent)GetComponent(183); } }
-    public bool hasMountRequest { get { return HasComponent(183); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy.MountRequestComponent mountRequest { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy.MountRequestComponent)GetComponent(ClientComponentsLookup.MountRequest); } }
+    public bool hasMountRequest { get { return HasComponent(ClientComponentsLookup.MountRequest); } }
 
     public void AddMountRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newRootEntityId, Talvitec.Jas.Shared.Hierarchy.HierarchyId newNodeId, Talvitec.Jas.Shared.Hierarchy.HierarchyNodeTag newNodeTag) {
-        var index = 183;
+        var index = ClientComponentsLookup.MountRequest;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy.MountRequestComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy.MountRequestComponent));
         // All three fields are set before the add so a system handling the request reads a
         // complete target.
@@ -395,7 +395,7 @@ public partial class ClientEntity
     }
 
     public void ReplaceMountRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newRootEntityId, Talvitec.Jas.Shared.Hierarchy.HierarchyId newNodeId, Talvitec.Jas.Shared.Hierarchy.HierarchyNodeTag newNodeTag) {
-        var index = 183;
+        var index = ClientComponentsLookup.MountRequest;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy.MountRequestComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Hierarchy.MountRequestComponent));
         component.rootEntityId = newRootEntityId;
         component.nodeId = newNodeId;
@@ -404,13 +404,13 @@ public partial class ClientEntity
     }
 
     public void RemoveMountRequest() {
-        RemoveComponent(183);
+        RemoveComponent(ClientComponentsLookup.MountRequest);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownComponent multipleCooldown { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownComponent)GetComponent(143); } }
-    public bool hasMultipleCooldown { get { return HasComponent(143); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownComponent multipleCooldown { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownComponent)GetComponent(ClientComponentsLookup.MultipleCooldown); } }
+    public bool hasMultipleCooldown { get { return HasComponent(ClientComponentsLookup.MultipleCooldown); } }
 
     public void AddMultipleCooldown(System.Collections.Generic.List<float> newTimeToExpire, float newDelay) {
-        var index = 143;
+        var index = ClientComponentsLookup.MultipleCooldown;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownComponent));
         // The expiry list is shared with the caller, not copied. Editing it changes the cooldown
         // without a change event; call ReplaceMultipleCooldown to publish.
@@ -420,7 +420,7 @@ public partial class ClientEntity
     }
 
     public void ReplaceMultipleCooldown(System.Collections.Generic.List<float> newTimeToExpire, float newDelay) {
-        var index = 143;
+        var index = ClientComponentsLookup.MultipleCooldown;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownComponent));
         component.timeToExpire = newTimeToExpire;
         component.delay = newDelay;
@@ -428,17 +428,17 @@ public partial class ClientEntity
     }
 
     public void RemoveMultipleCooldown() {
-        RemoveComponent(143);
+        RemoveComponent(ClientComponentsLookup.MultipleCooldown);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent multipleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent)GetComponent(144); } }
-    public bool hasMultipleCooldownDescription { get { return HasComponent(144); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent multipleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent)GetComponent(ClientComponentsLookup.MultipleCooldownDescription); } }
+    public bool hasMultipleCooldownDescription { get { return HasComponent(ClientComponentsLookup.MultipleCooldownDescription); } }
 
     /// <summary>
     /// The four values are set together before AddComponent, so observers never see a partly filled
     /// description. Adding throws if one is already attached.
     /// </summary>
     public void AddMultipleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newStackSize, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newIsSequential) {
-        var index = 144;
+        var index = ClientComponentsLookup.MultipleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent));
         component.cooldownTime = newCooldownTime;
         component.stackSize = newStackSize;

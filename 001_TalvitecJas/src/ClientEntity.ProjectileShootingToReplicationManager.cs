@@ -7,7 +7,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
         // ReplaceProjectileShooting when it may already be present. The index 305 must stay the
         // same in every member for this component, because it is the slot the entity uses to look
         // the component up.
-        var index = 305;
+        var index = ClientComponentsLookup.ProjectileShooting;
         // CreateComponent may hand back a pooled instance that still holds values from an earlier
         // use. That is why every field is assigned below; a field left out would keep stale data.
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileShootingComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileShootingComponent));
@@ -27,7 +27,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     public void ReplaceProjectileShooting(uint newParentProjectileId, Talvitec.Jas.Shared.CoreGameplay.CcgActorId newParentOwnerId, Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newParentCharacterId, Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newParentWeaponId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileShootingTriggerSettings newTrigger, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileAimSettings newAimSettings, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileShootingLimitSettings newShootingLimit) {
         // Unlike Add, Replace also works when the component is absent; it then behaves like an
         // add.
-        var index = 305;
+        var index = ClientComponentsLookup.ProjectileShooting;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileShootingComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileShootingComponent));
         component.parentProjectileId = newParentProjectileId;
         component.parentOwnerId = newParentOwnerId;
@@ -45,17 +45,17 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     public void RemoveProjectileShooting() {
         // Entitas throws when the entity lacks this component. The removed instance goes back to
         // the pool and may later be handed to another entity.
-        RemoveComponent(305);
+        RemoveComponent(ClientComponentsLookup.ProjectileShooting);
     }
 
     // Throws when the component is absent, so test hasProjectileSpawnResolver first. Changing
     // fields on the returned instance directly raises no event; use ReplaceProjectileSpawnResolver
     // for changes that groups or reactive systems must notice.
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileSpawnResolverComponent projectileSpawnResolver { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileSpawnResolverComponent)GetComponent(306); } }
-    public bool hasProjectileSpawnResolver { get { return HasComponent(306); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileSpawnResolverComponent projectileSpawnResolver { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileSpawnResolverComponent)GetComponent(ClientComponentsLookup.ProjectileSpawnResolver); } }
+    public bool hasProjectileSpawnResolver { get { return HasComponent(ClientComponentsLookup.ProjectileSpawnResolver); } }
 
     public void AddProjectileSpawnResolver(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.IProjectileSpawnResolver newResolver) {
-        var index = 306;
+        var index = ClientComponentsLookup.ProjectileSpawnResolver;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileSpawnResolverComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileSpawnResolverComponent));
         // The resolver is stored as given, with no check. A null here is only discovered by
         // whatever code later calls it.
@@ -64,23 +64,23 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceProjectileSpawnResolver(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.IProjectileSpawnResolver newResolver) {
-        var index = 306;
+        var index = ClientComponentsLookup.ProjectileSpawnResolver;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileSpawnResolverComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileSpawnResolverComponent));
         component.resolver = newResolver;
         ReplaceComponent(index, component);
     }
 
     public void RemoveProjectileSpawnResolver() {
-        RemoveComponent(306);
+        RemoveComponent(ClientComponentsLookup.ProjectileSpawnResolver);
     }
 
     // Same access rules as the other getters: it throws when absent, and direct field edits are
     // not observed.
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ProjectileTrajectoryComponent projectileTrajectory { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ProjectileTrajectoryComponent)GetComponent(315); } }
-    public bool hasProjectileTrajectory { get { return HasComponent(315); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ProjectileTrajectoryComponent projectileTrajectory { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ProjectileTrajectoryComponent)GetComponent(ClientComponentsLookup.ProjectileTrajectory); } }
+    public bool hasProjectileTrajectory { get { return HasComponent(ClientComponentsLookup.ProjectileTrajectory); } }
 
     public void AddProjectileTrajectory(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ITrajectory newTrajectory) {
-        var index = 315;
+        var index = ClientComponentsLookup.ProjectileTrajectory;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ProjectileTrajectoryComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ProjectileTrajectoryComponent));
         // This component exposes Trajectory with a capital letter, unlike the lower-case fields of
         // its neighbours, so keep that spelling when reading it.
@@ -89,68 +89,68 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceProjectileTrajectory(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ITrajectory newTrajectory) {
-        var index = 315;
+        var index = ClientComponentsLookup.ProjectileTrajectory;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ProjectileTrajectoryComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Trajectories.ProjectileTrajectoryComponent));
         component.Trajectory = newTrajectory;
         ReplaceComponent(index, component);
     }
 
     public void RemoveProjectileTrajectory() {
-        RemoveComponent(315);
+        RemoveComponent(ClientComponentsLookup.ProjectileTrajectory);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeComponent projectileVolume { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeComponent)GetComponent(307); } }
-    public bool hasProjectileVolume { get { return HasComponent(307); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeComponent projectileVolume { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeComponent)GetComponent(ClientComponentsLookup.ProjectileVolume); } }
+    public bool hasProjectileVolume { get { return HasComponent(ClientComponentsLookup.ProjectileVolume); } }
 
     public void AddProjectileVolume(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeSettings newSettings) {
-        var index = 307;
+        var index = ClientComponentsLookup.ProjectileVolume;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeComponent));
         component.settings = newSettings;
         AddComponent(index, component);
     }
 
     public void ReplaceProjectileVolume(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeSettings newSettings) {
-        var index = 307;
+        var index = ClientComponentsLookup.ProjectileVolume;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.Projectiles.ProjectileVolumeComponent));
         component.settings = newSettings;
         ReplaceComponent(index, component);
     }
 
     public void RemoveProjectileVolume() {
-        RemoveComponent(307);
+        RemoveComponent(ClientComponentsLookup.ProjectileVolume);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ProjectilesCountComponent projectilesCount { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ProjectilesCountComponent)GetComponent(28); } }
-    public bool hasProjectilesCount { get { return HasComponent(28); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ProjectilesCountComponent projectilesCount { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ProjectilesCountComponent)GetComponent(ClientComponentsLookup.ProjectilesCount); } }
+    public bool hasProjectilesCount { get { return HasComponent(ClientComponentsLookup.ProjectilesCount); } }
 
     // Value is a uint, so the count cannot be negative. Subtracting past zero in calling code
     // wraps to a very large number rather than stopping at zero.
     public void AddProjectilesCount(uint newValue) {
-        var index = 28;
+        var index = ClientComponentsLookup.ProjectilesCount;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ProjectilesCountComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ProjectilesCountComponent));
         component.Value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceProjectilesCount(uint newValue) {
-        var index = 28;
+        var index = ClientComponentsLookup.ProjectilesCount;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ProjectilesCountComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.ProjectilesCountComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveProjectilesCount() {
-        RemoveComponent(28);
+        RemoveComponent(ClientComponentsLookup.ProjectilesCount);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent puskarAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent)GetComponent(70); } }
-    public bool hasPuskarAbility { get { return HasComponent(70); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent puskarAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent)GetComponent(ClientComponentsLookup.PuskarAbility); } }
+    public bool hasPuskarAbility { get { return HasComponent(ClientComponentsLookup.PuskarAbility); } }
 
     // Thirteen positional parameters, most of them FloatField. Two swapped arguments of the same
     // type still compile, so keep the call order in line with the field order below; named
     // arguments at call sites help here.
     public void AddPuskarAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSelfDamageTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newSelfDamageAmountPerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMinHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActualZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadiusSpeed, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneSpeedFactor, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newVampiringFactor, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newVfx) {
-        var index = 70;
+        var index = ClientComponentsLookup.PuskarAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent));
         // Each argument goes to the field with the matching name. selfDamageAmountPerTick is the
         // only UintField and vfx the only StringField.
@@ -173,7 +173,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // Same parameter order as AddPuskarAbility. Every field is rewritten, so a caller changing one
     // value must pass the current values for all the others.
     public void ReplacePuskarAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSelfDamageTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newSelfDamageAmountPerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMinHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActualZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadiusSpeed, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneSpeedFactor, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newVampiringFactor, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newVfx) {
-        var index = 70;
+        var index = ClientComponentsLookup.PuskarAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -192,16 +192,16 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemovePuskarAbility() {
-        RemoveComponent(70);
+        RemoveComponent(ClientComponentsLookup.PuskarAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent relatedToAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent)GetComponent(71); } }
-    public bool hasRelatedToAbility { get { return HasComponent(71); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent relatedToAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent)GetComponent(ClientComponentsLookup.RelatedToAbility); } }
+    public bool hasRelatedToAbility { get { return HasComponent(ClientComponentsLookup.RelatedToAbility); } }
 
     // characterId is a BlueprintId, not the CcgEntityId used for character ids in
     // AddProjectileShooting, so the two kinds of id cannot be passed in place of each other.
     public void AddRelatedToAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityId newAbilityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterId) {
-        var index = 71;
+        var index = ClientComponentsLookup.RelatedToAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent));
         component.abilityId = newAbilityId;
         component.characterId = newCharacterId;
@@ -209,7 +209,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceRelatedToAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityId newAbilityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterId) {
-        var index = 71;
+        var index = ClientComponentsLookup.RelatedToAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent));
         component.abilityId = newAbilityId;
         component.characterId = newCharacterId;
@@ -217,40 +217,40 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveRelatedToAbility() {
-        RemoveComponent(71);
+        RemoveComponent(ClientComponentsLookup.RelatedToAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent reloadsCount { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent)GetComponent(309); } }
-    public bool hasReloadsCount { get { return HasComponent(309); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent reloadsCount { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent)GetComponent(ClientComponentsLookup.ReloadsCount); } }
+    public bool hasReloadsCount { get { return HasComponent(ClientComponentsLookup.ReloadsCount); } }
 
     // Stored as a uint, so it has the same wrap-around at zero as the other counters.
     public void AddReloadsCount(uint newValue) {
-        var index = 309;
+        var index = ClientComponentsLookup.ReloadsCount;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceReloadsCount(uint newValue) {
-        var index = 309;
+        var index = ClientComponentsLookup.ReloadsCount;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveReloadsCount() {
-        RemoveComponent(309);
+        RemoveComponent(ClientComponentsLookup.ReloadsCount);
     }
 
     // A flag component: its presence on the entity is the whole state, and it carries no data.
     public bool isRemoteControl {
-        get { return HasComponent(141); }
+        get { return HasComponent(ClientComponentsLookup.RemoteControl); }
         set {
             // Without this guard the setter would throw. Setting true twice would call
             // AddComponent on a present component, and setting false when absent would call
             // RemoveComponent on a missing one. With it, repeated sets do nothing.
             if (value != isRemoteControl) {
-                var index = 141;
+                var index = ClientComponentsLookup.RemoteControl;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // A pooled instance is reused when one is available; otherwise the shared
@@ -270,13 +270,13 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.RemoteFrameComponent remoteFrame { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.RemoteFrameComponent)GetComponent(29); } }
-    public bool hasRemoteFrame { get { return HasComponent(29); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.RemoteFrameComponent remoteFrame { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.RemoteFrameComponent)GetComponent(ClientComponentsLookup.RemoteFrame); } }
+    public bool hasRemoteFrame { get { return HasComponent(ClientComponentsLookup.RemoteFrame); } }
 
     // A plain uint frame value, with no check that it moves forward. A smaller number replaces a
     // larger one just the same.
     public void AddRemoteFrame(uint newValue) {
-        var index = 29;
+        var index = ClientComponentsLookup.RemoteFrame;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.RemoteFrameComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.RemoteFrameComponent));
         component.Value = newValue;
         AddComponent(index, component);
@@ -285,23 +285,23 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // Replace raises the replaced event even when newValue equals the current value, so observers
     // can run every time this is called.
     public void ReplaceRemoteFrame(uint newValue) {
-        var index = 29;
+        var index = ClientComponentsLookup.RemoteFrame;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.RemoteFrameComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.RemoteFrameComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveRemoteFrame() {
-        RemoveComponent(29);
+        RemoveComponent(ClientComponentsLookup.RemoteFrame);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent replication { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)GetComponent(246); } }
-    public bool hasReplication { get { return HasComponent(246); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent replication { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)GetComponent(ClientComponentsLookup.Replication); } }
+    public bool hasReplication { get { return HasComponent(ClientComponentsLookup.Replication); } }
 
     // Four parameters of the same ReplicationSet type, in the order Public, Private, Init,
     // Interpolation. A swap compiles silently, so keep this order at call sites.
     public void AddReplication(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPublic, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPrivate, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInit, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInterpolation) {
-        var index = 246;
+        var index = ClientComponentsLookup.Replication;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent));
         // The sets are stored as given; nothing here checks them for null or for overlap between
         // them.
@@ -314,7 +314,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     // Every set is rewritten, so to change one set pass the current values of the other three.
     public void ReplaceReplication(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPublic, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPrivate, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInit, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInterpolation) {
-        var index = 246;
+        var index = ClientComponentsLookup.Replication;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent));
         component.Public = newPublic;
         component.Private = newPrivate;
@@ -324,38 +324,38 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveReplication() {
-        RemoveComponent(246);
+        RemoveComponent(ClientComponentsLookup.Replication);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent replicationId { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)GetComponent(247); } }
-    public bool hasReplicationId { get { return HasComponent(247); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent replicationId { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)GetComponent(ClientComponentsLookup.ReplicationId); } }
+    public bool hasReplicationId { get { return HasComponent(ClientComponentsLookup.ReplicationId); } }
 
     // AddComponent throws if an id is already attached. Nothing here checks that the value is
     // unique among entities.
     public void AddReplicationId(uint newValue) {
-        var index = 247;
+        var index = ClientComponentsLookup.ReplicationId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent));
         component.Value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceReplicationId(uint newValue) {
-        var index = 247;
+        var index = ClientComponentsLookup.ReplicationId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveReplicationId() {
-        RemoveComponent(247);
+        RemoveComponent(ClientComponentsLookup.ReplicationId);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent replicationManager { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)GetComponent(248); } }
-    public bool hasReplicationManager { get { return HasComponent(248); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent replicationManager { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)GetComponent(ClientComponentsLookup.ReplicationManager); } }
+    public bool hasReplicationManager { get { return HasComponent(ClientComponentsLookup.ReplicationManager); } }
 
     // Throws if the entity already has a replication manager, as with every Add in this type.
     public void AddReplicationManager(uint newLastSyncId) {
-        var index = 248;
+        var index = ClientComponentsLookup.ReplicationManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent));
         component.LastSyncId = newLastSyncId;
         AddComponent(index, component);

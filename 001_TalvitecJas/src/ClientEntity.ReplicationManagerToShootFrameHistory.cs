@@ -22,7 +22,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	// the entity already has one. It builds a new component instead of editing the current one, so
 	// groups and reactive systems receive a replace event.
 	public void ReplaceReplicationManager(uint newLastSyncId) {
-	    var index = 248;
+	    var index = ClientComponentsLookup.ReplicationManager;
 	    // CreateComponent may hand back a pooled instance that still holds another entity's
 	    // values, so every field must be assigned before ReplaceComponent.
 	    var component = (ReplicationManagerComponent)CreateComponent(index, typeof(ReplicationManagerComponent));
@@ -33,19 +33,19 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	// Entitas throws when the component is absent, so check that the entity has it before
 	// removing.
 	public void RemoveReplicationManager() {
-	    RemoveComponent(248);
+	    RemoveComponent(ClientComponentsLookup.ReplicationManager);
 	}
 
 	// GetComponent throws when the component is absent, so check hasResourceHolder first. All
 	// accessors for one component must use the same index; a mismatched index makes the cast fail
 	// or returns the wrong component.
-	public ResourceHolderComponent resourceHolder { get { return (ResourceHolderComponent)GetComponent(0); } }
-	public bool hasResourceHolder { get { return HasComponent(0); } }
+	public ResourceHolderComponent resourceHolder { get { return (ResourceHolderComponent)GetComponent(ClientComponentsLookup.ResourceHolder); } }
+	public bool hasResourceHolder { get { return HasComponent(ClientComponentsLookup.ResourceHolder); } }
 
 	// Entitas throws if the entity already has this component; use ReplaceResourceHolder to update
 	// an existing one.
 	public void AddResourceHolder(object newManager, IResourceHolder newHolder) {
-	    var index = 0;
+	    var index = ClientComponentsLookup.ResourceHolder;
 	    var component = (ResourceHolderComponent)CreateComponent(index, typeof(ResourceHolderComponent));
 	    // manager is typed as object, so nothing here restricts what is stored.
 	    component.manager = newManager;
@@ -54,7 +54,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	}
 
 	public void ReplaceResourceHolder(object newManager, IResourceHolder newHolder) {
-	    var index = 0;
+	    var index = ClientComponentsLookup.ResourceHolder;
 	    var component = (ResourceHolderComponent)CreateComponent(index, typeof(ResourceHolderComponent));
 	    component.manager = newManager;
 	    component.holder = newHolder;
@@ -64,18 +64,18 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	}
 
 	public void RemoveResourceHolder() {
-	    RemoveComponent(0);
+	    RemoveComponent(ClientComponentsLookup.ResourceHolder);
 	}
 
 	// This is a flag component, so whether the component is present is the entire value.
 	public bool isRestrictOverrideAimPoint {
-	    get { return HasComponent(102); }
+	    get { return HasComponent(ClientComponentsLookup.RestrictOverrideAimPoint); }
 	    set {
 	        // The comparison makes repeated sets no-ops. Without it, setting true twice would
 	        // throw in AddComponent, and setting false on an entity without the flag would throw
 	        // in RemoveComponent.
 	        if (value != isRestrictOverrideAimPoint) {
-	            var index = 102;
+	            var index = ClientComponentsLookup.RestrictOverrideAimPoint;
 	            if (value) {
 	                var componentPool = GetComponentPool(index);
 	                // When the pool is empty, the shared restrictOverrideAimPointComponent
@@ -95,34 +95,34 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	    }
 	}
 
-	public ReverseMovementComponent reverseMovement { get { return (ReverseMovementComponent)GetComponent(219); } }
-	public bool hasReverseMovement { get { return HasComponent(219); } }
+	public ReverseMovementComponent reverseMovement { get { return (ReverseMovementComponent)GetComponent(ClientComponentsLookup.ReverseMovement); } }
+	public bool hasReverseMovement { get { return HasComponent(ClientComponentsLookup.ReverseMovement); } }
 
 	public void AddReverseMovement(float newBodyReverseAngle) {
-	    var index = 219;
+	    var index = ClientComponentsLookup.ReverseMovement;
 	    var component = (ReverseMovementComponent)CreateComponent(index, typeof(ReverseMovementComponent));
 	    component.bodyReverseAngle = newBodyReverseAngle;
 	    AddComponent(index, component);
 	}
 
 	public void ReplaceReverseMovement(float newBodyReverseAngle) {
-	    var index = 219;
+	    var index = ClientComponentsLookup.ReverseMovement;
 	    var component = (ReverseMovementComponent)CreateComponent(index, typeof(ReverseMovementComponent));
 	    component.bodyReverseAngle = newBodyReverseAngle;
 	    ReplaceComponent(index, component);
 	}
 
 	public void RemoveReverseMovement() {
-	    RemoveComponent(219);
+	    RemoveComponent(ClientComponentsLookup.ReverseMovement);
 	}
 
-	public ScenarioComponent scenario { get { return (ScenarioComponent)GetComponent(258); } }
-	public bool hasScenario { get { return HasComponent(258); } }
+	public ScenarioComponent scenario { get { return (ScenarioComponent)GetComponent(ClientComponentsLookup.Scenario); } }
+	public bool hasScenario { get { return HasComponent(ClientComponentsLookup.Scenario); } }
 
 	// The executor reference is stored as passed. isFinished starts at whatever the caller
 	// supplies, so a scenario can be added already marked finished.
 	public void AddScenario(CcgActorId newActorId, IScenarioExecutor newExecutor, bool newIsFinished) {
-	    var index = 258;
+	    var index = ClientComponentsLookup.Scenario;
 	    var component = (ScenarioComponent)CreateComponent(index, typeof(ScenarioComponent));
 	    component.actorId = newActorId;
 	    component.executor = newExecutor;
@@ -133,7 +133,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	// Replace rebuilds every field, so changing only isFinished still requires passing the current
 	// actorId and executor.
 	public void ReplaceScenario(CcgActorId newActorId, IScenarioExecutor newExecutor, bool newIsFinished) {
-	    var index = 258;
+	    var index = ClientComponentsLookup.Scenario;
 	    var component = (ScenarioComponent)CreateComponent(index, typeof(ScenarioComponent));
 	    component.actorId = newActorId;
 	    component.executor = newExecutor;
@@ -142,16 +142,16 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	}
 
 	public void RemoveScenario() {
-	    RemoveComponent(258);
+	    RemoveComponent(ClientComponentsLookup.Scenario);
 	}
 
-	public ScheduledAoeScanComponent scheduledAoeScan { get { return (ScheduledAoeScanComponent)GetComponent(308); } }
-	public bool hasScheduledAoeScan { get { return HasComponent(308); } }
+	public ScheduledAoeScanComponent scheduledAoeScan { get { return (ScheduledAoeScanComponent)GetComponent(ClientComponentsLookup.ScheduledAoeScan); } }
+	public bool hasScheduledAoeScan { get { return HasComponent(ClientComponentsLookup.ScheduledAoeScan); } }
 
 	// The dictionary and its arrays are stored by reference, not copied. Later changes by the
 	// caller show through the component without raising any replace event.
 	public void AddScheduledAoeScan(Dictionary<CcgEntityId, HitScanHandle[]> newRayCasts, AoeDamageInfo newDamageInfo) {
-	    var index = 308;
+	    var index = ClientComponentsLookup.ScheduledAoeScan;
 	    var component = (ScheduledAoeScanComponent)CreateComponent(index, typeof(ScheduledAoeScanComponent));
 	    component.rayCasts = newRayCasts;
 	    component.damageInfo = newDamageInfo;
@@ -161,7 +161,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	// Passing the same dictionary instance again still builds a new component and fires a replace
 	// event, so reactive systems react even when the contents are unchanged.
 	public void ReplaceScheduledAoeScan(Dictionary<CcgEntityId, HitScanHandle[]> newRayCasts, AoeDamageInfo newDamageInfo) {
-	    var index = 308;
+	    var index = ClientComponentsLookup.ScheduledAoeScan;
 	    var component = (ScheduledAoeScanComponent)CreateComponent(index, typeof(ScheduledAoeScanComponent));
 	    component.rayCasts = newRayCasts;
 	    component.damageInfo = newDamageInfo;
@@ -169,14 +169,14 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	}
 
 	public void RemoveScheduledAoeScan() {
-	    RemoveComponent(308);
+	    RemoveComponent(ClientComponentsLookup.ScheduledAoeScan);
 	}
 
-	public ScheduledHitScanComponent scheduledHitScan { get { return (ScheduledHitScanComponent)GetComponent(220); } }
-	public bool hasScheduledHitScan { get { return HasComponent(220); } }
+	public ScheduledHitScanComponent scheduledHitScan { get { return (ScheduledHitScanComponent)GetComponent(ClientComponentsLookup.ScheduledHitScan); } }
+	public bool hasScheduledHitScan { get { return HasComponent(ClientComponentsLookup.ScheduledHitScan); } }
 
 	public void AddScheduledHitScan(HitScanHandle newHandle) {
-	    var index = 220;
+	    var index = ClientComponentsLookup.ScheduledHitScan;
 	    var component = (ScheduledHitScanComponent)CreateComponent(index, typeof(ScheduledHitScanComponent));
 	    component.handle = newHandle;
 	    AddComponent(index, component);
@@ -184,22 +184,22 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
 	// Only one handle fits per entity; replacing it drops the earlier handle from this component.
 	public void ReplaceScheduledHitScan(HitScanHandle newHandle) {
-	    var index = 220;
+	    var index = ClientComponentsLookup.ScheduledHitScan;
 	    var component = (ScheduledHitScanComponent)CreateComponent(index, typeof(ScheduledHitScanComponent));
 	    component.handle = newHandle;
 	    ReplaceComponent(index, component);
 	}
 
 	public void RemoveScheduledHitScan() {
-	    RemoveComponent(220);
+	    RemoveComponent(ClientComponentsLookup.ScheduledHitScan);
 	}
 
 	// Follows the same no-op check and pool-or-shared-instance rule as isRestrictOverrideAimPoint.
 	public bool isSelectSpawnCharacterStateRole {
-	    get { return HasComponent(257); }
+	    get { return HasComponent(ClientComponentsLookup.SelectSpawnCharacterStateRole); }
 	    set {
 	        if (value != isSelectSpawnCharacterStateRole) {
-	            var index = 257;
+	            var index = ClientComponentsLookup.SelectSpawnCharacterStateRole;
 	            if (value) {
 	                var componentPool = GetComponentPool(index);
 	                var component = componentPool.Count > 0
@@ -214,13 +214,13 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	    }
 	}
 
-	public SelfEnergyShieldComponent selfEnergyShield { get { return (SelfEnergyShieldComponent)GetComponent(72); } }
-	public bool hasSelfEnergyShield { get { return HasComponent(72); } }
+	public SelfEnergyShieldComponent selfEnergyShield { get { return (SelfEnergyShieldComponent)GetComponent(ClientComponentsLookup.SelfEnergyShield); } }
+	public bool hasSelfEnergyShield { get { return HasComponent(ClientComponentsLookup.SelfEnergyShield); } }
 
 	// All four values are required together. The shield's data is spread over several fields, so
 	// none of them can be set on its own through this accessor.
 	public void AddSelfEnergyShield(UintField newHitPoints, FloatField newDisableOnDamageCooldown, FloatField newRegenerateTickTime, UintField newRegenerateHitPointsPerTick) {
-	    var index = 72;
+	    var index = ClientComponentsLookup.SelfEnergyShield;
 	    var component = (SelfEnergyShieldComponent)CreateComponent(index, typeof(SelfEnergyShieldComponent));
 	    component.hitPoints = newHitPoints;
 	    component.disableOnDamageCooldown = newDisableOnDamageCooldown;
@@ -232,7 +232,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	// Replace rebuilds all four fields, so updating only hitPoints still requires passing the
 	// current values of the other three, or they are lost.
 	public void ReplaceSelfEnergyShield(UintField newHitPoints, FloatField newDisableOnDamageCooldown, FloatField newRegenerateTickTime, UintField newRegenerateHitPointsPerTick) {
-	    var index = 72;
+	    var index = ClientComponentsLookup.SelfEnergyShield;
 	    var component = (SelfEnergyShieldComponent)CreateComponent(index, typeof(SelfEnergyShieldComponent));
 	    component.hitPoints = newHitPoints;
 	    component.disableOnDamageCooldown = newDisableOnDamageCooldown;
@@ -242,36 +242,36 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	}
 
 	public void RemoveSelfEnergyShield() {
-	    RemoveComponent(72);
+	    RemoveComponent(ClientComponentsLookup.SelfEnergyShield);
 	}
 
-	public SelfEnergyShieldRefComponent selfEnergyShieldRef { get { return (SelfEnergyShieldRefComponent)GetComponent(73); } }
-	public bool hasSelfEnergyShieldRef { get { return HasComponent(73); } }
+	public SelfEnergyShieldRefComponent selfEnergyShieldRef { get { return (SelfEnergyShieldRefComponent)GetComponent(ClientComponentsLookup.SelfEnergyShieldRef); } }
+	public bool hasSelfEnergyShieldRef { get { return HasComponent(ClientComponentsLookup.SelfEnergyShieldRef); } }
 
 	// id is only stored here; nothing in this accessor checks that a matching shield exists.
 	public void AddSelfEnergyShieldRef(UintField newId) {
-	    var index = 73;
+	    var index = ClientComponentsLookup.SelfEnergyShieldRef;
 	    var component = (SelfEnergyShieldRefComponent)CreateComponent(index, typeof(SelfEnergyShieldRefComponent));
 	    component.id = newId;
 	    AddComponent(index, component);
 	}
 
 	public void ReplaceSelfEnergyShieldRef(UintField newId) {
-	    var index = 73;
+	    var index = ClientComponentsLookup.SelfEnergyShieldRef;
 	    var component = (SelfEnergyShieldRefComponent)CreateComponent(index, typeof(SelfEnergyShieldRefComponent));
 	    component.id = newId;
 	    ReplaceComponent(index, component);
 	}
 
 	public void RemoveSelfEnergyShieldRef() {
-	    RemoveComponent(73);
+	    RemoveComponent(ClientComponentsLookup.SelfEnergyShieldRef);
 	}
 
-	public SentSpawnRequestComponent sentSpawnRequest { get { return (SentSpawnRequestComponent)GetComponent(9); } }
-	public bool hasSentSpawnRequest { get { return HasComponent(9); } }
+	public SentSpawnRequestComponent sentSpawnRequest { get { return (SentSpawnRequestComponent)GetComponent(ClientComponentsLookup.SentSpawnRequest); } }
+	public bool hasSentSpawnRequest { get { return HasComponent(ClientComponentsLookup.SentSpawnRequest); } }
 
 	public void AddSentSpawnRequest(uint newSlotNumber, uint newSpawnPointNumber, float newTimeout) {
-	    var index = 9;
+	    var index = ClientComponentsLookup.SentSpawnRequest;
 	    var component = (SentSpawnRequestComponent)CreateComponent(index, typeof(SentSpawnRequestComponent));
 	    component.slotNumber = newSlotNumber;
 	    component.spawnPointNumber = newSpawnPointNumber;
@@ -282,7 +282,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	// All three fields are rewritten, so extending only the timeout still requires the current
 	// slot and spawn point numbers.
 	public void ReplaceSentSpawnRequest(uint newSlotNumber, uint newSpawnPointNumber, float newTimeout) {
-	    var index = 9;
+	    var index = ClientComponentsLookup.SentSpawnRequest;
 	    var component = (SentSpawnRequestComponent)CreateComponent(index, typeof(SentSpawnRequestComponent));
 	    component.slotNumber = newSlotNumber;
 	    component.spawnPointNumber = newSpawnPointNumber;
@@ -291,16 +291,16 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	}
 
 	public void RemoveSentSpawnRequest() {
-	    RemoveComponent(9);
+	    RemoveComponent(ClientComponentsLookup.SentSpawnRequest);
 	}
 
 	// Shares the pooled flag pattern: setting the current value again does nothing and raises no
 	// events.
 	public bool isServerStateReceived {
-	    get { return HasComponent(163); }
+	    get { return HasComponent(ClientComponentsLookup.ServerStateReceived); }
 	    set {
 	        if (value != isServerStateReceived) {
-	            var index = 163;
+	            var index = ClientComponentsLookup.ServerStateReceived;
 	            if (value) {
 	                var componentPool = GetComponentPool(index);
 	                var component = componentPool.Count > 0
@@ -315,81 +315,81 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	    }
 	}
 
-	public ShieldAbilitySettingsComponent shieldAbilitySettings { get { return (ShieldAbilitySettingsComponent)GetComponent(74); } }
-	public bool hasShieldAbilitySettings { get { return HasComponent(74); } }
+	public ShieldAbilitySettingsComponent shieldAbilitySettings { get { return (ShieldAbilitySettingsComponent)GetComponent(ClientComponentsLookup.ShieldAbilitySettings); } }
+	public bool hasShieldAbilitySettings { get { return HasComponent(ClientComponentsLookup.ShieldAbilitySettings); } }
 
 	// The byte list is stored by reference. Editing it in place changes the settings without any
 	// replace event, so systems that react to replacement will not see the change. Pass a new list
 	// through ReplaceShieldAbilitySettings instead.
 	public void AddShieldAbilitySettings(List<byte> newSettingsBuffer) {
-	    var index = 74;
+	    var index = ClientComponentsLookup.ShieldAbilitySettings;
 	    var component = (ShieldAbilitySettingsComponent)CreateComponent(index, typeof(ShieldAbilitySettingsComponent));
 	    component.settingsBuffer = newSettingsBuffer;
 	    AddComponent(index, component);
 	}
 
 	public void ReplaceShieldAbilitySettings(List<byte> newSettingsBuffer) {
-	    var index = 74;
+	    var index = ClientComponentsLookup.ShieldAbilitySettings;
 	    var component = (ShieldAbilitySettingsComponent)CreateComponent(index, typeof(ShieldAbilitySettingsComponent));
 	    component.settingsBuffer = newSettingsBuffer;
 	    ReplaceComponent(index, component);
 	}
 
 	public void RemoveShieldAbilitySettings() {
-	    RemoveComponent(74);
+	    RemoveComponent(ClientComponentsLookup.ShieldAbilitySettings);
 	}
 
-	public ShieldComponent shield { get { return (ShieldComponent)GetComponent(75); } }
-	public bool hasShield { get { return HasComponent(75); } }
+	public ShieldComponent shield { get { return (ShieldComponent)GetComponent(ClientComponentsLookup.Shield); } }
+	public bool hasShield { get { return HasComponent(ClientComponentsLookup.Shield); } }
 
 	// The speed factor is stored as given; no range is enforced here.
 	public void AddShield(FloatField newSpeedFactor) {
-	    var index = 75;
+	    var index = ClientComponentsLookup.Shield;
 	    var component = (ShieldComponent)CreateComponent(index, typeof(ShieldComponent));
 	    component.speedFactor = newSpeedFactor;
 	    AddComponent(index, component);
 	}
 
 	public void ReplaceShield(FloatField newSpeedFactor) {
-	    var index = 75;
+	    var index = ClientComponentsLookup.Shield;
 	    var component = (ShieldComponent)CreateComponent(index, typeof(ShieldComponent));
 	    component.speedFactor = newSpeedFactor;
 	    ReplaceComponent(index, component);
 	}
 
 	public void RemoveShield() {
-	    RemoveComponent(75);
+	    RemoveComponent(ClientComponentsLookup.Shield);
 	}
 
-	public ShootBeholderFrameComponent shootBeholderFrame { get { return (ShootBeholderFrameComponent)GetComponent(158); } }
-	public bool hasShootBeholderFrame { get { return HasComponent(158); } }
+	public ShootBeholderFrameComponent shootBeholderFrame { get { return (ShootBeholderFrameComponent)GetComponent(ClientComponentsLookup.ShootBeholderFrame); } }
+	public bool hasShootBeholderFrame { get { return HasComponent(ClientComponentsLookup.ShootBeholderFrame); } }
 
 	// ShootBeholderFrame and ShootFrame are separate components with separate indices, so changing
 	// one leaves the other untouched.
 	public void AddShootBeholderFrame(uint newValue) {
-	    var index = 158;
+	    var index = ClientComponentsLookup.ShootBeholderFrame;
 	    var component = (ShootBeholderFrameComponent)CreateComponent(index, typeof(ShootBeholderFrameComponent));
 	    component.value = newValue;
 	    AddComponent(index, component);
 	}
 
 	public void ReplaceShootBeholderFrame(uint newValue) {
-	    var index = 158;
+	    var index = ClientComponentsLookup.ShootBeholderFrame;
 	    var component = (ShootBeholderFrameComponent)CreateComponent(index, typeof(ShootBeholderFrameComponent));
 	    component.value = newValue;
 	    ReplaceComponent(index, component);
 	}
 
 	public void RemoveShootBeholderFrame() {
-	    RemoveComponent(158);
+	    RemoveComponent(ClientComponentsLookup.ShootBeholderFrame);
 	}
 
 	// Setting this flag does not clear shootBeholderFrame; both can be present at the same time.
 	public bool isShootBeholderFrameReset {
-	    get { return HasComponent(159); }
+	    get { return HasComponent(ClientComponentsLookup.ShootBeholderFrameReset); }
 	    set {
 	        if (value != isShootBeholderFrameReset) {
-	            var index = 159;
+	            var index = ClientComponentsLookup.ShootBeholderFrameReset;
 	            if (value) {
 	                var componentPool = GetComponentPool(index);
 	                var component = componentPool.Count > 0
@@ -406,10 +406,10 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
 	// Index 310 sits apart from the other shoot indices; all uses of this flag must agree on it.
 	public bool isShoot {
-	    get { return HasComponent(310); }
+	    get { return HasComponent(ClientComponentsLookup.Shoot); }
 	    set {
 	        if (value != isShoot) {
-	            var index = 310;
+	            var index = ClientComponentsLookup.Shoot;
 	            if (value) {
 	                var componentPool = GetComponentPool(index);
 	                var component = componentPool.Count > 0
@@ -425,29 +425,29 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 	}
 
 	// Check hasShootFrame before reading, since GetComponent throws when the component is absent.
-	public ShootFrameComponent shootFrame { get { return (ShootFrameComponent)GetComponent(160); } }
-	public bool hasShootFrame { get { return HasComponent(160); } }
+	public ShootFrameComponent shootFrame { get { return (ShootFrameComponent)GetComponent(ClientComponentsLookup.ShootFrame); } }
+	public bool hasShootFrame { get { return HasComponent(ClientComponentsLookup.ShootFrame); } }
 
 	public void AddShootFrame(uint newValue) {
-	    var index = 160;
+	    var index = ClientComponentsLookup.ShootFrame;
 	    var component = (ShootFrameComponent)CreateComponent(index, typeof(ShootFrameComponent));
 	    component.value = newValue;
 	    AddComponent(index, component);
 	}
 
 	public void ReplaceShootFrame(uint newValue) {
-	    var index = 160;
+	    var index = ClientComponentsLookup.ShootFrame;
 	    var component = (ShootFrameComponent)CreateComponent(index, typeof(ShootFrameComponent));
 	    component.value = newValue;
 	    ReplaceComponent(index, component);
 	}
 
 	public void RemoveShootFrame() {
-	    RemoveComponent(160);
+	    RemoveComponent(ClientComponentsLookup.ShootFrame);
 	}
 
 	// Only the getter and presence check appear here, so this history is read through this
 	// accessor and not written.
-	public ShootFrameHistoryComponent shootFrameHistory { get { return (ShootFrameHistoryComponent)GetComponent(161); } }
-	public bool hasShootFrameHistory { get { return HasComponent(161); } }
+	public ShootFrameHistoryComponent shootFrameHistory { get { return (ShootFrameHistoryComponent)GetComponent(ClientComponentsLookup.ShootFrameHistory); } }
+	public bool hasShootFrameHistory { get { return HasComponent(ClientComponentsLookup.ShootFrameHistory); } }
 }

@@ -4,7 +4,7 @@ public sealed partial class ClientEntity {
     public void ReplaceSwarmAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActivationDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingRadiusSqr, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newRestoreHealthAbsolute, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownPerTarget) {
         // Every accessor for this component uses the same index. The index here must stay equal to
         // the one in RemoveSwarmAbility, or replace and remove would act on different components.
-        var index = 78;
+        var index = ClientComponentsLookup.SwarmAbility;
         // CreateComponent may return an instance that was earlier removed or replaced at this
         // index, still holding its old field values. Every field is therefore assigned below
         // before the component is attached. A field left unassigned would carry a stale value from
@@ -27,23 +27,23 @@ public sealed partial class ClientEntity {
     public void RemoveSwarmAbility() {
         // RemoveComponent throws when the entity does not have the component. The removed instance
         // goes back to the pool, so references kept to it may later see another entity's values.
-        RemoveComponent(78);
+        RemoveComponent(ClientComponentsLookup.SwarmAbility);
     }
 
     /// <summary>
     /// GetComponent throws when the component is absent, so check hasSwarmClientInitAbilityRequest
     /// first.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientInitAbilityRequestComponent swarmClientInitAbilityRequest { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientInitAbilityRequestComponent)GetComponent(79); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientInitAbilityRequestComponent swarmClientInitAbilityRequest { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientInitAbilityRequestComponent)GetComponent(ClientComponentsLookup.SwarmClientInitAbilityRequest); } }
 
-    public bool hasSwarmClientInitAbilityRequest { get { return HasComponent(79); } }
+    public bool hasSwarmClientInitAbilityRequest { get { return HasComponent(ClientComponentsLookup.SwarmClientInitAbilityRequest); } }
 
     /// <summary>
     /// The abilityEntityId is copied into the component when it is created, or when a pooled
     /// instance is reused.
     /// </summary>
     public void AddSwarmClientInitAbilityRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 79;
+        var index = ClientComponentsLookup.SwarmClientInitAbilityRequest;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientInitAbilityRequestComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientInitAbilityRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         // AddComponent throws if the entity already has the request, and it also throws if the
@@ -53,26 +53,26 @@ public sealed partial class ClientEntity {
     }
 
     public void ReplaceSwarmClientInitAbilityRequest(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newAbilityEntityId) {
-        var index = 79;
+        var index = ClientComponentsLookup.SwarmClientInitAbilityRequest;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientInitAbilityRequestComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientInitAbilityRequestComponent));
         component.abilityEntityId = newAbilityEntityId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSwarmClientInitAbilityRequest() {
-        RemoveComponent(79);
+        RemoveComponent(ClientComponentsLookup.SwarmClientInitAbilityRequest);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientStateComponent swarmClientState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientStateComponent)GetComponent(80); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientStateComponent swarmClientState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientStateComponent)GetComponent(ClientComponentsLookup.SwarmClientState); } }
 
-    public bool hasSwarmClientState { get { return HasComponent(80); } }
+    public bool hasSwarmClientState { get { return HasComponent(ClientComponentsLookup.SwarmClientState); } }
 
     /// <summary>
     /// A second AddSwarmClientState on the same entity throws. Use ReplaceSwarmClientState to
     /// change the swarmId.
     /// </summary>
     public void AddSwarmClientState(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newSwarmId) {
-        var index = 80;
+        var index = ClientComponentsLookup.SwarmClientState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientStateComponent));
         component.swarmId = newSwarmId;
         AddComponent(index, component);
@@ -83,24 +83,24 @@ public sealed partial class ClientEntity {
     /// present.
     /// </summary>
     public void ReplaceSwarmClientState(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newSwarmId) {
-        var index = 80;
+        var index = ClientComponentsLookup.SwarmClientState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmClientStateComponent));
         component.swarmId = newSwarmId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSwarmClientState() {
-        RemoveComponent(80);
+        RemoveComponent(ClientComponentsLookup.SwarmClientState);
     }
 
     public bool isSwarmShootDelay {
-        get { return HasComponent(81); }
+        get { return HasComponent(ClientComponentsLookup.SwarmShootDelay); }
         set {
             // This comparison is required. AddComponent throws when the entity already has the
             // component, and RemoveComponent throws when it does not. Because of the check,
             // assigning the current value again does nothing and raises no events.
             if (value != isSwarmShootDelay) {
-                var index = 81;
+                var index = ClientComponentsLookup.SwarmShootDelay;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // A pooled instance is reused when one is available. Otherwise the
@@ -119,12 +119,12 @@ public sealed partial class ClientEntity {
     }
 
     public bool isSyncPhysics {
-        get { return HasComponent(221); }
+        get { return HasComponent(ClientComponentsLookup.SyncPhysics); }
         set {
             // Same guard as the other flags. Setting true twice or false twice is a no-op and
             // never throws.
             if (value != isSyncPhysics) {
-                var index = 221;
+                var index = ClientComponentsLookup.SyncPhysics;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // A pooled instance is reused when one exists. Otherwise the
@@ -140,16 +140,16 @@ public sealed partial class ClientEntity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent systemTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)GetComponent(177); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent systemTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)GetComponent(ClientComponentsLookup.SystemTime); } }
 
-    public bool hasSystemTime { get { return HasComponent(177); } }
+    public bool hasSystemTime { get { return HasComponent(ClientComponentsLookup.SystemTime); } }
 
     /// <summary>
     /// All three values are written together. A replace with only a new Frame still has to pass
     /// Total and Delta, or they become whatever the caller supplies.
     /// </summary>
     public void AddSystemTime(uint newFrame, float newTotal, float newDelta) {
-        var index = 177;
+        var index = ClientComponentsLookup.SystemTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent));
         component.Frame = newFrame;
         component.Total = newTotal;
@@ -162,7 +162,7 @@ public sealed partial class ClientEntity {
     /// unchanged.
     /// </summary>
     public void ReplaceSystemTime(uint newFrame, float newTotal, float newDelta) {
-        var index = 177;
+        var index = ClientComponentsLookup.SystemTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent));
         component.Frame = newFrame;
         component.Total = newTotal;
@@ -171,16 +171,16 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveSystemTime() {
-        RemoveComponent(177);
+        RemoveComponent(ClientComponentsLookup.SystemTime);
     }
 
     public bool isTargetedByBoss {
-        get { return HasComponent(125); }
+        get { return HasComponent(ClientComponentsLookup.TargetedByBoss); }
         set {
             // Toggles presence only. The boss view lives under a separate index, so this flag and
             // targetedByBossView are added and removed independently.
             if (value != isTargetedByBoss) {
-                var index = 125;
+                var index = ClientComponentsLookup.TargetedByBoss;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     var component = componentPool.Count > 0
@@ -198,67 +198,67 @@ public sealed partial class ClientEntity {
     /// Throws when no view is attached. Test hasTargetedByBossView first, even when
     /// isTargetedByBoss is true, because the two are independent.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.TargetedByBossViewComponent targetedByBossView { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.TargetedByBossViewComponent)GetComponent(126); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.TargetedByBossViewComponent targetedByBossView { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.TargetedByBossViewComponent)GetComponent(ClientComponentsLookup.TargetedByBossView); } }
 
-    public bool hasTargetedByBossView { get { return HasComponent(126); } }
+    public bool hasTargetedByBossView { get { return HasComponent(ClientComponentsLookup.TargetedByBossView); } }
 
     /// <summary>
     /// Only the interface reference is stored. The view object stays shared with the caller and is
     /// not copied.
     /// </summary>
     public void AddTargetedByBossView(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.ITargetedByBossView newView) {
-        var index = 126;
+        var index = ClientComponentsLookup.TargetedByBossView;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.TargetedByBossViewComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.TargetedByBossViewComponent));
         component.view = newView;
         AddComponent(index, component);
     }
 
     public void ReplaceTargetedByBossView(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.ITargetedByBossView newView) {
-        var index = 126;
+        var index = ClientComponentsLookup.TargetedByBossView;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.TargetedByBossViewComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossTargeting.TargetedByBossViewComponent));
         component.view = newView;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTargetedByBossView() {
-        RemoveComponent(126);
+        RemoveComponent(ClientComponentsLookup.TargetedByBossView);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent team { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)GetComponent(264); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent team { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)GetComponent(ClientComponentsLookup.Team); } }
 
-    public bool hasTeam { get { return HasComponent(264); } }
+    public bool hasTeam { get { return HasComponent(ClientComponentsLookup.Team); } }
 
     /// <summary>
     /// Use AddTeam only on an entity without a team, because a second add throws. ReplaceTeam is
     /// the form that works in both cases.
     /// </summary>
     public void AddTeam(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newValue) {
-        var index = 264;
+        var index = ClientComponentsLookup.Team;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceTeam(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newValue) {
-        var index = 264;
+        var index = ClientComponentsLookup.Team;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTeam() {
-        RemoveComponent(264);
+        RemoveComponent(ClientComponentsLookup.Team);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent tickTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent)GetComponent(267); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent tickTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent)GetComponent(ClientComponentsLookup.TickTime); } }
 
-    public bool hasTickTime { get { return HasComponent(267); } }
+    public bool hasTickTime { get { return HasComponent(ClientComponentsLookup.TickTime); } }
 
     /// <summary>
     /// Both fields are written, so a pooled instance never keeps an old time or duration.
     /// </summary>
     public void AddTickTime(float newTime, float newDuration) {
-        var index = 267;
+        var index = ClientComponentsLookup.TickTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent));
         component.time = newTime;
         component.duration = newDuration;
@@ -266,7 +266,7 @@ public sealed partial class ClientEntity {
     }
 
     public void ReplaceTickTime(float newTime, float newDuration) {
-        var index = 267;
+        var index = ClientComponentsLookup.TickTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent));
         component.time = newTime;
         component.duration = newDuration;
@@ -274,99 +274,99 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveTickTime() {
-        RemoveComponent(267);
+        RemoveComponent(ClientComponentsLookup.TickTime);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TicksComponent ticks { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TicksComponent)GetComponent(266); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TicksComponent ticks { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TicksComponent)GetComponent(ClientComponentsLookup.Ticks); } }
 
-    public bool hasTicks { get { return HasComponent(266); } }
+    public bool hasTicks { get { return HasComponent(ClientComponentsLookup.Ticks); } }
 
     /// <summary>
     /// The count is stored as given. Nothing here rejects negative values.
     /// </summary>
     public void AddTicks(int newCount) {
-        var index = 266;
+        var index = ClientComponentsLookup.Ticks;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TicksComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TicksComponent));
         component.count = newCount;
         AddComponent(index, component);
     }
 
     public void ReplaceTicks(int newCount) {
-        var index = 266;
+        var index = ClientComponentsLookup.Ticks;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TicksComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TicksComponent));
         component.count = newCount;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTicks() {
-        RemoveComponent(266);
+        RemoveComponent(ClientComponentsLookup.Ticks);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent time { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent)GetComponent(33); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent time { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent)GetComponent(ClientComponentsLookup.Time); } }
 
-    public bool hasTime { get { return HasComponent(33); } }
+    public bool hasTime { get { return HasComponent(ClientComponentsLookup.Time); } }
 
     /// <summary>
     /// The value is an unsigned integer, so a negative int cannot be passed without an explicit
     /// cast.
     /// </summary>
     public void AddTime(uint newValue) {
-        var index = 33;
+        var index = ClientComponentsLookup.Time;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceTime(uint newValue) {
-        var index = 33;
+        var index = ClientComponentsLookup.Time;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTime() {
-        RemoveComponent(33);
+        RemoveComponent(ClientComponentsLookup.Time);
     }
 
     /// <summary>
     /// Throws when the entity has no TimeSinceLastShot, so check hasTimeSinceLastShot first.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.TimeSinceLastShot timeSinceLastShot { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.TimeSinceLastShot)GetComponent(314); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.TimeSinceLastShot timeSinceLastShot { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.TimeSinceLastShot)GetComponent(ClientComponentsLookup.TimeSinceLastShot); } }
 
-    public bool hasTimeSinceLastShot { get { return HasComponent(314); } }
+    public bool hasTimeSinceLastShot { get { return HasComponent(ClientComponentsLookup.TimeSinceLastShot); } }
 
     /// <summary>
     /// The seconds value is stored as passed. Any accumulation per frame has to go through
     /// ReplaceTimeSinceLastShot to notify observers.
     /// </summary>
     public void AddTimeSinceLastShot(float newSeconds) {
-        var index = 314;
+        var index = ClientComponentsLookup.TimeSinceLastShot;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.TimeSinceLastShot)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.TimeSinceLastShot));
         component.seconds = newSeconds;
         AddComponent(index, component);
     }
 
     public void ReplaceTimeSinceLastShot(float newSeconds) {
-        var index = 314;
+        var index = ClientComponentsLookup.TimeSinceLastShot;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.TimeSinceLastShot)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.TimeSinceLastShot));
         component.seconds = newSeconds;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTimeSinceLastShot() {
-        RemoveComponent(314);
+        RemoveComponent(ClientComponentsLookup.TimeSinceLastShot);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownComponent toggleCooldown { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownComponent)GetComponent(147); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownComponent toggleCooldown { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownComponent)GetComponent(ClientComponentsLookup.ToggleCooldown); } }
 
-    public bool hasToggleCooldown { get { return HasComponent(147); } }
+    public bool hasToggleCooldown { get { return HasComponent(ClientComponentsLookup.ToggleCooldown); } }
 
     /// <summary>
     /// Both values are written on every call, because a pooled instance may still hold values from
     /// earlier use.
     /// </summary>
     public void AddToggleCooldown(float newTimeToExpireOnEnable, float newTimeToExpireOnDisable) {
-        var index = 147;
+        var index = ClientComponentsLookup.ToggleCooldown;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownComponent));
         component.timeToExpireOnEnable = newTimeToExpireOnEnable;
         component.timeToExpireOnDisable = newTimeToExpireOnDisable;
@@ -374,7 +374,7 @@ public sealed partial class ClientEntity {
     }
 
     public void ReplaceToggleCooldown(float newTimeToExpireOnEnable, float newTimeToExpireOnDisable) {
-        var index = 147;
+        var index = ClientComponentsLookup.ToggleCooldown;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownComponent));
         component.timeToExpireOnEnable = newTimeToExpireOnEnable;
         component.timeToExpireOnDisable = newTimeToExpireOnDisable;
@@ -382,19 +382,19 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveToggleCooldown() {
-        RemoveComponent(147);
+        RemoveComponent(ClientComponentsLookup.ToggleCooldown);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent toggleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent)GetComponent(148); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent toggleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent)GetComponent(ClientComponentsLookup.ToggleCooldownDescription); } }
 
-    public bool hasToggleCooldownDescription { get { return HasComponent(148); } }
+    public bool hasToggleCooldownDescription { get { return HasComponent(ClientComponentsLookup.ToggleCooldownDescription); } }
 
     /// <summary>
     /// The description fields and the toggleCooldown timers sit under different indices. Adding one
     /// never adds the other.
     /// </summary>
     public void AddToggleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTimeOnEnable, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTimeOnDisable) {
-        var index = 148;
+        var index = ClientComponentsLookup.ToggleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent));
         component.cooldownTimeOnEnable = newCooldownTimeOnEnable;
         component.cooldownTimeOnDisable = newCooldownTimeOnDisable;
@@ -402,7 +402,7 @@ public sealed partial class ClientEntity {
     }
 
     public void ReplaceToggleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTimeOnEnable, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTimeOnDisable) {
-        var index = 148;
+        var index = ClientComponentsLookup.ToggleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent));
         component.cooldownTimeOnEnable = newCooldownTimeOnEnable;
         component.cooldownTimeOnDisable = newCooldownTimeOnDisable;
@@ -410,16 +410,16 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveToggleCooldownDescription() {
-        RemoveComponent(148);
+        RemoveComponent(ClientComponentsLookup.ToggleCooldownDescription);
     }
 
     public bool isToggleCooldownState {
-        get { return HasComponent(149); }
+        get { return HasComponent(ClientComponentsLookup.ToggleCooldownState); }
         set {
             // Same guard as the other flags, so repeated assignments raise no add or remove
             // events.
             if (value != isToggleCooldownState) {
-                var index = 149;
+                var index = ClientComponentsLookup.ToggleCooldownState;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     var component = componentPool.Count > 0
@@ -433,16 +433,16 @@ public sealed partial class ClientEntity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerComponent tower { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerComponent)GetComponent(222); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerComponent tower { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerComponent)GetComponent(ClientComponentsLookup.Tower); } }
 
-    public bool hasTower { get { return HasComponent(222); } }
+    public bool hasTower { get { return HasComponent(ClientComponentsLookup.Tower); } }
 
     /// <summary>
     /// Both values are stored as references. The Transform and the behavior are shared with the
     /// caller, not copied.
     /// </summary>
     public void AddTower(global::UnityEngine.Transform newTransform, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.ITowerBehavior newBehavior) {
-        var index = 222;
+        var index = ClientComponentsLookup.Tower;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerComponent));
         component.transform = newTransform;
         component.behavior = newBehavior;
@@ -454,7 +454,7 @@ public sealed partial class ClientEntity {
     /// nothing else to those objects.
     /// </summary>
     public void ReplaceTower(global::UnityEngine.Transform newTransform, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.ITowerBehavior newBehavior) {
-        var index = 222;
+        var index = ClientComponentsLookup.Tower;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerComponent));
         component.transform = newTransform;
         component.behavior = newBehavior;
@@ -462,19 +462,19 @@ public sealed partial class ClientEntity {
     }
 
     public void RemoveTower() {
-        RemoveComponent(222);
+        RemoveComponent(ClientComponentsLookup.Tower);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent towerRotation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent)GetComponent(223); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent towerRotation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent)GetComponent(ClientComponentsLookup.TowerRotation); } }
 
-    public bool hasTowerRotation { get { return HasComponent(223); } }
+    public bool hasTowerRotation { get { return HasComponent(ClientComponentsLookup.TowerRotation); } }
 
     /// <summary>
     /// Quaternion is a struct, so the component keeps its own copy. Later changes to the caller's
     /// variable do not reach it.
     /// </summary>
     public void AddTowerRotation(global::UnityEngine.Quaternion newValue) {
-        var index = 223;
+        var index = ClientComponentsLookup.TowerRotation;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -485,20 +485,20 @@ public sealed partial class ClientEntity {
     /// towerRotation.value directly.
     /// </summary>
     public void ReplaceTowerRotation(global::UnityEngine.Quaternion newValue) {
-        var index = 223;
+        var index = ClientComponentsLookup.TowerRotation;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTowerRotation() {
-        RemoveComponent(223);
+        RemoveComponent(ClientComponentsLookup.TowerRotation);
     }
 
     /// <summary>
     /// Throws when the component is absent, so check hasTransferredTime before reading.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TransferredTimeComponent transferredTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TransferredTimeComponent)GetComponent(268); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TransferredTimeComponent transferredTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TransferredTimeComponent)GetComponent(ClientComponentsLookup.TransferredTime); } }
 
-    public bool hasTransferredTime { get { return HasComponent(268); } }
+    public bool hasTransferredTime { get { return HasComponent(ClientComponentsLookup.TransferredTime); } }
 }

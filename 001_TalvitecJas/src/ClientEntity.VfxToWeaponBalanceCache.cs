@@ -21,7 +21,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     {
         // Every index here is a fixed slot that belongs to one component type. Changing it without
         // changing all matching accessors makes GetComponent cast the wrong type.
-        var index = 283;
+        var index = ClientComponentsLookup.Vfx;
         var component = (VfxComponent)CreateComponent(index, typeof(VfxComponent));
         component.asset = newAsset;
         // Entitas throws if the entity already has this component. Use ReplaceVfx when that cannot
@@ -33,7 +33,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     // the old one to the pool and raises the replaced event.
     public void ReplaceVfx(string newAsset)
     {
-        var index = 283;
+        var index = ClientComponentsLookup.Vfx;
         var component = (VfxComponent)CreateComponent(index, typeof(VfxComponent));
         component.asset = newAsset;
         // The previous component goes back to the pool here, so no reference to it should be kept
@@ -44,18 +44,18 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
     public void RemoveVfx()
     {
         // Entitas throws if the component is absent, so check first where it may already be gone.
-        RemoveComponent(283);
+        RemoveComponent(ClientComponentsLookup.Vfx);
     }
 
     // The getter throws when the component is missing, so check hasVfxRequest first.
-    public VfxRequest vfxRequest { get { return (VfxRequest)GetComponent(284); } }
-    public bool hasVfxRequest { get { return HasComponent(284); } }
+    public VfxRequest vfxRequest { get { return (VfxRequest)GetComponent(ClientComponentsLookup.VfxRequest); } }
+    public bool hasVfxRequest { get { return HasComponent(ClientComponentsLookup.VfxRequest); } }
 
     // All four fields are set on every add because a pooled instance can carry the previous
     // request's effect name, position, normal and object.
     public void AddVfxRequest(string newEffectName, UnityEngine.Vector3 newPosition, UnityEngine.Vector3 newNormal, UnityEngine.GameObject newGameObject)
     {
-        var index = 284;
+        var index = ClientComponentsLookup.VfxRequest;
         var component = (VfxRequest)CreateComponent(index, typeof(VfxRequest));
         component.effectName = newEffectName;
         component.position = newPosition;
@@ -66,7 +66,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVfxRequest(string newEffectName, UnityEngine.Vector3 newPosition, UnityEngine.Vector3 newNormal, UnityEngine.GameObject newGameObject)
     {
-        var index = 284;
+        var index = ClientComponentsLookup.VfxRequest;
         var component = (VfxRequest)CreateComponent(index, typeof(VfxRequest));
         component.effectName = newEffectName;
         component.position = newPosition;
@@ -77,15 +77,15 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVfxRequest()
     {
-        RemoveComponent(284);
+        RemoveComponent(ClientComponentsLookup.VfxRequest);
     }
 
-    public ViewComponent view { get { return (ViewComponent)GetComponent(35); } }
-    public bool hasView { get { return HasComponent(35); } }
+    public ViewComponent view { get { return (ViewComponent)GetComponent(ClientComponentsLookup.View); } }
+    public bool hasView { get { return HasComponent(ClientComponentsLookup.View); } }
 
     public void AddView(IViewController newController)
     {
-        var index = 35;
+        var index = ClientComponentsLookup.View;
         var component = (ViewComponent)CreateComponent(index, typeof(ViewComponent));
         component.Controller = newController;
         AddComponent(index, component);
@@ -93,7 +93,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceView(IViewController newController)
     {
-        var index = 35;
+        var index = ClientComponentsLookup.View;
         var component = (ViewComponent)CreateComponent(index, typeof(ViewComponent));
         component.Controller = newController;
         ReplaceComponent(index, component);
@@ -101,17 +101,17 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveView()
     {
-        RemoveComponent(35);
+        RemoveComponent(ClientComponentsLookup.View);
     }
 
-    public ViewControllerLoadingRequestComponent viewControllerLoadingRequest { get { return (ViewControllerLoadingRequestComponent)GetComponent(332); } }
-    public bool hasViewControllerLoadingRequest { get { return HasComponent(332); } }
+    public ViewControllerLoadingRequestComponent viewControllerLoadingRequest { get { return (ViewControllerLoadingRequestComponent)GetComponent(ClientComponentsLookup.ViewControllerLoadingRequest); } }
+    public bool hasViewControllerLoadingRequest { get { return HasComponent(ClientComponentsLookup.ViewControllerLoadingRequest); } }
 
     // The task reference is stored as given. Nothing here awaits or observes it, so completion and
     // faults are handled wherever this component is read.
     public void AddViewControllerLoadingRequest(CcgEntityId newEntityId, System.Threading.Tasks.Task<IViewController> newLoadingTask)
     {
-        var index = 332;
+        var index = ClientComponentsLookup.ViewControllerLoadingRequest;
         var component = (ViewControllerLoadingRequestComponent)CreateComponent(index, typeof(ViewControllerLoadingRequestComponent));
         component.entityId = newEntityId;
         component.loadingTask = newLoadingTask;
@@ -120,7 +120,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceViewControllerLoadingRequest(CcgEntityId newEntityId, System.Threading.Tasks.Task<IViewController> newLoadingTask)
     {
-        var index = 332;
+        var index = ClientComponentsLookup.ViewControllerLoadingRequest;
         var component = (ViewControllerLoadingRequestComponent)CreateComponent(index, typeof(ViewControllerLoadingRequestComponent));
         component.entityId = newEntityId;
         component.loadingTask = newLoadingTask;
@@ -129,16 +129,16 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveViewControllerLoadingRequest()
     {
-        RemoveComponent(332);
+        RemoveComponent(ClientComponentsLookup.ViewControllerLoadingRequest);
     }
 
-    public ViewDirectionComponent viewDirection { get { return (ViewDirectionComponent)GetComponent(36); } }
-    public bool hasViewDirection { get { return HasComponent(36); } }
+    public ViewDirectionComponent viewDirection { get { return (ViewDirectionComponent)GetComponent(ClientComponentsLookup.ViewDirection); } }
+    public bool hasViewDirection { get { return HasComponent(ClientComponentsLookup.ViewDirection); } }
 
     // Only the value is written. Any rule about its length or normalization is not applied here.
     public void AddViewDirection(UnityEngine.Vector3 newValue)
     {
-        var index = 36;
+        var index = ClientComponentsLookup.ViewDirection;
         var component = (ViewDirectionComponent)CreateComponent(index, typeof(ViewDirectionComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -146,7 +146,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceViewDirection(UnityEngine.Vector3 newValue)
     {
-        var index = 36;
+        var index = ClientComponentsLookup.ViewDirection;
         var component = (ViewDirectionComponent)CreateComponent(index, typeof(ViewDirectionComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -154,17 +154,17 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveViewDirection()
     {
-        RemoveComponent(36);
+        RemoveComponent(ClientComponentsLookup.ViewDirection);
     }
 
-    public VisibilityCheckComponent visibilityCheck { get { return (VisibilityCheckComponent)GetComponent(273); } }
-    public bool hasVisibilityCheck { get { return HasComponent(273); } }
+    public VisibilityCheckComponent visibilityCheck { get { return (VisibilityCheckComponent)GetComponent(ClientComponentsLookup.VisibilityCheck); } }
+    public bool hasVisibilityCheck { get { return HasComponent(ClientComponentsLookup.VisibilityCheck); } }
 
     // The collection and the updated flag are stored together. Replacing one means passing the
     // current value of the other, or it is overwritten.
     public void AddVisibilityCheck(CollectionOfStructs<VisibilityCheckData> newChecks, bool newUpdated)
     {
-        var index = 273;
+        var index = ClientComponentsLookup.VisibilityCheck;
         var component = (VisibilityCheckComponent)CreateComponent(index, typeof(VisibilityCheckComponent));
         component.checks = newChecks;
         component.updated = newUpdated;
@@ -173,7 +173,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVisibilityCheck(CollectionOfStructs<VisibilityCheckData> newChecks, bool newUpdated)
     {
-        var index = 273;
+        var index = ClientComponentsLookup.VisibilityCheck;
         var component = (VisibilityCheckComponent)CreateComponent(index, typeof(VisibilityCheckComponent));
         component.checks = newChecks;
         component.updated = newUpdated;
@@ -182,16 +182,16 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVisibilityCheck()
     {
-        RemoveComponent(273);
+        RemoveComponent(ClientComponentsLookup.VisibilityCheck);
     }
 
-    public VisibilityCheckTimeComponent visibilityCheckTime { get { return (VisibilityCheckTimeComponent)GetComponent(274); } }
-    public bool hasVisibilityCheckTime { get { return HasComponent(274); } }
+    public VisibilityCheckTimeComponent visibilityCheckTime { get { return (VisibilityCheckTimeComponent)GetComponent(ClientComponentsLookup.VisibilityCheckTime); } }
+    public bool hasVisibilityCheckTime { get { return HasComponent(ClientComponentsLookup.VisibilityCheckTime); } }
 
     // The elapsed time is stored as given, with no clamp on negative values.
     public void AddVisibilityCheckTime(float newTimeSinceLastCheck)
     {
-        var index = 274;
+        var index = ClientComponentsLookup.VisibilityCheckTime;
         var component = (VisibilityCheckTimeComponent)CreateComponent(index, typeof(VisibilityCheckTimeComponent));
         component.timeSinceLastCheck = newTimeSinceLastCheck;
         AddComponent(index, component);
@@ -199,7 +199,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVisibilityCheckTime(float newTimeSinceLastCheck)
     {
-        var index = 274;
+        var index = ClientComponentsLookup.VisibilityCheckTime;
         var component = (VisibilityCheckTimeComponent)CreateComponent(index, typeof(VisibilityCheckTimeComponent));
         component.timeSinceLastCheck = newTimeSinceLastCheck;
         ReplaceComponent(index, component);
@@ -207,20 +207,20 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVisibilityCheckTime()
     {
-        RemoveComponent(274);
+        RemoveComponent(ClientComponentsLookup.VisibilityCheckTime);
     }
 
     // Flag component: presence alone is the data, and no field is ever set on it.
     public bool isVisibilityDisableTeamTracking
     {
-        get { return HasComponent(275); }
+        get { return HasComponent(ClientComponentsLookup.VisibilityDisableTeamTracking); }
         set
         {
             // This guard is what lets the setter be assigned repeatedly. Adding an existing flag
             // or removing an absent one would make Entitas throw.
             if (value != isVisibilityDisableTeamTracking)
             {
-                var index = 275;
+                var index = ClientComponentsLookup.VisibilityDisableTeamTracking;
                 if (value)
                 {
                     // Reusing a pooled instance avoids an allocation. When the pool is empty, the
@@ -244,12 +244,12 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
         }
     }
 
-    public VisibilityMarkerComponent visibilityMarker { get { return (VisibilityMarkerComponent)GetComponent(276); } }
-    public bool hasVisibilityMarker { get { return HasComponent(276); } }
+    public VisibilityMarkerComponent visibilityMarker { get { return (VisibilityMarkerComponent)GetComponent(ClientComponentsLookup.VisibilityMarker); } }
+    public bool hasVisibilityMarker { get { return HasComponent(ClientComponentsLookup.VisibilityMarker); } }
 
     public void AddVisibilityMarker(IVisibilityMarkerPositionProvider newPositionProvider)
     {
-        var index = 276;
+        var index = ClientComponentsLookup.VisibilityMarker;
         var component = (VisibilityMarkerComponent)CreateComponent(index, typeof(VisibilityMarkerComponent));
         component.positionProvider = newPositionProvider;
         AddComponent(index, component);
@@ -257,7 +257,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVisibilityMarker(IVisibilityMarkerPositionProvider newPositionProvider)
     {
-        var index = 276;
+        var index = ClientComponentsLookup.VisibilityMarker;
         var component = (VisibilityMarkerComponent)CreateComponent(index, typeof(VisibilityMarkerComponent));
         component.positionProvider = newPositionProvider;
         ReplaceComponent(index, component);
@@ -265,15 +265,15 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVisibilityMarker()
     {
-        RemoveComponent(276);
+        RemoveComponent(ClientComponentsLookup.VisibilityMarker);
     }
 
-    public VisibilityMemberComponent visibilityMember { get { return (VisibilityMemberComponent)GetComponent(277); } }
-    public bool hasVisibilityMember { get { return HasComponent(277); } }
+    public VisibilityMemberComponent visibilityMember { get { return (VisibilityMemberComponent)GetComponent(ClientComponentsLookup.VisibilityMember); } }
+    public bool hasVisibilityMember { get { return HasComponent(ClientComponentsLookup.VisibilityMember); } }
 
     public void AddVisibilityMember(IVisibilityMemberView newView)
     {
-        var index = 277;
+        var index = ClientComponentsLookup.VisibilityMember;
         var component = (VisibilityMemberComponent)CreateComponent(index, typeof(VisibilityMemberComponent));
         component.view = newView;
         AddComponent(index, component);
@@ -281,7 +281,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVisibilityMember(IVisibilityMemberView newView)
     {
-        var index = 277;
+        var index = ClientComponentsLookup.VisibilityMember;
         var component = (VisibilityMemberComponent)CreateComponent(index, typeof(VisibilityMemberComponent));
         component.view = newView;
         ReplaceComponent(index, component);
@@ -289,18 +289,18 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVisibilityMember()
     {
-        RemoveComponent(277);
+        RemoveComponent(ClientComponentsLookup.VisibilityMember);
     }
 
-    public VisibilityTrackerComponent visibilityTracker { get { return (VisibilityTrackerComponent)GetComponent(278); } }
-    public bool hasVisibilityTracker { get { return HasComponent(278); } }
+    public VisibilityTrackerComponent visibilityTracker { get { return (VisibilityTrackerComponent)GetComponent(ClientComponentsLookup.VisibilityTracker); } }
+    public bool hasVisibilityTracker { get { return HasComponent(ClientComponentsLookup.VisibilityTracker); } }
 
     // The outer dictionary and its inner dictionaries are stored by reference, not copied. Later
     // changes by the caller show through this component, and the same dictionary passed to two
     // entities is shared between them.
     public void AddVisibilityTracker(IVisibilityTrackerView newView, Dictionary<CcgEntityId, Dictionary<int, VisibilityPivot>> newVisibleEntities)
     {
-        var index = 278;
+        var index = ClientComponentsLookup.VisibilityTracker;
         var component = (VisibilityTrackerComponent)CreateComponent(index, typeof(VisibilityTrackerComponent));
         component.view = newView;
         // The view and the dictionary are always written together, so a replace with a new view
@@ -311,7 +311,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVisibilityTracker(IVisibilityTrackerView newView, Dictionary<CcgEntityId, Dictionary<int, VisibilityPivot>> newVisibleEntities)
     {
-        var index = 278;
+        var index = ClientComponentsLookup.VisibilityTracker;
         var component = (VisibilityTrackerComponent)CreateComponent(index, typeof(VisibilityTrackerComponent));
         component.view = newView;
         component.visibleEntities = newVisibleEntities;
@@ -320,15 +320,15 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVisibilityTracker()
     {
-        RemoveComponent(278);
+        RemoveComponent(ClientComponentsLookup.VisibilityTracker);
     }
 
-    public VisibilityTrackerRestrictionComponent visibilityTrackerRestriction { get { return (VisibilityTrackerRestrictionComponent)GetComponent(279); } }
-    public bool hasVisibilityTrackerRestriction { get { return HasComponent(279); } }
+    public VisibilityTrackerRestrictionComponent visibilityTrackerRestriction { get { return (VisibilityTrackerRestrictionComponent)GetComponent(ClientComponentsLookup.VisibilityTrackerRestriction); } }
+    public bool hasVisibilityTrackerRestriction { get { return HasComponent(ClientComponentsLookup.VisibilityTrackerRestriction); } }
 
     public void AddVisibilityTrackerRestriction(IVisibilityTrackerRestriction newRestriction)
     {
-        var index = 279;
+        var index = ClientComponentsLookup.VisibilityTrackerRestriction;
         var component = (VisibilityTrackerRestrictionComponent)CreateComponent(index, typeof(VisibilityTrackerRestrictionComponent));
         component.restriction = newRestriction;
         AddComponent(index, component);
@@ -336,7 +336,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVisibilityTrackerRestriction(IVisibilityTrackerRestriction newRestriction)
     {
-        var index = 279;
+        var index = ClientComponentsLookup.VisibilityTrackerRestriction;
         var component = (VisibilityTrackerRestrictionComponent)CreateComponent(index, typeof(VisibilityTrackerRestrictionComponent));
         component.restriction = newRestriction;
         ReplaceComponent(index, component);
@@ -344,17 +344,17 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVisibilityTrackerRestriction()
     {
-        RemoveComponent(279);
+        RemoveComponent(ClientComponentsLookup.VisibilityTrackerRestriction);
     }
 
-    public VisibilityTrackerViewComponent visibilityTrackerView { get { return (VisibilityTrackerViewComponent)GetComponent(280); } }
-    public bool hasVisibilityTrackerView { get { return HasComponent(280); } }
+    public VisibilityTrackerViewComponent visibilityTrackerView { get { return (VisibilityTrackerViewComponent)GetComponent(ClientComponentsLookup.VisibilityTrackerView); } }
+    public bool hasVisibilityTrackerView { get { return HasComponent(ClientComponentsLookup.VisibilityTrackerView); } }
 
     // This view reference lives at index 280, apart from the view held inside the tracker at 278.
     // Setting one does not update the other.
     public void AddVisibilityTrackerView(IVisibilityTrackerView newView)
     {
-        var index = 280;
+        var index = ClientComponentsLookup.VisibilityTrackerView;
         var component = (VisibilityTrackerViewComponent)CreateComponent(index, typeof(VisibilityTrackerViewComponent));
         component.view = newView;
         AddComponent(index, component);
@@ -362,7 +362,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVisibilityTrackerView(IVisibilityTrackerView newView)
     {
-        var index = 280;
+        var index = ClientComponentsLookup.VisibilityTrackerView;
         var component = (VisibilityTrackerViewComponent)CreateComponent(index, typeof(VisibilityTrackerViewComponent));
         component.view = newView;
         ReplaceComponent(index, component);
@@ -370,15 +370,15 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVisibilityTrackerView()
     {
-        RemoveComponent(280);
+        RemoveComponent(ClientComponentsLookup.VisibilityTrackerView);
     }
 
-    public VisibilityViewMarkerComponent visibilityViewMarker { get { return (VisibilityViewMarkerComponent)GetComponent(281); } }
-    public bool hasVisibilityViewMarker { get { return HasComponent(281); } }
+    public VisibilityViewMarkerComponent visibilityViewMarker { get { return (VisibilityViewMarkerComponent)GetComponent(ClientComponentsLookup.VisibilityViewMarker); } }
+    public bool hasVisibilityViewMarker { get { return HasComponent(ClientComponentsLookup.VisibilityViewMarker); } }
 
     public void AddVisibilityViewMarker(IVisibilityMarkerUI newMarker)
     {
-        var index = 281;
+        var index = ClientComponentsLookup.VisibilityViewMarker;
         var component = (VisibilityViewMarkerComponent)CreateComponent(index, typeof(VisibilityViewMarkerComponent));
         component.marker = newMarker;
         AddComponent(index, component);
@@ -386,7 +386,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceVisibilityViewMarker(IVisibilityMarkerUI newMarker)
     {
-        var index = 281;
+        var index = ClientComponentsLookup.VisibilityViewMarker;
         var component = (VisibilityViewMarkerComponent)CreateComponent(index, typeof(VisibilityViewMarkerComponent));
         component.marker = newMarker;
         ReplaceComponent(index, component);
@@ -394,19 +394,19 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveVisibilityViewMarker()
     {
-        RemoveComponent(281);
+        RemoveComponent(ClientComponentsLookup.VisibilityViewMarker);
     }
 
     // Flag component handled like isVisibilityDisableTeamTracking. The equality guard keeps
     // repeated assignment from throwing, and the flag carries no fields.
     public bool isVisibleTeam
     {
-        get { return HasComponent(282); }
+        get { return HasComponent(ClientComponentsLookup.VisibleTeam); }
         set
         {
             if (value != isVisibleTeam)
             {
-                var index = 282;
+                var index = ClientComponentsLookup.VisibleTeam;
                 if (value)
                 {
                     // When the pool is empty, the instance held in visibleTeamComponent is used.
@@ -428,12 +428,12 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     // Index 128 lies far from the other visibility slots, but the number itself is what matters
     // and must stay unique.
-    public WarningZoneComponent warningZone { get { return (WarningZoneComponent)GetComponent(128); } }
-    public bool hasWarningZone { get { return HasComponent(128); } }
+    public WarningZoneComponent warningZone { get { return (WarningZoneComponent)GetComponent(ClientComponentsLookup.WarningZone); } }
+    public bool hasWarningZone { get { return HasComponent(ClientComponentsLookup.WarningZone); } }
 
     public void AddWarningZone(IWarningZone newZone)
     {
-        var index = 128;
+        var index = ClientComponentsLookup.WarningZone;
         var component = (WarningZoneComponent)CreateComponent(index, typeof(WarningZoneComponent));
         component.zone = newZone;
         AddComponent(index, component);
@@ -441,7 +441,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void ReplaceWarningZone(IWarningZone newZone)
     {
-        var index = 128;
+        var index = ClientComponentsLookup.WarningZone;
         var component = (WarningZoneComponent)CreateComponent(index, typeof(WarningZoneComponent));
         component.zone = newZone;
         ReplaceComponent(index, component);
@@ -449,11 +449,11 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
 
     public void RemoveWarningZone()
     {
-        RemoveComponent(128);
+        RemoveComponent(ClientComponentsLookup.WarningZone);
     }
 
     // Only read access appears here. The getter throws when index 316 is absent, so check
     // hasWeaponBalanceCache before reading.
-    public WeaponBalanceCacheComponent weaponBalanceCache { get { return (WeaponBalanceCacheComponent)GetComponent(316); } }
-    public bool hasWeaponBalanceCache { get { return HasComponent(316); } }
+    public WeaponBalanceCacheComponent weaponBalanceCache { get { return (WeaponBalanceCacheComponent)GetComponent(ClientComponentsLookup.WeaponBalanceCache); } }
+    public bool hasWeaponBalanceCache { get { return HasComponent(ClientComponentsLookup.WeaponBalanceCache); } }
 }

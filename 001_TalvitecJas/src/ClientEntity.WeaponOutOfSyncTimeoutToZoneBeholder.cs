@@ -100,7 +100,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void ReplaceWeaponOutOfSyncTimeout(float newValue)
     {
-        const int index = 325;
+        const int index = ClientComponentsLookup.WeaponOutOfSyncTimeout;
         // CreateComponent may return a recycled instance from this index's pool. Every field must
         // be assigned before the component is attached, or a value from an earlier owner leaks
         // through.
@@ -115,15 +115,15 @@ public sealed partial class ClientEntity
     /// Entitas throws if the entity lacks the component at this index, so removal assumes the
     /// component is present.
     /// </summary>
-    public void RemoveWeaponOutOfSyncTimeout() => RemoveComponent(325);
+    public void RemoveWeaponOutOfSyncTimeout() => RemoveComponent(ClientComponentsLookup.WeaponOutOfSyncTimeout);
 
     /// <summary>
     /// GetComponent throws when the component is absent, so check hasWeaponShootingTimePoints
     /// first.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingTimePointsComponent weaponShootingTimePoints { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingTimePointsComponent)GetComponent(327); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingTimePointsComponent weaponShootingTimePoints { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingTimePointsComponent)GetComponent(ClientComponentsLookup.WeaponShootingTimePoints); } }
 
-    public bool hasWeaponShootingTimePoints => HasComponent(327);
+    public bool hasWeaponShootingTimePoints => HasComponent(ClientComponentsLookup.WeaponShootingTimePoints);
 
     /// <summary>
     /// AddComponent throws if index 327 is already present. Use ReplaceWeaponShootingTimePoints
@@ -133,7 +133,7 @@ public sealed partial class ClientEntity
     {
         // The index must match this component type's slot in the context's component lookup. A
         // mismatch makes the cast fail or puts the component in another component's slot.
-        const int index = 327;
+        const int index = ClientComponentsLookup.WeaponShootingTimePoints;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingTimePointsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingTimePointsComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -141,21 +141,21 @@ public sealed partial class ClientEntity
 
     public void ReplaceWeaponShootingTimePoints(float newValue)
     {
-        const int index = 327;
+        const int index = ClientComponentsLookup.WeaponShootingTimePoints;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingTimePointsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponShootingTimePointsComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
-    public void RemoveWeaponShootingTimePoints() => RemoveComponent(327);
+    public void RemoveWeaponShootingTimePoints() => RemoveComponent(ClientComponentsLookup.WeaponShootingTimePoints);
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponTimeoutComponent weaponTimeout { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponTimeoutComponent)GetComponent(328); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponTimeoutComponent weaponTimeout { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponTimeoutComponent)GetComponent(ClientComponentsLookup.WeaponTimeout); } }
 
-    public bool hasWeaponTimeout => HasComponent(328);
+    public bool hasWeaponTimeout => HasComponent(ClientComponentsLookup.WeaponTimeout);
 
     public void AddWeaponTimeout(float newValue)
     {
-        const int index = 328;
+        const int index = ClientComponentsLookup.WeaponTimeout;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponTimeoutComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponTimeoutComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -163,21 +163,21 @@ public sealed partial class ClientEntity
 
     public void ReplaceWeaponTimeout(float newValue)
     {
-        const int index = 328;
+        const int index = ClientComponentsLookup.WeaponTimeout;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponTimeoutComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponTimeoutComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
-    public void RemoveWeaponTimeout() => RemoveComponent(328);
+    public void RemoveWeaponTimeout() => RemoveComponent(ClientComponentsLookup.WeaponTimeout);
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent weaponVisualDefinitions { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent)GetComponent(329); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent weaponVisualDefinitions { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent)GetComponent(ClientComponentsLookup.WeaponVisualDefinitions); } }
 
-    public bool hasWeaponVisualDefinitions => HasComponent(329);
+    public bool hasWeaponVisualDefinitions => HasComponent(ClientComponentsLookup.WeaponVisualDefinitions);
 
     public void AddWeaponVisualDefinitions(UnityEngine.Sprite newBattleHudIcon)
     {
-        const int index = 329;
+        const int index = ClientComponentsLookup.WeaponVisualDefinitions;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent));
         component.battleHudIcon = newBattleHudIcon;
         AddComponent(index, component);
@@ -185,21 +185,21 @@ public sealed partial class ClientEntity
 
     public void ReplaceWeaponVisualDefinitions(UnityEngine.Sprite newBattleHudIcon)
     {
-        const int index = 329;
+        const int index = ClientComponentsLookup.WeaponVisualDefinitions;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponVisualDefinitionsComponent));
         component.battleHudIcon = newBattleHudIcon;
         ReplaceComponent(index, component);
     }
 
-    public void RemoveWeaponVisualDefinitions() => RemoveComponent(329);
+    public void RemoveWeaponVisualDefinitions() => RemoveComponent(ClientComponentsLookup.WeaponVisualDefinitions);
 
     /// <summary>
     /// This slot is 326, lower than the timing and visual slots declared above it. Indices follow
     /// the component lookup, not the order of members in this file.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponsCollectionComponent weaponsCollection { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponsCollectionComponent)GetComponent(326); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponsCollectionComponent weaponsCollection { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponsCollectionComponent)GetComponent(ClientComponentsLookup.WeaponsCollection); } }
 
-    public bool hasWeaponsCollection => HasComponent(326);
+    public bool hasWeaponsCollection => HasComponent(ClientComponentsLookup.WeaponsCollection);
 
     /// <summary>
     /// The list itself is stored, not a copy. Later edits to it by the caller change this component
@@ -208,7 +208,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddWeaponsCollection(List<ClientEntity> newWeapons)
     {
-        const int index = 326;
+        const int index = ClientComponentsLookup.WeaponsCollection;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponsCollectionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponsCollectionComponent));
         component.weapons = newWeapons;
         AddComponent(index, component);
@@ -216,17 +216,17 @@ public sealed partial class ClientEntity
 
     public void ReplaceWeaponsCollection(List<ClientEntity> newWeapons)
     {
-        const int index = 326;
+        const int index = ClientComponentsLookup.WeaponsCollection;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponsCollectionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponsCollectionComponent));
         component.weapons = newWeapons;
         ReplaceComponent(index, component);
     }
 
-    public void RemoveWeaponsCollection() => RemoveComponent(326);
+    public void RemoveWeaponsCollection() => RemoveComponent(ClientComponentsLookup.WeaponsCollection);
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent zoneBeholder { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent)GetComponent(330); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent zoneBeholder { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent)GetComponent(ClientComponentsLookup.ZoneBeholder); } }
 
-    public bool hasZoneBeholder => HasComponent(330);
+    public bool hasZoneBeholder => HasComponent(ClientComponentsLookup.ZoneBeholder);
 
     /// <summary>
     /// Both collections are stored by reference and both fields are always written, so a pooled
@@ -235,7 +235,7 @@ public sealed partial class ClientEntity
     /// </summary>
     public void AddZoneBeholder(Dictionary<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneInstanceId, int> newZonePopulation, HashSet<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.DamageZoneBeholderUnit> newPopulatedZones)
     {
-        const int index = 330;
+        const int index = ClientComponentsLookup.ZoneBeholder;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent));
         component.zonePopulation = newZonePopulation;
         component.populatedZones = newPopulatedZones;
@@ -248,12 +248,12 @@ public sealed partial class ClientEntity
     /// </summary>
     public void ReplaceZoneBeholder(Dictionary<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneInstanceId, int> newZonePopulation, HashSet<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.DamageZoneBeholderUnit> newPopulatedZones)
     {
-        const int index = 330;
+        const int index = ClientComponentsLookup.ZoneBeholder;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneBeholderComponent));
         component.zonePopulation = newZonePopulation;
         component.populatedZones = newPopulatedZones;
         ReplaceComponent(index, component);
     }
 
-    public void RemoveZoneBeholder() => RemoveComponent(330);
+    public void RemoveZoneBeholder() => RemoveComponent(ClientComponentsLookup.ZoneBeholder);
 }

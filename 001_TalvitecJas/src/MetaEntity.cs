@@ -11,15 +11,15 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// Throws in Entitas when index 2 is empty, so test hasAbility first when presence is
     /// uncertain.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityComponent ability { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityComponent)GetComponent(2); } }
-    public bool hasAbility { get { return HasComponent(2); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityComponent ability { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityComponent)GetComponent(MetaComponentsLookup.Ability); } }
+    public bool hasAbility { get { return HasComponent(MetaComponentsLookup.Ability); } }
 
     /// <summary>
     /// Attaches a new ability component. Entitas throws if index 2 is already present or the entity
     /// is not enabled. Use ReplaceAbility to overwrite an existing one.
     /// </summary>
     public void AddAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityId newAbilityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterId) {
-        var index = 2;
+        var index = MetaComponentsLookup.Ability;
         // CreateComponent may return a recycled instance from the pool for this index, still
         // holding the previous owner's values. That is why every field is assigned below before
         // the component is attached.
@@ -37,7 +37,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// previous and the new component.
     /// </summary>
     public void ReplaceAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityId newAbilityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterId) {
-        var index = 2;
+        var index = MetaComponentsLookup.Ability;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityComponent));
         component.abilityId = newAbilityId;
         component.characterId = newCharacterId;
@@ -48,17 +48,17 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
 
     public void RemoveAbility() {
         // Entitas throws if index 2 is absent. The removed instance is pooled for reuse.
-        RemoveComponent(2);
+        RemoveComponent(MetaComponentsLookup.Ability);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ActivateByAbilityComponent activateByAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ActivateByAbilityComponent)GetComponent(3); } }
-    public bool hasActivateByAbility { get { return HasComponent(3); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ActivateByAbilityComponent activateByAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ActivateByAbilityComponent)GetComponent(MetaComponentsLookup.ActivateByAbility); } }
+    public bool hasActivateByAbility { get { return HasComponent(MetaComponentsLookup.ActivateByAbility); } }
 
     /// <summary>
     /// abilitySlot is stored as given, with no range check here, so any int, negative included,
     /// ends up in the component.
     /// </summary>
     public void AddActivateByAbility(int newAbilitySlot, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityId newAbilityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterId) {
-        var index = 3;
+        var index = MetaComponentsLookup.ActivateByAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ActivateByAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ActivateByAbilityComponent));
         component.abilitySlot = newAbilitySlot;
         component.abilityId = newAbilityId;
@@ -69,7 +69,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceActivateByAbility(int newAbilitySlot, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityId newAbilityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterId) {
-        var index = 3;
+        var index = MetaComponentsLookup.ActivateByAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ActivateByAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.ActivateByAbilityComponent));
         component.abilitySlot = newAbilitySlot;
         component.abilityId = newAbilityId;
@@ -82,17 +82,17 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     public void RemoveActivateByAbility() {
         // Throws in Entitas when there is no activate-by-ability component. Guard with
         // hasActivateByAbility if unsure.
-        RemoveComponent(3);
+        RemoveComponent(MetaComponentsLookup.ActivateByAbility);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.AgroDescriptionComponent agroDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.AgroDescriptionComponent)GetComponent(12); } }
-    public bool hasAgroDescription { get { return HasComponent(12); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.AgroDescriptionComponent agroDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.AgroDescriptionComponent)GetComponent(MetaComponentsLookup.AgroDescription); } }
+    public bool hasAgroDescription { get { return HasComponent(MetaComponentsLookup.AgroDescription); } }
 
     /// <summary>
     /// Two FloatField parameters sit around a UintField. Swapping agroWindowSizeSeconds and
     /// agroDistance compiles and stores the wrong values without any error.
     /// </summary>
     public void AddAgroDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newAgroWindowSizeSeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newAgroWindowSections, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newAgroDistance) {
-        var index = 12;
+        var index = MetaComponentsLookup.AgroDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.AgroDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.AgroDescriptionComponent));
         component.agroWindowSizeSeconds = newAgroWindowSizeSeconds;
         component.agroWindowSections = newAgroWindowSections;
@@ -101,7 +101,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceAgroDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newAgroWindowSizeSeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newAgroWindowSections, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newAgroDistance) {
-        var index = 12;
+        var index = MetaComponentsLookup.AgroDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.AgroDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Agro.AgroDescriptionComponent));
         component.agroWindowSizeSeconds = newAgroWindowSizeSeconds;
         component.agroWindowSections = newAgroWindowSections;
@@ -112,30 +112,30 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveAgroDescription() {
-        RemoveComponent(12);
+        RemoveComponent(MetaComponentsLookup.AgroDescription);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.AnimatableObjectComponent animatableObject { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.AnimatableObjectComponent)GetComponent(27); } }
-    public bool hasAnimatableObject { get { return HasComponent(27); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.AnimatableObjectComponent animatableObject { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.AnimatableObjectComponent)GetComponent(MetaComponentsLookup.AnimatableObject); } }
+    public bool hasAnimatableObject { get { return HasComponent(MetaComponentsLookup.AnimatableObject); } }
 
     /// <summary>
     /// The id string is stored as given. Null or empty is not rejected here.
     /// </summary>
     public void AddAnimatableObject(string newId) {
-        var index = 27;
+        var index = MetaComponentsLookup.AnimatableObject;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.AnimatableObjectComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.AnimatableObjectComponent));
         component.id = newId;
         AddComponent(index, component);
     }
 
     public void ReplaceAnimatableObject(string newId) {
-        var index = 27;
+        var index = MetaComponentsLookup.AnimatableObject;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.AnimatableObjectComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.AnimatableObjectComponent));
         component.id = newId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveAnimatableObject() {
-        RemoveComponent(27);
+        RemoveComponent(MetaComponentsLookup.AnimatableObject);
     }
 
     /// <summary>
@@ -149,14 +149,14 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// component instead of storing a bool.
     /// </summary>
     public bool isAutoReplicationApplied {
-        get { return HasComponent(38); }
+        get { return HasComponent(MetaComponentsLookup.AutoReplicationApplied); }
         set {
             // Comparing with the current state makes repeated sets a no-op. Without it, setting
             // true twice would call AddComponent on an index already present, and setting false
             // twice would call RemoveComponent on an absent one. Entitas rejects both with an
             // exception.
             if (value != isAutoReplicationApplied) {
-                var index = 38;
+                var index = MetaComponentsLookup.AutoReplicationApplied;
                 if (value) {
                     // A pooled instance is preferred. Entitas pushes removed components back into
                     // this pool, so the shared static instance can come back out of it here.
@@ -177,32 +177,32 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconComponent beacon { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconComponent)GetComponent(13); } }
-    public bool hasBeacon { get { return HasComponent(13); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconComponent beacon { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconComponent)GetComponent(MetaComponentsLookup.Beacon); } }
+    public bool hasBeacon { get { return HasComponent(MetaComponentsLookup.Beacon); } }
 
     /// <summary>
     /// The beacon id is a plain uint and is not checked for uniqueness here. Two entities can carry
     /// the same id.
     /// </summary>
     public void AddBeacon(uint newId) {
-        var index = 13;
+        var index = MetaComponentsLookup.Beacon;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconComponent));
         component.id = newId;
         AddComponent(index, component);
     }
 
     public void ReplaceBeacon(uint newId) {
-        var index = 13;
+        var index = MetaComponentsLookup.Beacon;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconComponent));
         component.id = newId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBeacon() {
-        RemoveComponent(13);
+        RemoveComponent(MetaComponentsLookup.Beacon);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconDescriptionComponent beaconDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconDescriptionComponent)GetComponent(14); } }
-    public bool hasBeaconDescription { get { return HasComponent(14); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconDescriptionComponent beaconDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconDescriptionComponent)GetComponent(MetaComponentsLookup.BeaconDescription); } }
+    public bool hasBeaconDescription { get { return HasComponent(MetaComponentsLookup.BeaconDescription); } }
 
     /// <summary>
     /// Six consecutive float parameters. Passing sqrRadius, height, teamPoints, pointsCapacity,
@@ -210,7 +210,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// silently.
     /// </summary>
     public void AddBeaconDescription(float newSqrRadius, float newHeight, float newTeamPoints, float newPointsCapacity, float newPointsPerInvader, float newPointsReverse, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newInitialTeam) {
-        var index = 14;
+        var index = MetaComponentsLookup.BeaconDescription;
         // A pooled BeaconDescriptionComponent keeps the last owner's values, so all seven fields
         // below must be assigned. Leaving one out would carry over a stale number.
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconDescriptionComponent));
@@ -227,7 +227,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceBeaconDescription(float newSqrRadius, float newHeight, float newTeamPoints, float newPointsCapacity, float newPointsPerInvader, float newPointsReverse, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newInitialTeam) {
-        var index = 14;
+        var index = MetaComponentsLookup.BeaconDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconDescriptionComponent));
         component.sqrRadius = newSqrRadius;
         component.height = newHeight;
@@ -240,10 +240,10 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveBeaconDescription() {
-        RemoveComponent(14);
+        RemoveComponent(MetaComponentsLookup.BeaconDescription);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent bigTurretBoss { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent)GetComponent(15); } }
-    public bool hasBigTurretBoss { get { return HasComponent(15); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent bigTurretBoss { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent)GetComponent(MetaComponentsLookup.BigTurretBoss); } }
+    public bool hasBigTurretBoss { get { return HasComponent(MetaComponentsLookup.BigTurretBoss); } }
 
     /// <summary>
     /// Eleven parameters with runs of the same type. hitPointsRegeneratePerTick,
@@ -251,7 +251,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// call compiles and is not detected.
     /// </summary>
     public void AddBigTurretBoss(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newModelAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAiAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newInitialPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newInitialDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newHitPointsRegenerateTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPointsRegeneratePerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerationSegments, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newScoreForDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newScoreForKill, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newName) {
-        var index = 15;
+        var index = MetaComponentsLookup.BigTurretBoss;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent));
         component.modelAssetName = newModelAssetName;
         component.aiAssetName = newAiAssetName;
@@ -274,7 +274,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// others read from bigTurretBoss.
     /// </summary>
     public void ReplaceBigTurretBoss(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newModelAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAiAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newInitialPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newInitialDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newHitPointsRegenerateTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPointsRegeneratePerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerationSegments, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newScoreForDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newScoreForKill, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newName) {
-        var index = 15;
+        var index = MetaComponentsLookup.BigTurretBoss;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent));
         component.modelAssetName = newModelAssetName;
         component.aiAssetName = newAiAssetName;
@@ -291,88 +291,88 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveBigTurretBoss() {
-        RemoveComponent(15);
+        RemoveComponent(MetaComponentsLookup.BigTurretBoss);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationComponent bossActivation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationComponent)GetComponent(16); } }
-    public bool hasBossActivation { get { return HasComponent(16); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationComponent bossActivation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationComponent)GetComponent(MetaComponentsLookup.BossActivation); } }
+    public bool hasBossActivation { get { return HasComponent(MetaComponentsLookup.BossActivation); } }
 
     /// <summary>
     /// Holds an IBossActivation reference as given. The component shares the object with the caller
     /// and does not copy it.
     /// </summary>
     public void AddBossActivation(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.IBossActivation newBossActivation) {
-        var index = 16;
+        var index = MetaComponentsLookup.BossActivation;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationComponent));
         component.bossActivation = newBossActivation;
         AddComponent(index, component);
     }
 
     public void ReplaceBossActivation(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.IBossActivation newBossActivation) {
-        var index = 16;
+        var index = MetaComponentsLookup.BossActivation;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationComponent));
         component.bossActivation = newBossActivation;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBossActivation() {
-        RemoveComponent(16);
+        RemoveComponent(MetaComponentsLookup.BossActivation);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationDescriptionComponent bossActivationDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationDescriptionComponent)GetComponent(17); } }
-    public bool hasBossActivationDescription { get { return HasComponent(17); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationDescriptionComponent bossActivationDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationDescriptionComponent)GetComponent(MetaComponentsLookup.BossActivationDescription); } }
+    public bool hasBossActivationDescription { get { return HasComponent(MetaComponentsLookup.BossActivationDescription); } }
 
     /// <summary>
     /// Uses the same IBossActivation type as bossActivation but a separate index, 17. Having one of
     /// these components does not imply the other.
     /// </summary>
     public void AddBossActivationDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.IBossActivation newBossActivation) {
-        var index = 17;
+        var index = MetaComponentsLookup.BossActivationDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationDescriptionComponent));
         component.bossActivation = newBossActivation;
         AddComponent(index, component);
     }
 
     public void ReplaceBossActivationDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.IBossActivation newBossActivation) {
-        var index = 17;
+        var index = MetaComponentsLookup.BossActivationDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationDescriptionComponent));
         component.bossActivation = newBossActivation;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBossActivationDescription() {
-        RemoveComponent(17);
+        RemoveComponent(MetaComponentsLookup.BossActivationDescription);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationSettingsComponent bossActivationSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationSettingsComponent)GetComponent(18); } }
-    public bool hasBossActivationSettings { get { return HasComponent(18); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationSettingsComponent bossActivationSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationSettingsComponent)GetComponent(MetaComponentsLookup.BossActivationSettings); } }
+    public bool hasBossActivationSettings { get { return HasComponent(MetaComponentsLookup.BossActivationSettings); } }
 
     /// <summary>
     /// activationTime is stored as given. Zero or negative values are not rejected here.
     /// </summary>
     public void AddBossActivationSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActivationTime) {
-        var index = 18;
+        var index = MetaComponentsLookup.BossActivationSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationSettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationSettingsComponent));
         component.activationTime = newActivationTime;
         AddComponent(index, component);
     }
 
     public void ReplaceBossActivationSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActivationTime) {
-        var index = 18;
+        var index = MetaComponentsLookup.BossActivationSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationSettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossActivationSettingsComponent));
         component.activationTime = newActivationTime;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBossActivationSettings() {
-        RemoveComponent(18);
+        RemoveComponent(MetaComponentsLookup.BossActivationSettings);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathSequenceSettingsComponent bossDeathSequenceSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathSequenceSettingsComponent)GetComponent(19); } }
-    public bool hasBossDeathSequenceSettings { get { return HasComponent(19); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathSequenceSettingsComponent bossDeathSequenceSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathSequenceSettingsComponent)GetComponent(MetaComponentsLookup.BossDeathSequenceSettings); } }
+    public bool hasBossDeathSequenceSettings { get { return HasComponent(MetaComponentsLookup.BossDeathSequenceSettings); } }
 
     /// <summary>
     /// Both the id string and the settings reference are stored as given. Whoever holds the
     /// settings object can change what this component sees.
     /// </summary>
     public void AddBossDeathSequenceSettings(string newId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.IBigTurretBossSettings newSettings) {
-        var index = 19;
+        var index = MetaComponentsLookup.BossDeathSequenceSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathSequenceSettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathSequenceSettingsComponent));
         component.id = newId;
         component.settings = newSettings;
@@ -380,7 +380,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceBossDeathSequenceSettings(string newId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.IBigTurretBossSettings newSettings) {
-        var index = 19;
+        var index = MetaComponentsLookup.BossDeathSequenceSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathSequenceSettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathSequenceSettingsComponent));
         component.id = newId;
         component.settings = newSettings;
@@ -388,33 +388,33 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveBossDeathSequenceSettings() {
-        RemoveComponent(19);
+        RemoveComponent(MetaComponentsLookup.BossDeathSequenceSettings);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossHealthHudSettingsComponent bossHealthHudSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossHealthHudSettingsComponent)GetComponent(20); } }
-    public bool hasBossHealthHudSettings { get { return HasComponent(20); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossHealthHudSettingsComponent bossHealthHudSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossHealthHudSettingsComponent)GetComponent(MetaComponentsLookup.BossHealthHudSettings); } }
+    public bool hasBossHealthHudSettings { get { return HasComponent(MetaComponentsLookup.BossHealthHudSettings); } }
 
     /// <summary>
     /// Plain float with no range check. A negative hudShowDistance is stored unchanged.
     /// </summary>
     public void AddBossHealthHudSettings(float newHudShowDistance) {
-        var index = 20;
+        var index = MetaComponentsLookup.BossHealthHudSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossHealthHudSettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossHealthHudSettingsComponent));
         component.hudShowDistance = newHudShowDistance;
         AddComponent(index, component);
     }
 
     public void ReplaceBossHealthHudSettings(float newHudShowDistance) {
-        var index = 20;
+        var index = MetaComponentsLookup.BossHealthHudSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossHealthHudSettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossHealthHudSettingsComponent));
         component.hudShowDistance = newHudShowDistance;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBossHealthHudSettings() {
-        RemoveComponent(20);
+        RemoveComponent(MetaComponentsLookup.BossHealthHudSettings);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent character { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent)GetComponent(0); } }
-    public bool hasCharacter { get { return HasComponent(0); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent character { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent)GetComponent(MetaComponentsLookup.Character); } }
+    public bool hasCharacter { get { return HasComponent(MetaComponentsLookup.Character); } }
 
     /// <summary>
     /// perksLevels is an interface to a dictionary and is stored by reference. The read-only view
@@ -422,7 +422,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// dictionary with no event raised. A null dictionary is stored as null.
     /// </summary>
     public void AddCharacter(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newId, int newLevel, System.Collections.Generic.IReadOnlyDictionary<int, int> newPerksLevels) {
-        var index = 0;
+        var index = MetaComponentsLookup.Character;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent));
         component.id = newId;
         component.level = newLevel;
@@ -437,7 +437,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// change. Only Replace raises an event.
     /// </summary>
     public void ReplaceCharacter(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newId, int newLevel, System.Collections.Generic.IReadOnlyDictionary<int, int> newPerksLevels) {
-        var index = 0;
+        var index = MetaComponentsLookup.Character;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterComponent));
         component.id = newId;
         component.level = newLevel;
@@ -446,31 +446,31 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveCharacter() {
-        RemoveComponent(0);
+        RemoveComponent(MetaComponentsLookup.Character);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent characterSlotNumber { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent)GetComponent(1); } }
-    public bool hasCharacterSlotNumber { get { return HasComponent(1); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent characterSlotNumber { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent)GetComponent(MetaComponentsLookup.CharacterSlotNumber); } }
+    public bool hasCharacterSlotNumber { get { return HasComponent(MetaComponentsLookup.CharacterSlotNumber); } }
 
     /// <summary>
     /// Slot number is a uint, so negative slots cannot be expressed. Duplicates across entities are
     /// not checked here.
     /// </summary>
     public void AddCharacterSlotNumber(uint newValue) {
-        var index = 1;
+        var index = MetaComponentsLookup.CharacterSlotNumber;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceCharacterSlotNumber(uint newValue) {
-        var index = 1;
+        var index = MetaComponentsLookup.CharacterSlotNumber;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.CharacterSlotNumberComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveCharacterSlotNumber() {
-        RemoveComponent(1);
+        RemoveComponent(MetaComponentsLookup.CharacterSlotNumber);
     }
 
     /// <summary>
@@ -484,12 +484,12 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// allocation.
     /// </summary>
     public bool isClientOnlyAbility {
-        get { return HasComponent(4); }
+        get { return HasComponent(MetaComponentsLookup.ClientOnlyAbility); }
         set {
             // Same guard as the other flags: it keeps a duplicate true or false from reaching
             // AddComponent or RemoveComponent, which would throw.
             if (value != isClientOnlyAbility) {
-                var index = 4;
+                var index = MetaComponentsLookup.ClientOnlyAbility;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // The pool may already hold the shared static instance from an earlier
@@ -508,39 +508,39 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettingsComponent contestZoneSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettingsComponent)GetComponent(22); } }
-    public bool hasContestZoneSettings { get { return HasComponent(22); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettingsComponent contestZoneSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettingsComponent)GetComponent(MetaComponentsLookup.ContestZoneSettings); } }
+    public bool hasContestZoneSettings { get { return HasComponent(MetaComponentsLookup.ContestZoneSettings); } }
 
     /// <summary>
     /// Data is stored as given. The component field name is capitalised, unlike most fields in this
     /// class.
     /// </summary>
     public void AddContestZoneSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettings newData) {
-        var index = 22;
+        var index = MetaComponentsLookup.ContestZoneSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettingsComponent));
         component.Data = newData;
         AddComponent(index, component);
     }
 
     public void ReplaceContestZoneSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettings newData) {
-        var index = 22;
+        var index = MetaComponentsLookup.ContestZoneSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.ContestZoneSettingsComponent));
         component.Data = newData;
         ReplaceComponent(index, component);
     }
 
     public void RemoveContestZoneSettings() {
-        RemoveComponent(22);
+        RemoveComponent(MetaComponentsLookup.ContestZoneSettings);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneDescriptionComponent damageZoneDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneDescriptionComponent)GetComponent(44); } }
-    public bool hasDamageZoneDescription { get { return HasComponent(44); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneDescriptionComponent damageZoneDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneDescriptionComponent)GetComponent(MetaComponentsLookup.DamageZoneDescription); } }
+    public bool hasDamageZoneDescription { get { return HasComponent(MetaComponentsLookup.DamageZoneDescription); } }
 
     /// <summary>
     /// damageGroupType is an IntField and damageShields a BoolField. The order damage, group type,
     /// shields must match the parameter order.
     /// </summary>
     public void AddDamageZoneDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newDamageGroupType, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newDamageShields) {
-        var index = 44;
+        var index = MetaComponentsLookup.DamageZoneDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneDescriptionComponent));
         component.damage = newDamage;
         component.damageGroupType = newDamageGroupType;
@@ -549,7 +549,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceDamageZoneDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newDamageGroupType, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newDamageShields) {
-        var index = 44;
+        var index = MetaComponentsLookup.DamageZoneDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneDescriptionComponent));
         component.damage = newDamage;
         component.damageGroupType = newDamageGroupType;
@@ -558,17 +558,17 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveDamageZoneDescription() {
-        RemoveComponent(44);
+        RemoveComponent(MetaComponentsLookup.DamageZoneDescription);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGeneratorComponent damageZoneGenerator { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGeneratorComponent)GetComponent(45); } }
-    public bool hasDamageZoneGenerator { get { return HasComponent(45); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGeneratorComponent damageZoneGenerator { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGeneratorComponent)GetComponent(MetaComponentsLookup.DamageZoneGenerator); } }
+    public bool hasDamageZoneGenerator { get { return HasComponent(MetaComponentsLookup.DamageZoneGenerator); } }
 
     /// <summary>
     /// Three FloatField parameters, for zone height, zone radius and life time, are split by a
     /// BoolField. A misordered height and radius still compiles.
     /// </summary>
     public void AddDamageZoneGenerator(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAsset, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newZoneToGroundCenterPoint, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime) {
-        var index = 45;
+        var index = MetaComponentsLookup.DamageZoneGenerator;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGeneratorComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGeneratorComponent));
         component.asset = newAsset;
         component.zoneHeight = newZoneHeight;
@@ -579,7 +579,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceDamageZoneGenerator(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAsset, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newZoneToGroundCenterPoint, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime) {
-        var index = 45;
+        var index = MetaComponentsLookup.DamageZoneGenerator;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGeneratorComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGeneratorComponent));
         component.asset = newAsset;
         component.zoneHeight = newZoneHeight;
@@ -590,10 +590,10 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveDamageZoneGenerator() {
-        RemoveComponent(45);
+        RemoveComponent(MetaComponentsLookup.DamageZoneGenerator);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupsMapComponent damageZoneGroupsMap { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupsMapComponent)GetComponent(46); } }
-    public bool hasDamageZoneGroupsMap { get { return HasComponent(46); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupsMapComponent damageZoneGroupsMap { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupsMapComponent)GetComponent(MetaComponentsLookup.DamageZoneGroupsMap); } }
+    public bool hasDamageZoneGroupsMap { get { return HasComponent(MetaComponentsLookup.DamageZoneGroupsMap); } }
 
     /// <summary>
     /// The list is stored by reference. Adding to or changing the caller's list afterwards alters
@@ -601,7 +601,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// list to publish a change. Duplicate or empty string keys are not rejected here.
     /// </summary>
     public void AddDamageZoneGroupsMap(System.Collections.Generic.List<(string, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupId)> newZones) {
-        var index = 46;
+        var index = MetaComponentsLookup.DamageZoneGroupsMap;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupsMapComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupsMapComponent));
         // Order of entries is kept exactly as in the passed list, since no copy or sort happens.
         component.zones = newZones;
@@ -613,24 +613,24 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// the component instance is new.
     /// </summary>
     public void ReplaceDamageZoneGroupsMap(System.Collections.Generic.List<(string, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupId)> newZones) {
-        var index = 46;
+        var index = MetaComponentsLookup.DamageZoneGroupsMap;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupsMapComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.DamageZones.DamageZoneGroupsMapComponent));
         component.zones = newZones;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDamageZoneGroupsMap() {
-        RemoveComponent(46);
+        RemoveComponent(MetaComponentsLookup.DamageZoneGroupsMap);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent deathZone { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent)GetComponent(26); } }
-    public bool hasDeathZone { get { return HasComponent(26); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent deathZone { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent)GetComponent(MetaComponentsLookup.DeathZone); } }
+    public bool hasDeathZone { get { return HasComponent(MetaComponentsLookup.DeathZone); } }
 
     /// <summary>
     /// center and size are UnityEngine.Vector3 structs, so they are copied. Later changes to the
     /// caller's vectors do not reach the component.
     /// </summary>
     public void AddDeathZone(UnityEngine.Vector3 newCenter, UnityEngine.Vector3 newSize, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent.Type newType, bool newActiveAtStart, string newId) {
-        var index = 26;
+        var index = MetaComponentsLookup.DeathZone;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent));
         component.center = newCenter;
         component.size = newSize;
@@ -642,7 +642,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceDeathZone(UnityEngine.Vector3 newCenter, UnityEngine.Vector3 newSize, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent.Type newType, bool newActiveAtStart, string newId) {
-        var index = 26;
+        var index = MetaComponentsLookup.DeathZone;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DeathZone.DeathZoneComponent));
         component.center = newCenter;
         component.size = newSize;
@@ -653,16 +653,16 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveDeathZone() {
-        RemoveComponent(26);
+        RemoveComponent(MetaComponentsLookup.DeathZone);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.DirectionComponent direction { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.DirectionComponent)GetComponent(36); } }
-    public bool hasDirection { get { return HasComponent(36); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.DirectionComponent direction { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.DirectionComponent)GetComponent(MetaComponentsLookup.Direction); } }
+    public bool hasDirection { get { return HasComponent(MetaComponentsLookup.Direction); } }
 
     /// <summary>
     /// The vector is stored as passed. Nothing here normalises it or rejects a zero vector.
     /// </summary>
     public void AddDirection(UnityEngine.Vector3 newValue) {
-        var index = 36;
+        var index = MetaComponentsLookup.Direction;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.DirectionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.DirectionComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -673,23 +673,23 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// direction updates pay that cost every time.
     /// </summary>
     public void ReplaceDirection(UnityEngine.Vector3 newValue) {
-        var index = 36;
+        var index = MetaComponentsLookup.Direction;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.DirectionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.DirectionComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDirection() {
-        RemoveComponent(36);
+        RemoveComponent(MetaComponentsLookup.Direction);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent dynamicEnvironment { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent)GetComponent(28); } }
-    public bool hasDynamicEnvironment { get { return HasComponent(28); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent dynamicEnvironment { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent)GetComponent(MetaComponentsLookup.DynamicEnvironment); } }
+    public bool hasDynamicEnvironment { get { return HasComponent(MetaComponentsLookup.DynamicEnvironment); } }
 
     /// <summary>
     /// timeScale is stored as given. Zero or negative values are not rejected here.
     /// </summary>
     public void AddDynamicEnvironment(string newId, float newTimeScale, bool newActiveOnStart) {
-        var index = 28;
+        var index = MetaComponentsLookup.DynamicEnvironment;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent));
         component.id = newId;
         component.timeScale = newTimeScale;
@@ -698,7 +698,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceDynamicEnvironment(string newId, float newTimeScale, bool newActiveOnStart) {
-        var index = 28;
+        var index = MetaComponentsLookup.DynamicEnvironment;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent));
         component.id = newId;
         component.timeScale = newTimeScale;
@@ -707,65 +707,65 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveDynamicEnvironment() {
-        RemoveComponent(28);
+        RemoveComponent(MetaComponentsLookup.DynamicEnvironment);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent.GrantBeaconPointsToTeamGlobalEventComponent grantBeaconPointsToTeamGlobalEvent { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent.GrantBeaconPointsToTeamGlobalEventComponent)GetComponent(29); } }
-    public bool hasGrantBeaconPointsToTeamGlobalEvent { get { return HasComponent(29); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent.GrantBeaconPointsToTeamGlobalEventComponent grantBeaconPointsToTeamGlobalEvent { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent.GrantBeaconPointsToTeamGlobalEventComponent)GetComponent(MetaComponentsLookup.GrantBeaconPointsToTeamGlobalEvent); } }
+    public bool hasGrantBeaconPointsToTeamGlobalEvent { get { return HasComponent(MetaComponentsLookup.GrantBeaconPointsToTeamGlobalEvent); } }
 
     /// <summary>
     /// pointsAmount is an IntField, so negative amounts are representable and pass through
     /// unchanged.
     /// </summary>
     public void AddGrantBeaconPointsToTeamGlobalEvent(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newPointsAmount) {
-        var index = 29;
+        var index = MetaComponentsLookup.GrantBeaconPointsToTeamGlobalEvent;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent.GrantBeaconPointsToTeamGlobalEventComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent.GrantBeaconPointsToTeamGlobalEventComponent));
         component.pointsAmount = newPointsAmount;
         AddComponent(index, component);
     }
 
     public void ReplaceGrantBeaconPointsToTeamGlobalEvent(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newPointsAmount) {
-        var index = 29;
+        var index = MetaComponentsLookup.GrantBeaconPointsToTeamGlobalEvent;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent.GrantBeaconPointsToTeamGlobalEventComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.GlobalEvents.GrantBeaconPointsToTeamGlobalEvent.GrantBeaconPointsToTeamGlobalEventComponent));
         component.pointsAmount = newPointsAmount;
         ReplaceComponent(index, component);
     }
 
     public void RemoveGrantBeaconPointsToTeamGlobalEvent() {
-        RemoveComponent(29);
+        RemoveComponent(MetaComponentsLookup.GrantBeaconPointsToTeamGlobalEvent);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotCharacterSettings hermitDotCharacterSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotCharacterSettings)GetComponent(5); } }
-    public bool hasHermitDotCharacterSettings { get { return HasComponent(5); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotCharacterSettings hermitDotCharacterSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotCharacterSettings)GetComponent(MetaComponentsLookup.HermitDotCharacterSettings); } }
+    public bool hasHermitDotCharacterSettings { get { return HasComponent(MetaComponentsLookup.HermitDotCharacterSettings); } }
 
     /// <summary>
     /// One of three HermitDot components on separate indices: 5 for character, 6 for global and 7
     /// for weapon settings. Each must be added on its own.
     /// </summary>
     public void AddHermitDotCharacterSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newInstantDamageAmount) {
-        var index = 5;
+        var index = MetaComponentsLookup.HermitDotCharacterSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotCharacterSettings)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotCharacterSettings));
         component.instantDamageAmount = newInstantDamageAmount;
         AddComponent(index, component);
     }
 
     public void ReplaceHermitDotCharacterSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newInstantDamageAmount) {
-        var index = 5;
+        var index = MetaComponentsLookup.HermitDotCharacterSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotCharacterSettings)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotCharacterSettings));
         component.instantDamageAmount = newInstantDamageAmount;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHermitDotCharacterSettings() {
-        RemoveComponent(5);
+        RemoveComponent(MetaComponentsLookup.HermitDotCharacterSettings);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotGlobalSettings hermitDotGlobalSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotGlobalSettings)GetComponent(6); } }
-    public bool hasHermitDotGlobalSettings { get { return HasComponent(6); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotGlobalSettings hermitDotGlobalSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotGlobalSettings)GetComponent(MetaComponentsLookup.HermitDotGlobalSettings); } }
+    public bool hasHermitDotGlobalSettings { get { return HasComponent(MetaComponentsLookup.HermitDotGlobalSettings); } }
 
     /// <summary>
     /// Five FloatField parameters and one ListOfFloat in fixed order. Swapping two of the
     /// float-field durations compiles and goes unnoticed.
     /// </summary>
     public void AddHermitDotGlobalSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDamageAccumulationTimeoutSeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newInstantDamageDelaySeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat newInstantDamageCoefficients, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDotDurationSeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDotTickDurationSeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDotPercentFromInstanceDamage) {
-        var index = 6;
+        var index = MetaComponentsLookup.HermitDotGlobalSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotGlobalSettings)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotGlobalSettings));
         component.damageAccumulationTimeoutSeconds = newDamageAccumulationTimeoutSeconds;
         component.instantDamageDelaySeconds = newInstantDamageDelaySeconds;
@@ -779,7 +779,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceHermitDotGlobalSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDamageAccumulationTimeoutSeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newInstantDamageDelaySeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfFloat newInstantDamageCoefficients, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDotDurationSeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDotTickDurationSeconds, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDotPercentFromInstanceDamage) {
-        var index = 6;
+        var index = MetaComponentsLookup.HermitDotGlobalSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotGlobalSettings)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotGlobalSettings));
         component.damageAccumulationTimeoutSeconds = newDamageAccumulationTimeoutSeconds;
         component.instantDamageDelaySeconds = newInstantDamageDelaySeconds;
@@ -791,111 +791,111 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveHermitDotGlobalSettings() {
-        RemoveComponent(6);
+        RemoveComponent(MetaComponentsLookup.HermitDotGlobalSettings);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotWeaponSettings hermitDotWeaponSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotWeaponSettings)GetComponent(7); } }
-    public bool hasHermitDotWeaponSettings { get { return HasComponent(7); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotWeaponSettings hermitDotWeaponSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotWeaponSettings)GetComponent(MetaComponentsLookup.HermitDotWeaponSettings); } }
+    public bool hasHermitDotWeaponSettings { get { return HasComponent(MetaComponentsLookup.HermitDotWeaponSettings); } }
 
     /// <summary>
     /// The threshold is a UintField stored without validation. Zero passes through.
     /// </summary>
     public void AddHermitDotWeaponSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newIncomingDamageAccumulationThreshold) {
-        var index = 7;
+        var index = MetaComponentsLookup.HermitDotWeaponSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotWeaponSettings)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotWeaponSettings));
         component.incomingDamageAccumulationThreshold = newIncomingDamageAccumulationThreshold;
         AddComponent(index, component);
     }
 
     public void ReplaceHermitDotWeaponSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newIncomingDamageAccumulationThreshold) {
-        var index = 7;
+        var index = MetaComponentsLookup.HermitDotWeaponSettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotWeaponSettings)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.HermitDot.HermitDotWeaponSettings));
         component.incomingDamageAccumulationThreshold = newIncomingDamageAccumulationThreshold;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHermitDotWeaponSettings() {
-        RemoveComponent(7);
+        RemoveComponent(MetaComponentsLookup.HermitDotWeaponSettings);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaIdComponent metaId { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaIdComponent)GetComponent(31); } }
-    public bool hasMetaId { get { return HasComponent(31); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaIdComponent metaId { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaIdComponent)GetComponent(MetaComponentsLookup.MetaId); } }
+    public bool hasMetaId { get { return HasComponent(MetaComponentsLookup.MetaId); } }
 
     /// <summary>
     /// MetaId and MetaParentId take the same MetaId type. Calling the wrong one of the two compiles
     /// and attaches the id under the other index.
     /// </summary>
     public void AddMetaId(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaId newValue) {
-        var index = 31;
+        var index = MetaComponentsLookup.MetaId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaIdComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceMetaId(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaId newValue) {
-        var index = 31;
+        var index = MetaComponentsLookup.MetaId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaIdComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMetaId() {
-        RemoveComponent(31);
+        RemoveComponent(MetaComponentsLookup.MetaId);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaParentIdComponent metaParentId { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaParentIdComponent)GetComponent(32); } }
-    public bool hasMetaParentId { get { return HasComponent(32); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaParentIdComponent metaParentId { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaParentIdComponent)GetComponent(MetaComponentsLookup.MetaParentId); } }
+    public bool hasMetaParentId { get { return HasComponent(MetaComponentsLookup.MetaParentId); } }
 
     /// <summary>
     /// Stored at index 32, separate from index 31. Setting a parent id does not add or check the
     /// entity's own meta id.
     /// </summary>
     public void AddMetaParentId(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaId newValue) {
-        var index = 32;
+        var index = MetaComponentsLookup.MetaParentId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaParentIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaParentIdComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceMetaParentId(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaId newValue) {
-        var index = 32;
+        var index = MetaComponentsLookup.MetaParentId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaParentIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaParentIdComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMetaParentId() {
-        RemoveComponent(32);
+        RemoveComponent(MetaComponentsLookup.MetaParentId);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent metaPartOf { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent)GetComponent(33); } }
-    public bool hasMetaPartOf { get { return HasComponent(33); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent metaPartOf { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent)GetComponent(MetaComponentsLookup.MetaPartOf); } }
+    public bool hasMetaPartOf { get { return HasComponent(MetaComponentsLookup.MetaPartOf); } }
 
     /// <summary>
     /// The parent id here is a string, not a MetaId, and is independent of metaParentId at index
     /// 32.
     /// </summary>
     public void AddMetaPartOf(string newParentMetaId) {
-        var index = 33;
+        var index = MetaComponentsLookup.MetaPartOf;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent));
         component.parentMetaId = newParentMetaId;
         AddComponent(index, component);
     }
 
     public void ReplaceMetaPartOf(string newParentMetaId) {
-        var index = 33;
+        var index = MetaComponentsLookup.MetaPartOf;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaPartOfComponent));
         component.parentMetaId = newParentMetaId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMetaPartOf() {
-        RemoveComponent(33);
+        RemoveComponent(MetaComponentsLookup.MetaPartOf);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaRootComponent metaRoot { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaRootComponent)GetComponent(34); } }
-    public bool hasMetaRoot { get { return HasComponent(34); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaRootComponent metaRoot { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaRootComponent)GetComponent(MetaComponentsLookup.MetaRoot); } }
+    public bool hasMetaRoot { get { return HasComponent(MetaComponentsLookup.MetaRoot); } }
 
     /// <summary>
     /// Holds the GameObject and the request handle by reference.
     /// </summary>
     public void AddMetaRoot(UnityEngine.GameObject newSource, Services.ResourcesStorageService.IResourcesRequestHandle<UnityEngine.GameObject> newHolder) {
-        var index = 34;
+        var index = MetaComponentsLookup.MetaRoot;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaRootComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaRootComponent));
         component.source = newSource;
         component.holder = newHolder;
@@ -903,7 +903,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceMetaRoot(UnityEngine.GameObject newSource, Services.ResourcesStorageService.IResourcesRequestHandle<UnityEngine.GameObject> newHolder) {
-        var index = 34;
+        var index = MetaComponentsLookup.MetaRoot;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaRootComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaRootComponent));
         component.source = newSource;
         component.holder = newHolder;
@@ -915,40 +915,40 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// destroys the source GameObject.
     /// </summary>
     public void RemoveMetaRoot() {
-        RemoveComponent(34);
+        RemoveComponent(MetaComponentsLookup.MetaRoot);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent metaSourceLink { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent)GetComponent(35); } }
-    public bool hasMetaSourceLink { get { return HasComponent(35); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent metaSourceLink { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent)GetComponent(MetaComponentsLookup.MetaSourceLink); } }
+    public bool hasMetaSourceLink { get { return HasComponent(MetaComponentsLookup.MetaSourceLink); } }
 
     /// <summary>
     /// The link is assigned as given and is not checked here.
     /// </summary>
     public void AddMetaSourceLink(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLink newLink) {
-        var index = 35;
+        var index = MetaComponentsLookup.MetaSourceLink;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent));
         component.link = newLink;
         AddComponent(index, component);
     }
 
     public void ReplaceMetaSourceLink(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLink newLink) {
-        var index = 35;
+        var index = MetaComponentsLookup.MetaSourceLink;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Meta.MetaSourceLinkComponent));
         component.link = newLink;
         ReplaceComponent(index, component);
     }
 
     public void RemoveMetaSourceLink() {
-        RemoveComponent(35);
+        RemoveComponent(MetaComponentsLookup.MetaSourceLink);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent multipleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent)GetComponent(23); } }
-    public bool hasMultipleCooldownDescription { get { return HasComponent(23); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent multipleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent)GetComponent(MetaComponentsLookup.MultipleCooldownDescription); } }
+    public bool hasMultipleCooldownDescription { get { return HasComponent(MetaComponentsLookup.MultipleCooldownDescription); } }
 
     /// <summary>
     /// stackSize is an IntField between two FloatField parameters, and isSequential comes last.
     /// Order must follow cooldownTime, stackSize, delay, isSequential.
     /// </summary>
     public void AddMultipleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newStackSize, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newIsSequential) {
-        var index = 23;
+        var index = MetaComponentsLookup.MultipleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent));
         component.cooldownTime = newCooldownTime;
         component.stackSize = newStackSize;
@@ -958,7 +958,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceMultipleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newStackSize, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newIsSequential) {
-        var index = 23;
+        var index = MetaComponentsLookup.MultipleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent));
         component.cooldownTime = newCooldownTime;
         component.stackSize = newStackSize;
@@ -968,44 +968,44 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveMultipleCooldownDescription() {
-        RemoveComponent(23);
+        RemoveComponent(MetaComponentsLookup.MultipleCooldownDescription);
     }
     /// <summary>
     /// The getter is named name, and so is the field of NameComponent, so the text is read as
     /// entity.name.name.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common.NameComponent name { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common.NameComponent)GetComponent(21); } }
-    public bool hasName { get { return HasComponent(21); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common.NameComponent name { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common.NameComponent)GetComponent(MetaComponentsLookup.Name); } }
+    public bool hasName { get { return HasComponent(MetaComponentsLookup.Name); } }
 
     /// <summary>
     /// A null or empty name is stored unchanged. Uniqueness is not checked here.
     /// </summary>
     public void AddName(string newName) {
-        var index = 21;
+        var index = MetaComponentsLookup.Name;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common.NameComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common.NameComponent));
         component.name = newName;
         AddComponent(index, component);
     }
 
     public void ReplaceName(string newName) {
-        var index = 21;
+        var index = MetaComponentsLookup.Name;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common.NameComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Common.NameComponent));
         component.name = newName;
         ReplaceComponent(index, component);
     }
 
     public void RemoveName() {
-        RemoveComponent(21);
+        RemoveComponent(MetaComponentsLookup.Name);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PositionComponent position { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PositionComponent)GetComponent(37); } }
-    public bool hasPosition { get { return HasComponent(37); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PositionComponent position { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PositionComponent)GetComponent(MetaComponentsLookup.Position); } }
+    public bool hasPosition { get { return HasComponent(MetaComponentsLookup.Position); } }
 
     /// <summary>
     /// Vector3 is a struct, so the position is copied in. Mutating the vector afterwards does not
     /// move the entity.
     /// </summary>
     public void AddPosition(UnityEngine.Vector3 newValue) {
-        var index = 37;
+        var index = MetaComponentsLookup.Position;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PositionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PositionComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -1016,24 +1016,24 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// Editing position.value directly avoids that but also skips the event.
     /// </summary>
     public void ReplacePosition(UnityEngine.Vector3 newValue) {
-        var index = 37;
+        var index = MetaComponentsLookup.Position;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PositionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.PositionComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemovePosition() {
-        RemoveComponent(37);
+        RemoveComponent(MetaComponentsLookup.Position);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent replication { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)GetComponent(39); } }
-    public bool hasReplication { get { return HasComponent(39); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent replication { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)GetComponent(MetaComponentsLookup.Replication); } }
+    public bool hasReplication { get { return HasComponent(MetaComponentsLookup.Replication); } }
 
     /// <summary>
     /// All four parameters are ReplicationSet, in the order Public, Private, Init, Interpolation.
     /// Any swap compiles and silently puts a set under the wrong name.
     /// </summary>
     public void AddReplication(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPublic, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPrivate, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInit, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInterpolation) {
-        var index = 39;
+        var index = MetaComponentsLookup.Replication;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent));
         component.Public = newPublic;
         component.Private = newPrivate;
@@ -1045,7 +1045,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceReplication(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPublic, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPrivate, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInit, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInterpolation) {
-        var index = 39;
+        var index = MetaComponentsLookup.Replication;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent));
         component.Public = newPublic;
         component.Private = newPrivate;
@@ -1055,54 +1055,54 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveReplication() {
-        RemoveComponent(39);
+        RemoveComponent(MetaComponentsLookup.Replication);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent replicationId { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)GetComponent(40); } }
-    public bool hasReplicationId { get { return HasComponent(40); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent replicationId { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)GetComponent(MetaComponentsLookup.ReplicationId); } }
+    public bool hasReplicationId { get { return HasComponent(MetaComponentsLookup.ReplicationId); } }
 
     /// <summary>
     /// The replication id is a plain uint. Duplicate ids across entities are not rejected here.
     /// </summary>
     public void AddReplicationId(uint newValue) {
-        var index = 40;
+        var index = MetaComponentsLookup.ReplicationId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent));
         component.Value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceReplicationId(uint newValue) {
-        var index = 40;
+        var index = MetaComponentsLookup.ReplicationId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveReplicationId() {
-        RemoveComponent(40);
+        RemoveComponent(MetaComponentsLookup.ReplicationId);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent replicationManager { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)GetComponent(41); } }
-    public bool hasReplicationManager { get { return HasComponent(41); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent replicationManager { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)GetComponent(MetaComponentsLookup.ReplicationManager); } }
+    public bool hasReplicationManager { get { return HasComponent(MetaComponentsLookup.ReplicationManager); } }
 
     /// <summary>
     /// LastSyncId is stored as given. Replace rather than mutate it when listeners must see the new
     /// value.
     /// </summary>
     public void AddReplicationManager(uint newLastSyncId) {
-        var index = 41;
+        var index = MetaComponentsLookup.ReplicationManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent));
         component.LastSyncId = newLastSyncId;
         AddComponent(index, component);
     }
 
     public void ReplaceReplicationManager(uint newLastSyncId) {
-        var index = 41;
+        var index = MetaComponentsLookup.ReplicationManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent));
         component.LastSyncId = newLastSyncId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveReplicationManager() {
-        RemoveComponent(41);
+        RemoveComponent(MetaComponentsLookup.ReplicationManager);
     }
 
     /// <summary>
@@ -1116,12 +1116,12 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// ordinary add and remove events.
     /// </summary>
     public bool isResetBeaconsGlobalEvent {
-        get { return HasComponent(30); }
+        get { return HasComponent(MetaComponentsLookup.ResetBeaconsGlobalEvent); }
         set {
             // Skips the work when the state already matches, so callers may set the flag without
             // checking it first.
             if (value != isResetBeaconsGlobalEvent) {
-                var index = 30;
+                var index = MetaComponentsLookup.ResetBeaconsGlobalEvent;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // Reuses a pooled instance when one exists and falls back to the shared one.
@@ -1140,77 +1140,77 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.SimpleCooldownDescriptionComponent simpleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.SimpleCooldownDescriptionComponent)GetComponent(24); } }
-    public bool hasSimpleCooldownDescription { get { return HasComponent(24); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.SimpleCooldownDescriptionComponent simpleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.SimpleCooldownDescriptionComponent)GetComponent(MetaComponentsLookup.SimpleCooldownDescription); } }
+    public bool hasSimpleCooldownDescription { get { return HasComponent(MetaComponentsLookup.SimpleCooldownDescription); } }
 
     /// <summary>
     /// Single float-field cooldown. No range check: zero or negative times are stored unchanged.
     /// </summary>
     public void AddSimpleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTime) {
-        var index = 24;
+        var index = MetaComponentsLookup.SimpleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.SimpleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.SimpleCooldownDescriptionComponent));
         component.cooldownTime = newCooldownTime;
         AddComponent(index, component);
     }
 
     public void ReplaceSimpleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTime) {
-        var index = 24;
+        var index = MetaComponentsLookup.SimpleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.SimpleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.SimpleCooldownDescriptionComponent));
         component.cooldownTime = newCooldownTime;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSimpleCooldownDescription() {
-        RemoveComponent(24);
+        RemoveComponent(MetaComponentsLookup.SimpleCooldownDescription);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SpawnDelayRequiredComponent spawnDelayRequired { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SpawnDelayRequiredComponent)GetComponent(8); } }
-    public bool hasSpawnDelayRequired { get { return HasComponent(8); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SpawnDelayRequiredComponent spawnDelayRequired { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SpawnDelayRequiredComponent)GetComponent(MetaComponentsLookup.SpawnDelayRequired); } }
+    public bool hasSpawnDelayRequired { get { return HasComponent(MetaComponentsLookup.SpawnDelayRequired); } }
 
     /// <summary>
     /// The delay value is stored as given and is not validated.
     /// </summary>
     public void AddSpawnDelayRequired(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newValue) {
-        var index = 8;
+        var index = MetaComponentsLookup.SpawnDelayRequired;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SpawnDelayRequiredComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SpawnDelayRequiredComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceSpawnDelayRequired(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newValue) {
-        var index = 8;
+        var index = MetaComponentsLookup.SpawnDelayRequired;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SpawnDelayRequiredComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SpawnDelayRequiredComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSpawnDelayRequired() {
-        RemoveComponent(8);
+        RemoveComponent(MetaComponentsLookup.SpawnDelayRequired);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints.SpawnPointComponent spawnPoint { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints.SpawnPointComponent)GetComponent(42); } }
-    public bool hasSpawnPoint { get { return HasComponent(42); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints.SpawnPointComponent spawnPoint { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints.SpawnPointComponent)GetComponent(MetaComponentsLookup.SpawnPoint); } }
+    public bool hasSpawnPoint { get { return HasComponent(MetaComponentsLookup.SpawnPoint); } }
 
     /// <summary>
     /// Spawn point number is a uint, stored unchanged. Zero is a valid stored value.
     /// </summary>
     public void AddSpawnPoint(uint newValue) {
-        var index = 42;
+        var index = MetaComponentsLookup.SpawnPoint;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints.SpawnPointComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints.SpawnPointComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceSpawnPoint(uint newValue) {
-        var index = 42;
+        var index = MetaComponentsLookup.SpawnPoint;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints.SpawnPointComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.SpawnPoints.SpawnPointComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSpawnPoint() {
-        RemoveComponent(42);
+        RemoveComponent(MetaComponentsLookup.SpawnPoint);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent swarmAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent)GetComponent(9); } }
-    public bool hasSwarmAbility { get { return HasComponent(9); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent swarmAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent)GetComponent(MetaComponentsLookup.SwarmAbility); } }
+    public bool hasSwarmAbility { get { return HasComponent(MetaComponentsLookup.SwarmAbility); } }
 
     /// <summary>
     /// Seven parameters. restoreHealthAbsolute is an IntField next to the FloatField
@@ -1218,7 +1218,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// themselves without a compile error.
     /// </summary>
     public void AddSwarmAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActivationDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingRadiusSqr, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newRestoreHealthAbsolute, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownPerTarget) {
-        var index = 9;
+        var index = MetaComponentsLookup.SwarmAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent));
         component.activationDelay = newActivationDelay;
         component.targetingRadiusSqr = newTargetingRadiusSqr;
@@ -1233,7 +1233,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceSwarmAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActivationDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingRadiusSqr, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newRestoreHealthAbsolute, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownPerTarget) {
-        var index = 9;
+        var index = MetaComponentsLookup.SwarmAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent));
         component.activationDelay = newActivationDelay;
         component.targetingRadiusSqr = newTargetingRadiusSqr;
@@ -1246,40 +1246,40 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveSwarmAbility() {
-        RemoveComponent(9);
+        RemoveComponent(MetaComponentsLookup.SwarmAbility);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent team { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)GetComponent(43); } }
-    public bool hasTeam { get { return HasComponent(43); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent team { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)GetComponent(MetaComponentsLookup.Team); } }
+    public bool hasTeam { get { return HasComponent(MetaComponentsLookup.Team); } }
 
     /// <summary>
     /// The Team value is stored as given.
     /// </summary>
     public void AddTeam(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newValue) {
-        var index = 43;
+        var index = MetaComponentsLookup.Team;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceTeam(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newValue) {
-        var index = 43;
+        var index = MetaComponentsLookup.Team;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTeam() {
-        RemoveComponent(43);
+        RemoveComponent(MetaComponentsLookup.Team);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent toggleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent)GetComponent(25); } }
-    public bool hasToggleCooldownDescription { get { return HasComponent(25); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent toggleCooldownDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent)GetComponent(MetaComponentsLookup.ToggleCooldownDescription); } }
+    public bool hasToggleCooldownDescription { get { return HasComponent(MetaComponentsLookup.ToggleCooldownDescription); } }
 
     /// <summary>
     /// Both parameters are FloatField. Enable comes first and disable second, and a reversed call
     /// compiles.
     /// </summary>
     public void AddToggleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTimeOnEnable, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTimeOnDisable) {
-        var index = 25;
+        var index = MetaComponentsLookup.ToggleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent));
         component.cooldownTimeOnEnable = newCooldownTimeOnEnable;
         component.cooldownTimeOnDisable = newCooldownTimeOnDisable;
@@ -1287,7 +1287,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceToggleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTimeOnEnable, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTimeOnDisable) {
-        var index = 25;
+        var index = MetaComponentsLookup.ToggleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.ToggleCooldownDescriptionComponent));
         component.cooldownTimeOnEnable = newCooldownTimeOnEnable;
         component.cooldownTimeOnDisable = newCooldownTimeOnDisable;
@@ -1295,17 +1295,17 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveToggleCooldownDescription() {
-        RemoveComponent(25);
+        RemoveComponent(MetaComponentsLookup.ToggleCooldownDescription);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent transportModeAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)GetComponent(10); } }
-    public bool hasTransportModeAbility { get { return HasComponent(10); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent transportModeAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)GetComponent(MetaComponentsLookup.TransportModeAbility); } }
+    public bool hasTransportModeAbility { get { return HasComponent(MetaComponentsLookup.TransportModeAbility); } }
 
     /// <summary>
     /// duration, damageReduction and radius are all FloatField, so their order is unchecked by the
     /// compiler.
     /// </summary>
     public void AddTransportModeAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDamageReduction, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRadius) {
-        var index = 10;
+        var index = MetaComponentsLookup.TransportModeAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent));
         component.duration = newDuration;
         component.damageReduction = newDamageReduction;
@@ -1314,7 +1314,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceTransportModeAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDamageReduction, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRadius) {
-        var index = 10;
+        var index = MetaComponentsLookup.TransportModeAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent));
         component.duration = newDuration;
         component.damageReduction = newDamageReduction;
@@ -1323,16 +1323,16 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveTransportModeAbility() {
-        RemoveComponent(10);
+        RemoveComponent(MetaComponentsLookup.TransportModeAbility);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent ultraShieldAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)GetComponent(11); } }
-    public bool hasUltraShieldAbility { get { return HasComponent(11); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent ultraShieldAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)GetComponent(MetaComponentsLookup.UltraShieldAbility); } }
+    public bool hasUltraShieldAbility { get { return HasComponent(MetaComponentsLookup.UltraShieldAbility); } }
 
     /// <summary>
     /// duration comes before cooldown. Both are FloatField, so a swapped call compiles.
     /// </summary>
     public void AddUltraShieldAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown) {
-        var index = 11;
+        var index = MetaComponentsLookup.UltraShieldAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -1340,7 +1340,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceUltraShieldAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown) {
-        var index = 11;
+        var index = MetaComponentsLookup.UltraShieldAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.UltraShield.UltraShieldAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -1348,10 +1348,10 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveUltraShieldAbility() {
-        RemoveComponent(11);
+        RemoveComponent(MetaComponentsLookup.UltraShieldAbility);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMetaDefinitionsComponent weaponMetaDefinitions { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMetaDefinitionsComponent)GetComponent(47); } }
-    public bool hasWeaponMetaDefinitions { get { return HasComponent(47); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMetaDefinitionsComponent weaponMetaDefinitions { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMetaDefinitionsComponent)GetComponent(MetaComponentsLookup.WeaponMetaDefinitions); } }
+    public bool hasWeaponMetaDefinitions { get { return HasComponent(MetaComponentsLookup.WeaponMetaDefinitions); } }
 
     /// <summary>
     /// Damage here is a plain int, unlike the field-wrapped values elsewhere. multipleTargets is a
@@ -1359,7 +1359,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     /// component.
     /// </summary>
     public void AddWeaponMetaDefinitions(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newWeaponId, int newDamage, Talvitec.Meta.Engine.Core.Commons.Maybe<int> newMultipleTargets) {
-        var index = 47;
+        var index = MetaComponentsLookup.WeaponMetaDefinitions;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMetaDefinitionsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMetaDefinitionsComponent));
         component.weaponId = newWeaponId;
         component.damage = newDamage;
@@ -1370,7 +1370,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceWeaponMetaDefinitions(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newWeaponId, int newDamage, Talvitec.Meta.Engine.Core.Commons.Maybe<int> newMultipleTargets) {
-        var index = 47;
+        var index = MetaComponentsLookup.WeaponMetaDefinitions;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMetaDefinitionsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMetaDefinitionsComponent));
         component.weaponId = newWeaponId;
         component.damage = newDamage;
@@ -1379,39 +1379,39 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void RemoveWeaponMetaDefinitions() {
-        RemoveComponent(47);
+        RemoveComponent(MetaComponentsLookup.WeaponMetaDefinitions);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMultipleTargetsComponent weaponMultipleTargets { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMultipleTargetsComponent)GetComponent(48); } }
-    public bool hasWeaponMultipleTargets { get { return HasComponent(48); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMultipleTargetsComponent weaponMultipleTargets { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMultipleTargetsComponent)GetComponent(MetaComponentsLookup.WeaponMultipleTargets); } }
+    public bool hasWeaponMultipleTargets { get { return HasComponent(MetaComponentsLookup.WeaponMultipleTargets); } }
 
     /// <summary>
     /// targetsCount is stored as given. Zero or negative counts are not rejected here.
     /// </summary>
     public void AddWeaponMultipleTargets(int newTargetsCount) {
-        var index = 48;
+        var index = MetaComponentsLookup.WeaponMultipleTargets;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMultipleTargetsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMultipleTargetsComponent));
         component.targetsCount = newTargetsCount;
         AddComponent(index, component);
     }
 
     public void ReplaceWeaponMultipleTargets(int newTargetsCount) {
-        var index = 48;
+        var index = MetaComponentsLookup.WeaponMultipleTargets;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMultipleTargetsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponMultipleTargetsComponent));
         component.targetsCount = newTargetsCount;
         ReplaceComponent(index, component);
     }
 
     public void RemoveWeaponMultipleTargets() {
-        RemoveComponent(48);
+        RemoveComponent(MetaComponentsLookup.WeaponMultipleTargets);
     }
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponPredefinedMetaComponent weaponPredefinedMeta { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponPredefinedMetaComponent)GetComponent(49); } }
-    public bool hasWeaponPredefinedMeta { get { return HasComponent(49); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponPredefinedMetaComponent weaponPredefinedMeta { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponPredefinedMetaComponent)GetComponent(MetaComponentsLookup.WeaponPredefinedMeta); } }
+    public bool hasWeaponPredefinedMeta { get { return HasComponent(MetaComponentsLookup.WeaponPredefinedMeta); } }
 
     /// <summary>
     /// slot and level are both IntField. Passing level first compiles and stores them swapped.
     /// </summary>
     public void AddWeaponPredefinedMeta(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newSlot, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newLevel) {
-        var index = 49;
+        var index = MetaComponentsLookup.WeaponPredefinedMeta;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponPredefinedMetaComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponPredefinedMetaComponent));
         component.slot = newSlot;
         component.level = newLevel;
@@ -1419,7 +1419,7 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     }
 
     public void ReplaceWeaponPredefinedMeta(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newSlot, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newLevel) {
-        var index = 49;
+        var index = MetaComponentsLookup.WeaponPredefinedMeta;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponPredefinedMetaComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.WeaponPredefinedMetaComponent));
         component.slot = newSlot;
         component.level = newLevel;
@@ -1429,6 +1429,6 @@ public sealed class MetaEntity : Entitas.Entity, global::IAbilityEntity, global:
     public void RemoveWeaponPredefinedMeta() {
         // Throws in Entitas if index 49 is absent. Check hasWeaponPredefinedMeta first when
         // unsure.
-        RemoveComponent(49);
+        RemoveComponent(MetaComponentsLookup.WeaponPredefinedMeta);
     }
 }

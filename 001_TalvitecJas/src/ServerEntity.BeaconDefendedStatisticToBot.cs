@@ -1,12 +1,12 @@
 public sealed partial class ServerEntity {
 
     // Statistics
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconDefendedStatisticComponent beaconDefendedStatistic { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconDefendedStatisticComponent)GetComponent(193); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconDefendedStatisticComponent beaconDefendedStatistic { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconDefendedStatisticComponent)GetComponent(ServerComponentsLookup.BeaconDefendedStatistic); } }
     /// <summary>
     /// Check this before reading beaconDefendedStatistic above. Entitas GetComponent throws when
     /// index 193 is not present on the entity.
     /// </summary>
-    public bool hasBeaconDefendedStatistic { get { return HasComponent(193); } }
+    public bool hasBeaconDefendedStatistic { get { return HasComponent(ServerComponentsLookup.BeaconDefendedStatistic); } }
 
     /// <summary>
     /// Throws if the entity already has index 193. Use ReplaceBeaconDefendedStatistic to overwrite
@@ -16,7 +16,7 @@ public sealed partial class ServerEntity {
         // The getter, has-check, Add, Replace and Remove for this component reach slot 193 only
         // through repeated literals. Changing one without the others makes them address different
         // component types.
-        var index = 193;
+        var index = ServerComponentsLookup.BeaconDefendedStatistic;
         // CreateComponent may return a pooled instance that still holds values from an earlier
         // owner. Every field is therefore assigned before the component is attached.
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconDefendedStatisticComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconDefendedStatisticComponent));
@@ -32,7 +32,7 @@ public sealed partial class ServerEntity {
     /// not throw on either state.
     /// </summary>
     public void ReplaceBeaconDefendedStatistic(uint newTotal, System.Collections.Generic.Dictionary<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.DamageSourceInfo, uint> newStatistics) {
-        var index = 193;
+        var index = ServerComponentsLookup.BeaconDefendedStatistic;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconDefendedStatisticComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconDefendedStatisticComponent));
         component.total = newTotal;
         component.statistics = newStatistics;
@@ -47,14 +47,14 @@ public sealed partial class ServerEntity {
     /// is uncertain.
     /// </summary>
     public void RemoveBeaconDefendedStatistic() {
-        RemoveComponent(193);
+        RemoveComponent(ServerComponentsLookup.BeaconDefendedStatistic);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconNeutralizedStatisticComponent beaconNeutralizedStatistic { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconNeutralizedStatisticComponent)GetComponent(194); } }
-    public bool hasBeaconNeutralizedStatistic { get { return HasComponent(194); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconNeutralizedStatisticComponent beaconNeutralizedStatistic { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconNeutralizedStatisticComponent)GetComponent(ServerComponentsLookup.BeaconNeutralizedStatistic); } }
+    public bool hasBeaconNeutralizedStatistic { get { return HasComponent(ServerComponentsLookup.BeaconNeutralizedStatistic); } }
 
     public void AddBeaconNeutralizedStatistic(uint newTotal, System.Collections.Generic.Dictionary<Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId, uint> newStatistics) {
-        var index = 194;
+        var index = ServerComponentsLookup.BeaconNeutralizedStatistic;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconNeutralizedStatisticComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconNeutralizedStatisticComponent));
         component.total = newTotal;
         // In-place edits to this dictionary raise no replace event either. Call
@@ -68,7 +68,7 @@ public sealed partial class ServerEntity {
     /// passing the current value of the other.
     /// </summary>
     public void ReplaceBeaconNeutralizedStatistic(uint newTotal, System.Collections.Generic.Dictionary<Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId, uint> newStatistics) {
-        var index = 194;
+        var index = ServerComponentsLookup.BeaconNeutralizedStatistic;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconNeutralizedStatisticComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.BeaconNeutralizedStatisticComponent));
         component.total = newTotal;
         component.statistics = newStatistics;
@@ -76,15 +76,15 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveBeaconNeutralizedStatistic() {
-        RemoveComponent(194);
+        RemoveComponent(ServerComponentsLookup.BeaconNeutralizedStatistic);
     }
 
     // Teams
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent beaconRushGameState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent)GetComponent(146); } }
-    public bool hasBeaconRushGameState { get { return HasComponent(146); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent beaconRushGameState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent)GetComponent(ServerComponentsLookup.BeaconRushGameState); } }
+    public bool hasBeaconRushGameState { get { return HasComponent(ServerComponentsLookup.BeaconRushGameState); } }
 
     public void AddBeaconRushGameState(float newTeamAPoints, float newTeamBPoints) {
-        var index = 146;
+        var index = ServerComponentsLookup.BeaconRushGameState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent));
         component.teamAPoints = newTeamAPoints;
         component.teamBPoints = newTeamBPoints;
@@ -96,7 +96,7 @@ public sealed partial class ServerEntity {
     /// current score, or that score is replaced by whatever is passed.
     /// </summary>
     public void ReplaceBeaconRushGameState(float newTeamAPoints, float newTeamBPoints) {
-        var index = 146;
+        var index = ServerComponentsLookup.BeaconRushGameState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.BeaconRush.BeaconRushGameStateComponent));
         component.teamAPoints = newTeamAPoints;
         component.teamBPoints = newTeamBPoints;
@@ -104,15 +104,15 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveBeaconRushGameState() {
-        RemoveComponent(146);
+        RemoveComponent(ServerComponentsLookup.BeaconRushGameState);
     }
 
     // Beacons
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconStateComponent beaconState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconStateComponent)GetComponent(97); } }
-    public bool hasBeaconState { get { return HasComponent(97); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconStateComponent beaconState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconStateComponent)GetComponent(ServerComponentsLookup.BeaconState); } }
+    public bool hasBeaconState { get { return HasComponent(ServerComponentsLookup.BeaconState); } }
 
     public void AddBeaconState(float newPoints, Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team> newOwner, Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team> newInvader) {
-        var index = 97;
+        var index = ServerComponentsLookup.BeaconState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconStateComponent));
         component.points = newPoints;
         component.owner = newOwner;
@@ -125,7 +125,7 @@ public sealed partial class ServerEntity {
     /// current points and invader.
     /// </summary>
     public void ReplaceBeaconState(float newPoints, Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team> newOwner, Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team> newInvader) {
-        var index = 97;
+        var index = ServerComponentsLookup.BeaconState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Beacons.BeaconStateComponent));
         component.points = newPoints;
         component.owner = newOwner;
@@ -134,19 +134,19 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveBeaconState() {
-        RemoveComponent(97);
+        RemoveComponent(ServerComponentsLookup.BeaconState);
     }
 
     // Bosses
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent bigTurretBoss { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent)GetComponent(99); } }
-    public bool hasBigTurretBoss { get { return HasComponent(99); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent bigTurretBoss { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent)GetComponent(ServerComponentsLookup.BigTurretBoss); } }
+    public bool hasBigTurretBoss { get { return HasComponent(ServerComponentsLookup.BigTurretBoss); } }
 
     /// <summary>
     /// Throws if index 99 is already present. All eleven settings are assigned here because a
     /// pooled instance can carry the previous boss's values.
     /// </summary>
     public void AddBigTurretBoss(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newModelAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAiAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newInitialPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newInitialDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newHitPointsRegenerateTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPointsRegeneratePerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerationSegments, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newScoreForDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newScoreForKill, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newName) {
-        var index = 99;
+        var index = ServerComponentsLookup.BigTurretBoss;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent));
         component.modelAssetName = newModelAssetName;
         component.aiAssetName = newAiAssetName;
@@ -167,7 +167,7 @@ public sealed partial class ServerEntity {
     /// as hitPoints, requires passing the current values of the other ten.
     /// </summary>
     public void ReplaceBigTurretBoss(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newModelAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAiAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newInitialPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newInitialDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newHitPointsRegenerateTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPointsRegeneratePerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerationSegments, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newScoreForDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newScoreForKill, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newName) {
-        var index = 99;
+        var index = ServerComponentsLookup.BigTurretBoss;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossComponent));
         component.modelAssetName = newModelAssetName;
         component.aiAssetName = newAiAssetName;
@@ -184,70 +184,70 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveBigTurretBoss() {
-        RemoveComponent(99);
+        RemoveComponent(ServerComponentsLookup.BigTurretBoss);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossStateComponent bigTurretBossState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossStateComponent)GetComponent(100); } }
-    public bool hasBigTurretBossState { get { return HasComponent(100); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossStateComponent bigTurretBossState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossStateComponent)GetComponent(ServerComponentsLookup.BigTurretBossState); } }
+    public bool hasBigTurretBossState { get { return HasComponent(ServerComponentsLookup.BigTurretBossState); } }
 
     /// <summary>
     /// Throws if index 100 is already present. Use ReplaceBigTurretBossState for state transitions
     /// on an existing boss.
     /// </summary>
     public void AddBigTurretBossState(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossState newValue) {
-        var index = 100;
+        var index = ServerComponentsLookup.BigTurretBossState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossStateComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceBigTurretBossState(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossState newValue) {
-        var index = 100;
+        var index = ServerComponentsLookup.BigTurretBossState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BigTurretBossStateComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBigTurretBossState() {
-        RemoveComponent(100);
+        RemoveComponent(ServerComponentsLookup.BigTurretBossState);
     }
 
     // ContestZone
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.BlockedMapAreaComponent blockedMapArea { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.BlockedMapAreaComponent)GetComponent(109); } }
-    public bool hasBlockedMapArea { get { return HasComponent(109); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.BlockedMapAreaComponent blockedMapArea { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.BlockedMapAreaComponent)GetComponent(ServerComponentsLookup.BlockedMapArea); } }
+    public bool hasBlockedMapArea { get { return HasComponent(ServerComponentsLookup.BlockedMapArea); } }
 
     /// <summary>
     /// Throws if index 109 is already present. Use ReplaceBlockedMapArea to change the id of an
     /// area that is already blocked.
     /// </summary>
     public void AddBlockedMapArea(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newId) {
-        var index = 109;
+        var index = ServerComponentsLookup.BlockedMapArea;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.BlockedMapAreaComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.BlockedMapAreaComponent));
         component.id = newId;
         AddComponent(index, component);
     }
 
     public void ReplaceBlockedMapArea(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newId) {
-        var index = 109;
+        var index = ServerComponentsLookup.BlockedMapArea;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.BlockedMapAreaComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.ContestZone.BlockedMapAreaComponent));
         component.id = newId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBlockedMapArea() {
-        RemoveComponent(109);
+        RemoveComponent(ServerComponentsLookup.BlockedMapArea);
     }
 
     // Physics
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.BodyRotationComponent bodyRotation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.BodyRotationComponent)GetComponent(169); } }
-    public bool hasBodyRotation { get { return HasComponent(169); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.BodyRotationComponent bodyRotation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.BodyRotationComponent)GetComponent(ServerComponentsLookup.BodyRotation); } }
+    public bool hasBodyRotation { get { return HasComponent(ServerComponentsLookup.BodyRotation); } }
 
     /// <summary>
     /// Quaternion is a value type, so the component keeps its own copy. Later changes to the
     /// caller's variable do not reach it.
     /// </summary>
     public void AddBodyRotation(UnityEngine.Quaternion newValue) {
-        var index = 169;
+        var index = ServerComponentsLookup.BodyRotation;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.BodyRotationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.BodyRotationComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -258,27 +258,27 @@ public sealed partial class ServerEntity {
     /// notifies groups and reactive systems of the new rotation.
     /// </summary>
     public void ReplaceBodyRotation(UnityEngine.Quaternion newValue) {
-        var index = 169;
+        var index = ServerComponentsLookup.BodyRotation;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.BodyRotationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.BodyRotationComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBodyRotation() {
-        RemoveComponent(169);
+        RemoveComponent(ServerComponentsLookup.BodyRotation);
     }
 
     /// <summary>
     /// Flag component: presence on index 101 is the whole state, and no data is stored.
     /// </summary>
     public bool isBossActive {
-        get { return HasComponent(101); }
+        get { return HasComponent(ServerComponentsLookup.BossActive); }
         set {
             // The comparison makes repeated assignments no-ops. Without it, setting true twice
             // would call AddComponent on an occupied index and throw, and setting false twice
             // would call RemoveComponent on an empty one.
             if (value != isBossActive) {
-                var index = 101;
+                var index = ServerComponentsLookup.BossActive;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // With an empty pool this falls back to the bossActiveComponent instance
@@ -294,15 +294,15 @@ public sealed partial class ServerEntity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDamageRewardStateComponent bossDamageRewardState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDamageRewardStateComponent)GetComponent(102); } }
-    public bool hasBossDamageRewardState { get { return HasComponent(102); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDamageRewardStateComponent bossDamageRewardState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDamageRewardStateComponent)GetComponent(ServerComponentsLookup.BossDamageRewardState); } }
+    public bool hasBossDamageRewardState { get { return HasComponent(ServerComponentsLookup.BossDamageRewardState); } }
 
     /// <summary>
     /// The list is stored as passed. Changes made to it afterwards bypass ReplaceComponent and
     /// raise no event.
     /// </summary>
     public void AddBossDamageRewardState(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt newTeamSegmentOwnership) {
-        var index = 102;
+        var index = ServerComponentsLookup.BossDamageRewardState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDamageRewardStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDamageRewardStateComponent));
         component.teamSegmentOwnership = newTeamSegmentOwnership;
         AddComponent(index, component);
@@ -313,25 +313,25 @@ public sealed partial class ServerEntity {
     /// reference can observe it being reused.
     /// </summary>
     public void ReplaceBossDamageRewardState(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfInt newTeamSegmentOwnership) {
-        var index = 102;
+        var index = ServerComponentsLookup.BossDamageRewardState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDamageRewardStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDamageRewardStateComponent));
         component.teamSegmentOwnership = newTeamSegmentOwnership;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBossDamageRewardState() {
-        RemoveComponent(102);
+        RemoveComponent(ServerComponentsLookup.BossDamageRewardState);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathStateServerComponent bossDeathStateServer { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathStateServerComponent)GetComponent(103); } }
-    public bool hasBossDeathStateServer { get { return HasComponent(103); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathStateServerComponent bossDeathStateServer { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathStateServerComponent)GetComponent(ServerComponentsLookup.BossDeathStateServer); } }
+    public bool hasBossDeathStateServer { get { return HasComponent(ServerComponentsLookup.BossDeathStateServer); } }
 
     /// <summary>
     /// timeOfDeath and settingsId are always set together. Replacing one requires passing the
     /// current value of the other.
     /// </summary>
     public void AddBossDeathStateServer(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTimeOfDeath, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newSettingsId) {
-        var index = 103;
+        var index = ServerComponentsLookup.BossDeathStateServer;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathStateServerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathStateServerComponent));
         component.timeOfDeath = newTimeOfDeath;
         component.settingsId = newSettingsId;
@@ -339,7 +339,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceBossDeathStateServer(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTimeOfDeath, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newSettingsId) {
-        var index = 103;
+        var index = ServerComponentsLookup.BossDeathStateServer;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathStateServerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Bosses.BigTurretBoss.BossDeathStateServerComponent));
         component.timeOfDeath = newTimeOfDeath;
         component.settingsId = newSettingsId;
@@ -347,7 +347,7 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveBossDeathStateServer() {
-        RemoveComponent(103);
+        RemoveComponent(ServerComponentsLookup.BossDeathStateServer);
     }
 
     /// <summary>
@@ -355,10 +355,10 @@ public sealed partial class ServerEntity {
     /// or removes the component.
     /// </summary>
     public bool isBossTargetingEnabled {
-        get { return HasComponent(104); }
+        get { return HasComponent(ServerComponentsLookup.BossTargetingEnabled); }
         set {
             if (value != isBossTargetingEnabled) {
-                var index = 104;
+                var index = ServerComponentsLookup.BossTargetingEnabled;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // With an empty pool this falls back to bossTargetingEnabledComponent, which
@@ -378,10 +378,10 @@ public sealed partial class ServerEntity {
     /// adding or removing twice.
     /// </summary>
     public bool isBotCharacterSpawner {
-        get { return HasComponent(1); }
+        get { return HasComponent(ServerComponentsLookup.BotCharacterSpawner); }
         set {
             if (value != isBotCharacterSpawner) {
-                var index = 1;
+                var index = ServerComponentsLookup.BotCharacterSpawner;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // With an empty pool this falls back to the botCharacterSpawnerComponent
@@ -396,22 +396,22 @@ public sealed partial class ServerEntity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.BotComponent bot { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.BotComponent)GetComponent(2); } }
-    public bool hasBot { get { return HasComponent(2); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.BotComponent bot { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.BotComponent)GetComponent(ServerComponentsLookup.Bot); } }
+    public bool hasBot { get { return HasComponent(ServerComponentsLookup.Bot); } }
 
     /// <summary>
     /// Throws if the entity already has index 2. ReplaceBot overwrites dropTeamName on an existing
     /// bot.
     /// </summary>
     public void AddBot(Talvitec.Meta.Engine.Core.Commons.Maybe<string> newDropTeamName) {
-        var index = 2;
+        var index = ServerComponentsLookup.Bot;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.BotComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.BotComponent));
         component.dropTeamName = newDropTeamName;
         AddComponent(index, component);
     }
 
     public void ReplaceBot(Talvitec.Meta.Engine.Core.Commons.Maybe<string> newDropTeamName) {
-        var index = 2;
+        var index = ServerComponentsLookup.Bot;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.BotComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.BotComponent));
         component.dropTeamName = newDropTeamName;
         ReplaceComponent(index, component);
@@ -421,6 +421,6 @@ public sealed partial class ServerEntity {
     /// Throws if index 2 is absent. Check hasBot first when the entity may not be a bot.
     /// </summary>
     public void RemoveBot() {
-        RemoveComponent(2);
+        RemoveComponent(ServerComponentsLookup.Bot);
     }
 }

@@ -61,7 +61,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     {
         get
         {
-            return HasComponent(120);
+            return HasComponent(ServerComponentsLookup.CanBeAttackedByAlly);
         }
         set
         {
@@ -70,7 +70,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
             // state first makes setting the same value a no-op that raises no add or remove event.
             if (value != isCanBeAttackedByAlly)
             {
-                var index = 120;
+                var index = ServerComponentsLookup.CanBeAttackedByAlly;
                 if (value)
                 {
                     // A flag component has no fields, so a pooled instance and the shared instance
@@ -92,14 +92,14 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
     
     // GetComponent throws in Entitas when the component is absent, so check hasCharacter first.
-    public CharacterComponent character { get { return (CharacterComponent)GetComponent(3); } }
-    public bool hasCharacter { get { return HasComponent(3); } }
+    public CharacterComponent character { get { return (CharacterComponent)GetComponent(ServerComponentsLookup.Character); } }
+    public bool hasCharacter { get { return HasComponent(ServerComponentsLookup.Character); } }
     
     // Throws if the entity already has a character; use ReplaceCharacter for updates. perksLevels
     // is stored as the same reference the caller passes, not a copy. Mutating that dictionary
     // later changes the component silently, without a replaced event.
     public void AddCharacter(BlueprintId newId, int newLevel, IReadOnlyDictionary<int, int> newPerksLevels) {
-        var index = 3;
+        var index = ServerComponentsLookup.Character;
         // CreateComponent may hand back a pooled instance that still holds values from an earlier
         // owner, so every field has to be assigned before AddComponent. A field added to the
         // component but left unset here would carry stale data into the entity.
@@ -115,7 +115,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     // replaced event. That event fires even when the new values equal the old ones, so reactive
     // systems will run again.
     public void ReplaceCharacter(BlueprintId newId, int newLevel, IReadOnlyDictionary<int, int> newPerksLevels) {
-        var index = 3;
+        var index = ServerComponentsLookup.Character;
         var component = (CharacterComponent)CreateComponent(index, typeof(CharacterComponent));
         component.id = newId;
         component.level = newLevel;
@@ -126,52 +126,52 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     // Throws if the component is absent. The removed instance goes back to the pool and may be
     // handed to another entity, so references to it must not be held afterwards.
     public void RemoveCharacter() {
-        RemoveComponent(3);
+        RemoveComponent(ServerComponentsLookup.Character);
     }
     
-    public CharacterDropTeamSlotNumberComponent characterDropTeamSlotNumber { get { return (CharacterDropTeamSlotNumberComponent)GetComponent(106); } }
-    public bool hasCharacterDropTeamSlotNumber { get { return HasComponent(106); } }
+    public CharacterDropTeamSlotNumberComponent characterDropTeamSlotNumber { get { return (CharacterDropTeamSlotNumberComponent)GetComponent(ServerComponentsLookup.CharacterDropTeamSlotNumber); } }
+    public bool hasCharacterDropTeamSlotNumber { get { return HasComponent(ServerComponentsLookup.CharacterDropTeamSlotNumber); } }
     
     // A uint slot number cannot be negative, but no upper bound is enforced at this point.
     public void AddCharacterDropTeamSlotNumber(uint newSlotNumber) {
-        var index = 106;
+        var index = ServerComponentsLookup.CharacterDropTeamSlotNumber;
         var component = (CharacterDropTeamSlotNumberComponent)CreateComponent(index, typeof(CharacterDropTeamSlotNumberComponent));
         component.slotNumber = newSlotNumber;
         AddComponent(index, component);
     }
 
     public void ReplaceCharacterDropTeamSlotNumber(uint newSlotNumber) {
-        var index = 106;
+        var index = ServerComponentsLookup.CharacterDropTeamSlotNumber;
         var component = (CharacterDropTeamSlotNumberComponent)CreateComponent(index, typeof(CharacterDropTeamSlotNumberComponent));
         component.slotNumber = newSlotNumber;
         ReplaceComponent(index, component);
     }
 
     public void RemoveCharacterDropTeamSlotNumber() {
-        RemoveComponent(106);
+        RemoveComponent(ServerComponentsLookup.CharacterDropTeamSlotNumber);
     }
     
-    public CharacterSlotNumberComponent characterSlotNumber { get { return (CharacterSlotNumberComponent)GetComponent(4); } }
-    public bool hasCharacterSlotNumber { get { return HasComponent(4); } }
+    public CharacterSlotNumberComponent characterSlotNumber { get { return (CharacterSlotNumberComponent)GetComponent(ServerComponentsLookup.CharacterSlotNumber); } }
+    public bool hasCharacterSlotNumber { get { return HasComponent(ServerComponentsLookup.CharacterSlotNumber); } }
 
     // The index 4 here must match the one used by characterSlotNumber and hasCharacterSlotNumber.
     // A mismatch would read a different component type and fail the cast.
     public void AddCharacterSlotNumber(uint newValue) {
-        var index = 4;
+        var index = ServerComponentsLookup.CharacterSlotNumber;
         var component = (CharacterSlotNumberComponent)CreateComponent(index, typeof(CharacterSlotNumberComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceCharacterSlotNumber(uint newValue) {
-        var index = 4;
+        var index = ServerComponentsLookup.CharacterSlotNumber;
         var component = (CharacterSlotNumberComponent)CreateComponent(index, typeof(CharacterSlotNumberComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveCharacterSlotNumber() {
-        RemoveComponent(4);
+        RemoveComponent(ServerComponentsLookup.CharacterSlotNumber);
     }
 
     // Same presence-as-value pattern as isCanBeAttackedByAlly, so the same guard and pool rules
@@ -180,13 +180,13 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     {
         get
         {
-            return HasComponent(107);
+            return HasComponent(ServerComponentsLookup.CheatsAllowed);
         }
         set
         {
             if (value != isCheatsAllowed)
             {
-                var index = 107;
+                var index = ServerComponentsLookup.CheatsAllowed;
                 if (value)
                 {
                     var componentPool = GetComponentPool(index);
@@ -209,13 +209,13 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     {
         get
         {
-            return HasComponent(27);
+            return HasComponent(ServerComponentsLookup.ClientOnlyAbility);
         }
         set
         {
             if (value != isClientOnlyAbility)
             {
-                var index = 27;
+                var index = ServerComponentsLookup.ClientOnlyAbility;
                 if (value)
                 {
                     var componentPool = GetComponentPool(index);
@@ -233,13 +233,13 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
         }
     }
     
-    public ClientRemoteTimeComponent clientRemoteTime { get { return (ClientRemoteTimeComponent)GetComponent(160); } }
-    public bool hasClientRemoteTime { get { return HasComponent(160); } }
+    public ClientRemoteTimeComponent clientRemoteTime { get { return (ClientRemoteTimeComponent)GetComponent(ServerComponentsLookup.ClientRemoteTime); } }
+    public bool hasClientRemoteTime { get { return HasComponent(ServerComponentsLookup.ClientRemoteTime); } }
 
     // Frame, client time and server time are stored exactly as given. Nothing here checks that
     // they are consistent with each other or that they increase between replacements.
     public void AddClientRemoteTime(uint newFrame, float newTime, float newServerTime) {
-        var index = 160;
+        var index = ServerComponentsLookup.ClientRemoteTime;
         var component = (ClientRemoteTimeComponent)CreateComponent(index, typeof(ClientRemoteTimeComponent));
         component.frame = newFrame;
         component.time = newTime;
@@ -248,7 +248,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceClientRemoteTime(uint newFrame, float newTime, float newServerTime) {
-        var index = 160;
+        var index = ServerComponentsLookup.ClientRemoteTime;
         var component = (ClientRemoteTimeComponent)CreateComponent(index, typeof(ClientRemoteTimeComponent));
         component.frame = newFrame;
         component.time = newTime;
@@ -257,39 +257,39 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveClientRemoteTime() {
-        RemoveComponent(160);
+        RemoveComponent(ServerComponentsLookup.ClientRemoteTime);
     }
     
-    public ConnectionsCountComponent connectionsCount { get { return (ConnectionsCountComponent)GetComponent(167); } }
-    public bool hasConnectionsCount { get { return HasComponent(167); } }
+    public ConnectionsCountComponent connectionsCount { get { return (ConnectionsCountComponent)GetComponent(ServerComponentsLookup.ConnectionsCount); } }
+    public bool hasConnectionsCount { get { return HasComponent(ServerComponentsLookup.ConnectionsCount); } }
 
     // The value is a signed int and is not clamped, so a negative count is accepted.
     public void AddConnectionsCount(int newValue) {
-        var index = 167;
+        var index = ServerComponentsLookup.ConnectionsCount;
         var component = (ConnectionsCountComponent)CreateComponent(index, typeof(ConnectionsCountComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceConnectionsCount(int newValue) {
-        var index = 167;
+        var index = ServerComponentsLookup.ConnectionsCount;
         var component = (ConnectionsCountComponent)CreateComponent(index, typeof(ConnectionsCountComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveConnectionsCount() {
-        RemoveComponent(167);
+        RemoveComponent(ServerComponentsLookup.ConnectionsCount);
     }
     
-    public ContestZoneScoreComponent contestZoneScore { get { return (ContestZoneScoreComponent)GetComponent(110); } }
-    public bool hasContestZoneScore { get { return HasComponent(110); } }
+    public ContestZoneScoreComponent contestZoneScore { get { return (ContestZoneScoreComponent)GetComponent(ServerComponentsLookup.ContestZoneScore); } }
+    public bool hasContestZoneScore { get { return HasComponent(ServerComponentsLookup.ContestZoneScore); } }
 
     // Both dictionaries are kept by reference, so edits made afterwards bypass the replaced event.
     // Use ReplaceContestZoneScore to publish a change. Null and empty dictionaries are not
     // rejected here, so readers must cope with a team that has no key.
     public void AddContestZoneScore(Dictionary<Team, int> newScore, Dictionary<Team, int> newPlayerCount) {
-        var index = 110;
+        var index = ServerComponentsLookup.ContestZoneScore;
         var component = (ContestZoneScoreComponent)CreateComponent(index, typeof(ContestZoneScoreComponent));
         component.score = newScore;
         component.playerCount = newPlayerCount;
@@ -297,7 +297,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceContestZoneScore(Dictionary<Team, int> newScore, Dictionary<Team, int> newPlayerCount) {
-        var index = 110;
+        var index = ServerComponentsLookup.ContestZoneScore;
         var component = (ContestZoneScoreComponent)CreateComponent(index, typeof(ContestZoneScoreComponent));
         component.score = newScore;
         component.playerCount = newPlayerCount;
@@ -305,16 +305,16 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveContestZoneScore() {
-        RemoveComponent(110);
+        RemoveComponent(ServerComponentsLookup.ContestZoneScore);
     }
 
-    public ContestZoneStateComponent contestZoneState { get { return (ContestZoneStateComponent)GetComponent(111); } }
-    public bool hasContestZoneState { get { return HasComponent(111); } }
+    public ContestZoneStateComponent contestZoneState { get { return (ContestZoneStateComponent)GetComponent(ServerComponentsLookup.ContestZoneState); } }
+    public bool hasContestZoneState { get { return HasComponent(ServerComponentsLookup.ContestZoneState); } }
 
     // All five fields are assigned because the instance may come from the pool. The zone state
     // goes into the capitalised State member, unlike the other fields.
     public void AddContestZoneState(IntField newEventCount, FloatField newStateSwitchTime, IntField newTeamABlockedAreaCount, IntField newTeamBBlockedAreaCount, ContestZoneStateComponent.ZoneState newState) {
-        var index = 111;
+        var index = ServerComponentsLookup.ContestZoneState;
         var component = (ContestZoneStateComponent)CreateComponent(index, typeof(ContestZoneStateComponent));
         component.eventCount = newEventCount;
         component.stateSwitchTime = newStateSwitchTime;
@@ -327,7 +327,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     // The replaced event fires on every call, so writing an unchanged state still triggers
     // reactive systems that watch this component.
     public void ReplaceContestZoneState(IntField newEventCount, FloatField newStateSwitchTime, IntField newTeamABlockedAreaCount, IntField newTeamBBlockedAreaCount, ContestZoneStateComponent.ZoneState newState) {
-        var index = 111;
+        var index = ServerComponentsLookup.ContestZoneState;
         var component = (ContestZoneStateComponent)CreateComponent(index, typeof(ContestZoneStateComponent));
         component.eventCount = newEventCount;
         component.stateSwitchTime = newStateSwitchTime;
@@ -338,40 +338,40 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveContestZoneState() {
-        RemoveComponent(111);
+        RemoveComponent(ServerComponentsLookup.ContestZoneState);
     }
 
-    public CooldownDescriptionComponent cooldownDescription { get { return (CooldownDescriptionComponent)GetComponent(112); } }
-    public bool hasCooldownDescription { get { return HasComponent(112); } }
+    public CooldownDescriptionComponent cooldownDescription { get { return (CooldownDescriptionComponent)GetComponent(ServerComponentsLookup.CooldownDescription); } }
+    public bool hasCooldownDescription { get { return HasComponent(ServerComponentsLookup.CooldownDescription); } }
 
 
     // The description is an interface reference and null is not rejected here. Readers of
     // cooldownDescription.value must handle it.
     public void AddCooldownDescription(ICooldownDescription newValue) {
-        var index = 112;
+        var index = ServerComponentsLookup.CooldownDescription;
         var component = (CooldownDescriptionComponent)CreateComponent(index, typeof(CooldownDescriptionComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceCooldownDescription(ICooldownDescription newValue) {
-        var index = 112;
+        var index = ServerComponentsLookup.CooldownDescription;
         var component = (CooldownDescriptionComponent)CreateComponent(index, typeof(CooldownDescriptionComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveCooldownDescription() {
-        RemoveComponent(112);
+        RemoveComponent(ServerComponentsLookup.CooldownDescription);
     }
     
-    public DamageAbsorberComponent damageAbsorber { get { return (DamageAbsorberComponent)GetComponent(121); } }
-    public bool hasDamageAbsorber { get { return HasComponent(121); } }
+    public DamageAbsorberComponent damageAbsorber { get { return (DamageAbsorberComponent)GetComponent(ServerComponentsLookup.DamageAbsorber); } }
+    public bool hasDamageAbsorber { get { return HasComponent(ServerComponentsLookup.DamageAbsorber); } }
 
     // Neither the priority nor the defended id is validated here. Any ordering among several
     // absorbers is left to whoever reads priority.
     public void AddDamageAbsorber(CcgEntityId newDefendId, int newPriority) {
-        var index = 121;
+        var index = ServerComponentsLookup.DamageAbsorber;
         var component = (DamageAbsorberComponent)CreateComponent(index, typeof(DamageAbsorberComponent));
         component.defendId = newDefendId;
         component.priority = newPriority;
@@ -379,7 +379,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceDamageAbsorber(CcgEntityId newDefendId, int newPriority) {
-        var index = 121;
+        var index = ServerComponentsLookup.DamageAbsorber;
         var component = (DamageAbsorberComponent)CreateComponent(index, typeof(DamageAbsorberComponent));
         component.defendId = newDefendId;
         component.priority = newPriority;
@@ -387,15 +387,15 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveDamageAbsorber() {
-        RemoveComponent(121);
+        RemoveComponent(ServerComponentsLookup.DamageAbsorber);
     }
 
-    public DamageFactorOfComponent damageFactorOf { get { return (DamageFactorOfComponent)GetComponent(122); } }
-    public bool hasDamageFactorOf { get { return HasComponent(122); } }
+    public DamageFactorOfComponent damageFactorOf { get { return (DamageFactorOfComponent)GetComponent(ServerComponentsLookup.DamageFactorOf); } }
+    public bool hasDamageFactorOf { get { return HasComponent(ServerComponentsLookup.DamageFactorOf); } }
 
     // The factor is stored unclamped, so zero or negative values pass through unchanged.
     public void AddDamageFactorOf(CcgEntityId newModEntityId, float newValue) {
-        var index = 122;
+        var index = ServerComponentsLookup.DamageFactorOf;
         var component = (DamageFactorOfComponent)CreateComponent(index, typeof(DamageFactorOfComponent));
         component.modEntityId = newModEntityId;
         component.value = newValue;
@@ -403,7 +403,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceDamageFactorOf(CcgEntityId newModEntityId, float newValue) {
-        var index = 122;
+        var index = ServerComponentsLookup.DamageFactorOf;
         var component = (DamageFactorOfComponent)CreateComponent(index, typeof(DamageFactorOfComponent));
         component.modEntityId = newModEntityId;
         component.value = newValue;
@@ -411,16 +411,16 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveDamageFactorOf() {
-        RemoveComponent(122);
+        RemoveComponent(ServerComponentsLookup.DamageFactorOf);
     }
 
-    public DamageStatisticComponent damageStatistic { get { return (DamageStatisticComponent)GetComponent(195); } }
-    public bool hasDamageStatistic { get { return HasComponent(195); } }
+    public DamageStatisticComponent damageStatistic { get { return (DamageStatisticComponent)GetComponent(ServerComponentsLookup.DamageStatistic); } }
+    public bool hasDamageStatistic { get { return HasComponent(ServerComponentsLookup.DamageStatistic); } }
 
     // Add throws if statistics already exist. The per-entity totals dictionary is shared with the
     // caller, not copied. Its uint values wrap to zero on overflow if incremented without a check.
     public void AddDamageStatistic(Dictionary<CcgEntityId, uint> newDamageStatistics) {
-        var index = 195;
+        var index = ServerComponentsLookup.DamageStatistic;
         var component = (DamageStatisticComponent)CreateComponent(index, typeof(DamageStatisticComponent));
         component.damageStatistics = newDamageStatistics;
         AddComponent(index, component);
@@ -429,22 +429,22 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     // Passing the same dictionary instance that is already stored still raises a replaced event.
     // The old component object, not the dictionary, goes back to the pool.
     public void ReplaceDamageStatistic(Dictionary<CcgEntityId, uint> newDamageStatistics) {
-        var index = 195;
+        var index = ServerComponentsLookup.DamageStatistic;
         var component = (DamageStatisticComponent)CreateComponent(index, typeof(DamageStatisticComponent));
         component.damageStatistics = newDamageStatistics;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDamageStatistic() {
-        RemoveComponent(195);
+        RemoveComponent(ServerComponentsLookup.DamageStatistic);
     }
     
-    public DamageZoneDescriptionComponent damageZoneDescription { get { return (DamageZoneDescriptionComponent)GetComponent(212); } }
-    public bool hasDamageZoneDescription { get { return HasComponent(212); } }
+    public DamageZoneDescriptionComponent damageZoneDescription { get { return (DamageZoneDescriptionComponent)GetComponent(ServerComponentsLookup.DamageZoneDescription); } }
+    public bool hasDamageZoneDescription { get { return HasComponent(ServerComponentsLookup.DamageZoneDescription); } }
 
     // The field wrappers are stored as given, and nothing here copies or checks them.
     public void AddDamageZoneDescription(UintField newDamage, IntField newDamageGroupType, BoolField newDamageShields) {
-        var index = 212;
+        var index = ServerComponentsLookup.DamageZoneDescription;
         var component = (DamageZoneDescriptionComponent)CreateComponent(index, typeof(DamageZoneDescriptionComponent));
         component.damage = newDamage;
         component.damageGroupType = newDamageGroupType;
@@ -453,7 +453,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceDamageZoneDescription(UintField newDamage, IntField newDamageGroupType, BoolField newDamageShields) {
-        var index = 212;
+        var index = ServerComponentsLookup.DamageZoneDescription;
         var component = (DamageZoneDescriptionComponent)CreateComponent(index, typeof(DamageZoneDescriptionComponent));
         component.damage = newDamage;
         component.damageGroupType = newDamageGroupType;
@@ -462,11 +462,11 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveDamageZoneDescription() {
-        RemoveComponent(212);
+        RemoveComponent(ServerComponentsLookup.DamageZoneDescription);
     }
     
     // GetComponent throws if the generator component is absent, so test hasDamageZoneGenerator
     // first.
-    public DamageZoneGeneratorComponent damageZoneGenerator { get { return (DamageZoneGeneratorComponent)GetComponent(213); } }
-    public bool hasDamageZoneGenerator { get { return HasComponent(213); } }
+    public DamageZoneGeneratorComponent damageZoneGenerator { get { return (DamageZoneGeneratorComponent)GetComponent(ServerComponentsLookup.DamageZoneGenerator); } }
+    public bool hasDamageZoneGenerator { get { return HasComponent(ServerComponentsLookup.DamageZoneGenerator); } }
 }

@@ -10,11 +10,11 @@ public sealed partial class ServerEntity {
     /// Get, has, add, replace and remove here must all use 126; a different number in one of them
     /// would cast another slot's component and throw.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots.DotEffectSettingsComponent dotEffectSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots.DotEffectSettingsComponent)GetComponent(126); } }
-    public bool hasDotEffectSettings { get { return HasComponent(126); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots.DotEffectSettingsComponent dotEffectSettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots.DotEffectSettingsComponent)GetComponent(ServerComponentsLookup.DotEffectSettings); } }
+    public bool hasDotEffectSettings { get { return HasComponent(ServerComponentsLookup.DotEffectSettings); } }
 
     public void AddDotEffectSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots.DotEffectSettings newSettings) {
-        var index = 126;
+        var index = ServerComponentsLookup.DotEffectSettings;
         // CreateComponent may return a pooled instance that still holds earlier values. Every
         // field is therefore assigned before the add, and a field added to the component later
         // must also be set here or it keeps stale data.
@@ -26,7 +26,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceDotEffectSettings(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage.Dots.DotEffectSettings newSettings) {
-        var index = 126;
+        var index = ServerComponentsLookup.DotEffectSettings;
         // A new instance is built instead of editing the current one in place so Entitas raises
         // its replace event and reactive systems see the change. Editing the held instance
         // directly would go unnoticed by them.
@@ -39,17 +39,17 @@ public sealed partial class ServerEntity {
 
     public void RemoveDotEffectSettings() {
         // Throws if the entity does not have the component.
-        RemoveComponent(126);
+        RemoveComponent(ServerComponentsLookup.DotEffectSettings);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemAbilityActivationParametersComponent dropItemAbilityActivationParameters { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemAbilityActivationParametersComponent)GetComponent(28); } }
-    public bool hasDropItemAbilityActivationParameters { get { return HasComponent(28); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemAbilityActivationParametersComponent dropItemAbilityActivationParameters { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemAbilityActivationParametersComponent)GetComponent(ServerComponentsLookup.DropItemAbilityActivationParameters); } }
+    public bool hasDropItemAbilityActivationParameters { get { return HasComponent(ServerComponentsLookup.DropItemAbilityActivationParameters); } }
 
     /// <summary>
     /// All seven values are stored as given, with no check on hit points, lifetime or spawn delay.
     /// </summary>
     public void AddDropItemAbilityActivationParameters(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newCanBeAttackedByAlly, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 28;
+        var index = ServerComponentsLookup.DropItemAbilityActivationParameters;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemAbilityActivationParametersComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemAbilityActivationParametersComponent));
         component.assetName = newAssetName;
         component.hitPoints = newHitPoints;
@@ -63,7 +63,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceDropItemAbilityActivationParameters(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newCanBeAttackedByAlly, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 28;
+        var index = ServerComponentsLookup.DropItemAbilityActivationParameters;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemAbilityActivationParametersComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemAbilityActivationParametersComponent));
         component.assetName = newAssetName;
         component.hitPoints = newHitPoints;
@@ -78,39 +78,39 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveDropItemAbilityActivationParameters() {
-        RemoveComponent(28);
+        RemoveComponent(ServerComponentsLookup.DropItemAbilityActivationParameters);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemComponent dropItem { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemComponent)GetComponent(29); } }
-    public bool hasDropItem { get { return HasComponent(29); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemComponent dropItem { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemComponent)GetComponent(ServerComponentsLookup.DropItem); } }
+    public bool hasDropItem { get { return HasComponent(ServerComponentsLookup.DropItem); } }
 
     public void AddDropItem(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName) {
-        var index = 29;
+        var index = ServerComponentsLookup.DropItem;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemComponent));
         component.assetName = newAssetName;
         AddComponent(index, component);
     }
 
     public void ReplaceDropItem(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName) {
-        var index = 29;
+        var index = ServerComponentsLookup.DropItem;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemComponent));
         component.assetName = newAssetName;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDropItem() {
-        RemoveComponent(29);
+        RemoveComponent(ServerComponentsLookup.DropItem);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilityActivationParametersComponent dropItemTurretAbilityActivationParameters { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilityActivationParametersComponent)GetComponent(30); } }
-    public bool hasDropItemTurretAbilityActivationParameters { get { return HasComponent(30); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilityActivationParametersComponent dropItemTurretAbilityActivationParameters { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilityActivationParametersComponent)GetComponent(ServerComponentsLookup.DropItemTurretAbilityActivationParameters); } }
+    public bool hasDropItemTurretAbilityActivationParameters { get { return HasComponent(ServerComponentsLookup.DropItemTurretAbilityActivationParameters); } }
 
     /// <summary>
     /// The weapon id and damage lists are stored as passed, and nothing here keeps their lengths
     /// equal.
     /// </summary>
     public void AddDropItemTurretAbilityActivationParameters(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings newWeaponId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint newWeaponDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 30;
+        var index = ServerComponentsLookup.DropItemTurretAbilityActivationParameters;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilityActivationParametersComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilityActivationParametersComponent));
         component.assetName = newAssetName;
         component.hitPoints = newHitPoints;
@@ -124,7 +124,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceDropItemTurretAbilityActivationParameters(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newAssetName, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newLifeTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newPosition, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.Vector3Field newDirection, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfStrings newWeaponId, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ListOfUint newWeaponDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSpawnDelay) {
-        var index = 30;
+        var index = ServerComponentsLookup.DropItemTurretAbilityActivationParameters;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilityActivationParametersComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilityActivationParametersComponent));
         component.assetName = newAssetName;
         component.hitPoints = newHitPoints;
@@ -138,70 +138,70 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveDropItemTurretAbilityActivationParameters() {
-        RemoveComponent(30);
+        RemoveComponent(ServerComponentsLookup.DropItemTurretAbilityActivationParameters);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilitySettingsComponent dropItemTurretAbilitySettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilitySettingsComponent)GetComponent(31); } }
-    public bool hasDropItemTurretAbilitySettings { get { return HasComponent(31); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilitySettingsComponent dropItemTurretAbilitySettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilitySettingsComponent)GetComponent(ServerComponentsLookup.DropItemTurretAbilitySettings); } }
+    public bool hasDropItemTurretAbilitySettings { get { return HasComponent(ServerComponentsLookup.DropItemTurretAbilitySettings); } }
 
     /// <summary>
     /// The list is stored by reference, not copied, so later changes by the caller show through the
     /// component. A null list is stored as null.
     /// </summary>
     public void AddDropItemTurretAbilitySettings(System.Collections.Generic.List<byte> newSettingsBuffer) {
-        var index = 31;
+        var index = ServerComponentsLookup.DropItemTurretAbilitySettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilitySettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilitySettingsComponent));
         component.settingsBuffer = newSettingsBuffer;
         AddComponent(index, component);
     }
 
     public void ReplaceDropItemTurretAbilitySettings(System.Collections.Generic.List<byte> newSettingsBuffer) {
-        var index = 31;
+        var index = ServerComponentsLookup.DropItemTurretAbilitySettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilitySettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.DropItemTurretAbilitySettingsComponent));
         component.settingsBuffer = newSettingsBuffer;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDropItemTurretAbilitySettings() {
-        RemoveComponent(31);
+        RemoveComponent(ServerComponentsLookup.DropItemTurretAbilitySettings);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemWallShield.DropItemWallShieldAbilitySettingsComponent dropItemWallShieldAbilitySettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemWallShield.DropItemWallShieldAbilitySettingsComponent)GetComponent(34); } }
-    public bool hasDropItemWallShieldAbilitySettings { get { return HasComponent(34); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemWallShield.DropItemWallShieldAbilitySettingsComponent dropItemWallShieldAbilitySettings { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemWallShield.DropItemWallShieldAbilitySettingsComponent)GetComponent(ServerComponentsLookup.DropItemWallShieldAbilitySettings); } }
+    public bool hasDropItemWallShieldAbilitySettings { get { return HasComponent(ServerComponentsLookup.DropItemWallShieldAbilitySettings); } }
 
     /// <summary>
     /// Same as the turret settings: the byte list is kept by reference, and no content or length
     /// check is made.
     /// </summary>
     public void AddDropItemWallShieldAbilitySettings(System.Collections.Generic.List<byte> newSettingsBuffer) {
-        var index = 34;
+        var index = ServerComponentsLookup.DropItemWallShieldAbilitySettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemWallShield.DropItemWallShieldAbilitySettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemWallShield.DropItemWallShieldAbilitySettingsComponent));
         component.settingsBuffer = newSettingsBuffer;
         AddComponent(index, component);
     }
 
     public void ReplaceDropItemWallShieldAbilitySettings(System.Collections.Generic.List<byte> newSettingsBuffer) {
-        var index = 34;
+        var index = ServerComponentsLookup.DropItemWallShieldAbilitySettings;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemWallShield.DropItemWallShieldAbilitySettingsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemWallShield.DropItemWallShieldAbilitySettingsComponent));
         component.settingsBuffer = newSettingsBuffer;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDropItemWallShieldAbilitySettings() {
-        RemoveComponent(34);
+        RemoveComponent(ServerComponentsLookup.DropItemWallShieldAbilitySettings);
     }
 
     /// <summary>
     /// A flag with no data: having index 133 is the whole value, and reading it never throws.
     /// </summary>
     public bool isDropTeam {
-        get { return HasComponent(133); }
+        get { return HasComponent(ServerComponentsLookup.DropTeam); }
         set {
             // Setting the flag to the value it already has does nothing. Without this check a
             // second true would call AddComponent on index 133 while it is present, and a second
             // false would remove an absent component; Entitas throws in both cases.
             if (value != isDropTeam) {
-                var index = 133;
+                var index = ServerComponentsLookup.DropTeam;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // No fields are set on the flag component, so a pooled instance and
@@ -219,15 +219,15 @@ public sealed partial class ServerEntity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberComponent dropTeamMember { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberComponent)GetComponent(134); } }
-    public bool hasDropTeamMember { get { return HasComponent(134); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberComponent dropTeamMember { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberComponent)GetComponent(ServerComponentsLookup.DropTeamMember); } }
+    public bool hasDropTeamMember { get { return HasComponent(ServerComponentsLookup.DropTeamMember); } }
 
     /// <summary>
     /// The weapons list is kept by reference and may be null or empty, since nothing here checks
     /// it.
     /// </summary>
     public void AddDropTeamMember(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberCharacter newCharacter, System.Collections.Generic.List<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberWeapon> newWeapons) {
-        var index = 134;
+        var index = ServerComponentsLookup.DropTeamMember;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberComponent));
         component.character = newCharacter;
         component.weapons = newWeapons;
@@ -235,7 +235,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceDropTeamMember(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberCharacter newCharacter, System.Collections.Generic.List<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberWeapon> newWeapons) {
-        var index = 134;
+        var index = ServerComponentsLookup.DropTeamMember;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamMemberComponent));
         component.character = newCharacter;
         component.weapons = newWeapons;
@@ -243,16 +243,16 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveDropTeamMember() {
-        RemoveComponent(134);
+        RemoveComponent(ServerComponentsLookup.DropTeamMember);
     }
 
     public bool isDropTeamSlotBlocked {
-        get { return HasComponent(135); }
+        get { return HasComponent(ServerComponentsLookup.DropTeamSlotBlocked); }
         set {
             // Same guard as isDropTeam. Assigning true twice adds index 135 once, and assigning
             // false while it is unset makes no call at all.
             if (value != isDropTeamSlotBlocked) {
-                var index = 135;
+                var index = ServerComponentsLookup.DropTeamSlotBlocked;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // Nothing is written to the component, so either source gives the same result
@@ -269,39 +269,39 @@ public sealed partial class ServerEntity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamSlotComponent dropTeamSlot { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamSlotComponent)GetComponent(136); } }
-    public bool hasDropTeamSlot { get { return HasComponent(136); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamSlotComponent dropTeamSlot { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamSlotComponent)GetComponent(ServerComponentsLookup.DropTeamSlot); } }
+    public bool hasDropTeamSlot { get { return HasComponent(ServerComponentsLookup.DropTeamSlot); } }
 
     /// <summary>
     /// No range check is made; any uint, zero included, is stored.
     /// </summary>
     public void AddDropTeamSlot(uint newValue) {
-        var index = 136;
+        var index = ServerComponentsLookup.DropTeamSlot;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamSlotComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamSlotComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceDropTeamSlot(uint newValue) {
-        var index = 136;
+        var index = ServerComponentsLookup.DropTeamSlot;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamSlotComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.DropTeam.DropTeamSlotComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDropTeamSlot() {
-        RemoveComponent(136);
+        RemoveComponent(ServerComponentsLookup.DropTeamSlot);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent dynamicEnvironment { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent)GetComponent(139); } }
-    public bool hasDynamicEnvironment { get { return HasComponent(139); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent dynamicEnvironment { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent)GetComponent(ServerComponentsLookup.DynamicEnvironment); } }
+    public bool hasDynamicEnvironment { get { return HasComponent(ServerComponentsLookup.DynamicEnvironment); } }
 
     /// <summary>
     /// The id is stored as given with no null check, and timeScale is not clamped, so zero or
     /// negative values pass through.
     /// </summary>
     public void AddDynamicEnvironment(string newId, float newTimeScale, bool newActiveOnStart) {
-        var index = 139;
+        var index = ServerComponentsLookup.DynamicEnvironment;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent));
         component.id = newId;
         component.timeScale = newTimeScale;
@@ -310,7 +310,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceDynamicEnvironment(string newId, float newTimeScale, bool newActiveOnStart) {
-        var index = 139;
+        var index = ServerComponentsLookup.DynamicEnvironment;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentComponent));
         component.id = newId;
         component.timeScale = newTimeScale;
@@ -319,18 +319,18 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveDynamicEnvironment() {
-        RemoveComponent(139);
+        RemoveComponent(ServerComponentsLookup.DynamicEnvironment);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentLinkComponent dynamicEnvironmentLink { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentLinkComponent)GetComponent(140); } }
-    public bool hasDynamicEnvironmentLink { get { return HasComponent(140); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentLinkComponent dynamicEnvironmentLink { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentLinkComponent)GetComponent(ServerComponentsLookup.DynamicEnvironmentLink); } }
+    public bool hasDynamicEnvironmentLink { get { return HasComponent(ServerComponentsLookup.DynamicEnvironmentLink); } }
 
     /// <summary>
     /// The offset is a Unity value type and is copied, while the linked id is stored as given, with
     /// no check that it names a live entity.
     /// </summary>
     public void AddDynamicEnvironmentLink(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newDynamicObjectId, UnityEngine.Vector3 newOffset) {
-        var index = 140;
+        var index = ServerComponentsLookup.DynamicEnvironmentLink;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentLinkComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentLinkComponent));
         component.dynamicObjectId = newDynamicObjectId;
         component.offset = newOffset;
@@ -338,7 +338,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceDynamicEnvironmentLink(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newDynamicObjectId, UnityEngine.Vector3 newOffset) {
-        var index = 140;
+        var index = ServerComponentsLookup.DynamicEnvironmentLink;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentLinkComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentLinkComponent));
         component.dynamicObjectId = newDynamicObjectId;
         component.offset = newOffset;
@@ -346,30 +346,30 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveDynamicEnvironmentLink() {
-        RemoveComponent(140);
+        RemoveComponent(ServerComponentsLookup.DynamicEnvironmentLink);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentObjectTimeComponent dynamicEnvironmentObjectTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentObjectTimeComponent)GetComponent(141); } }
-    public bool hasDynamicEnvironmentObjectTime { get { return HasComponent(141); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentObjectTimeComponent dynamicEnvironmentObjectTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentObjectTimeComponent)GetComponent(ServerComponentsLookup.DynamicEnvironmentObjectTime); } }
+    public bool hasDynamicEnvironmentObjectTime { get { return HasComponent(ServerComponentsLookup.DynamicEnvironmentObjectTime); } }
 
     /// <summary>
     /// The time is stored as given, with no bound or sign check.
     /// </summary>
     public void AddDynamicEnvironmentObjectTime(float newTime) {
-        var index = 141;
+        var index = ServerComponentsLookup.DynamicEnvironmentObjectTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentObjectTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentObjectTimeComponent));
         component.time = newTime;
         AddComponent(index, component);
     }
 
     public void ReplaceDynamicEnvironmentObjectTime(float newTime) {
-        var index = 141;
+        var index = ServerComponentsLookup.DynamicEnvironmentObjectTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentObjectTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Environment.DynamicEnvironmentObjectTimeComponent));
         component.time = newTime;
         ReplaceComponent(index, component);
     }
 
     public void RemoveDynamicEnvironmentObjectTime() {
-        RemoveComponent(141);
+        RemoveComponent(ServerComponentsLookup.DynamicEnvironmentObjectTime);
     }
 }

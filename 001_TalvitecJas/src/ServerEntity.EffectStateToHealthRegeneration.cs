@@ -39,14 +39,14 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     // hasEffectState first. Change the returned component only through ReplaceEffectState.
     // Assigning its fields directly raises no event, and systems watching this component never see
     // the update.
-    public EffectStateComponent effectState { get { return (EffectStateComponent)GetComponent(137); } }
-    public bool hasEffectState { get { return HasComponent(137); } }
+    public EffectStateComponent effectState { get { return (EffectStateComponent)GetComponent(ServerComponentsLookup.EffectState); } }
+    public bool hasEffectState { get { return HasComponent(ServerComponentsLookup.EffectState); } }
 
     public void AddEffectState(CcgEntityId newVictimId, DamageKind newDamageKind, float newDuration, float newTimeToDestroy, uint newDamageAmount, uint newStackAmount) {
         // 137 must be this component type's slot in the context's component list. The getter, the
         // has-check, Add, Replace and Remove all repeat it, and a mismatch in any one of them
         // reads or writes another component's slot.
-        var index = 137;
+        var index = ServerComponentsLookup.EffectState;
         // CreateComponent hands back an instance from this index's pool, which may still hold
         // values from an earlier removal. That is why every field is assigned here before the
         // component is attached. A field added to EffectStateComponent without a matching
@@ -67,7 +67,7 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void ReplaceEffectState(CcgEntityId newVictimId, DamageKind newDamageKind, float newDuration, float newTimeToDestroy, uint newDamageAmount, uint newStackAmount) {
-        var index = 137;
+        var index = ServerComponentsLookup.EffectState;
         var component = (EffectStateComponent)CreateComponent(index, typeof(EffectStateComponent));
         component.victimId = newVictimId;
         component.damageKind = newDamageKind;
@@ -85,39 +85,39 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
         // Throws when the entity has no effect state, so check hasEffectState when removal may
         // already have happened. The removed instance goes back to the pool, so no reference to it
         // should be kept.
-        RemoveComponent(137);
+        RemoveComponent(ServerComponentsLookup.EffectState);
     }
 
     // Throws when the entity has no identity, so check hasEntityIdentity first.
-    public EntityIdentityComponent entityIdentity { get { return (EntityIdentityComponent)GetComponent(5); } }
-    public bool hasEntityIdentity { get { return HasComponent(5); } }
+    public EntityIdentityComponent entityIdentity { get { return (EntityIdentityComponent)GetComponent(ServerComponentsLookup.EntityIdentity); } }
+    public bool hasEntityIdentity { get { return HasComponent(ServerComponentsLookup.EntityIdentity); } }
 
     // Throws if an identity is already attached. Use ReplaceEntityIdentity to change it.
     public void AddEntityIdentity(CcgEntityId newValue) {
-        var index = 5;
+        var index = ServerComponentsLookup.EntityIdentity;
         var component = (EntityIdentityComponent)CreateComponent(index, typeof(EntityIdentityComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceEntityIdentity(CcgEntityId newValue) {
-        var index = 5;
+        var index = ServerComponentsLookup.EntityIdentity;
         var component = (EntityIdentityComponent)CreateComponent(index, typeof(EntityIdentityComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveEntityIdentity() {
-        RemoveComponent(5);
+        RemoveComponent(ServerComponentsLookup.EntityIdentity);
     }
 
-    public FfaGameFinishedComponent ffaGameFinished { get { return (FfaGameFinishedComponent)GetComponent(142); } }
-    public bool hasFfaGameFinished { get { return HasComponent(142); } }
+    public FfaGameFinishedComponent ffaGameFinished { get { return (FfaGameFinishedComponent)GetComponent(ServerComponentsLookup.FfaGameFinished); } }
+    public bool hasFfaGameFinished { get { return HasComponent(ServerComponentsLookup.FfaGameFinished); } }
 
     // Throws if a result is already attached, so a second finish on the same entity must go
     // through ReplaceFfaGameFinished.
     public void AddFfaGameFinished(CcgActorId newWinner) {
-        var index = 142;
+        var index = ServerComponentsLookup.FfaGameFinished;
         var component = (FfaGameFinishedComponent)CreateComponent(index, typeof(FfaGameFinishedComponent));
         component.winner = newWinner;
         AddComponent(index, component);
@@ -126,22 +126,22 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     // The replace event fires even when the same winner is passed in again, so reactive systems
     // keyed on this component run once more.
     public void ReplaceFfaGameFinished(CcgActorId newWinner) {
-        var index = 142;
+        var index = ServerComponentsLookup.FfaGameFinished;
         var component = (FfaGameFinishedComponent)CreateComponent(index, typeof(FfaGameFinishedComponent));
         component.winner = newWinner;
         ReplaceComponent(index, component);
     }
 
     public void RemoveFfaGameFinished() {
-        RemoveComponent(142);
+        RemoveComponent(ServerComponentsLookup.FfaGameFinished);
     }
 
-    public GameComponent game { get { return (GameComponent)GetComponent(143); } }
-    public bool hasGame { get { return HasComponent(143); } }
+    public GameComponent game { get { return (GameComponent)GetComponent(ServerComponentsLookup.Game); } }
+    public bool hasGame { get { return HasComponent(ServerComponentsLookup.Game); } }
 
     // Neither gameMode nor map is checked, so null or empty strings are stored as given.
     public void AddGame(GameId newId, string newGameMode, string newMap, bool newMetaDataReceived, bool newInitialDataReceived) {
-        var index = 143;
+        var index = ServerComponentsLookup.Game;
         var component = (GameComponent)CreateComponent(index, typeof(GameComponent));
         component.id = newId;
         component.gameMode = newGameMode;
@@ -155,7 +155,7 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     // from the current game component. Passing false for metaDataReceived or initialDataReceived
     // clears a flag that was already set.
     public void ReplaceGame(GameId newId, string newGameMode, string newMap, bool newMetaDataReceived, bool newInitialDataReceived) {
-        var index = 143;
+        var index = ServerComponentsLookup.Game;
         var component = (GameComponent)CreateComponent(index, typeof(GameComponent));
         component.id = newId;
         component.gameMode = newGameMode;
@@ -166,16 +166,16 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveGame() {
-        RemoveComponent(143);
+        RemoveComponent(ServerComponentsLookup.Game);
     }
 
-    public GameStateComponent gameState { get { return (GameStateComponent)GetComponent(144); } }
-    public bool hasGameState { get { return HasComponent(144); } }
+    public GameStateComponent gameState { get { return (GameStateComponent)GetComponent(ServerComponentsLookup.GameState); } }
+    public bool hasGameState { get { return HasComponent(ServerComponentsLookup.GameState); } }
 
     // Throws if a state is already attached. Transitions after the first must use
     // ReplaceGameState.
     public void AddGameState(GameStates newState) {
-        var index = 144;
+        var index = ServerComponentsLookup.GameState;
         var component = (GameStateComponent)CreateComponent(index, typeof(GameStateComponent));
         component.state = newState;
         AddComponent(index, component);
@@ -184,21 +184,21 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     // Replacing with the state already held still raises the replace event, so reactive systems on
     // game state run again.
     public void ReplaceGameState(GameStates newState) {
-        var index = 144;
+        var index = ServerComponentsLookup.GameState;
         var component = (GameStateComponent)CreateComponent(index, typeof(GameStateComponent));
         component.state = newState;
         ReplaceComponent(index, component);
     }
 
     public void RemoveGameState() {
-        RemoveComponent(144);
+        RemoveComponent(ServerComponentsLookup.GameState);
     }
 
-    public GameTimeComponent gameTime { get { return (GameTimeComponent)GetComponent(204); } }
-    public bool hasGameTime { get { return HasComponent(204); } }
+    public GameTimeComponent gameTime { get { return (GameTimeComponent)GetComponent(ServerComponentsLookup.GameTime); } }
+    public bool hasGameTime { get { return HasComponent(ServerComponentsLookup.GameTime); } }
 
     public void AddGameTime(FloatField newTimeFromStart, FloatField newGameDuration) {
-        var index = 204;
+        var index = ServerComponentsLookup.GameTime;
         var component = (GameTimeComponent)CreateComponent(index, typeof(GameTimeComponent));
         component.timeFromStart = newTimeFromStart;
         component.gameDuration = newGameDuration;
@@ -208,7 +208,7 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     // Both times are written together. Updating only timeFromStart still requires passing the
     // current gameDuration, read from gameTime first.
     public void ReplaceGameTime(FloatField newTimeFromStart, FloatField newGameDuration) {
-        var index = 204;
+        var index = ServerComponentsLookup.GameTime;
         var component = (GameTimeComponent)CreateComponent(index, typeof(GameTimeComponent));
         component.timeFromStart = newTimeFromStart;
         component.gameDuration = newGameDuration;
@@ -216,38 +216,38 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveGameTime() {
-        RemoveComponent(204);
+        RemoveComponent(ServerComponentsLookup.GameTime);
     }
 
-    public GrantBeaconPointsToTeamGlobalEventComponent grantBeaconPointsToTeamGlobalEvent { get { return (GrantBeaconPointsToTeamGlobalEventComponent)GetComponent(149); } }
-    public bool hasGrantBeaconPointsToTeamGlobalEvent { get { return HasComponent(149); } }
+    public GrantBeaconPointsToTeamGlobalEventComponent grantBeaconPointsToTeamGlobalEvent { get { return (GrantBeaconPointsToTeamGlobalEventComponent)GetComponent(ServerComponentsLookup.GrantBeaconPointsToTeamGlobalEvent); } }
+    public bool hasGrantBeaconPointsToTeamGlobalEvent { get { return HasComponent(ServerComponentsLookup.GrantBeaconPointsToTeamGlobalEvent); } }
 
     // Throws if the entity already carries this event. Use the Replace form to overwrite a pending
     // amount.
     public void AddGrantBeaconPointsToTeamGlobalEvent(IntField newPointsAmount) {
-        var index = 149;
+        var index = ServerComponentsLookup.GrantBeaconPointsToTeamGlobalEvent;
         var component = (GrantBeaconPointsToTeamGlobalEventComponent)CreateComponent(index, typeof(GrantBeaconPointsToTeamGlobalEventComponent));
         component.pointsAmount = newPointsAmount;
         AddComponent(index, component);
     }
 
     public void ReplaceGrantBeaconPointsToTeamGlobalEvent(IntField newPointsAmount) {
-        var index = 149;
+        var index = ServerComponentsLookup.GrantBeaconPointsToTeamGlobalEvent;
         var component = (GrantBeaconPointsToTeamGlobalEventComponent)CreateComponent(index, typeof(GrantBeaconPointsToTeamGlobalEventComponent));
         component.pointsAmount = newPointsAmount;
         ReplaceComponent(index, component);
     }
 
     public void RemoveGrantBeaconPointsToTeamGlobalEvent() {
-        RemoveComponent(149);
+        RemoveComponent(ServerComponentsLookup.GrantBeaconPointsToTeamGlobalEvent);
     }
 
-    public HankAbilityComponent hankAbility { get { return (HankAbilityComponent)GetComponent(36); } }
-    public bool hasHankAbility { get { return HasComponent(36); } }
+    public HankAbilityComponent hankAbility { get { return (HankAbilityComponent)GetComponent(ServerComponentsLookup.HankAbility); } }
+    public bool hasHankAbility { get { return HasComponent(ServerComponentsLookup.HankAbility); } }
 
     // absorberId is stored as given, and nothing here ties it to an existing entity.
     public void AddHankAbility(FloatField newDuration, FloatField newCooldown, FloatField newStopTime, IntField newTemporaryHp, FloatField newSpeedFactor, CcgEntityId newAbsorberId) {
-        var index = 36;
+        var index = ServerComponentsLookup.HankAbility;
         var component = (HankAbilityComponent)CreateComponent(index, typeof(HankAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -261,7 +261,7 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     // Every field is overwritten. Changing only cooldown still means passing the other five
     // values, including absorberId, read from the current hankAbility.
     public void ReplaceHankAbility(FloatField newDuration, FloatField newCooldown, FloatField newStopTime, IntField newTemporaryHp, FloatField newSpeedFactor, CcgEntityId newAbsorberId) {
-        var index = 36;
+        var index = ServerComponentsLookup.HankAbility;
         var component = (HankAbilityComponent)CreateComponent(index, typeof(HankAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -273,15 +273,15 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     }
 
     public void RemoveHankAbility() {
-        RemoveComponent(36);
+        RemoveComponent(ServerComponentsLookup.HankAbility);
     }
 
-    public HealthComponent health { get { return (HealthComponent)GetComponent(6); } }
-    public bool hasHealth { get { return HasComponent(6); } }
+    public HealthComponent health { get { return (HealthComponent)GetComponent(ServerComponentsLookup.Health); } }
+    public bool hasHealth { get { return HasComponent(ServerComponentsLookup.Health); } }
 
     // Throws if health is already attached, so later changes go through ReplaceHealth.
     public void AddHealth(uint newValue) {
-        var index = 6;
+        var index = ServerComponentsLookup.Health;
         var component = (HealthComponent)CreateComponent(index, typeof(HealthComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -290,7 +290,7 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
     // Health is unsigned. A caller computing 10 - 15 in an unchecked context passes 4294967291
     // rather than -5, so a subtraction must be clamped at zero before the result reaches here.
     public void ReplaceHealth(uint newValue) {
-        var index = 6;
+        var index = ServerComponentsLookup.Health;
         var component = (HealthComponent)CreateComponent(index, typeof(HealthComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -298,100 +298,100 @@ public sealed partial class ServerEntity : Entitas.Entity, IAbilityEntity, IActi
 
     // Throws when the entity has no health, so check hasHealth before removing.
     public void RemoveHealth() {
-        RemoveComponent(6);
+        RemoveComponent(ServerComponentsLookup.Health);
     }
 
-    public HealthKindComponent healthKind { get { return (HealthKindComponent)GetComponent(7); } }
-    public bool hasHealthKind { get { return HasComponent(7); } }
+    public HealthKindComponent healthKind { get { return (HealthKindComponent)GetComponent(ServerComponentsLookup.HealthKind); } }
+    public bool hasHealthKind { get { return HasComponent(ServerComponentsLookup.HealthKind); } }
 
     public void AddHealthKind(HealthKind newValue) {
-        var index = 7;
+        var index = ServerComponentsLookup.HealthKind;
         var component = (HealthKindComponent)CreateComponent(index, typeof(HealthKindComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceHealthKind(HealthKind newValue) {
-        var index = 7;
+        var index = ServerComponentsLookup.HealthKind;
         var component = (HealthKindComponent)CreateComponent(index, typeof(HealthKindComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHealthKind() {
-        RemoveComponent(7);
+        RemoveComponent(ServerComponentsLookup.HealthKind);
     }
 
-    public HealthRegenStatisticComponent healthRegenStatistic { get { return (HealthRegenStatisticComponent)GetComponent(197); } }
-    public bool hasHealthRegenStatistic { get { return HasComponent(197); } }
+    public HealthRegenStatisticComponent healthRegenStatistic { get { return (HealthRegenStatisticComponent)GetComponent(ServerComponentsLookup.HealthRegenStatistic); } }
+    public bool hasHealthRegenStatistic { get { return HasComponent(ServerComponentsLookup.HealthRegenStatistic); } }
 
     public void AddHealthRegenStatistic(uint newValue) {
-        var index = 197;
+        var index = ServerComponentsLookup.HealthRegenStatistic;
         var component = (HealthRegenStatisticComponent)CreateComponent(index, typeof(HealthRegenStatisticComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceHealthRegenStatistic(uint newValue) {
-        var index = 197;
+        var index = ServerComponentsLookup.HealthRegenStatistic;
         var component = (HealthRegenStatisticComponent)CreateComponent(index, typeof(HealthRegenStatisticComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHealthRegenStatistic() {
-        RemoveComponent(197);
+        RemoveComponent(ServerComponentsLookup.HealthRegenStatistic);
     }
 
-    public HealthRegenerationActivateBorderComponent healthRegenerationActivateBorder { get { return (HealthRegenerationActivateBorderComponent)GetComponent(151); } }
-    public bool hasHealthRegenerationActivateBorder { get { return HasComponent(151); } }
+    public HealthRegenerationActivateBorderComponent healthRegenerationActivateBorder { get { return (HealthRegenerationActivateBorderComponent)GetComponent(ServerComponentsLookup.HealthRegenerationActivateBorder); } }
+    public bool hasHealthRegenerationActivateBorder { get { return HasComponent(ServerComponentsLookup.HealthRegenerationActivateBorder); } }
 
     public void AddHealthRegenerationActivateBorder(uint newValue) {
-        var index = 151;
+        var index = ServerComponentsLookup.HealthRegenerationActivateBorder;
         var component = (HealthRegenerationActivateBorderComponent)CreateComponent(index, typeof(HealthRegenerationActivateBorderComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceHealthRegenerationActivateBorder(uint newValue) {
-        var index = 151;
+        var index = ServerComponentsLookup.HealthRegenerationActivateBorder;
         var component = (HealthRegenerationActivateBorderComponent)CreateComponent(index, typeof(HealthRegenerationActivateBorderComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHealthRegenerationActivateBorder() {
-        RemoveComponent(151);
+        RemoveComponent(ServerComponentsLookup.HealthRegenerationActivateBorder);
     }
 
-    public HealthRegenerationActiveComponent healthRegenerationActive { get { return (HealthRegenerationActiveComponent)GetComponent(152); } }
-    public bool hasHealthRegenerationActive { get { return HasComponent(152); } }
+    public HealthRegenerationActiveComponent healthRegenerationActive { get { return (HealthRegenerationActiveComponent)GetComponent(ServerComponentsLookup.HealthRegenerationActive); } }
+    public bool hasHealthRegenerationActive { get { return HasComponent(ServerComponentsLookup.HealthRegenerationActive); } }
 
     public void AddHealthRegenerationActive(float newValue) {
-        var index = 152;
+        var index = ServerComponentsLookup.HealthRegenerationActive;
         var component = (HealthRegenerationActiveComponent)CreateComponent(index, typeof(HealthRegenerationActiveComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceHealthRegenerationActive(float newValue) {
-        var index = 152;
+        var index = ServerComponentsLookup.HealthRegenerationActive;
         var component = (HealthRegenerationActiveComponent)CreateComponent(index, typeof(HealthRegenerationActiveComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHealthRegenerationActive() {
-        RemoveComponent(152);
+        RemoveComponent(ServerComponentsLookup.HealthRegenerationActive);
     }
 
-    public HealthRegenerationComponent healthRegeneration { get { return (HealthRegenerationComponent)GetComponent(153); } }
-    public bool hasHealthRegeneration { get { return HasComponent(153); } }
+    public HealthRegenerationComponent healthRegeneration { get { return (HealthRegenerationComponent)GetComponent(ServerComponentsLookup.HealthRegeneration); } }
+    public bool hasHealthRegeneration { get { return HasComponent(ServerComponentsLookup.HealthRegeneration); } }
 
     // Health and tickTime are set together. Like the other Add methods, this throws when the
     // entity already has health regeneration.
     public void AddHealthRegeneration(UintField newHealth, FloatField newTickTime) {
-        var index = 153;
+        var index = ServerComponentsLookup.HealthRegeneration;
         var component = (HealthRegenerationComponent)CreateComponent(index, typeof(HealthRegenerationComponent));
         component.health = newHealth;
         component.tickTime = newTickTime;

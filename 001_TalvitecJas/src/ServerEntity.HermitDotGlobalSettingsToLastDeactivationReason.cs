@@ -26,7 +26,7 @@ public sealed partial class ServerEntity
     /// is unchanged. Index 42 must stay equal to the one RemoveHermitDotGlobalSettings uses.
     /// </summary>
     public void ReplaceHermitDotGlobalSettings(FloatField newDamageAccumulationTimeoutSeconds, FloatField newInstantDamageDelaySeconds, ListOfFloat newInstantDamageCoefficients, FloatField newDotDurationSeconds, FloatField newDotTickDurationSeconds, FloatField newDotPercentFromInstanceDamage) {
-        var index = 42;
+        var index = ServerComponentsLookup.HermitDotGlobalSettings;
         // CreateComponent may return a pooled instance that still holds an earlier owner's values,
         // so every field is assigned before attaching it. A field left unset here would carry
         // stale data into this entity.
@@ -41,29 +41,29 @@ public sealed partial class ServerEntity
     }
 
     public void RemoveHermitDotGlobalSettings() {
-        RemoveComponent(42);
+        RemoveComponent(ServerComponentsLookup.HermitDotGlobalSettings);
     }
 
     /// <summary>
     /// In Entitas, GetComponent throws when the entity lacks the component, so check
     /// hasHermitDotWeaponSettings before reading.
     /// </summary>
-    public HermitDotWeaponSettings hermitDotWeaponSettings => (HermitDotWeaponSettings)GetComponent(43);
-    public bool hasHermitDotWeaponSettings => HasComponent(43);
+    public HermitDotWeaponSettings hermitDotWeaponSettings => (HermitDotWeaponSettings)GetComponent(ServerComponentsLookup.HermitDotWeaponSettings);
+    public bool hasHermitDotWeaponSettings => HasComponent(ServerComponentsLookup.HermitDotWeaponSettings);
 
     /// <summary>
     /// AddComponent throws if the entity already has this component; use the Replace variant when
     /// presence is not known.
     /// </summary>
     public void AddHermitDotWeaponSettings(UintField newIncomingDamageAccumulationThreshold) {
-        var index = 43;
+        var index = ServerComponentsLookup.HermitDotWeaponSettings;
         var component = (HermitDotWeaponSettings)CreateComponent(index, typeof(HermitDotWeaponSettings));
         component.incomingDamageAccumulationThreshold = newIncomingDamageAccumulationThreshold;
         AddComponent(index, component);
     }
 
     public void ReplaceHermitDotWeaponSettings(UintField newIncomingDamageAccumulationThreshold) {
-        var index = 43;
+        var index = ServerComponentsLookup.HermitDotWeaponSettings;
         var component = (HermitDotWeaponSettings)CreateComponent(index, typeof(HermitDotWeaponSettings));
         component.incomingDamageAccumulationThreshold = newIncomingDamageAccumulationThreshold;
         ReplaceComponent(index, component);
@@ -74,36 +74,36 @@ public sealed partial class ServerEntity
     /// hasHermitDotWeaponSettings if unsure.
     /// </summary>
     public void RemoveHermitDotWeaponSettings() {
-        RemoveComponent(43);
+        RemoveComponent(ServerComponentsLookup.HermitDotWeaponSettings);
     }
 
     /// <summary>
     /// The index is shared by the getter, has-check, Add, Replace and Remove below; all five must
     /// use the same number.
     /// </summary>
-    public HitVfxFromServerComponent hitVfxFromServer => (HitVfxFromServerComponent)GetComponent(159);
-    public bool hasHitVfxFromServer => HasComponent(159);
+    public HitVfxFromServerComponent hitVfxFromServer => (HitVfxFromServerComponent)GetComponent(ServerComponentsLookup.HitVfxFromServer);
+    public bool hasHitVfxFromServer => HasComponent(ServerComponentsLookup.HitVfxFromServer);
 
     public void AddHitVfxFromServer(string newName) {
-        var index = 159;
+        var index = ServerComponentsLookup.HitVfxFromServer;
         var component = (HitVfxFromServerComponent)CreateComponent(index, typeof(HitVfxFromServerComponent));
         component.name = newName;
         AddComponent(index, component);
     }
 
     public void ReplaceHitVfxFromServer(string newName) {
-        var index = 159;
+        var index = ServerComponentsLookup.HitVfxFromServer;
         var component = (HitVfxFromServerComponent)CreateComponent(index, typeof(HitVfxFromServerComponent));
         component.name = newName;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHitVfxFromServer() {
-        RemoveComponent(159);
+        RemoveComponent(ServerComponentsLookup.HitVfxFromServer);
     }
 
-    public HitsAccumulatorComponent hitsAccumulator => (HitsAccumulatorComponent)GetComponent(128);
-    public bool hasHitsAccumulator => HasComponent(128);
+    public HitsAccumulatorComponent hitsAccumulator => (HitsAccumulatorComponent)GetComponent(ServerComponentsLookup.HitsAccumulator);
+    public bool hasHitsAccumulator => HasComponent(ServerComponentsLookup.HitsAccumulator);
 
     /// <summary>
     /// The dictionary is stored by reference, not copied. Editing it afterwards changes this
@@ -111,7 +111,7 @@ public sealed partial class ServerEntity
     /// see the edit.
     /// </summary>
     public void AddHitsAccumulator(System.Collections.Generic.Dictionary<ClientHitKey, HitsAccumulatorComponent.HitsHolder> newHits) {
-        var index = 128;
+        var index = ServerComponentsLookup.HitsAccumulator;
         var component = (HitsAccumulatorComponent)CreateComponent(index, typeof(HitsAccumulatorComponent));
         component.hits = newHits;
         AddComponent(index, component);
@@ -122,27 +122,27 @@ public sealed partial class ServerEntity
     /// in-place edits can be announced.
     /// </summary>
     public void ReplaceHitsAccumulator(System.Collections.Generic.Dictionary<ClientHitKey, HitsAccumulatorComponent.HitsHolder> newHits) {
-        var index = 128;
+        var index = ServerComponentsLookup.HitsAccumulator;
         var component = (HitsAccumulatorComponent)CreateComponent(index, typeof(HitsAccumulatorComponent));
         component.hits = newHits;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHitsAccumulator() {
-        RemoveComponent(128);
+        RemoveComponent(ServerComponentsLookup.HitsAccumulator);
     }
 
     /// <summary>
     /// Flag component: its presence alone is the state, so no field is written.
     /// </summary>
     public bool isImmortal {
-        get => HasComponent(8);
+        get => HasComponent(ServerComponentsLookup.Immortal);
         set {
             // This comparison makes the setter idempotent. Without it, setting true twice would
             // add an already present component and throw, and setting false twice would remove an
             // absent one and throw.
             if (value != isImmortal) {
-                var index = 8;
+                var index = ServerComponentsLookup.Immortal;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // A pooled instance is reused when one exists. Otherwise the shared
@@ -160,15 +160,15 @@ public sealed partial class ServerEntity
         }
     }
 
-    public InputComponent input => (InputComponent)GetComponent(9);
-    public bool hasInput => HasComponent(9);
+    public InputComponent input => (InputComponent)GetComponent(ServerComponentsLookup.Input);
+    public bool hasInput => HasComponent(ServerComponentsLookup.Input);
 
     /// <summary>
     /// Add and Replace assign the same nine fields in the same order. A field added to
     /// InputComponent must be set in both, or a pooled instance keeps its old value.
     /// </summary>
     public void AddInput(UnityEngine.Vector2 newMoveDirection, UnityEngine.Vector2 newViewDirection, bool newTriggerPressed, bool newReloadPressed, bool newSwitchTargetLockModePressed, bool newNextTargetPressed, bool newPreviousTargetPressed, bool newAbility1Pressed, bool newAi) {
-        var index = 9;
+        var index = ServerComponentsLookup.Input;
         var component = (InputComponent)CreateComponent(index, typeof(InputComponent));
         component.MoveDirection = newMoveDirection;
         component.ViewDirection = newViewDirection;
@@ -183,7 +183,7 @@ public sealed partial class ServerEntity
     }
 
     public void ReplaceInput(UnityEngine.Vector2 newMoveDirection, UnityEngine.Vector2 newViewDirection, bool newTriggerPressed, bool newReloadPressed, bool newSwitchTargetLockModePressed, bool newNextTargetPressed, bool newPreviousTargetPressed, bool newAbility1Pressed, bool newAi) {
-        var index = 9;
+        var index = ServerComponentsLookup.Input;
         var component = (InputComponent)CreateComponent(index, typeof(InputComponent));
         component.MoveDirection = newMoveDirection;
         component.ViewDirection = newViewDirection;
@@ -198,35 +198,35 @@ public sealed partial class ServerEntity
     }
 
     public void RemoveInput() {
-        RemoveComponent(9);
+        RemoveComponent(ServerComponentsLookup.Input);
     }
 
-    public InvaderComponent invader => (InvaderComponent)GetComponent(98);
-    public bool hasInvader => HasComponent(98);
+    public InvaderComponent invader => (InvaderComponent)GetComponent(ServerComponentsLookup.Invader);
+    public bool hasInvader => HasComponent(ServerComponentsLookup.Invader);
 
     public void AddInvader(UintField newBeaconId) {
-        var index = 98;
+        var index = ServerComponentsLookup.Invader;
         var component = (InvaderComponent)CreateComponent(index, typeof(InvaderComponent));
         component.beaconId = newBeaconId;
         AddComponent(index, component);
     }
 
     public void ReplaceInvader(UintField newBeaconId) {
-        var index = 98;
+        var index = ServerComponentsLookup.Invader;
         var component = (InvaderComponent)CreateComponent(index, typeof(InvaderComponent));
         component.beaconId = newBeaconId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveInvader() {
-        RemoveComponent(98);
+        RemoveComponent(ServerComponentsLookup.Invader);
     }
 
-    public InvisibilityAbilityComponent invisibilityAbility => (InvisibilityAbilityComponent)GetComponent(44);
-    public bool hasInvisibilityAbility => HasComponent(44);
+    public InvisibilityAbilityComponent invisibilityAbility => (InvisibilityAbilityComponent)GetComponent(ServerComponentsLookup.InvisibilityAbility);
+    public bool hasInvisibilityAbility => HasComponent(ServerComponentsLookup.InvisibilityAbility);
 
     public void AddInvisibilityAbility(FloatField newActivationDelay, FloatField newFirstDuration, FloatField newSecondDuration) {
-        var index = 44;
+        var index = ServerComponentsLookup.InvisibilityAbility;
         var component = (InvisibilityAbilityComponent)CreateComponent(index, typeof(InvisibilityAbilityComponent));
         component.activationDelay = newActivationDelay;
         component.firstDuration = newFirstDuration;
@@ -235,7 +235,7 @@ public sealed partial class ServerEntity
     }
 
     public void ReplaceInvisibilityAbility(FloatField newActivationDelay, FloatField newFirstDuration, FloatField newSecondDuration) {
-        var index = 44;
+        var index = ServerComponentsLookup.InvisibilityAbility;
         var component = (InvisibilityAbilityComponent)CreateComponent(index, typeof(InvisibilityAbilityComponent));
         component.activationDelay = newActivationDelay;
         component.firstDuration = newFirstDuration;
@@ -244,7 +244,7 @@ public sealed partial class ServerEntity
     }
 
     public void RemoveInvisibilityAbility() {
-        RemoveComponent(44);
+        RemoveComponent(ServerComponentsLookup.InvisibilityAbility);
     }
 
     /// <summary>
@@ -252,10 +252,10 @@ public sealed partial class ServerEntity
     /// equality check prevents a double add or remove.
     /// </summary>
     public bool isInvisible {
-        get => HasComponent(208);
+        get => HasComponent(ServerComponentsLookup.Invisible);
         set {
             if (value != isInvisible) {
-                var index = 208;
+                var index = ServerComponentsLookup.Invisible;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     var component = componentPool.Count > 0
@@ -274,10 +274,10 @@ public sealed partial class ServerEntity
     /// Same pattern as isImmortal, using invulnerableComponent when the pool is empty.
     /// </summary>
     public bool isInvulnerable {
-        get => HasComponent(129);
+        get => HasComponent(ServerComponentsLookup.Invulnerable);
         set {
             if (value != isInvulnerable) {
-                var index = 129;
+                var index = ServerComponentsLookup.Invulnerable;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     var component = componentPool.Count > 0
@@ -292,15 +292,15 @@ public sealed partial class ServerEntity
         }
     }
 
-    public ItemSpawnerComponent itemSpawner => (ItemSpawnerComponent)GetComponent(35);
-    public bool hasItemSpawner => HasComponent(35);
+    public ItemSpawnerComponent itemSpawner => (ItemSpawnerComponent)GetComponent(ServerComponentsLookup.ItemSpawner);
+    public bool hasItemSpawner => HasComponent(ServerComponentsLookup.ItemSpawner);
 
     /// <summary>
     /// Each argument is stored as given; nothing here checks that hitPoints, lifeTime or spawnDelay
     /// fall in any range.
     /// </summary>
     public void AddItemSpawner(StringField newAssetName, UintField newHitPoints, FloatField newLifeTime, BoolField newCanBeAttackedByAlly, FloatField newSpawnDelay) {
-        var index = 35;
+        var index = ServerComponentsLookup.ItemSpawner;
         var component = (ItemSpawnerComponent)CreateComponent(index, typeof(ItemSpawnerComponent));
         component.assetName = newAssetName;
         component.hitPoints = newHitPoints;
@@ -311,7 +311,7 @@ public sealed partial class ServerEntity
     }
 
     public void ReplaceItemSpawner(StringField newAssetName, UintField newHitPoints, FloatField newLifeTime, BoolField newCanBeAttackedByAlly, FloatField newSpawnDelay) {
-        var index = 35;
+        var index = ServerComponentsLookup.ItemSpawner;
         var component = (ItemSpawnerComponent)CreateComponent(index, typeof(ItemSpawnerComponent));
         component.assetName = newAssetName;
         component.hitPoints = newHitPoints;
@@ -322,11 +322,11 @@ public sealed partial class ServerEntity
     }
 
     public void RemoveItemSpawner() {
-        RemoveComponent(35);
+        RemoveComponent(ServerComponentsLookup.ItemSpawner);
     }
 
-    public KillsComponent kills => (KillsComponent)GetComponent(198);
-    public bool hasKills => HasComponent(198);
+    public KillsComponent kills => (KillsComponent)GetComponent(ServerComponentsLookup.Kills);
+    public bool hasKills => HasComponent(ServerComponentsLookup.Kills);
 
     /// <summary>
     /// total is stored as passed. Nothing here derives it from the statistics counts or checks it
@@ -334,7 +334,7 @@ public sealed partial class ServerEntity
     /// reference, not copied.
     /// </summary>
     public void AddKills(uint newTotal, System.Collections.Generic.Dictionary<DamageSourceInfo, uint> newStatistics) {
-        var index = 198;
+        var index = ServerComponentsLookup.Kills;
         var component = (KillsComponent)CreateComponent(index, typeof(KillsComponent));
         component.total = newTotal;
         component.statistics = newStatistics;
@@ -346,7 +346,7 @@ public sealed partial class ServerEntity
     /// for the whole component.
     /// </summary>
     public void ReplaceKills(uint newTotal, System.Collections.Generic.Dictionary<DamageSourceInfo, uint> newStatistics) {
-        var index = 198;
+        var index = ServerComponentsLookup.Kills;
         var component = (KillsComponent)CreateComponent(index, typeof(KillsComponent));
         component.total = newTotal;
         component.statistics = newStatistics;
@@ -354,84 +354,84 @@ public sealed partial class ServerEntity
     }
 
     public void RemoveKills() {
-        RemoveComponent(198);
+        RemoveComponent(ServerComponentsLookup.Kills);
     }
 
-    public LastAcceptedDamageComponent lastAcceptedDamage => (LastAcceptedDamageComponent)GetComponent(163);
-    public bool hasLastAcceptedDamage => HasComponent(163);
+    public LastAcceptedDamageComponent lastAcceptedDamage => (LastAcceptedDamageComponent)GetComponent(ServerComponentsLookup.LastAcceptedDamage);
+    public bool hasLastAcceptedDamage => HasComponent(ServerComponentsLookup.LastAcceptedDamage);
 
     /// <summary>
     /// DamageSourceInfo is stored as given; a later ReplaceLastAcceptedDamage overwrites it,
     /// keeping only the most recent value.
     /// </summary>
     public void AddLastAcceptedDamage(DamageSourceInfo newLastDamageInfo) {
-        var index = 163;
+        var index = ServerComponentsLookup.LastAcceptedDamage;
         var component = (LastAcceptedDamageComponent)CreateComponent(index, typeof(LastAcceptedDamageComponent));
         component.lastDamageInfo = newLastDamageInfo;
         AddComponent(index, component);
     }
 
     public void ReplaceLastAcceptedDamage(DamageSourceInfo newLastDamageInfo) {
-        var index = 163;
+        var index = ServerComponentsLookup.LastAcceptedDamage;
         var component = (LastAcceptedDamageComponent)CreateComponent(index, typeof(LastAcceptedDamageComponent));
         component.lastDamageInfo = newLastDamageInfo;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLastAcceptedDamage() {
-        RemoveComponent(163);
+        RemoveComponent(ServerComponentsLookup.LastAcceptedDamage);
     }
 
-    public LastActiveStateComponent lastActiveState => (LastActiveStateComponent)GetComponent(81);
-    public bool hasLastActiveState => HasComponent(81);
+    public LastActiveStateComponent lastActiveState => (LastActiveStateComponent)GetComponent(ServerComponentsLookup.LastActiveState);
+    public bool hasLastActiveState => HasComponent(ServerComponentsLookup.LastActiveState);
 
     /// <summary>
     /// The value field can be false while the component is present. hasLastActiveState tells
     /// whether any state was recorded, and value tells which state it was.
     /// </summary>
     public void AddLastActiveState(bool newValue) {
-        var index = 81;
+        var index = ServerComponentsLookup.LastActiveState;
         var component = (LastActiveStateComponent)CreateComponent(index, typeof(LastActiveStateComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceLastActiveState(bool newValue) {
-        var index = 81;
+        var index = ServerComponentsLookup.LastActiveState;
         var component = (LastActiveStateComponent)CreateComponent(index, typeof(LastActiveStateComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLastActiveState() {
-        RemoveComponent(81);
+        RemoveComponent(ServerComponentsLookup.LastActiveState);
     }
 
-    public LastDeactivationReason lastDeactivationReason => (LastDeactivationReason)GetComponent(82);
-    public bool hasLastDeactivationReason => HasComponent(82);
+    public LastDeactivationReason lastDeactivationReason => (LastDeactivationReason)GetComponent(ServerComponentsLookup.LastDeactivationReason);
+    public bool hasLastDeactivationReason => HasComponent(ServerComponentsLookup.LastDeactivationReason);
 
     /// <summary>
     /// LastDeactivationReason is the component type and DeactivationReason is the type of its
     /// value; the two names differ only by that suffix.
     /// </summary>
     public void AddLastDeactivationReason(DeactivationReason newValue) {
-        var index = 82;
+        var index = ServerComponentsLookup.LastDeactivationReason;
         var component = (LastDeactivationReason)CreateComponent(index, typeof(LastDeactivationReason));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceLastDeactivationReason(DeactivationReason newValue) {
-        var index = 82;
+        var index = ServerComponentsLookup.LastDeactivationReason;
         var component = (LastDeactivationReason)CreateComponent(index, typeof(LastDeactivationReason));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveLastDeactivationReason() {
-        RemoveComponent(82);
+        RemoveComponent(ServerComponentsLookup.LastDeactivationReason);
     }
 
-    public LastKnownServerStateComponent lastKnownServerState => (LastKnownServerStateComponent)GetComponent(15);
-    public bool hasLastKnownServerState => HasComponent(15);
+    public LastKnownServerStateComponent lastKnownServerState => (LastKnownServerStateComponent)GetComponent(ServerComponentsLookup.LastKnownServerState);
+    public bool hasLastKnownServerState => HasComponent(ServerComponentsLookup.LastKnownServerState);
 }

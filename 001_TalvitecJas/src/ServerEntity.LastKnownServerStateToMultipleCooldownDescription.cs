@@ -28,7 +28,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
         // Remove and any getter must all use the same value, or the cast to
         // LastKnownServerStateComponent fails. AddComponent throws if the entity already has this
         // component.
-        var index = 15;
+        var index = ServerComponentsLookup.LastKnownServerState;
         var component = (LastKnownServerStateComponent)CreateComponent(index, typeof(LastKnownServerStateComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -40,7 +40,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
     /// </summary>
     public void ReplaceLastKnownServerState(uint newValue)
     {
-        var index = 15;
+        var index = ServerComponentsLookup.LastKnownServerState;
         var component = (LastKnownServerStateComponent)CreateComponent(index, typeof(LastKnownServerStateComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -49,18 +49,18 @@ public sealed partial class ServerEntity : Entitas.Entity,
     public void RemoveLastKnownServerState()
     {
         // Throws if the entity has no component at this index.
-        RemoveComponent(15);
+        RemoveComponent(ServerComponentsLookup.LastKnownServerState);
     }
 
     public LastSpawnedCharacterComponent lastSpawnedCharacter
     {
         // GetComponent throws if the component is absent, so check hasLastSpawnedCharacter first.
-        get { return (LastSpawnedCharacterComponent)GetComponent(10); }
+        get { return (LastSpawnedCharacterComponent)GetComponent(ServerComponentsLookup.LastSpawnedCharacter); }
     }
 
     public bool hasLastSpawnedCharacter
     {
-        get { return HasComponent(10); }
+        get { return HasComponent(ServerComponentsLookup.LastSpawnedCharacter); }
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
     /// </summary>
     public void AddLastSpawnedCharacter(CcgEntityId newCharacterEntityId, BlueprintId newCharacterMetaId)
     {
-        var index = 10;
+        var index = ServerComponentsLookup.LastSpawnedCharacter;
         var component = (LastSpawnedCharacterComponent)CreateComponent(index, typeof(LastSpawnedCharacterComponent));
         component.characterEntityId = newCharacterEntityId;
         component.characterMetaId = newCharacterMetaId;
@@ -78,7 +78,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceLastSpawnedCharacter(CcgEntityId newCharacterEntityId, BlueprintId newCharacterMetaId)
     {
-        var index = 10;
+        var index = ServerComponentsLookup.LastSpawnedCharacter;
         var component = (LastSpawnedCharacterComponent)CreateComponent(index, typeof(LastSpawnedCharacterComponent));
         component.characterEntityId = newCharacterEntityId;
         component.characterMetaId = newCharacterMetaId;
@@ -87,7 +87,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveLastSpawnedCharacter()
     {
-        RemoveComponent(10);
+        RemoveComponent(ServerComponentsLookup.LastSpawnedCharacter);
     }
 
     public LeaperAbilityComponent leaperAbility
@@ -95,17 +95,17 @@ public sealed partial class ServerEntity : Entitas.Entity,
         // This returns the live instance. After ReplaceLeaperAbility or RemoveLeaperAbility it
         // returns to the pool and a later Create may reuse it, so don't hold it across those
         // calls.
-        get { return (LeaperAbilityComponent)GetComponent(45); }
+        get { return (LeaperAbilityComponent)GetComponent(ServerComponentsLookup.LeaperAbility); }
     }
 
     public bool hasLeaperAbility
     {
-        get { return HasComponent(45); }
+        get { return HasComponent(ServerComponentsLookup.LeaperAbility); }
     }
 
     public void AddLeaperAbility(FloatField newDelayBeforeJump, FloatField newTurnSpeedBeforeJump, BoolField newDisableAimToTarget, UintField newCollisionDamage, FloatField newCollisionRadius, FloatField newMinJumpHeight, FloatField newMaxJumpHeight, FloatField newJumpDistance, FloatField newMinJumpDistance, FloatField newJumpLateralSpeed, UintField newAoeDamage, FloatField newAoeRadius, BoolField newAoeIgnoreObstacles, StringField newAoeVfx, FloatField newBlockInputTimeAfterJump, UintField newCollisionDamageSourceId, UintField newAoeDamageSourceId)
     {
-        var index = 45;
+        var index = ServerComponentsLookup.LeaperAbility;
         // Add and Replace both build through CreateLeaperAbility, so the component is filled the
         // same way; only the final attach call differs.
         var component = CreateLeaperAbility(index, newDelayBeforeJump, newTurnSpeedBeforeJump, newDisableAimToTarget, newCollisionDamage, newCollisionRadius, newMinJumpHeight, newMaxJumpHeight, newJumpDistance, newMinJumpDistance, newJumpLateralSpeed, newAoeDamage, newAoeRadius, newAoeIgnoreObstacles, newAoeVfx, newBlockInputTimeAfterJump, newCollisionDamageSourceId, newAoeDamageSourceId);
@@ -114,7 +114,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceLeaperAbility(FloatField newDelayBeforeJump, FloatField newTurnSpeedBeforeJump, BoolField newDisableAimToTarget, UintField newCollisionDamage, FloatField newCollisionRadius, FloatField newMinJumpHeight, FloatField newMaxJumpHeight, FloatField newJumpDistance, FloatField newMinJumpDistance, FloatField newJumpLateralSpeed, UintField newAoeDamage, FloatField newAoeRadius, BoolField newAoeIgnoreObstacles, StringField newAoeVfx, FloatField newBlockInputTimeAfterJump, UintField newCollisionDamageSourceId, UintField newAoeDamageSourceId)
     {
-        var index = 45;
+        var index = ServerComponentsLookup.LeaperAbility;
         var component = CreateLeaperAbility(index, newDelayBeforeJump, newTurnSpeedBeforeJump, newDisableAimToTarget, newCollisionDamage, newCollisionRadius, newMinJumpHeight, newMaxJumpHeight, newJumpDistance, newMinJumpDistance, newJumpLateralSpeed, newAoeDamage, newAoeRadius, newAoeIgnoreObstacles, newAoeVfx, newBlockInputTimeAfterJump, newCollisionDamageSourceId, newAoeDamageSourceId);
         ReplaceComponent(index, component);
     }
@@ -147,22 +147,22 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveLeaperAbility()
     {
-        RemoveComponent(45);
+        RemoveComponent(ServerComponentsLookup.LeaperAbility);
     }
 
     public LifeTimeComponent lifeTime
     {
-        get { return (LifeTimeComponent)GetComponent(205); }
+        get { return (LifeTimeComponent)GetComponent(ServerComponentsLookup.LifeTime); }
     }
 
     public bool hasLifeTime
     {
-        get { return HasComponent(205); }
+        get { return HasComponent(ServerComponentsLookup.LifeTime); }
     }
 
     public void AddLifeTime(float newValue)
     {
-        var index = 205;
+        var index = ServerComponentsLookup.LifeTime;
         var component = (LifeTimeComponent)CreateComponent(index, typeof(LifeTimeComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -170,7 +170,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceLifeTime(float newValue)
     {
-        var index = 205;
+        var index = ServerComponentsLookup.LifeTime;
         var component = (LifeTimeComponent)CreateComponent(index, typeof(LifeTimeComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -178,13 +178,13 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveLifeTime()
     {
-        RemoveComponent(205);
+        RemoveComponent(ServerComponentsLookup.LifeTime);
     }
 
     public bool isManualCooldown
     {
         // The component's presence is the flag itself; it carries no data.
-        get { return HasComponent(83); }
+        get { return HasComponent(ServerComponentsLookup.ManualCooldown); }
         set
         {
             // AddComponent throws if the component is already present, and RemoveComponent throws
@@ -192,7 +192,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
             // instead of an exception.
             if (value != isManualCooldown)
             {
-                var index = 83;
+                var index = ServerComponentsLookup.ManualCooldown;
                 if (value)
                 {
                     var componentPool = GetComponentPool(index);
@@ -213,17 +213,17 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public MaxHealthComponent maxHealth
     {
-        get { return (MaxHealthComponent)GetComponent(11); }
+        get { return (MaxHealthComponent)GetComponent(ServerComponentsLookup.MaxHealth); }
     }
 
     public bool hasMaxHealth
     {
-        get { return HasComponent(11); }
+        get { return HasComponent(ServerComponentsLookup.MaxHealth); }
     }
 
     public void AddMaxHealth(uint newValue)
     {
-        var index = 11;
+        var index = ServerComponentsLookup.MaxHealth;
         var component = (MaxHealthComponent)CreateComponent(index, typeof(MaxHealthComponent));
         // A uint holds 0 to 4294967295, so a negative maximum health cannot be stored. Convert
         // signed results before passing them in.
@@ -233,7 +233,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceMaxHealth(uint newValue)
     {
-        var index = 11;
+        var index = ServerComponentsLookup.MaxHealth;
         var component = (MaxHealthComponent)CreateComponent(index, typeof(MaxHealthComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -243,22 +243,22 @@ public sealed partial class ServerEntity : Entitas.Entity,
     {
         // The removed instance goes back to the pool, and a later AddMaxHealth or ReplaceMaxHealth
         // may receive that same object.
-        RemoveComponent(11);
+        RemoveComponent(ServerComponentsLookup.MaxHealth);
     }
 
     public MechCountComponent mechCount
     {
-        get { return (MechCountComponent)GetComponent(199); }
+        get { return (MechCountComponent)GetComponent(ServerComponentsLookup.MechCount); }
     }
 
     public bool hasMechCount
     {
-        get { return HasComponent(199); }
+        get { return HasComponent(ServerComponentsLookup.MechCount); }
     }
 
     public void AddMechCount(byte newValue)
     {
-        var index = 199;
+        var index = ServerComponentsLookup.MechCount;
         var component = (MechCountComponent)CreateComponent(index, typeof(MechCountComponent));
         // A byte holds 0 to 255. An unchecked cast from a larger integer wraps: a count of 256 is
         // stored as 0 and 300 as 44. Range-check before converting.
@@ -268,7 +268,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceMechCount(byte newValue)
     {
-        var index = 199;
+        var index = ServerComponentsLookup.MechCount;
         var component = (MechCountComponent)CreateComponent(index, typeof(MechCountComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -276,22 +276,22 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveMechCount()
     {
-        RemoveComponent(199);
+        RemoveComponent(ServerComponentsLookup.MechCount);
     }
 
     public MetaPartOfComponent metaPartOf
     {
-        get { return (MetaPartOfComponent)GetComponent(164); }
+        get { return (MetaPartOfComponent)GetComponent(ServerComponentsLookup.MetaPartOf); }
     }
 
     public bool hasMetaPartOf
     {
-        get { return HasComponent(164); }
+        get { return HasComponent(ServerComponentsLookup.MetaPartOf); }
     }
 
     public void AddMetaPartOf(string newParentMetaId)
     {
-        var index = 164;
+        var index = ServerComponentsLookup.MetaPartOf;
         var component = (MetaPartOfComponent)CreateComponent(index, typeof(MetaPartOfComponent));
         // The id is stored as given, with no check here for null or emptiness.
         component.parentMetaId = newParentMetaId;
@@ -300,7 +300,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceMetaPartOf(string newParentMetaId)
     {
-        var index = 164;
+        var index = ServerComponentsLookup.MetaPartOf;
         var component = (MetaPartOfComponent)CreateComponent(index, typeof(MetaPartOfComponent));
         component.parentMetaId = newParentMetaId;
         ReplaceComponent(index, component);
@@ -308,22 +308,22 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveMetaPartOf()
     {
-        RemoveComponent(164);
+        RemoveComponent(ServerComponentsLookup.MetaPartOf);
     }
 
     public MetaRef metaRef
     {
-        get { return (MetaRef)GetComponent(165); }
+        get { return (MetaRef)GetComponent(ServerComponentsLookup.MetaRef); }
     }
 
     public bool hasMetaRef
     {
-        get { return HasComponent(165); }
+        get { return HasComponent(ServerComponentsLookup.MetaRef); }
     }
 
     public void AddMetaRef(MetaId newValue)
     {
-        var index = 165;
+        var index = ServerComponentsLookup.MetaRef;
         var component = (MetaRef)CreateComponent(index, typeof(MetaRef));
         component.value = newValue;
         AddComponent(index, component);
@@ -331,7 +331,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceMetaRef(MetaId newValue)
     {
-        var index = 165;
+        var index = ServerComponentsLookup.MetaRef;
         var component = (MetaRef)CreateComponent(index, typeof(MetaRef));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -339,22 +339,22 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveMetaRef()
     {
-        RemoveComponent(165);
+        RemoveComponent(ServerComponentsLookup.MetaRef);
     }
 
     public MetaSourceLinkComponent metaSourceLink
     {
-        get { return (MetaSourceLinkComponent)GetComponent(166); }
+        get { return (MetaSourceLinkComponent)GetComponent(ServerComponentsLookup.MetaSourceLink); }
     }
 
     public bool hasMetaSourceLink
     {
-        get { return HasComponent(166); }
+        get { return HasComponent(ServerComponentsLookup.MetaSourceLink); }
     }
 
     public void AddMetaSourceLink(MetaSourceLink newLink)
     {
-        var index = 166;
+        var index = ServerComponentsLookup.MetaSourceLink;
         var component = (MetaSourceLinkComponent)CreateComponent(index, typeof(MetaSourceLinkComponent));
         component.link = newLink;
         AddComponent(index, component);
@@ -362,7 +362,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceMetaSourceLink(MetaSourceLink newLink)
     {
-        var index = 166;
+        var index = ServerComponentsLookup.MetaSourceLink;
         var component = (MetaSourceLinkComponent)CreateComponent(index, typeof(MetaSourceLinkComponent));
         component.link = newLink;
         ReplaceComponent(index, component);
@@ -370,22 +370,22 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveMetaSourceLink()
     {
-        RemoveComponent(166);
+        RemoveComponent(ServerComponentsLookup.MetaSourceLink);
     }
 
     public MobilityPerkDescriptionComponent mobilityPerkDescription
     {
-        get { return (MobilityPerkDescriptionComponent)GetComponent(46); }
+        get { return (MobilityPerkDescriptionComponent)GetComponent(ServerComponentsLookup.MobilityPerkDescription); }
     }
 
     public bool hasMobilityPerkDescription
     {
-        get { return HasComponent(46); }
+        get { return HasComponent(ServerComponentsLookup.MobilityPerkDescription); }
     }
 
     public void AddMobilityPerkDescription(float newSpeedBoost, float newDuration)
     {
-        var index = 46;
+        var index = ServerComponentsLookup.MobilityPerkDescription;
         var component = (MobilityPerkDescriptionComponent)CreateComponent(index, typeof(MobilityPerkDescriptionComponent));
         component.speedBoost = newSpeedBoost;
         component.duration = newDuration;
@@ -394,7 +394,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceMobilityPerkDescription(float newSpeedBoost, float newDuration)
     {
-        var index = 46;
+        var index = ServerComponentsLookup.MobilityPerkDescription;
         var component = (MobilityPerkDescriptionComponent)CreateComponent(index, typeof(MobilityPerkDescriptionComponent));
         component.speedBoost = newSpeedBoost;
         component.duration = newDuration;
@@ -403,22 +403,22 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveMobilityPerkDescription()
     {
-        RemoveComponent(46);
+        RemoveComponent(ServerComponentsLookup.MobilityPerkDescription);
     }
 
     public MultipleCooldownComponent multipleCooldown
     {
-        get { return (MultipleCooldownComponent)GetComponent(113); }
+        get { return (MultipleCooldownComponent)GetComponent(ServerComponentsLookup.MultipleCooldown); }
     }
 
     public bool hasMultipleCooldown
     {
-        get { return HasComponent(113); }
+        get { return HasComponent(ServerComponentsLookup.MultipleCooldown); }
     }
 
     public void AddMultipleCooldown(List<float> newTimeToExpire, float newDelay)
     {
-        var index = 113;
+        var index = ServerComponentsLookup.MultipleCooldown;
         var component = (MultipleCooldownComponent)CreateComponent(index, typeof(MultipleCooldownComponent));
         // The list is stored by reference, not copied. If the caller edits it in place afterwards,
         // this component changes without any replace event. Systems that react to changes only see
@@ -433,7 +433,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceMultipleCooldown(List<float> newTimeToExpire, float newDelay)
     {
-        var index = 113;
+        var index = ServerComponentsLookup.MultipleCooldown;
         var component = (MultipleCooldownComponent)CreateComponent(index, typeof(MultipleCooldownComponent));
         component.timeToExpire = newTimeToExpire;
         component.delay = newDelay;
@@ -442,22 +442,22 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveMultipleCooldown()
     {
-        RemoveComponent(113);
+        RemoveComponent(ServerComponentsLookup.MultipleCooldown);
     }
 
     public MultipleCooldownDescriptionComponent multipleCooldownDescription
     {
-        get { return (MultipleCooldownDescriptionComponent)GetComponent(114); }
+        get { return (MultipleCooldownDescriptionComponent)GetComponent(ServerComponentsLookup.MultipleCooldownDescription); }
     }
 
     public bool hasMultipleCooldownDescription
     {
-        get { return HasComponent(114); }
+        get { return HasComponent(ServerComponentsLookup.MultipleCooldownDescription); }
     }
 
     public void AddMultipleCooldownDescription(FloatField newCooldownTime, IntField newStackSize, FloatField newDelay, BoolField newIsSequential)
     {
-        var index = 114;
+        var index = ServerComponentsLookup.MultipleCooldownDescription;
         var component = (MultipleCooldownDescriptionComponent)CreateComponent(index, typeof(MultipleCooldownDescriptionComponent));
         // All four settings are written together, so a Replace never leaves a mix of old and new
         // description values.
@@ -470,7 +470,7 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void ReplaceMultipleCooldownDescription(FloatField newCooldownTime, IntField newStackSize, FloatField newDelay, BoolField newIsSequential)
     {
-        var index = 114;
+        var index = ServerComponentsLookup.MultipleCooldownDescription;
         var component = (MultipleCooldownDescriptionComponent)CreateComponent(index, typeof(MultipleCooldownDescriptionComponent));
         component.cooldownTime = newCooldownTime;
         component.stackSize = newStackSize;
@@ -481,6 +481,6 @@ public sealed partial class ServerEntity : Entitas.Entity,
 
     public void RemoveMultipleCooldownDescription()
     {
-        RemoveComponent(114);
+        RemoveComponent(ServerComponentsLookup.MultipleCooldownDescription);
     }
 }

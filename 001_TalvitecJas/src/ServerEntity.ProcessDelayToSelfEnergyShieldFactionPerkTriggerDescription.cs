@@ -3,7 +3,7 @@ public sealed partial class ServerEntity {
     public void AddProcessDelay(float newSeconds) {
         // Index 182 fixes this component's slot in the entity. The Add, Replace and Remove methods
         // must all use the same number, or they would act on another component type.
-        var index = 182;
+        var index = ServerComponentsLookup.ProcessDelay;
         // CreateComponent may return a recycled instance from the pool for index 182. Every field
         // must be assigned here, because a field left out keeps whatever the previous owner stored
         // in it.
@@ -15,7 +15,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceProcessDelay(float newSeconds) {
-        var index = 182;
+        var index = ServerComponentsLookup.ProcessDelay;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes.ProcessDelayComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Processes.ProcessDelayComponent));
         component.seconds = newSeconds;
         // ReplaceComponent adds the component when it is absent. Otherwise it swaps in the new
@@ -26,20 +26,20 @@ public sealed partial class ServerEntity {
 
     public void RemoveProcessDelay() {
         // RemoveComponent throws when the entity does not hold component 182.
-        RemoveComponent(182);
+        RemoveComponent(ServerComponentsLookup.ProcessDelay);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent puskarAbility {
         // GetComponent throws when component 50 is absent, so check hasPuskarAbility first.
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent)GetComponent(50); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Puskar.PuskarAbilityComponent)GetComponent(ServerComponentsLookup.PuskarAbility); }
     }
 
     public bool hasPuskarAbility {
-        get { return HasComponent(50); }
+        get { return HasComponent(ServerComponentsLookup.PuskarAbility); }
     }
 
     public void AddPuskarAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSelfDamageTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newSelfDamageAmountPerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMinHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActualZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadiusSpeed, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneSpeedFactor, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newVampiringFactor, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newVfx) {
-        var index = 50;
+        var index = ServerComponentsLookup.PuskarAbility;
         // All thirteen fields are filled before AddComponent because observers notified on add see
         // the component at once. Filling it after adding would expose values left from a recycled
         // instance.
@@ -61,7 +61,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplacePuskarAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDuration, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldown, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newSelfDamageTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newSelfDamageAmountPerTick, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newMinHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActualZoneRadius, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneRadiusSpeed, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneDamage, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newZoneSpeedFactor, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newVampiringFactor, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.StringField newVfx) {
-        var index = 50;
+        var index = ServerComponentsLookup.PuskarAbility;
         // This is the same field list as AddPuskarAbility, and a field added to the component must
         // be assigned in both places. Nothing carries over from the replaced instance, so
         // unchanged settings must be passed again.
@@ -83,19 +83,19 @@ public sealed partial class ServerEntity {
     }
 
     public void RemovePuskarAbility() {
-        RemoveComponent(50);
+        RemoveComponent(ServerComponentsLookup.PuskarAbility);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent relatedToAbility {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent)GetComponent(51); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent)GetComponent(ServerComponentsLookup.RelatedToAbility); }
     }
 
     public bool hasRelatedToAbility {
-        get { return HasComponent(51); }
+        get { return HasComponent(ServerComponentsLookup.RelatedToAbility); }
     }
 
     public void AddRelatedToAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityId newAbilityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterId) {
-        var index = 51;
+        var index = ServerComponentsLookup.RelatedToAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent));
         component.abilityId = newAbilityId;
         component.characterId = newCharacterId;
@@ -107,7 +107,7 @@ public sealed partial class ServerEntity {
     /// previous abilityId or characterId.
     /// </summary>
     public void ReplaceRelatedToAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.AbilityId newAbilityId, Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newCharacterId) {
-        var index = 51;
+        var index = ServerComponentsLookup.RelatedToAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RelatedToAbilityComponent));
         component.abilityId = newAbilityId;
         component.characterId = newCharacterId;
@@ -116,22 +116,22 @@ public sealed partial class ServerEntity {
 
     public void RemoveRelatedToAbility() {
         // Throws if component 51 is absent; check hasRelatedToAbility first.
-        RemoveComponent(51);
+        RemoveComponent(ServerComponentsLookup.RelatedToAbility);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent reloadsCount {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent)GetComponent(218); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent)GetComponent(ServerComponentsLookup.ReloadsCount); }
     }
 
     public bool hasReloadsCount {
-        get { return HasComponent(218); }
+        get { return HasComponent(ServerComponentsLookup.ReloadsCount); }
     }
 
     /// <summary>
     /// The count is a uint, so it cannot hold a negative number of reloads.
     /// </summary>
     public void AddReloadsCount(uint newValue) {
-        var index = 218;
+        var index = ServerComponentsLookup.ReloadsCount;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -142,26 +142,26 @@ public sealed partial class ServerEntity {
     /// while AddReloadsCount(3) on an entity that already has one throws.
     /// </summary>
     public void ReplaceReloadsCount(uint newValue) {
-        var index = 218;
+        var index = ServerComponentsLookup.ReloadsCount;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Weapon.ReloadsCountComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveReloadsCount() {
-        RemoveComponent(218);
+        RemoveComponent(ServerComponentsLookup.ReloadsCount);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkBoostComponent repairPerkBoost {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkBoostComponent)GetComponent(52); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkBoostComponent)GetComponent(ServerComponentsLookup.RepairPerkBoost); }
     }
 
     public bool hasRepairPerkBoost {
-        get { return HasComponent(52); }
+        get { return HasComponent(ServerComponentsLookup.RepairPerkBoost); }
     }
 
     public void AddRepairPerkBoost(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newParentId, float newRegenerationBoost) {
-        var index = 52;
+        var index = ServerComponentsLookup.RepairPerkBoost;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkBoostComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkBoostComponent));
         component.parentId = newParentId;
         component.regenerationBoost = newRegenerationBoost;
@@ -173,7 +173,7 @@ public sealed partial class ServerEntity {
     /// current parentId back in.
     /// </summary>
     public void ReplaceRepairPerkBoost(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newParentId, float newRegenerationBoost) {
-        var index = 52;
+        var index = ServerComponentsLookup.RepairPerkBoost;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkBoostComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkBoostComponent));
         component.parentId = newParentId;
         component.regenerationBoost = newRegenerationBoost;
@@ -181,19 +181,19 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveRepairPerkBoost() {
-        RemoveComponent(52);
+        RemoveComponent(ServerComponentsLookup.RepairPerkBoost);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkDescriptionComponent repairPerkDescription {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkDescriptionComponent)GetComponent(53); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkDescriptionComponent)GetComponent(ServerComponentsLookup.RepairPerkDescription); }
     }
 
     public bool hasRepairPerkDescription {
-        get { return HasComponent(53); }
+        get { return HasComponent(ServerComponentsLookup.RepairPerkDescription); }
     }
 
     public void AddRepairPerkDescription(float newRegenerationBoost, float newRegenerationBoostDuration) {
-        var index = 53;
+        var index = ServerComponentsLookup.RepairPerkDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkDescriptionComponent));
         component.regenerationBoost = newRegenerationBoost;
         component.regenerationBoostDuration = newRegenerationBoostDuration;
@@ -205,7 +205,7 @@ public sealed partial class ServerEntity {
     /// regenerationBoost changes.
     /// </summary>
     public void ReplaceRepairPerkDescription(float newRegenerationBoost, float newRegenerationBoostDuration) {
-        var index = 53;
+        var index = ServerComponentsLookup.RepairPerkDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.RepairPerk.RepairPerkDescriptionComponent));
         component.regenerationBoost = newRegenerationBoost;
         component.regenerationBoostDuration = newRegenerationBoostDuration;
@@ -213,19 +213,19 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveRepairPerkDescription() {
-        RemoveComponent(53);
+        RemoveComponent(ServerComponentsLookup.RepairPerkDescription);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent replication {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)GetComponent(184); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)GetComponent(ServerComponentsLookup.Replication); }
     }
 
     public bool hasReplication {
-        get { return HasComponent(184); }
+        get { return HasComponent(ServerComponentsLookup.Replication); }
     }
 
     public void AddReplication(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPublic, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPrivate, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInit, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInterpolation) {
-        var index = 184;
+        var index = ServerComponentsLookup.Replication;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent));
         component.Public = newPublic;
         component.Private = newPrivate;
@@ -239,7 +239,7 @@ public sealed partial class ServerEntity {
     /// values of the other three.
     /// </summary>
     public void ReplaceReplication(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPublic, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newPrivate, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInit, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationSet newInterpolation) {
-        var index = 184;
+        var index = ServerComponentsLookup.Replication;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationComponent));
         component.Public = newPublic;
         component.Private = newPrivate;
@@ -249,19 +249,19 @@ public sealed partial class ServerEntity {
     }
 
     public void RemoveReplication() {
-        RemoveComponent(184);
+        RemoveComponent(ServerComponentsLookup.Replication);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationFpsComponent replicationFps {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationFpsComponent)GetComponent(185); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationFpsComponent)GetComponent(ServerComponentsLookup.ReplicationFps); }
     }
 
     public bool hasReplicationFps {
-        get { return HasComponent(185); }
+        get { return HasComponent(ServerComponentsLookup.ReplicationFps); }
     }
 
     public void AddReplicationFps(uint newValue) {
-        var index = 185;
+        var index = ServerComponentsLookup.ReplicationFps;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationFpsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationFpsComponent));
         component.value = newValue;
         AddComponent(index, component);
@@ -272,26 +272,26 @@ public sealed partial class ServerEntity {
     /// ReplaceComponent call.
     /// </summary>
     public void ReplaceReplicationFps(uint newValue) {
-        var index = 185;
+        var index = ServerComponentsLookup.ReplicationFps;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationFpsComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationFpsComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveReplicationFps() {
-        RemoveComponent(185);
+        RemoveComponent(ServerComponentsLookup.ReplicationFps);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent replicationId {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)GetComponent(186); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)GetComponent(ServerComponentsLookup.ReplicationId); }
     }
 
     public bool hasReplicationId {
-        get { return HasComponent(186); }
+        get { return HasComponent(ServerComponentsLookup.ReplicationId); }
     }
 
     public void AddReplicationId(uint newValue) {
-        var index = 186;
+        var index = ServerComponentsLookup.ReplicationId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent));
         component.Value = newValue;
         AddComponent(index, component);
@@ -302,26 +302,26 @@ public sealed partial class ServerEntity {
     /// does not.
     /// </summary>
     public void ReplaceReplicationId(uint newValue) {
-        var index = 186;
+        var index = ServerComponentsLookup.ReplicationId;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationIdComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveReplicationId() {
-        RemoveComponent(186);
+        RemoveComponent(ServerComponentsLookup.ReplicationId);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent replicationManager {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)GetComponent(187); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)GetComponent(ServerComponentsLookup.ReplicationManager); }
     }
 
     public bool hasReplicationManager {
-        get { return HasComponent(187); }
+        get { return HasComponent(ServerComponentsLookup.ReplicationManager); }
     }
 
     public void AddReplicationManager(uint newLastSyncId) {
-        var index = 187;
+        var index = ServerComponentsLookup.ReplicationManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent));
         component.LastSyncId = newLastSyncId;
         AddComponent(index, component);
@@ -332,25 +332,25 @@ public sealed partial class ServerEntity {
     /// compared here.
     /// </summary>
     public void ReplaceReplicationManager(uint newLastSyncId) {
-        var index = 187;
+        var index = ServerComponentsLookup.ReplicationManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.ReplicationManagerComponent));
         component.LastSyncId = newLastSyncId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveReplicationManager() {
-        RemoveComponent(187);
+        RemoveComponent(ServerComponentsLookup.ReplicationManager);
     }
 
     public bool isResetBeaconsGlobalEvent {
         // The flag is only the presence of component 150 on this entity. There is no stored value
         // beyond that.
-        get { return HasComponent(150); }
+        get { return HasComponent(ServerComponentsLookup.ResetBeaconsGlobalEvent); }
         set {
             // Act only on a real change. Adding the flag twice or removing it when it is absent
             // would make Entitas throw, so setting the same value again does nothing.
             if (value != isResetBeaconsGlobalEvent) {
-                var index = 150;
+                var index = ServerComponentsLookup.ResetBeaconsGlobalEvent;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // A pooled instance left by an earlier removal is reused first, and
@@ -370,15 +370,15 @@ public sealed partial class ServerEntity {
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldComponent selfEnergyShield {
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldComponent)GetComponent(54); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldComponent)GetComponent(ServerComponentsLookup.SelfEnergyShield); }
     }
 
     public bool hasSelfEnergyShield {
-        get { return HasComponent(54); }
+        get { return HasComponent(ServerComponentsLookup.SelfEnergyShield); }
     }
 
     public void AddSelfEnergyShield(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDisableOnDamageCooldown, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRegenerateTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerateHitPointsPerTick) {
-        var index = 54;
+        var index = ServerComponentsLookup.SelfEnergyShield;
         // As with the other components, a pooled instance may come back, so all four shield fields
         // are assigned before AddComponent.
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldComponent));
@@ -390,7 +390,7 @@ public sealed partial class ServerEntity {
     }
 
     public void ReplaceSelfEnergyShield(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newHitPoints, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDisableOnDamageCooldown, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRegenerateTickTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newRegenerateHitPointsPerTick) {
-        var index = 54;
+        var index = ServerComponentsLookup.SelfEnergyShield;
         // hitPoints and regenerateHitPointsPerTick are UintFields and the timings are FloatFields.
         // All four must be passed on replace, since none are taken from the old instance.
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldComponent));
@@ -403,21 +403,21 @@ public sealed partial class ServerEntity {
 
     public void RemoveSelfEnergyShield() {
         // Throws if component 54 is absent; check hasSelfEnergyShield first.
-        RemoveComponent(54);
+        RemoveComponent(ServerComponentsLookup.SelfEnergyShield);
     }
 
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldFactionPerkTriggerDescriptionComponent selfEnergyShieldFactionPerkTriggerDescription {
         // GetComponent throws when component 55 is absent; check
         // hasSelfEnergyShieldFactionPerkTriggerDescription first.
-        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldFactionPerkTriggerDescriptionComponent)GetComponent(55); }
+        get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldFactionPerkTriggerDescriptionComponent)GetComponent(ServerComponentsLookup.SelfEnergyShieldFactionPerkTriggerDescription); }
     }
 
     public bool hasSelfEnergyShieldFactionPerkTriggerDescription {
-        get { return HasComponent(55); }
+        get { return HasComponent(ServerComponentsLookup.SelfEnergyShieldFactionPerkTriggerDescription); }
     }
 
     public void AddSelfEnergyShieldFactionPerkTriggerDescription(float newEnergyShieldBarrier) {
-        var index = 55;
+        var index = ServerComponentsLookup.SelfEnergyShieldFactionPerkTriggerDescription;
         // The pooled instance for index 55 may be recycled, so energyShieldBarrier is always set
         // before the add.
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldFactionPerkTriggerDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SelfEnergyShield.SelfEnergyShieldFactionPerkTriggerDescriptionComponent));

@@ -7,7 +7,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     public void ReplaceSrvLastReceivedMessageTime(System.TimeSpan newValue) {
         // Index 17 must match the index RemoveSrvLastReceivedMessageTime uses and the context's
         // lookup for this component type. A mismatch attaches or removes the wrong component.
-        var index = 17;
+        var index = ServerComponentsLookup.SrvLastReceivedMessageTime;
         // The value is written before ReplaceComponent because ReplaceComponent raises the
         // entity's change events, and listeners read the component at that moment.
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvLastReceivedMessageTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvLastReceivedMessageTimeComponent));
@@ -16,17 +16,17 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void RemoveSrvLastReceivedMessageTime() {
-        RemoveComponent(17);
+        RemoveComponent(ServerComponentsLookup.SrvLastReceivedMessageTime);
     }
 
     /// <summary>
     /// GetComponent throws when index 18 is absent, so check hasSrvOverwriteDamage before reading.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvOverwriteDamageComponent srvOverwriteDamage { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvOverwriteDamageComponent)GetComponent(18); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvOverwriteDamageComponent srvOverwriteDamage { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvOverwriteDamageComponent)GetComponent(ServerComponentsLookup.SrvOverwriteDamage); } }
 
     public bool hasSrvOverwriteDamage {
         get {
-            return HasComponent(18);
+            return HasComponent(ServerComponentsLookup.SrvOverwriteDamage);
         }
     }
 
@@ -35,14 +35,14 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// entity should use ReplaceSrvOverwriteDamage.
     /// </summary>
     public void AddSrvOverwriteDamage(uint newValue) {
-        var index = 18;
+        var index = ServerComponentsLookup.SrvOverwriteDamage;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvOverwriteDamageComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvOverwriteDamageComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceSrvOverwriteDamage(uint newValue) {
-        var index = 18;
+        var index = ServerComponentsLookup.SrvOverwriteDamage;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvOverwriteDamageComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvOverwriteDamageComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
@@ -53,14 +53,14 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// that is uncertain.
     /// </summary>
     public void RemoveSrvOverwriteDamage() {
-        RemoveComponent(18);
+        RemoveComponent(ServerComponentsLookup.SrvOverwriteDamage);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvPlayerIdentityComponent srvPlayerIdentity { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvPlayerIdentityComponent)GetComponent(19); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvPlayerIdentityComponent srvPlayerIdentity { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvPlayerIdentityComponent)GetComponent(ServerComponentsLookup.SrvPlayerIdentity); } }
 
     public bool hasSrvPlayerIdentity {
         get {
-            return HasComponent(19);
+            return HasComponent(ServerComponentsLookup.SrvPlayerIdentity);
         }
     }
 
@@ -69,28 +69,28 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// it.
     /// </summary>
     public void AddSrvPlayerIdentity(Talvitec.Jas.Shared.Model.PlayerId newValue) {
-        var index = 19;
+        var index = ServerComponentsLookup.SrvPlayerIdentity;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvPlayerIdentityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvPlayerIdentityComponent));
         component.Value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceSrvPlayerIdentity(Talvitec.Jas.Shared.Model.PlayerId newValue) {
-        var index = 19;
+        var index = ServerComponentsLookup.SrvPlayerIdentity;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvPlayerIdentityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.Server.SrvPlayerIdentityComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSrvPlayerIdentity() {
-        RemoveComponent(19);
+        RemoveComponent(ServerComponentsLookup.SrvPlayerIdentity);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SubAbilityComponent subAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SubAbilityComponent)GetComponent(59); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SubAbilityComponent subAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SubAbilityComponent)GetComponent(ServerComponentsLookup.SubAbility); } }
 
     public bool hasSubAbility {
         get {
-            return HasComponent(59);
+            return HasComponent(ServerComponentsLookup.SubAbility);
         }
     }
 
@@ -99,28 +99,28 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// check here.
     /// </summary>
     public void AddSubAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newSlotNumber) {
-        var index = 59;
+        var index = ServerComponentsLookup.SubAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SubAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SubAbilityComponent));
         component.slotNumber = newSlotNumber;
         AddComponent(index, component);
     }
 
     public void ReplaceSubAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField newSlotNumber) {
-        var index = 59;
+        var index = ServerComponentsLookup.SubAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SubAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SubAbilityComponent));
         component.slotNumber = newSlotNumber;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSubAbility() {
-        RemoveComponent(59);
+        RemoveComponent(ServerComponentsLookup.SubAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SupportPerk.SupportPerkDescriptionComponent supportPerkDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SupportPerk.SupportPerkDescriptionComponent)GetComponent(60); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SupportPerk.SupportPerkDescriptionComponent supportPerkDescription { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SupportPerk.SupportPerkDescriptionComponent)GetComponent(ServerComponentsLookup.SupportPerkDescription); } }
 
     public bool hasSupportPerkDescription {
         get {
-            return HasComponent(60);
+            return HasComponent(ServerComponentsLookup.SupportPerkDescription);
         }
     }
 
@@ -130,7 +130,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// ReplaceSupportPerkDescription(0.5f, 3f).
     /// </summary>
     public void AddSupportPerkDescription(float newRegenerationOnStack, float newRegeneration) {
-        var index = 60;
+        var index = ServerComponentsLookup.SupportPerkDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SupportPerk.SupportPerkDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SupportPerk.SupportPerkDescriptionComponent));
         component.regenerationOnStack = newRegenerationOnStack;
         component.regeneration = newRegeneration;
@@ -138,7 +138,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void ReplaceSupportPerkDescription(float newRegenerationOnStack, float newRegeneration) {
-        var index = 60;
+        var index = ServerComponentsLookup.SupportPerkDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SupportPerk.SupportPerkDescriptionComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.SupportPerk.SupportPerkDescriptionComponent));
         component.regenerationOnStack = newRegenerationOnStack;
         component.regeneration = newRegeneration;
@@ -146,7 +146,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void RemoveSupportPerkDescription() {
-        RemoveComponent(60);
+        RemoveComponent(ServerComponentsLookup.SupportPerkDescription);
     }
 
     /// <summary>
@@ -155,14 +155,14 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// </summary>
     public bool isSwarmAbilityBlocked {
         get {
-            return HasComponent(63);
+            return HasComponent(ServerComponentsLookup.SwarmAbilityBlocked);
         }
         set {
             // The guard makes setting the flag to its current value do nothing. Without it,
             // setting true twice would call AddComponent on an index already present, and setting
             // false on an absent flag would call RemoveComponent. Entitas throws in both cases.
             if (value != isSwarmAbilityBlocked) {
-                var index = 63;
+                var index = ServerComponentsLookup.SwarmAbilityBlocked;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     // A pooled instance is reused when one was returned earlier; otherwise the
@@ -180,11 +180,11 @@ public sealed partial class ServerEntity : Entitas.Entity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent swarmAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent)GetComponent(64); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent swarmAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent)GetComponent(ServerComponentsLookup.SwarmAbility); } }
 
     public bool hasSwarmAbility {
         get {
-            return HasComponent(64);
+            return HasComponent(ServerComponentsLookup.SwarmAbility);
         }
     }
 
@@ -193,7 +193,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// current values passed back in unchanged.
     /// </summary>
     public void AddSwarmAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActivationDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingRadiusSqr, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newRestoreHealthAbsolute, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownPerTarget) {
-        var index = 64;
+        var index = ServerComponentsLookup.SwarmAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent));
         component.activationDelay = newActivationDelay;
         // Holds the square of the targeting radius, so a radius of 5 is passed as 25 and a radius
@@ -212,7 +212,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// because they share a type.
     /// </summary>
     public void ReplaceSwarmAbility(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newActivationDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingRadiusSqr, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newTargetingHeight, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newRestoreHealthAbsolute, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthPercent, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newRestoreHealthDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownPerTarget) {
-        var index = 64;
+        var index = ServerComponentsLookup.SwarmAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityComponent));
         component.activationDelay = newActivationDelay;
         component.targetingRadiusSqr = newTargetingRadiusSqr;
@@ -225,14 +225,14 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void RemoveSwarmAbility() {
-        RemoveComponent(64);
+        RemoveComponent(ServerComponentsLookup.SwarmAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityReferenceComponent swarmAbilityReference { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityReferenceComponent)GetComponent(65); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityReferenceComponent swarmAbilityReference { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityReferenceComponent)GetComponent(ServerComponentsLookup.SwarmAbilityReference); } }
 
     public bool hasSwarmAbilityReference {
         get {
-            return HasComponent(65);
+            return HasComponent(ServerComponentsLookup.SwarmAbilityReference);
         }
     }
 
@@ -241,28 +241,28 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// swarmAbilityReference.
     /// </summary>
     public void AddSwarmAbilityReference(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newSwarmAbilityId) {
-        var index = 65;
+        var index = ServerComponentsLookup.SwarmAbilityReference;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityReferenceComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityReferenceComponent));
         component.swarmAbilityId = newSwarmAbilityId;
         AddComponent(index, component);
     }
 
     public void ReplaceSwarmAbilityReference(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newSwarmAbilityId) {
-        var index = 65;
+        var index = ServerComponentsLookup.SwarmAbilityReference;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityReferenceComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmAbilityReferenceComponent));
         component.swarmAbilityId = newSwarmAbilityId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSwarmAbilityReference() {
-        RemoveComponent(65);
+        RemoveComponent(ServerComponentsLookup.SwarmAbilityReference);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmServerStateComponent swarmServerState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmServerStateComponent)GetComponent(66); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmServerStateComponent swarmServerState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmServerStateComponent)GetComponent(ServerComponentsLookup.SwarmServerState); } }
 
     public bool hasSwarmServerState {
         get {
-            return HasComponent(66);
+            return HasComponent(ServerComponentsLookup.SwarmServerState);
         }
     }
 
@@ -271,7 +271,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// swarmServerState, and entities given the same dictionary share one map.
     /// </summary>
     public void AddSwarmServerState(float newStartTime, System.Collections.Generic.Dictionary<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId, int> newWaitWeaponShooting) {
-        var index = 66;
+        var index = ServerComponentsLookup.SwarmServerState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmServerStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmServerStateComponent));
         component.startTime = newStartTime;
         component.waitWeaponShooting = newWaitWeaponShooting;
@@ -279,7 +279,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void ReplaceSwarmServerState(float newStartTime, System.Collections.Generic.Dictionary<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId, int> newWaitWeaponShooting) {
-        var index = 66;
+        var index = ServerComponentsLookup.SwarmServerState;
         // CreateComponent may return a recycled instance that still holds earlier values. Both
         // fields are assigned before ReplaceComponent, so none of the earlier values survives.
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmServerStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmServerStateComponent));
@@ -289,7 +289,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void RemoveSwarmServerState() {
-        RemoveComponent(66);
+        RemoveComponent(ServerComponentsLookup.SwarmServerState);
     }
 
     /// <summary>
@@ -297,11 +297,11 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// </summary>
     public bool isSwarmShootDelay {
         get {
-            return HasComponent(67);
+            return HasComponent(ServerComponentsLookup.SwarmShootDelay);
         }
         set {
             if (value != isSwarmShootDelay) {
-                var index = 67;
+                var index = ServerComponentsLookup.SwarmShootDelay;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     var component = componentPool.Count > 0
@@ -316,11 +316,11 @@ public sealed partial class ServerEntity : Entitas.Entity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmWeaponComponent swarmWeapon { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmWeaponComponent)GetComponent(68); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmWeaponComponent swarmWeapon { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmWeaponComponent)GetComponent(ServerComponentsLookup.SwarmWeapon); } }
 
     public bool hasSwarmWeapon {
         get {
-            return HasComponent(68);
+            return HasComponent(ServerComponentsLookup.SwarmWeapon);
         }
     }
 
@@ -329,28 +329,28 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// both components independently.
     /// </summary>
     public void AddSwarmWeapon(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newSwarmAbilityId) {
-        var index = 68;
+        var index = ServerComponentsLookup.SwarmWeapon;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmWeaponComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmWeaponComponent));
         component.swarmAbilityId = newSwarmAbilityId;
         AddComponent(index, component);
     }
 
     public void ReplaceSwarmWeapon(Talvitec.Jas.Shared.CoreGameplay.CcgEntityId newSwarmAbilityId) {
-        var index = 68;
+        var index = ServerComponentsLookup.SwarmWeapon;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmWeaponComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Swarm.SwarmWeaponComponent));
         component.swarmAbilityId = newSwarmAbilityId;
         ReplaceComponent(index, component);
     }
 
     public void RemoveSwarmWeapon() {
-        RemoveComponent(68);
+        RemoveComponent(ServerComponentsLookup.SwarmWeapon);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent systemTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)GetComponent(145); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent systemTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)GetComponent(ServerComponentsLookup.SystemTime); } }
 
     public bool hasSystemTime {
         get {
-            return HasComponent(145);
+            return HasComponent(ServerComponentsLookup.SystemTime);
         }
     }
 
@@ -359,7 +359,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// negative frame count.
     /// </summary>
     public void AddSystemTime(uint newFrame, float newTotal, float newDelta) {
-        var index = 145;
+        var index = ServerComponentsLookup.SystemTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent));
         component.Frame = newFrame;
         component.Total = newTotal;
@@ -368,7 +368,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void ReplaceSystemTime(uint newFrame, float newTotal, float newDelta) {
-        var index = 145;
+        var index = ServerComponentsLookup.SystemTime;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Main.SystemTimeComponent));
         component.Frame = newFrame;
         component.Total = newTotal;
@@ -377,7 +377,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void RemoveSystemTime() {
-        RemoveComponent(145);
+        RemoveComponent(ServerComponentsLookup.SystemTime);
     }
 
     /// <summary>
@@ -385,11 +385,11 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// </summary>
     public bool isTargetedByBoss {
         get {
-            return HasComponent(105);
+            return HasComponent(ServerComponentsLookup.TargetedByBoss);
         }
         set {
             if (value != isTargetedByBoss) {
-                var index = 105;
+                var index = ServerComponentsLookup.TargetedByBoss;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     var component = componentPool.Count > 0
@@ -404,11 +404,11 @@ public sealed partial class ServerEntity : Entitas.Entity {
         }
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent tdmGameState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent)GetComponent(147); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent tdmGameState { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent)GetComponent(ServerComponentsLookup.TdmGameState); } }
 
     public bool hasTdmGameState {
         get {
-            return HasComponent(147);
+            return HasComponent(ServerComponentsLookup.TdmGameState);
         }
     }
 
@@ -417,7 +417,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// ReplaceTdmGameState(4, 5).
     /// </summary>
     public void AddTdmGameState(int newTeamAPoints, int newTeamBPoints) {
-        var index = 147;
+        var index = ServerComponentsLookup.TdmGameState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent));
         component.teamAPoints = newTeamAPoints;
         component.teamBPoints = newTeamBPoints;
@@ -428,7 +428,7 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// Replacing with the same two values still raises the change events.
     /// </summary>
     public void ReplaceTdmGameState(int newTeamAPoints, int newTeamBPoints) {
-        var index = 147;
+        var index = ServerComponentsLookup.TdmGameState;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamDeathMatch.TdmGameStateComponent));
         component.teamAPoints = newTeamAPoints;
         component.teamBPoints = newTeamBPoints;
@@ -436,14 +436,14 @@ public sealed partial class ServerEntity : Entitas.Entity {
     }
 
     public void RemoveTdmGameState() {
-        RemoveComponent(147);
+        RemoveComponent(ServerComponentsLookup.TdmGameState);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent team { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)GetComponent(203); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent team { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)GetComponent(ServerComponentsLookup.Team); } }
 
     public bool hasTeam {
         get {
-            return HasComponent(203);
+            return HasComponent(ServerComponentsLookup.Team);
         }
     }
 
@@ -451,28 +451,28 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// Adding a team to an entity that already has one throws; use ReplaceTeam to move it.
     /// </summary>
     public void AddTeam(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newValue) {
-        var index = 203;
+        var index = ServerComponentsLookup.Team;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceTeam(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newValue) {
-        var index = 203;
+        var index = ServerComponentsLookup.Team;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.TeamComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTeam() {
-        RemoveComponent(203);
+        RemoveComponent(ServerComponentsLookup.Team);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent teamsGameFinish { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent)GetComponent(148); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent teamsGameFinish { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent)GetComponent(ServerComponentsLookup.TeamsGameFinish); } }
 
     public bool hasTeamsGameFinish {
         get {
-            return HasComponent(148);
+            return HasComponent(ServerComponentsLookup.TeamsGameFinish);
         }
     }
 
@@ -481,32 +481,32 @@ public sealed partial class ServerEntity : Entitas.Entity {
     /// overwriting.
     /// </summary>
     public void AddTeamsGameFinish(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newWinnerTeam) {
-        var index = 148;
+        var index = ServerComponentsLookup.TeamsGameFinish;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent));
         component.winnerTeam = newWinnerTeam;
         AddComponent(index, component);
     }
 
     public void ReplaceTeamsGameFinish(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams.Team newWinnerTeam) {
-        var index = 148;
+        var index = ServerComponentsLookup.TeamsGameFinish;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Game.Teams.TeamsGameFinishComponent));
         component.winnerTeam = newWinnerTeam;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTeamsGameFinish() {
-        RemoveComponent(148);
+        RemoveComponent(ServerComponentsLookup.TeamsGameFinish);
     }
 
     /// <summary>
     /// Only reading and a presence check are offered here, and GetComponent throws when index 207
     /// is absent.
     /// </summary>
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent tickTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent)GetComponent(207); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent tickTime { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Time.TickTimeComponent)GetComponent(ServerComponentsLookup.TickTime); } }
 
     public bool hasTickTime {
         get {
-            return HasComponent(207);
+            return HasComponent(ServerComponentsLookup.TickTime);
         }
     }
 }

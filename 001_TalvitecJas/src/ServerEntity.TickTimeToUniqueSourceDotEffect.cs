@@ -27,7 +27,7 @@ using UnityEngine;
 public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAbilityEntity, IActivatedInThisFrameEntity, IActivationEntity, IActivationRequestEntity, IActivationRequestsHistoryEntity, IActiveEntity, IActorEntity, IAgroDescriptionEntity, IAiBrainEntity, IAiNetworkSyncEntity, IAimMultipleTargetsEntity, IAimPointEntity, IAimTargetEntity, IAnimatableObjectEntity, IAnimatorStateViewControllerEntity, IAutoReplicationAppliedEntity, IBeaconEntity, IBigTurretBossEntity, IBigTurretBossStateEntity, IBlockedMapAreaEntity, IBodyRotationEntity, IBossActiveEntity, IBossTargetingEnabledEntity, IBotEntity, ICanBeAttackedByAllyEntity, ICharacterEntity, ICharacterSlotNumberEntity, IClientOnlyAbilityEntity, IClientRemoteTimeEntity, IContestZoneScoreEntity, IContestZoneStateEntity, ICooldownDescriptionEntity, IDamageAbsorberEntity, IDamageZoneDescriptionEntity, IDamageZoneGeneratorEntity, IDamageZoneGroupRefEntity, IDamageZoneGroupsMapEntity, IDeactivatedInThisFrameEntity, IDeadEntity, IDestroyEntity, IDirectionEntity, IDisabledWeaponEntity, IDotEffectOnDamageTriggerEntity, IDotEffectSettingsEntity, IDropItemAbilityActivationParametersEntity, IDropItemEntity, IDropItemTurretAbilityActivationParametersEntity, IDropItemTurretAbilitySettingsEntity, IDropItemWallShieldAbilitySettingsEntity, IDropTeamEntity, IDropTeamMemberEntity, IDropTeamSlotEntity, IDynamicEnvironmentEntity, IDynamicEnvironmentLinkEntity, IDynamicEnvironmentObjectTimeEntity, IEffectStateEntity, IEntityIdentityEntity, IGameEntity, IGameStateEntity, IGrantBeaconPointsToTeamGlobalEventEntity, IHankAbilityEntity, IHealthEntity, IHealthRegenerationActivateBorderEntity, IHealthRegenerationEntity, IHealthRegenerationPassiveAbilityEntity, IHealthRegenerationStartBorderEntity, IHermitDotCharacterSettingsEntity, IHermitDotGlobalSettingsEntity, IHermitDotWeaponSettingsEntity, IHitsAccumulatorEntity, IInputEntity, IInvisibilityAbilityEntity, IInvisibleEntity, IItemSpawnerEntity, ILastKnownServerStateEntity, ILastSpawnedCharacterEntity, ILeaperAbilityEntity, ILifeTimeEntity, IMaxHealthEntity, IMetaPartOfEntity, IMetaSourceLinkEntity, IMultipleCooldownEntity, IMultipleCooldownDescriptionEntity, INameEntity, IOwnerIdEntity, IParentEntity, IPassiveShieldActivationSettingsEntity, IPassiveShieldEntity, IPhysicsMoveBehaviourEntity, IPhysicsMoveSpeedFactorEntity, IPhysicsUnderExternalForcesEntity, IPositionEntity, IProcessAfterEntity, IProcessAfterDelayEntity, IProcessBeforeEntity, IProcessBeforeDelayEntity, IProcessEntity, IProcessDelayEntity, IPuskarAbilityEntity, IRelatedToAbilityEntity, IReloadsCountEntity, IReplicationEntity, IReplicationIdEntity, IReplicationManagerEntity, IResetBeaconsGlobalEventEntity, ISelfEnergyShieldEntity, ISelfEnergyShieldRefEntity, IShieldAbilitySettingsEntity, IShieldEntity, IShootEntity, IShootFrameEntity, IShotDelayEntity, IShotsCountEntity, ISimpleCooldownEntity, ISimpleCooldownDescriptionEntity, ISpawnDelayRequiredEntity, ISpawnPointEntity, ISpawnedCharacterEntity, ISubAbilityEntity, ISwarmAbilityBlockedEntity, ISwarmAbilityEntity, ISwarmShootDelayEntity, ISystemTimeEntity, ITargetedByBossEntity, ITeamEntity, ITickTimeEntity, ITicksEntity, ITimeEntity, IToggleCooldownEntity, IToggleCooldownDescriptionEntity, IToggleCooldownStateEntity, ITowerRotationEntity, ITransportModeAbilityEntity, ITurretEntity, ITurretSpawnerEntity, IUltraShieldAbilityEntity, IUseHealthRegenerationActivateBorderEntity, IVelocityEntity, IViewDirectionEntity, IWeaponBurstSizeEntity, IWeaponClipEntity, IWeaponClipReloadingEntity, IWeaponEntity, IWeaponMetaDefinitionsEntity, IWeaponMultipleTargetsEntity, IWeaponShootingTimePointsEntity, IWeaponTimeoutEntity, IZoneBeholderEntity {
 
     public void AddTickTime(float newTime, float newDuration) {
-        var index = 207;
+        var index = ServerComponentsLookup.TickTime;
         var component = (TickTimeComponent)CreateComponent(index, typeof(TickTimeComponent));
         component.time = newTime;
         component.duration = newDuration;
@@ -35,7 +35,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceTickTime(float newTime, float newDuration) {
-        var index = 207;
+        var index = ServerComponentsLookup.TickTime;
         var component = (TickTimeComponent)CreateComponent(index, typeof(TickTimeComponent));
         component.time = newTime;
         component.duration = newDuration;
@@ -43,56 +43,56 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveTickTime() {
-        RemoveComponent(207);
+        RemoveComponent(ServerComponentsLookup.TickTime);
     }
 
-    public TicksComponent ticks { get { return (TicksComponent)GetComponent(206); } }
-    public bool hasTicks { get { return HasComponent(206); } }
+    public TicksComponent ticks { get { return (TicksComponent)GetComponent(ServerComponentsLookup.Ticks); } }
+    public bool hasTicks { get { return HasComponent(ServerComponentsLookup.Ticks); } }
 
     public void AddTicks(int newCount) {
-        var index = 206;
+        var index = ServerComponentsLookup.Ticks;
         var component = (TicksComponent)CreateComponent(index, typeof(TicksComponent));
         component.count = newCount;
         AddComponent(index, component);
     }
 
     public void ReplaceTicks(int newCount) {
-        var index = 206;
+        var index = ServerComponentsLookup.Ticks;
         var component = (TicksComponent)CreateComponent(index, typeof(TicksComponent));
         component.count = newCount;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTicks() {
-        RemoveComponent(206);
+        RemoveComponent(ServerComponentsLookup.Ticks);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent time { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent)GetComponent(21); } }
-    public bool hasTime { get { return HasComponent(21); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent time { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent)GetComponent(ServerComponentsLookup.Time); } }
+    public bool hasTime { get { return HasComponent(ServerComponentsLookup.Time); } }
 
     public void AddTime(uint newValue) {
-        var index = 21;
+        var index = ServerComponentsLookup.Time;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceTime(uint newValue) {
-        var index = 21;
+        var index = ServerComponentsLookup.Time;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TimeComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTime() {
-        RemoveComponent(21);
+        RemoveComponent(ServerComponentsLookup.Time);
     }
 
-    public ToggleCooldownComponent toggleCooldown { get { return (ToggleCooldownComponent)GetComponent(117); } }
-    public bool hasToggleCooldown { get { return HasComponent(117); } }
+    public ToggleCooldownComponent toggleCooldown { get { return (ToggleCooldownComponent)GetComponent(ServerComponentsLookup.ToggleCooldown); } }
+    public bool hasToggleCooldown { get { return HasComponent(ServerComponentsLookup.ToggleCooldown); } }
 
     public void AddToggleCooldown(float newTimeToExpireOnEnable, float newTimeToExpireOnDisable) {
-        var index = 117;
+        var index = ServerComponentsLookup.ToggleCooldown;
         var component = (ToggleCooldownComponent)CreateComponent(index, typeof(ToggleCooldownComponent));
         component.timeToExpireOnEnable = newTimeToExpireOnEnable;
         component.timeToExpireOnDisable = newTimeToExpireOnDisable;
@@ -100,7 +100,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceToggleCooldown(float newTimeToExpireOnEnable, float newTimeToExpireOnDisable) {
-        var index = 117;
+        var index = ServerComponentsLookup.ToggleCooldown;
         var component = (ToggleCooldownComponent)CreateComponent(index, typeof(ToggleCooldownComponent));
         component.timeToExpireOnEnable = newTimeToExpireOnEnable;
         component.timeToExpireOnDisable = newTimeToExpireOnDisable;
@@ -108,14 +108,14 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveToggleCooldown() {
-        RemoveComponent(117);
+        RemoveComponent(ServerComponentsLookup.ToggleCooldown);
     }
 
-    public ToggleCooldownDescriptionComponent toggleCooldownDescription { get { return (ToggleCooldownDescriptionComponent)GetComponent(118); } }
-    public bool hasToggleCooldownDescription { get { return HasComponent(118); } }
+    public ToggleCooldownDescriptionComponent toggleCooldownDescription { get { return (ToggleCooldownDescriptionComponent)GetComponent(ServerComponentsLookup.ToggleCooldownDescription); } }
+    public bool hasToggleCooldownDescription { get { return HasComponent(ServerComponentsLookup.ToggleCooldownDescription); } }
 
     public void AddToggleCooldownDescription(FloatField newCooldownTimeOnEnable, FloatField newCooldownTimeOnDisable) {
-        var index = 118;
+        var index = ServerComponentsLookup.ToggleCooldownDescription;
         var component = (ToggleCooldownDescriptionComponent)CreateComponent(index, typeof(ToggleCooldownDescriptionComponent));
         component.cooldownTimeOnEnable = newCooldownTimeOnEnable;
         component.cooldownTimeOnDisable = newCooldownTimeOnDisable;
@@ -123,7 +123,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceToggleCooldownDescription(FloatField newCooldownTimeOnEnable, FloatField newCooldownTimeOnDisable) {
-        var index = 118;
+        var index = ServerComponentsLookup.ToggleCooldownDescription;
         var component = (ToggleCooldownDescriptionComponent)CreateComponent(index, typeof(ToggleCooldownDescriptionComponent));
         component.cooldownTimeOnEnable = newCooldownTimeOnEnable;
         component.cooldownTimeOnDisable = newCooldownTimeOnDisable;
@@ -131,14 +131,14 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveToggleCooldownDescription() {
-        RemoveComponent(118);
+        RemoveComponent(ServerComponentsLookup.ToggleCooldownDescription);
     }
 
     public bool isToggleCooldownState {
-        get { return HasComponent(119); }
+        get { return HasComponent(ServerComponentsLookup.ToggleCooldownState); }
         set {
             if (value != isToggleCooldownState) {
-                var index = 119;
+                var index = ServerComponentsLookup.ToggleCooldownState;
                 if (value) {
                     var componentPool = GetComponentPool(index);
                     var component = componentPool.Count > 0
@@ -153,32 +153,32 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
         }
     }
 
-    public TotalBlockedDamageStatisticComponent totalBlockedDamageStatistic { get { return (TotalBlockedDamageStatisticComponent)GetComponent(200); } }
-    public bool hasTotalBlockedDamageStatistic { get { return HasComponent(200); } }
+    public TotalBlockedDamageStatisticComponent totalBlockedDamageStatistic { get { return (TotalBlockedDamageStatisticComponent)GetComponent(ServerComponentsLookup.TotalBlockedDamageStatistic); } }
+    public bool hasTotalBlockedDamageStatistic { get { return HasComponent(ServerComponentsLookup.TotalBlockedDamageStatistic); } }
 
     public void AddTotalBlockedDamageStatistic(uint newValue) {
-        var index = 200;
+        var index = ServerComponentsLookup.TotalBlockedDamageStatistic;
         var component = (TotalBlockedDamageStatisticComponent)CreateComponent(index, typeof(TotalBlockedDamageStatisticComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceTotalBlockedDamageStatistic(uint newValue) {
-        var index = 200;
+        var index = ServerComponentsLookup.TotalBlockedDamageStatistic;
         var component = (TotalBlockedDamageStatisticComponent)CreateComponent(index, typeof(TotalBlockedDamageStatisticComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTotalBlockedDamageStatistic() {
-        RemoveComponent(200);
+        RemoveComponent(ServerComponentsLookup.TotalBlockedDamageStatistic);
     }
 
-    public TotalDamageStatisticComponent totalDamageStatistic { get { return (TotalDamageStatisticComponent)GetComponent(201); } }
-    public bool hasTotalDamageStatistic { get { return HasComponent(201); } }
+    public TotalDamageStatisticComponent totalDamageStatistic { get { return (TotalDamageStatisticComponent)GetComponent(ServerComponentsLookup.TotalDamageStatistic); } }
+    public bool hasTotalDamageStatistic { get { return HasComponent(ServerComponentsLookup.TotalDamageStatistic); } }
 
     public void AddTotalDamageStatistic(uint newTotal, Dictionary<DamageSourceInfo,uint> newStatistics) {
-        var index = 201;
+        var index = ServerComponentsLookup.TotalDamageStatistic;
         var component = (TotalDamageStatisticComponent)CreateComponent(index, typeof(TotalDamageStatisticComponent));
         component.total = newTotal;
         component.statistics = newStatistics;
@@ -186,7 +186,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceTotalDamageStatistic(uint newTotal, Dictionary<DamageSourceInfo,uint> newStatistics) {
-        var index = 201;
+        var index = ServerComponentsLookup.TotalDamageStatistic;
         var component = (TotalDamageStatisticComponent)CreateComponent(index, typeof(TotalDamageStatisticComponent));
         component.total = newTotal;
         component.statistics = newStatistics;
@@ -194,56 +194,56 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveTotalDamageStatistic() {
-        RemoveComponent(201);
+        RemoveComponent(ServerComponentsLookup.TotalDamageStatistic);
     }
 
-    public TotalTakenDamageStatisticComponent totalTakenDamageStatistic { get { return (TotalTakenDamageStatisticComponent)GetComponent(202); } }
-    public bool hasTotalTakenDamageStatistic { get { return HasComponent(202); } }
+    public TotalTakenDamageStatisticComponent totalTakenDamageStatistic { get { return (TotalTakenDamageStatisticComponent)GetComponent(ServerComponentsLookup.TotalTakenDamageStatistic); } }
+    public bool hasTotalTakenDamageStatistic { get { return HasComponent(ServerComponentsLookup.TotalTakenDamageStatistic); } }
 
     public void AddTotalTakenDamageStatistic(uint newValue) {
-        var index = 202;
+        var index = ServerComponentsLookup.TotalTakenDamageStatistic;
         var component = (TotalTakenDamageStatisticComponent)CreateComponent(index, typeof(TotalTakenDamageStatisticComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceTotalTakenDamageStatistic(uint newValue) {
-        var index = 202;
+        var index = ServerComponentsLookup.TotalTakenDamageStatistic;
         var component = (TotalTakenDamageStatisticComponent)CreateComponent(index, typeof(TotalTakenDamageStatisticComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTotalTakenDamageStatistic() {
-        RemoveComponent(202);
+        RemoveComponent(ServerComponentsLookup.TotalTakenDamageStatistic);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent towerRotation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent)GetComponent(175); } }
-    public bool hasTowerRotation { get { return HasComponent(175); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent towerRotation { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent)GetComponent(ServerComponentsLookup.TowerRotation); } }
+    public bool hasTowerRotation { get { return HasComponent(ServerComponentsLookup.TowerRotation); } }
 
     public void AddTowerRotation(Quaternion newValue) {
-        var index = 175;
+        var index = ServerComponentsLookup.TowerRotation;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceTowerRotation(Quaternion newValue) {
-        var index = 175;
+        var index = ServerComponentsLookup.TowerRotation;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Physics.TowerRotationComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTowerRotation() {
-        RemoveComponent(175);
+        RemoveComponent(ServerComponentsLookup.TowerRotation);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent transportModeAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)GetComponent(69); } }
-    public bool hasTransportModeAbility { get { return HasComponent(69); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent transportModeAbility { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)GetComponent(ServerComponentsLookup.TransportModeAbility); } }
+    public bool hasTransportModeAbility { get { return HasComponent(ServerComponentsLookup.TransportModeAbility); } }
 
     public void AddTransportModeAbility(FloatField newDuration, FloatField newDamageReduction, FloatField newRadius) {
-        var index = 69;
+        var index = ServerComponentsLookup.TransportModeAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent));
         component.duration = newDuration;
         component.damageReduction = newDamageReduction;
@@ -252,7 +252,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceTransportModeAbility(FloatField newDuration, FloatField newDamageReduction, FloatField newRadius) {
-        var index = 69;
+        var index = ServerComponentsLookup.TransportModeAbility;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode.TransportModeAbilityComponent));
         component.duration = newDuration;
         component.damageReduction = newDamageReduction;
@@ -261,35 +261,35 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveTransportModeAbility() {
-        RemoveComponent(69);
+        RemoveComponent(ServerComponentsLookup.TransportModeAbility);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent turret { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)GetComponent(32); } }
-    public bool hasTurret { get { return HasComponent(32); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent turret { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)GetComponent(ServerComponentsLookup.Turret); } }
+    public bool hasTurret { get { return HasComponent(ServerComponentsLookup.Turret); } }
 
     public void AddTurret(string newAssetName) {
-        var index = 32;
+        var index = ServerComponentsLookup.Turret;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent));
         component.assetName = newAssetName;
         AddComponent(index, component);
     }
 
     public void ReplaceTurret(string newAssetName) {
-        var index = 32;
+        var index = ServerComponentsLookup.Turret;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretComponent));
         component.assetName = newAssetName;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTurret() {
-        RemoveComponent(32);
+        RemoveComponent(ServerComponentsLookup.Turret);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent turretSpawner { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)GetComponent(33); } }
-    public bool hasTurretSpawner { get { return HasComponent(33); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent turretSpawner { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)GetComponent(ServerComponentsLookup.TurretSpawner); } }
+    public bool hasTurretSpawner { get { return HasComponent(ServerComponentsLookup.TurretSpawner); } }
 
     public void AddTurretSpawner(string[] newWeapons, uint[] newDamages) {
-        var index = 33;
+        var index = ServerComponentsLookup.TurretSpawner;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent));
         component.weapons = newWeapons;
         component.damages = newDamages;
@@ -297,7 +297,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceTurretSpawner(string[] newWeapons, uint[] newDamages) {
-        var index = 33;
+        var index = ServerComponentsLookup.TurretSpawner;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.DropItem.DropItemTurret.TurretSpawnerComponent));
         component.weapons = newWeapons;
         component.damages = newDamages;
@@ -305,14 +305,14 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveTurretSpawner() {
-        RemoveComponent(33);
+        RemoveComponent(ServerComponentsLookup.TurretSpawner);
     }
 
-    public UltraShieldAbilityComponent ultraShieldAbility { get { return (UltraShieldAbilityComponent)GetComponent(70); } }
-    public bool hasUltraShieldAbility { get { return HasComponent(70); } }
+    public UltraShieldAbilityComponent ultraShieldAbility { get { return (UltraShieldAbilityComponent)GetComponent(ServerComponentsLookup.UltraShieldAbility); } }
+    public bool hasUltraShieldAbility { get { return HasComponent(ServerComponentsLookup.UltraShieldAbility); } }
 
     public void AddUltraShieldAbility(FloatField newDuration, FloatField newCooldown) {
-        var index = 70;
+        var index = ServerComponentsLookup.UltraShieldAbility;
         var component = (UltraShieldAbilityComponent)CreateComponent(index, typeof(UltraShieldAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -320,7 +320,7 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void ReplaceUltraShieldAbility(FloatField newDuration, FloatField newCooldown) {
-        var index = 70;
+        var index = ServerComponentsLookup.UltraShieldAbility;
         var component = (UltraShieldAbilityComponent)CreateComponent(index, typeof(UltraShieldAbilityComponent));
         component.duration = newDuration;
         component.cooldown = newCooldown;
@@ -328,27 +328,27 @@ public sealed partial class ServerEntity : Entity, IAbilityEntity, IActivateByAb
     }
 
     public void RemoveUltraShieldAbility() {
-        RemoveComponent(70);
+        RemoveComponent(ServerComponentsLookup.UltraShieldAbility);
     }
 
-    public UniqueSourceDotEffectComponent uniqueSourceDotEffect { get { return (UniqueSourceDotEffectComponent)GetComponent(127); } }
-    public bool hasUniqueSourceDotEffect { get { return HasComponent(127); } }
+    public UniqueSourceDotEffectComponent uniqueSourceDotEffect { get { return (UniqueSourceDotEffectComponent)GetComponent(ServerComponentsLookup.UniqueSourceDotEffect); } }
+    public bool hasUniqueSourceDotEffect { get { return HasComponent(ServerComponentsLookup.UniqueSourceDotEffect); } }
 
     public void AddUniqueSourceDotEffect(UniqueSourceDotEffectKey newKey) {
-        var index = 127;
+        var index = ServerComponentsLookup.UniqueSourceDotEffect;
         var component = (UniqueSourceDotEffectComponent)CreateComponent(index, typeof(UniqueSourceDotEffectComponent));
         component.key = newKey;
         AddComponent(index, component);
     }
 
     public void ReplaceUniqueSourceDotEffect(UniqueSourceDotEffectKey newKey) {
-        var index = 127;
+        var index = ServerComponentsLookup.UniqueSourceDotEffect;
         var component = (UniqueSourceDotEffectComponent)CreateComponent(index, typeof(UniqueSourceDotEffectComponent));
         component.key = newKey;
         ReplaceComponent(index, component);
     }
 
     public void RemoveUniqueSourceDotEffect() {
-        RemoveComponent(127);
+        RemoveComponent(ServerComponentsLookup.UniqueSourceDotEffect);
     }
 }

@@ -7,171 +7,171 @@
 
 public sealed class ServiceLocatorEntity : Entitas.Entity {
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiBehaviourFactoryComponent aiBehaviourFactory { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiBehaviourFactoryComponent)GetComponent(4); } }
-    public bool hasAiBehaviourFactory { get { return HasComponent(4); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiBehaviourFactoryComponent aiBehaviourFactory { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiBehaviourFactoryComponent)GetComponent(ServiceLocatorComponentsLookup.AiBehaviourFactory); } }
+    public bool hasAiBehaviourFactory { get { return HasComponent(ServiceLocatorComponentsLookup.AiBehaviourFactory); } }
 
     public void AddAiBehaviourFactory(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.IAiBehaviourFactory newFactory) {
-        var index = 4;
+        var index = ServiceLocatorComponentsLookup.AiBehaviourFactory;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiBehaviourFactoryComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiBehaviourFactoryComponent));
         component.factory = newFactory;
         AddComponent(index, component);
     }
 
     public void ReplaceAiBehaviourFactory(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.IAiBehaviourFactory newFactory) {
-        var index = 4;
+        var index = ServiceLocatorComponentsLookup.AiBehaviourFactory;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiBehaviourFactoryComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.AiBehaviourFactoryComponent));
         component.factory = newFactory;
         ReplaceComponent(index, component);
     }
 
     public void RemoveAiBehaviourFactory() {
-        RemoveComponent(4);
+        RemoveComponent(ServiceLocatorComponentsLookup.AiBehaviourFactory);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.AnalyticsClientComponent analyticsClient { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.AnalyticsClientComponent)GetComponent(0); } }
-    public bool hasAnalyticsClient { get { return HasComponent(0); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.AnalyticsClientComponent analyticsClient { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.AnalyticsClientComponent)GetComponent(ServiceLocatorComponentsLookup.AnalyticsClient); } }
+    public bool hasAnalyticsClient { get { return HasComponent(ServiceLocatorComponentsLookup.AnalyticsClient); } }
 
     public void AddAnalyticsClient(Talvitec.Analytics.Client.IAnalyticsClient newAnalyticsClient) {
-        var index = 0;
+        var index = ServiceLocatorComponentsLookup.AnalyticsClient;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.AnalyticsClientComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.AnalyticsClientComponent));
         component.analyticsClient = newAnalyticsClient;
         AddComponent(index, component);
     }
 
     public void ReplaceAnalyticsClient(Talvitec.Analytics.Client.IAnalyticsClient newAnalyticsClient) {
-        var index = 0;
+        var index = ServiceLocatorComponentsLookup.AnalyticsClient;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.AnalyticsClientComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.AnalyticsClientComponent));
         component.analyticsClient = newAnalyticsClient;
         ReplaceComponent(index, component);
     }
 
     public void RemoveAnalyticsClient() {
-        RemoveComponent(0);
+        RemoveComponent(ServiceLocatorComponentsLookup.AnalyticsClient);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BotManagerComponent botManager { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BotManagerComponent)GetComponent(5); } }
-    public bool hasBotManager { get { return HasComponent(5); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BotManagerComponent botManager { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BotManagerComponent)GetComponent(ServiceLocatorComponentsLookup.BotManager); } }
+    public bool hasBotManager { get { return HasComponent(ServiceLocatorComponentsLookup.BotManager); } }
 
     public void AddBotManager(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.IBotManager newManager) {
-        var index = 5;
+        var index = ServiceLocatorComponentsLookup.BotManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BotManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BotManagerComponent));
         component.manager = newManager;
         AddComponent(index, component);
     }
 
     public void ReplaceBotManager(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.IBotManager newManager) {
-        var index = 5;
+        var index = ServiceLocatorComponentsLookup.BotManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BotManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai.BotManagerComponent));
         component.manager = newManager;
         ReplaceComponent(index, component);
     }
 
     public void RemoveBotManager() {
-        RemoveComponent(5);
+        RemoveComponent(ServiceLocatorComponentsLookup.BotManager);
     }
 
-    public Talvitec.Jas.Shared.Hierarchy.HierarchyLocatorComponent hierarchyLocator { get { return (Talvitec.Jas.Shared.Hierarchy.HierarchyLocatorComponent)GetComponent(7); } }
-    public bool hasHierarchyLocator { get { return HasComponent(7); } }
+    public Talvitec.Jas.Shared.Hierarchy.HierarchyLocatorComponent hierarchyLocator { get { return (Talvitec.Jas.Shared.Hierarchy.HierarchyLocatorComponent)GetComponent(ServiceLocatorComponentsLookup.HierarchyLocator); } }
+    public bool hasHierarchyLocator { get { return HasComponent(ServiceLocatorComponentsLookup.HierarchyLocator); } }
 
     public void AddHierarchyLocator(Talvitec.Jas.Shared.Hierarchy.HierarchyLocator newLocator) {
-        var index = 7;
+        var index = ServiceLocatorComponentsLookup.HierarchyLocator;
         var component = (Talvitec.Jas.Shared.Hierarchy.HierarchyLocatorComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.Hierarchy.HierarchyLocatorComponent));
         component.locator = newLocator;
         AddComponent(index, component);
     }
 
     public void ReplaceHierarchyLocator(Talvitec.Jas.Shared.Hierarchy.HierarchyLocator newLocator) {
-        var index = 7;
+        var index = ServiceLocatorComponentsLookup.HierarchyLocator;
         var component = (Talvitec.Jas.Shared.Hierarchy.HierarchyLocatorComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.Hierarchy.HierarchyLocatorComponent));
         component.locator = newLocator;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHierarchyLocator() {
-        RemoveComponent(7);
+        RemoveComponent(ServiceLocatorComponentsLookup.HierarchyLocator);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HudElementsControllerComponent hudElementsController { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HudElementsControllerComponent)GetComponent(1); } }
-    public bool hasHudElementsController { get { return HasComponent(1); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HudElementsControllerComponent hudElementsController { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HudElementsControllerComponent)GetComponent(ServiceLocatorComponentsLookup.HudElementsController); } }
+    public bool hasHudElementsController { get { return HasComponent(ServiceLocatorComponentsLookup.HudElementsController); } }
 
     public void AddHudElementsController(Talvitec.Jas.Shared.CoreGameplay.UI.IHudElementController newController) {
-        var index = 1;
+        var index = ServiceLocatorComponentsLookup.HudElementsController;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HudElementsControllerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HudElementsControllerComponent));
         component.controller = newController;
         AddComponent(index, component);
     }
 
     public void ReplaceHudElementsController(Talvitec.Jas.Shared.CoreGameplay.UI.IHudElementController newController) {
-        var index = 1;
+        var index = ServiceLocatorComponentsLookup.HudElementsController;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HudElementsControllerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.HudElementsControllerComponent));
         component.controller = newController;
         ReplaceComponent(index, component);
     }
 
     public void RemoveHudElementsController() {
-        RemoveComponent(1);
+        RemoveComponent(ServiceLocatorComponentsLookup.HudElementsController);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.InterpolationManagerComponent interpolationManager { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.InterpolationManagerComponent)GetComponent(6); } }
-    public bool hasInterpolationManager { get { return HasComponent(6); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.InterpolationManagerComponent interpolationManager { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.InterpolationManagerComponent)GetComponent(ServiceLocatorComponentsLookup.InterpolationManager); } }
+    public bool hasInterpolationManager { get { return HasComponent(ServiceLocatorComponentsLookup.InterpolationManager); } }
 
     public void AddInterpolationManager(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.ClientInterpolationManager newValue) {
-        var index = 6;
+        var index = ServiceLocatorComponentsLookup.InterpolationManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.InterpolationManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.InterpolationManagerComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceInterpolationManager(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.ClientInterpolationManager newValue) {
-        var index = 6;
+        var index = ServiceLocatorComponentsLookup.InterpolationManager;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.InterpolationManagerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Interpolation.InterpolationManagerComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveInterpolationManager() {
-        RemoveComponent(6);
+        RemoveComponent(ServiceLocatorComponentsLookup.InterpolationManager);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialEventsHistoryComponent tutorialEventsHistory { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialEventsHistoryComponent)GetComponent(2); } }
-    public bool hasTutorialEventsHistory { get { return HasComponent(2); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialEventsHistoryComponent tutorialEventsHistory { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialEventsHistoryComponent)GetComponent(ServiceLocatorComponentsLookup.TutorialEventsHistory); } }
+    public bool hasTutorialEventsHistory { get { return HasComponent(ServiceLocatorComponentsLookup.TutorialEventsHistory); } }
 
     public void AddTutorialEventsHistory(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial.TutorialEventsHistory newHistory) {
-        var index = 2;
+        var index = ServiceLocatorComponentsLookup.TutorialEventsHistory;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialEventsHistoryComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialEventsHistoryComponent));
         component.history = newHistory;
         AddComponent(index, component);
     }
 
     public void ReplaceTutorialEventsHistory(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Tutorial.TutorialEventsHistory newHistory) {
-        var index = 2;
+        var index = ServiceLocatorComponentsLookup.TutorialEventsHistory;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialEventsHistoryComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialEventsHistoryComponent));
         component.history = newHistory;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTutorialEventsHistory() {
-        RemoveComponent(2);
+        RemoveComponent(ServiceLocatorComponentsLookup.TutorialEventsHistory);
     }
 
-    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialTasksControllerComponent tutorialTasksController { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialTasksControllerComponent)GetComponent(3); } }
-    public bool hasTutorialTasksController { get { return HasComponent(3); } }
+    public Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialTasksControllerComponent tutorialTasksController { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialTasksControllerComponent)GetComponent(ServiceLocatorComponentsLookup.TutorialTasksController); } }
+    public bool hasTutorialTasksController { get { return HasComponent(ServiceLocatorComponentsLookup.TutorialTasksController); } }
 
     public void AddTutorialTasksController(Talvitec.Jas.Shared.CoreGameplay.UI.ITutorialTaskController newController) {
-        var index = 3;
+        var index = ServiceLocatorComponentsLookup.TutorialTasksController;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialTasksControllerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialTasksControllerComponent));
         component.controller = newController;
         AddComponent(index, component);
     }
 
     public void ReplaceTutorialTasksController(Talvitec.Jas.Shared.CoreGameplay.UI.ITutorialTaskController newController) {
-        var index = 3;
+        var index = ServiceLocatorComponentsLookup.TutorialTasksController;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialTasksControllerComponent)CreateComponent(index, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Components.TutorialTasksControllerComponent));
         component.controller = newController;
         ReplaceComponent(index, component);
     }
 
     public void RemoveTutorialTasksController() {
-        RemoveComponent(3);
+        RemoveComponent(ServiceLocatorComponentsLookup.TutorialTasksController);
     }
 }
