@@ -5,7 +5,7 @@ public sealed partial class ServerContext : Entitas.Context<ServerEntity> {
     /// </summary>
     public ServerContext()
         : base(
-            231,
+            ServerComponentsLookup.TotalComponents,
             0,
             new Entitas.ContextInfo(
                 "Server",

@@ -9,7 +9,7 @@ public sealed class ServiceLocatorContext : Entitas.Context<ServiceLocatorEntity
 
     public ServiceLocatorContext()
         : base(
-            8,
+            ServiceLocatorComponentsLookup.TotalComponents,
             0,
             new Entitas.ContextInfo(
                 "ServiceLocator",
