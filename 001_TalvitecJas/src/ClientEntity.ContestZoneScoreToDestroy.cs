@@ -88,7 +88,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
                     // Otherwise it falls back to the cached shared instance. Because the flag
                     // carries no data, one instance can sit on many entities at once.
                     var component = componentPool.Count > 0
-                            ? (Entitas.IComponent)componentPool.Pop()
+                            ? componentPool.Pop()
                             : controlledCharacterStateRoleComponent;
     
                     AddComponent(index, component);
@@ -377,7 +377,7 @@ public sealed partial class ClientEntity : Entitas.Entity, IAbilityEntity, IActi
                     // The pooled instance is preferred; the shared cached instance is used only
                     // when the pool is empty.
                     var component = componentPool.Count > 0
-                            ? (Entitas.IComponent)componentPool.Pop()
+                            ? componentPool.Pop()
                             : deprecateHitPredictionComponent;
     
                     AddComponent(index, component);

@@ -16,7 +16,7 @@ public sealed partial class ClientEntity
     /// overwritten.
     /// </summary>
     public void ReplaceMultipleCooldownDescription(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newCooldownTime, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.IntField newStackSize, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.FloatField newDelay, Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.BoolField newIsSequential) {
-        var componentIndex = (int)ClientComponentsLookup.MultipleCooldownDescription;
+        var componentIndex = ClientComponentsLookup.MultipleCooldownDescription;
         var component = (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent)CreateComponent(componentIndex, typeof(Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns.MultipleCooldownDescriptionComponent));
         component.cooldownTime = newCooldownTime;
         component.stackSize = newStackSize;
@@ -34,17 +34,17 @@ public sealed partial class ClientEntity
     /// to the pool for reuse by CreateComponent.
     /// </summary>
     public void RemoveMultipleCooldownDescription() {
-        RemoveComponent((int)ClientComponentsLookup.MultipleCooldownDescription);
+        RemoveComponent(ClientComponentsLookup.MultipleCooldownDescription);
     }
 
     public bool isNearTheGround {
-        get { return HasComponent((int)ClientComponentsLookup.NearTheGround); }
+        get { return HasComponent(ClientComponentsLookup.NearTheGround); }
         set {
             // The early comparison makes repeated sets a no-op. Setting true twice never hits
             // AddComponent's duplicate check, and setting false on an entity without the flag
             // never hits RemoveComponent's missing-component check. Neither case raises an event.
             if (value != isNearTheGround) {
-                var componentIndex = (int)ClientComponentsLookup.NearTheGround;
+                var componentIndex = ClientComponentsLookup.NearTheGround;
                 if (value) {
                     var componentPool = GetComponentPool(componentIndex);
                     // The flag is read only through HasComponent, so any instance serves. A pooled
@@ -66,16 +66,16 @@ public sealed partial class ClientEntity
     /// GetComponent throws when the component is absent. Check hasNetworkStatus first, as with
     /// every component getter in this class.
     /// </summary>
-    public NetworkStatusComponent networkStatus { get { return (NetworkStatusComponent)GetComponent((int)ClientComponentsLookup.NetworkStatus); } }
+    public NetworkStatusComponent networkStatus { get { return (NetworkStatusComponent)GetComponent(ClientComponentsLookup.NetworkStatus); } }
 
-    public bool hasNetworkStatus { get { return HasComponent((int)ClientComponentsLookup.NetworkStatus); } }
+    public bool hasNetworkStatus { get { return HasComponent(ClientComponentsLookup.NetworkStatus); } }
 
     /// <summary>
     /// Fields are filled before AddComponent because the added event fires inside that call.
     /// Handlers and groups reacting to it must already see the new values.
     /// </summary>
     public void AddNetworkStatus(bool newConnected, float newTimeInState, int newConnectionsCount) {
-        var index = (int)ClientComponentsLookup.NetworkStatus;
+        var index = ClientComponentsLookup.NetworkStatus;
         var component = (NetworkStatusComponent)CreateComponent(index, typeof(NetworkStatusComponent));
         component.connected = newConnected;
         component.timeInState = newTimeInState;
@@ -86,7 +86,7 @@ public sealed partial class ClientEntity
     }
 
     public void ReplaceNetworkStatus(bool newConnected, float newTimeInState, int newConnectionsCount) {
-        var index = (int)ClientComponentsLookup.NetworkStatus;
+        var index = ClientComponentsLookup.NetworkStatus;
         var component = (NetworkStatusComponent)CreateComponent(index, typeof(NetworkStatusComponent));
         component.connected = newConnected;
         component.timeInState = newTimeInState;
@@ -98,19 +98,19 @@ public sealed partial class ClientEntity
     }
 
     public void RemoveNetworkStatus() {
-        RemoveComponent((int)ClientComponentsLookup.NetworkStatus);
+        RemoveComponent(ClientComponentsLookup.NetworkStatus);
     }
 
-    public NextTargetRequest nextTargetRequest { get { return (NextTargetRequest)GetComponent((int)ClientComponentsLookup.NextTargetRequest); } }
+    public NextTargetRequest nextTargetRequest { get { return (NextTargetRequest)GetComponent(ClientComponentsLookup.NextTargetRequest); } }
 
-    public bool hasNextTargetRequest { get { return HasComponent((int)ClientComponentsLookup.NextTargetRequest); } }
+    public bool hasNextTargetRequest { get { return HasComponent(ClientComponentsLookup.NextTargetRequest); } }
 
     /// <summary>
     /// AddComponent throws if a NextTargetRequest is already pending. Use ReplaceNextTargetRequest
     /// to overwrite one that may exist.
     /// </summary>
     public void AddNextTargetRequest(bool newIsForward) {
-        var index = (int)ClientComponentsLookup.NextTargetRequest;
+        var index = ClientComponentsLookup.NextTargetRequest;
         var component = (NextTargetRequest)CreateComponent(index, typeof(NextTargetRequest));
         component.isForward = newIsForward;
         AddComponent(index, component);
@@ -121,14 +121,14 @@ public sealed partial class ClientEntity
     /// always attached.
     /// </summary>
     public void ReplaceNextTargetRequest(bool newIsForward) {
-        var index = (int)ClientComponentsLookup.NextTargetRequest;
+        var index = ClientComponentsLookup.NextTargetRequest;
         var component = (NextTargetRequest)CreateComponent(index, typeof(NextTargetRequest));
         component.isForward = newIsForward;
         ReplaceComponent(index, component);
     }
 
     public void RemoveNextTargetRequest() {
-        RemoveComponent((int)ClientComponentsLookup.NextTargetRequest);
+        RemoveComponent(ClientComponentsLookup.NextTargetRequest);
     }
 
     /// <summary>
@@ -136,10 +136,10 @@ public sealed partial class ClientEntity
     /// reuses a pooled instance before the shared one.
     /// </summary>
     public bool isNotAvailableCharactersStateRole {
-        get { return HasComponent((int)ClientComponentsLookup.NotAvailableCharactersStateRole); }
+        get { return HasComponent(ClientComponentsLookup.NotAvailableCharactersStateRole); }
         set {
             if (value != isNotAvailableCharactersStateRole) {
-                var componentIndex = (int)ClientComponentsLookup.NotAvailableCharactersStateRole;
+                var componentIndex = ClientComponentsLookup.NotAvailableCharactersStateRole;
                 if (value) {
                     var componentPool = GetComponentPool(componentIndex);
                     var component = componentPool.Count > 0
@@ -154,16 +154,16 @@ public sealed partial class ClientEntity
         }
     }
 
-    public OrderedDistanceToCameraComponent orderedDistanceToCamera { get { return (OrderedDistanceToCameraComponent)GetComponent((int)ClientComponentsLookup.OrderedDistanceToCamera); } }
+    public OrderedDistanceToCameraComponent orderedDistanceToCamera { get { return (OrderedDistanceToCameraComponent)GetComponent(ClientComponentsLookup.OrderedDistanceToCamera); } }
 
-    public bool hasOrderedDistanceToCamera { get { return HasComponent((int)ClientComponentsLookup.OrderedDistanceToCamera); } }
+    public bool hasOrderedDistanceToCamera { get { return HasComponent(ClientComponentsLookup.OrderedDistanceToCamera); } }
 
     /// <summary>
     /// Both values are stored as passed; nothing here computes or checks the order number against
     /// sqrDistance.
     /// </summary>
     public void AddOrderedDistanceToCamera(int newOrderNumber, float newSqrDistance) {
-        var index = (int)ClientComponentsLookup.OrderedDistanceToCamera;
+        var index = ClientComponentsLookup.OrderedDistanceToCamera;
         var component = (OrderedDistanceToCameraComponent)CreateComponent(index, typeof(OrderedDistanceToCameraComponent));
         component.orderNumber = newOrderNumber;
         component.sqrDistance = newSqrDistance;
@@ -171,7 +171,7 @@ public sealed partial class ClientEntity
     }
 
     public void ReplaceOrderedDistanceToCamera(int newOrderNumber, float newSqrDistance) {
-        var index = (int)ClientComponentsLookup.OrderedDistanceToCamera;
+        var index = ClientComponentsLookup.OrderedDistanceToCamera;
         var component = (OrderedDistanceToCameraComponent)CreateComponent(index, typeof(OrderedDistanceToCameraComponent));
         component.orderNumber = newOrderNumber;
         component.sqrDistance = newSqrDistance;
@@ -179,56 +179,56 @@ public sealed partial class ClientEntity
     }
 
     public void RemoveOrderedDistanceToCamera() {
-        RemoveComponent((int)ClientComponentsLookup.OrderedDistanceToCamera);
+        RemoveComponent(ClientComponentsLookup.OrderedDistanceToCamera);
     }
 
-    public OwnerIdComponent ownerId { get { return (OwnerIdComponent)GetComponent((int)ClientComponentsLookup.OwnerId); } }
+    public OwnerIdComponent ownerId { get { return (OwnerIdComponent)GetComponent(ClientComponentsLookup.OwnerId); } }
 
-    public bool hasOwnerId { get { return HasComponent((int)ClientComponentsLookup.OwnerId); } }
+    public bool hasOwnerId { get { return HasComponent(ClientComponentsLookup.OwnerId); } }
 
     public void AddOwnerId(CcgActorId newValue) {
-        var index = (int)ClientComponentsLookup.OwnerId;
+        var index = ClientComponentsLookup.OwnerId;
         var component = (OwnerIdComponent)CreateComponent(index, typeof(OwnerIdComponent));
         component.Value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceOwnerId(CcgActorId newValue) {
-        var index = (int)ClientComponentsLookup.OwnerId;
+        var index = ClientComponentsLookup.OwnerId;
         var component = (OwnerIdComponent)CreateComponent(index, typeof(OwnerIdComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveOwnerId() {
-        RemoveComponent((int)ClientComponentsLookup.OwnerId);
+        RemoveComponent(ClientComponentsLookup.OwnerId);
     }
 
-    public ParentComponent parent { get { return (ParentComponent)GetComponent((int)ClientComponentsLookup.Parent); } }
+    public ParentComponent parent { get { return (ParentComponent)GetComponent(ClientComponentsLookup.Parent); } }
 
-    public bool hasParent { get { return HasComponent((int)ClientComponentsLookup.Parent); } }
+    public bool hasParent { get { return HasComponent(ClientComponentsLookup.Parent); } }
 
     public void AddParent(CcgEntityId newValue) {
-        var index = (int)ClientComponentsLookup.Parent;
+        var index = ClientComponentsLookup.Parent;
         var component = (ParentComponent)CreateComponent(index, typeof(ParentComponent));
         component.Value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplaceParent(CcgEntityId newValue) {
-        var index = (int)ClientComponentsLookup.Parent;
+        var index = ClientComponentsLookup.Parent;
         var component = (ParentComponent)CreateComponent(index, typeof(ParentComponent));
         component.Value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemoveParent() {
-        RemoveComponent((int)ClientComponentsLookup.Parent);
+        RemoveComponent(ClientComponentsLookup.Parent);
     }
 
-    public PassiveShieldActivationSettingsComponent passiveShieldActivationSettings { get { return (PassiveShieldActivationSettingsComponent)GetComponent((int)ClientComponentsLookup.PassiveShieldActivationSettings); } }
+    public PassiveShieldActivationSettingsComponent passiveShieldActivationSettings { get { return (PassiveShieldActivationSettingsComponent)GetComponent(ClientComponentsLookup.PassiveShieldActivationSettings); } }
 
-    public bool hasPassiveShieldActivationSettings { get { return HasComponent((int)ClientComponentsLookup.PassiveShieldActivationSettings); } }
+    public bool hasPassiveShieldActivationSettings { get { return HasComponent(ClientComponentsLookup.PassiveShieldActivationSettings); } }
 
     /// <summary>
     /// The hit points are unsigned, so a negative int cast to uint arrives as a very large value.
@@ -236,7 +236,7 @@ public sealed partial class ClientEntity
     /// given.
     /// </summary>
     public void AddPassiveShieldActivationSettings(uint newInitialHitPoints, uint newMaxHitPoints, float newTimeWithoutMove, float newSpeedThreshold) {
-        var index = (int)ClientComponentsLookup.PassiveShieldActivationSettings;
+        var index = ClientComponentsLookup.PassiveShieldActivationSettings;
         var component = (PassiveShieldActivationSettingsComponent)CreateComponent(index, typeof(PassiveShieldActivationSettingsComponent));
         component.initialHitPoints = newInitialHitPoints;
         component.maxHitPoints = newMaxHitPoints;
@@ -246,7 +246,7 @@ public sealed partial class ClientEntity
     }
 
     public void ReplacePassiveShieldActivationSettings(uint newInitialHitPoints, uint newMaxHitPoints, float newTimeWithoutMove, float newSpeedThreshold) {
-        var index = (int)ClientComponentsLookup.PassiveShieldActivationSettings;
+        var index = ClientComponentsLookup.PassiveShieldActivationSettings;
         var component = (PassiveShieldActivationSettingsComponent)CreateComponent(index, typeof(PassiveShieldActivationSettingsComponent));
         component.initialHitPoints = newInitialHitPoints;
         component.maxHitPoints = newMaxHitPoints;
@@ -256,7 +256,7 @@ public sealed partial class ClientEntity
     }
 
     public void RemovePassiveShieldActivationSettings() {
-        RemoveComponent((int)ClientComponentsLookup.PassiveShieldActivationSettings);
+        RemoveComponent(ClientComponentsLookup.PassiveShieldActivationSettings);
     }
 
     /// <summary>
@@ -264,10 +264,10 @@ public sealed partial class ClientEntity
     /// current state.
     /// </summary>
     public bool isPassiveShield {
-        get { return HasComponent((int)ClientComponentsLookup.PassiveShield); }
+        get { return HasComponent(ClientComponentsLookup.PassiveShield); }
         set {
             if (value != isPassiveShield) {
-                var componentIndex = (int)ClientComponentsLookup.PassiveShield;
+                var componentIndex = ClientComponentsLookup.PassiveShield;
                 if (value) {
                     var componentPool = GetComponentPool(componentIndex);
                     var component = componentPool.Count > 0
@@ -287,10 +287,10 @@ public sealed partial class ClientEntity
     /// current state.
     /// </summary>
     public bool isPhysicalDamageAcceptor {
-        get { return HasComponent((int)ClientComponentsLookup.PhysicalDamageAcceptor); }
+        get { return HasComponent(ClientComponentsLookup.PhysicalDamageAcceptor); }
         set {
             if (value != isPhysicalDamageAcceptor) {
-                var componentIndex = (int)ClientComponentsLookup.PhysicalDamageAcceptor;
+                var componentIndex = ClientComponentsLookup.PhysicalDamageAcceptor;
                 if (value) {
                     var componentPool = GetComponentPool(componentIndex);
                     var component = componentPool.Count > 0
@@ -310,10 +310,10 @@ public sealed partial class ClientEntity
     /// current state.
     /// </summary>
     public bool isPhysics {
-        get { return HasComponent((int)ClientComponentsLookup.Physics); }
+        get { return HasComponent(ClientComponentsLookup.Physics); }
         set {
             if (value != isPhysics) {
-                var componentIndex = (int)ClientComponentsLookup.Physics;
+                var componentIndex = ClientComponentsLookup.Physics;
                 if (value) {
                     var componentPool = GetComponentPool(componentIndex);
                     var component = componentPool.Count > 0
@@ -328,12 +328,12 @@ public sealed partial class ClientEntity
         }
     }
 
-    public PhysicsExternalForces physicsExternalForces { get { return (PhysicsExternalForces)GetComponent((int)ClientComponentsLookup.PhysicsExternalForces); } }
+    public PhysicsExternalForces physicsExternalForces { get { return (PhysicsExternalForces)GetComponent(ClientComponentsLookup.PhysicsExternalForces); } }
 
-    public bool hasPhysicsExternalForces { get { return HasComponent((int)ClientComponentsLookup.PhysicsExternalForces); } }
+    public bool hasPhysicsExternalForces { get { return HasComponent(ClientComponentsLookup.PhysicsExternalForces); } }
 
     public void AddPhysicsExternalForces(System.Collections.Generic.List<UnityEngine.Vector3> newForces, Maybe<float> newMaxLateralSpeed) {
-        var index = (int)ClientComponentsLookup.PhysicsExternalForces;
+        var index = ClientComponentsLookup.PhysicsExternalForces;
         var component = (PhysicsExternalForces)CreateComponent(index, typeof(PhysicsExternalForces));
         // The caller's list is stored by reference, not copied. Adding to it later changes this
         // component without any replace event, so groups and reactive systems watching
@@ -345,7 +345,7 @@ public sealed partial class ClientEntity
     }
 
     public void ReplacePhysicsExternalForces(System.Collections.Generic.List<UnityEngine.Vector3> newForces, Maybe<float> newMaxLateralSpeed) {
-        var index = (int)ClientComponentsLookup.PhysicsExternalForces;
+        var index = ClientComponentsLookup.PhysicsExternalForces;
         var component = (PhysicsExternalForces)CreateComponent(index, typeof(PhysicsExternalForces));
         component.forces = newForces;
         component.maxLateralSpeed = newMaxLateralSpeed;
@@ -353,15 +353,15 @@ public sealed partial class ClientEntity
     }
 
     public void RemovePhysicsExternalForces() {
-        RemoveComponent((int)ClientComponentsLookup.PhysicsExternalForces);
+        RemoveComponent(ClientComponentsLookup.PhysicsExternalForces);
     }
 
-    public PhysicsMoveBehaviourCollectionComponent physicsMoveBehaviourCollection { get { return (PhysicsMoveBehaviourCollectionComponent)GetComponent((int)ClientComponentsLookup.PhysicsMoveBehaviourCollection); } }
+    public PhysicsMoveBehaviourCollectionComponent physicsMoveBehaviourCollection { get { return (PhysicsMoveBehaviourCollectionComponent)GetComponent(ClientComponentsLookup.PhysicsMoveBehaviourCollection); } }
 
-    public bool hasPhysicsMoveBehaviourCollection { get { return HasComponent((int)ClientComponentsLookup.PhysicsMoveBehaviourCollection); } }
+    public bool hasPhysicsMoveBehaviourCollection { get { return HasComponent(ClientComponentsLookup.PhysicsMoveBehaviourCollection); } }
 
     public void AddPhysicsMoveBehaviourCollection(System.Collections.Generic.Dictionary<PhysicsMoveBehaviourKind, IPhysicsMoveBehaviour> newBehaviours) {
-        var index = (int)ClientComponentsLookup.PhysicsMoveBehaviourCollection;
+        var index = ClientComponentsLookup.PhysicsMoveBehaviourCollection;
         var component = (PhysicsMoveBehaviourCollectionComponent)CreateComponent(index, typeof(PhysicsMoveBehaviourCollectionComponent));
         // The dictionary is stored by reference. Adding or removing behaviours afterwards raises
         // no replace event, so observers react only when ReplacePhysicsMoveBehaviourCollection is
@@ -371,44 +371,44 @@ public sealed partial class ClientEntity
     }
 
     public void ReplacePhysicsMoveBehaviourCollection(System.Collections.Generic.Dictionary<PhysicsMoveBehaviourKind, IPhysicsMoveBehaviour> newBehaviours) {
-        var index = (int)ClientComponentsLookup.PhysicsMoveBehaviourCollection;
+        var index = ClientComponentsLookup.PhysicsMoveBehaviourCollection;
         var component = (PhysicsMoveBehaviourCollectionComponent)CreateComponent(index, typeof(PhysicsMoveBehaviourCollectionComponent));
         component.behaviours = newBehaviours;
         ReplaceComponent(index, component);
     }
 
     public void RemovePhysicsMoveBehaviourCollection() {
-        RemoveComponent((int)ClientComponentsLookup.PhysicsMoveBehaviourCollection);
+        RemoveComponent(ClientComponentsLookup.PhysicsMoveBehaviourCollection);
     }
 
-    public PhysicsMoveBehaviourComponent physicsMoveBehaviour { get { return (PhysicsMoveBehaviourComponent)GetComponent((int)ClientComponentsLookup.PhysicsMoveBehaviour); } }
+    public PhysicsMoveBehaviourComponent physicsMoveBehaviour { get { return (PhysicsMoveBehaviourComponent)GetComponent(ClientComponentsLookup.PhysicsMoveBehaviour); } }
 
-    public bool hasPhysicsMoveBehaviour { get { return HasComponent((int)ClientComponentsLookup.PhysicsMoveBehaviour); } }
+    public bool hasPhysicsMoveBehaviour { get { return HasComponent(ClientComponentsLookup.PhysicsMoveBehaviour); } }
 
     public void AddPhysicsMoveBehaviour(PhysicsMoveBehaviourKind newBehaviourKind) {
-        var index = (int)ClientComponentsLookup.PhysicsMoveBehaviour;
+        var index = ClientComponentsLookup.PhysicsMoveBehaviour;
         var component = (PhysicsMoveBehaviourComponent)CreateComponent(index, typeof(PhysicsMoveBehaviourComponent));
         component.behaviourKind = newBehaviourKind;
         AddComponent(index, component);
     }
 
     public void ReplacePhysicsMoveBehaviour(PhysicsMoveBehaviourKind newBehaviourKind) {
-        var index = (int)ClientComponentsLookup.PhysicsMoveBehaviour;
+        var index = ClientComponentsLookup.PhysicsMoveBehaviour;
         var component = (PhysicsMoveBehaviourComponent)CreateComponent(index, typeof(PhysicsMoveBehaviourComponent));
         component.behaviourKind = newBehaviourKind;
         ReplaceComponent(index, component);
     }
 
     public void RemovePhysicsMoveBehaviour() {
-        RemoveComponent((int)ClientComponentsLookup.PhysicsMoveBehaviour);
+        RemoveComponent(ClientComponentsLookup.PhysicsMoveBehaviour);
     }
 
-    public PhysicsMoveSpeedFactorComponent physicsMoveSpeedFactor { get { return (PhysicsMoveSpeedFactorComponent)GetComponent((int)ClientComponentsLookup.PhysicsMoveSpeedFactor); } }
+    public PhysicsMoveSpeedFactorComponent physicsMoveSpeedFactor { get { return (PhysicsMoveSpeedFactorComponent)GetComponent(ClientComponentsLookup.PhysicsMoveSpeedFactor); } }
 
-    public bool hasPhysicsMoveSpeedFactor { get { return HasComponent((int)ClientComponentsLookup.PhysicsMoveSpeedFactor); } }
+    public bool hasPhysicsMoveSpeedFactor { get { return HasComponent(ClientComponentsLookup.PhysicsMoveSpeedFactor); } }
 
     public void AddPhysicsMoveSpeedFactor(CcgEntityId newParent, CcgEntityId newTarget, float newSpeedFactor) {
-        var index = (int)ClientComponentsLookup.PhysicsMoveSpeedFactor;
+        var index = ClientComponentsLookup.PhysicsMoveSpeedFactor;
         var component = (PhysicsMoveSpeedFactorComponent)CreateComponent(index, typeof(PhysicsMoveSpeedFactorComponent));
         component.parent = newParent;
         component.target = newTarget;
@@ -417,7 +417,7 @@ public sealed partial class ClientEntity
     }
 
     public void ReplacePhysicsMoveSpeedFactor(CcgEntityId newParent, CcgEntityId newTarget, float newSpeedFactor) {
-        var index = (int)ClientComponentsLookup.PhysicsMoveSpeedFactor;
+        var index = ClientComponentsLookup.PhysicsMoveSpeedFactor;
         var component = (PhysicsMoveSpeedFactorComponent)CreateComponent(index, typeof(PhysicsMoveSpeedFactorComponent));
         component.parent = newParent;
         component.target = newTarget;
@@ -426,15 +426,15 @@ public sealed partial class ClientEntity
     }
 
     public void RemovePhysicsMoveSpeedFactor() {
-        RemoveComponent((int)ClientComponentsLookup.PhysicsMoveSpeedFactor);
+        RemoveComponent(ClientComponentsLookup.PhysicsMoveSpeedFactor);
     }
 
-    public PhysicsRootComponent physicsRoot { get { return (PhysicsRootComponent)GetComponent((int)ClientComponentsLookup.PhysicsRoot); } }
+    public PhysicsRootComponent physicsRoot { get { return (PhysicsRootComponent)GetComponent(ClientComponentsLookup.PhysicsRoot); } }
 
-    public bool hasPhysicsRoot { get { return HasComponent((int)ClientComponentsLookup.PhysicsRoot); } }
+    public bool hasPhysicsRoot { get { return HasComponent(ClientComponentsLookup.PhysicsRoot); } }
 
     public void AddPhysicsRoot(PhysicsPartHolder[] newChildren, int newCount) {
-        var index = (int)ClientComponentsLookup.PhysicsRoot;
+        var index = ClientComponentsLookup.PhysicsRoot;
         var component = (PhysicsRootComponent)CreateComponent(index, typeof(PhysicsRootComponent));
         // The array is stored by reference, and count is stored exactly as passed. Nothing here
         // checks count against children.Length, so the caller keeps the two consistent.
@@ -444,7 +444,7 @@ public sealed partial class ClientEntity
     }
 
     public void ReplacePhysicsRoot(PhysicsPartHolder[] newChildren, int newCount) {
-        var index = (int)ClientComponentsLookup.PhysicsRoot;
+        var index = ClientComponentsLookup.PhysicsRoot;
         var component = (PhysicsRootComponent)CreateComponent(index, typeof(PhysicsRootComponent));
         component.children = newChildren;
         component.count = newCount;
@@ -452,7 +452,7 @@ public sealed partial class ClientEntity
     }
 
     public void RemovePhysicsRoot() {
-        RemoveComponent((int)ClientComponentsLookup.PhysicsRoot);
+        RemoveComponent(ClientComponentsLookup.PhysicsRoot);
     }
 
     /// <summary>
@@ -460,10 +460,10 @@ public sealed partial class ClientEntity
     /// current state.
     /// </summary>
     public bool isPhysicsUnderExternalForces {
-        get { return HasComponent((int)ClientComponentsLookup.PhysicsUnderExternalForces); }
+        get { return HasComponent(ClientComponentsLookup.PhysicsUnderExternalForces); }
         set {
             if (value != isPhysicsUnderExternalForces) {
-                var componentIndex = (int)ClientComponentsLookup.PhysicsUnderExternalForces;
+                var componentIndex = ClientComponentsLookup.PhysicsUnderExternalForces;
                 if (value) {
                     var componentPool = GetComponentPool(componentIndex);
                     var component = componentPool.Count > 0
@@ -483,10 +483,10 @@ public sealed partial class ClientEntity
     /// current state.
     /// </summary>
     public bool isPlayerControlRole {
-        get { return HasComponent((int)ClientComponentsLookup.PlayerControlRole); }
+        get { return HasComponent(ClientComponentsLookup.PlayerControlRole); }
         set {
             if (value != isPlayerControlRole) {
-                var componentIndex = (int)ClientComponentsLookup.PlayerControlRole;
+                var componentIndex = ClientComponentsLookup.PlayerControlRole;
                 if (value) {
                     var componentPool = GetComponentPool(componentIndex);
                     var component = componentPool.Count > 0
@@ -501,29 +501,29 @@ public sealed partial class ClientEntity
         }
     }
 
-    public PositionComponent position { get { return (PositionComponent)GetComponent((int)ClientComponentsLookup.Position); } }
+    public PositionComponent position { get { return (PositionComponent)GetComponent(ClientComponentsLookup.Position); } }
 
-    public bool hasPosition { get { return HasComponent((int)ClientComponentsLookup.Position); } }
+    public bool hasPosition { get { return HasComponent(ClientComponentsLookup.Position); } }
 
     /// <summary>
     /// Vector3 is a struct, so the value is copied in. Later changes to the caller's vector never
     /// reach the component. AddComponent throws if Position is already present.
     /// </summary>
     public void AddPosition(UnityEngine.Vector3 newValue) {
-        var index = (int)ClientComponentsLookup.Position;
+        var index = ClientComponentsLookup.Position;
         var component = (PositionComponent)CreateComponent(index, typeof(PositionComponent));
         component.value = newValue;
         AddComponent(index, component);
     }
 
     public void ReplacePosition(UnityEngine.Vector3 newValue) {
-        var index = (int)ClientComponentsLookup.Position;
+        var index = ClientComponentsLookup.Position;
         var component = (PositionComponent)CreateComponent(index, typeof(PositionComponent));
         component.value = newValue;
         ReplaceComponent(index, component);
     }
 
     public void RemovePosition() {
-        RemoveComponent((int)ClientComponentsLookup.Position);
+        RemoveComponent(ClientComponentsLookup.Position);
     }
 }
