@@ -25,7 +25,7 @@ using UnityEngine;
         /// </summary>
         public bool isUseHealthRegenerationActivateBorder
         {
-            get => HasComponent(22);
+            get => HasComponent(ServerComponentsLookup.UseHealthRegenerationActivateBorder);
             set
             {
                 // Entitas throws when adding a component that is already present or removing one
@@ -33,7 +33,7 @@ using UnityEngine;
                 // instead.
                 if (value != isUseHealthRegenerationActivateBorder)
                 {
-                    var index = 22;
+                    var index = ServerComponentsLookup.UseHealthRegenerationActivateBorder;
                     if (value)
                     {
                         // Pooled instances are reused before falling back to the shared instance.
@@ -63,8 +63,8 @@ using UnityEngine;
         /// The index must match the one used by hasVelocity and the Add/Replace/Remove methods
         /// below. GetComponent throws when the component is absent, so check hasVelocity first.
         /// </summary>
-        public VelocityComponent velocity => (VelocityComponent) GetComponent(176);
-        public bool hasVelocity => HasComponent(176);
+        public VelocityComponent velocity => (VelocityComponent) GetComponent(ServerComponentsLookup.Velocity);
+        public bool hasVelocity => HasComponent(ServerComponentsLookup.Velocity);
 
         /// <summary>
         /// Throws if the entity already has a velocity. Use ReplaceVelocity when the component may
@@ -72,7 +72,7 @@ using UnityEngine;
         /// </summary>
         public void AddVelocity(UnityEngine.Vector3 newValue)
         {
-            var index = 176;
+            var index = ServerComponentsLookup.Velocity;
             // CreateComponent may return a pooled instance that still holds the last value. Every
             // field is therefore assigned before the component is attached.
             var component = (VelocityComponent) CreateComponent(index, typeof(VelocityComponent));
@@ -87,7 +87,7 @@ using UnityEngine;
         /// </summary>
         public void ReplaceVelocity(UnityEngine.Vector3 newValue)
         {
-            var index = 176;
+            var index = ServerComponentsLookup.Velocity;
             var component = (VelocityComponent) CreateComponent(index, typeof(VelocityComponent));
             component.value = newValue;
             // The previous instance is returned to the pool. Keep no reference to it after this
@@ -100,14 +100,14 @@ using UnityEngine;
         /// </summary>
         public void RemoveVelocity()
         {
-            RemoveComponent(176);
+            RemoveComponent(ServerComponentsLookup.Velocity);
         }
     }
     
     public partial class ServerEntity 
     {
-        public ViewDirectionComponent viewDirection => (ViewDirectionComponent) GetComponent(23);
-        public bool hasViewDirection => HasComponent(23);
+        public ViewDirectionComponent viewDirection => (ViewDirectionComponent) GetComponent(ServerComponentsLookup.ViewDirection);
+        public bool hasViewDirection => HasComponent(ServerComponentsLookup.ViewDirection);
 
         /// <summary>
         /// The vector is stored exactly as given. No normalization or zero-length check happens
@@ -115,7 +115,7 @@ using UnityEngine;
         /// </summary>
         public void AddViewDirection(UnityEngine.Vector3 newValue)
         {
-            var index = 23;
+            var index = ServerComponentsLookup.ViewDirection;
             var component = (ViewDirectionComponent) CreateComponent(index, typeof(ViewDirectionComponent));
             component.value = newValue;
             AddComponent(index, component);
@@ -123,7 +123,7 @@ using UnityEngine;
 
         public void ReplaceViewDirection(UnityEngine.Vector3 newValue)
         {
-            var index = 23;
+            var index = ServerComponentsLookup.ViewDirection;
             var component = (ViewDirectionComponent) CreateComponent(index, typeof(ViewDirectionComponent));
             component.value = newValue;
             ReplaceComponent(index, component);
@@ -131,7 +131,7 @@ using UnityEngine;
 
         public void RemoveViewDirection()
         {
-            RemoveComponent(23);
+            RemoveComponent(ServerComponentsLookup.ViewDirection);
         }
     }
 
@@ -143,14 +143,14 @@ using UnityEngine;
         /// </summary>
         public bool isVisibilityTrackAbility
         {
-            get => HasComponent(209);
+            get => HasComponent(ServerComponentsLookup.VisibilityTrackAbility);
             set
             {
                 // Skips the add or remove when the value is unchanged, so Entitas does not throw
                 // on a duplicate add or a missing remove.
                 if (value != isVisibilityTrackAbility)
                 {
-                    var index = 209;
+                    var index = ServerComponentsLookup.VisibilityTrackAbility;
                     if (value)
                     {
                         var componentPool = GetComponentPool(index);
@@ -171,8 +171,8 @@ using UnityEngine;
     
     public partial class ServerEntity 
     {
-        public WeaponBurstSizeComponent weaponBurstSize => (WeaponBurstSizeComponent) GetComponent(222);
-        public bool hasWeaponBurstSize => HasComponent(222);
+        public WeaponBurstSizeComponent weaponBurstSize => (WeaponBurstSizeComponent) GetComponent(ServerComponentsLookup.WeaponBurstSize);
+        public bool hasWeaponBurstSize => HasComponent(ServerComponentsLookup.WeaponBurstSize);
 
         /// <summary>
         /// Both fields are unsigned. Callers must check for zero before decrementing: in an
@@ -180,7 +180,7 @@ using UnityEngine;
         /// </summary>
         public void AddWeaponBurstSize(System.UInt32 newNeedShoot, System.UInt32 newFrame)
         {
-            var index = 222;
+            var index = ServerComponentsLookup.WeaponBurstSize;
             var component = (WeaponBurstSizeComponent) CreateComponent(index, typeof(WeaponBurstSizeComponent));
             // Both fields are set even on replace, because a pooled instance would otherwise keep
             // values from its previous owner.
@@ -191,7 +191,7 @@ using UnityEngine;
 
         public void ReplaceWeaponBurstSize(System.UInt32 newNeedShoot, System.UInt32 newFrame)
         {
-            var index = 222;
+            var index = ServerComponentsLookup.WeaponBurstSize;
             var component = (WeaponBurstSizeComponent) CreateComponent(index, typeof(WeaponBurstSizeComponent));
             component.needShoot = newNeedShoot;
             component.frame = newFrame;
@@ -200,14 +200,14 @@ using UnityEngine;
 
         public void RemoveWeaponBurstSize()
         {
-            RemoveComponent(222);
+            RemoveComponent(ServerComponentsLookup.WeaponBurstSize);
         }
     }
 
     public partial class ServerEntity 
     {
-        public WeaponClipComponent weaponClip => (WeaponClipComponent) GetComponent(210);
-        public bool hasWeaponClip => HasComponent(210);
+        public WeaponClipComponent weaponClip => (WeaponClipComponent) GetComponent(ServerComponentsLookup.WeaponClip);
+        public bool hasWeaponClip => HasComponent(ServerComponentsLookup.WeaponClip);
 
         /// <summary>
         /// rounds is unsigned, so it can never go negative. Subtracting past zero wraps to a very
@@ -215,7 +215,7 @@ using UnityEngine;
         /// </summary>
         public void AddWeaponClip(System.UInt32 newRounds)
         {
-            var index = 210;
+            var index = ServerComponentsLookup.WeaponClip;
             var component = (WeaponClipComponent) CreateComponent(index, typeof(WeaponClipComponent));
             component.rounds = newRounds;
             AddComponent(index, component);
@@ -223,7 +223,7 @@ using UnityEngine;
 
         public void ReplaceWeaponClip(System.UInt32 newRounds)
         {
-            var index = 210;
+            var index = ServerComponentsLookup.WeaponClip;
             var component = (WeaponClipComponent) CreateComponent(index, typeof(WeaponClipComponent));
             component.rounds = newRounds;
             ReplaceComponent(index, component);
@@ -231,7 +231,7 @@ using UnityEngine;
 
         public void RemoveWeaponClip()
         {
-            RemoveComponent(210);
+            RemoveComponent(ServerComponentsLookup.WeaponClip);
         }
     }
 
@@ -243,12 +243,12 @@ using UnityEngine;
         /// </summary>
         public bool isWeaponClipReloading
         {
-            get => HasComponent(211);
+            get => HasComponent(ServerComponentsLookup.WeaponClipReloading);
             set
             {
                 if (value != isWeaponClipReloading)
                 {
-                    var index = 211;
+                    var index = ServerComponentsLookup.WeaponClipReloading;
                     if (value)
                     {
                         var componentPool = GetComponentPool(index);
@@ -269,8 +269,8 @@ using UnityEngine;
     
     public partial class ServerEntity 
     {
-        public WeaponComponent weapon => (WeaponComponent) GetComponent(223);
-        public bool hasWeapon => HasComponent(223);
+        public WeaponComponent weapon => (WeaponComponent) GetComponent(ServerComponentsLookup.Weapon);
+        public bool hasWeapon => HasComponent(ServerComponentsLookup.Weapon);
 
         /// <summary>
         /// Throws if a weapon component is already present. perksLevels is stored by reference, not
@@ -278,7 +278,7 @@ using UnityEngine;
         /// </summary>
         public void AddWeapon(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newId, Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId> newCharacterIdOpt, System.Int32 newLevel, System.Collections.Generic.IReadOnlyDictionary<int, int> newPerksLevels)
         {
-            var index = 223;
+            var index = ServerComponentsLookup.Weapon;
             var component = (WeaponComponent) CreateComponent(index, typeof(WeaponComponent));
             component.id = newId;
             component.characterIdOpt = newCharacterIdOpt;
@@ -295,7 +295,7 @@ using UnityEngine;
         /// </summary>
         public void ReplaceWeapon(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newId, Talvitec.Meta.Engine.Core.Commons.Maybe<Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId> newCharacterIdOpt, System.Int32 newLevel, System.Collections.Generic.IReadOnlyDictionary<int, int> newPerksLevels)
         {
-            var index = 223;
+            var index = ServerComponentsLookup.Weapon;
             var component = (WeaponComponent) CreateComponent(index, typeof(WeaponComponent));
             component.id = newId;
             component.characterIdOpt = newCharacterIdOpt;
@@ -306,21 +306,21 @@ using UnityEngine;
 
         public void RemoveWeapon()
         {
-            RemoveComponent(223);
+            RemoveComponent(ServerComponentsLookup.Weapon);
         }
     }
 
     public partial class ServerEntity 
     {
-        public WeaponMetaDefinitionsComponent weaponMetaDefinitions => (WeaponMetaDefinitionsComponent) GetComponent(224);
-        public bool hasWeaponMetaDefinitions => HasComponent(224);
+        public WeaponMetaDefinitionsComponent weaponMetaDefinitions => (WeaponMetaDefinitionsComponent) GetComponent(ServerComponentsLookup.WeaponMetaDefinitions);
+        public bool hasWeaponMetaDefinitions => HasComponent(ServerComponentsLookup.WeaponMetaDefinitions);
 
         /// <summary>
         /// multipleTargets is a Maybe, so the absent case is kept distinct from any integer value.
         /// </summary>
         public void AddWeaponMetaDefinitions(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newWeaponId, System.Int32 newDamage, Talvitec.Meta.Engine.Core.Commons.Maybe<int> newMultipleTargets)
         {
-            var index = 224;
+            var index = ServerComponentsLookup.WeaponMetaDefinitions;
             var component = (WeaponMetaDefinitionsComponent) CreateComponent(index, typeof(WeaponMetaDefinitionsComponent));
             component.weaponId = newWeaponId;
             component.damage = newDamage;
@@ -330,7 +330,7 @@ using UnityEngine;
 
         public void ReplaceWeaponMetaDefinitions(Talvitec.Meta.Engine.Core.Engine.Model.BlueprintId newWeaponId, System.Int32 newDamage, Talvitec.Meta.Engine.Core.Commons.Maybe<int> newMultipleTargets)
         {
-            var index = 224;
+            var index = ServerComponentsLookup.WeaponMetaDefinitions;
             var component = (WeaponMetaDefinitionsComponent) CreateComponent(index, typeof(WeaponMetaDefinitionsComponent));
             component.weaponId = newWeaponId;
             component.damage = newDamage;
@@ -340,14 +340,14 @@ using UnityEngine;
 
         public void RemoveWeaponMetaDefinitions()
         {
-            RemoveComponent(224);
+            RemoveComponent(ServerComponentsLookup.WeaponMetaDefinitions);
         }
     }
 
     public partial class ServerEntity 
     {
-        public WeaponMultipleTargetsComponent weaponMultipleTargets => (WeaponMultipleTargetsComponent) GetComponent(225);
-        public bool hasWeaponMultipleTargets => HasComponent(225);
+        public WeaponMultipleTargetsComponent weaponMultipleTargets => (WeaponMultipleTargetsComponent) GetComponent(ServerComponentsLookup.WeaponMultipleTargets);
+        public bool hasWeaponMultipleTargets => HasComponent(ServerComponentsLookup.WeaponMultipleTargets);
 
         /// <summary>
         /// targetsCount is a plain int with no range check here. Zero and negative values are
@@ -355,7 +355,7 @@ using UnityEngine;
         /// </summary>
         public void AddWeaponMultipleTargets(System.Int32 newTargetsCount)
         {
-            var index = 225;
+            var index = ServerComponentsLookup.WeaponMultipleTargets;
             var component = (WeaponMultipleTargetsComponent) CreateComponent(index, typeof(WeaponMultipleTargetsComponent));
             component.targetsCount = newTargetsCount;
             AddComponent(index, component);
@@ -363,7 +363,7 @@ using UnityEngine;
 
         public void ReplaceWeaponMultipleTargets(System.Int32 newTargetsCount)
         {
-            var index = 225;
+            var index = ServerComponentsLookup.WeaponMultipleTargets;
             var component = (WeaponMultipleTargetsComponent) CreateComponent(index, typeof(WeaponMultipleTargetsComponent));
             component.targetsCount = newTargetsCount;
             ReplaceComponent(index, component);
@@ -371,21 +371,21 @@ using UnityEngine;
 
         public void RemoveWeaponMultipleTargets()
         {
-            RemoveComponent(225);
+            RemoveComponent(ServerComponentsLookup.WeaponMultipleTargets);
         }
     }
 
     public partial class ServerEntity 
     {
-        public WeaponShootingTimePointsComponent weaponShootingTimePoints => (WeaponShootingTimePointsComponent) GetComponent(226);
-        public bool hasWeaponShootingTimePoints => HasComponent(226);
+        public WeaponShootingTimePointsComponent weaponShootingTimePoints => (WeaponShootingTimePointsComponent) GetComponent(ServerComponentsLookup.WeaponShootingTimePoints);
+        public bool hasWeaponShootingTimePoints => HasComponent(ServerComponentsLookup.WeaponShootingTimePoints);
 
         /// <summary>
         /// The float is stored unchanged. Any unit or range is up to the systems that read it.
         /// </summary>
         public void AddWeaponShootingTimePoints(System.Single newValue)
         {
-            var index = 226;
+            var index = ServerComponentsLookup.WeaponShootingTimePoints;
             var component = (WeaponShootingTimePointsComponent) CreateComponent(index, typeof(WeaponShootingTimePointsComponent));
             component.value = newValue;
             AddComponent(index, component);
@@ -393,7 +393,7 @@ using UnityEngine;
 
         public void ReplaceWeaponShootingTimePoints(System.Single newValue)
         {
-            var index = 226;
+            var index = ServerComponentsLookup.WeaponShootingTimePoints;
             var component = (WeaponShootingTimePointsComponent) CreateComponent(index, typeof(WeaponShootingTimePointsComponent));
             component.value = newValue;
             ReplaceComponent(index, component);
@@ -401,21 +401,21 @@ using UnityEngine;
 
         public void RemoveWeaponShootingTimePoints()
         {
-            RemoveComponent(226);
+            RemoveComponent(ServerComponentsLookup.WeaponShootingTimePoints);
         }
     }
 
     public partial class ServerEntity 
     {
-        public WeaponTimeoutComponent weaponTimeout => (WeaponTimeoutComponent) GetComponent(227);
-        public bool hasWeaponTimeout => HasComponent(227);
+        public WeaponTimeoutComponent weaponTimeout => (WeaponTimeoutComponent) GetComponent(ServerComponentsLookup.WeaponTimeout);
+        public bool hasWeaponTimeout => HasComponent(ServerComponentsLookup.WeaponTimeout);
 
         /// <summary>
         /// Stored as given. Replace on every change so timeout observers are notified.
         /// </summary>
         public void AddWeaponTimeout(System.Single newValue)
         {
-            var index = 227;
+            var index = ServerComponentsLookup.WeaponTimeout;
             var component = (WeaponTimeoutComponent) CreateComponent(index, typeof(WeaponTimeoutComponent));
             component.value = newValue;
             AddComponent(index, component);
@@ -423,7 +423,7 @@ using UnityEngine;
 
         public void ReplaceWeaponTimeout(System.Single newValue)
         {
-            var index = 227;
+            var index = ServerComponentsLookup.WeaponTimeout;
             var component = (WeaponTimeoutComponent) CreateComponent(index, typeof(WeaponTimeoutComponent));
             component.value = newValue;
             ReplaceComponent(index, component);
@@ -431,14 +431,14 @@ using UnityEngine;
 
         public void RemoveWeaponTimeout()
         {
-            RemoveComponent(227);
+            RemoveComponent(ServerComponentsLookup.WeaponTimeout);
         }
     }
 
     public partial class ServerEntity 
     {
-        public ZoneBeholderComponent zoneBeholder => (ZoneBeholderComponent) GetComponent(228);
-        public bool hasZoneBeholder => HasComponent(228);
+        public ZoneBeholderComponent zoneBeholder => (ZoneBeholderComponent) GetComponent(ServerComponentsLookup.ZoneBeholder);
+        public bool hasZoneBeholder => HasComponent(ServerComponentsLookup.ZoneBeholder);
 
         /// <summary>
         /// Both collections are kept by reference. Adding or removing entries in place changes the
@@ -446,7 +446,7 @@ using UnityEngine;
         /// </summary>
         public void AddZoneBeholder(System.Collections.Generic.Dictionary<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneInstanceId, int> newZonePopulation, System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.DamageZoneBeholderUnit> newPopulatedZones)
         {
-            var index = 228;
+            var index = ServerComponentsLookup.ZoneBeholder;
             var component = (ZoneBeholderComponent) CreateComponent(index, typeof(ZoneBeholderComponent));
             component.zonePopulation = newZonePopulation;
             component.populatedZones = newPopulatedZones;
@@ -459,7 +459,7 @@ using UnityEngine;
         /// </summary>
         public void ReplaceZoneBeholder(System.Collections.Generic.Dictionary<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.ZoneInstanceId, int> newZonePopulation, System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Zones.DamageZoneBeholderUnit> newPopulatedZones)
         {
-            var index = 228;
+            var index = ServerComponentsLookup.ZoneBeholder;
             var component = (ZoneBeholderComponent) CreateComponent(index, typeof(ZoneBeholderComponent));
             component.zonePopulation = newZonePopulation;
             component.populatedZones = newPopulatedZones;
@@ -468,14 +468,14 @@ using UnityEngine;
 
         public void RemoveZoneBeholder()
         {
-            RemoveComponent(228);
+            RemoveComponent(ServerComponentsLookup.ZoneBeholder);
         }
     }
 
     public partial class ServerEntity 
     {
-        public ZoneOwnersComponent zoneOwners => (ZoneOwnersComponent) GetComponent(229);
-        public bool hasZoneOwners => HasComponent(229);
+        public ZoneOwnersComponent zoneOwners => (ZoneOwnersComponent) GetComponent(ServerComponentsLookup.ZoneOwners);
+        public bool hasZoneOwners => HasComponent(ServerComponentsLookup.ZoneOwners);
 
         /// <summary>
         /// The set is stored by reference. Duplicate ids collapse by HashSet semantics, so the
@@ -483,7 +483,7 @@ using UnityEngine;
         /// </summary>
         public void AddZoneOwners(System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newIds)
         {
-            var index = 229;
+            var index = ServerComponentsLookup.ZoneOwners;
             var component = (ZoneOwnersComponent) CreateComponent(index, typeof(ZoneOwnersComponent));
             component.ids = newIds;
             AddComponent(index, component);
@@ -495,7 +495,7 @@ using UnityEngine;
         /// </summary>
         public void ReplaceZoneOwners(System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newIds)
         {
-            var index = 229;
+            var index = ServerComponentsLookup.ZoneOwners;
             var component = (ZoneOwnersComponent) CreateComponent(index, typeof(ZoneOwnersComponent));
             component.ids = newIds;
             ReplaceComponent(index, component);
@@ -503,14 +503,14 @@ using UnityEngine;
 
         public void RemoveZoneOwners()
         {
-            RemoveComponent(229);
+            RemoveComponent(ServerComponentsLookup.ZoneOwners);
         }
     }
 
     public partial class ServerEntity 
     {
-        public ZonePopulatedComponent zonePopulated => (ZonePopulatedComponent) GetComponent(230);
-        public bool hasZonePopulated => HasComponent(230);
+        public ZonePopulatedComponent zonePopulated => (ZonePopulatedComponent) GetComponent(ServerComponentsLookup.ZonePopulated);
+        public bool hasZonePopulated => HasComponent(ServerComponentsLookup.ZonePopulated);
 
         /// <summary>
         /// The population set is shared with the caller. In-place edits are not observed until
@@ -518,7 +518,7 @@ using UnityEngine;
         /// </summary>
         public void AddZonePopulated(System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newPopulation)
         {
-            var index = 230;
+            var index = ServerComponentsLookup.ZonePopulated;
             var component = (ZonePopulatedComponent) CreateComponent(index, typeof(ZonePopulatedComponent));
             component.population = newPopulation;
             AddComponent(index, component);
@@ -526,7 +526,7 @@ using UnityEngine;
 
         public void ReplaceZonePopulated(System.Collections.Generic.HashSet<Talvitec.Jas.Shared.CoreGameplay.CcgEntityId> newPopulation)
         {
-            var index = 230;
+            var index = ServerComponentsLookup.ZonePopulated;
             var component = (ZonePopulatedComponent) CreateComponent(index, typeof(ZonePopulatedComponent));
             component.population = newPopulation;
             ReplaceComponent(index, component);
@@ -538,6 +538,6 @@ using UnityEngine;
         /// </summary>
         public void RemoveZonePopulated()
         {
-            RemoveComponent(230);
+            RemoveComponent(ServerComponentsLookup.ZonePopulated);
         }
     }

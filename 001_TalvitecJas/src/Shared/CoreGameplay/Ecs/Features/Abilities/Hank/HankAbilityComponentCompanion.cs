@@ -5,8 +5,8 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.Hank {
 		/// the entity holds. absorberId is left unset.
 		/// </summary>
 		public static void AddHankAbility(this ClientEntity entity, float duration, float cooldown, float stopTime, int temporaryHp, float speedFactor) {
-			var hankComponent = entity.CreateComponent<HankAbilityComponent>(55);
-			entity.AddComponent(55, hankComponent);
+			var hankComponent = entity.CreateComponent<HankAbilityComponent>(ClientComponentsLookup.HankAbility);
+			entity.AddComponent(ClientComponentsLookup.HankAbility, hankComponent);
 			hankComponent.duration.value = duration;
 			hankComponent.cooldown.value = cooldown;
 			hankComponent.stopTime.value = stopTime;
