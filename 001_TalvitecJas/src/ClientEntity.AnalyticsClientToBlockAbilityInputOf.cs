@@ -32,7 +32,7 @@
     }
 
     /// <summary>
-    /// The index 168 must be the same literal in the getter, the has check and the add, replace and
+    /// The index 168 must be the same in the getter, the has check and the add, replace and
     /// remove methods. A single mismatch reads one slot and writes another. GetComponent throws on
     /// an empty slot, so test hasAnimatableObject before reading.
     /// </summary>

@@ -211,8 +211,7 @@ public sealed partial class ClientEntity
     }
 
     /// <summary>
-    /// The component is stored at index 250. That this matches the literal in the index lines below
-    /// is coincidence, not a rule.
+    /// The component is stored at index 250.
     /// </summary>
     public Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField uintField { get { return (Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication.UintField)GetComponent(ClientComponentsLookup.UintField); } }
     public bool hasUintField { get { return HasComponent(ClientComponentsLookup.UintField); } }

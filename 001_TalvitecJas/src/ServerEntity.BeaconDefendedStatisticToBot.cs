@@ -13,9 +13,8 @@ public sealed partial class ServerEntity {
     /// an existing value.
     /// </summary>
     public void AddBeaconDefendedStatistic(uint newTotal, System.Collections.Generic.Dictionary<Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Statistics.DamageSourceInfo, uint> newStatistics) {
-        // The getter, has-check, Add, Replace and Remove for this component reach slot 193 only
-        // through repeated literals. Changing one without the others makes them address different
-        // component types.
+        // The getter, has-check, Add, Replace and Remove for this component all reach slot 193
+        // through ServerComponentsLookup.BeaconDefendedStatistic.
         var index = ServerComponentsLookup.BeaconDefendedStatistic;
         // CreateComponent may return a pooled instance that still holds values from an earlier
         // owner. Every field is therefore assigned before the component is attached.
