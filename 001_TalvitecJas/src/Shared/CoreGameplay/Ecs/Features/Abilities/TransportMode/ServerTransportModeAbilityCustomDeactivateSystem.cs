@@ -1,4 +1,6 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Activation;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network;
@@ -24,6 +26,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Abilities.TransportMode
             var ability = _contexts.server.GetEntityWithEntityIdentity(CcgEntityId.ValueOf(abilityEntityId));
 
             if (ability == null
+                || !ability.ControlledBy(_contexts.GetPlayerActor(playerId).GetActorId())
                 || !ability.isActive
                 || !ability.hasActivation
                 || ability.activation.activationNumber.value > abilityActivationNumber)

@@ -1,0 +1,41 @@
+using System.Threading.Tasks;
+using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
+using Talvitec.Jas.Shared.Network.Messages;
+using TalvitecJas.Tests.Battle;
+using Xunit;
+
+namespace TalvitecJas.Tests.Ecs
+{
+    [Collection("Unity engine state")]
+    public class ServerCommandSenderTests
+    {
+        /// <summary>An entity of another player's actor in the player's first battle.</summary>
+        private static async Task<(IClientToServerConnection, ServerEntity)> OthersEntity(uint entityId)
+        {
+            var (contexts, connection, _) = await RoomTests.StartAndSpawn();
+            var entity = contexts.server.CreateEntity();
+            entity.AddEntityIdentity(CcgEntityId.ValueOf(entityId));
+            entity.AddOwnerId(CcgActorId.ValueOf(77));
+            return (connection, entity);
+        }
+
+        /// <summary>The player's stop request for another player's active transport ability leaves it active.</summary>
+        [Fact]
+        public async Task StopRequestForAnotherPlayersTransportAbilityLeavesItActive()
+        {
+            var (connection, ability) = await OthersEntity(100010u);
+            ability.isActive = true;
+            ability.AddActivation(new UintField { value = 1 }, new FloatField(), new UintField(), new FloatField());
+            var request = StopTransportModeAbilityRPC.Get();
+            request.EntityId = ability.entityIdentity.value.Value;
+            request.ActivationNumber = 1;
+            connection.SendReliable(request);
+            connection.Service();
+
+            Assert.True(ability.isActive);
+            Assert.False(ability.hasDeactivationInternalRequest);
+        }
+    }
+}
