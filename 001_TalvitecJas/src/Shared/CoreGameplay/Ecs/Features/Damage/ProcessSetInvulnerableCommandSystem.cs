@@ -1,3 +1,5 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network;
@@ -15,6 +17,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Damage
         protected override void Handle(PlayerId playerId, INetworkPeer peer, SetInvulnerableCommand message)
         {
             var serverEntity = _contexts.server.GetEntityWithEntityIdentity(CcgEntityId.ValueOf(message.EntityId));
+            if (!serverEntity.ControlledBy(_contexts.GetPlayerActor(playerId).GetActorId()))
+            {
+                return;
+            }
+
             serverEntity.isInvulnerable = message.IsInvulnerable;
         }
     }
