@@ -37,5 +37,19 @@ namespace TalvitecJas.Tests.Ecs
             Assert.True(ability.isActive);
             Assert.False(ability.hasDeactivationInternalRequest);
         }
+
+        /// <summary>The player's command naming another player's entity leaves it visible.</summary>
+        [Fact]
+        public async Task InvisibleCommandForAnotherPlayersEntityLeavesItVisible()
+        {
+            var (connection, entity) = await OthersEntity(100011u);
+            var command = SetInvisibleCommand.Get();
+            command.EntityId = entity.entityIdentity.value.Value;
+            command.IsInvisible = true;
+            connection.SendReliable(command);
+            connection.Service();
+
+            Assert.False(entity.isInvisible);
+        }
     }
 }

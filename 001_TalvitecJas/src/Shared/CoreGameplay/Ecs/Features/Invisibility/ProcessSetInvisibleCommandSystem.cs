@@ -1,3 +1,5 @@
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server;
 using Talvitec.Jas.Shared.Model;
 using Talvitec.Jas.Shared.Network;
@@ -16,6 +18,11 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Invisibility
         protected override void Handle(PlayerId playerId, INetworkPeer peer, SetInvisibleCommand message)
         {
             var entity = _contexts.server.GetEntityWithEntityIdentity(CcgEntityId.ValueOf(message.EntityId));
+            if (!entity.ControlledBy(_contexts.GetPlayerActor(playerId).GetActorId()))
+            {
+                return;
+            }
+
             entity.isInvisible = message.IsInvisible;
         }
     }
