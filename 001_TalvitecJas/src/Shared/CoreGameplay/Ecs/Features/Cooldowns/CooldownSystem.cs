@@ -78,6 +78,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
                 // count tracks the live length while expired timers are swapped out.
                 int count = component.timeToExpire.Count;
                 int i = 0;
+                component.delay = Mathf.Max(0f, component.delay - dt);
                 while (i < count)
                 {
                     float cooldownTime = component.timeToExpire[i] - dt;
@@ -101,7 +102,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Cooldowns
                     else
                     {
                         component.timeToExpire[i] = cooldownTime;
-                        component.delay = Mathf.Max(0f, component.delay - dt);
                         i++;
 
                         // If cooldown is sequential, we should decrease only first timer.
