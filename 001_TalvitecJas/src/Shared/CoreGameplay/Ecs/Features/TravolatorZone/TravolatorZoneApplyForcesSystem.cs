@@ -69,7 +69,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone
                     }
                     if (maxAccelerationPriority.TryGet(out var maxPriority))
                     {
-                        // Zones below the highest priority seen so far are skipped.
+                        // Zones below the highest priority of the zones that contain the entity are skipped.
                         if (maxPriority > zone.priority)
                         {
                             continue;
@@ -78,7 +78,6 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone
                     else
                     {
                         maxPriority = zone.priority;
-                        maxAccelerationPriority = Maybe<int>.Some(maxPriority);
                     }
 
                     var closestPointOnBounds = zone.bounds.ClosestPoint(position);
@@ -99,6 +98,7 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.TravolatorZone
                     // zone replaces both.
                     if (maxPriority == zone.priority)
                     {
+                        maxAccelerationPriority = Maybe<int>.Some(maxPriority);
                         accelerations.Add(zone.forceDirection.forward * zone.speed);
                     }
                     else
