@@ -1,8 +1,11 @@
 using System.Threading.Tasks;
 using Talvitec.Jas.Shared.CoreGameplay;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services.Network;
 using Talvitec.Jas.Shared.Network.Messages;
+using Talvitec.Meta.Engine.Core.Commons;
 using TalvitecJas.Tests.Battle;
 using Xunit;
 
@@ -50,6 +53,21 @@ namespace TalvitecJas.Tests.Ecs
             connection.Service();
 
             Assert.False(entity.isInvisible);
+        }
+
+        /// <summary>The player's animation command naming another player's entity leaves its state.</summary>
+        [Fact]
+        public async Task AnimationCommandForAnotherPlayersEntityLeavesItsState()
+        {
+            var (connection, entity) = await OthersEntity(100012u);
+            var animator = entity.GetOrAdd<AnimatorStateViewControllerComponent>();
+            var command = AnimatableObjectCommand.Get();
+            command.EntityId = Maybe<uint>.Some(entity.entityIdentity.value.Value);
+            command.State = 5;
+            connection.SendReliable(command);
+            connection.Service();
+
+            Assert.Equal(0u, animator.commandIdx.value);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Linq;
 using Entitas;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Entities;
+using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Ai;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Replication;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Services;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Systems.Server;
@@ -34,6 +36,13 @@ namespace Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Animation
             {
                 Log.Error(
                     $"Entity is missing {typeof(AnimatorStateViewComponent)} component. ObjectId {message.ObjectId} or EntityId {message.EntityId}");
+                return;
+            }
+
+            // An entity named by its id, not a scene object, takes the state only from the player
+            // who controls it.
+            if (!message.ObjectId.HasValue && !serverEntity.ControlledBy(_contexts.GetPlayerActor(playerId).GetActorId()))
+            {
                 return;
             }
 
