@@ -409,8 +409,9 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
             {
                 try
                 {
-                    // The cast truncates toward zero: 2.9 reads as 2 and -2.9 as -2.
-                    value = (int)Value;
+                    // The cast truncates toward zero: 2.9 reads as 2 and -2.9 as -2. NaN and values
+                    // past int range throw and fail.
+                    value = checked((int)Value);
                     return true;
                 }
                 catch (Exception)

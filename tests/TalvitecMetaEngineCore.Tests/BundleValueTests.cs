@@ -1,0 +1,17 @@
+using Talvitec.Meta.Engine.Core.Engine.Model;
+using Xunit;
+
+namespace TalvitecMetaEngineCore.Tests
+{
+    public class BundleValueTests
+    {
+        [Fact]
+        public void DoublePastIntRangeDoesNotReadAsInt()
+        {
+            BundleValue value = 3e9;
+
+            Assert.False(value.TryGetAsInt(out _));
+            Assert.Throws<BadUnderlyingTypeException>(() => value.AsInt());
+        }
+    }
+}
