@@ -13,5 +13,13 @@ namespace TalvitecMetaEngineCore.Tests
             Assert.False(value.TryGetAsInt(out _));
             Assert.Throws<BadUnderlyingTypeException>(() => value.AsInt());
         }
+
+        [Fact]
+        public void NaNDoesNotReadAsLong()
+        {
+            BundleValue value = double.NaN;
+
+            Assert.False(value.TryGetAsLong(out _));
+        }
     }
 }

@@ -425,7 +425,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
             {
                 try
                 {
-                    value = (long)Value;
+                    value = checked((long)Value);
                     return true;
                 }
                 catch (Exception)
