@@ -148,5 +148,20 @@ namespace TalvitecMetaEngineTransport.Tests
             Assert.Equal(new Version(3), notification.LobbyVersion);
             Assert.Equal(sentAt, at);
         }
+
+        [Fact]
+        public async Task A_notification_without_a_model_of_its_own_is_raised_as_sent()
+        {
+            await Connect();
+            var received = new TaskCompletionSource<object>();
+            _transport.OnNotification += (notification, _) => received.TrySetResult(notification);
+
+            var message = ModelToDtoConverter.CreateCustomObjectDto(MsgPackSerializer.Instance, _typeRegistry, new GetSystemDateTimeRpc.Response { Ticks = 7 });
+            var push = new NotificationRpc.Request { PlayerId = "p1", Notification = new NotificationDto { Message = message } };
+            _gateway.Send(PlayerNotification.RequestId.Value, Msgpack, RpcCode.PlayerNotification, Serialize(push));
+
+            var notification = await received.Task.WaitAsync(TimeSpan.FromSeconds(5));
+            Assert.Equal(7, Assert.IsType<GetSystemDateTimeRpc.Response>(notification).Ticks);
+        }
     }
 }

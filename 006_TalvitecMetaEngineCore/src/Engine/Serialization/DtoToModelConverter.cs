@@ -90,14 +90,14 @@ namespace Talvitec.Meta.Engine.Core.Engine.Serialization
         }
 
         /// <summary>
-        /// If the deserialized object is not IDtoToModel, the DTO itself is returned unchanged.
+        /// If the deserialized object is not IDtoToModel, it is returned as it was serialized.
         /// Format is not consulted here.
         /// </summary>
         public static object? CreateCustomObject(CustomObjectDto dto, ISerializer serializer, ITypeRegistry typeRegistry)
         {
             var type = typeRegistry.GetTypeBySerializationName(dto.Type!);
-            var innerCustomObjectDtoModelDto = serializer.Deserialize(type, dto.Bytes!) as IDtoToModel;
-            return innerCustomObjectDtoModelDto == null ? dto : innerCustomObjectDtoModelDto.ToModel();
+            var customObject = serializer.Deserialize(type, dto.Bytes!);
+            return customObject is IDtoToModel innerCustomObjectDtoModelDto ? innerCustomObjectDtoModelDto.ToModel() : customObject;
         }
 
         private static EventEnvelope CreateEventEnvelope(DateTime transactionDateTime, EventEnvelopeDto dto)
