@@ -10,8 +10,8 @@ namespace Talvitec.Jas.Meta.Model {
         internal static readonly BundleKey ValueKey = "value";
     
         /// <summary>
-        /// Returns only the model part of the validation result, so collected transformer errors
-        /// are not surfaced here.
+        /// Returns only the model part of the validation result, so a transformer that fails
+        /// makes this throw.
         /// </summary>
         public static CommonSettings CreateFrom(GameConfig gameConfig, Func<IDictionary<BundleKey, Func<Blueprint, string, BundleValue, Validated<BundleValue, Error>>>, IDictionary<BundleKey, Func<Blueprint, string, BundleValue, Validated<BundleValue, Error>>>> transformers) {
             return CreateWithValidation(gameConfig, transformers).Model;
@@ -62,6 +62,10 @@ namespace Talvitec.Jas.Meta.Model {
                 // Add throws on a repeated name, so two rows with the same name abort the whole
                 // build.
                 values.Add(name, value);
+            }
+        
+            if (errors != null) {
+                return errors;
             }
         
             return new CommonSettings(values);

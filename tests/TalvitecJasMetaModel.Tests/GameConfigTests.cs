@@ -85,5 +85,17 @@ namespace TalvitecJasMetaModel.Tests
             Assert.True(built.IsFail);
             Assert.Contains(built.Errors, e => e.Message == "Weekly calendar not found: no_such_calendar");
         }
+
+        [Fact]
+        public void BadCommonSettingIsReported()
+        {
+            var settings = new BlueprintBuilder().WithId("Settings")
+                .AddAttribute("name", "TDM.Duration").AddAttribute("value", "ten seconds").Build();
+
+            var built = TestConfig.Parse(TestConfig.Raw().AddBlueprint(settings));
+
+            Assert.True(built.IsFail);
+            Assert.Contains(built.Errors, e => e.Message == "Invalid format. Valid value examples: '10s', '24h'");
+        }
     }
 }
