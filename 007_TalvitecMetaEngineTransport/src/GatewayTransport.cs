@@ -29,6 +29,8 @@ namespace Talvitec.Meta.Engine.Transport
         private const int                                  RequestIdLen = 4;
         private const int                                  FormatCodeLen = 1;
         private const int                                  RpcCodeLen = 2;
+        // The largest array the default pool keeps; longer frames and decoded messages are refused.
+        internal const int                                 MaxFrameLength = 5 * 1024 * 1024;
         private       ISerializer                          _serializer;
         private       ITypeRegistry                        _typeRegistry;
         private       IRcpCodeResolver                     _rcpCodeResolver;
@@ -60,7 +62,7 @@ namespace Talvitec.Meta.Engine.Transport
             _defaultTimeout  = defaultTimeout;
             // The default pool keeps arrays of up to 5 MiB, at most 5 per size bucket. The 3 MiB
             // warning threshold sits below that limit.
-            _bufferPool      = new BufferPool(bufferPool ?? ArrayPool<byte>.Create(5 * 1024 * 1024, 5), arraySizeWarningThreshold);
+            _bufferPool      = new BufferPool(bufferPool ?? ArrayPool<byte>.Create(MaxFrameLength, 5), arraySizeWarningThreshold);
 
             var options = new GatewayTransportOptions(host, port, compression);
 

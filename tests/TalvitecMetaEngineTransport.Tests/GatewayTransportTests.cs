@@ -31,6 +31,7 @@ namespace TalvitecMetaEngineTransport.Tests
         private readonly DefaultTypeRegistry _typeRegistry = new DefaultTypeRegistry();
         private readonly GatewayTransport _transport;
         private GatewayConnection _gateway;
+        private TcpClient _client;
 
         public GatewayTransportTests()
         {
@@ -51,7 +52,7 @@ namespace TalvitecMetaEngineTransport.Tests
         {
             var accepted = _listener.AcceptTcpClientAsync();
             await _transport.Connect();
-            _gateway = new GatewayConnection(null, await accepted);
+            _gateway = new GatewayConnection(null, _client = await accepted);
             await Task.Run(_gateway.ReadHandshake).WaitAsync(TimeSpan.FromSeconds(5));
         }
 
@@ -120,6 +121,21 @@ namespace TalvitecMetaEngineTransport.Tests
             await Assert.ThrowsAsync<MetaEngineException>(() => reply);
             Assert.False(_transport.Connected);
             await Assert.ThrowsAsync<MetaEngineException>(() => AskTime());
+        }
+
+        [Fact]
+        public async Task A_frame_longer_than_the_pool_keeps_ends_the_connection()
+        {
+            await Connect();
+            var reply = AskTime();
+            await Receive();
+
+            var header = new byte[4];
+            BinaryPrimitives.WriteInt32LittleEndian(header, 6 * 1024 * 1024);
+            await _client.GetStream().WriteAsync(header);
+
+            await Assert.ThrowsAsync<MetaEngineException>(() => reply);
+            Assert.False(_transport.Connected);
         }
 
         [Fact]

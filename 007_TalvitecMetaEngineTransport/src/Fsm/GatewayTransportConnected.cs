@@ -202,7 +202,7 @@ namespace Talvitec.Meta.Engine.Transport.Fsm
             Span<byte> buffer = stackalloc byte[4];
             stream.Read(buffer);
             var messageLength = BinaryPrimitives.ReadInt32LittleEndian(buffer);
-            if (messageLength < 0)
+            if (messageLength < 0 || messageLength > GatewayTransport.MaxFrameLength)
             {
                 throw new InvalidDataException($"Invalid frame length: {messageLength}");
             }
@@ -248,7 +248,7 @@ namespace Talvitec.Meta.Engine.Transport.Fsm
             }
 
             var decodedLength = BinaryPrimitives.ReadInt32LittleEndian(encodedMessage);
-            if (decodedLength < 0)
+            if (decodedLength < 0 || decodedLength > GatewayTransport.MaxFrameLength)
             {
                 throw new InvalidDataException($"Invalid LZ4 decoded length: {decodedLength}");
             }
