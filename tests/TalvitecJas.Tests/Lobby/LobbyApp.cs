@@ -63,6 +63,7 @@ namespace TalvitecJas.Tests.Lobby
         public ApplicationContainer Application { get; private set; }
         public DiContainer Di { get; } = new DiContainer();
         public TestKitGatewayTransport Transport { get; private set; }
+        public TestKitGatewayTransportOptions Options { get; private set; }
         public IPlayerManagerHighLevel PlayerManager => Di.Resolve<IPlayerManagerHighLevel>();
 
         /// <summary>
@@ -145,7 +146,7 @@ namespace TalvitecJas.Tests.Lobby
         /// <summary>InitializeMetaClientState.CreatePlayerManager and BindSquadManager over the in-memory gateway.</summary>
         private void BindMetaClient()
         {
-            (Transport, _) = MetaClient.Gateway();
+            (Transport, Options) = MetaClient.Gateway();
             var cache = new GameConfigCache(Path.Combine(UnityEngine.Application.persistentDataPath, "configs_cache"), GameEnvironmentKind.Local);
             // The battle results the client saves are kept, as MetaClient keeps them.
             var transport = new RoomTests.SavedGameResult(Transport);

@@ -4,6 +4,8 @@ using System.Threading.Tasks;
 using Talvitec.Jas.Client;
 using Talvitec.Jas.Meta.Model.Commands.Cheats;
 using Talvitec.Jas.Shared.MatchMaking.Squads;
+using Talvitec.Meta.Engine.Commons;
+using Talvitec.Meta.Engine.Core.Commons;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Xunit;
 
@@ -80,6 +82,24 @@ namespace TalvitecJas.Tests.Lobby
             var behind = squad.Version;
 
             await app.Frames(() => squad.Version > behind);
+        }
+
+        /// <summary>
+        /// With the meta connection lost and the server out of reach, a squad operation fails with the connection's
+        /// error instead of waiting for ever.
+        /// </summary>
+        [Fact]
+        public async Task SquadOperationFailsWhenTheConnectionCannotComeBack()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            var squads = app.Di.Resolve<ISquadManager>();
+            app.Options.ConnectionException = Maybe.Some<Exception>(new MetaEngineException("Connection refused"));
+            app.Transport.Disconnect();
+
+            var created = squads.CreateSquad();
+            await app.Frames(() => created.IsCompleted);
+
+            Assert.Equal("Connection refused", created.Exception?.InnerException?.Message);
         }
 
         /// <summary>

@@ -1199,6 +1199,11 @@ namespace Talvitec.Jas.Shared.MatchMaking.Squads
                     await _authorizedConnection.Reconnect();
                     await currentAsyncCommand.Execute();
                 }
+                catch (Exception e)
+                {
+                    // A failed reconnect fails the command, so its caller sees the error.
+                    currentAsyncCommand.Fail(e);
+                }
                 finally
                 {
                     lock (_asyncCommands)
@@ -1212,6 +1217,7 @@ namespace Talvitec.Jas.Shared.MatchMaking.Squads
         private interface IAsyncCommand
         {
             Task Execute();
+            void Fail(Exception e);
         }
 
         private class AsyncCommand<T>: IAsyncCommand
@@ -1245,6 +1251,8 @@ namespace Talvitec.Jas.Shared.MatchMaking.Squads
                     _taskCompletionSource.SetException(e);
                 }
             }
+
+            public void Fail(Exception e) => _taskCompletionSource.SetException(e);
         }
 
         /// <summary>
