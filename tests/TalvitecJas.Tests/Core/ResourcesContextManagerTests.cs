@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using Services.ResourcesStorageService;
 using Talvitec.Jas.Client.Core.Aggregators;
 using Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.CoroutineManagers;
 using Talvitec.Jas.Client.Core.CoroutineSystem.DefaultImplementation.TimeProviders;
 using Talvitec.Jas.Client.Core.ErrorsHandling;
+using Talvitec.Jas.Client.SceneManagement;
 using Talvitec.Jas.Shared.ResourceSystem;
 using UnityEngine;
 using Xunit;
@@ -61,9 +63,39 @@ namespace TalvitecJas.Tests.Core
         }
 
         [Fact]
+        public void FailedContextFailsTheDownloadStep()
+        {
+            var factory = new ProcessAggregatorsFactory(new ErrorHandler(), new CoroutineManager { TimeProvider = _time });
+            _contexts.RegisterContext(new MissingAssetContext(_resourceSystem, factory, new IdGenerator()));
+            var step = new DownloadResourcesContextsLoading(_contexts, factory.Create(), new[] { MissingAssetContext.Name }, 1f);
+
+            var loading = step.Loading();
+            for (var i = 0; i < 5; i++)
+                _time.Update(0.1f);
+
+            Assert.Equal(LoadingStatus.Failed, loading.Status);
+        }
+
+        [Fact]
         public void ContextThatIsNotDownloadedServesNothing()
         {
             Assert.ThrowsAny<System.Exception>(() => _contexts.GetAsset<GameObject>("UI/Lobby/MainScreen", Lobby));
+        }
+
+        /// <summary>A context whose one required asset has no address, so its download fails.</summary>
+        private sealed class MissingAssetContext : BaseResourcesContext
+        {
+            public const string Name = "missingAssetContext";
+
+            public MissingAssetContext(IResourceSystem resourceSystem, IProcessAggregatorsFactory factory, IdGenerator idGenerator)
+                : base(resourceSystem, factory, idGenerator) { }
+
+            public override string Id => Name;
+
+            protected override IEnumerable<string> RequiredResources()
+            {
+                yield return string.Empty;
+            }
         }
     }
 }

@@ -32,8 +32,8 @@ namespace Talvitec.Jas.Client.SceneManagement
 
         public ILoadingOperation Loading()
         {
-            // Only one load may run at a time. The field is cleared on success, so a later call
-            // can load again. After a failure it stays set, so further calls throw.
+            // Only one load may run at a time. The field is cleared when the load ends, so a later
+            // call can load again.
             if (_loadingOperation != null)
             {
                 throw new Exception($"{this}. Already start loading");
@@ -77,6 +77,8 @@ namespace Talvitec.Jas.Client.SceneManagement
 
                     if (loadingOperation.Value.Status == LoadingStatus.Failed)
                     {
+                        _loadingOperation!.CompleteFail();
+                        _loadingOperation = null;
                         throw new Exception($"{this}. Failed load context: {loadingOperation.Key}");
                     }
                 }
