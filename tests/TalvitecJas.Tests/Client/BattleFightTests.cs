@@ -1,11 +1,16 @@
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Opencoding.Console;
+using Talvitec.Jas.Client.Core.Components;
+using Talvitec.Jas.Client.UI.Hud;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Teams;
+using Talvitec.Jas.Shared.Utils;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace TalvitecJas.Tests.Client
@@ -83,6 +88,34 @@ namespace TalvitecJas.Tests.Client
             {
                 TimeScale.Value = 1f;
             }
+        }
+
+        /// <summary>
+        /// The boss HP bar's background, once uninitialised, no longer follows its model: a segment the boss's
+        /// model adds afterwards leaves the bar as it was.
+        /// </summary>
+        [Fact]
+        public void UninitialisedBossHpBarBackgroundLeavesItsModel()
+        {
+            var bar = new GameObject("hpBar", typeof(RectTransform));
+            var hpBar = bar.AddComponent<GuiViewComponentSegmentedHpBar>();
+            typeof(GuiViewComponentSegmentedHpBar).GetField("barsRect", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(hpBar, bar.transform);
+            var segment = new GameObject("segment").AddComponent<Image>();
+            var view = bar.AddComponent<GuiViewComponentBossHpBarBackground>();
+            void Serialized(string field, object value) =>
+                typeof(GuiViewComponentBossHpBarBackground).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(view, value);
+            Serialized("colorMap", new SerializableDictionary<int, Color> { [Team.None.Id] = Color.clear, [Team.A.Id] = Color.red });
+            Serialized("hpBar", hpBar);
+            Serialized("sourceSegment", segment);
+            var model = new ModelComponentBossHpBarBackground();
+            view.Init(model, null);
+            view.Uninit();
+
+            model.SegmentType.Add(Team.A.Id);
+
+            Assert.Equal(Color.clear, segment.color);
+            UnityEngine.Object.Destroy(bar);
+            UnityEngine.Object.Destroy(segment.gameObject);
         }
     }
 }

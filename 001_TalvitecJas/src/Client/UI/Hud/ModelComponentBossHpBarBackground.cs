@@ -63,6 +63,16 @@ namespace Talvitec.Jas.Client.UI.Hud
             UpdateSegments();
         }
 
+        protected override void CustomUninit()
+        {
+            base.CustomUninit();
+            Model.SegmentType.OnElementChange.RemoveSubscription(HandleElementChange);
+            Model.SegmentType.OnAddItem.RemoveSubscription(HandleElementAddedOrRemoved);
+            Model.SegmentType.OnRemoveItem.RemoveSubscription(HandleElementAddedOrRemoved);
+            Model.SegmentType.OnClear.RemoveSubscription(HandleSegmentCountChange);
+            Model.SegmentType.OnAddRange.RemoveSubscription(HandleSegmentCountChange);
+        }
+
         private void HandleElementAddedOrRemoved(object sender, GenericPairEventArgs<int, int> args)
         {
             HandleSegmentCountChange();
