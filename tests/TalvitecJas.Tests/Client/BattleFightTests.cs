@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Opencoding.Console;
 using Talvitec.Jas.Client.Core.Components;
+using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.UI.Hud;
 using Talvitec.Jas.Shared.CoreGameplay;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Aiming;
@@ -116,6 +118,28 @@ namespace TalvitecJas.Tests.Client
             Assert.Equal(Color.clear, segment.color);
             UnityEngine.Object.Destroy(bar);
             UnityEngine.Object.Destroy(segment.gameObject);
+        }
+
+        /// <summary>
+        /// A death count that goes back to zero shows zero on the battle's HUD again.
+        /// </summary>
+        [Fact]
+        public async Task HudDeathCountBackToZeroShowsZero()
+        {
+            var (app, _, _) = await InProcBattleTests.SpawnInFirstBattle();
+            using var _ = app;
+            // The battle's HUD lists the players once it is open.
+            await app.Frames(() => GameObject.Find("GuiHudScreen(Clone)")?.transform.Find("playerStats/GuiPlayerInfo(Clone)") != null);
+            var ignored = new List<string>();
+            DialogHistoryContainer shown;
+            while ((shown = ((GUIManager)app.Application.GuiManager).GetCurrentView(ignored)).Controller is not GuiControllerCommonHudScreen)
+                ignored.Add(shown.ViewDescription.PathToPrefab);
+            var hud = (GuiControllerCommonHudScreen)shown.Controller;
+
+            hud.SetDead(2, false);
+            hud.SetDead(0, false);
+
+            Assert.Equal("0", hud.ViewModel.Get<ModelComponentText>("deadCount").Text.Value);
         }
     }
 }

@@ -136,8 +136,7 @@ namespace Talvitec.Jas.Client.UI.Hud
 
         public void SetDead(int deadCount, bool withAnimation = true)
         {
-            // A count of 0 is ignored, so the text keeps its previous value.
-            if (_deadCount == deadCount || deadCount == 0)
+            if (_deadCount == deadCount)
             {
                 return;
             }
