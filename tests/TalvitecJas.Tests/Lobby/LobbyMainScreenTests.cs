@@ -5,6 +5,7 @@ using Talvitec.Jas.Client.Applications.Managers.PlayerSettings;
 using Talvitec.Jas.Client.Core.Components;
 using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.UI;
+using Talvitec.Jas.Client.UI.LobbyMainScreen;
 using Talvitec.Jas.Meta.Model;
 using UnityEngine;
 using Xunit;
@@ -38,6 +39,29 @@ namespace TalvitecJas.Tests.Lobby
             await app.Frames(() => GameObject.Find("GuiDropTeamSelectionDialog_Mobile(Clone)") == null);
 
             Assert.Equal(Faction.Hermit, settings.SelectedFaction);
+        }
+
+        /// <summary>
+        /// Two presses of the battle button within its delay raise the battle once.
+        /// </summary>
+        [Fact]
+        public async Task BattleButtonPressedTwiceRaisesTheBattleOnce()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            var gui = (GUIManager)app.Application.GuiManager;
+            var above = new List<string>();
+            while (gui.GetCurrentView(above).Controller is not GuiControllerMainScreen)
+                above.Add(gui.GetCurrentView(above).ViewDescription.PathToPrefab);
+            var screen = (GuiControllerMainScreen)gui.GetCurrentView(above).Controller;
+            var battles = 0;
+            screen.OnClickBattle.AddSubscription((_, _) => battles++);
+
+            app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");
+            app.Click("GuiMainScreen_Mobile(Clone)", "buttonReady");
+            var later = Time.frameCount + 30;
+            await app.Frames(() => Time.frameCount >= later);
+
+            Assert.Equal(1, battles);
         }
     }
 }

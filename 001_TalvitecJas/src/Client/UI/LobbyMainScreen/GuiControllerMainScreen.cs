@@ -94,8 +94,13 @@ namespace Talvitec.Jas.Client.UI.LobbyMainScreen
 
         private void HandleReadyButtonClick(object sender, GameEventArgs args)
         {
-            // The battle event is not raised here but after the goToBattleDelay wait. The field
-            // keeps the latest process so CustomUninit can stop it.
+            // The battle event is not raised here but after the goToBattleDelay wait. A press while
+            // that wait runs is dropped, so the field keeps the one process CustomUninit can stop.
+            if (_goToBattleProcess != null && !_goToBattleProcess.IsCompleted)
+            {
+                return;
+            }
+
             _goToBattleProcess = aib.RegisterIEnumerateProcessor(GoToBattleDelayed());
         }
 
