@@ -63,5 +63,21 @@ namespace TalvitecJas.Tests.Lobby
 
             Assert.Equal(1, battles);
         }
+
+        /// <summary>
+        /// The lobby menu's tabs view, once uninitialised, no longer follows its model's tabs.
+        /// </summary>
+        [Fact]
+        public async Task UninitialisedTabsViewLeavesItsModelsTabsAlone()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            var view = GameObject.Find("LobbyMenuControl_Mobile(Clone)").GetComponent<GuiViewDynamicSizeTabsContainer>();
+            var model = view.Model;
+
+            view.Uninit();
+            model.Tabs.Clear();
+
+            Assert.Empty(view.Tabs);
+        }
     }
 }

@@ -37,6 +37,7 @@ namespace Talvitec.Jas.Client.Core.Components
         protected override void CustomUninit()
         {
             base.CustomUninit();
+            Subscriber.Unsubscribe();
 
             // Every tab view is returned to the factory before the dictionary is emptied.
             foreach (var tabController in Tabs)
