@@ -43,7 +43,6 @@ namespace Talvitec.Jas.Client.Core.Components
         protected override void CustomUninit()
         {
             base.CustomUninit();
-            _initializedView.Clear();
             Model.Model.OnAddItem.RemoveSubscription(HandleAddItem);
             Model.Model.OnClear.RemoveSubscription(HandleClear);
             RemoveAll();
