@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Talvitec.Jas.Client.Core.GUI.System;
 using Talvitec.Jas.Client.Meta;
+using Talvitec.Jas.Client.UI.Upgrade;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Meta.Model.Characters;
 using Talvitec.Jas.Meta.Model.Commands;
@@ -107,6 +110,34 @@ namespace TalvitecJas.Tests.Meta
             var widget = GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)").transform.Find("upgradeItemWidget");
             Assert.True(widget.Find("statUpInfo").gameObject.activeInHierarchy);
             Assert.False(widget.Find("firstPerkInfo").gameObject.activeInHierarchy);
+        }
+
+        /// <summary>
+        /// The upgrade screen's level ribbon set up again for its item keeps one cell per level.
+        /// </summary>
+        [Fact]
+        public async Task LevelRibbonSetUpAgainKeepsOneCellPerLevel()
+        {
+            using var app = await LobbyApp.StartToLobby();
+            await OpenTeamCharacter(app);
+            app.Click("HangarOverviewSelectedCharacterScreen_Mobile(Clone)", "upgradeCharacterButton");
+            await app.Frames(() => GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)") != null);
+            var gui = (GUIManager)app.Application.GuiManager;
+            var above = new List<string>();
+            while (gui.GetCurrentView(above).Controller is not GuiControllerUpgradeItemScreen)
+                above.Add(gui.GetCurrentView(above).ViewDescription.PathToPrefab);
+            var ribbon = ((GuiControllerUpgradeItemScreen)gui.GetCurrentView(above).Controller).RibbonLevelsController;
+            var player = app.PlayerManager.PlayerState;
+            Assert.True(player.DropTeams.GetSlot(Faction.Bastion, 0).TryGetEquipment(out var characterId));
+            IUpgradableItem character = player.Characters.GetCharacter(characterId);
+
+            ribbon.Init(character, null, null);
+            var later = Time.frameCount + 2;
+            await app.Frames(() => Time.frameCount >= later);
+
+            var cells = GameObject.Find("UpgradeCharacterScreen_Mobile(Clone)").transform.Find("levels").childCount;
+            Assert.Equal(character.UpgradableTrait.Description.Entries.Count, ribbon.Model.Model.Count);
+            Assert.Equal(character.UpgradableTrait.Description.Entries.Count, cells);
         }
 
         /// <summary>

@@ -30,11 +30,19 @@ namespace Talvitec.Jas.Client.UI.Upgrade
         public void Init(IUpgradableItem item, IPerkDescriptions perkDescriptions,
             ISpecializationDescriptions specializationDescriptions)
         {
-            // Init can run again for another item, so old click subscriptions and asset holders
-            // are dropped before the cells are rebuilt.
+            // Init can run again for another item, so old click subscriptions, asset holders and
+            // cells are dropped before the cells are rebuilt.
             _subscribeAggregator.Unsubscribe();
             ResourcesAggregator.ReleaseAllAssetHolders();
             _selectedLevel = Maybe<int>.None;
+            Model.Model.Clear();
+            if (_levels != null)
+            {
+                foreach (var level in _levels)
+                {
+                    RemoveInnerController(level);
+                }
+            }
 
             var path = ResourcesPathUtils.MakeStatDescriptions();
             var statDescriptions = ResourcesAggregator.GetAsset<StatDescriptions>(path, "lobbyResourcesContext").Value;
