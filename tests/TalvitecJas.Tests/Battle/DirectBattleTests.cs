@@ -7,9 +7,13 @@ using Talvitec.Jas.Client;
 using Talvitec.Jas.Client.Applications.Managers.DeveloperTools;
 using Talvitec.Jas.Client.Meta;
 using Talvitec.Jas.Client.Network;
+using Talvitec.Jas.Client.UI.MainMenu;
 using Talvitec.Jas.Meta.Model;
 using Talvitec.Jas.Shared.CoreGameplay.Ecs.Features.Simulation;
 using Talvitec.Jas.Shared.Network;
+using TalvitecJas.Tests.Meta;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace TalvitecJas.Tests.Battle
@@ -85,6 +89,25 @@ namespace TalvitecJas.Tests.Battle
 
             Assert.False(StartWith(null, "Player", "--map", "forest", "--port", "9051"));
             Assert.Null(GameRoomInfo.RoomId);
+        }
+
+        /// <summary>The debug start menu offers the config's predefined drop teams, the first one chosen.</summary>
+        [Fact]
+        public async Task MainMenuOffersTheConfigsDropTeams()
+        {
+            var player = (await MetaClient.SignIn()).PlayerManager;
+            var holder = new GameObject();
+            holder.SetActive(false);
+            var window = holder.AddComponent<MainMenuWindow>();
+            window.dropTeam = holder.AddComponent<Dropdown>();
+            window.dropTeam.captionText = holder.AddComponent<Text>();
+            window.playerManager = player;
+
+            window.Init();
+
+            Assert.Equal(player.Config().PredefinedDropTeams.Keys, window.dropTeam.options.Select(option => option.text));
+            Assert.Equal(window.dropTeam.options[0].text, window.dropTeam.captionText.text);
+            UnityEngine.Object.Destroy(holder);
         }
     }
 }

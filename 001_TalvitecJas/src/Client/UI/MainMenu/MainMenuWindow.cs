@@ -242,6 +242,7 @@ namespace Talvitec.Jas.Client.UI.MainMenu
         private void UpdateDropTeams()
         {
             dropTeam.options.Clear();
+            dropTeam.options.AddRange(playerManager.PlayerState.Config.Value.PredefinedDropTeams.Keys.Select(name => new Dropdown.OptionData(name)));
 
             var defaultIndex = 0;
             dropTeam.captionText.text = dropTeam.options[defaultIndex].text;
