@@ -107,23 +107,6 @@ namespace TalvitecJas.Tests.Battle
             Assert.Equal(fullHealth, character.health.value);
         }
 
-        /// <summary>The player's command naming another player's character leaves it vulnerable.</summary>
-        [Fact]
-        public async Task InvulnerableCommandForAnotherPlayersCharacterLeavesItVulnerable()
-        {
-            var (contexts, connection, _) = await RoomTests.StartAndSpawn();
-            var other = contexts.server.CreateEntity();
-            other.AddEntityIdentity(CcgEntityId.ValueOf(100002u));
-            other.AddOwnerId(CcgActorId.ValueOf(77));
-            var command = SetInvulnerableCommand.Get();
-            command.EntityId = other.entityIdentity.value.Value;
-            command.IsInvulnerable = true;
-            connection.SendReliable(command);
-            connection.Service();
-
-            Assert.False(other.isInvulnerable);
-        }
-
         /// <summary>A shot whose shooter's actor has left the room belongs to no team.</summary>
         [Fact]
         public void ShotOfAnActorThatLeftHasNoTeam()

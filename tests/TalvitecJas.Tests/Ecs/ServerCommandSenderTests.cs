@@ -41,6 +41,20 @@ namespace TalvitecJas.Tests.Ecs
             Assert.False(ability.hasDeactivationInternalRequest);
         }
 
+        /// <summary>The player's command naming another player's character leaves it vulnerable.</summary>
+        [Fact]
+        public async Task InvulnerableCommandForAnotherPlayersCharacterLeavesItVulnerable()
+        {
+            var (connection, character) = await OthersEntity(100002u);
+            var command = SetInvulnerableCommand.Get();
+            command.EntityId = character.entityIdentity.value.Value;
+            command.IsInvulnerable = true;
+            connection.SendReliable(command);
+            connection.Service();
+
+            Assert.False(character.isInvulnerable);
+        }
+
         /// <summary>The player's command naming another player's entity leaves it visible.</summary>
         [Fact]
         public async Task InvisibleCommandForAnotherPlayersEntityLeavesItVisible()
