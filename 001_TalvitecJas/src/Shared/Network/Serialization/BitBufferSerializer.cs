@@ -32,10 +32,9 @@ namespace Talvitec.Jas.Shared.Network.Serialization
 
         public int PrepareByteBuffer()
         {
-            // Length is taken before the copy and tells the caller how many bytes of ByteBuffer to
-            // use.
-            var count = BitBuffer.Length;
-            BitBuffer.ToArray(ByteBuffer);
+            // The count that ToArray returns, with any byte the copy itself adds, tells the caller how
+            // many bytes of ByteBuffer to use.
+            var count = BitBuffer.ToArray(ByteBuffer);
             return count;
         }
 
