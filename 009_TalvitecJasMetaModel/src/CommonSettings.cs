@@ -51,8 +51,8 @@ namespace Talvitec.Jas.Meta.Model {
             
                 if (transformersMap.TryGetValue(name, out var transformer)) {
                     var transformed = transformer(settingsBlueprint, name, value);
-                    // When a transformer fails, its errors are collected and the setting is left
-                    // out instead of keeping the raw value.
+                    // When a transformer fails, its errors are collected and returned in place of
+                    // the settings, instead of keeping the raw value.
                     if (transformed.CollectErrorsTo(ref errors)) {
                         continue;
                     }
