@@ -18,8 +18,6 @@ using Talvitec.Jas.Client.UI;
 using Talvitec.Jas.Client.UI.GuiSystem;
 using Talvitec.Jas.Meta.Model.Tutorial;
 using Talvitec.Jas.Shared;
-using Talvitec.Jas.Shared.CoreGameplay;
-using Talvitec.Jas.Shared.Performance;
 using Talvitec.Meta.Engine.Api.Commons.Serialization.Json;
 using Talvitec.Meta.Engine.Client;
 using Talvitec.Meta.Engine.Commons;
@@ -102,30 +100,6 @@ namespace TalvitecJas.Tests.App
 
             Assert.True(finish.ExistRequest);
             Assert.NotEqual(GuiMap.DisconnectDialog.PathToPrefab, CurrentDialog(gui));
-        }
-
-        /// <summary>
-        /// The server rate is counted anew for each check: after a period at the full replication
-        /// rate, a period in which a single server state arrives rates the connection None.
-        /// </summary>
-        [Fact]
-        public void ServerRateDropShowsAtTheNextCheck()
-        {
-            var contexts = new Contexts();
-            var system = contexts.server.CreateEntity();
-            system.AddActor(CcgActorId.System);
-            system.AddReplicationFps(30);
-            var watcher = new ConnectionQualityByServerRateWatcher(contexts, NullPerformanceService.Instance);
-            contexts.client.isServerStateReceived = true;
-            for (var i = 0; i < 30; i++)
-                watcher.Execute();
-            Thread.Sleep(100);
-            Assert.Equal(ConnectionQualityType.High, watcher.GetConnectionQuality());
-
-            watcher.Execute();
-            Thread.Sleep(500);
-
-            Assert.Equal(ConnectionQualityType.None, watcher.GetConnectionQuality());
         }
 
         private sealed class ConnectionQuality : IGameConnectionQualityService

@@ -45,8 +45,9 @@ namespace Talvitec.Jas.Client.Features.ConnectionQuality
                 _normalServerRate = (int)entity.replicationFps.value;
             }
             
-            // _receivedStates is reset by each GetConnectionQuality, so the stopwatch restarts
-            // with each period and the rate covers only the states since the last check.
+            // _receivedStates is not reset in this class. The stopwatch therefore restarts only
+            // until the first state arrives; after that, the rate averages over all time since
+            // then.
             if (_receivedStates == 0)
             {
                 _receiveTime.Restart();
@@ -94,7 +95,6 @@ namespace Talvitec.Jas.Client.Features.ConnectionQuality
             var serverRateFactor = serverRate / normalServerRate;
             _serverRate = (float) serverRate;
             _serverRateFactor = (float) serverRateFactor;
-            _receivedStates = 0;
             _performanceService.TrackPerformance(PerformanceSymbols.ServerRateSubject, _serverRate);
             _performanceService.TrackPerformance(PerformanceSymbols.ServerRateFactorSubject, _serverRateFactor);
 
