@@ -74,6 +74,19 @@ namespace TalvitecJasMetaModel.Tests
         }
 
         [Fact]
+        public void EachHardPackHasItsOwnId()
+        {
+            var packs = new BlueprintBuilder().WithId("HardPacksCurrencyShop").AddAttribute("Iap", "gems_small")
+                .SeparateBundle().AddAttribute("Iap", "gems_big").Build();
+            var raw = new GameConfig(new BlueprintsCollection(
+                TestConfig.Raw().Blueprints.Where(b => b.Id.Value != "hardpackscurrencyshop"))).AddBlueprint(packs);
+
+            var config = JasGameConfig.CreateFrom(TestConfig.Parse(raw).Model.Config);
+
+            Assert.Equal(new[] { "gems_small", "gems_big" }, config.CurrencyShopDescription.HardEntries.Select(e => e.Id));
+        }
+
+        [Fact]
         public void CalendarBonusMustNameACalendar()
         {
             var subscription = new BlueprintBuilder().WithId("gold").WithTags("subscription")

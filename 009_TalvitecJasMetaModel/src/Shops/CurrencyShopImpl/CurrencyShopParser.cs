@@ -157,8 +157,8 @@ namespace Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl
         }
         
         /// <summary>
-        /// A hard pack needs only a non-empty store product id. The appeal key and highlight flag
-        /// are optional, as for soft packs.
+        /// A hard pack needs only a non-empty store product id, which is also its pack id. The appeal
+        /// key and highlight flag are optional, as for soft packs.
         /// </summary>
         private static Validated<Bundle, Error> ParseHardPackEntry(Blueprint blueprint, BundleSnapshot entrySource, RewardsIntermediateConfig rewards)
         {
@@ -177,7 +177,7 @@ namespace Talvitec.Jas.Meta.Model.Shops.CurrencyShopImpl
                 {
                     var bundle = new Bundle();
                     
-                    bundle.Set(Keys.CurrencyShop.IntermediateConfig.Id, blueprint.Id.Value);
+                    bundle.Set(Keys.CurrencyShop.IntermediateConfig.Id, iapId);
                     bundle.Set(Keys.CurrencyShop.IntermediateConfig.Iap, iapId);
                     bundle.Set(Keys.CurrencyShop.IntermediateConfig.HasHighlight, hasHighlight.GetOrElse(false));
                     if (appealLocalizedKey.TryGet(out var appealLocalizedKeyValue))
