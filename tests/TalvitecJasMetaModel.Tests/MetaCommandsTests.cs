@@ -51,6 +51,17 @@ namespace TalvitecJasMetaModel.Tests
         }
 
         [Fact]
+        public void UpgradeTokensArePaidForEachTokenBought()
+        {
+            var player = TestConfig.Session(TestConfig.NewPlayer(soft: 100), Now);
+
+            player.UpgradeTokensShop.BuyUpgradeToken(Now, ScoutTokens, 3, player.Wallet);
+
+            Assert.Equal(70, player.Wallet.Get(Currencies.Soft));
+            Assert.Equal(3, player.Wallet.Get(ScoutTokens));
+        }
+
+        [Fact]
         public void BuyWeaponIsLockedUntilTheAccountLevel()
         {
             var player = TestConfig.Session(TestConfig.NewPlayer(soft: 300), Now);

@@ -137,8 +137,8 @@ namespace Talvitec.Jas.Meta.Model.Shops
             }
 
             ICurrencyMoveReason reason = CurrencyMoveReason.BuyUpgradeToken(upgradeTokensToBuy, "upgrade_tokens_shop");
-            // The entry price is withdrawn once per call, whatever upgradeTokensToBuyCount is.
-            wallet.Withdraw(setEntry.Price, reason);
+            // The entry price is withdrawn for each token bought.
+            wallet.Withdraw(setEntry.Price.Currency, setEntry.Price.Amount * upgradeTokensToBuyCount, reason);
             wallet.Put(upgradeTokensToBuy, upgradeTokensToBuyCount, reason);
             
             // Day-of-week schedule entries carry daily limits; common entries carry weekly limits.
