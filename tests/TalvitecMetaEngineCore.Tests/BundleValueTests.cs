@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Talvitec.Meta.Engine.Core.Engine.Model;
 using Xunit;
 
@@ -20,6 +21,25 @@ namespace TalvitecMetaEngineCore.Tests
             BundleValue value = double.NaN;
 
             Assert.False(value.TryGetAsLong(out _));
+        }
+
+        [Fact]
+        public void WholeNumberDoesNotEqualADoubleWithAFraction()
+        {
+            BundleValue whole = 2, wholeLong = 2L, fraction = 2.9;
+
+            Assert.False(whole.Equals(fraction));
+            Assert.False(wholeLong.Equals(fraction));
+            Assert.False(fraction.Equals(whole));
+        }
+
+        [Fact]
+        public void EqualNumbersFindEachOtherAsKeys()
+        {
+            var keys = new HashSet<BundleValue> { 3.0, -1L };
+
+            Assert.True(keys.Contains(3));
+            Assert.True(keys.Contains(-1));
         }
     }
 }

@@ -308,19 +308,24 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
                 visitor.Visit(this);
 
             /// <summary>
-            /// Compares with any value readable as int, so IntValue 5 equals LongValue 5.
+            /// Compares as double, so IntValue 5 equals LongValue 5 and DoubleValue 5.0, but not
+            /// DoubleValue 5.5.
             /// </summary>
             public bool Equals(BundleValue other) =>
                 !(other is null) &&
                 (ReferenceEquals(this, other) ||
-                 other.TryGetAsInt(out var otherValue) && Value == otherValue);
+                 other.TryGetAsDouble(out var otherValue) && Value == otherValue);
 
             public override bool Equals(object obj) =>
                 ReferenceEquals(this, obj) ||
                 !(!(obj is BundleValue other) ||
                   !Equals(other));
 
-            public override int GetHashCode() => Value;
+            /// <summary>
+            /// Hashed as double, as LongValue and DoubleValue are, so values that compare equal hash
+            /// alike.
+            /// </summary>
+            public override int GetHashCode() => ((double)Value).GetHashCode();
         }
 
         internal sealed class LongValue : GenericValue<long>
@@ -383,12 +388,14 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
                 visitor.Visit(this);
 
             /// <summary>
-            /// Compares with any value readable as long, so LongValue 7 equals IntValue 7.
+            /// Compares with any value readable as long, so LongValue 7 equals IntValue 7. The value
+            /// must also be equal as double, so LongValue 7 does not equal DoubleValue 7.5.
             /// </summary>
             public bool Equals(BundleValue other) =>
                 !(other is null) &&
                 (ReferenceEquals(this, other) ||
-                 other.TryGetAsLong(out var otherValue) && Value == otherValue);
+                 other.TryGetAsLong(out var otherValue) && Value == otherValue &&
+                 other.TryGetAsDouble(out var otherDouble) && Value == otherDouble);
 
             public override bool Equals(object obj) =>
                 ReferenceEquals(this, obj) ||
@@ -396,7 +403,7 @@ namespace Talvitec.Meta.Engine.Core.Engine.Model
                   !Equals(other));
 
             public override int GetHashCode() => 
-                Value.GetHashCode();
+                ((double)Value).GetHashCode();
         }
 
         internal sealed class DoubleValue : GenericValue<double>
