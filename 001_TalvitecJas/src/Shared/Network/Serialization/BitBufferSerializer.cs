@@ -34,8 +34,7 @@ namespace Talvitec.Jas.Shared.Network.Serialization
         {
             // The count that ToArray returns, with any byte the copy itself adds, tells the caller how
             // many bytes of ByteBuffer to use.
-            var count = BitBuffer.ToArray(ByteBuffer);
-            return count;
+            return BitBuffer.ToArray(ByteBuffer);
         }
 
         public int ReadInt() => BitBuffer.ReadInt();
